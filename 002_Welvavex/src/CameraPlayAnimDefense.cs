@@ -1,0 +1,13 @@
+using UnityEngine;
+using Welvavex.Framework.CameraControl;
+
+public class CameraPlayAnimDefense : CameraAnimTrigger
+{
+   
+
+    public override void BeginCameraAnim( GameObject camRoot, string animName )
+    {
+        // Ignores animName and plays the component's default clip.
+        animation.Play();
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using Ld.System;
+using ZensaRix.MLan;
+using ZensaRix.Db;
+using ZensaRix.Event;
+using uSequencer;
+
+public class EditModeBtns {
+
+    /// <summary>
+    /// NGUI click handler that currently does nothing.
+    /// </summary>
+    public void OnClick()
+    {
+        
+    }
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// UILabel组合器,模板
+/// </summary>
+public class UILabelTemplate : MonoBehaviour {
+}

@@ -1,0 +1,32 @@
+using ZensaRix.Event;
+using Welvavex.Logic.CoDef;
+using Welvavex.Logic.Skill;
+using Welvavex.Logic.UI.Frame;
+using Welvavex.Logic.Util;
+using UnityEngine;
+using ZensaRix.Util;
+
+using Welvavex.Logic.UData;
+using Welvavex.Logic.Actor;
+using Welvavex.Logic.ResourceMgr;
+using Welvavex.Logic.BattleTeam;
+using Welvavex.Logic.AIBehavior;
+using ZensaRix.Db;
+using ZensaRix.Time;
+using Welvavex.Logic.Message;
+using Welvavex.Logic.BattleTeam.Mgr;
+
+namespace Welvavex.Logic.BattleTeam
+{
+    public class IBattleTeamFactory
+    {
+        /// <summary>
+        /// Returns null if the manager instance does not implement IBattleTeam, so callers chained
+        /// on it would throw.
+        /// </summary>
+        public static IBattleTeam GetInstance()
+        {
+            return BattleTeamMgr.GetInstance() as IBattleTeam;
+        }
+    }
+}

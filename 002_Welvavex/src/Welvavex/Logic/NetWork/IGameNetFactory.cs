@@ -1,0 +1,16 @@
+using UnityEngine;
+using Welvavex.Logic.NetWork.Impl;
+
+namespace Welvavex.Logic.NetWork
+{
+    public class IGameNetFactory
+    {
+        /// <summary>
+        /// Every caller gets whatever GameNetBaseImp.GetInstance returns.
+        /// </summary>
+        public static IGameNet GetInstance()
+        {
+            return GameNetBaseImp.GetInstance();
+        }
+    }
+}

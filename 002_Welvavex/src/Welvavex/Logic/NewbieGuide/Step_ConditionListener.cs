@@ -1,0 +1,33 @@
+using ZensaRix.Util;
+
+namespace Welvavex.Logic.NewbieGuide
+{
+    public class Step_ConditionListener : Step
+    {
+        /// <summary>
+        /// Polling interval passed to the timer, 200 by default.
+        /// </summary>
+        public int duration = 200;//设置循环时间
+        public Bool_Void conditionCheckCB;//条件判断回掉
+        private int timeId;
+        public override void Enter()
+        {
+            // Without a condition there is nothing to wait for, so the step finishes at once.
+            if (conditionCheckCB == null)
+            {
+                Exit();
+                return;
+            }
+            // The repeating timer stays alive until the condition returns true.
+            ZensaRix.Time.TimerFactory.GetInstance().CreateAndStart(duration, OnTimeCB, out timeId, true, true, false);
+        }
+        private void OnTimeCB()
+        {
+            if (conditionCheckCB())
+            {
+                ZensaRix.Time.TimerFactory.GetInstance().Remove(timeId);
+                Exit();
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using Welvavex.Logic.Scene;
+using Welvavex.Logic.Role;
+using Welvavex.Logic.Role.Imple;
+using Welvavex.Logic.Role.Anim;
+using Welvavex.Logic.Role.CoDef;
+using Welvavex.Logic.Role.Util;
+using Welvavex.Logic.EventUti;
+using Welvavex.Logic.Event;
+using Welvavex.Logic.Entity;
+using Welvavex.Logic.Player;
+using Welvavex.Logic.Cfg;
+using UnityEngine;
+using Welvavex.Logic.Intf;
+using Welvavex.Logic.UData;
+
+namespace Welvavex.Logic.PlayerPackage
+{
+    /// <summary>
+    /// An entry stored in the player package.
+    /// </summary>
+    public interface IPackageItem
+    {
+        void Add();                     // 加入到包裹
+        void Remove();                  // 移出包裹
+        void Update(object item);       // 更新
+        int Id();                       // 取出id
+        float GetItemWeight();          // 获得物品重量
+        /// <summary>
+        /// Count and maximum count are returned as float even though items are counted in whole
+        /// units.
+        /// </summary>
+        float GetItemCount();           // 获得物品数量
+        float GetItemMaxCount();        // 获得物品最大数量
+        object GetData();               // 取出数据
+    }
+}

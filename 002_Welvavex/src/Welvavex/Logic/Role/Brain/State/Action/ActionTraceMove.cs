@@ -1,0 +1,195 @@
+namespace Welvavex.Logic.Role.Brain.State.Action
+{
+    using System;
+    using UnityEngine;
+    using ZensaRix.Util;
+    using Welvavex.Logic.Role.Anim;
+
+    public class ActionTraceMoveParam : ActionParameterBase
+    {
+        public EType traceAttackType;
+
+        public enum EType
+        {
+            eNone,
+            eVolunteer,
+            ePassive,
+            eLongRang
+        }
+    }
+
+    /// <summary>
+    /// Chases the current target actor to an attack position given by the target. It finishes when
+    /// the position is reached, the path is partial, the target dies, or, for long range, the
+    /// target is inside the catch-up radius.
+    /// </summary>
+    public class ActionTraceMove : ActionBase
+    {
+        private float catchupRadiusMax;
+        private float catchupRadiusMin;
+        private bool isMoving;
+        private ActionTraceMoveParam param;
+        private ITargetActor targetActor;
+        private Vector3 offset = MathUtil.Vector3zero;
+        private Vector3 lastTargetPos = MathUtil.Vector3zero;
+        private Vector3 targetPosRec = MathUtil.Vector3zero;
+        private Vector3 onAttackPosTargetPos = MathUtil.Vector3zero;
+
+        public ActionTraceMove()
+        {
+        }
+
+        public override void OnEnable(bool flag)
+        {
+            if (flag)
+            {
+                // The catch-up radii are reset from the unit's attack scope here because eReady
+                // adds the target radius to them on every run.
+                base.state = EActionState.eReady;
+                this.catchupRadiusMin = base.roleCommonParam.property.min_attack_scope;
+                this.catchupRadiusMax = base.roleCommonParam.property.max_attack_scope;
+            }
+            else
+            {
+                base.state = EActionState.eDone;
+            }
+            base.OnEnable(flag);
+        }
+
+        public override void SetParameter(ActionParameterBase param)
+        {
+            this.param = (ActionTraceMoveParam) param;
+        }
+
+        /// <summary>
+        /// The destination's height is forced to the unit's own height.
+        /// </summary>
+        private void SetTargetPos(Vector3 targetPos)
+        {
+            Vector3 pos = base.roleCommonObj.go.transform.position;
+            if (targetPos.y != pos.y)
+            {
+                targetPos.y = pos.y;
+            }
+            base.roleCommonObj.SetNavMeshSpeed(base.roleCommonParam.property.moveSpeed);
+            base.roleCommonObj.SetNavDestination(targetPos);
+            base.roleCommonObj.navAgent.stoppingDistance = 0f;
+            if (!this.isMoving)
+            {
+                this.isMoving = true;
+                base.SendMessage(EPlayAnimType.eMoveStart, -1, null);
+            }
+        }
+
+        public override void Update()
+        {
+            if (base.roleCommonObj.roleMonoHandler.DebugID == RoleMonoHandler.MatchDebugID)
+            {
+                RoleMonoHandler.MatchDebugID = base.roleCommonObj.roleMonoHandler.DebugID;
+            }
+            switch (base.state)
+            {
+                case EActionState.eReady:
+                    this.targetActor = base.roleCommonObj.targetActor;
+                    if ((this.targetActor != null) && this.targetActor.IsAlive())
+                    {
+                        this.catchupRadiusMax += this.targetActor.GetRadius();
+                        this.catchupRadiusMin += this.targetActor.GetRadius();
+                        this.targetPosRec = this.targetActor.GetPosition();
+                        // A long-range unit that is already within max scope plus the target
+                        // radius finishes without moving. For example, a scope of 5 plus a radius
+                        // of 1 covers a distance of up to 6.
+                        if ((param.traceAttackType == ActionTraceMoveParam.EType.eLongRang) && (this.catchupRadiusMax >= Vector3.Distance(this.targetPosRec, base.roleCommonObj.thisActor.GetPosition())))
+                        {
+                            base.state = EActionState.eDone;
+                            base.SetUpdateFreq(1);
+                            break;
+                        }
+                        float property = base.roleCommonParam.property.max_attack_scope;
+                        float f = Vector3.Distance(base.roleCommonObj.thisActor.GetPosition(), this.targetPosRec);
+                        if (param.traceAttackType == ActionTraceMoveParam.EType.ePassive)
+                        {
+                            // Passive chasing asks for the smaller of the attack scope and the
+                            // current distance, so the unit never aims farther away than it
+                            // already is.
+                            property = base.roleCommonParam.property.max_attack_scope < f ? base.roleCommonParam.property.max_attack_scope : f;
+                        }
+                        this.onAttackPosTargetPos = this.targetActor.GetOnAttackPosition(base.roleCommonObj.thisActor, base.roleCommonObj.centerFlag, base.roleCommonObj.thisActor.GetPosition(), property, base.roleCommonParam.radius, f) + this.offset;
+                        this.lastTargetPos = this.onAttackPosTargetPos;
+                        this.SetTargetPos(this.onAttackPosTargetPos);
+                        base.state = EActionState.eRunning;
+                        base.SetUpdateFreq(5);
+                    }
+                    else
+                    {
+                        base.state = EActionState.eDone;
+                    }
+                    break;
+
+                case EActionState.eRunning:
+                    if (this.targetActor != null && this.targetActor.IsAlive())
+                    {
+                        if (base.roleCommonObj.navAgent.pathStatus == NavMeshPathStatus.PathComplete && (base.roleCommonObj.navAgent.remainingDistance <= 0.1f))
+                        {
+                            base.state = EActionState.eDone;
+                            base.SetUpdateFreq(1);
+                        }
+                        else if (base.roleCommonObj.navAgent.pathStatus == NavMeshPathStatus.PathPartial)
+                        {
+                            base.state = EActionState.eDone;
+                            base.SetUpdateFreq(1);
+                        }
+                        else
+                        {
+                            Vector3 position = this.targetActor.GetPosition();
+                            // targetPosRec stays fixed at the start position, so the goal is
+                            // shifted by the target's total movement since the start. For example,
+                            // a goal of (4, 0, 0) with the target moving from (5, 0, 0) to (7, 0,
+                            // 1) becomes (6, 0, 1).
+                            if (this.targetPosRec != position)
+                            {
+                                this.lastTargetPos = (this.onAttackPosTargetPos + position) - this.targetPosRec;
+                                this.SetTargetPos(this.lastTargetPos);
+                            }
+                            if ((param.traceAttackType == ActionTraceMoveParam.EType.eLongRang) && (this.catchupRadiusMax >= Vector3.Distance(position, base.roleCommonObj.thisActor.GetPosition())))
+                            {
+                                base.state = EActionState.eDone;
+                                base.SetUpdateFreq(1);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        base.state = EActionState.eDone;
+                    }
+                    break;
+
+                case EActionState.eDone:
+                case EActionState.eFail:
+                case EActionState.eStop:
+                    if (this.isMoving)
+                    {
+                        this.isMoving = false;
+                        base.SendMessage(EPlayAnimType.eOnlyIdle, -1, null);
+                    }
+                    base.roleCommonObj.thisActor.StopNavMeshAgent();
+                    if (base.is_replay)
+                    {
+                        base.roleCommonObj.roleMonoHandler.DetachUpdate(new RoleMonoHandler.UpdateFunc(this.Update));
+                    }
+                    else
+                    {
+                        base.InvokeActionCompleteHandler();
+                    }
+                    break;
+
+                default:
+                    break;
+            }
+        }
+
+        private void SetNavAgentSpeed()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using ZensaRix.Db.checkin_info;
+
+namespace Welvavex.Logic.UData {
+	public class DailyGift : GridContentUserData
+	{
+		public checkin_info_data data;
+		public EDailyGiftGotStat gotStat;
+		public int index;
+	}
+}

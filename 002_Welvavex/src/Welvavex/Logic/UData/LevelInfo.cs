@@ -1,0 +1,9 @@
+using ZensaRix.Db.stage_info;
+
+namespace Welvavex.Logic.UData
+{
+	public class LevelInfo
+	{
+	    private stage_info_data levelData;
+	}
+}

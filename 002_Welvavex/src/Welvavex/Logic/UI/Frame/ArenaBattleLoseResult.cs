@@ -1,0 +1,79 @@
+using ZensaRix.Res;
+using ZensaRix.UI;
+using Welvavex.Logic.UData;
+
+namespace Welvavex.Logic.UI.Frame
+{
+    /// <summary>
+    /// Arena loss screen. Only the Continue button is left visible.
+    /// </summary>
+    public class ArenaBattleLoseResult : BattleResultFrame
+    {
+        public ArenaBattleLoseResult(int id) : base(id)
+        {
+        }
+
+        #region Frame
+
+        public override void OnActive()
+        {
+            base.OnActive();
+            // These are added on every activation but removed only in OnDestroy.
+            GUIEventMgr.funcs[816] += LoseHeroUpdate;
+            GUIEventMgr.funcs[817] += LoseHeroEvolve;
+            GUIEventMgr.funcs[818] += LoseHeroGrowStar;
+            GUIEventMgr.funcs[819] += LoseHeroAddSoldier;
+            GUIEventMgr.funcs[820] += LoseHeroReforce;
+            GUIEventMgr.funcs[1076] += GoToStrong;
+            ShowButton();
+        }
+
+        /// <summary>
+        /// Unsubscribing happens here, at destroy time, not at deactivation.
+        /// </summary>
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            GUIEventMgr.funcs[816] -= LoseHeroUpdate;
+            GUIEventMgr.funcs[817] -= LoseHeroEvolve;
+            GUIEventMgr.funcs[818] -= LoseHeroGrowStar;
+            GUIEventMgr.funcs[819] -= LoseHeroAddSoldier;
+            GUIEventMgr.funcs[820] -= LoseHeroReforce;
+            GUIEventMgr.funcs[1076] -= GoToStrong;
+        }
+
+        public override void OnLoadAsset()
+        {
+            base.OnLoadAsset();
+            IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/BattleResultLose.prefab", this, "OnLoadFinished");
+        }
+
+        protected override void OnLoadFinished(string name, AssetRef asset)
+        {
+            base.OnLoadFinished(name, asset);
+            if (null == GetRoot())
+                return;
+            // The record holds the id of the hero in the last player attack as text. int.Parse
+            // throws if that text is not a number.
+            var record = BattleData.GetInstance().ReadRecord(ERecordType.eLastAtk_PlayerA);
+            if (record != null)
+                LoadHero3D(int.Parse(record.data.ToString()), GetRoot().transform.FindChild("background/CH_uiuse"));
+        }
+
+        #endregion
+
+        #region BattleResult
+
+        /// <summary>
+        /// Refight and Map are hidden and only Continue is shown.
+        /// </summary>
+        protected override void ControlBtnShow()
+        {
+            GetRoot().transform.Find("Button/Refight_button").gameObject.SetActive(false);
+            GetRoot().transform.Find("Button/Map_button").gameObject.SetActive(false);
+            GetRoot().transform.Find("Button/Continue_button").gameObject.SetActive(true);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+using Welvavex.Mgr;
+using Welvavex.Resource;
+using Welvavex.Config;
+using Welvavex.Net;
+using Welvavex.Logic.UData;
+using Welvavex.Logic.Laba;
+using Welvavex.Logic.GameData;
+using Welvavex.Logic.UI;
+using Welvavex.Bin;
+
+namespace Welvavex.Logic.UI.Frame
+{
+    /// <summary>
+    /// Holds the role reference as passed in. Null is accepted and stored, so code reading rd must
+    /// handle it.
+    /// </summary>
+    public class RoleRemindParam : IRemindParam
+    {
+        public RoleData rd;
+        public RoleRemindParam(RoleData aRd)
+        {
+            this.rd = aRd;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using ZensaRix.ModuleMgr;
+using UnityEngine;
+using ZensaRix.Db;
+using Welvavex.Logic.UData.VO;
+using Welvavex.Logic.Config;
+using Welvavex.Logic.UData;
+using ZensaRix.UI;
+using Welvavex.Logic.Util;
+using ZensaRix.MLan;
+using Welvavex.Logic.Resource;
+using ZensaRix.Time;
+using Welvavex.Logic.UI.Anim;
+using ZensaRix.Tween;
+using ZensaRix.Util;
+
+namespace Welvavex.Logic.UI.Frame
+{
+    /// <summary>
+    /// Tab for the seven-day consecutive login reward; all its behaviour comes from the base class,
+    /// picked by the tab type.
+    /// </summary>
+    public class SevenDayLogin : WelfareAwardBase
+    {
+        public SevenDayLogin(int id)
+            : base(id)
+        {
+        }
+
+        protected override TabType curtabType
+        {
+            get { return TabType.SevenContinueLogin; }
+        }
+    }
+}

@@ -1,0 +1,3 @@
+namespace Welvavex.Logic.UI.Frame
+{
+}

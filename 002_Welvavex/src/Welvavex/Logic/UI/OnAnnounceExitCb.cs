@@ -1,0 +1,7 @@
+namespace Welvavex.Logic.UI
+{
+	/// <summary>
+	/// Receives the way the announcement frame ended.
+	/// </summary>
+	public delegate void OnAnnounceExitCb( EAnnounceEndType eType );
+}

@@ -1,0 +1,20 @@
+using SimpleJson ;
+
+namespace ZensaRix.NetWork
+{
+/// <summary>
+/// Fetches the list of cards obtained from gacha. It has no parameters.
+/// </summary>
+public class CTSgachaGotCardList : CTSObject
+{
+public CTSgachaGotCardList() : base("backend.gachaHandler.gachaGotCardList")
+{
+}
+
+public override JsonObject DeserializeObject()
+{
+    JsonObject _jobject = new JsonObject();
+    return _jobject;
+}
+} //class
+} // namespace

@@ -1,0 +1,20 @@
+using SimpleJson ;
+
+namespace ZensaRix.NetWork
+{
+/// <summary>
+/// Fetches the change-name list. It takes no parameters.
+/// </summary>
+public class CTSgetChangeNameList : CTSObject
+{
+public CTSgetChangeNameList() : base("backend.homeHandler.getChangeNameList")
+{
+}
+
+public override JsonObject DeserializeObject()
+{
+    JsonObject _jobject = new JsonObject();
+    return _jobject;
+}
+} //class
+} // namespace

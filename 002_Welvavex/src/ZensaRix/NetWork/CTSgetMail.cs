@@ -1,0 +1,20 @@
+using SimpleJson ;
+
+namespace ZensaRix.NetWork
+{
+/// <summary>
+/// Fetches the player's mail. It takes no parameters.
+/// </summary>
+public class CTSgetMail : CTSObject
+{
+public CTSgetMail() : base("backend.mailHandler.getMail")
+{
+}
+
+public override JsonObject DeserializeObject()
+{
+    JsonObject _jobject = new JsonObject();
+    return _jobject;
+}
+} //class
+} // namespace

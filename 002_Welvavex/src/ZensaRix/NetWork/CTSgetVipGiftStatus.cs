@@ -1,0 +1,20 @@
+using SimpleJson ;
+
+namespace ZensaRix.NetWork
+{
+/// <summary>
+/// Fetches VIP gift status. It takes no parameters.
+/// </summary>
+public class CTSgetVipGiftStatus : CTSObject
+{
+public CTSgetVipGiftStatus() : base("backend.shopHandler.getVipGiftStatus")
+{
+}
+
+public override JsonObject DeserializeObject()
+{
+    JsonObject _jobject = new JsonObject();
+    return _jobject;
+}
+} //class
+} // namespace

@@ -1,0 +1,20 @@
+namespace ZensaRix.NetWork
+{
+    /// <summary>
+    /// Has an empty body; the route alone selects the action.
+    /// </summary>
+    public class CTSlistEnergy : CTSObject
+    {
+        public CTSlistEnergy() : base("backend.friendHandler.listEnergy")
+        {
+        }
+
+        public override SimpleJson.JsonObject DeserializeObject()
+        {
+            SimpleJson.JsonObject body = new SimpleJson.JsonObject();
+            return body;
+        }
+
+
+    }
+}

@@ -1,0 +1,20 @@
+namespace ZensaRix.NetWork
+{
+    /// <summary>
+    /// Has an empty body; the server picks the friends to recommend.
+    /// </summary>
+    public class CTSrecommendFriends : CTSObject
+    {
+        public CTSrecommendFriends() : base("backend.friendHandler.recommendFriends")
+        {
+        }
+
+        public override SimpleJson.JsonObject DeserializeObject()
+        {
+            SimpleJson.JsonObject body = new SimpleJson.JsonObject();
+            return body;
+        }
+
+
+    }
+}

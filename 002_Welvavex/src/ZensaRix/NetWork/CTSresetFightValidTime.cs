@@ -1,0 +1,20 @@
+namespace ZensaRix.NetWork
+{
+    /// <summary>
+    /// Arena reset of the fight valid time, with an empty body.
+    /// </summary>
+    public class CTSresetFightValidTime : CTSObject
+    {
+        public CTSresetFightValidTime() : base("backend.arenaHandler.resetFightValidTime")
+        {
+        }
+
+        public override SimpleJson.JsonObject DeserializeObject()
+        {
+            SimpleJson.JsonObject body = new SimpleJson.JsonObject();
+            return body;
+        }
+
+
+    }
+}

@@ -1,0 +1,20 @@
+namespace ZensaRix.NetWork
+{
+    /// <summary>
+    /// Resets glory tower info, with an empty body.
+    /// </summary>
+    public class CTSresetGloryInfo : CTSObject
+    {
+        public CTSresetGloryInfo() : base("backend.gloryHandler.resetGloryInfo")
+        {
+        }
+
+        public override SimpleJson.JsonObject DeserializeObject()
+        {
+            SimpleJson.JsonObject body = new SimpleJson.JsonObject();
+            return body;
+        }
+
+
+    }
+}

@@ -1,0 +1,20 @@
+namespace ZensaRix.NetWork
+{
+    /// <summary>
+    /// Sells in one key, with an empty body. The server chooses which items are sold.
+    /// </summary>
+    public class CTSsellEqpt1Key : CTSObject
+    {
+        public CTSsellEqpt1Key() : base("backend.equipmentHandler.sellEqpt1Key")
+        {
+        }
+
+        public override SimpleJson.JsonObject DeserializeObject()
+        {
+            SimpleJson.JsonObject body = new SimpleJson.JsonObject();
+            return body;
+        }
+
+
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using ZensaRix.Game;
+using ZensaRix.Event;
+using ZensaRix.Db;
+using ZensaRix.Util;
+using ZensaRix.Resource;
+using SimpleJson;
+
+namespace ZensaRix.NetWork {
+	/// <summary>
+	/// Request for the signMonthly route; it carries no fields and always sends an empty JSON
+	/// object.
+	/// </summary>
+	public class CTSsignMonthly : CTSObject {
+		
+		public CTSsignMonthly() : base("backend.homeHandler.signMonthly") {
+			
+		}
+
+        override public JsonObject DeserializeObject() {
+            JsonObject jo = new JsonObject();
+            return jo;
+        }
+        
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using ZensaRix.Game;
+using ZensaRix.Event;
+using ZensaRix.Db;
+using ZensaRix.Util;
+using ZensaRix.Resource;
+using SimpleJson;
+
+namespace ZensaRix.NetWork {
+	/// <summary>
+	/// Request on the connector.initHandler route rather than backend; it always sends an empty
+	/// object.
+	/// </summary>
+	public class CTSsysNotice : CTSObject {
+		
+		public CTSsysNotice() : base("connector.initHandler.sysNotice") {
+			
+		}
+
+        override public JsonObject DeserializeObject() {
+            JsonObject jo = new JsonObject();
+            return jo;
+        }
+        
+	}
+}

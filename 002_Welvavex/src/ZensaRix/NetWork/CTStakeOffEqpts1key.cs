@@ -1,0 +1,37 @@
+using UnityEngine;
+using System;
+using ZensaRix.Game;
+using ZensaRix.Event;
+using ZensaRix.Db;
+using ZensaRix.Util;
+using ZensaRix.Resource;
+using SimpleJson;
+
+namespace ZensaRix.NetWork {
+	/// <summary>
+	/// Request for the takeOffEqpts1key route; cardID is always sent and defaults to 0 when unset.
+	/// </summary>
+	public class CTStakeOffEqpts1key : CTSObject {
+		int cardID;
+		
+		public CTStakeOffEqpts1key() : base("backend.equipmentHandler.takeOffEqpts1key") {
+			
+		}
+
+        override public JsonObject DeserializeObject() {
+            JsonObject jo = new JsonObject();
+            jo.Add("cardID" , cardID);
+            return jo;
+        }
+        
+		public 	System.Int32 CardID {
+			get {
+				return cardID;
+			}
+			set {
+				cardID = value;
+			}
+		}
+	
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using ZensaRix.Game;
+using ZensaRix.Event;
+using ZensaRix.Db;
+using ZensaRix.Util;
+using ZensaRix.Resource;
+using SimpleJson;
+
+namespace ZensaRix.NetWork {
+	/// <summary>
+	/// Request for the updatePlayerMetaRecoverInfo route; it has no fields and always sends an
+	/// empty object.
+	/// </summary>
+	public class CTSupdatePlayerMetaRecoverInfo : CTSObject {
+		
+		public CTSupdatePlayerMetaRecoverInfo() : base("backend.homeHandler.updatePlayerMetaRecoverInfo") {
+			
+		}
+
+        override public JsonObject DeserializeObject() {
+            JsonObject jo = new JsonObject();
+            return jo;
+        }
+        
+	}
+}

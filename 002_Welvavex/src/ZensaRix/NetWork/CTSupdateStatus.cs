@@ -1,0 +1,37 @@
+using UnityEngine;
+using System;
+using ZensaRix.Game;
+using ZensaRix.Event;
+using ZensaRix.Db;
+using ZensaRix.Util;
+using ZensaRix.Resource;
+using SimpleJson;
+
+namespace ZensaRix.NetWork {
+	/// <summary>
+	/// Request for the updateStatus route; self_status is always sent, even when it is null.
+	/// </summary>
+	public class CTSupdateStatus : CTSObject {
+		string self_status;
+		
+		public CTSupdateStatus() : base("backend.homeHandler.updateStatus") {
+			
+		}
+
+        override public JsonObject DeserializeObject() {
+            JsonObject jo = new JsonObject();
+            jo.Add("self_status" , self_status);
+            return jo;
+        }
+        
+		public 	System.String Self_status {
+			get {
+				return self_status;
+			}
+			set {
+				self_status = value;
+			}
+		}
+	
+	}
+}
