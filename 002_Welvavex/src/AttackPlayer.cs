@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZensaRix.Util;
-using Welvavex.Logic.Char;
 using Welvavex.Logic.Role.Anim;
 
 public class AttackPlayer : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Framework.CameraControl;
 
 public class CameraPlayAnimCommon : CameraAnimTrigger
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using ZensaRix.Db;
 using ZensaRix.Util;
 using ZensaRix.MLan;
-using ZensaRix.LSystem;
 using Welvavex.Logic;
 using ZensaRix.Res;
 using Welvavex.Logic.Stage;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Ld.Charactor;
 
 public class CutCamera : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using ZensaRix.Util;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.UI.Frame;
-using ZensaRix.IResource;
 
 /// <summary>
 /// 闯塔界面脚本

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Ld.System;
 using ZensaRix.MLan;
 using ZensaRix.Db;
 using ZensaRix.Event;

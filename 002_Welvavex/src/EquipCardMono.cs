@@ -5,19 +5,13 @@ using ZensaRix.Time;
 using UnityEngine;
 using ZensaRix.Util;
 using ZensaRix.Event;
-using Welvavex.Logic.Item;
-using Welvavex.Logic.Main;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Util.Log.UI;
 using ZensaRix.Db;
 using ZensaRix.MLan;
 using ZensaRix.UI;
 using ZensaRix.Res;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.UI;
-using Welvavex.Logic.UData.User;
-using Welvavex.Logic.UI.Common;
 using Welvavex.Logic.UI.Frame;
 
 /// <summary>

@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Welvavex.Logic.Main;
 using UnityEngine;
 using ZensaRix.Util;
 using ZensaRix.Time;
 using ZensaRix.Res;
-using Welvavex.Logic.Role.UI;
-using Welvavex.Logic.UI.Common;
 using Welvavex.Logic.UData;
 using ZensaRix.MLan;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.UI.Frame.Story;
-using Welvavex.Logic.UData.UStory;
-using Welvavex.Logic.UData.User;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
 

@@ -1,5 +1,4 @@
 using ZensaRix.Event;
-using Welvavex.Logic.UData.UStory;
 using UnityEngine;
 
 public class EquipUnderHandler : MonoBehaviour

@@ -3,8 +3,6 @@ using ZensaRix.Event;
 using ZensaRix.UI;
 using ZensaRix.Util;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.UI.Frame.Story;
-using Welvavex.Logic.UData.User;
 using Welvavex.Logic.Util;
 using UnityEngine;
 

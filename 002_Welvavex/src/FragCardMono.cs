@@ -3,7 +3,6 @@ using System;
 using System.Reflection;
 using System.Collections.Generic;
 using ZensaRix.Db;
-using ZensaRix.Db.fragment_equipment;
 using ZensaRix.MLan;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.UData;

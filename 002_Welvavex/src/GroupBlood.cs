@@ -1,10 +1,7 @@
 using UnityEngine;
 using Welvavex.Logic.CoDef;
-using Welvavex.Logic.Define;
 using ZensaRix.Res;
 using ZensaRix.Time;
-using Welvavex.Logic.Model;
-using Welvavex.Logic.CoInterface;
 using Welvavex.Logic.UI;
 
 public class GroupBlood : MonoBehaviour {

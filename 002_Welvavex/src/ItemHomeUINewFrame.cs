@@ -6,12 +6,9 @@ using ZensaRix.Res;
 using ZensaRix.UI;
 using ZensaRix.Time;
 using ZensaRix.Util;
-using Welvavex.Logic.UData.Common;
-using Welvavex.Logic.UData.Common.Param;
 using Welvavex.Logic.UI;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.ConstDefine;
 
 /// <summary>
 /// Reward popup frame: each entry of itemList flies to a home-screen icon on its own timer tick,

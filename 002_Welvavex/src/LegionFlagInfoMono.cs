@@ -1,5 +1,5 @@
 using UnityEngine;
-using ZensaRix.Db.role_info;
+using static ZensaRix.Db.role_info;
 using ZensaRix.Util;
 using System.Collections.Generic;
 using System.Collections;

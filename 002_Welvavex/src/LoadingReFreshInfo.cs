@@ -1,10 +1,10 @@
 using UnityEngine;
 using Welvavex.Logic.UData;
-using ZensaRix.Db.all_cards_info;
+using static ZensaRix.Db.all_cards_info;
 using Welvavex.Logic.UI.Frame;
 using System.Collections.Generic;
 using ZensaRix.MLan;
-using ZensaRix.Db.role_info;
+using static ZensaRix.Db.role_info;
 
 /// <summary>
 /// 载入界面要刷新的信息类

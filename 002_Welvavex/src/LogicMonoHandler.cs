@@ -8,9 +8,7 @@ using ZensaRix.NetWork;
 using Welvavex.Logic.NetWork;
 using Welvavex.Logic.UI;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.UI.Widgets;
 using SimpleJson;
-using LitJson;
 
 /// <summary>
 /// Component on the MainCamera object; forwards camera operations to the OperableCamera components

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Framework.CameraControl;
 using Welvavex.Logic.Util;
 using ZensaRix.Event;
 using ZensaRix.Util;

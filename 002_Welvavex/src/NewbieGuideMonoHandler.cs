@@ -2,8 +2,6 @@ using UnityEngine;
 using ZensaRix.UI;
 using Welvavex.Logic.UI.Frame;
 using ZensaRix.Res;
-using ZensaRix.UI.VirtualUI;
-using Welvavex.Logic.Input;
 using ZensaRix.Util;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Audio;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Welvavex.Framework.CameraControl;
 
 public class PlayAnimRandom : CameraAnimTrigger
 {

@@ -6,7 +6,6 @@ using ZensaRix.Util;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Stage;
 using ZensaRix.Event;
-using Welvavex.Logic.UI.Hud;
 using System.Collections.Generic;
 using ZensaRix.NetWork;
 

@@ -3,31 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.UData.VO;
 using ZensaRix.Res;
 using ZensaRix.UI;
 using Welvavex.Logic.UData;
 using ZensaRix.Db;
 using ZensaRix.MLan;
-using Welvavex.Logic.UI.Tip;
 using System.Linq.Expressions;
 using ZensaRix.NetWork;
-using Welvavex.Logic.Buff;
-using Welvavex.Logic.Support;
 using ZensaRix.Event;
 using uSequencer;
-using Welvavex.Logic.UI.Anim;
-using ZensaRix.UI.Anim;
-using ZensaRix.Tween;
 using ZensaRix.Util;
-using Welvavex.Logic.Sfx;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.Resource;
 using Welvavex.Logic.Audio;
-using Welvavex.Logic.Combat;
 using ZensaRix.Time;
 
-using Welvavex.Logic.Config;
 
 /// <summary>
 /// Tab where the player picks which owned hero friends can borrow. It shows the owned heroes with

@@ -4,7 +4,7 @@ using Welvavex.Logic.UI.Frame;
 using ZensaRix.Util;
 using ZensaRix.Time;
 using ZensaRix.MLan;
-using ZensaRix.Db.role_info;
+using static ZensaRix.Db.role_info;
 
 public class SkillSplashMono : MonoBehaviour 
 {

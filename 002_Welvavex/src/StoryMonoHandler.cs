@@ -5,7 +5,6 @@ using ZensaRix.UI;
 using ZensaRix.Event;
 
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Ui;
 using Welvavex.Logic.Data;
 
 using UnityEngine;

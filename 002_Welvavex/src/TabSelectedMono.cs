@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ZensaRix.DebugTools;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.UData;
 

@@ -5,7 +5,6 @@ using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.UI.Frame;
 using SimpleJson;
-using ZensaRix.Event.UnityEvent;
 
 /// <summary>
 /// Welfare tab that shows the team force in its note text.

@@ -1,13 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Event;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.BattleTeam;
 using ZensaRix.Util;
-using ZensaRix.Db.extensions;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.DB_result;
 
 public class TeamFormMono : MonoBehaviour
 {

@@ -4,8 +4,6 @@ using Welvavex.Logic.Role;
 using ZensaRix.Util;
 using ZensaRix.Res;
 using Welvavex.Logic.UI.Frame;
-using ZensaRix.Res.PrepLoad;
-using ZensaRix.Res.Controller;
 using uSequencer;
 
 public class UIButtonWantBeClicked : MonoBehaviour 

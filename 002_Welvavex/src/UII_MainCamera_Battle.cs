@@ -1,6 +1,4 @@
 using UnityEngine;
-using Welvavex.Mgr;
-using Welvavex.Resource;
 
 /// <summary>
 /// Holds scene references assigned in the inspector. Start and Update are empty and do nothing.

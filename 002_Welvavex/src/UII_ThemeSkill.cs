@@ -1,13 +1,6 @@
 using UnityEngine;
-using Welvavex.Mgr;
-using Welvavex.Resource;
-using Welvavex.Config;
-using Welvavex.Net;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Laba;
-using Welvavex.Logic.GameData;
 using Welvavex.Logic.UI;
-using Welvavex.Bin;
 
 /// <summary>
 /// This is a reference holder with no logic. Renaming a public field loses the link set in the

@@ -1,6 +1,5 @@
 using System;
 using ZensaRix.MLan;
-using Welvavex.Logic.UI.Frame.Mono;
 using ZensaRix.UI;
 using ZensaRix.Res;
 using Welvavex.Logic.UData;

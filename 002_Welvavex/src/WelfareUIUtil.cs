@@ -5,10 +5,8 @@ using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Scene;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.UI.TutorialUI;
 using ZensaRix.Event;
 using ZensaRix.Util;
-using ZensaRix.DataContainer;
 
 /// <summary>
 /// Lazily created single shared instance; creation is not guarded for threads, so it assumes calls

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
-using ZensaRix.IResource;
 
 namespace ZensaRix.Db
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Mono.Data.Sqlite;
 using ZensaRix.Util;
-using ZensaRix.IResource;
 
 namespace ZensaRix.Db
 {

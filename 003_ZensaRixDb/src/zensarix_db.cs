@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using Mono.Data.Sqlite;
-using LD;
 using ZensaRix.Util;
-using ZensaRix.IResource;
 
 namespace ZensaRix.Db
 {

@@ -4,13 +4,10 @@ using System.Reflection;
 using System.Security;
 using Mono.Data.Sqlite;
 using ZensaRix.Util;
-using ZensaRix.IResource;
 using UnityEngine;
 
-namespace Welvavex
+namespace ZensaRix
 {
-	namespace Base
-	{
 		namespace Db
 		{
 			/// <summary>
@@ -522,4 +519,3 @@ namespace Welvavex
 			}
 		}
 	}
-}

@@ -4,13 +4,10 @@ using System.Reflection;
 using System.Security;
 using Mono.Data.Sqlite;
 using ZensaRix.Util;
-using ZensaRix.IResource;
 using UnityEngine;
 
-namespace Welvavex
+namespace ZensaRix
 {
-	namespace Base
-	{
 		namespace Db
 		{
 			/// <summary>
@@ -555,4 +552,3 @@ namespace Welvavex
 			}
 		}
 	}
-}

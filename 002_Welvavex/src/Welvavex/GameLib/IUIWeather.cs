@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Game.Manager;
 
 namespace Welvavex.GameLib
 {

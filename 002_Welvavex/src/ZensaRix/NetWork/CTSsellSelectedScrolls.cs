@@ -1,11 +1,9 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ZensaRix.Game;
 using ZensaRix.Event;
 using ZensaRix.Db;
 using ZensaRix.Util;
-using ZensaRix.Resource;
 using SimpleJson;
 
 namespace ZensaRix.NetWork {

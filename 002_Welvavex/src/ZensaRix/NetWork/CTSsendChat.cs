@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
-using ZensaRix.Game;
 using ZensaRix.Event;
 using ZensaRix.Db;
 using ZensaRix.Util;
-using ZensaRix.Resource;
 using SimpleJson;
 
 namespace ZensaRix.NetWork {

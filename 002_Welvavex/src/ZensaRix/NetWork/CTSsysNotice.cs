@@ -1,9 +1,7 @@
 using UnityEngine;
-using ZensaRix.Game;
 using ZensaRix.Event;
 using ZensaRix.Db;
 using ZensaRix.Util;
-using ZensaRix.Resource;
 using SimpleJson;
 
 namespace ZensaRix.NetWork {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SimpleJson;
 using ZensaRix.Util;
-using ZensaRix.IResource;
 using ZensaRix.Db;
 
 

@@ -52,7 +52,7 @@ namespace ZensaRix.NetWork
             }
             catch (Exception e)
             {
-                Base.Util.Logger.LogWarning("TOC Parse exception  " + e.ToString());
+                ZensaRix.Util.Logger.LogWarning("TOC Parse exception  " + e.ToString());
             }
             return info;
         }

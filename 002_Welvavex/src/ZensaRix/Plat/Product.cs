@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZensaRix.Http;
 
 namespace ZensaRix.Plat
 {

@@ -1,4 +1,3 @@
-using ZensaRix.IResource;
 using ZensaRix.Util;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZensaRix.Util;
-using Welvavex.GameLib.GameRes.UI;
 
 namespace ZensaRix.UI
 {

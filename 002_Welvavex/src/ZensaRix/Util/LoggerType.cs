@@ -1,5 +1,3 @@
-using ZensaRix.IResource;
-using Welvavex.GameLib.GameRes;
 
 namespace ZensaRix.Util
 {

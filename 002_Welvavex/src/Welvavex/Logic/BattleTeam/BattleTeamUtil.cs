@@ -7,7 +7,6 @@ using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.Util;
 using UnityEngine;
 using ZensaRix.Util;
-using ZensaRix.Pool;
 
 
 namespace Welvavex.Logic.BattleTeam 

@@ -7,13 +7,9 @@ using UnityEngine;
 using ZensaRix.Util;
 
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Actor;
-using Welvavex.Logic.ResourceMgr;
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Logic.AIBehavior;
 using ZensaRix.Db;
 using ZensaRix.Time;
-using Welvavex.Logic.Message;
 using Welvavex.Logic.BattleTeam.Mgr;
 
 namespace Welvavex.Logic.BattleTeam

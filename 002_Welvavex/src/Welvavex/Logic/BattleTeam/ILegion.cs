@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using Welvavex.Logic.Role;
 using System.Collections;
 using Welvavex.Logic.Player;
-using Welvavex.Logic.Skill.EventActions.Imple;
 using Welvavex.Logic.Skill;
-using Welvavex.Logic.UI.Mgr;
 
 namespace Welvavex.Logic.BattleTeam
 {

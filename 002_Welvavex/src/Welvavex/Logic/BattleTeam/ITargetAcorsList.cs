@@ -1,4 +1,3 @@
-using Welvavex.Logic.Role.Mgr;
 using Welvavex.Logic.Role.CoDef;
 using ZensaRix.Util;
 

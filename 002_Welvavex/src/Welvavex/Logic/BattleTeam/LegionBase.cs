@@ -5,7 +5,6 @@ using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.Util;
 using UnityEngine;
 using ZensaRix.Util;
-using ZensaRix.Pool;
 
 
 

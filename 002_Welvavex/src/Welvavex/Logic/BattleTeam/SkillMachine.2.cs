@@ -1,13 +1,7 @@
-using Plugins.Core.Util;
 using UnityEngine;
-using Welvavex.GameLib.Core;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Mgr;
-using Welvavex.Logic.Skill.EventActions;
-using Welvavex.Logic.Skill.Validators.Base;
 using Welvavex.Logic.Role;
-using Welvavex.Config.Table.TableDataStruct;
 
 namespace Welvavex.Logic.BattleTeam
 {

@@ -7,14 +7,10 @@ using Welvavex.Logic.Util;
 using UnityEngine;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.AIBehavior;
-using Welvavex.Logic.ResourceMgr;
 using Welvavex.Logic.BattleTeam;
 using ZensaRix.Event;
-using Welvavex.Logic.Message;
 using Welvavex.Logic.Skill;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.Callback;
 
 namespace Welvavex.Logic.BattleTeam
 {

@@ -1,13 +1,10 @@
 using UnityEngine;
 using ZensaRix.Event;
-using Welvavex.Logic.Event.Common;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.Formation.Mgr;
 using ZensaRix.Db;
 using ZensaRix.Util;
-using Welvavex.GameLib.GameRes;
-using Welvavex.GameLib.Core;
 
 namespace Welvavex.Logic.Formation
 {

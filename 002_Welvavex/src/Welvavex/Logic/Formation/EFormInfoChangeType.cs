@@ -1,10 +1,8 @@
 using ZensaRix.Db;
-using Welvavex.GameLib.GameRes;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.Formation.Mgr;
-using Welvavex.GameLib.Core;
 using Welvavex.GameLib;
 using Welvavex.Logic.Player;
 using ZensaRix.Util;

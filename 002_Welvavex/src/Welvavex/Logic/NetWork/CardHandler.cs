@@ -1,21 +1,15 @@
 using ZensaRix.Event;
 using ZensaRix.NetWork;
-using Welvavex.Logic.Network;
 using Welvavex.Logic.UData;
 using ZensaRix.Util;
 using ZensaRix.Db;
-using Welvavex.Logic.Item;
-using Welvavex.Logic.Audio.Operation;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.Tutorial;
 using ZensaRix.UI;
 using Welvavex.Logic.Mgr;
 using Welvavex.Logic.UI;
 using Welvavex.Logic.Audio.Mgr;
 using SimpleJson;
 using Welvavex.GameLib;
-using Welvavex.Logic.UI.Widgets;
-using LitJson;
 using Welvavex.Logic.Util;
 
 namespace Welvavex.Logic.NetWork

@@ -4,16 +4,8 @@ using ZensaRix.NetWork;
 using ZensaRix.Util;
 
 using ZensaRix.Db;
-using Welvavex.GameLib.GameRes;
 using Welvavex.GameLib;
-using Welvavex.Config.Multilanguage;
-using Welvavex.Logic.UI.Mgr;
-using Welvavex.GameLib.Tips;
 using ZensaRix.UI;
-using Welvavex.Config.Res;
-using Welvavex.GameLib.Core;
-using Welvavex.GameLib.Tips.TipsDef;
-using Welvavex.Logic.GameLanguage;
 using Welvavex.Logic.Story;
 using ZensaRix.Res;
 using UnityEngine;

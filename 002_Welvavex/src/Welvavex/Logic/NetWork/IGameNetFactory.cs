@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Logic.NetWork.Impl;
 
 namespace Welvavex.Logic.NetWork
 {

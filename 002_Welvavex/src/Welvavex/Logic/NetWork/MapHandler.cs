@@ -9,13 +9,7 @@ using Welvavex.Logic.Util;
 using Welvavex.Logic.UI;
 using Welvavex.Logic.UI.Frame;
 using ZensaRix.Time;
-using Welvavex.Logic.Game.BattleSpace;
-using Welvavex.Logic.Game.StageSpace;
-using Welvavex.Logic.Game.StageSpace.StagePlot;
-using SimpleJson.Reflection;
-using ZensaRix.Anima;
 using ZensaRix.Util;
-using Welvavex.Logic.Guide;
 
 namespace Welvavex.Logic.NetWork
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SimpleJson;
-using Welvavex.Config.Multilanguage;
 
 namespace Welvavex.Logic.NetWork
 {

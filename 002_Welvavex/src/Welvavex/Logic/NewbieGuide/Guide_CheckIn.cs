@@ -31,11 +31,11 @@ namespace Welvavex.Logic.NewbieGuide
             s7.sessionId = 20034;                                                               // 当有序列时，序列号相同的时候被引导器所激活，当值为0的时候新手引导自动跳过,当序列号设为-1时，表示该教学会自动通过，不会去激活引导
             s7.mClickToDeactive = false;
             s7.frameEventId = ZensaRix.UI.GUIFrameEventID.eHome2DailyGift;                                                       // 当frame发出是动作后手掌会进行消失,None的话就是全程显示
-            s7._frameID = Base.UI.GUIFrameID.eStageHomeFrame;                                                    // 代表受这个id的UI影响
+            s7._frameID = ZensaRix.UI.GUIFrameID.eStageHomeFrame;                                                    // 代表受这个id的UI影响
             s7.hand_root = StepCommon.HOME_BTN_CHECKIN;                                      // 找到诸侯主界面的签到按钮
             stepMgr.AppendStep(s7);
 
-            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = Base.UI.GUIFrameID.eActivityDailyGiftFrame });                        // 等待签到界面开启
+            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = ZensaRix.UI.GUIFrameID.eActivityDailyGiftFrame });                        // 等待签到界面开启
             stepMgr.AppendStep(new Step_EnableColliders { _colliderID = ENewbieColliderID.eCheckIn });
 
             // 禁用最后领取了的签到

@@ -2,14 +2,9 @@ using UnityEngine;
 using ZensaRix.Util;
 using Welvavex;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Net;
-using Welvavex.Logic.RT;
 using ZensaRix.UI;
 using ZensaRix.Event;
-using Welvavex.Logic.GuideProxy;
 using ZensaRix;
-using Welvavex.Logic.Kernel.Loader;
-using ZensaRix.IResource;
 using Welvavex.Logic.Data;
 namespace Welvavex.Logic.NewbieGuide
 {

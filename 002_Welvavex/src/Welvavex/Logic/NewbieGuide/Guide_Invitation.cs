@@ -1,7 +1,6 @@
 using ZensaRix.Util;
 using ZensaRix.UI;
 using ZensaRix.Db;
-using ZensaRix.IResource;
 using System;
 using Welvavex.Logic.UI.Frame;
 using ZensaRix.Event;

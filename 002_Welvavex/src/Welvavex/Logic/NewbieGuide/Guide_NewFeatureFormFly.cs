@@ -2,7 +2,6 @@ using System;
 using ZensaRix.Db;
 using ZensaRix.UI;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.UI.Page;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 

@@ -4,7 +4,6 @@ using ZensaRix.UI;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.DB;
 
 namespace Welvavex.Logic.NewbieGuide
 {

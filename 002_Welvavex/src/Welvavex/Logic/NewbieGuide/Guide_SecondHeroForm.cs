@@ -1,8 +1,6 @@
 using ZensaRix.Event;
 using ZensaRix.UI;
-using Welvavex.Logic.LogicCore;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.Stage.StageData;
 using Welvavex.Logic.Util;
 namespace Welvavex.Logic.NewbieGuide
 {

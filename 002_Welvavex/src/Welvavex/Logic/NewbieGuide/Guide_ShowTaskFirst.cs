@@ -1,6 +1,5 @@
 using ZensaRix.Event;
 using ZensaRix.UI;
-using Welvavex.Logic.LogicCore;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.Util;
 namespace Welvavex.Logic.NewbieGuide

@@ -1,7 +1,6 @@
 using ZensaRix.Db;
 using ZensaRix.Event;
 using ZensaRix.UI;
-using Welvavex.Logic.LogicCore;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.Util;
 namespace Welvavex.Logic.NewbieGuide

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Welvavex.Logic.EventUti;
 
 namespace Welvavex.Logic.NewbieGuide
 {

@@ -1,6 +1,5 @@
 using Welvavex.Logic.UData;
 using Welvavex.Logic.CoDef;
-using Welvavex.Logic.Network;
 using Welvavex.Logic.UI.Frame;
 using UnityEngine;
 using ZensaRix.UI;
@@ -9,13 +8,11 @@ using Welvavex.Logic.Util;
 using ZensaRix.Event;
 using ZensaRix.Res;
 using Welvavex.Logic.Role;
-using Welvavex.Logic.Map;
 using ZensaRix.Time;
 using System;
 using ZensaRix.Db;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Logic.Message;
 namespace Welvavex.Logic.NewbieGuide
 {
     /// <summary>

@@ -3,7 +3,6 @@ using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 using UnityEngine;
 using ZensaRix.UI;
-using Welvavex.Logic.Matrix;
 
 namespace Welvavex.Logic.NewbieGuide
 {

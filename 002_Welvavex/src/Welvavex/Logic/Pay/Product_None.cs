@@ -1,7 +1,5 @@
 using ZensaRix.Plat;
 using ZensaRix.Util;
-using Welvavex.Logic.Language;
-using Welvavex.Logic.Message;
 using Welvavex.Logic.Pay;
 namespace Welvavex.Logic.Pay
 {

@@ -5,7 +5,6 @@ namespace Welvavex.Logic.PlayBack {
     using Welvavex.Logic.CoDef;
     using Welvavex.Logic.Formation.Mgr;
     using ZensaRix.Time;
-    using Welvavex.Logic.Action;
 
 
     /// <summary>

@@ -7,12 +7,10 @@ using ZensaRix.Db;
 using Welvavex.Logic.Role.Brain.State.Action;
 using Welvavex.Logic.Player;
 using UnityEngine;
-using Welvavex.Logic.Cfg;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.Skill.Impl;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Skill;
-using Welvavex.Logic.Intf;
 
 namespace Welvavex.Logic.Player
 {

@@ -7,10 +7,7 @@ using Welvavex.Logic.Role;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.BattleTeam.Imple;
-using Welvavex.Logic.Effect;
-using Welvavex.Logic.BattleLayer;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Role.RoleLogic;
 using uSequencer;
 
 

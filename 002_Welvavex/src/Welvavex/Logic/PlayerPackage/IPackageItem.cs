@@ -3,14 +3,8 @@ using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Imple;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Util;
-using Welvavex.Logic.EventUti;
-using Welvavex.Logic.Event;
-using Welvavex.Logic.Entity;
 using Welvavex.Logic.Player;
-using Welvavex.Logic.Cfg;
 using UnityEngine;
-using Welvavex.Logic.Intf;
 using Welvavex.Logic.UData;
 
 namespace Welvavex.Logic.PlayerPackage

@@ -1,17 +1,11 @@
 using UnityEngine;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.UI.LayoutManager;
 using Welvavex.Logic.Player;
-using Welvavex.Logic.Event;
-using ZensaRix.Debug;
-using Welvavex.Logic.Cache;
 using ZensaRix.Util;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.PlayerPackage;
-using Welvavex.Logic.PlayerData;
 using ZensaRix.Event;
 using Welvavex.Logic.Role;
-using Welvavex.Logic.EventUti;
 
 namespace Welvavex.Logic.PlayerPackage
 {

@@ -40,7 +40,7 @@ namespace Welvavex.Logic.Role
         /// <summary>
         /// 影响技能信息
         /// </summary>
-        private Base.Db.skill_active_info_data_Extend mSkillInfo;
+        private ZensaRix.Db.skill_active_info_data_Extend mSkillInfo;
 
         private float mEffect_ratio;
         private float mEffect_ratio2;
@@ -59,7 +59,7 @@ namespace Welvavex.Logic.Role
      /// The isState argument is not stored here. Duration and the effect values stay zero until
      /// IsState is assigned.
      /// </summary>
-     public AffectData(object heroObj ,  Property heroProperty ,   Base.Db.skill_active_info_data_Extend info, int affectType , bool isState)
+     public AffectData(object heroObj ,  Property heroProperty ,   ZensaRix.Db.skill_active_info_data_Extend info, int affectType , bool isState)
         {
             mHeroActor = heroObj;
             mHeroProperty = heroProperty;
@@ -115,7 +115,7 @@ namespace Welvavex.Logic.Role
             }
         }
 
-        public Base.Db.skill_active_info_data_Extend SkillInfo { get { return mSkillInfo; } }
+        public ZensaRix.Db.skill_active_info_data_Extend SkillInfo { get { return mSkillInfo; } }
 
         public float effect_ratio { get {return mEffect_ratio;} }
         public float effect_ratio2 { get { return mEffect_ratio2; } }

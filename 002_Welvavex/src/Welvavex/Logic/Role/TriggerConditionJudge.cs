@@ -1,16 +1,11 @@
 using System;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Event;
 using Welvavex.Logic.Role;
 using UnityEngine;
 using Welvavex.Logic.BattleTeam;
 using ZensaRix.Util;
-using ZensaRix.Db.extensions;
-using Welvavex.Logic.Particle;
-using Welvavex.Logic.Entity.Eneitiys;
 
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.DB_result;
 
 namespace Welvavex.Logic.Role
 {

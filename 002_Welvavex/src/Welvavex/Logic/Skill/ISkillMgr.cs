@@ -1,4 +1,3 @@
-using Welvavex.Logic.UData.Table;
 using Welvavex.Logic.BattleTeam;
 using ZensaRix.Db;
 using ZensaRix.Event;

@@ -11,20 +11,13 @@ using ZensaRix.Time;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Audio.Mgr;
-using ZensaRix.Color;
 using ZensaRix.Util;
 using Welvavex.Logic.Audio;
 using Welvavex.Logic.CoDef;
-using Welvavex.Logic.Hero;
-using Welvavex.Logic.Resource;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.UI.Resource;
 using ZensaRix.Res;
-using Welvavex.Logic.Role.Plugin.Array;
 using ZensaRix.MLan;
-using MyGUI.Sample.HelperTools;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.Play;
 
 namespace Welvavex.Logic.Skill
 {

@@ -1,5 +1,4 @@
 using ZensaRix.Util;
-using Welvavex.Logic.Controller;
 
 namespace Welvavex.Logic.Stage{
     /// <summary>

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZensaRix.Db.battle_weather;
-using ZensaRix.Db.hero_skill_info;
-using ZensaRix.Db.ini_botany_form;
-using ZensaRix.Db.ini_form_info;
-using ZensaRix.Db.ini_levelbasic_info;
-using ZensaRix.Db.pve_level_info;
+using static ZensaRix.Db.ini_form_info;
 using ZensaRix.Event;
 using ZensaRix.Res;
 using ZensaRix.Time;
@@ -13,7 +8,6 @@ using ZensaRix.UI;
 using ZensaRix.Util;
 using Welvavex.GameLib;
 using Welvavex.GameLib.General.GoPool;
-using Welvavex.GameLib.Properties;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.CoDef;
@@ -24,8 +18,6 @@ using Welvavex.Logic.Story;
 using Welvavex.Logic.UData;
 using UnityEngine;
 using Welvavex.Logic.NewbieGuide;
-using Welvavex.GameLib.FighterEvent;
-using Welvavex.GameLib.Skill;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.NetWork;
 using Welvavex.Logic.UI.Frame;
@@ -377,12 +369,12 @@ namespace Welvavex.Logic.Stage
 			// must already hold it from somewhere else.
 			if (!SysUtil.isSingle)
 			{
-				foreach (Base.Db.ini_form_info.ini_form_info_data data in playerMemData)
+				foreach (ZensaRix.Db.ini_form_info.ini_form_info_data data in playerMemData)
 				{
 					LocalUserData.GetInstance().AddPveFormData_IniForm(data);
 				}
 
-				foreach (Base.Db.ini_form_info.ini_form_info_data data in perEnemyData)
+				foreach (ZensaRix.Db.ini_form_info.ini_form_info_data data in perEnemyData)
 				{
 					LocalUserData.GetInstance().AddPveFormData_IniForm(data);
 				}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using Welvavex.GameLib;
-using ZensaRix.IO;
 using ZensaRix.Util;
 using System;
 using System.Collections;
@@ -20,9 +19,7 @@ using ZensaRix.MLan;
 using Welvavex.Logic.Pay;
 using System.Net;
 using ZensaRix.Plat;
-using ZipUpdate;
 using System.Threading;
-using Welvavex.Logic.Net;
 using Welvavex.Logic.NewbieGuide;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;

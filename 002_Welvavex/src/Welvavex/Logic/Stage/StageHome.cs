@@ -2,12 +2,10 @@ using UnityEngine;
 using System;
 using ZensaRix.Event;
 using ZensaRix.Db;
-using ZensaRix.DelayInit;
 using ZensaRix.MLan;
 using ZensaRix.UI;
 using ZensaRix.Util;
 using ZensaRix.Time;
-using ZensaRix.Action;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Logic.UI;
 using Welvavex.Logic.UI.Frame;
@@ -17,7 +15,6 @@ using Welvavex.Logic.UData;
 using Welvavex.Logic.Frame;
 using Welvavex.Logic.NetWork;
 using Welvavex.Logic.NewbieGuide;
-using Welvavex.Logic.OECode;
 using ZensaRix.Res;
 
 namespace Welvavex.Logic.Stage

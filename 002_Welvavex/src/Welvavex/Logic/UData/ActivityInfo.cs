@@ -1,4 +1,4 @@
-using ZensaRix.Db.activity_info;
+using static ZensaRix.Db.activity_info;
 using ZensaRix.NetWork;
 
 namespace Welvavex.Logic.UData

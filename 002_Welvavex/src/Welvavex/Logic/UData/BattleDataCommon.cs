@@ -44,7 +44,7 @@ namespace Welvavex.Logic.UData
                     break;
                 default:
                     {
-                        Base.Util.Logger.LogWarning(" wrong stageType! ");
+                        ZensaRix.Util.Logger.LogWarning(" wrong stageType! ");
                     }
                     break;
             }
@@ -80,7 +80,7 @@ namespace Welvavex.Logic.UData
                     break;
                 default:
                     {
-                        Base.Util.Logger.LogWarning(" wrong stageType! user default value: Auto1! ");
+                        ZensaRix.Util.Logger.LogWarning(" wrong stageType! user default value: Auto1! ");
                     }
                     break;
             }

@@ -1,6 +1,6 @@
-using ZensaRix.Db.building_info;
-using ZensaRix.Db.building_list;
-using ZensaRix.Db.pvp_building_list;
+using static ZensaRix.Db.building_info;
+using static ZensaRix.Db.building_list;
+using static ZensaRix.Db.pvp_building_list;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,5 +1,5 @@
-using ZensaRix.Db.card_list;
-using ZensaRix.Db.card_info;
+using static ZensaRix.Db.card_list;
+using static ZensaRix.Db.card_info;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZensaRix.Pattern;
 using UnityEngine;
 using Welvavex.Logic.Skill;
 using ZensaRix.Util;

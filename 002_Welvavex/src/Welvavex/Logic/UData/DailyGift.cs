@@ -1,4 +1,4 @@
-using ZensaRix.Db.checkin_info;
+using static ZensaRix.Db.checkin_info;
 
 namespace Welvavex.Logic.UData {
 	public class DailyGift : GridContentUserData

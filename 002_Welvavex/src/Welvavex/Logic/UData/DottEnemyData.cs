@@ -1,4 +1,4 @@
-using ZensaRix.Db.tve_stage_info;
+using static ZensaRix.Db.tve_stage_info;
 using UnityEngine;
 
 namespace Welvavex.Logic.UData

@@ -46,7 +46,7 @@ namespace Welvavex.Logic.UData
             }
             else
             {
-                Base.Util.Logger.Assert(false, "error DrawingsData whole1 equip is 0");
+                ZensaRix.Util.Logger.Assert(false, "error DrawingsData whole1 equip is 0");
             }
 
             // If whole1 was not positive, the resulting equipment is never built and stays null.

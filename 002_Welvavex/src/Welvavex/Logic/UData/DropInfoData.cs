@@ -1,4 +1,3 @@
-using Welvavex.Logic.UI.Subsystem.Frame;
 
 namespace Welvavex.Logic.UData
 {

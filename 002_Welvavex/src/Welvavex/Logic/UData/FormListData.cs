@@ -1,9 +1,9 @@
-using ZensaRix.Db.form_list;
-using ZensaRix.Db.card_list;
-using ZensaRix.Db.pve_form_list;
-using ZensaRix.Db.role_info;
-using ZensaRix.Db.pvp_form_list;
-using ZensaRix.Db.pvp_card_list;
+using static ZensaRix.Db.form_list;
+using static ZensaRix.Db.card_list;
+using static ZensaRix.Db.pve_form_list;
+using static ZensaRix.Db.role_info;
+using static ZensaRix.Db.pvp_form_list;
+using static ZensaRix.Db.pvp_card_list;
 
 namespace Welvavex.Logic.UData
 {

@@ -4,7 +4,6 @@ using Welvavex.Logic;
 using ZensaRix.Db;
 using ZensaRix.Util;
 using System;
-using Welvavex.Logic.Net_Task;
 using ZensaRix.MLan;
 using Logger = ZensaRix.Util.Logger;
 

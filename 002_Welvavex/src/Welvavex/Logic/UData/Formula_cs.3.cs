@@ -1,28 +1,24 @@
 using System.Collections.Generic;
 using ZensaRix.Db;
-using ZensaRix.Db.user_list;
+using static ZensaRix.Db.user_list;
 using ZensaRix.Util;
 using Welvavex.Logic.Role;
 using ZensaRix.Event;
 using UnityEngine;
 using Welvavex.Logic.UI.Frame;
-using ZensaRix.Db.role_info;
-using ZensaRix.Db.role_level_info;
-using ZensaRix.Db.card_info;
-using ZensaRix.Db.card_grade_info;
+using static ZensaRix.Db.role_info;
+using static ZensaRix.Db.role_level_info;
+using static ZensaRix.Db.card_info;
+using static ZensaRix.Db.card_grade_info;
 using Welvavex.Logic.PlayerPackage;
-using Welvavex.Logic.UI.WindowBase;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.UI.Game;
-using ZensaRix.Db.card_list;
-using Welvavex.Logic.Game;
+using static ZensaRix.Db.card_list;
 using System;
-using ZensaRix.Db.pvp_card_list;
+using static ZensaRix.Db.pvp_card_list;
 using System.Reflection;
-using Welvavex.Logic.UI.Summon;
-using ZensaRix.Db.all_cards_info;
-using ZensaRix.Db.gacha_info;
-using ZensaRix.Db.equipment_lv_info;
+using static ZensaRix.Db.all_cards_info;
+using static ZensaRix.Db.gacha_info;
+using static ZensaRix.Db.equipment_lv_info;
 
 namespace Welvavex.Logic.UData
 {

@@ -4,12 +4,10 @@ using System.Reflection;
 
 using UnityEngine;
 using ZensaRix.Event;
-using ZensaRix.IResource;
 using ZensaRix.NetWork;
 using ZensaRix.Time;
 using ZensaRix.Db;
 using ZensaRix.Util;
-using Welvavex.Logic.Res;
 using Welvavex.Logic.Scene;
 using Welvavex.Logic.Role.CoDef;
 using Logger = ZensaRix.Util.Logger;

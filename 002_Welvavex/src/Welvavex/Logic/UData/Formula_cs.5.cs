@@ -2,11 +2,7 @@ using System.Collections.Generic;
 using System;
 using ZensaRix.Db;
 using ZensaRix.MLan;
-using ZensaRix.Timeline;
 using ZensaRix.Util;
-using Welvavex.Logic.Battle;
-using Welvavex.Logic.Battle.BSSkill;
-using XLua;
 using ZensaRix;
 using Welvavex.Logic.Role.CoDef;
 

@@ -1,15 +1,11 @@
 using ZensaRix.Db;
 using ZensaRix.NetWork;
 using ZensaRix.Util;
-using ZensaRix.ID;
 using Welvavex.Logic.PlayerPackage;
 using System.Collections.Generic;
 using System.Reflection;
 using System;
 using ZensaRix.UI;
-using Welvavex.Logic.Item;
-using Welvavex.Logic.Mission;
-using Welvavex.Logic.Map;
 namespace Welvavex.Logic.UData
 {
 	public partial class Formula_cs

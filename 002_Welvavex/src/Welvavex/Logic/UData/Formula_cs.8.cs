@@ -5,7 +5,6 @@ using ZensaRix.Util;
 using ZensaRix.NetWork;
 using ZensaRix.Db;
 using ZensaRix.Time;
-using Welvavex.Logic.Net.Work;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.Scene;
 using Welvavex.Logic.Role;
@@ -82,27 +81,27 @@ namespace Welvavex.Logic.UData
         }
 
         //通过数据的类型和星级的到数据的Extend（消耗的魂值等信息）
-        public static Base.Db.skill_active_info_data_Extend GetSkillActiveInfoData_Extend(RoleData rd, Base.Db.skill_info.skill_info_data aSkillData)
+        public static ZensaRix.Db.skill_active_info_data_Extend GetSkillActiveInfoData_Extend(RoleData rd, ZensaRix.Db.skill_info.skill_info_data aSkillData)
         {
             // Despite the name, this uses the card's level as the star passed to the lookup.
             int star = rd.cardListData.level;
 
-            Base.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
+            ZensaRix.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
             return t;
         }
 
         //通过数据的类型和星级的到数据的Extend（消耗的魂值等信息）
-        public static Base.Db.skill_active_info_data_Extend GetSkillActiveInfoData_Extend_Team(Base.Db.skill_info.skill_info_data aSkillData)
+        public static ZensaRix.Db.skill_active_info_data_Extend GetSkillActiveInfoData_Extend_Team(ZensaRix.Db.skill_info.skill_info_data aSkillData)
         {
             // Team skills always use the star-1 row.
             int star = 1;
 
-            Base.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
+            ZensaRix.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
             return t;
         }
 
         //通过数据的类型和星级的到数据的Extend（消耗的魂值等信息）
-        public static Base.Db.skill_active_info_data_Extend GetSkillActiveInfoData_ExtendNext(RoleData rd, Base.Db.skill_info.skill_info_data aSkillData)
+        public static ZensaRix.Db.skill_active_info_data_Extend GetSkillActiveInfoData_ExtendNext(RoleData rd, ZensaRix.Db.skill_info.skill_info_data aSkillData)
         {
             // The star is raised on the caller's RoleData in place so the property-up calculation
             // sees the next star, then put back below; a throw in between leaves the star raised.
@@ -118,7 +117,7 @@ namespace Welvavex.Logic.UData
             // Restores the original star; the returned skill data still uses the raised star.
             rd.cardListData.star = star - 1;
 
-            Base.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
+            ZensaRix.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
 
             return t;
         }
@@ -134,7 +133,7 @@ namespace Welvavex.Logic.UData
         {
             amount = 0; moneyType = EMoneyType.eNone;
             int refreshTimes = stageData.pvpStageListData.refresh_times;
-            var spendList = Base.Db.spend_info.GetDataByQuery(
+            var spendList = ZensaRix.Db.spend_info.GetDataByQuery(
                 new string[] { "type", "obj" },
                 new string[] { "=", "=" },
                 new string[] { ((int)ESpendSysType.ePvpMap).ToString(), (refreshTimes + 1).ToString() });
@@ -264,7 +263,7 @@ namespace Welvavex.Logic.UData
             ELogicErrorCode succeed =  GetPvpStageOutcome(stageData, out outcome, out moneyType);
             if (succeed != ELogicErrorCode.eSucceed) return succeed;
             // The ratios come from the single mine_config_info row with id 1.
-            var configData = Base.Db.mine_config_info.GetDataById(1);
+            var configData = ZensaRix.Db.mine_config_info.GetDataById(1);
             if (configData == null) { Logger.Assert(false, "error! mine_config_info no data found!"); return ELogicErrorCode.eDataError; }
             int outcomeRatio = 0;
             switch (moneyType)
@@ -440,7 +439,7 @@ namespace Welvavex.Logic.UData
             else if (sh == EShowHand.eRoyal_flush_spade)
                 id = (int)EPassiveSkill.eSpadeFlushAct3;
             else
-                Base.Util.Logger.Assert(false, "error! unknown EShowHand[" + sh + "]");
+                ZensaRix.Util.Logger.Assert(false, "error! unknown EShowHand[" + sh + "]");
             return id;
         }
 
@@ -466,8 +465,8 @@ namespace Welvavex.Logic.UData
             float f = 10000.0f;
             int num = 1;
 
-            Base.Db.skill_info.skill_info_data skillData = null;
-            Base.Db.skill_info.skill_info_data skillInfo = null;
+            ZensaRix.Db.skill_info.skill_info_data skillData = null;
+            ZensaRix.Db.skill_info.skill_info_data skillInfo = null;
             for (int i = 0, iMax = skillIds.Length; i < iMax; i++)
             {
                 skillData = GetSkillInfoByID(skillIds[i]);
@@ -500,7 +499,7 @@ namespace Welvavex.Logic.UData
         /// <param name="proIn">card_list</param>
         /// <param name="pro">输出属性</param>
         /// <param name="skillData">技能参数表</param>
-        public static void GetSkillPro(card_list.card_list_data baseData, ref float[] pro, Base.Db.skill_info.skill_info_data skillData)
+        public static void GetSkillPro(card_list.card_list_data baseData, ref float[] pro, ZensaRix.Db.skill_info.skill_info_data skillData)
         {
             if (pro == null)
             {
@@ -508,7 +507,7 @@ namespace Welvavex.Logic.UData
                 pro = new float[5];//依次 为血 物攻 法攻 物防 法防
             }
 
-            Base.Db.skill_active_info_data_Extend skillActivedata = GetActiveSkillByDataAndStar(skillData, baseData.star);
+            ZensaRix.Db.skill_active_info_data_Extend skillActivedata = GetActiveSkillByDataAndStar(skillData, baseData.star);
             float DPSFactor = 1;//传过来的数字
             pro[0] = baseData.hp * skillActivedata.hp_enhance * DPSFactor;
             pro[1] = baseData.ph_atk * skillActivedata.ph_atk_enhance * DPSFactor;
@@ -533,7 +532,7 @@ namespace Welvavex.Logic.UData
                     pre = "gold";
                     break;
                 default:
-                    Base.Util.Logger.Assert(false, " boxType:" + eBoxType.ToString() + " not found! ");
+                    ZensaRix.Util.Logger.Assert(false, " boxType:" + eBoxType.ToString() + " not found! ");
                     break;
             }
             return pre;
@@ -726,16 +725,16 @@ namespace Welvavex.Logic.UData
             return t;
         }
 
-        public static Base.Db.stage_activity_info.stage_activity_info_data GetStageActivityInfo_Static(int id)
+        public static ZensaRix.Db.stage_activity_info.stage_activity_info_data GetStageActivityInfo_Static(int id)
         {
-            Base.Db.stage_activity_info.stage_activity_info_data data = Base.Db.stage_activity_info.GetDataById(id);
+            ZensaRix.Db.stage_activity_info.stage_activity_info_data data = ZensaRix.Db.stage_activity_info.GetDataById(id);
             Logger.Assert(null != data, "Not found stage_activity_info_data for id :" + id);
             return data;
         }
 
-        public static Base.Db.stage_activity_info.stage_activity_info_data GetWorldBossInfoByWeekDay(string weekDay)
+        public static ZensaRix.Db.stage_activity_info.stage_activity_info_data GetWorldBossInfoByWeekDay(string weekDay)
         {
-            var data = Base.Db.stage_activity_info.GetDataByQuery(
+            var data = ZensaRix.Db.stage_activity_info.GetDataByQuery(
                 new string[] { "activity_id", weekDay }, new string[] { "=", "=" }, new string[] { "6", "1" });
             return data[0];
         }
@@ -745,7 +744,7 @@ namespace Welvavex.Logic.UData
             return tve_stage_info.GetDataById(stageId);
         }
 
-        public static List<Base.Db.pve_form_info.pve_form_info_data> GetPveListByTveFormId(int formId)
+        public static List<ZensaRix.Db.pve_form_info.pve_form_info_data> GetPveListByTveFormId(int formId)
         {
             List<tve_form_info.tve_form_info_data> tveFormList = GetTveFormInfoById(formId);
 

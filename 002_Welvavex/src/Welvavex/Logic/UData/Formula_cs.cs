@@ -6,14 +6,8 @@ using SimpleJson;
 using ZensaRix.Util;
 using Welvavex.Logic.UData;
 using ZensaRix.NetWork;
-using ZensaRix.Http;
-using Welvavex.Run.Battle;
 using ZensaRix.Db;
-using ZensaRix.Sharp;
-using ZensaRix.Http.GotyeGameService;
-using Welvavex.Run.BT;
 using Welvavex.Logic.Role.CoDef;
-using ZensaRix.Record;
 using Logger = ZensaRix.Util.Logger;
 
 namespace Welvavex.Logic.UData

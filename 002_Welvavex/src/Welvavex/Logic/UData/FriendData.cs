@@ -1,4 +1,4 @@
-using ZensaRix.Db.friend_list;
+using static ZensaRix.Db.friend_list;
 
 namespace Welvavex.Logic.UData
 {

@@ -19,11 +19,11 @@ namespace Welvavex.Logic.UData
 {
     public class LocalUserData
     {
-        public Base.NetWork.entryInfo currEntryInfo = null;
+        public ZensaRix.NetWork.entryInfo currEntryInfo = null;
         public string clientIdPush = string.Empty;
 
         public int diamondCost { get; set; }
-        public Base.NetWork.gameConfig currGameConfig = null;
+        public ZensaRix.NetWork.gameConfig currGameConfig = null;
 
         public const int DayWipeId = 30;                       // 每天重置ID
         public const int USER_FORM_COUNT = 2;
@@ -47,9 +47,9 @@ namespace Welvavex.Logic.UData
         private static LocalUserData instance = null;
 
         #region IOS 内购
-        public Base.NetWork.purchaseInfo PurChaseInfo { get; set; }
+        public ZensaRix.NetWork.purchaseInfo PurChaseInfo { get; set; }
         public string PurchaseMessage = string.Empty;
-        public void UpdataPurchaseInfo(Base.NetWork.purchaseInfo info)
+        public void UpdataPurchaseInfo(ZensaRix.NetWork.purchaseInfo info)
         {
             if (null != info)
             {
@@ -95,8 +95,8 @@ namespace Welvavex.Logic.UData
             }
         }
 
-        private Base.NetWork.activationAward _actAward = new Base.NetWork.activationAward();
-        public Base.NetWork.activationAward actAward
+        private ZensaRix.NetWork.activationAward _actAward = new ZensaRix.NetWork.activationAward();
+        public ZensaRix.NetWork.activationAward actAward
         {
             get
             {
@@ -149,11 +149,11 @@ namespace Welvavex.Logic.UData
         	missions.Clear();
         	missionsDic.Clear();
         }
-        public void AddMission(List<Base.NetWork.playerMission> datas)
+        public void AddMission(List<ZensaRix.NetWork.playerMission> datas)
         {
             for (int i = 0,maxi = datas.Count; i < maxi; ++i)
             {
-                Base.NetWork.playerMission mission = datas[i];
+                ZensaRix.NetWork.playerMission mission = datas[i];
                 // Ids already held are skipped, so resending a mission does not refresh it. Call
                 // ClearMission first to replace the set.
                 if (missionsDic.ContainsKey(mission.id))
@@ -185,11 +185,11 @@ namespace Welvavex.Logic.UData
             dailyMissions.Clear();
             dailyMissionsDic.Clear();
         }
-        public void AddDailyMission(List<Base.NetWork.playerMission> datas)
+        public void AddDailyMission(List<ZensaRix.NetWork.playerMission> datas)
         {
             for (int i = 0, maxi = datas.Count; i < maxi; ++i)
             {
-                Base.NetWork.playerMission mission = datas[i];
+                ZensaRix.NetWork.playerMission mission = datas[i];
                 // Same rules as AddMission: duplicates are skipped and ids missing from the daily
                 // table are dropped, which keeps the list and the dictionary in step.
                 if (dailyMissionsDic.ContainsKey(mission.id))
@@ -214,8 +214,8 @@ namespace Welvavex.Logic.UData
         }
 
         public int gem_gacha_first = 1;
-        public Base.NetWork.gachaBox gacha_box = new Base.NetWork.gachaBox();
-        public void UpdateGachaBox(Base.NetWork.gachaBox gb)
+        public ZensaRix.NetWork.gachaBox gacha_box = new ZensaRix.NetWork.gachaBox();
+        public void UpdateGachaBox(ZensaRix.NetWork.gachaBox gb)
         {
             // A null box leaves the current hot slots unchanged and raises no event.
             if (null == gb)
@@ -230,31 +230,31 @@ namespace Welvavex.Logic.UData
             IBuferfEventFactory.GetInstance().SendEvent_WithFilter(guie);
         }
 
-        public List<Base.NetWork.itemInfo> items = new List<Base.NetWork.itemInfo>();
-        public void AddItems(List<Base.NetWork.itemInfo> _items)
+        public List<ZensaRix.NetWork.itemInfo> items = new List<ZensaRix.NetWork.itemInfo>();
+        public void AddItems(List<ZensaRix.NetWork.itemInfo> _items)
         {
             // Replaces the whole item list with the given one; it does not merge.
             items.Clear();
-            foreach (Base.NetWork.itemInfo ar in _items)
+            foreach (ZensaRix.NetWork.itemInfo ar in _items)
             {
                 items.Add(ar);
             }
         }
-        private List<Base.NetWork.itemInfo> propAward = new List<Base.NetWork.itemInfo>();
-        public List<Base.NetWork.itemInfo> PropAward
+        private List<ZensaRix.NetWork.itemInfo> propAward = new List<ZensaRix.NetWork.itemInfo>();
+        public List<ZensaRix.NetWork.itemInfo> PropAward
         {
             get { return propAward; }
             set { propAward = value; }
         }
 
-        public void UpdataPropAward(List<Base.NetWork.itemInfo> award)
+        public void UpdataPropAward(List<ZensaRix.NetWork.itemInfo> award)
         {
             // The award list is rebuilt from copies holding only id and count, so later changes to
             // the incoming objects do not reach it.
             propAward.Clear();
             for (int i = 0, maxi = award.Count; i < maxi; ++i)
             {
-                Base.NetWork.itemInfo item = new ZensaRix.NetWork.itemInfo();
+                ZensaRix.NetWork.itemInfo item = new ZensaRix.NetWork.itemInfo();
                 item.item_id = award[i].item_id;
                 item.num = award[i].num;
                 PropAward.Add(item);
@@ -272,7 +272,7 @@ namespace Welvavex.Logic.UData
         }
 
         public GoodData good = new GoodData();
-        public void UpdateShopStatus(Base.NetWork.shopStatus ss)
+        public void UpdateShopStatus(ZensaRix.NetWork.shopStatus ss)
         {
             good.gold_price = ss.gold_price;
             good.gold_quantity = ss.gold_quantity;
@@ -288,14 +288,14 @@ namespace Welvavex.Logic.UData
         {
             armyCardDatasDic.Clear();
         }
-        public void AddArmyData(List<Base.NetWork.playerArmyCard> datas)
+        public void AddArmyData(List<ZensaRix.NetWork.playerArmyCard> datas)
         {
             for (int i = 0, maxi = datas.Count; i < maxi; ++i)
             {
                 AddArmyData(datas[i]);
             }
         }
-        public void AddArmyData(Base.NetWork.playerArmyCard pc)
+        public void AddArmyData(ZensaRix.NetWork.playerArmyCard pc)
         {
             // Army cards are upserted by id. For a known id the count is overwritten, not added
             // to.
@@ -348,15 +348,15 @@ namespace Welvavex.Logic.UData
 
         #region Arena===================================================
         public arenaHighHistory m_arenaHistory = new arenaHighHistory();
-        public Base.NetWork.arenaRank m_arenaRank = new Base.NetWork.arenaRank();
+        public ZensaRix.NetWork.arenaRank m_arenaRank = new ZensaRix.NetWork.arenaRank();
         public int nextRefresh = 0;
 
         public ArenaTime m_arenaRankTime = new ArenaTime();
-        private Base.NetWork.playerPvpCount _pvpRemainCount = new Base.NetWork.playerPvpCount();
+        private ZensaRix.NetWork.playerPvpCount _pvpRemainCount = new ZensaRix.NetWork.playerPvpCount();
         #endregion  Arena
 
         public Dictionary<int, List<PveFormInfoData>> pveFormDatasDic = new Dictionary<int, List<PveFormInfoData>>();
-        public Dictionary<int, Base.Db.all_cards_info.all_cards_info_data> cardGet_CardId = new Dictionary<int, Base.Db.all_cards_info.all_cards_info_data>();
+        public Dictionary<int, ZensaRix.Db.all_cards_info.all_cards_info_data> cardGet_CardId = new Dictionary<int, ZensaRix.Db.all_cards_info.all_cards_info_data>();
         /// <summary>
         /// A SortedList, so keys run in ascending stage id; GetLastPveStageID depends on that
         /// order.
@@ -377,7 +377,7 @@ namespace Welvavex.Logic.UData
 
         public List<Mail> mails = new List<Mail>();
 
-        public Base.Db.user_list.user_list_data userListData = new Base.Db.user_list.user_list_data();        // current user
+        public ZensaRix.Db.user_list.user_list_data userListData = new ZensaRix.Db.user_list.user_list_data();        // current user
 
         public string playerId = string.Empty;
 
@@ -390,10 +390,10 @@ namespace Welvavex.Logic.UData
         public List<ChallengeRecordData> arenaRecorlist = new List<ChallengeRecordData>();
         public arenaHistory recor = new arenaHistory();
         public Dictionary<int, Dictionary<int, ArenaShopData>> arenshop = new Dictionary<int, Dictionary<int, ArenaShopData>>();
-        public List<Base.NetWork.cellMap> ShopRefreshPrice = new List<ZensaRix.NetWork.cellMap>();
+        public List<ZensaRix.NetWork.cellMap> ShopRefreshPrice = new List<ZensaRix.NetWork.cellMap>();
         public RobArena robArena = new RobArena();
 
-        public Base.NetWork.playerArenaRank rankInfo = new Base.NetWork.playerArenaRank();
+        public ZensaRix.NetWork.playerArenaRank rankInfo = new ZensaRix.NetWork.playerArenaRank();
         public SortedList<int, ArenaListRe> arenalist = new SortedList<int, ArenaListRe>();
         public List<ArenaListRe> ranklist = new List<ArenaListRe>();
         public RobTarget Roblist = new RobTarget();
@@ -534,7 +534,7 @@ namespace Welvavex.Logic.UData
         {
             dailyGiftList.Clear();
         }
-        public void UpdateSignData(Base.NetWork.playerSign ps)
+        public void UpdateSignData(ZensaRix.NetWork.playerSign ps)
         {
             if (null == ps)
             {
@@ -547,7 +547,7 @@ namespace Welvavex.Logic.UData
         /// <summary>
         /// 每日重置数据
         /// </summary>
-        public void DateChangeUpdate(Base.NetWork.playerSign ps)
+        public void DateChangeUpdate(ZensaRix.NetWork.playerSign ps)
         {
             // Daily reset zeroes the PvE attempt counts in both stage containers and the PvP
             // refresh counts. Stars and other progress are left as they are.
@@ -846,7 +846,7 @@ namespace Welvavex.Logic.UData
         {
             for (int i = 0, maxi = skillDatas.Count; i < maxi; i++)
             {
-                Base.NetWork.playerSkill item = skillDatas[i];
+                ZensaRix.NetWork.playerSkill item = skillDatas[i];
                 skill_list.skill_list_data skillData = new skill_list.skill_list_data();
                 skillData.active = item.active;
                 skillData.skill_type = item.skill_type;
@@ -951,7 +951,7 @@ namespace Welvavex.Logic.UData
         private GameActData mGameActInstance;
         #region pvp-----------------
 
-        public Base.NetWork.playerPvpCount pvpRemainCount
+        public ZensaRix.NetWork.playerPvpCount pvpRemainCount
         {
             get { return _pvpRemainCount; }
             set { _pvpRemainCount = value; }
@@ -1054,7 +1054,7 @@ namespace Welvavex.Logic.UData
                 // Stages the player has not opened return a fresh object with table info only and
                 // null progress data, never null itself.
                 ret = new StageListData();
-                ret.stageInfoData = Base.Db.stage_info.GetDataById(id);
+                ret.stageInfoData = ZensaRix.Db.stage_info.GetDataById(id);
                 ret.pveStageListData = null;
                 ret.pvpStageListData = null;
             }
@@ -1071,7 +1071,7 @@ namespace Welvavex.Logic.UData
         {
             for (int i = 0, maxi = pveStageData.Count; i < maxi; ++i)
             {
-                Base.NetWork.playerPveStage player = pveStageData[i];
+                ZensaRix.NetWork.playerPveStage player = pveStageData[i];
                 AddPveStage(player.id, Formula_cs.GetStageMapID(player.id), player.stars, player.times, player.end2, player.reset, player.resetCost);
             }
         }
@@ -1183,7 +1183,7 @@ namespace Welvavex.Logic.UData
             if (myPvpStageDict.ContainsKey(srcData.id))
             {
                 myPvpStageDict[srcData.id].pvpStageListData = data;
-                myPvpStageDict[srcData.id].outcomeStartTime = (int)Base.Time.Clock.GetInstance().GetRealtimeSinceStartup();
+                myPvpStageDict[srcData.id].outcomeStartTime = (int)ZensaRix.Time.Clock.GetInstance().GetRealtimeSinceStartup();
             }
             else
             {
@@ -1191,13 +1191,13 @@ namespace Welvavex.Logic.UData
                 stage.stageInfoData = Formula_cs.GetPveStageInfoDataByID(data.stage_id);
                 stage.pveStageListData = null;
                 stage.pvpStageListData = data;
-                stage.outcomeStartTime = (int)Base.Time.Clock.GetInstance().GetRealtimeSinceStartup();
+                stage.outcomeStartTime = (int)ZensaRix.Time.Clock.GetInstance().GetRealtimeSinceStartup();
                 AddPvpStage(stage);
 
                 //第一次添加时（恢复体力） ，  添加定时刷新
                 int timerOut = 0;
                 // The timer id is not kept, so this code never stops the timer.
-                Base.Time.TimerFactory.GetInstance().CreateAndStart(1000 * 60, () =>
+                ZensaRix.Time.TimerFactory.GetInstance().CreateAndStart(1000 * 60, () =>
                 {
                     IEventFactory.GetInstance().SendEvent(new Logic.Util.Event_PvpOutcomePeriod());
                 },
@@ -1319,13 +1319,13 @@ namespace Welvavex.Logic.UData
         }
         public bool hasLevelUp = false;
         public int heros_exp = 0;
-        public void NetUpdate_PlayerInfo(Base.NetWork.playerInfo info)
+        public void NetUpdate_PlayerInfo(ZensaRix.NetWork.playerInfo info)
         {
             userListData.user_name = info.player_name;
             userListData.self_status = info.self_status;
             userListData.show_card_id = info.show_id;
         }
-        public void NetUpdata_Meta(Base.NetWork.playerMeta meta, bool levelup_event = true)
+        public void NetUpdata_Meta(ZensaRix.NetWork.playerMeta meta, bool levelup_event = true)
         {
             if (null == userListData)
             {
@@ -1408,7 +1408,7 @@ namespace Welvavex.Logic.UData
         {
             return LAST_CARD_ID;
         }
-        public void NetUpdata_Card(Base.NetWork.playerCard card)
+        public void NetUpdata_Card(ZensaRix.NetWork.playerCard card)
         {
 
             // LAST_CARD_ID follows the most recent card message, whether it was an update or an
@@ -1476,7 +1476,7 @@ namespace Welvavex.Logic.UData
             dropInfodata.diff = diff;
         }
 
-        public void NetUpdata_PveStage(Base.NetWork.playerPveStage data)
+        public void NetUpdata_PveStage(ZensaRix.NetWork.playerPveStage data)
         {
             if (null == data)
             { return; }
@@ -1602,9 +1602,9 @@ namespace Welvavex.Logic.UData
             ClearCurUserInfo();
         }
 
-        public void AddRoleData(List<Base.NetWork.playerCard> datas)
+        public void AddRoleData(List<ZensaRix.NetWork.playerCard> datas)
         {
-            Base.NetWork.playerCard item = null;
+            ZensaRix.NetWork.playerCard item = null;
             card_list.card_list_data data = null;
             for (int i = 0, maxi = datas.Count; i < maxi; i++)
             {
@@ -1664,7 +1664,7 @@ namespace Welvavex.Logic.UData
             //创建新装备
             GetInstance().mPlayerPackageData.CreateEquipmentPackage(data.cardListData.id);
         }
-        public void RefArenaRecor(List<Base.NetWork.arenaHistory> recorData)
+        public void RefArenaRecor(List<ZensaRix.NetWork.arenaHistory> recorData)
         {
             arenaRecorlist.Clear();
             for (int i = 0; i < recorData.Count; i++)
@@ -1754,14 +1754,14 @@ namespace Welvavex.Logic.UData
                 }
             }
         }
-        public void RefRobArenaTarget(List<Base.NetWork.playerForm> pform, List<Base.NetWork.playerCard> pcard, ZensaRix.NetWork.playerBuilding pbuilding, List<Base.NetWork.formInfo> pnpcinfo)
+        public void RefRobArenaTarget(List<ZensaRix.NetWork.playerForm> pform, List<ZensaRix.NetWork.playerCard> pcard, ZensaRix.NetWork.playerBuilding pbuilding, List<ZensaRix.NetWork.formInfo> pnpcinfo)
         {
             robArena.form = pform;
             robArena.card = pcard;
             robArena.building = pbuilding;
             robArena.npcinfo = pnpcinfo;
         }
-        public void SetRankInfo(Base.NetWork.playerArenaRank par)
+        public void SetRankInfo(ZensaRix.NetWork.playerArenaRank par)
         {
             List<ZensaRix.NetWork.playerCard> ret = new List<ZensaRix.NetWork.playerCard>();
             // Keeps only the cards used by the formation, in formation order. A card in two slots
@@ -1781,7 +1781,7 @@ namespace Welvavex.Logic.UData
             rankInfo.cards = ret;
         }
 
-        public void RefreshArenaList(List<Base.NetWork.playerArenaRank> listData, int j)
+        public void RefreshArenaList(List<ZensaRix.NetWork.playerArenaRank> listData, int j)
         {
             // j == 1 rebuilds arenalist keyed by rank; any other value rebuilds ranklist in server
             // order.
@@ -1832,11 +1832,11 @@ namespace Welvavex.Logic.UData
             }
 
         }
-        public void RefRobArenaList(List<Base.NetWork.playerShowInfo> listData, List<int> successChance)
+        public void RefRobArenaList(List<ZensaRix.NetWork.playerShowInfo> listData, List<int> successChance)
         {
             if (null == Roblist.show)
             {
-                Roblist.show = new List<Base.NetWork.playerShowInfo>();
+                Roblist.show = new List<ZensaRix.NetWork.playerShowInfo>();
             }
             Roblist.show.Clear();
             Roblist.success = successChance;//successChance数组   序号从0开始，数为玩家序号 +1  如果为0   纯属个人  客户端数据处理而已
@@ -1868,14 +1868,14 @@ namespace Welvavex.Logic.UData
                 }
             }
         }
-        public void AddRuneListData(Base.NetWork.playerRune data, bool append = true)
+        public void AddRuneListData(ZensaRix.NetWork.playerRune data, bool append = true)
         {
             rune_list.rune_list_data newData = new rune_list.rune_list_data();
             newData.id = data.id;
             newData.num = data.num;
             AddRuneListData(newData, append);
         }
-        public void AddRuneListData(List<Base.NetWork.playerRune> datas)
+        public void AddRuneListData(List<ZensaRix.NetWork.playerRune> datas)
         {
             for (int i = 0, maxi = datas.Count; i < maxi; i++)
             {
@@ -1908,7 +1908,7 @@ namespace Welvavex.Logic.UData
         public void AddBuildingData(building_list.building_list_data data)
         {
         }
-        public void AddBuildingData(Base.NetWork.playerBuilding pb)
+        public void AddBuildingData(ZensaRix.NetWork.playerBuilding pb)
         {
 
             building_list.building_list_data data = new building_list.building_list_data();
@@ -2031,7 +2031,7 @@ namespace Welvavex.Logic.UData
             Logger.LogWarning("Building.push.leve :" + data.level);
         }
 
-        public void NetUpdatePlayerForm(List<Base.NetWork.playerForm> datas)
+        public void NetUpdatePlayerForm(List<ZensaRix.NetWork.playerForm> datas)
         {
             foreach (var data in datas)
             {
@@ -2059,7 +2059,7 @@ namespace Welvavex.Logic.UData
             }
         }
         private GameNoticeData gameNoticeData = null;
-        public void NetUpdateSysNotice(List<Base.NetWork.notice> listNotice)
+        public void NetUpdateSysNotice(List<ZensaRix.NetWork.notice> listNotice)
         {
             if (null == gameNoticeData)
             {
@@ -2391,10 +2391,10 @@ namespace Welvavex.Logic.UData
 
         public void SetDefaultLegionPos()
         {
-            List<ZensaRix.Db.ini_form_info.ini_form_info_data> datas = Base.Db.ini_form_info.GetDataByQuery(new string[] { "level_id" }, new string[] { "=" }, new string[] { "0" });
+            List<ZensaRix.Db.ini_form_info.ini_form_info_data> datas = ZensaRix.Db.ini_form_info.GetDataByQuery(new string[] { "level_id" }, new string[] { "=" }, new string[] { "0" });
             if (null == datas)
             {
-                Base.Util.Logger.Assert(null != datas, this.GetType().ToString() + " ini_form_info is null!!!");
+                ZensaRix.Util.Logger.Assert(null != datas, this.GetType().ToString() + " ini_form_info is null!!!");
                 return;
             }
             FormationCommonDef.defaultLegion_HeroPos.Clear();

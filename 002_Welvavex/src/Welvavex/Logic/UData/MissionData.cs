@@ -1,5 +1,5 @@
-using ZensaRix.Db.daily_reward_info;
-using ZensaRix.Db.quest_info;
+using static ZensaRix.Db.daily_reward_info;
+using static ZensaRix.Db.quest_info;
 using ZensaRix.NetWork;
 
 namespace Welvavex.Logic.UData

@@ -1,7 +1,7 @@
-using ZensaRix.Db.role_info;
-using ZensaRix.Db.role_level_info;
-using ZensaRix.Db.pvp_card_list;
-using ZensaRix.Db.pvp_building_list;
+using static ZensaRix.Db.role_info;
+using static ZensaRix.Db.role_level_info;
+using static ZensaRix.Db.pvp_card_list;
+using static ZensaRix.Db.pvp_building_list;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,4 +1,3 @@
-using ZensaRix.Db.system_value;
 using ZensaRix.Event;
 using ZensaRix.Time;
 using Welvavex.Logic.UI.Frame;
@@ -22,7 +21,7 @@ namespace Welvavex.Logic.UData
 		public int free_count_now;
 		public float duration_now;
 		
-		public Base.Util.Void_Void  timeCb;
+		public ZensaRix.Util.Void_Void  timeCb;
 		
 		
 		

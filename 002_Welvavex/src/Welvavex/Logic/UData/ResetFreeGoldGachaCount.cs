@@ -1,4 +1,3 @@
-using ZensaRix.Db.system_value;
 using ZensaRix.Event;
 using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.Util;

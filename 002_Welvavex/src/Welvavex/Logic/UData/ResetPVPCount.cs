@@ -1,4 +1,4 @@
-using ZensaRix.Db.mine_config_info;
+using static ZensaRix.Db.mine_config_info;
 using ZensaRix.Time;
 using ZensaRix.Util;
 using System.Collections.Generic;
@@ -24,7 +24,7 @@ namespace Welvavex.Logic.UData
 		public int pvpCountMax;
 		public int pvpCountSeconds;
 
-		public Base.Util.Void_Void timeCb;
+		public ZensaRix.Util.Void_Void timeCb;
 		
 		int time_id = - 1;
 		
@@ -48,7 +48,7 @@ namespace Welvavex.Logic.UData
 		/// </summary>
 		public void Init()
 		{
-			ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(Base.Event.EventType.event_updatePvpUserRemainCount, OnUpdate);
+			ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(ZensaRix.Event.EventType.event_updatePvpUserRemainCount, OnUpdate);
 			
 			mineData = Formula_cs.GetMineData();
 			if (mineData == null)
@@ -82,7 +82,7 @@ namespace Welvavex.Logic.UData
 		
 		public void ShutDown()
 		{
-			ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(Base.Event.EventType.event_updatePvpUserRemainCount, OnUpdate);
+			ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(ZensaRix.Event.EventType.event_updatePvpUserRemainCount, OnUpdate);
 			
 			StopTime();
 			mineData = null;
@@ -98,7 +98,7 @@ namespace Welvavex.Logic.UData
 		/// Takes the latest count from LocalUserData and restarts the timer with the new remaining
 		/// time.
 		/// </summary>
-		public  void OnUpdate(Base.Event.EventDataBase data)
+		public  void OnUpdate(ZensaRix.Event.EventDataBase data)
 		{
 			pvpCountNow = LocalUserData.GetInstance().pvpRemainCount.count;
 			countSeconds = LocalUserData.GetInstance().pvpRemainCount.countSeconds;

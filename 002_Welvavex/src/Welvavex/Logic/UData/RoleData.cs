@@ -1,6 +1,6 @@
-using ZensaRix.Db.card_info;
-using ZensaRix.Db.role_info;
-using ZensaRix.Db.role_level_info;
+using static ZensaRix.Db.card_info;
+using static ZensaRix.Db.role_info;
+using static ZensaRix.Db.role_level_info;
 
 namespace Welvavex.Logic.UData
 {

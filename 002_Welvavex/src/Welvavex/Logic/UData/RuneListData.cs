@@ -1,5 +1,5 @@
-using ZensaRix.Db.rune_info;
-using ZensaRix.Db.rune_list;
+using static ZensaRix.Db.rune_info;
+using static ZensaRix.Db.rune_list;
 
 namespace Welvavex.Logic.UData
 {

@@ -1,4 +1,4 @@
-using ZensaRix.Db.skill_list;
+using static ZensaRix.Db.skill_list;
 using System.Collections.Generic;
 
 namespace Welvavex.Logic.UData

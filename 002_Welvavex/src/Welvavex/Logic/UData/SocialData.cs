@@ -7,7 +7,6 @@ using SimpleJson;
 using Welvavex.Logic.UI.Frame;
 using ZensaRix.Db;
 using ZensaRix.MLan;
-using Welvavex.Logic.UResource;
 
 namespace Welvavex.Logic.UData
 {

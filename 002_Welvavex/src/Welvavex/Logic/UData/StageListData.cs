@@ -1,4 +1,4 @@
-using ZensaRix.Db.stage_info;
+using static ZensaRix.Db.stage_info;
 using ZensaRix.Time;
 
 namespace Welvavex.Logic.UData

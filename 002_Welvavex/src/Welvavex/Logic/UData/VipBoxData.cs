@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ZensaRix.Db;
 using ZensaRix.MLan;
 using ZensaRix.Util;
-using Welvavex.Logic.UResource;
 
 using ZensaRix.NetWork;
 using Welvavex.Logic.UI.Frame;

@@ -1,7 +1,6 @@
 using ZensaRix.MLan;
 using ZensaRix.NetWork;
 using ZensaRix.Db;
-using Welvavex.Logic.UResource;
 
 namespace Welvavex.Logic.UData
 {

@@ -6,14 +6,11 @@ using ZensaRix.Res;
 using ZensaRix.Db;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Mgr;
-using Welvavex.Logic.Item;
 using System;
 using ZensaRix.UI;
 using Welvavex.Logic.UI;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.UI.Widgets;
 using Welvavex.Logic.Util;
-using Welvavex.Game.Data;
 
 namespace Welvavex.Logic.UData
 {

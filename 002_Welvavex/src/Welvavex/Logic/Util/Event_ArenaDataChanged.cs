@@ -1,5 +1,4 @@
 using ZensaRix.Event;
-using LCMD;
 using System;
 
 namespace Welvavex.Logic.Util

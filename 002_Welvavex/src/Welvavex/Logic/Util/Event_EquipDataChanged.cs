@@ -1,5 +1,4 @@
 using ZensaRix.Event;
-using LCMD;
 
 namespace Welvavex.Logic.Util
 {

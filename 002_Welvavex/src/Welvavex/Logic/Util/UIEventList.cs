@@ -101,7 +101,7 @@ namespace Welvavex.Logic.Util
 		public const int EVENT_ID = IEventMain.LogicBegin + 93; 
 
         public Welvavex.Logic.CoDef.EPlayerSide winSide;
-        public Base.Db.skill_passive_info.skill_passive_info_data proPro;
+        public ZensaRix.Db.skill_passive_info.skill_passive_info_data proPro;
 		public Event_CardFightEnd()
 			: base(EVENT_ID)
 		{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZensaRix.Util;
-using Welvavex.Logic.NetUtil.Chkr;
 
 namespace ZensaRix.NetWork.Impl
 {

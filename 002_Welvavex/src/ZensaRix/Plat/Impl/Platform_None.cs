@@ -2,7 +2,6 @@ using ZensaRix.Event;
 using ZensaRix.NetWork;
 using ZensaRix.Plat;
 using ZensaRix.Util;
-using Welvavex.Logic.Table;
 using System.Collections.Generic;
 
 namespace ZensaRix.Plat.Impl

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using ZensaRix.Util;
 using ZensaRix.Time;
-using ZensaRix.Res.Define;
 
 namespace ZensaRix.Res.Imple
 {

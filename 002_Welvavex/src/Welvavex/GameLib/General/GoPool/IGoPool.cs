@@ -1,6 +1,5 @@
 using UnityEngine;
 using Welvavex.GameLib;
-using Welvavex.GameLib.Core;
 
 namespace Welvavex.GameLib.General.GoPool
 {

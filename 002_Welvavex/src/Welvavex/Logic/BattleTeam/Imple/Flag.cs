@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ZensaRix.Func;
-using ZensaRix.Reflect;
 using ZensaRix.Util;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role;

@@ -8,16 +8,12 @@ using System.Collections.Generic;
 using Welvavex.Logic.Player;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Skill;
-using Welvavex.Logic.Global.AIData;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.Formation.Mgr;
-using Welvavex.Resource.Mgr;
-using Welvavex.Logic.Role.Mgr;
 using Welvavex.Logic.Formation;
 using Welvavex.Logic.BattleTeam.BattleAssist;
 using ZensaRix.Time;
-using Welvavex.Logic.Role.Imple.Actor;
 using Welvavex.Logic.Role.CoDef;
 using Logger = ZensaRix.Util.Logger;
 

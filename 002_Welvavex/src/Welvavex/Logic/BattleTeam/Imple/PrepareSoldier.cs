@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Welvavex.Logic.Role.Imple;
 using ZensaRix.Util;
-using Welvavex.Logic.Map.Imple;
-using Welvavex.Logic.Map;
 using Welvavex.Logic.CoDef;
 using ZensaRix.Time;
 

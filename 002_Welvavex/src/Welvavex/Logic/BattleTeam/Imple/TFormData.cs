@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Welvavex.Logic.Gameplay;
 
 namespace Welvavex.Logic.BattleTeam.Imple
 {

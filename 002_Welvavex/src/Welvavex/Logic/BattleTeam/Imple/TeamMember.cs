@@ -1,7 +1,5 @@
 using UnityEngine;
-using Welvavex.Logic.Gameplay;
 using Welvavex.Logic.Role.Imple;
-using Welvavex.Logic.Role.Itf;
 
 namespace Welvavex.Logic.BattleTeam.Imple
 {

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Common;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.CoDef.UnityResource;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Project.LdSection;
 using Welvavex.Logic.Formation.Mgr;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.Player;
@@ -17,12 +14,9 @@ using Welvavex.Logic.Skill;
 using Welvavex.Logic.BattleTeam.BattleAssist;
 using ZensaRix.Event; 
 using ZensaRix.Util;
-using CodeStage.AntiCheat.ObscuredTypes;
 using ZensaRix.Db;
 using Welvavex.Logic.Formation;
 using Welvavex.Logic.Role.Anim;
-using Welvavex.Logic.Tutorial.Mgr;
-using Welvavex.Logic.Misc;
 using Logger = ZensaRix.Util.Logger;
 
 namespace Welvavex.Logic.BattleTeam.Mgr

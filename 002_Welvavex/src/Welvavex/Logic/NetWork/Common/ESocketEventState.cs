@@ -1,11 +1,7 @@
 using UnityEngine;
 using ZensaRix.Util;
-using Welvavex.Logic.Singleton;
 using Welvavex.Logic.UI;
-using Welvavex.Logic.UI.LayoutManager;
-using Welvavex.Logic.EventUti;
 using ZensaRix.Event;
-using ZensaRix.Debug;
 using Welvavex.Logic.Player;
 using ZensaRix.Time;
 using SimpleJson;

@@ -1,7 +1,6 @@
 using System;
 using Welvavex.Logic.UData;
 using ZensaRix.Db;
-using Welvavex.Logic.General;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.BattleTeam;

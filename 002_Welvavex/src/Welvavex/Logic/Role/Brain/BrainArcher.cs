@@ -4,7 +4,6 @@ using ZensaRix.Event;
 using UnityEngine;
 using Welvavex.Logic.Role.Imple;
 using Welvavex.Logic.Role.Brain.State.Action;
-using Welvavex.Logic.Resource;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.Role.CoDef;

@@ -4,7 +4,6 @@ using System;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.BattleTeam.CoDef;
 using Welvavex.Logic.Role.Brain.RoleSkill;
 using Welvavex.Logic.Role.Brain.State.Action;using Welvavex.Logic.CoDef;
 /// <summary>

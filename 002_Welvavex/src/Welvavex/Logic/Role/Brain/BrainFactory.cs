@@ -1,6 +1,6 @@
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.CoDef;
-using ZensaRix.Db.role_info;
+using static ZensaRix.Db.role_info;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.BattleTeam;
 using ZensaRix.Util;

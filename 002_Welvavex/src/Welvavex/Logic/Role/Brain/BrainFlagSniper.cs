@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Welvavex.Logic.Role.Brain.State;
 using Welvavex.Logic.Role.Brain.State.Action;
-using Welvavex.Logic.Role.Brain.State.Condition;
 using Welvavex.Logic.Role.Imple;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.BattleTeam.Imple;

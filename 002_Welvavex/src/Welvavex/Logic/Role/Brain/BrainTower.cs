@@ -5,7 +5,6 @@ using ZensaRix.Event;
 using ZensaRix.Db;
 using ZensaRix.Util;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Brain.Decision;
 using Welvavex.Logic.Role.Imple;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.Role.Brain.State.Action;

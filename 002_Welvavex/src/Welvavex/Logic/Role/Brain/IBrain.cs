@@ -1,17 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Welvavex.Logic.Entity;
 using Welvavex.Logic.Scene;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Role.Imple;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.CoDef;
-using Welvavex.Logic.Role.Util;
-using Welvavex.Logic.EventUti;
-using Welvavex.Logic.Event;
 using ZensaRix.Db;
-using Welvavex.Logic.Cfg;
-using ZensaRix.Resource;
 using Welvavex.Logic.Role.Brain.RoleSkill;
 
 namespace Welvavex.Logic.Role.Brain

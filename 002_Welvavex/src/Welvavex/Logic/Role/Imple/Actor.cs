@@ -14,8 +14,6 @@ using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Skill;
 using UnityEngine;
-using Base.Global;
-using User.Common;
 using ZensaRix.Event;
 
 namespace Welvavex.Logic.Role.Imple
@@ -277,7 +275,7 @@ namespace Welvavex.Logic.Role.Imple
             // s, then resets to 0. Duration is therefore counted in these ticks.
             if (1f >= updateAttachDelay)
             {
-                updateAttachDelay += Base.Time.Clock.GetInstance().SysDeltaTimeSec;
+                updateAttachDelay += ZensaRix.Time.Clock.GetInstance().SysDeltaTimeSec;
                 return;
             }
 
@@ -1075,7 +1073,7 @@ namespace Welvavex.Logic.Role.Imple
                     // passive trigger sent right after.
                     this.GetOurTeam().OurLegion.RecordTriggerCount(15, 1);
                     Event_PassiveSkillTrigger passiveEvent = new Event_PassiveSkillTrigger(ETriggerCondition.eDead, null, null, this.GetOurTeam().OurLegion);
-                    Base.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
+                    ZensaRix.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
                 }
                 this.Dieing();
                 if (null != onDieingCb)
@@ -1099,7 +1097,7 @@ namespace Welvavex.Logic.Role.Imple
 				{
 					this.GetOurTeam().OurLegion.RecordTriggerCount(15, 1);
 					Event_PassiveSkillTrigger passiveEvent = new Event_PassiveSkillTrigger(ETriggerCondition.eDead, null, null, this.GetOurTeam().OurLegion);
-					Base.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
+					ZensaRix.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
 				}
                 if (null != roleCommonObj.animMgr)
                 {
@@ -1253,7 +1251,7 @@ namespace Welvavex.Logic.Role.Imple
                 {
                     this.GetOurTeam().OurLegion.RecordTriggerCount(14, 1);
                     Event_PassiveSkillTrigger passiveEvent = new Event_PassiveSkillTrigger(ETriggerCondition.eKill, null, null, this.GetOurTeam().OurLegion);
-                    Base.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
+                    ZensaRix.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
                 }
 
                 if (GetOurTeam() != null && GetCenterFlag() != null
@@ -1262,7 +1260,7 @@ namespace Welvavex.Logic.Role.Imple
                     this.GetOurTeam().OurLegion.RecordTriggerCount(1, 1);
                     Event_PassiveSkillTrigger passiveEvent = new Event_PassiveSkillTrigger(ETriggerCondition.eNormalAttack, GetCenterFlag().GetTargetTeam().OurLegion,
                                                                         new List<object> { GetCenterFlag().GetTargetTeam().OurLegion }, this.GetOurTeam().OurLegion);
-                    Base.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
+                    ZensaRix.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
                 }
                 return curHp;
             }
@@ -1352,7 +1350,7 @@ namespace Welvavex.Logic.Role.Imple
 
                     this.GetOurTeam().OurLegion.RecordTriggerCount(3, 1);
                     Event_PassiveSkillTrigger passiveEvent = new Event_PassiveSkillTrigger(ETriggerCondition.eBeAttack, team == null ? null : team.OurLegion, null, this.GetOurTeam().OurLegion);
-                    Base.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
+                    ZensaRix.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
                 }
 
                 if (null == brain.GetOurTeam())
@@ -1558,7 +1556,7 @@ namespace Welvavex.Logic.Role.Imple
                         if (GetPlayerSide() == EPlayerSide.ePlayerA && curHp <= roleCommonParam.property.maxHp * 0.3f)
                         {
                             Event_BasecampAttacked baseAttackEvent = new Event_BasecampAttacked();
-                            Base.Event.IEventFactory.GetInstance().SendEvent(baseAttackEvent);
+                            ZensaRix.Event.IEventFactory.GetInstance().SendEvent(baseAttackEvent);
                         }
                     }
                 }
@@ -1671,7 +1669,7 @@ namespace Welvavex.Logic.Role.Imple
             }
         }
 
-        event Base.Util.Void_Int onSkillHealCb;
+        event ZensaRix.Util.Void_Int onSkillHealCb;
         //技能治疗
         public void OnSkillHeal(int hp)
         {
@@ -1682,27 +1680,27 @@ namespace Welvavex.Logic.Role.Imple
             }
            
         }
-        public void AttachOnSkillHeal(Base.Util.Void_Int cb)
+        public void AttachOnSkillHeal(ZensaRix.Util.Void_Int cb)
         {
             onSkillHealCb += cb;
         }
-        public void DetachOnSkillHeal(Base.Util.Void_Int cb)
+        public void DetachOnSkillHeal(ZensaRix.Util.Void_Int cb)
         {
-            onSkillHealCb = (Base.Util.Void_Int)System.Delegate.Remove(onSkillHealCb, cb);
+            onSkillHealCb = (ZensaRix.Util.Void_Int)System.Delegate.Remove(onSkillHealCb, cb);
         }
 
-        public event Base.Util.Void_Void onDieingCb;
-        public void AttachNotifyOnDieing(Base.Util.Void_Void aOnDieingCb)
+        public event ZensaRix.Util.Void_Void onDieingCb;
+        public void AttachNotifyOnDieing(ZensaRix.Util.Void_Void aOnDieingCb)
         {
             onDieingCb += aOnDieingCb;
         }
-        public void DetachNotifyOnDieing(Base.Util.Void_Void aOnDieingCb)
+        public void DetachNotifyOnDieing(ZensaRix.Util.Void_Void aOnDieingCb)
         {
             onDieingCb -= aOnDieingCb;
         }
 
-        event Base.Util.Void_Int notifyDieCb;
-        public void AttachNotifyDie(Base.Util.Void_Int cb)
+        event ZensaRix.Util.Void_Int notifyDieCb;
+        public void AttachNotifyDie(ZensaRix.Util.Void_Int cb)
         {
             notifyDieCb += cb;
         }
@@ -1713,7 +1711,7 @@ namespace Welvavex.Logic.Role.Imple
             notifyBloodShed += cb;
         }
 
-        public void DetachNotifyDie(Base.Util.Void_Int cb)
+        public void DetachNotifyDie(ZensaRix.Util.Void_Int cb)
         {
             notifyDieCb -= cb;
         }
@@ -2018,7 +2016,7 @@ namespace Welvavex.Logic.Role.Imple
                 {
                     GetOurTeam().OurLegion.RecordTriggerCount(16, 1);
                     Event_PassiveSkillTrigger passiveEvent = new Event_PassiveSkillTrigger(ETriggerCondition.eBeHeal, null, null, this.GetOurTeam().OurLegion);
-                    Base.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
+                    ZensaRix.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
                 }
                 return PlusBlood(ref num);
             }
@@ -2647,7 +2645,7 @@ namespace Welvavex.Logic.Role.Imple
             LegionFlagInfoMono infoMono = aTran.GetComponent(typeof(LegionFlagInfoMono)) as LegionFlagInfoMono;
             if (null != infoMono)
             {
-                Base.Util.Logger.Assert(null != infoMono, "" + this.GetType().ToString() + " flagInfoMono is null!!!");
+                ZensaRix.Util.Logger.Assert(null != infoMono, "" + this.GetType().ToString() + " flagInfoMono is null!!!");
 
                 infoMono.buffDicData = this;
                 infoMono.FreshBuffInfo();
@@ -2721,14 +2719,14 @@ namespace Welvavex.Logic.Role.Imple
             // sends the state passive trigger. ClearState removes one copy at a time.
             if (stateContainer.Count >= 32)
             {
-                Base.Util.Logger.LogWarning(" State is over MAX_STATE_COUNT: " + 32);
+                ZensaRix.Util.Logger.LogWarning(" State is over MAX_STATE_COUNT: " + 32);
                 return;
             }
 
             if (!stateContainer.Contains(state) && GetOurTeam()!=null)
             {
                 Event_PassiveSkillTrigger passiveEvent = new Event_PassiveSkillTrigger(ETriggerCondition.eNone, this.GetOurTeam().OurLegion, null, this.GetOurTeam().OurLegion);
-                Base.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
+                ZensaRix.Event.IEventFactory.GetInstance().SendEvent(passiveEvent);
             }
             stateContainer.Add(state);
         }

@@ -61,7 +61,7 @@ namespace Welvavex.Logic.Role.Imple
                 Logger.LogWarning(" Nest Spawn null!!! strPrefab:" + strPrefa);
                 // Falls back to a direct load and Instantiate when the pool yields nothing. Here
                 // pos is applied at creation instead.
-                Base.Res.AssetRef assetRef = Base.Res.IResFact.Inst().LoadAssetImmediately(strPrefa, true);
+                ZensaRix.Res.AssetRef assetRef = ZensaRix.Res.IResFact.Inst().LoadAssetImmediately(strPrefa, true);
                 Logger.Assert(null != assetRef, "error! Resources.Load( " + strPrefa + " ) failed!");
                 prefab = UnityEngine.Object.Instantiate(assetRef.Asset, pos,
                         UnityEngine.Quaternion.identity) as GameObject;

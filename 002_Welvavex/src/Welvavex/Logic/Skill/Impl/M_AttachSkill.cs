@@ -1,11 +1,9 @@
 using ZensaRix.Event;
-using Welvavex.Logic.Template.EffTemplate;
 using System;
 using ZensaRix.Util;
 using Welvavex.Logic.Role;
 using System.Collections.Generic;
 using Welvavex.Logic.BattleTeam;
-using Logic.Template;
 using Welvavex.Logic.Util;
 
 namespace Welvavex.Logic.Skill.Impl

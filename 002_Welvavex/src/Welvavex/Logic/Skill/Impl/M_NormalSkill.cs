@@ -1,12 +1,10 @@
 using ZensaRix.Event;
 using ZensaRix.Util;
 using Welvavex.Logic.Role;
-using uSequencerRuntime;
 using System;
 using System.Collections.Generic;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.Util;
-using Logic.Template;
 
 namespace Welvavex.Logic.Skill.Impl
 {

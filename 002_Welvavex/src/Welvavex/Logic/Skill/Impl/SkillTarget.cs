@@ -1,6 +1,5 @@
 using Welvavex.Logic.Skill;
 using ZensaRix.Db;
-using Welvavex.Logic.Combat;
 using Welvavex.Logic.BattleTeam;
 using ZensaRix.Plat;
 using Welvavex.Logic.Role;

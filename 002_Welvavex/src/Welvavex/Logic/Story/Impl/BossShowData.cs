@@ -10,8 +10,6 @@ using Welvavex.Logic.BattleTeam.Imple;
 using ZensaRix.Res;
 using Welvavex.Logic.Role;
 using Welvavex.Logic.Skill;
-using Welvavex.Logic.Skill.Define;
-using Welvavex.Logic.Skill.Imple;
 using ZensaRix.Util;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.Story;

@@ -1,13 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ZensaRix.MLan;
-using Welvavex.Logic.Factory;
-using ZensaRix.DATA;
 using ZensaRix.NetWork;
-using ZensaRix.HttpWWW; 
 using ZensaRix.Db;
-using ZensaRix.UnityDeviceID;
-using ZensaRix.Utils;
 using ZensaRix.Util;
 using ZensaRix.Event;
 using Welvavex.Logic.UData.GActData;

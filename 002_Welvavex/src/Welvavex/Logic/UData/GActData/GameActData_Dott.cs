@@ -2,14 +2,10 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using ZensaRix.MLan;
-using Welvavex.Logic.Factory;
-using ZensaRix.DATA;
 using ZensaRix.NetWork;
 using ZensaRix.Db;
-using ZensaRix.Utils;
 using ZensaRix.Util;
 using ZensaRix.Event;
-using ZensaRix.HttpWWW;
 using Logger = ZensaRix.Util.Logger;
 
 

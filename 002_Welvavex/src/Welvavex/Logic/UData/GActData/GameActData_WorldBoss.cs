@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Welvavex.Logic.Factory;
 using ZensaRix.NetWork;
 using ZensaRix.Db;
-using ZensaRix.Utils;
 using ZensaRix.Util;
 
 namespace Welvavex.Logic.UData.GActData

@@ -13,7 +13,6 @@ using ZensaRix.NetWork;
 using ZensaRix.Event;
 using ZensaRix.Db;
 using Welvavex.Logic.UData;
-using ZensaRix.Sound;
 
 using SimpleJson;
 namespace Welvavex.Logic.UI.Frame

@@ -135,7 +135,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnLoadAsset();
             // The effect is loaded right away rather than asynchronously, so the root exists by
             // the time OnActive reads GetRoot.
-            OnLoadFinished(string.Empty, Base.Res.IResFact.Inst().LoadAssetImmediately(string.Format("Effect/{0}", this.res_name)));
+            OnLoadFinished(string.Empty, ZensaRix.Res.IResFact.Inst().LoadAssetImmediately(string.Format("Effect/{0}", this.res_name)));
         }
 
         private void OnLoadFinished(string name, AssetRef asset)
@@ -186,7 +186,7 @@ namespace Welvavex.Logic.UI.Frame
             // left unchanged and only an empty warning is logged.
             if (dialogue_index >= saylist.Count)
             {
-                Base.Util.Logger.LogWarning(string.Empty);
+                ZensaRix.Util.Logger.LogWarning(string.Empty);
                 return;
             }
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ZensaRix.Db;
-using ZensaRix.Db.story_info;
+using static ZensaRix.Db.story_info;
 using ZensaRix.Event;
 using ZensaRix.MLan;
 using ZensaRix.Res;

@@ -11,7 +11,6 @@ using ZensaRix.Util;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.NetWork;
 using Welvavex.Logic.Util;
-using ZensaRix.Sound;
 using Welvavex.Logic.UI;
 using ZensaRix.Event;
 namespace Welvavex.Logic.UI.Frame

@@ -108,7 +108,7 @@ namespace Welvavex.Logic.UI.Frame
             IEventFactory.GetInstance().SendEvent(new Event_BattlePause(false));
             // Sends the unpause event first, then deactivates frame 182.
             GUIFrameMgrFactory.GetInstance().Deactive(182, true);
-            Base.Util.Logger.LogWarning(" ---------BattleResumes-------- ");
+            ZensaRix.Util.Logger.LogWarning(" ---------BattleResumes-------- ");
         }
 
         public virtual void BattleQuit(GameObject btnGo, Object obj, string command)

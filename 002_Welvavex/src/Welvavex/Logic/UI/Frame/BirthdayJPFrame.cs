@@ -43,14 +43,14 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Every handler added here must be removed in OnDeactive, or repeat activations will
             // fire the handler more than once.
-            Base.UI.GUIEventMgr.funcs[88] += OnClose;
-            Base.UI.GUIEventMgr.funcs[1316] += OnBirthdayOK;//确定
+            ZensaRix.UI.GUIEventMgr.funcs[88] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[1316] += OnBirthdayOK;//确定
 
-            Base.UI.GUIEventMgr.funcs[1329] += OnClickData;//点击
+            ZensaRix.UI.GUIEventMgr.funcs[1329] += OnClickData;//点击
 
-            Base.UI.GUIEventMgr.funcs[1330] += OnClickDataYearItem;//选择年
-            Base.UI.GUIEventMgr.funcs[1331] += OnClickDataMonthItem;//选择月
-            Base.UI.GUIEventMgr.funcs[1332] += OnClickDataDayItem;//选择日
+            ZensaRix.UI.GUIEventMgr.funcs[1330] += OnClickDataYearItem;//选择年
+            ZensaRix.UI.GUIEventMgr.funcs[1331] += OnClickDataMonthItem;//选择月
+            ZensaRix.UI.GUIEventMgr.funcs[1332] += OnClickDataDayItem;//选择日
 
             reshandler = GetRoot().gameObject.GetComponent<BirthdayFrameResMonoHandler>();
 
@@ -60,13 +60,13 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            Base.UI.GUIEventMgr.funcs[88] -= OnClose;
-            Base.UI.GUIEventMgr.funcs[1316] -= OnBirthdayOK;
-            Base.UI.GUIEventMgr.funcs[1329] -= OnClickData;
+            ZensaRix.UI.GUIEventMgr.funcs[88] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[1316] -= OnBirthdayOK;
+            ZensaRix.UI.GUIEventMgr.funcs[1329] -= OnClickData;
 
-            Base.UI.GUIEventMgr.funcs[1330] -= OnClickDataYearItem;//选择年
-            Base.UI.GUIEventMgr.funcs[1331] -= OnClickDataMonthItem;//选择月
-            Base.UI.GUIEventMgr.funcs[1332] -= OnClickDataDayItem;//选择日
+            ZensaRix.UI.GUIEventMgr.funcs[1330] -= OnClickDataYearItem;//选择年
+            ZensaRix.UI.GUIEventMgr.funcs[1331] -= OnClickDataMonthItem;//选择月
+            ZensaRix.UI.GUIEventMgr.funcs[1332] -= OnClickDataDayItem;//选择日
 
             base.OnDeactive();
 
@@ -280,7 +280,7 @@ namespace Welvavex.Logic.UI.Frame
             string birthday = year.ToString()+"-"+month.ToString()+"-"+day.ToString();
             // The screen is blocked until one of the callbacks in the chain calls CB.
             UIUtil.BlockScreenForWaiting(true, Logic.Util.EEvent_WaitingBlockState.eDelayCard);
-            Base.Plat.PlatformFactory.GetInstance().RegisterAge(true, birthday, RegisterAgeSuccess, RegisterAgeFaith);
+            ZensaRix.Plat.PlatformFactory.GetInstance().RegisterAge(true, birthday, RegisterAgeSuccess, RegisterAgeFaith);
         }
 
         private void AddZero(ref string s)
@@ -295,62 +295,62 @@ namespace Welvavex.Logic.UI.Frame
             }
         }
 
-        private void RegisterAgeSuccess(Base.Event.EventDataBase data)
+        private void RegisterAgeSuccess(ZensaRix.Event.EventDataBase data)
         {
-            Base.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
             // The chain runs in order: register the age, then verify it, then query the product
             // list, then query the order. A failure at any step goes to CB.
-            Base.Plat.PlatformFactory.GetInstance().VerifyAge(VerifyAgeSuccess, CB);
+            ZensaRix.Plat.PlatformFactory.GetInstance().VerifyAge(VerifyAgeSuccess, CB);
         }
 
-        private void RegisterAgeFaith(Base.Event.EventDataBase data)
+        private void RegisterAgeFaith(ZensaRix.Event.EventDataBase data)
         {
-            MessageBox.Show(Base.MLan.MLangMgr.Inst().GetText(910723), EMsgBoxType.eTips, null, null, string.Empty, string.Empty, false);
+            MessageBox.Show(ZensaRix.MLan.MLangMgr.Inst().GetText(910723), EMsgBoxType.eTips, null, null, string.Empty, string.Empty, false);
             CB(null);
         }
 
-        private void VerifyAgeSuccess(Base.Event.EventDataBase data)
+        private void VerifyAgeSuccess(ZensaRix.Event.EventDataBase data)
         {
             Logic.Util.Event_AgeData pData = (Logic.Util.Event_AgeData)data;
             // Keeps the verified age data for later purchase checks.
             PaymentData.GetInstance().Age_group = pData.age_group;
             PaymentData.GetInstance().Birthday = pData.birthday;
             PaymentData.GetInstance().Limit = pData.limit;
-            Base.Plat.PlatformFactory.GetInstance().QueryProductList(QueryProductListSuccess, CB);
+            ZensaRix.Plat.PlatformFactory.GetInstance().QueryProductList(QueryProductListSuccess, CB);
         }
 
-        private void QueryProductListSuccess(Base.Event.EventDataBase data)
+        private void QueryProductListSuccess(ZensaRix.Event.EventDataBase data)
         {
             string product_id = PaymentData.GetInstance().Product_id;
-            Base.Plat.PlatformFactory.GetInstance().QueryOrder(product_id, CB, MinorLimitCB, MinorCB);
+            ZensaRix.Plat.PlatformFactory.GetInstance().QueryOrder(product_id, CB, MinorLimitCB, MinorCB);
         }
 
-        private void MinorLimitCB(Base.Event.EventDataBase data)
+        private void MinorLimitCB(ZensaRix.Event.EventDataBase data)
         {
             CB(null);
-            Base.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
-            BuyLimitJPFrame frame = (BuyLimitJPFrame)Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(UIDef.FRAME_ID_LIMIT_BUY);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
+            BuyLimitJPFrame frame = (BuyLimitJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(UIDef.FRAME_ID_LIMIT_BUY);
             // Type 0 makes the limit dialog show its "BuyLose" panel.
             frame.ui_type = 0;
-            Base.UI.GUIFrameMgrFactory.GetInstance().Active(UIDef.FRAME_ID_LIMIT_BUY);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active(UIDef.FRAME_ID_LIMIT_BUY);
         }
 
-        private void MinorCB(Base.Event.EventDataBase data)
+        private void MinorCB(ZensaRix.Event.EventDataBase data)
         {
             CB(null);
             Logic.Util.Event_OrderData pData = (Logic.Util.Event_OrderData)data;
             PaymentData.GetInstance().Order = pData.order_data;
-            Base.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
-            AgeJPFrame frame = (AgeJPFrame)Base.UI.GUIFrameMgrFactory.GetInstance().GetFrame(UIDef.FRAME_ID_AGE);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
+            AgeJPFrame frame = (AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(UIDef.FRAME_ID_AGE);
             // Type 1 selects which variant the age dialog shows; the order is stored first for it
             // to use.
             frame.ui_type = 1;
-            Base.UI.GUIFrameMgrFactory.GetInstance().Active(UIDef.FRAME_ID_AGE);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active(UIDef.FRAME_ID_AGE);
         }
 
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
-            Base.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
         }
 
 

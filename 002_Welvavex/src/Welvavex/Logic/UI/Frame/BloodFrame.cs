@@ -6,7 +6,7 @@ namespace Welvavex.Logic.UI.Frame
     /// <summary>
     /// Full-screen blood-flash overlay, with an animation in each of the four screen corners.
     /// </summary>
-    public class BloodFrame : Base.UI.GUIFrameDefaultImpl
+    public class BloodFrame : ZensaRix.UI.GUIFrameDefaultImpl
     {
         public BloodFrame(Int32 id) : base(id) { }
 

@@ -8,7 +8,7 @@ namespace Welvavex.Logic.UI.Frame
     /// Purchase confirmation dialog. SetInfo must be called before activation, because ShowInfo
     /// reads the stored texts when the frame becomes active.
     /// </summary>
-    public class BuyBoxJPFrame : Base.UI.GUIFrameDefaultImpl
+    public class BuyBoxJPFrame : ZensaRix.UI.GUIFrameDefaultImpl
     {
         private Void_Void onDetermineFrameYesCB;
         private string label_top = string.Empty;
@@ -29,21 +29,21 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             // Events 387 and 88 both close the dialog.
-            Base.UI.GUIEventMgr.funcs[387] += OnClose;
-            Base.UI.GUIEventMgr.funcs[88] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[387] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[88] += OnClose;
             //点击免责条款
-            Base.UI.GUIEventMgr.funcs[1288] += OnShowDisclaimer;
-            Base.UI.GUIEventMgr.funcs[1321] += OnOK;//确定
+            ZensaRix.UI.GUIEventMgr.funcs[1288] += OnShowDisclaimer;
+            ZensaRix.UI.GUIEventMgr.funcs[1321] += OnOK;//确定
 
             ShowInfo();
         }
 
         public override void OnDeactive()
         {
-            Base.UI.GUIEventMgr.funcs[387] -= OnClose;
-            Base.UI.GUIEventMgr.funcs[88] -= OnClose;
-            Base.UI.GUIEventMgr.funcs[1288] -= OnShowDisclaimer;
-            Base.UI.GUIEventMgr.funcs[1321] -= OnOK;
+            ZensaRix.UI.GUIEventMgr.funcs[387] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[88] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[1288] -= OnShowDisclaimer;
+            ZensaRix.UI.GUIEventMgr.funcs[1321] -= OnOK;
 
             base.OnDeactive();
         }
@@ -80,19 +80,19 @@ namespace Welvavex.Logic.UI.Frame
         private void OnShowDisclaimer(GameObject go, UnityEngine.Object obj, string command)
         {
             // Opens the disclaimer page whose URL is stored in the terms config entry.
-            Base.Db.config_info.config_info_data mData = Base.Db.config_info.GetDataById(Base.Db.FixDB.config_infoInfo.JP_DECISION_TERMS);
+            ZensaRix.Db.config_info.config_info_data mData = ZensaRix.Db.config_info.GetDataById(ZensaRix.Db.FixDB.config_infoInfo.JP_DECISION_TERMS);
             UICommonUtil.OpenWebView(mData.game_state);
         }
 
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
-            Base.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_BUY_BOX, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_BUY_BOX, true);
         }
 
         public override void OnLoadAsset()
         {
             base.OnLoadAsset();
-            ZensaRix.Res.IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/BuyBox_JP.prefab", this, "OnLoadFinished", true, Base.Res.ELoadAsyncChannel.ByPriority);
+            ZensaRix.Res.IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/BuyBox_JP.prefab", this, "OnLoadFinished", true, ZensaRix.Res.ELoadAsyncChannel.ByPriority);
         }
 
         private void OnLoadFinished(String name, ZensaRix.Res.AssetRef asset)

@@ -7,7 +7,7 @@ namespace Welvavex.Logic.UI.Frame
     /// Purchase-limit notice dialog. Set ui_type before activation: 0 shows "BuyLose", 1 shows
     /// "BuyLose01", and any other value leaves both panels unchanged.
     /// </summary>
-    public class BuyLimitJPFrame : Base.UI.GUIFrameDefaultImpl
+    public class BuyLimitJPFrame : ZensaRix.UI.GUIFrameDefaultImpl
     {
         public int ui_type;
         public BuyLimitJPFrame(Int32 id) : base(id) { }
@@ -21,7 +21,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            Base.UI.GUIEventMgr.funcs[88] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[88] += OnClose;
 
             if(ui_type==0)
             {
@@ -37,20 +37,20 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            Base.UI.GUIEventMgr.funcs[88] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[88] -= OnClose;
 
             base.OnDeactive();
         }
 
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
-            Base.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_LIMIT_BUY, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_LIMIT_BUY, true);
         }
 
         public override void OnLoadAsset()
         {
             base.OnLoadAsset();
-            ZensaRix.Res.IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/MessageBox_BuyLose.prefab", this, "OnLoadFinished", true, Base.Res.ELoadAsyncChannel.ByPriority);
+            ZensaRix.Res.IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/MessageBox_BuyLose.prefab", this, "OnLoadFinished", true, ZensaRix.Res.ELoadAsyncChannel.ByPriority);
         }
 
         private void OnLoadFinished(String name, ZensaRix.Res.AssetRef asset)

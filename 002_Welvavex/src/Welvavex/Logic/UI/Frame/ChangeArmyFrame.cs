@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using Welvavex.Logic.UData;
-using Util;
 using ZensaRix.Res;
-using Welvavex.Logic.Sound;
 
 namespace Welvavex.Logic.UI.Frame
 {
@@ -29,7 +27,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnLoadAsset();
 
-            Base.Res.IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/NewCardDetails.prefab"
+            ZensaRix.Res.IResFact.Inst().LoadAssetAsync("UI/Prefab/Layer_Background/NewCardDetails.prefab"
                 , this, "OnLoadFinished", true, ZensaRix.Res.ELoadAsyncChannel.ByPriority);
         }
 

@@ -4,7 +4,7 @@ using ZensaRix.UI;
 using Welvavex.Logic.UData;
 using ZensaRix.NetWork;
 using ZensaRix.Db;
-using ZensaRix.Db.user_list;
+using static ZensaRix.Db.user_list;
 using ZensaRix.Event;
 using ZensaRix.MLan;
 using Welvavex.Logic.Util;

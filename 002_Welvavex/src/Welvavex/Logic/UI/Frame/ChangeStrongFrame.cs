@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using ZensaRix.UI;
 using ZensaRix.Db;
-using ZensaRix.Db.strengthen;
+using static ZensaRix.Db.strengthen;
 using ZensaRix.MLan;
 using ZensaRix.Util;
 using Welvavex.Logic.UData;

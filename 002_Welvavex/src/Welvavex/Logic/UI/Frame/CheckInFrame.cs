@@ -6,7 +6,6 @@ using ZensaRix.UI;
 using ZensaRix.NetWork;
 using Welvavex.Logic.Util;
 using ZensaRix.Event;
-using ZensaRix.Sound;
 using ZensaRix.Util;
 using ZensaRix.MLan;
 using UnityEngine;

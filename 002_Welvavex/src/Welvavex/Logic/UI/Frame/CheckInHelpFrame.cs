@@ -2,7 +2,6 @@ using System;
 using ZensaRix.Res;
 using ZensaRix.UI;
 using ZensaRix.Event;
-using ZensaRix.Sound;
 using UnityEngine;
 
 

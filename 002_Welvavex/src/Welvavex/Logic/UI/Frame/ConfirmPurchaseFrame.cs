@@ -6,14 +6,11 @@ using ZensaRix;
 		 using ZensaRix.UI;
 		 using ZensaRix.Util;
 		 using ZensaRix.Event;
-		 using ZensaRix.Speech;
 		 using ZensaRix.MLan;
 		 using ZensaRix.NetWork;
 		 using ZensaRix.Db;
-		 using ZensaRix.StatsDot;
 		 using Welvavex.Logic.Util;
 		 using Welvavex.Logic.UData;
-		 using Welvavex.Logic.SData;
 		 using Welvavex.Logic.NetWork;
 namespace Welvavex.Logic.UI.Frame
 {

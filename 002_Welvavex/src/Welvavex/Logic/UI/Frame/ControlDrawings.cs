@@ -123,8 +123,8 @@ namespace Welvavex.Logic.UI.Frame
 			toGo.transform.FindChild("ItemName").GetComponent<UILabel>().text = ZensaRix.MLan.MLangMgr.Inst().GetText(this.mEData.GetEquipInfo.equip_Info.name);
 			
 			
-			GetRoot().transform.FindChild("ItemControl/info/ItemName").GetComponent<UILabel>().text = Base.MLan.MLangMgr.Inst().GetText(eData.GetItemInfo.name);
-			GetRoot().transform.FindChild("ItemControl/info/EquipDesc").GetComponent<UILabel>().text = Base.MLan.MLangMgr.Inst().GetText(eData.GetItemInfo.description);
+			GetRoot().transform.FindChild("ItemControl/info/ItemName").GetComponent<UILabel>().text = ZensaRix.MLan.MLangMgr.Inst().GetText(eData.GetItemInfo.name);
+			GetRoot().transform.FindChild("ItemControl/info/EquipDesc").GetComponent<UILabel>().text = ZensaRix.MLan.MLangMgr.Inst().GetText(eData.GetItemInfo.description);
 			GetRoot().transform.FindChild("ItemControl/info/Equip_Icon/Icon").GetComponent<UISprite>().spriteName = eData.GetItemInfo.skill_icon;
 			GetRoot().transform.FindChild("ItemControl/info/Equip_Icon/square").GetComponent<BgUISpriteHelper>().SetQuality((Welvavex.Logic.Role.CoDef.EQuality)eData.GetItemInfo.quality);
 			GetRoot().transform.FindChild("ItemControl/info/Equip_Icon/under").GetComponent<BgUISpriteHelper>().SetQuality((Welvavex.Logic.Role.CoDef.EQuality)eData.GetItemInfo.quality);

@@ -10,7 +10,6 @@ using Welvavex.Logic.Frame;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.Role.CoDef;
 using Ionic.Zlib;
-using ZensaRix.Pal;
 using ZensaRix.NetWork;
 using SimpleJson;
 using ZensaRix.Util;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using ZensaRix.Db.equipment_info;
-using ZensaRix.Db.equipment_list;
-using ZensaRix.Db.stage_info;
+using static ZensaRix.Db.equipment_info;
+using static ZensaRix.Db.equipment_list;
+using static ZensaRix.Db.stage_info;
 using ZensaRix.MLan;
 using ZensaRix.Res;
 using ZensaRix.UI;

@@ -4,7 +4,6 @@ using ZensaRix.MLan;
 using ZensaRix.NetWork;
 using ZensaRix.Res;
 using ZensaRix.UI;
-using Welvavex.Logic.MLan;
 using Welvavex.Logic.NetWork;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;

@@ -7,7 +7,6 @@ using ZensaRix.Util;
 using ZensaRix.NetWork;
 using ZensaRix.Time;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.SData;
 using Welvavex.Logic.Util;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -8,7 +8,6 @@ using Welvavex.Logic.Stage;
 using Welvavex.Logic.Scene;
 using ZensaRix.Event;
 using System.Collections.Generic;
-using Welvavex.Logic.Guidance;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.NetWork;
 using Logger = ZensaRix.Util.Logger;

@@ -6,7 +6,6 @@ using ZensaRix.Event;
 using ZensaRix.MLan;
 using ZensaRix.NetWork;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.SData;
 using Welvavex.Logic.Frame;
 using Welvavex.Logic.Util;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UI;
 
 using ZensaRix.UI;
 using Welvavex.Logic.UData;

@@ -1,4 +1,3 @@
-using Welvavex.Logic.Instance;
 
 namespace Welvavex.Logic.UI.Frame
 {

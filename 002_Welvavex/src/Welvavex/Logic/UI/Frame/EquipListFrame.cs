@@ -9,7 +9,6 @@ using Welvavex.Logic.Role;
 using Welvavex.Logic.UData;
 using UnityEngine;
 using Welvavex.Logic.PlayerPackage;
-using Welvavex.Logic.Sound;
 using Welvavex.Logic.Frame;
 using Welvavex.Logic.Story;
 using ZensaRix.Event;

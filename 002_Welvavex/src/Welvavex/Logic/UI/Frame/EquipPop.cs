@@ -4,21 +4,13 @@ using ZensaRix.Event;
 using UnityEngine;
 using Welvavex.Logic.UData;
 using ZensaRix.MLan;
-using ZensaRix.Control;
 using SimpleJson;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Sound;
-using Welvavex.Logic.Net;
-using ZensaRix.Ads;
 using ZensaRix.Db;
 using ZensaRix.NetWork;
 using ZensaRix.Res;
-using ZensaRix.Account;
 using ZensaRix.Time;
-using ZensaRix.State;
-using ZensaRix.Inputs;
 using ZensaRix.Util;
-using Welvavex.Logic.UData.Comm;
 
 namespace Welvavex.Logic.UI.Frame
 {

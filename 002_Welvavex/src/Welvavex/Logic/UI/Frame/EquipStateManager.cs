@@ -5,19 +5,11 @@ using ZensaRix.Res;
 using ZensaRix.Event;
 using Welvavex.Logic.UData;
 using SimpleJson;
-using BaseCtrller;
 
-using Welvavex.Logic.UData.Comm;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Sound;
-using Welvavex.Logic.Net;
-using ZensaRix.Ads;
 using ZensaRix.Db;
 using ZensaRix.NetWork;
-using ZensaRix.Account;
 using ZensaRix.Time;
-using ZensaRix.State;
-using ZensaRix.Inputs;
 using ZensaRix.Util;
 using ZensaRix.MLan;
 

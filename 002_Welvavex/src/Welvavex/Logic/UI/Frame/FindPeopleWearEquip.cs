@@ -6,7 +6,6 @@ using Welvavex.Logic.UData;
 using Welvavex.Logic.NetWork;
 using Welvavex.Logic.Util;
 using ZensaRix.MLan;
-using ZensaRix.MLan.src.bll.data;
 using ZensaRix.UI;
 using ZensaRix.Res;
 using Welvavex.Logic.Frame;

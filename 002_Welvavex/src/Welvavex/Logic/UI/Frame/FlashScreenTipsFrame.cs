@@ -1,8 +1,6 @@
 using ZensaRix;
-using ZensaRix.DB;
 using ZensaRix.UI;
 using ZensaRix.Util;
-using Welvavex.Logic.UD;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 

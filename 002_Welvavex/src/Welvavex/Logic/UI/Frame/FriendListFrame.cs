@@ -6,9 +6,9 @@ using ZensaRix.Res;
 using ZensaRix.UI;
 using Welvavex.Logic.UData;
 using ZensaRix.Db;
-using ZensaRix.Db.role_info;
-using ZensaRix.Db.card_info;
-using ZensaRix.Db.skill_info;
+using static ZensaRix.Db.role_info;
+using static ZensaRix.Db.card_info;
+using static ZensaRix.Db.skill_info;
 using ZensaRix.MLan;
 
 namespace Welvavex.Logic.UI.Frame

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Ld.UGUIModel;
 using Welvavex.Logic.UData;
 using ZensaRix.UI;
 using ZensaRix.Time;
 using ZensaRix.Res;
 using ZensaRix.NetWork;
-using ZensaRix.Sound;
 using ZensaRix.MLan;
-using Welvavex.Logic.Sound;
 using Welvavex.Logic.Util;
 using ZensaRix.Event;
 using ZensaRix.Util;

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using ZensaRix.Event;
 using ZensaRix.MLan;
 using ZensaRix.NetWork;
-using ZensaRix.SceneMgr;
-using ZensaRix.Sound;
 using ZensaRix.Time;
 using ZensaRix.UI;
 using ZensaRix.Util;
-using Welvavex.Logic.Sound;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
-using Ld.UGUIModel;
 namespace Welvavex.Logic.UI.Frame
 {
 	/// <summary>

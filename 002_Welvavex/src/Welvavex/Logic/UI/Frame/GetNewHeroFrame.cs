@@ -4,10 +4,7 @@ using ZensaRix.Res;
 using ZensaRix.Time;
 using Welvavex.Logic.UData;
 using ZensaRix.Util;
-using Welvavex.Logic.Animation;
-using ZensaRix.SoundManage;
 using Welvavex.Logic.NetWork;
-using ZensaRix.Net;
 
 namespace Welvavex.Logic.UI.Frame {//获得英雄框架
     /// <summary>

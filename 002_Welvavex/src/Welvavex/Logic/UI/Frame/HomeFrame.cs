@@ -9,14 +9,12 @@ using ZensaRix.Plat;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.NetWork;
-using Welvavex.Logic.NetWork.MsgParser;
 using Welvavex.Logic.NewbieGuide;
 using ZensaRix.Time;
 using ZensaRix.Res;
 using Welvavex.Logic.Util;
 using ZensaRix.Time;
 using Welvavex.Logic.Scene;
-using Welvavex.Logic.Role.Mgr;
 using ZensaRix.Event;
 using Logger = ZensaRix.Util.Logger;
 namespace Welvavex.Logic.UI.Frame

@@ -8,7 +8,6 @@ using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 using ZensaRix.Util;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Sound;
 
 namespace Welvavex.Logic.UI.Frame
 {
@@ -21,7 +20,7 @@ namespace Welvavex.Logic.UI.Frame
     /// Loading screen. Its prefab loads synchronously, so the root exists before the first
     /// activation.
     /// </summary>
-    public class LoadingBootFrame : Base.UI.GUIFrameDefaultImpl
+    public class LoadingBootFrame : ZensaRix.UI.GUIFrameDefaultImpl
     {
         private AssetRef frameAsset;
         protected String prefabPath = "UI/Prefab/Layer_Background/LoadingBoot.prefab";

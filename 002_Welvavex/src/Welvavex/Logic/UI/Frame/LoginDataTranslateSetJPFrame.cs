@@ -6,7 +6,6 @@ using ZensaRix.UI;
 using ZensaRix.Util;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Stage;
-using Welvavex.Logic.UI.Hud;
 
 using ZensaRix.Db;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using ZensaRix.UI;
-using ZensaRix.MLan.jp_data;
-using Welvavex.Logic.MLan;
 using ZensaRix.MLan;
 using ZensaRix.Plat;
 

@@ -1,19 +1,15 @@
 using System;
 using ZensaRix.Event;
-using ZensaRix.Lang;
 using ZensaRix.Res;
 using ZensaRix.UI;
 using ZensaRix.Util;
-using Welvavex.Logic.Common;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 using ZensaRix.NetWork;
 using ZensaRix.Plat;
-using ZensaRix.WeChat;
 using ZensaRix.Db;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.DB;
 using Welvavex.GameLib;
 
 namespace Welvavex.Logic.UI.Frame

@@ -3,9 +3,7 @@ using ZensaRix.UI;
 using Welvavex.Logic.UData;
 using UnityEngine;
 using ZensaRix.Event;
-using Welvavex.Logic.DB;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Common;
 
 namespace Welvavex.Logic.UI.Frame
 {

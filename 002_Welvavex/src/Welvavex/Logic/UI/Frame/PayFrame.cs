@@ -3,7 +3,6 @@ using ZensaRix.UI;
 using ZensaRix.Res;
 using ZensaRix.Event;
 using ZensaRix.MLan;
-using triggerScene;
 using Welvavex.Logic.Pay;
 using ZensaRix.Plat;
 using ZensaRix.NetWork;

@@ -9,8 +9,6 @@ using Welvavex.Logic.UData;
 using System.Collections.Generic;
 using ZensaRix.Db;
 using ZensaRix.NetWork;
-using Welvavex.Logic.Char;
-using ZensaRix.App;
 using Welvavex.Logic.Pay;
 
 namespace Welvavex.Logic.UI.Frame

@@ -10,7 +10,6 @@ using ZensaRix.NetWork;
 using Object = UnityEngine.Object;
 using SimpleJson;
 using ZensaRix.Plat;
-using ZensaRix.Perf;
 using ZensaRix.Event;
 using UnitySampleAssets.ImageEffects;
 using Welvavex.Logic.Util;

@@ -4,7 +4,6 @@ using ZensaRix.UI;
 using ZensaRix.Util;
 using UnityEngine;
 using System;
-using Welvavex.Logic.Audio.Collect;
 using Welvavex.Logic.Audio.Mgr;
 using Welvavex.Logic.UData;
 

@@ -1,7 +1,6 @@
 using ZensaRix.Plat;
 using ZensaRix.Res;
 using ZensaRix.UI;
-using ZensaRix.Perf;
 using Welvavex.Logic.UData;
 using UnityEngine;
 using Welvavex.Logic.Audio.Mgr;

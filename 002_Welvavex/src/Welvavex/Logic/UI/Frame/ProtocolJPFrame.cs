@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ZensaRix.UI.MonoHandler;
 
 namespace Welvavex.Logic.UI.Frame
 {

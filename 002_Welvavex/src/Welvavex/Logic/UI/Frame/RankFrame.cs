@@ -6,7 +6,6 @@ using ZensaRix.Db;
 using ZensaRix.Event;
 using ZensaRix.NetWork;
 using SimpleJson;
-using Welvavex.Logic.UI.BattleMap;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -4,11 +4,9 @@ namespace Welvavex.Logic.UI.Frame
 	using System.Collections.Generic;
 	using ZensaRix.Db;
 	using ZensaRix.MLan;
-	using ZensaRix.PL;
 	using ZensaRix.Res;
 	using ZensaRix.UI;
 	using ZensaRix.Util;
-	using Welvavex.Logic.Role.Control_;
 	using Welvavex.Logic.UData;
 	using UnityEngine;
 

@@ -4,13 +4,12 @@ using System.Collections.Generic;
 using Welvavex.Logic.Role.CoDef;
 using ZensaRix.UI;
 using ZensaRix.MLan;
-using ZensaRix.Db.card_list;
-using ZensaRix.Db.rune_info;
+using static ZensaRix.Db.card_list;
+using static ZensaRix.Db.rune_info;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.NewbieGuide;
 using ZensaRix.NetWork;
 using SimpleJson;
-using ZensaRix.Util.Remind;
 
 namespace Welvavex.Logic.UI.Frame
 {

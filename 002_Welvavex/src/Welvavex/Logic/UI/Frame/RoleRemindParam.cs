@@ -1,12 +1,5 @@
-using Welvavex.Mgr;
-using Welvavex.Resource;
-using Welvavex.Config;
-using Welvavex.Net;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.Laba;
-using Welvavex.Logic.GameData;
 using Welvavex.Logic.UI;
-using Welvavex.Bin;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -12,9 +12,7 @@ using ZensaRix.Time;
 using Welvavex.Logic.Util;
 using ZensaRix.Util;
 using Welvavex.Logic.UI.Frame;
-using Welvavex.Logic.Resource;
 using ZensaRix.Db;
-using Welvavex.Logic.Config;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -1,9 +1,7 @@
 using ZensaRix;
-using ZensaRix.DB;
 using ZensaRix.Res;
 using ZensaRix.UI;
 using ZensaRix.Util;
-using Welvavex.Logic.UD;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 using UnityEngine;

@@ -8,9 +8,7 @@ using Welvavex.Logic.UData;
 using ZensaRix.NetWork;
 using Welvavex.Logic.Stage;
 using ZensaRix.UI;
-using ZensaRix.ModuleMgr;
 using ZensaRix.Res;
-using Welvavex.Logic.UData.VO;
 
 namespace Welvavex.Logic.UI.Frame
 {

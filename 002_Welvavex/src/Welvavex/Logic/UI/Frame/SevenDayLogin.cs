@@ -1,16 +1,10 @@
-using ZensaRix.ModuleMgr;
 using UnityEngine;
 using ZensaRix.Db;
-using Welvavex.Logic.UData.VO;
-using Welvavex.Logic.Config;
 using Welvavex.Logic.UData;
 using ZensaRix.UI;
 using Welvavex.Logic.Util;
 using ZensaRix.MLan;
-using Welvavex.Logic.Resource;
 using ZensaRix.Time;
-using Welvavex.Logic.UI.Anim;
-using ZensaRix.Tween;
 using ZensaRix.Util;
 
 namespace Welvavex.Logic.UI.Frame

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZensaRix.UI;
-using ZensaRix.UI.Compont;
 using ZensaRix.Util;
 using Welvavex.Logic.UData;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using Welvavex.Logic.UI;
 using ZensaRix.Time;
 using ZensaRix.NetWork;
 using ZensaRix.MLan;
-using ZensaRix.Timeline;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZensaRix.UI.Compont;
 using ZensaRix.UI;
 using ZensaRix.Res;
 using ZensaRix.MLan;
@@ -11,10 +10,8 @@ using ZensaRix.Util;
 using ZensaRix.Plat;
 using ZensaRix.NetWork;
 using ZensaRix.Event;
-using ZensaRix.Timeline;
 using ZensaRix.Time;
 using uSequencer;
-using uSequencer.Util;
 
 namespace Welvavex.Logic.UI.Frame
 {

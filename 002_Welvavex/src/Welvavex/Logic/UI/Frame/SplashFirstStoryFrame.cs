@@ -2,16 +2,12 @@ using System;
 using UnityEngine;
 using ZensaRix.Res;
 using ZensaRix.UI;
-using ZensaRix.UI.Compont;
 using ZensaRix.Util;
 using System.Collections.Generic;
 using Welvavex.Logic.UData;
-using Welvavex.Logic.FSMGame;
 using ZensaRix.Time;
 using ZensaRix.MLan;
-using ZensaRix.Timeline;
 using uSequencer;
-using uSequencer.Util;
 
 namespace Welvavex.Logic.UI.Frame
 {

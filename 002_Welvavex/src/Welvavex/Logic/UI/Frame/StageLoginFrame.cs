@@ -4,14 +4,11 @@ using ZensaRix.UI;
 using Welvavex.Logic.NetWork;
 using ZensaRix.Db;
 using ZensaRix.Event;
-using ZensaRix.Main;
 using Welvavex.Logic.UData;
 using ZensaRix.Util;
 using Welvavex.Logic.Stage;
 using ZensaRix.MLan;
 using ZensaRix.Plat;
-using ZensaRix.MLan.jp_data;
-using Welvavex.Logic.MLan;
 using ZensaRix.NetWork;
 
 namespace Welvavex.Logic.UI.Frame

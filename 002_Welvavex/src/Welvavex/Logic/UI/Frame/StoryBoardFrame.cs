@@ -195,7 +195,7 @@ namespace Welvavex.Logic.UI.Frame
                 // Reset so reopening the same frame starts again from the first line.
                 curDialogueIdx = 0;
                 Event_NewbieDialogueEnd e = new Event_NewbieDialogueEnd();
-                Base.Event.IEventFactory.GetInstance().SendEvent(e);
+                ZensaRix.Event.IEventFactory.GetInstance().SendEvent(e);
                 GUIFrameMgrFactory.GetInstance().Deactive(GetID(), true);
                 if (DialogueSystemEventMgr.onBattleEndDialogueCB != null)
                 {

@@ -1,7 +1,5 @@
 using ZensaRix.Db;
 using ZensaRix.MLan;
-using Welvavex.Logic.Template;
-using Welvavex.Logic.UI.Prefab;
 using Welvavex.Logic.UData;
 using UnityEngine;
 

@@ -7,7 +7,6 @@ using ZensaRix.NetWork;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Util;
 using ZensaRix.UI;
-using Welvavex.Logic.UI.Prefab;
 using ZensaRix.MLan;
 
 

@@ -11,7 +11,6 @@ using SimpleJson;
 using UnityEngine;
 using ZensaRix.Time;
 using ZensaRix.Util;
-using ZensaRix.Event.UnityEvent;
 
 namespace Welvavex.Logic.UI.Frame
 {

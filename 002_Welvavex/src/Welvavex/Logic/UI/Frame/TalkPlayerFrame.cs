@@ -7,7 +7,6 @@ using ZensaRix.Res;
 using Welvavex.Logic.UData;
 using SimpleJson;
 using UnityEngine;
-using ZensaRix.Event.UnityEvent;
 using ZensaRix.Util;
 
 namespace Welvavex.Logic.UI.Frame

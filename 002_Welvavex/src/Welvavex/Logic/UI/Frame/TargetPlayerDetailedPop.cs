@@ -2,19 +2,13 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ZensaRix.UI;
-using ZensaRix.Cfg;
 using Welvavex.Logic.UData;
 using ZensaRix.Db;
 using ZensaRix.Util;
-using ZensaRix.Ani;
 using Welvavex.Logic.Frame;
 using ZensaRix.NetWork;
 using Welvavex.Logic.Util;
 using ZensaRix.Res;
-using ZensaRix.UPdate;
-using Welvavex.Logic.Task;
-using ZensaRix.Audio;
-using Welvavex.Logic.Guide;
 using Logger = ZensaRix.Util.Logger;
 
 namespace Welvavex.Logic.UI.Frame

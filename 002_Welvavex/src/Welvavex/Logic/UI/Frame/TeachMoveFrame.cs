@@ -8,7 +8,6 @@ using Welvavex.Logic.Util;
 using ZensaRix.UI;
 using ZensaRix.Event;
 using ZensaRix.MLan;
-using ZensaRix.Event.UnityEvent;
 using UnityEngine;
 using ZensaRix.Res;
 using ZensaRix.Util;

@@ -3,12 +3,10 @@ using ZensaRix.Time;
 using ZensaRix.UI;
 using ZensaRix.Util;
 using Welvavex.Logic.Data;
-using Welvavex.Logic.Message;
 using UnityEngine;
 using ZensaRix.MLan;
 using ZensaRix.Res;
 using System.Collections.Generic;
-using Welvavex.Logic.Home;
 
 namespace Welvavex.Logic.UI.Frame
 {

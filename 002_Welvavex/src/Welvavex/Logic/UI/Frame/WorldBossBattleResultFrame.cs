@@ -42,8 +42,8 @@ namespace Welvavex.Logic.UI.Frame
             // the player.
             if (mData.AutoFight_worldBoss)
             {
-                Base.Time.TimerFactory.GetInstance().Create(5000, AutoReturn,out timerID, false, false, false);
-                Base.Time.TimerFactory.GetInstance().Start(timerID);
+                ZensaRix.Time.TimerFactory.GetInstance().Create(5000, AutoReturn,out timerID, false, false, false);
+                ZensaRix.Time.TimerFactory.GetInstance().Start(timerID);
             }
            
         }
@@ -54,8 +54,8 @@ namespace Welvavex.Logic.UI.Frame
             // removed if it was made here.
             if(mData!=null&&mData.AutoFight_worldBoss&&timerID!=-1)
             {
-                Base.Time.TimerFactory.GetInstance().Stop(timerID);
-                Base.Time.TimerFactory.GetInstance().Remove(timerID);
+                ZensaRix.Time.TimerFactory.GetInstance().Stop(timerID);
+                ZensaRix.Time.TimerFactory.GetInstance().Remove(timerID);
             }
 
             base.OnDeactive();
@@ -106,7 +106,7 @@ namespace Welvavex.Logic.UI.Frame
                 // Each callback builds a matching icon under the slot and shows its "Label" child.
                 Welvavex.Logic.UData.Formula_cs.GetItemDataByID(mData.RewardItems[i-1].item_id, (obj) =>
                 {   
-                    Base.Db.all_cards_info.all_cards_info_data cardInfo = (Base.Db.all_cards_info.all_cards_info_data)obj;
+                    ZensaRix.Db.all_cards_info.all_cards_info_data cardInfo = (ZensaRix.Db.all_cards_info.all_cards_info_data)obj;
                     // Only card types 1, 2 and 3 draw anything; any other card type leaves the
                     // slot empty.
                     switch (cardInfo.card_type)
@@ -126,7 +126,7 @@ namespace Welvavex.Logic.UI.Frame
                     }
                 }, (obj) =>
                 {
-                    Base.NetWork.itemInfo tempInfo = new Base.NetWork.itemInfo();
+                    ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i - 1].item_id;
                     tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eEquipment;
                     tempInfo.num = mData.RewardItems[i-1].num;
@@ -138,7 +138,7 @@ namespace Welvavex.Logic.UI.Frame
                     runeCard.transform.FindChild("Label").gameObject.SetActive(true);
                 }, (obj) =>
                 {
-                    Base.NetWork.itemInfo tempInfo = new Base.NetWork.itemInfo();
+                    ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i - 1].item_id;
                     tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eEquipment;
                     tempInfo.num = mData.RewardItems[i - 1].num;
@@ -146,7 +146,7 @@ namespace Welvavex.Logic.UI.Frame
                     equipFragCard.transform.FindChild("Label").gameObject.SetActive(true);
                 }, (obj) =>
                 {   
-                    Base.NetWork.itemInfo tempInfo = new Base.NetWork.itemInfo();
+                    ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i-1].item_id;
                     tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eULTIMATE;
                     tempInfo.num = mData.RewardItems[i - 1].num;
@@ -155,7 +155,7 @@ namespace Welvavex.Logic.UI.Frame
 
                 }, (obj) =>
                 {
-                    Base.NetWork.itemInfo tempInfo = new Base.NetWork.itemInfo();
+                    ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i - 1].item_id;
                     tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eSoulStone;
                     tempInfo.num = mData.RewardItems[i - 1].num;
@@ -164,7 +164,7 @@ namespace Welvavex.Logic.UI.Frame
 
                 }, (obj) =>
                 {
-                    Base.NetWork.itemInfo tempInfo = new Base.NetWork.itemInfo();
+                    ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i - 1].item_id;
                     tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eFragment;
                     tempInfo.num = mData.RewardItems[i - 1].num;

@@ -1,7 +1,7 @@
 using ZensaRix.Db;
-using ZensaRix.Db.all_cards_info;
-using ZensaRix.Db.role_info;
-using ZensaRix.Db.stage_activity_info;
+using static ZensaRix.Db.all_cards_info;
+using static ZensaRix.Db.role_info;
+using static ZensaRix.Db.stage_activity_info;
 using ZensaRix.Event;
 using ZensaRix.MLan;
 using ZensaRix.NetWork;

@@ -7,7 +7,6 @@ using ZensaRix.MLan;
 using ZensaRix.NetWork;
 using System.Collections.Generic;
 using ZensaRix.Util;
-using ZensaRix.Timer;
 using ZensaRix.Time;
 using ZensaRix.Db;
 

@@ -1,4 +1,4 @@
-using ZensaRix.Db.item_info;
+using static ZensaRix.Db.item_info;
 using ZensaRix.NetWork;
 
 namespace Welvavex.Logic.UI.MonoHandler

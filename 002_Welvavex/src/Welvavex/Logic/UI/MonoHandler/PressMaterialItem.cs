@@ -1,4 +1,4 @@
-using ZensaRix.Db.equipment_blueprint_info;
+using static ZensaRix.Db.equipment_blueprint_info;
 using ZensaRix.NetWork;
 using UnityEngine;
 

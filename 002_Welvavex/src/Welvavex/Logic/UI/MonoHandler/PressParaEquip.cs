@@ -1,4 +1,4 @@
-using ZensaRix.Db.equipment_info;
+using static ZensaRix.Db.equipment_info;
 using ZensaRix.NetWork;
 
 namespace Welvavex.Logic.UI.MonoHandler

@@ -1,4 +1,4 @@
-using ZensaRix.Db.resource_info;
+using static ZensaRix.Db.resource_info;
 using UnityEngine;
 
 namespace Welvavex.Logic.UI.MonoHandler

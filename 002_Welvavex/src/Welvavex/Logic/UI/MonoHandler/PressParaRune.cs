@@ -1,4 +1,4 @@
-using ZensaRix.Db.rune_info;
+using static ZensaRix.Db.rune_info;
 
 namespace Welvavex.Logic.UI.MonoHandler
 {

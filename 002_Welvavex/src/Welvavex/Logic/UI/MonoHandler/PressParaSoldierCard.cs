@@ -1,4 +1,4 @@
-using ZensaRix.Db.all_cards_info;
+using static ZensaRix.Db.all_cards_info;
 
 namespace Welvavex.Logic.UI.MonoHandler
 {

@@ -1,4 +1,4 @@
-using ZensaRix.Db.role_info;
+using static ZensaRix.Db.role_info;
 
 namespace Welvavex.Logic.UI.MonoHandler
 {

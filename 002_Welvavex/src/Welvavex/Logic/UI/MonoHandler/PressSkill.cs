@@ -1,5 +1,5 @@
 using ZensaRix.Db;
-using ZensaRix.Db.skill_info;
+using static ZensaRix.Db.skill_info;
 
 namespace Welvavex.Logic.UI.MonoHandler
 {

@@ -1,5 +1,4 @@
 using ZensaRix.Event;
-using ZensaRix.Json;
 using ZensaRix.Util;
 using Welvavex.Game.Event.Extend;
 

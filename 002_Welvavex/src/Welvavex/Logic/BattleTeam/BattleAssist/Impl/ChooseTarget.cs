@@ -9,7 +9,6 @@ using Welvavex.Logic.Util;
 using UnityEngine;
 using Welvavex.Logic.BattleTeam.BattleAssist;
 using Welvavex.Logic.Role;
-using ZensaRix.ParticleCache;
 
 namespace Welvavex.Logic.BattleTeam.BattleAssist.Impl
 {

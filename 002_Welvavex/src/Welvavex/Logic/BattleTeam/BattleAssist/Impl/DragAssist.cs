@@ -1,5 +1,4 @@
 using ZensaRix.Event;
-using ZensaRix.LdDebug;
 using ZensaRix.Util;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.Util;

@@ -1,26 +1,17 @@
-using Welvavex.Logic.Intf;
 using Welvavex.Logic.Role.Brain.State.Action;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Imple;
 using UnityEngine;
 using Th = System.Threading;
 
-using Welvavex.Logic.Cfg;
 using Welvavex.Logic.BattleTeam.Imple;
-using Welvavex.Logic.Event;
-using Welvavex.Logic.EventUti;
 using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.BattleTeam;
-using Welvavex.Logic.Entity;
 using Welvavex.Logic.Role.Brain;
 using ZensaRix.Db;
 using ZensaRix.Util;
 using Welvavex.Logic.Skill.Impl;
-using ZensaRix.Resource;
 using Welvavex.Logic.Player;
-using Welvavex.Logic.Role.Pool;
-using Welvavex.Logic.Renderer;
-using Welvavex.Logic.Level;
 using Welvavex.Logic.Skill;
 using ZensaRix.Time;
 

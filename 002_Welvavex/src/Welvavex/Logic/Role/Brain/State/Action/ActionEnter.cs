@@ -10,7 +10,6 @@ using Welvavex.Logic.Role.Brain.State;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
 using ZensaRix.Util;
-using Welvavex.Logic.Team;
 using ZensaRix.Res;
 
 namespace Welvavex.Logic.Role.Brain.State.Action

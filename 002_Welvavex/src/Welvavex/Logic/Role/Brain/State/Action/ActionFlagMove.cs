@@ -8,9 +8,6 @@ using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.BattleTeam.Imple;
 using ZensaRix.Util;
 using Welvavex.Logic.Util;
-using Welvavex.Logic.Team;
-using Welvavex.Logic.Team.PoolBase;
-using Welvavex.Logic.Actor;
 using ZensaRix.Res;
 
 namespace Welvavex.Logic.Role.Brain.State.Action

@@ -2,26 +2,16 @@ using System;
 using UnityEngine;
 using Th = System.Threading;
 using Welvavex.Logic.Role.Brain.State.Action;
-using Welvavex.Logic.Role.Util;
-using Welvavex.Logic.EventUti;
-using Welvavex.Logic.Renderer;
 using ZensaRix.Db;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Anim;
-using Welvavex.Logic.Ctrl;
-using Welvavex.Logic.Entity;
-using Welvavex.Logic.Level;
 using Welvavex.Logic.Role.Imple;
 using ZensaRix.Util;
-using Welvavex.Logic.Event;
 using ZensaRix.Time;
-using Welvavex.Logic.Cfg;
 using Layer = Welvavex.Logic.Role.Util.ESoldierLayer;
-using Welvavex.Logic.Role.Pool;
 using Welvavex.Logic.Skill;
 using Welvavex.Logic.Player;
 using Welvavex.Logic.NewbieGuide;
-using ZensaRix.Debug;
 
 namespace Welvavex.Logic.Role.Brain.State.Action
 {

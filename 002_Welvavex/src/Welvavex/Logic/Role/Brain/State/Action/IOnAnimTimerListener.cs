@@ -4,10 +4,6 @@ using ZensaRix.Db;
 using Welvavex.Logic.Role.Imple;
 using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Role.Anim;
-using Welvavex.Logic.Entity;
-using Welvavex.Logic.Role.Byd;
-using Welvavex.Logic.Event;
-using Welvavex.Logic.EventUti;
 
 
 namespace Welvavex.Logic.Role.Brain.State.Action
