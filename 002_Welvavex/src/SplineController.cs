@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using ZensaRix.Util;
 
 /// <summary>
 /// 旋转和移动的路线控制器，将整个摄像机的运动轨迹处理后，渲染

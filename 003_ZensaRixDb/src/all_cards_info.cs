@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Mono.Data.Sqlite;
+using Object = System.Object;
 using ZensaRix.Db;
 
 namespace ZensaRix.Db {

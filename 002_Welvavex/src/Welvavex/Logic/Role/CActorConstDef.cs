@@ -338,6 +338,9 @@ namespace Welvavex.Logic.Role.CoDef
         eHero,           // 英雄类型
         eBuilding,       // 建筑类型
         eMax,
+        eMonster,        // 怪物类型 (no form row has it)
+        eTowerDef,       // 塔防类型 (no form row has it)
+        eRole = eSoldier, // 阵型表中的角色行(英雄和部队), 与士兵同值
     }
 
     /// <summary>

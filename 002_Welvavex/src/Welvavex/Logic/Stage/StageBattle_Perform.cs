@@ -78,7 +78,7 @@ namespace Welvavex.Logic.Stage
 		public override void Start(StageParam param)
 		{
 			GUIFrameMgrFactory.GetInstance().BuildFrame<CreatePlayerFrame>((int)EUIWidget.create_player_ui, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-			IEventFactory.GetInstance().RegisterEvent((int)Base.EventEnum.EEventID.Perform_NewEntryGame, new Void_EventDataBase(OnNewEntryGame));
+			IEventFactory.GetInstance().RegisterEvent((int)EEventID.Perform_NewEntryGame, new Void_EventDataBase(OnNewEntryGame));
 			IEventFactory.GetInstance().RegisterEvent((int)EEventID.StageBattlePerformEnd, new Void_EventDataBase(StageBattlePerformEnd));
 			IEventFactory.GetInstance().RegisterEvent((int)EEventID.AppearanceEnemy, new Void_EventDataBase(AppearanceEnemy));
 			IEventFactory.GetInstance().RegisterEvent((int)EEventID.AppearenceFriends, new Void_EventDataBase(AppearenceFriends));
@@ -98,7 +98,7 @@ namespace Welvavex.Logic.Stage
 			// current stage battle stops getting this scripted one.
 			StageBattleFactory.SetStageBattle((StageBattle)StageMgr.Inst().GetStage(EStageType.eStageBattle));
 			GUIFrameMgrFactory.GetInstance().DestroyFrame((int)EUIWidget.create_player_ui);
-			IEventFactory.GetInstance().UnregisterEvent((int)Base.EventEnum.EEventID.Perform_NewEntryGame, new Void_EventDataBase(OnNewEntryGame));
+			IEventFactory.GetInstance().UnregisterEvent((int)EEventID.Perform_NewEntryGame, new Void_EventDataBase(OnNewEntryGame));
 			IEventFactory.GetInstance().UnregisterEvent((int)EEventID.TeamSkillEndCB, new Void_EventDataBase(OnTeamSkillEndCB));
 			IEventFactory.GetInstance().UnregisterEvent((int)EEventID.GuideEnd, new Void_EventDataBase(OnGuideEnd));
 			base.Destroy(finCB);
@@ -498,7 +498,7 @@ namespace Welvavex.Logic.Stage
 					cam2D.gameObject.SetActive(true);
 				}
 			}
-			IEventFactory.GetInstance().RegisterEvent((int)Base.EventEnum.EEventID.AutoUseSkillOk, OnAutoUseSkillOk);
+			IEventFactory.GetInstance().RegisterEvent((int)EEventID.AutoUseSkillOk, OnAutoUseSkillOk);
 		}
 
 		void OnAutoUseSkillOk(EventDataBase eData)
@@ -513,7 +513,7 @@ namespace Welvavex.Logic.Stage
 			// the card progress bar.
 			if (autoMsg.playerSide == (int)EPlayerSide.ePlayerB && autoMsg.legionId == 3)
 			{
-				IEventFactory.GetInstance().UnregisterEvent((int)Base.EventEnum.EEventID.AutoUseSkillOk, OnAutoUseSkillOk);
+				IEventFactory.GetInstance().UnregisterEvent((int)EEventID.AutoUseSkillOk, OnAutoUseSkillOk);
 				IEventFactory.GetInstance().SendEvent(new EventDataBase((int)EEventID.UseHeroSkillOver));//使用成功  放开卡牌进度条
 			}
 		}

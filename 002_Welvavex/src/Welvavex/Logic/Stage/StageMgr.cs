@@ -36,11 +36,11 @@ namespace Welvavex.Logic.Stage
             home.ChangeStageCB(new StageBase.NextStageCB(ChangeStage));
             battle.ChangeStageCB(new StageBase.NextStageCB(ChangeStage));
 
-            stageDic.Add((int)EStageType.eBoot, boot);
-            stageDic.Add((int)EStageType.eBattle, battle);
-            stageDic.Add((int)EStageType.eHome, home);
-            stageDic.Add((int)EStageType.eLogin, login);
-            stageDic.Add((int)EStageType.eBattle_Perform, perform);
+            stageDic.Add((int)EStageType.eStageBoot, boot);
+            stageDic.Add((int)EStageType.eStageBattle, battle);
+            stageDic.Add((int)EStageType.eStageHome, home);
+            stageDic.Add((int)EStageType.eStageLogin, login);
+            stageDic.Add((int)EStageType.eStageBattle_Perform, perform);
         }
 
         private static StageMgr inst = null;

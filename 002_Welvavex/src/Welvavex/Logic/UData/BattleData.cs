@@ -1769,7 +1769,7 @@ namespace Welvavex.Logic.UData {
 					data = legion.mTeamsDic [team.GetTeamRoleType ()];
 				}
 				data.IsAlive = true;
-				if ( team.GetKind () == (int)EFlagType.eHero ) {
+				if ( team.GetKind () == (int)ETeamType.eHero ) {
 					data.teamType = ETeamType.eHero;
 					curHp = (int)team.GetCenterFlag ().GetProperty ().mHealth;
 					totalHp = (int)team.GetCenterFlag ().GetProperty ().maxHp;
@@ -1777,7 +1777,7 @@ namespace Welvavex.Logic.UData {
 					data.teamType = ETeamType.eSoldier;
 					curHp = team.GetCurAliveMemQuantity ();
 					totalHp = memberCount;
-				} else if ( team.GetKind () == (int)EFlagType.eBuilding ) {
+				} else if ( team.GetKind () == (int)ETeamType.eBuilding ) {
 					data.teamType = ETeamType.eBuilding;
 					curHp = (int)team.GetCenterFlag ().GetProperty ().mHealth;
 					totalHp = (int)team.GetCenterFlag ().GetProperty ().maxHp;
@@ -2600,7 +2600,7 @@ namespace Welvavex.Logic.UData {
 					td.mFightState = EFightState.eOffense;
 					td.LegionId = legionId;
 					if ( i == 0 ) {
-						td.kind = (int)EFlagType.eHero;
+						td.kind = (int)ETeamType.eHero;
 						// Vector3.up in the recorded position counts as nothing recorded, so the
 						// default position is used.
 						td.RelaInGroup = Vector3.up == GroupData.reinforceHero_nativeRecord ? FormationCommonDef.defaultLegion_HeroPos [posIndex] : GroupData.reinforceHero_nativeRecord;
@@ -3355,7 +3355,7 @@ namespace Welvavex.Logic.UData {
 			}
 			legionId = BattleDataConst.BUILD_TEAMGROUP_ID + 101;
 			for ( int i = 0, iMax = pveListData.Count; i < iMax; i++ ) {
-				if ( pveListData [i].pveFormInfoData.team_type == (int)EFlagType.eBuilding ) {
+				if ( pveListData [i].pveFormInfoData.team_type == (int)ETeamType.eBuilding ) {
 					neutralLegionIds.Add (legionId);
 					legionId++;
 				}

@@ -2137,7 +2137,7 @@ namespace Welvavex.Logic.UData
                 pve_form_list.pve_form_list_data aData = new pve_form_list.pve_form_list_data();
 
                 aData.level_id = 0;
-                aData.team_type = (int)ETeamType.hero;
+                aData.team_type = (int)ETeamType.eHero;
                 aData.member_num = 0;
                 aData.pos_x = item.pos_x;
                 aData.pos_z = item.pos_z;
@@ -2403,7 +2403,7 @@ namespace Welvavex.Logic.UData
             {
                 // Every non-soldier row at level 0 supplies the same position to both default
                 // lists, so the hero and soldier lists stay the same length and order.
-                if (data.level_id == 0 && data.team_type != (int) ETeamType.soldier)
+                if (data.level_id == 0 && data.team_type != (int) ETeamType.eSoldier)
                 {
                     FormationCommonDef.defaultLegion_HeroPos.Add(new Vector3((float)data.pos_x, 0f, (float)data.pos_z));
                     FormationCommonDef.defaultLegion_SoldierPos.Add(new Vector3((float)data.pos_x, 0f, (float)data.pos_z));

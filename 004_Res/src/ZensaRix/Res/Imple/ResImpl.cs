@@ -121,6 +121,8 @@ namespace ZensaRix.Res.Imple
             switch(type)
             {
                 case EResPathType.eLocal:
+                case EResPathType.CC_EDITOR:
+                case EResPathType.EPT_ASB_UPD_PATH:
                     {
                         path = Application.dataPath + "/LocalRes";
                         if (Application.platform == RuntimePlatform.Android ||
@@ -131,6 +133,7 @@ namespace ZensaRix.Res.Imple
                     }
                     break;
                 case EResPathType.eOrig:
+                case EResPathType.CC_PACK:
                     {
                         path = Application.streamingAssetsPath + "/res/iphone";
                         if (Application.platform == RuntimePlatform.IPhonePlayer)

@@ -965,7 +965,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         {
             // For ordinary squads the whole heal goes to the first list entry, and nothing is left
             // over for revival.
-            if (GetKind() == (int)ETeamType.eTeam)
+            if (GetKind() == (int)ETeamType.eHero)
             {
                 if (IsAlive())
                 {
@@ -1709,7 +1709,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
             // Retreat line plays only for the player's own squads on side 0 whose legion has hero
             // data.
-            if (GetKind() == (int)ETeamType.eTeam && (int)playerSide == 0)
+            if (GetKind() == (int)ETeamType.eHero && (int)playerSide == 0)
             {
                 if (BattleData.GetInstance().playerRoleDic.ContainsKey(LegionId))
                 {
@@ -1748,7 +1748,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         /// <param name="cutHp"></param>
         private void OnNotifyBloodShed(float curHp, float cutHp)
         {
-            if (GetKind() == (int)ETeamType.eTeam
+            if (GetKind() == (int)ETeamType.eHero
              || GetKind() == (int)ETeamType.eBuilding)
             {
                 BattleData.GetInstance().SetBloodChange(playerSide, (ETeamType)GetKind(), GetTeamRoleType(), LegionId, cutHp);
@@ -1761,7 +1761,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         /// <param name="cutHp"></param>
         private void OnNotifyBloodHeal(float curHp, float cutHp)
         {
-            if (GetKind() == (int)ETeamType.eTeam)
+            if (GetKind() == (int)ETeamType.eHero)
             {
                 // Heals are passed as negative blood change, and only for ordinary squads.
                 BattleData.GetInstance().SetBloodChange(playerSide, (ETeamType)GetKind(), GetTeamRoleType(), LegionId, -cutHp);

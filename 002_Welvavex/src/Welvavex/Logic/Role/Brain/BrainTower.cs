@@ -603,7 +603,7 @@ namespace Welvavex.Logic.Role.Brain
                     targetTeamTemp = teamTemp;
                     // Only soldier-kind teams are collected as targets for the master tower's
                     // soldiers.
-                    if (teamTemp.GetKind() == EFlagType.eSoldier)
+                    if (teamTemp.GetKind() == (int)ETeamType.eSoldier)
                     {
                         if (!targetTeams.Contains(teamTemp))
                         {

@@ -11,6 +11,7 @@ using ZensaRix.Event;
 using Welvavex.Logic.Frame;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.Stage;
+using Welvavex.Logic.Util;
 
 namespace Welvavex.Logic.UI.Frame
 {

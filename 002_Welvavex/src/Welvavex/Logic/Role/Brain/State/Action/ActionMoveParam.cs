@@ -16,6 +16,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
             eMoveTo, //!< 移动到指定地点
             eRandomMove, //!< 走向随机地点
             eReadyToFight, //!< 准备战斗
+            eTeamMove, //!< 随大部队移动
         }
 
         /// <summary>

@@ -1,0 +1,13 @@
+namespace ZensaRix.Res.Imple
+{
+    /// <summary>
+    /// Makes the downloader for one file of an update (DownloaderImpl, which runs HttpDown).
+    /// </summary>
+    public class IDownloaderFact
+    {
+        public static IDownloader Create()
+        {
+            return new DownloaderImpl();
+        }
+    }
+}
