@@ -88,7 +88,7 @@ public class UIPanel : MonoBehaviour
         get
         {
             int d = int.MinValue;
-            foreach (UIPanel p in list) if (p.depth > d) d = p.depth;
+            foreach (UIPanel p in list) if (p != null && p.depth > d) d = p.depth;
             return d == int.MinValue ? 0 : d + 1;
         }
     }
@@ -211,7 +211,11 @@ public class UICamera : MonoBehaviour
     // The camera of the first enabled UICamera.
     public static Camera mainCamera
     {
-        get { return list.Count > 0 ? list[0].GetComponent<Camera>() : null; }
+        get
+        {
+            foreach (UICamera uc in list) if (uc != null) return uc.GetComponent<Camera>();
+            return null;
+        }
     }
 
     void OnEnable() { if (!list.Contains(this)) list.Add(this); }

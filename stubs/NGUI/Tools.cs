@@ -93,7 +93,7 @@ public static class NGUITools
         int mask = 1 << layer;
         foreach (UICamera uc in UICamera.list)
         {
-            Camera c = uc.GetComponent<Camera>();
+            Camera c = uc != null ? uc.GetComponent<Camera>() : null;
             if (c != null && (c.cullingMask & mask) != 0) return c;
         }
         if (Camera.main != null && (Camera.main.cullingMask & mask) != 0) return Camera.main;
@@ -172,6 +172,7 @@ public class TypewriterEffect : MonoBehaviour
     UILabel mLabel;
     string mFullText;
     int mShown;
+    int mTyped;
     float mTime;
     bool mFinished;
 
@@ -181,11 +182,12 @@ public class TypewriterEffect : MonoBehaviour
         if (mFinished || !Begin()) return;
         mTime += Time.deltaTime;
         int target = (int)(mTime * charsPerSecond);
-        while (mShown < target && mShown < mFullText.Length)
+        while (mTyped < target && mShown < mFullText.Length)
         {
-            // A [..] markup tag is shown whole.
+            // A [..] markup tag is shown whole and takes no time.
             int close = mFullText[mShown] == '[' ? mFullText.IndexOf(']', mShown) : -1;
-            mShown = close > mShown && close - mShown <= 10 ? close + 1 : mShown + 1;
+            if (close > mShown && close - mShown <= 10) mShown = close + 1;
+            else { mShown++; mTyped++; }
         }
         mLabel.text = mFullText.Substring(0, mShown);
         if (mShown >= mFullText.Length) Done();

@@ -1,4 +1,5 @@
 // Stand-in for UTNotifications (push and local notifications plug-in for Unity): there is no device, so nothing initialises and no registration id is ever sent.
+#pragma warning disable CS0067 // events kept for the callers; nothing raises them here
 using System;
 
 namespace UTNotifications

@@ -1,4 +1,5 @@
 // Stand-in for UniWebView (onevcat's in-app web view plug-in for Unity): there is no web view here; the calls keep the url and do nothing else, and no event is raised.
+#pragma warning disable CS0067 // events kept for the callers; nothing raises them here
 using UnityEngine;
 
 public enum UniWebViewOrientation { Portrait, LandScape }

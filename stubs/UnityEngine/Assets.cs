@@ -102,7 +102,7 @@ namespace UnityEngine
     // Reads file:// and http:// URLs for real, on a background task.
     public class WWW : IDisposable
     {
-        static readonly HttpClient s_http = new HttpClient();
+        static readonly HttpClient s_http = new HttpClient(new HttpClientHandler { UseProxy = false });
         readonly string m_url;
         volatile bool m_done;
         byte[] m_bytes = new byte[0];

@@ -335,7 +335,7 @@ namespace UnityEngine
             s_objects.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear();
             s_destroys.Clear(); s_nextFrame.Clear(); s_loads.Clear(); s_asyncLoads = 0;
             Time.Reset();
-            Application.s_loadedLevel = -1; Application.s_loadedLevelName = ""; Application.s_quitRequested = false;
+            Application.s_loadedLevel = -1; Application.s_loadedLevelName = ""; Application.s_quitRequested = false; Application.s_openedUrls.Clear();
             Resources.Reset();
         }
     }
