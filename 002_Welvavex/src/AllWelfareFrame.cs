@@ -104,14 +104,14 @@ public class AllWelfareFrame : WelfareAwardBase
     }
     protected override void OnClickAction(GameObject go, object obj, string command)
     {
-        ActitRewdConl frame = GUIFrameMgrFactory.GetInstance().
-            GetFrame((int)GUIFrameId.FRAME_ID_ACTITREWDCONL) as ActitRewdConl;
+        ActitRewdConl frame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().
+            GetFrame((int)ZensaRix.UI.GUIFrameID.eActivReward) as ActitRewdConl;
         if (frame == null || null == frame.GetRoot())
         {
             Logger.LogWarning("Error:ActitRewdConl is null");
             return;
         }
-        frame.GotoTab(((int)TabType.DayChallenge).ToString());
+        frame.GotoTab(((int)TabType.OpenServerFoundation).ToString());
     }
 
     /// <summary>
@@ -145,8 +145,8 @@ public class AllWelfareFrame : WelfareAwardBase
                 ShowAwardBtn(quest, WelfareAwardData.Inst().GetActivitySeting(quest.localData.act_type, quest.localData.id), go.transform.parent.gameObject);
 
                 //刷新首页小红点
-                HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame(
-                    (int)GUIFrameId.FRAME_ID_HOME) as HomeFrame;
+                HomeFrame homeFrame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(
+                    (int)ZensaRix.UI.GUIFrameID.eStageHomeFrame) as HomeFrame;
 
                 if (homeFrame != null && null != homeFrame.GetRoot())
                 {

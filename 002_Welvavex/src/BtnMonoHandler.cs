@@ -17,7 +17,7 @@ public class BtnMonoHandler : MonoBehaviour
 	public GUIFrameEventID eventID;
 	public Object obj;
 
-    MonoHandler.EventDelegate eventDelegate = null;
+    Welvavex.Logic.UI.MonoHandler.EventDelegate eventDelegate = null;
     ZensaRix.Util.Void_StringBool pressDelegate = null;
 
     public float repeatInterval = 0.5f;
@@ -127,7 +127,7 @@ public class BtnMonoHandler : MonoBehaviour
         }
     }
 
-    public void Attach(MonoHandler.EventDelegate eventDele)
+    public void Attach(Welvavex.Logic.UI.MonoHandler.EventDelegate eventDele)
     {
         this.eventDelegate = eventDele;
     }

@@ -16,7 +16,7 @@ public class BtnPressMonoHandler : MonoBehaviour {
     EventDelegatePressUp eventDelegatePressUp;
     PressParaBase para;
 
-    public Welvavex.Logic.UI.MonoHandler.EFrameType frame_type;
+    public ZensaRix.UI.GUIFrameID frame_type;
     public int check_index;
 
     /// <summary>

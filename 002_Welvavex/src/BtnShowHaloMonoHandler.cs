@@ -22,7 +22,7 @@ public class BtnShowHaloMonoHandler : MonoBehaviour {
 	/// object.
 	/// </summary>
 	void Start () {
-        if (feature == EHomeFeature.None)
+        if (feature == EHomeFeature.eNone)
         {
             return;
         }

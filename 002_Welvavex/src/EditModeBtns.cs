@@ -3,7 +3,6 @@ using UnityEngine;
 using ZensaRix.MLan;
 using ZensaRix.Db;
 using ZensaRix.Event;
-using uSequencer;
 
 public class EditModeBtns {
 

@@ -20,6 +20,8 @@ using Welvavex.Logic.UI.Frame;
 /// </summary>
 public class EquipCardMono : MonoBehaviour
 {
+    // Where the shown EquipData came from (its itemType).
+    public enum StateFrom { eFromItemInfo = 0 }
 	/// <summary>
 	/// 装备属性显示数目
 	/// </summary>

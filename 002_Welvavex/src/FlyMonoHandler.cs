@@ -67,7 +67,7 @@ public class FlyMonoHandler : MonoBehaviour
 		fly = false;
 		// The cast assumes the ID_UNLOCK_ROLE frame is an UnlockFeatureFrame. If it is not, uFrame
 		// is null and OnClose throws.
-		UnlockFeatureFrame uFrame = GUIFrameMgrFactory.GetInstance().GetFrame(EGUIFrame.ID_UNLOCK_ROLE) as UnlockFeatureFrame;
+		UnlockFeatureFrame uFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eFlagUnlockFeatureFrame) as UnlockFeatureFrame;
 		uFrame.OnClose();
 		IEventFactory.GetInstance().SendEvent(new Event_FeaturePicArriveTarget());
 	}

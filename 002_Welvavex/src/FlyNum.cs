@@ -1,3 +1,4 @@
+using Welvavex.EffectNumber;
 using UnityEngine;
 using ZensaRix.Util;
 using ZensaRix.Time;

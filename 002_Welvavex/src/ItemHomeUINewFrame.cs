@@ -54,7 +54,7 @@ public class ItemHomeUINewFrame : GUIFrameDefaultImpl
         // and does not start the timer.
         if (null == GetRoot() || 0 >= itemList.Count)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EFrmID.EFrmID_ItemHomeUINew, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eItemHomeHomeUIFrame, true);
             Logger.LogWarning("Error:ItemHomeUINewFrame getroot is null");
             return;
         }
@@ -74,13 +74,13 @@ public class ItemHomeUINewFrame : GUIFrameDefaultImpl
     /// </summary>
     private void ShowFrame()
     {
-        GUIFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrmID.EFrmID_HomeUI);
+        GUIFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame);
         if (frame == null || null == frame.GetRoot())
         {
-            frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrmID.EFrmID_HomeUINew);
+            frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame);
             if (frame == null || null == frame.GetRoot())
             {
-                frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrmID.EFrmID_BuildingListUI);
+                frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectPvpMapFrame);
             }
         }
         if (frame != null && null != frame.GetRoot())
@@ -326,7 +326,7 @@ public class ItemHomeUINewFrame : GUIFrameDefaultImpl
                 (int)(anistate.length * 1000),
                 () =>
                 {
-                    ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)EFrmID.EFrmID_ItemHomeUINew, true);
+                    ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eItemHomeHomeUIFrame, true);
                     Welvavex.Logic.UI.Frame.UtilForFrame.PlayerLvUp(null);
                 }, out iid, false, true, true);
         }

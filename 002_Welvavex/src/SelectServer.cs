@@ -89,7 +89,7 @@ public class SelectServer : GUIFrameDefaultImpl
 	private void OnClose(GameObject go, UnityEngine.Object obj, string command)
 	{
 		Logger.LogMsg("server Count OnClose ");
-		GUIFrameMgrFactory.GetInstance().Deactive((GUIFrameMgrFactory.GUIFrameID)GetID(), true, null);
+		GUIFrameMgrFactory.GetInstance().Deactive(GetID(), true, null);
 	}
 
 	public override void OnRelease ()
@@ -155,7 +155,7 @@ public class SelectServer : GUIFrameDefaultImpl
 		hander.EventMsg = s.server_id.ToString();
 		hander.Attach(delegate(string msg) 
 		{
-			GUIFrameMgrFactory.GetInstance().Deactive((GUIFrameMgrFactory.GUIFrameID)GetID(), true, null);
+			GUIFrameMgrFactory.GetInstance().Deactive(GetID(), true, null);
 			// The button's message carries server_id as a string, and it is turned back into an
 			// int here.
 			ServerData.GetInstance().currentServerId = Convert.ToInt32(msg);

@@ -11,7 +11,6 @@ using ZensaRix.MLan;
 using System.Linq.Expressions;
 using ZensaRix.NetWork;
 using ZensaRix.Event;
-using uSequencer;
 using ZensaRix.Util;
 using Welvavex.Logic.UI;
 using Welvavex.Logic.Audio;

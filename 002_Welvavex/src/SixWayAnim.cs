@@ -1,3 +1,4 @@
+using E8Dir = EightWayAnim.E8Dir;
 using UnityEngine;
 using Welvavex.Logic.Role.Anim;
 using ZensaRix.Util;

@@ -1,3 +1,4 @@
+using E8Dir = EightWayAnim.E8Dir;
 using ZensaRix.Util;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@ using Welvavex.Logic.Role;
 using ZensaRix.Util;
 using ZensaRix.Res;
 using Welvavex.Logic.UI.Frame;
-using uSequencer;
 
 public class UIButtonWantBeClicked : MonoBehaviour 
 {

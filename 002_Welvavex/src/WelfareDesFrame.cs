@@ -82,7 +82,7 @@ public class WelfareDesFrame : GUIFrameDefaultImpl ,IWelfareFrame
     {
         // The back key is passed to the owning reward frame; the cast result is used without a
         // null test.
-        Welvavex.Logic.UI.Frame.ActitRewdConl myframe = GUIFrameMgrFactory.GetInstance().GetFrame((int)FrameId.Frame_ActiviRewdConl) as Welvavex.Logic.UI.Frame.ActitRewdConl;
+        Welvavex.Logic.UI.Frame.ActitRewdConl myframe = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eActivReward) as Welvavex.Logic.UI.Frame.ActitRewdConl;
         myframe.CloseByAndroidBackBtn();
     }
     #endregion GUISystem

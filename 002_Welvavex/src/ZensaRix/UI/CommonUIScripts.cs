@@ -224,7 +224,7 @@ namespace ZensaRix.UI
         }
     }
 
-    public class GUIEventMgr
+    public partial class GUIEventMgr
     {
         //里面应该定义这个key 存放的最大值
         public delegate void EventFunction(GameObject go, UnityEngine.Object obj, string command);

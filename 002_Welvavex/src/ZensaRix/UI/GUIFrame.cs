@@ -723,6 +723,19 @@ namespace ZensaRix.UI
 		eCloseLoginHelpJP = 1182, /// 关闭帮助页面
 
 		eLoginTranslateDataJPOK = 1183,  /// 数据转移页面确认按钮
+		/// <summary>
+		/// Button events the frames register that no entry above stands for. They take 1184 on,
+		/// inside the free run before the explicit 1280, so no other value moves.
+		/// </summary>
+		eClickPorpItem,						///< 装备列表点击道具
+		eClickSortBtn,						///< 卡牌列表排序按钮
+		eCommonTabSelected,					///< 通用页签切换
+		eGachaDrawBtn,						///< 连抽界面点击抽卡
+		eMessagePromptClose,				///< 可进化/可补充/可升星提示关闭
+		ePressEquipClose,					///< 长按装备信息关闭
+		eReinforceList,						///< 强化列表选择
+		eSellProp,							///< 道具出售
+		eRecommendWearEquip,				///< 推荐穿戴装备
 
 		/// <summary>
 		/// Skips from 1183 to 1280.

@@ -108,7 +108,7 @@ namespace ZensaRix.UI
         public T NewGuiFrame<T>(int id) where T : GUIFrame
         {
             object[] args = { id };
-            return Activator.CreateInstance(typeof(T), args) as T;
+            return (T)Activator.CreateInstance(typeof(T), args);
         }
     }
 }

@@ -31,6 +31,9 @@ namespace ZensaRix.UI
     /// </summary>
     public class GUIFrameDefaultImpl : GUIFrame
     {
+        // Folder of the frame prefabs, for the frames that build their prefab path from it.
+        protected const string DefaultPrefabPth = "UI/Prefab/";
+
         /// <summary>
         /// 若正在播放动画的GUIFrame有自己的OpenClose动画，用此标记指定.
         /// 这部分由框架实现类自行管理!!

@@ -841,6 +841,22 @@ public enum GUIFrameID
     /// </summary>
     eRefundFrame,
     /// <summary>
+    /// Frames the callers name that have no entry above: the ids that GUIFrameFact only destroys,
+    /// and the marquee and first-story background frames. They stay just before eNone, so no
+    /// earlier value moves.
+    /// </summary>
+    eBattleMainUIFrame,
+    eChangeFormMiniFrame,
+    eCommonMaitianFrame,
+    eGachaCardsFrame,
+    eGMChangeFrame,
+    eJpRechargeFrame,
+    eNoPveBattleLoseResultFrame,
+    eSkillSplashTenFrame,
+    eSummonAnimFrame,
+    eMarqueeFrame,
+    eFirstStoryBgFrame,
+    /// <summary>
     /// Must stay last. Its value equals the number of real frames, so it can serve as a count or a
     /// no-frame marker.
     /// </summary>

@@ -268,7 +268,7 @@ namespace Welvavex.Logic.BattleTeam
         /// 结束战斗立即结算逃跑
         /// </summary>
         /// <param name="imme">是否杀死队伍</param>
-        void KillAll(EPlayerSide side,bool imme);
+        void KillAll(EPlayerSide side,bool imme = false);
 
         /// <summary>
         /// 战斗结束之后让对应的阵营全体固定住，所有的actor

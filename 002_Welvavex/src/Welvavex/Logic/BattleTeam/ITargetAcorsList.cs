@@ -23,6 +23,8 @@ namespace Welvavex.Logic.BattleTeam
         eAroundSelf = 11,
         eAroundTarget = 12,
         eLastFilterTarget = 13,
+        eExtra = 14,        // 沿用上一个效果的目标
+        eSkilled = 15,      // 沿用技能的首批目标
     }
 
     /// <summary>

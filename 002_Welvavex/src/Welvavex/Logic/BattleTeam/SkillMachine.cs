@@ -304,7 +304,7 @@ namespace Welvavex.Logic.BattleTeam
 
         private void OnSkillStateChange(SkillBase skill, ESkillState skillState)
         {
-            if (skillState == ESkillState.eIdle)
+            if (skillState == ESkillState.eNone)
             {
                 StageBattleFactory.GetCurStageBattle().OnSkillEndCb(false);
             }

@@ -213,13 +213,13 @@ namespace Welvavex.Logic.Frame
         {
             if (frameData.IsNeedRecover)
             {
-                if (!GUIFrameMgrFactory.GetInstance().IsActive(GUIFrameID.eDailyQuestFrame, false))
+                if (!GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eDailyQuestFrame, false))
                 {
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eDailyQuestFrame, false, null);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDailyQuestFrame, false, null);
                 }
                 else
                 {
-                    Welvavex.Logic.UI.Frame.DailyQuestFrame questFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eDailyQuestFrame) as Welvavex.Logic.UI.Frame.DailyQuestFrame;
+                    Welvavex.Logic.UI.Frame.DailyQuestFrame questFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eDailyQuestFrame) as Welvavex.Logic.UI.Frame.DailyQuestFrame;
                     questFrame.UpdateDailyQuestList();
                 }
                 frameData.IsNeedRecover = false;
@@ -235,13 +235,13 @@ namespace Welvavex.Logic.Frame
                 // Reads the list data from id_data rather than from frameData; the two are the
                 // same entry when this runs as the eEquipListFrame callback.
                 Welvavex.Logic.UI.Frame.EquipFrameData equipData = id_data[(int)GUIFrameID.eEquipListFrame] as Welvavex.Logic.UI.Frame.EquipFrameData;
-                Welvavex.Logic.UI.Frame.EquipListFrame listFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eEquipListFrame) as Welvavex.Logic.UI.Frame.EquipListFrame;
+                Welvavex.Logic.UI.Frame.EquipListFrame listFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eEquipListFrame) as Welvavex.Logic.UI.Frame.EquipListFrame;
                 listFrame.mListState = Welvavex.Logic.UI.Frame.EEquipListState.eOnlyForShow;
                 listFrame.mPosFilter = -1;
                 listFrame.mEquipTab = null;
                 listFrame.treaTab = equipData.tab;
                 equipData.isNeedSetTab = true;
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eEquipListFrame, false, null);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eEquipListFrame, false, null);
                 frameData.IsNeedRecover = false;
                 return true;
             }
@@ -252,7 +252,7 @@ namespace Welvavex.Logic.Frame
         {
             if (frameData.IsNeedRecover)
             {
-                Welvavex.Logic.UI.Frame.TabCardEquipAttr attrFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCardAttrWithEquip) as Welvavex.Logic.UI.Frame.TabCardEquipAttr;
+                Welvavex.Logic.UI.Frame.TabCardEquipAttr attrFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as Welvavex.Logic.UI.Frame.TabCardEquipAttr;
                 Welvavex.Logic.UI.Frame.CardEquipment cardData = frameData as Welvavex.Logic.UI.Frame.CardEquipment;
                 attrFrame.Page = cardData.page;
                 attrFrame.ContentType = cardData.tab;
@@ -267,7 +267,7 @@ namespace Welvavex.Logic.Frame
                     || guideId == Welvavex.Logic.NewbieGuide.Guide_NewFeatureDiamondGachaFly.GUIDE_ID;
                 if (!inGuide)
                 {
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eCardAttrWithEquip, true, null);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardAttrWithEquip, true, null);
                 }
                 frameData.IsNeedRecover = false;
                 return true;
@@ -281,14 +281,14 @@ namespace Welvavex.Logic.Frame
             {
                 Welvavex.Logic.UI.Frame.RecoverRoleData roleData = frameData as Welvavex.Logic.UI.Frame.RecoverRoleData;
                 Welvavex.Logic.UI.Frame.UICommonUtil.army_or_form = 1;
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eCardListFrame, true, null);
-                Welvavex.Logic.UI.Frame.RoleListFrame roleListFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCardListFrame) as Welvavex.Logic.UI.Frame.RoleListFrame;
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardListFrame, true, null);
+                Welvavex.Logic.UI.Frame.RoleListFrame roleListFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame) as Welvavex.Logic.UI.Frame.RoleListFrame;
                 // Tabs 2 and 3 also reopen the drop-info panel for the saved id.
                 if (roleData.tab == 3 || roleData.tab == 2)
                 {
-                    Welvavex.Logic.UI.Frame.CardDropInfoFrame dropFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCardDropInfoFrame) as Welvavex.Logic.UI.Frame.CardDropInfoFrame;
+                    Welvavex.Logic.UI.Frame.CardDropInfoFrame dropFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardDropInfoFrame) as Welvavex.Logic.UI.Frame.CardDropInfoFrame;
                     dropFrame.SetDropInfo(roleData.id);
-                    GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.eCardDropInfoFrame, null);
+                    GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCardDropInfoFrame, null);
                 }
                 frameData.IsNeedRecover = false;
                 return true;
@@ -301,9 +301,9 @@ namespace Welvavex.Logic.Frame
             if (frameData.IsNeedRecover)
             {
                 Welvavex.Logic.UI.Frame.TimeLimitBattleData battleData = frameData as Welvavex.Logic.UI.Frame.TimeLimitBattleData;
-                Welvavex.Logic.UI.Frame.TimeLimitBattleBaseFrame battleFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eTimeLimitBattleFrame) as Welvavex.Logic.UI.Frame.TimeLimitBattleBaseFrame;
+                Welvavex.Logic.UI.Frame.TimeLimitBattleBaseFrame battleFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTimeLimitBattleFrame) as Welvavex.Logic.UI.Frame.TimeLimitBattleBaseFrame;
                 battleFrame.ActivityId = battleData.activeid;
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eTimeLimitBattleFrame, true, null);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eTimeLimitBattleFrame, true, null);
                 frameData.IsNeedRecover = false;
                 return true;
             }
@@ -315,9 +315,9 @@ namespace Welvavex.Logic.Frame
             Welvavex.Logic.UI.Frame.GameActivityData activityData = frameData as Welvavex.Logic.UI.Frame.GameActivityData;
             if (frameData.IsNeedRecover)
             {
-                Welvavex.Logic.UI.Frame.GameActivityFrame activityFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eGameActivityFrame) as Welvavex.Logic.UI.Frame.GameActivityFrame;
+                Welvavex.Logic.UI.Frame.GameActivityFrame activityFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGameActivityFrame) as Welvavex.Logic.UI.Frame.GameActivityFrame;
                 activityFrame.firstIndex = activityData.activeid;
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eGameActivityFrame, false, null);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameActivityFrame, false, null);
                 frameData.IsNeedRecover = false;
                 return true;
             }
@@ -328,7 +328,7 @@ namespace Welvavex.Logic.Frame
         {
             if (frameData.IsNeedRecover)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eWorldBossEntryFrame, false, null);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eWorldBossEntryFrame, false, null);
                 frameData.IsNeedRecover = false;
                 return true;
             }
@@ -343,7 +343,7 @@ namespace Welvavex.Logic.Frame
                 // way.
                 if (!Welvavex.Logic.UData.LocalUserData.GetInstance().GameActInstance.IsKiller)
                 {
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eWorldBossFrame, true, null);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eWorldBossFrame, true, null);
                 }
                 frameData.IsNeedRecover = false;
                 return true;
@@ -357,12 +357,12 @@ namespace Welvavex.Logic.Frame
             {
                 Welvavex.Logic.UI.Frame.ControlEquipment ce = frameData as Welvavex.Logic.UI.Frame.ControlEquipment;
                 Welvavex.Logic.UI.Frame.EquipStateManager.Inst().equipData = ce.equipdata;
-                Welvavex.Logic.UI.Frame.ControlEqiupFrame controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eControlEquipFrame) as Welvavex.Logic.UI.Frame.ControlEqiupFrame;
+                Welvavex.Logic.UI.Frame.ControlEqiupFrame controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as Welvavex.Logic.UI.Frame.ControlEqiupFrame;
                 controlFrame.mEData = ce.equipdata;
                 controlFrame.controlType = Welvavex.Logic.UI.Frame.EquipStateManager.Inst().controlType;
                 // The saved state is applied only after the frame has finished opening. A curState
                 // of 0 leaves the state manager untouched.
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eControlEquipFrame, false, () =>
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eControlEquipFrame, false, () =>
                 {
                     if (ce.curState != 0)
                     {
@@ -381,10 +381,10 @@ namespace Welvavex.Logic.Frame
             {
                 Welvavex.Logic.UData.DrawingsData drawingsData = frameData as Welvavex.Logic.UData.DrawingsData;
                 Welvavex.Logic.UI.Frame.EquipStateManager.Inst().equipData = drawingsData.desEquipdata;
-                Welvavex.Logic.UI.Frame.ControlDrawings drawingsFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eControlDrawings) as Welvavex.Logic.UI.Frame.ControlDrawings;
+                Welvavex.Logic.UI.Frame.ControlDrawings drawingsFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlDrawings) as Welvavex.Logic.UI.Frame.ControlDrawings;
                 drawingsFrame.mEData = drawingsData;
                 // The synthetic state is set once the drawings frame has opened, not before.
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eControlDrawings, false, () =>
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eControlDrawings, false, () =>
                 {
                     Welvavex.Logic.UI.Frame.EquipStateManager.Inst().ChangeState(Welvavex.Logic.UI.Frame.EquipBranchState.ESynthetic);
                 });

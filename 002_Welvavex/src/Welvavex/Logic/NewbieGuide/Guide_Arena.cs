@@ -24,7 +24,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendGroup();
             /**********************************************************************/
             Step_FrameOpenListener frameOpenListen = new Step_FrameOpenListener();
-            frameOpenListen.destFrameId = ZensaRix.UI.GUIFrameID.eStageHomeFrame;
+            frameOpenListen.destFrameId = (int)ZensaRix.UI.GUIFrameID.eStageHomeFrame;
             frameOpenListen.onDestFrameAfterActived = null;
             stepMgr.AppendStep(frameOpenListen);
 
@@ -75,7 +75,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(gotoArenaStep);
             /**********************************************************************/
             Step_FrameOpenListener frameOpenListen2 = new Step_FrameOpenListener();
-            frameOpenListen2.destFrameId = ZensaRix.UI.GUIFrameID.eArenaFrame;
+            frameOpenListen2.destFrameId = (int)ZensaRix.UI.GUIFrameID.eArenaFrame;
             frameOpenListen2.onDestFrameAfterActived = null;
             stepMgr.AppendStep(frameOpenListen2);
             /**********************************************************************/
@@ -106,7 +106,7 @@ namespace Welvavex.Logic.NewbieGuide
             Step_FrameOpenListener frameOpenListen3 = new Step_FrameOpenListener();
             // The next steps act on the battle edit form, so they wait for this frame to open
             // first.
-            frameOpenListen3.destFrameId = ZensaRix.UI.GUIFrameID.eMyHttpViewFrame;
+            frameOpenListen3.destFrameId = (int)ZensaRix.UI.GUIFrameID.eEmbattleChangeFormFrame;
             frameOpenListen3.onDestFrameAfterActived = null;
             stepMgr.AppendStep(frameOpenListen3);
             /**********************************************************************/
@@ -145,7 +145,7 @@ namespace Welvavex.Logic.NewbieGuide
         /// </summary>
         bool IsHomeTop()
         {
-            if (ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetTopFrame() == ZensaRix.UI.GUIFrameID.eStageHomeFrame)
+            if (ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetTopFrame() == (int)ZensaRix.UI.GUIFrameID.eStageHomeFrame)
             {
                 return true;
             }

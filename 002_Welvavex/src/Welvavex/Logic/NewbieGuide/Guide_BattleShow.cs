@@ -31,9 +31,9 @@ namespace Welvavex.Logic.NewbieGuide
             // player from acting before the 1.8s timer fires.
             stepMgr.AppendGroup();
             stepMgr.AppendStep(new Step_ChangeStage2BattleShow());
-            stepMgr.AppendStep(new Step_FrameOpenListener(){destFrameId = ZensaRix.UI.GUIFrameID.eStageBattleFrame});
+            stepMgr.AppendStep(new Step_FrameOpenListener(){destFrameId = (int)ZensaRix.UI.GUIFrameID.eStageBattleFrame});
             stepMgr.AppendStep(new Step_EnableScaleCamera(){b = false});
-            stepMgr.AppendStep(new Step_EnableColliders(){type = CheckType.eFalse});        // 禁用界面所有控件
+            stepMgr.AppendStep(new Step_EnableColliders(){type = (int)EColliderState.eAllClose});        // 禁用界面所有控件
             stepMgr.AppendStep(new Step_RegisterOnGroupCanSelectedEventByCardID());
             // The callback CB pauses time and then raises eTime2. The listener in the next step is
             // therefore released with the battle already frozen for the first lesson.
@@ -109,7 +109,7 @@ namespace Welvavex.Logic.NewbieGuide
 
             // The colliders are closed again right after the cast and before time resumes. This
             // stops further taps while the skill plays out.
-            stepMgr.AppendStep(new Step_EnableColliders { type = CheckType.eFalse} );        // 禁用界面所有控件
+            stepMgr.AppendStep(new Step_EnableColliders { type = (int)EColliderState.eAllClose} );        // 禁用界面所有控件
             stepMgr.AppendStep(new Step_PauseTime { timePauseOrRun = false});
             stepMgr.AppendStep(new Step_EventListener() { desEventId = EEventID.eEnemySkillEnd });         // 等待技能结束
 
@@ -143,7 +143,7 @@ namespace Welvavex.Logic.NewbieGuide
             s9.hand_root = StepCommon.BATTLE_SKILL3;                                      // 战法按钮
             stepMgr.AppendStep(s9);
 
-            stepMgr.AppendStep(new Step_EnableColliders { type = CheckType.eFalse });        // 禁用界面所有控件
+            stepMgr.AppendStep(new Step_EnableColliders { type = (int)EColliderState.eAllClose });        // 禁用界面所有控件
 
             stepMgr.AppendStep(new Step_PauseTime { timePauseOrRun = false });
 
@@ -157,7 +157,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_EnableScreenDrag { enable = false });
             // All colliders are closed first so that the team skill button is the only one left
             // enabled by the next step.
-            stepMgr.AppendStep(new Step_EnableColliders {type = CheckType.eFalse }); 
+            stepMgr.AppendStep(new Step_EnableColliders {type = (int)EColliderState.eAllClose }); 
             stepMgr.AppendStep(new Step_EnableColliders { _colliderID = ENewbieColliderID.eBattleMainUITeamSkill });
             stepMgr.AppendStep(new Step_EnableScreenDrag { enable = false });
             Step_ShowAssistantNHand s12 = new Step_ShowAssistantNHand();
@@ -172,7 +172,7 @@ namespace Welvavex.Logic.NewbieGuide
             s12.direction_x = true;
             stepMgr.AppendStep(s12);
 
-            stepMgr.AppendStep(new Step_EnableColliders { type = CheckType.eFalse } );          // 直接禁用所有控件
+            stepMgr.AppendStep(new Step_EnableColliders { type = (int)EColliderState.eAllClose } );          // 直接禁用所有控件
             stepMgr.AppendStep(new Step_PauseTime { timePauseOrRun = false });
 
             // This final unregister pairs with the unrestricted registration made at line 64.
@@ -193,7 +193,7 @@ namespace Welvavex.Logic.NewbieGuide
             // Both EnergyUpdate handlers assume that the event is an Event_EnergyUpdate. Any other
             // type would make e null and throw when its fields are read.
             Event_EnergyUpdate e = data as Event_EnergyUpdate;
-            if(e.playerSide == PlayerSide.eOur && e.legionId == 1)          // 当检测到是我方并且足够点数触发了这个战法的时候才进行下一步
+            if(e.playerSide == Welvavex.Logic.CoDef.EPlayerSide.ePlayerA && e.legionId == 1)          // 当检测到是我方并且足够点数触发了这个战法的时候才进行下一步
                 return true;
             return false;
         }
@@ -201,7 +201,7 @@ namespace Welvavex.Logic.NewbieGuide
         bool EnergyUpdate3(EventDataBase data)
         {
             Event_EnergyUpdate e = data as Event_EnergyUpdate;
-            if (e.playerSide == PlayerSide.eOur && e.legionId == 3)          // 当检测到是我方并且足够点数触发了这个战法的时候才进行下一步
+            if (e.playerSide == Welvavex.Logic.CoDef.EPlayerSide.ePlayerA && e.legionId == 3)          // 当检测到是我方并且足够点数触发了这个战法的时候才进行下一步
                 return true;
             return false;
         }

@@ -26,7 +26,7 @@ namespace Welvavex.Logic.NewbieGuide
 
             stepMgr.AppendGroup();
 
-            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = GUIFrameID.eStageHomeFrame });                         // 侦听停留在诸侯庄园，关闭了诸侯庄园UI这个事件发送的时候返回，否则阻断
+            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = (int)GUIFrameID.eStageHomeFrame });                         // 侦听停留在诸侯庄园，关闭了诸侯庄园UI这个事件发送的时候返回，否则阻断
             stepMgr.AppendStep(new Step_EnableColliders { _colliderID = ENewbieColliderID.eHomeFrameArmy });
             stepMgr.AppendStep(new Step_ConditionListener { conditionCheckCB = StepCommon.WaitAnnouncementFrameClose });// 侦听停留在诸侯庄园存在公告牌这个条件是否满足，要保证关闭过
             stepMgr.AppendStep(new Step_EnableDragCamera { b = true});
@@ -49,7 +49,7 @@ namespace Welvavex.Logic.NewbieGuide
 
             // 第二组引导-卡牌界面
             stepMgr.AppendGroup();
-            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = GUIFrameID.eCardListFrame});                        // 当军营界面被打开时，继续加载该step后面的step
+            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = (int)GUIFrameID.eCardListFrame});                        // 当军营界面被打开时，继续加载该step后面的step
             stepMgr.AppendStep(new Step_ConditionListener { conditionCheckCB = StepCommon.WaitCardListLoaded });        // 等待军营给加载的时候再往下走
 
             // The newbie soul data is swapped in after the card list loads and before the list

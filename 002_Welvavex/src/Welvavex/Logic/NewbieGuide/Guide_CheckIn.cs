@@ -17,7 +17,7 @@ namespace Welvavex.Logic.NewbieGuide
 
             stepMgr.AppendGroup();
 
-            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = ZensaRix.UI.GUIFrameID.eStageHomeFrame });                         // 侦听停留在诸侯庄园，关闭了诸侯庄园UI这个事件发送的时候返回，否则阻断
+            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = (int)ZensaRix.UI.GUIFrameID.eStageHomeFrame });                         // 侦听停留在诸侯庄园，关闭了诸侯庄园UI这个事件发送的时候返回，否则阻断
             // The check-in collider is enabled before the announcement-close wait, so the button
             // is already live once the wait passes.
             stepMgr.AppendStep(new Step_EnableColliders() { _colliderID = ENewbieColliderID.eHomeFrameCheckInBtn });
@@ -35,7 +35,7 @@ namespace Welvavex.Logic.NewbieGuide
             s7.hand_root = StepCommon.HOME_BTN_CHECKIN;                                      // 找到诸侯主界面的签到按钮
             stepMgr.AppendStep(s7);
 
-            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = ZensaRix.UI.GUIFrameID.eActivityDailyGiftFrame });                        // 等待签到界面开启
+            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = (int)ZensaRix.UI.GUIFrameID.eCheckInFrame });                        // 等待签到界面开启
             stepMgr.AppendStep(new Step_EnableColliders { _colliderID = ENewbieColliderID.eCheckIn });
 
             // 禁用最后领取了的签到

@@ -23,7 +23,7 @@ namespace Welvavex.Logic.NewbieGuide
             // The group holds at this step until the stage that unlocks the feature has been
             // cleared.
             stepMgr.AppendStep(new Step_LevelClear { stage_id = unlock_lv});
-            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = ZensaRix.UI.GUIFrameID.eStageHomeFrame });                         // 侦听停留在诸侯庄园，关闭了诸侯庄园UI这个事件发送的时候返回，否则阻断
+            stepMgr.AppendStep(new Step_FrameOpenListener { destFrameId = (int)ZensaRix.UI.GUIFrameID.eStageHomeFrame });                         // 侦听停留在诸侯庄园，关闭了诸侯庄园UI这个事件发送的时候返回，否则阻断
 
             stepMgr.AppendStep(new Step_EnableColliders { _colliderID = ENewbieColliderID.eHomeFrameDailyQuest });
             stepMgr.AppendStep(new Step_ConditionListener { conditionCheckCB = StepCommon.WaitAnnouncementFrameClose });// 侦听停留在诸侯庄园存在公告牌这个条件是否满足，要保证关闭过
@@ -68,7 +68,7 @@ namespace Welvavex.Logic.NewbieGuide
 
             // This final step disables every collider. The frame that opens next is expected to
             // re-enable its own colliders.
-            stepMgr.AppendStep(new Step_EnableColliders { type = CheckType.eFalse });
+            stepMgr.AppendStep(new Step_EnableColliders { type = (int)EColliderState.eAllClose });
         }
     }
 }

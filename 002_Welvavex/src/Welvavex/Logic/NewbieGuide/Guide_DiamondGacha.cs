@@ -49,8 +49,8 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 // The hand is held back until the announcement frame closes, so it is not shown
                 // under that frame.
-                Step_ConditionListener step = new Step_ConditionListener(
-                    StepCommon.WaitAnnouncementFrameClose);
+                Step_ConditionListener step = new Step_ConditionListener {
+                    conditionCheckCB = StepCommon.WaitAnnouncementFrameClose };
                 this.stepMgr.AppendStep(step);
             }
             {
@@ -86,7 +86,7 @@ namespace Welvavex.Logic.NewbieGuide
 			{
 				// The diamond flow waits on the same loaded condition as the gold flow before it
 				// touches the gacha buttons.
-				Step_ConditionListener step = new Step_ConditionListener(StepCommon.WaitGoldGachaOneBtnLoaded);
+				Step_ConditionListener step = new Step_ConditionListener {conditionCheckCB = StepCommon.WaitGoldGachaOneBtnLoaded };
 				this.stepMgr.AppendStep(step);
 			}
 			{
@@ -133,7 +133,7 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 // Full input comes back after the pull so the card-select animation can play
                 // without a block.
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.All);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllOpen);
                 this.stepMgr.AppendStep(step);
             }
 				

@@ -39,7 +39,7 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 // All input is enabled first, then narrowed to the stage collider, so a state left
                 // by an earlier step is cleared.
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.All);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllOpen);
                 this.stepMgr.AppendStep(step);
             }
             {
@@ -63,7 +63,7 @@ namespace Welvavex.Logic.NewbieGuide
                    
             {
                 // The play button is enabled only after the stage info has loaded.
-                Step_ConditionListener step = new Step_ConditionListener(StepCommon.WaitPveInfoLoaded);
+                Step_ConditionListener step = new Step_ConditionListener {conditionCheckCB = StepCommon.WaitPveInfoLoaded };
                 this.stepMgr.AppendStep(step);
             }
             {
@@ -86,7 +86,7 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 // All input is frozen once play is pressed, so nothing can interfere while the
                 // battle loads.
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.FreezeAll);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllClose);
                 this.stepMgr.AppendStep(step);
             }
 

@@ -43,8 +43,8 @@ namespace Welvavex.Logic.NewbieGuide
                 this.stepMgr.AppendStep(step);
             }
             {
-                Step_ConditionListener step = new Step_ConditionListener(
-                    StepCommon.WaitAnnouncementFrameClose);
+                Step_ConditionListener step = new Step_ConditionListener {
+                    conditionCheckCB = StepCommon.WaitAnnouncementFrameClose };
                 this.stepMgr.AppendStep(step);
             }
             {
@@ -69,7 +69,7 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 // Input is fully restored before the map frame opens, then restricted to the stage
                 // collider once it is shown.
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.All);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllOpen);
                 this.stepMgr.AppendStep(step);
             }
             {
@@ -96,7 +96,7 @@ namespace Welvavex.Logic.NewbieGuide
             }
                    
             {
-                Step_ConditionListener step = new Step_ConditionListener(StepCommon.WaitPveInfoLoaded);
+                Step_ConditionListener step = new Step_ConditionListener {conditionCheckCB = StepCommon.WaitPveInfoLoaded };
                 this.stepMgr.AppendStep(step);
             }
             {
@@ -118,7 +118,7 @@ namespace Welvavex.Logic.NewbieGuide
             
             {
                 // Input stays frozen through the battle until stage 1102 is cleared.
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.FreezeAll);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllClose);
                 this.stepMgr.AppendStep(step);
             }
             {

@@ -28,7 +28,7 @@ namespace Welvavex.Logic.NewbieGuide
             this.stepMgr.AppendGroup();
 
             {
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.All);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllOpen);
                 this.stepMgr.AppendStep(step);
             }
 
@@ -47,7 +47,7 @@ namespace Welvavex.Logic.NewbieGuide
                 this.stepMgr.AppendStep(step);
             }
             {
-                Step_ConditionListener step = new Step_ConditionListener(StepCommon.WaitAnnouncementFrameClose);
+                Step_ConditionListener step = new Step_ConditionListener {conditionCheckCB = StepCommon.WaitAnnouncementFrameClose };
                 this.stepMgr.AppendStep(step);
             }
 

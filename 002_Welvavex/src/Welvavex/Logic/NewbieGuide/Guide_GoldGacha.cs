@@ -49,8 +49,8 @@ namespace Welvavex.Logic.NewbieGuide
                 this.stepMgr.AppendStep(step);
             }		
             {
-                Step_ConditionListener step = new Step_ConditionListener(
-                    StepCommon.WaitAnnouncementFrameClose);
+                Step_ConditionListener step = new Step_ConditionListener {
+                    conditionCheckCB = StepCommon.WaitAnnouncementFrameClose };
                 this.stepMgr.AppendStep(step);
             }		
             {
@@ -74,7 +74,7 @@ namespace Welvavex.Logic.NewbieGuide
                 this.stepMgr.AppendStep(step);
 			}
 			{
-				Step_ConditionListener step = new Step_ConditionListener(StepCommon.WaitGoldGachaOneBtnLoaded);
+				Step_ConditionListener step = new Step_ConditionListener {conditionCheckCB = StepCommon.WaitGoldGachaOneBtnLoaded };
 				this.stepMgr.AppendStep(step);
 			}
 			{
@@ -119,7 +119,7 @@ namespace Welvavex.Logic.NewbieGuide
                 this.stepMgr.AppendStep(step_1);
             }
             {
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.All);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllOpen);
                 this.stepMgr.AppendStep(step);
             }
 				

@@ -32,7 +32,7 @@ namespace Welvavex.Logic.NewbieGuide
             this.stepMgr.AppendGroup();
 
             {
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.All);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllOpen);
                 this.stepMgr.AppendStep(step);
             }
 
@@ -41,7 +41,7 @@ namespace Welvavex.Logic.NewbieGuide
                 this.stepMgr.AppendStep(step);
 			}
             {
-                Step_ConditionListener step = new Step_ConditionListener(StepCommon.WaitAnnouncementFrameClose);
+                Step_ConditionListener step = new Step_ConditionListener {conditionCheckCB = StepCommon.WaitAnnouncementFrameClose };
                 this.stepMgr.AppendStep(step);
             }
 
@@ -64,14 +64,14 @@ namespace Welvavex.Logic.NewbieGuide
 			
 			{
 				//等待卡牌列表加载
-				Step_ConditionListener step = new Step_ConditionListener(StepCommon.WaitCardListLoaded);
+				Step_ConditionListener step = new Step_ConditionListener {conditionCheckCB = StepCommon.WaitCardListLoaded };
                 this.stepMgr.AppendStep(step);
             }
 
 			{
 				// A card is swapped for the newbie before the list is shown, so the pointed-at
 				// item is the intended one.
-				Step_Procedure step = new Step_Procedure(StepCommon.ExchgCardForNewbie);
+				Step_Procedure step = new Step_Procedure { procedure = StepCommon.ExchgCardForNewbie };
 				this.stepMgr.AppendStep(step);
 			}
 
@@ -80,7 +80,7 @@ namespace Welvavex.Logic.NewbieGuide
 			{
 				// List drag stays off while the hand points at item index 1, so the item cannot
 				// scroll away. It is turned back on afterwards.
-				Step_EnableListDrag step = new Step_EnableListDrag("UIRoot/Anchor/Panel/FrameNode/CardList(Clone)/ScrollView", false);
+				Step_EnableListDrag step = new Step_EnableListDrag { name = "UIRoot/Anchor/Panel/FrameNode/CardList(Clone)/ScrollView", b = false };
                 this.stepMgr.AppendStep(step);
 			}
 			{
@@ -103,7 +103,7 @@ namespace Welvavex.Logic.NewbieGuide
 			}
 
 			{
-				Step_EnableListDrag step = new Step_EnableListDrag("UIRoot/Anchor/Panel/FrameNode/CardList(Clone)/ScrollView", true);
+				Step_EnableListDrag step = new Step_EnableListDrag { name = "UIRoot/Anchor/Panel/FrameNode/CardList(Clone)/ScrollView", b = true };
                 this.stepMgr.AppendStep(step);
 			}
 
@@ -155,7 +155,7 @@ namespace Welvavex.Logic.NewbieGuide
                 this.stepMgr.AppendStep(step);
 			}
 			{
-				Step_FrameOpenListener step = new Step_FrameOpenListener(GUIFrameID.ePveMapFrame);
+				Step_FrameOpenListener step = new Step_FrameOpenListener(GUIFrameID.eSelectMapFrame);
                 this.stepMgr.AppendStep(step);
 			}
 			{
@@ -175,7 +175,7 @@ namespace Welvavex.Logic.NewbieGuide
             {
                 // Input is frozen once play is pressed. The A/B step then chooses which step comes
                 // next.
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.FreezeAll);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllClose);
                 this.stepMgr.AppendStep(step);
             }
 
@@ -221,7 +221,7 @@ namespace Welvavex.Logic.NewbieGuide
 			}
 
 			{
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.FreezeAll);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllClose);
                 this.stepMgr.AppendStep(step);
             }
 
@@ -250,7 +250,7 @@ namespace Welvavex.Logic.NewbieGuide
 				homeIdx = this.stepMgr.AppendStep(step);
 			}
 			{
-                Step_EnableColliders step = new Step_EnableColliders(EColliderState.FreezeAll);
+                Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllClose);
                 curIdx = this.stepMgr.AppendStep(step);
 			}
 //--------------fork End-------------

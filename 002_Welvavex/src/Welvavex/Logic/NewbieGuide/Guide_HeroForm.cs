@@ -39,13 +39,13 @@ namespace Welvavex.Logic.NewbieGuide
                     // Starts by switching to logic-type colliders, which narrows input to what the
                     // following steps enable by id.
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_LOGIC;
+                    s.type = (int)EColliderState.eAllClose;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eStageHomeFrame;
+                    s.destFrameId = (int)GUIFrameID.eStageHomeFrame;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -96,7 +96,7 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eChangeFormArmy;
+                    s.destFrameId = (int)GUIFrameID.eChangeFormArmy;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -223,7 +223,7 @@ namespace Welvavex.Logic.NewbieGuide
                 }
                 {
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_UI;
+                    s.type = (int)EColliderState.eAllOpen;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
                 {

@@ -32,13 +32,13 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_LOGIC;
+                    s.type = (int)EColliderState.eAllClose;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eStageHomeFrame;
+                    s.destFrameId = (int)GUIFrameID.eStageHomeFrame;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -131,13 +131,13 @@ namespace Welvavex.Logic.NewbieGuide
                     // Waits for the hero detail to open and then for the level-up frame. Only then
                     // does the update-button path exist.
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eHeroIntroduceZoomFrame;
+                    s.destFrameId = (int)GUIFrameID.eCardAttrWithEquip;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eLevelUpFrame;
+                    s.destFrameId = (int)GUIFrameID.eLevelUpFrame;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -168,7 +168,7 @@ namespace Welvavex.Logic.NewbieGuide
                 }
                 {
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_UI;
+                    s.type = (int)EColliderState.eAllOpen;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
                 {

@@ -31,7 +31,7 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_LOGIC;
+                    s.type = (int)EColliderState.eAllClose;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -44,7 +44,7 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eStageHomeFrame;
+                    s.destFrameId = (int)GUIFrameID.eStageHomeFrame;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -114,7 +114,7 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eHeroIntroduceZoomFrame;
+                    s.destFrameId = (int)GUIFrameID.eCardAttrWithEquip;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -140,7 +140,7 @@ namespace Welvavex.Logic.NewbieGuide
                     // Waits for the skill frame to open, because the skill paths below only exist
                     // after that.
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eSkillLookUpFrame;
+                    s.destFrameId = (int)GUIFrameID.eShowSkillLevelupFrame;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -227,7 +227,7 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_UI;
+                    s.type = (int)EColliderState.eAllOpen;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 

@@ -40,7 +40,7 @@ namespace Welvavex.Logic.NewbieGuide
                 //主界面
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eStageHomeFrame;
+                    s.destFrameId = (int)GUIFrameID.eStageHomeFrame;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -109,7 +109,7 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eHeroIntroduceZoomFrame;
+                    s.destFrameId = (int)GUIFrameID.eCardAttrWithEquip;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -143,7 +143,7 @@ namespace Welvavex.Logic.NewbieGuide
                     // Switches back to logic colliders after the slot is tapped, locking the
                     // equipment list that opens next.
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_LOGIC;
+                    s.type = (int)EColliderState.eAllClose;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -164,7 +164,7 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eCardInfoFrame;
+                    s.destFrameId = (int)GUIFrameID.eCardAttrWithEquip;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -211,7 +211,7 @@ namespace Welvavex.Logic.NewbieGuide
                     // The equipment part is unlocked before the sync, so the guide counts as done
                     // even if the map part that follows is interrupted.
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_UI;
+                    s.type = (int)EColliderState.eAllOpen;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -240,7 +240,7 @@ namespace Welvavex.Logic.NewbieGuide
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eStageHomeFrame;
+                    s.destFrameId = (int)GUIFrameID.eStageHomeFrame;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
                 {
@@ -272,13 +272,13 @@ namespace Welvavex.Logic.NewbieGuide
                     // Switches back to logic colliders so that only the chosen stage node can be
                     // clicked on the map.
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_LOGIC;
+                    s.type = (int)EColliderState.eAllClose;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
                 {
                     Step_FrameOpenListener s = new Step_FrameOpenListener();
-                    s.destFrameId = GUIFrameID.eSelectMapFrame;
+                    s.destFrameId = (int)GUIFrameID.eSelectMapFrame;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
 
@@ -333,7 +333,7 @@ namespace Welvavex.Logic.NewbieGuide
                     // Ends with UI colliders only. Unlike earlier, camera drag and list drag are
                     // not reset after this point.
                     Step_EnableColliders s = new Step_EnableColliders();
-                    s.type = CameraControl.COLLIDER_TYPE_UI;
+                    s.type = (int)EColliderState.eAllOpen;
                     stepMgr.AppendStep(s, ScriptRetType.CONTINUE);
                 }
               

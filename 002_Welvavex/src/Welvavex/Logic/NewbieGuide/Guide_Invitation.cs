@@ -31,7 +31,7 @@ namespace Welvavex.Logic.NewbieGuide
         {
             // The stage comes from the feature unlock table, so changing the unlock level there
             // also moves this trigger.
-            int stage_id = feature_unlock_info.GetDataById((int)EInvitation.levelId).unlock_level;
+            int stage_id = feature_unlock_info.GetDataById((int)Welvavex.Logic.UData.EHomeFeature.eGameAct).unlock_level;
             //完成指定关卡胜利
             stepMgr.AppendGroup();
 
@@ -46,7 +46,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(_levelClear);
 			//打开主界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
@@ -76,14 +76,14 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(_stepSyncGuideId);
         }
 
-        public static int GUIDE_ID = (int)eNewbieGuideType.invitation;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eInvitation;
 
         /// <summary>
         /// True only while the home frame is the topmost frame.
         /// </summary>
         private bool IsHomeTop()
         {
-            return GUIFrameMgrFactory.GetInstance().IsFrameTop((int)GUIFrameID.eHomeFrame);
+            return GUIFrameMgrFactory.GetInstance().IsFrameTop((int)GUIFrameID.eStageHomeFrame);
         }
     }
 }

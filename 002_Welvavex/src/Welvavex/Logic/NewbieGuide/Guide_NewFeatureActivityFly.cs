@@ -23,14 +23,14 @@ namespace Welvavex.Logic.NewbieGuide
 
 			//打开主界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
             // Turns on the top-frame collider layer before the fly starts, which keeps touches
             // from reaching frames underneath while the guide runs.
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
             // Announcement popups can cover home right after it opens. The guide waits for them to
@@ -75,6 +75,6 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
         }
 
-        public static int GUIDE_ID = (int)eNewbieGuideType.activityNewFeatureFly;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureActivityFly;
     }
 }

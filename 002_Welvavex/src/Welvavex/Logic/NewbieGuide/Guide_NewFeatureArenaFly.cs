@@ -41,12 +41,12 @@ namespace Welvavex.Logic.NewbieGuide
 
 			//打开主界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
             Step_ConditionListener _stepWaitHomeFeatureTips = new Step_ConditionListener();
@@ -80,7 +80,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
         }
 
-        public static int GUIDE_ID = (int)eNewbieGuideType.arenaNewFeatureFly;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureArenaFly;
 
         /// <summary>
         /// True when the top frame id equals the home frame id. Any other frame on top, including a
@@ -89,7 +89,7 @@ namespace Welvavex.Logic.NewbieGuide
         private bool IsHomeTop()
         {
             bool _result = false;
-            if (GUIFrameMgrFactory.GetInstance().GetTopFrame() == (Int32)GUIFrameID.eHomeFrame)
+            if (GUIFrameMgrFactory.GetInstance().GetTopFrame() == (Int32)GUIFrameID.eStageHomeFrame)
             {
                 _result = true;
             }

@@ -29,7 +29,7 @@ namespace Welvavex.Logic.NewbieGuide
             // Unlike the other fly guides, the collider layer goes on before the stage clear is
             // awaited, so it is already active when the player returns from battle.
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
 
@@ -39,7 +39,7 @@ namespace Welvavex.Logic.NewbieGuide
 
 			//打开主界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
@@ -79,6 +79,6 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
         }
         
-        public static int GUIDE_ID = (int)eNewbieGuideType.checkInNfFly;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureCheckInFly;
     }
 }

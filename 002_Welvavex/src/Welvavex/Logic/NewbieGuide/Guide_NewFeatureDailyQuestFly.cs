@@ -35,7 +35,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(_back_home);
 
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
             // Waits for the first camera update on home. If the fly started before that, it could
@@ -46,7 +46,7 @@ namespace Welvavex.Logic.NewbieGuide
 
 			//打开主界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
@@ -83,6 +83,6 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
     }
 
-        public static int GUIDE_ID = (int)eNewbieGuideType.dailyquest;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureDailyQuestFly;
         }
 }

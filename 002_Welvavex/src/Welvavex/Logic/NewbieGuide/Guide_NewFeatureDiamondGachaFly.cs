@@ -36,13 +36,13 @@ namespace Welvavex.Logic.NewbieGuide
 
             //打开主界面
             Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-            _onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+            _onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
             _onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
             stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
             // In this guide the collider layer goes on only after home is open.
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
             Step_ConditionListener _stepWaitHomeFeatureTips = new Step_ConditionListener();
@@ -72,6 +72,6 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
         }
 
-        public static int GUIDE_ID = (int)eNewbieGuideType.diamondgacha;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureDiamondGachaFly;
     }
 }

@@ -34,12 +34,12 @@ namespace Welvavex.Logic.NewbieGuide
 
 			//打开主界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
             // Runs the toggle-button open step, so the pop-out panel holding the army button can
@@ -85,6 +85,6 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
         }
 
-        public static int GUIDE_ID = (int)eNewbieGuideType.accesskeyUnlockIntro;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureEquipmentsFly;
     }
 }

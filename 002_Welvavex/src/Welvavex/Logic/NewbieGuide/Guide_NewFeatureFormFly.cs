@@ -25,12 +25,12 @@ namespace Welvavex.Logic.NewbieGuide
             // The collider layer goes on before home opens, so input is limited from the start of
             // this group.
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
 			//打开主界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
@@ -66,6 +66,6 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
         }
 
-        public static int GUIDE_ID = (int)eNewbieGuideType.formNewFeatureFly;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureFormFly;
     }
 }

@@ -33,12 +33,12 @@ namespace Welvavex.Logic.NewbieGuide
 
 			//打开主界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eHomeFrame;
+			_onHomefFrameOpenListenerStep.destFrameId = (Int32)GUIFrameID.eStageHomeFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
 			stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
             // This guide has no home-on-top check. It proceeds as soon as no announcement frame is
@@ -65,6 +65,6 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
         }
 
-    public static int GUIDE_ID = (int)eNewbieGuideType.faithgacha;
+    public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureGoldGachaFly;
     }
 }

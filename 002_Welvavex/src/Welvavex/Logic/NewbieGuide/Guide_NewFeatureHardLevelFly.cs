@@ -45,7 +45,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(_condition);
 
             Step_EnableColliders _show_layer = new Step_EnableColliders();
-            _show_layer.type = (int)EColliderLayerType.eTopFrameType;
+            _show_layer.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(_show_layer);
 
             // Level touch is blocked during the fly and unblocked at the end. Keep the true and
@@ -90,7 +90,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(_stepSyncGuideId);
         }
 
-        public static int GUIDE_ID = (int)eNewbieGuideType.hardLevelOpen;
+        public static int GUIDE_ID = (int)ENewbieGuideTask.eNewFeatureHardLevelFly;
         private int stage_id = feature_unlock_info.GetDataById((int)EHomeFeature.eMapDiffHard).unlock_level;
     }
 }

@@ -29,7 +29,7 @@ namespace Welvavex.Logic.NewbieGuide
             // Blocks every collider so no input gets through while the announcement and the unlock
             // animation play.
             Step_EnableColliders def = new Step_EnableColliders();
-            def.type = (int)ENewbieColliderType.eNoCollider;
+            def.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(def, -1);
 
             // Waits until the announcement frame is closed, so the unlock frame is not shown

@@ -34,13 +34,13 @@ namespace Welvavex.Logic.NewbieGuide
 
             //玩法开放界面打开
             Step_FrameOpenListener frame = new Step_FrameOpenListener();
-            frame.destFrameId = (int)GUIFrameID.eRwardGiftFrame;
+            frame.destFrameId = (int)GUIFrameID.eNewFeatureUnlockFrame;
             stepMgr.AppendStep(frame, -1);
 
             // Blocks all input while the reward or unlock frame is on screen. The next steps then
             // open input one control at a time.
             Step_EnableColliders def = new Step_EnableColliders();
-            def.type = (int)ENewbieColliderType.eNoCollider;
+            def.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(def, -1);
 
             //玩法“强化”开放
@@ -53,7 +53,7 @@ namespace Welvavex.Logic.NewbieGuide
 
             //选关界面打开
             frame = new Step_FrameOpenListener();
-            frame.destFrameId = (int)GUIFrameID.ePveSelectCardFrame2;
+            frame.destFrameId = (int)GUIFrameID.ePveStageInfoFrame;
             stepMgr.AppendStep(frame, -1);
 
             // Only the map play button is left clickable. The hand below points at that same
@@ -73,7 +73,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(asst, -1);
             
             frame = new Step_FrameOpenListener();
-            frame.destFrameId = (int)GUIFrameID.ePveBattleEditFormFrame;
+            frame.destFrameId = (int)GUIFrameID.eEmbattleChangeFormFrame;
             stepMgr.AppendStep(frame, -1);
 
             Step_EnableColliders ec = new Step_EnableColliders();
@@ -104,7 +104,7 @@ namespace Welvavex.Logic.NewbieGuide
             // Restores the default colliders before the guide id is synced. Without this, input
             // would stay locked after the guide ends.
             Step_EnableColliders endAll = new Step_EnableColliders();
-            endAll.type = (int)ENewbieColliderType.eDefault;
+            endAll.type = (int)EColliderState.eAllOpen;
             stepMgr.AppendStep(endAll, -1);
 
             Step_SyncGuideID syncId = new Step_SyncGuideID(GUIDE_ID);

@@ -24,7 +24,7 @@ namespace Welvavex.Logic.NewbieGuide
             // Input is locked here, before home opens, so nothing can be tapped while the
             // announcement is up.
             Step_EnableColliders allDisable = new Step_EnableColliders();
-            allDisable.type = (int)ENewbieColliderType.eNoCollider;
+            allDisable.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(allDisable, -1);
 
             Step_FrameOpenListener frame = new Step_FrameOpenListener();
@@ -59,7 +59,7 @@ namespace Welvavex.Logic.NewbieGuide
                 
 
             frame = new Step_FrameOpenListener();
-            frame.destFrameId = (int)GUIFrameID.eBattleFormFrame;
+            frame.destFrameId = (int)GUIFrameID.eChangeFormArmy;
             stepMgr.AppendStep(frame, -1);
 
             // Grid1 to Grid3 already hold heroes. Their colliders are turned off so the tap can

@@ -55,7 +55,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(condition, -1);
 
             Step_EnableColliders all = new Step_EnableColliders();
-            all.type = (int)ENewbieColliderType.eNoCollider;
+            all.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(all, -1);
 
             Step_EnableCollider ec = new Step_EnableCollider();
@@ -73,7 +73,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(handShander, -1);
             
             frame = new Step_FrameOpenListener();
-            frame.destFrameId = (int)GUIFrameID.ePveSelectCardFrame2;
+            frame.destFrameId = (int)GUIFrameID.ePveStageInfoFrame;
             stepMgr.AppendStep(frame, -1);
 
             Step_EnableColliders all2 = new Step_EnableColliders();
@@ -98,7 +98,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(frame, -1);
 
             Step_EnableColliders all4 = new Step_EnableColliders();
-            all4.type = (int)ENewbieColliderType.eNoCollider;
+            all4.type = (int)EColliderState.eAllClose;
             stepMgr.AppendStep(all4, -1);
 
             Step_RegisterOnGroupCanSelectedEventByCardID register = new Step_RegisterOnGroupCanSelectedEventByCardID();
@@ -146,7 +146,7 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(unregister, -1);
 
             Step_EnableColliders all5 = new Step_EnableColliders();
-            all5.type = (int)ENewbieColliderType.eDefault;
+            all5.type = (int)EColliderState.eAllOpen;
             stepMgr.AppendStep(all5, -1);
 
             Step_LevelClear level = new Step_LevelClear();

@@ -203,7 +203,7 @@ namespace Welvavex.Logic.NewbieGuide
                 NewbiePlaceholder[] grids = Obj.GetComponentsInChildren<NewbiePlaceholder>();
                 // The frame can be missing while the scene object already exists; report not ready
                 // rather than throw.
-                RoleListFrame roleListFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EResType.EResType_RoleListFrame) as RoleListFrame;
+                RoleListFrame roleListFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame) as RoleListFrame;
                 if (null == roleListFrame)
                 {
                     Logger.LogWarning("erorr! not found grid go in SortCardForNewbie()");
@@ -300,7 +300,7 @@ namespace Welvavex.Logic.NewbieGuide
                 Logger.LogWarning("error! not found card_id=203 in SortCardForNewbie()");
                 return;
             }
-            RoleListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EResType.EResType_RoleListFrame) as RoleListFrame;
+            RoleListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame) as RoleListFrame;
             if (null == frame.gridGo)
             {
                 Logger.LogWarning("erorr! not found grid go in SortCardForNewbie()");
@@ -335,7 +335,7 @@ namespace Welvavex.Logic.NewbieGuide
 				Logger.LogWarning("error! not found card_id=402 in SortCardForNewbie()");
                 return;
             }
-            RoleListForBattle frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EResType.EResType_RoleListUIBattle) as RoleListForBattle;
+            RoleListForBattle frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRoleListForBattle) as RoleListForBattle;
             if (null == frame.gridGo)
             {
                 Logger.LogWarning("erorr! not found grid go in SortCardForNewbie()");
@@ -360,7 +360,7 @@ namespace Welvavex.Logic.NewbieGuide
         /// </summary>
         public static void ExchgSoulDataForNewbie()
         {
-            RoleListFrame cardListFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EResType.EResType_RoleListFrame) as RoleListFrame;
+            RoleListFrame cardListFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame) as RoleListFrame;
             if (null == cardListFrame.gridGo)
             {
                 Logger.LogWarning("erorr! not found grid go in SortCardForNewbie()");

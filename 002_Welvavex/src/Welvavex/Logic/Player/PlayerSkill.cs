@@ -8,7 +8,6 @@ using Welvavex.Logic.UI.Frame;
 using Welvavex.Logic.CoDef;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.Util;
-using uSequencer;
 
 
 namespace Welvavex.Logic.Player

@@ -77,7 +77,7 @@ namespace Welvavex.Logic.Stage
 
 		public override void Start(StageParam param)
 		{
-			GUIFrameMgrFactory.GetInstance().BuildFrame<CreatePlayerFrame>((int)EUIWidget.create_player_ui, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+			GUIFrameMgrFactory.GetInstance().BuildFrame<CreatePlayerFrame>((int)GUIFrameID.eCreatePlayerFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 			IEventFactory.GetInstance().RegisterEvent((int)EEventID.Perform_NewEntryGame, new Void_EventDataBase(OnNewEntryGame));
 			IEventFactory.GetInstance().RegisterEvent((int)EEventID.StageBattlePerformEnd, new Void_EventDataBase(StageBattlePerformEnd));
 			IEventFactory.GetInstance().RegisterEvent((int)EEventID.AppearanceEnemy, new Void_EventDataBase(AppearanceEnemy));
@@ -97,7 +97,7 @@ namespace Welvavex.Logic.Stage
 			// Points the factory back at the regular battle stage, so code that asks for the
 			// current stage battle stops getting this scripted one.
 			StageBattleFactory.SetStageBattle((StageBattle)StageMgr.Inst().GetStage(EStageType.eStageBattle));
-			GUIFrameMgrFactory.GetInstance().DestroyFrame((int)EUIWidget.create_player_ui);
+			GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCreatePlayerFrame);
 			IEventFactory.GetInstance().UnregisterEvent((int)EEventID.Perform_NewEntryGame, new Void_EventDataBase(OnNewEntryGame));
 			IEventFactory.GetInstance().UnregisterEvent((int)EEventID.TeamSkillEndCB, new Void_EventDataBase(OnTeamSkillEndCB));
 			IEventFactory.GetInstance().UnregisterEvent((int)EEventID.GuideEnd, new Void_EventDataBase(OnGuideEnd));
@@ -195,13 +195,13 @@ namespace Welvavex.Logic.Stage
 		{
 			GUIFrameMgrFactory.GetInstance().EnableUIInput(true, EUIRootType.eUIRoot);
 			//编辑名称界面
-			CreatePlayerFrame create_player_ui = GUIFrameMgrFactory.GetInstance().GetFrame((int)EUIWidget.create_player_ui) as CreatePlayerFrame;
+			CreatePlayerFrame create_player_ui = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCreatePlayerFrame) as CreatePlayerFrame;
 			if (create_player_ui != null)
 			{
 				create_player_ui.isUpdateName = false;
 			}
 
-			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EUIWidget.create_player_ui, true, null);
+			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCreatePlayerFrame, true, null);
 
 
 		}
@@ -419,7 +419,7 @@ namespace Welvavex.Logic.Stage
 
 		public override void PreparePlay()
 		{
-			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EUIWidget.sel_player_faction, true, () =>
+			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageBattleFrame, true, () =>
 			{
 				ChangeState(StageBattleState.eStateBattle);
 			});
@@ -588,9 +588,9 @@ namespace Welvavex.Logic.Stage
 		{
 			// Input and selection colliders are switched back on at battle end, and the
 			// after-battle story starts 2000 ms later.
-			Step_EnableColliders tool = new Step_EnableColliders() { type = (int)ECollidersType.eClzInputAndSel };
+			Step_EnableColliders tool = new Step_EnableColliders() { type = (int)Welvavex.Logic.NewbieGuide.EColliderState.eAllOpen };
 			tool.Enter();
-			GUIFrameMgrFactory.GetInstance().Deactive((int)EUIWidget.sel_player_faction, true, null);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStageBattleFrame, true, null);
 			int timerId = -1;
 			TimerFactory.GetInstance().CreateAndStart(2000, ()=>
 			{

@@ -353,7 +353,7 @@ namespace Welvavex.Logic.Stage
 			}
 			else
 			{
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eHome, true);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageHomeFrame, true);
 				// Map index 0 is the town. RefreshMap and OnTimerForMap2Home treat 0 the same way.
 				IGameMapFactory.GetInstance().SetCurMap(0);
 				SwitchFrame();
@@ -504,7 +504,7 @@ namespace Welvavex.Logic.Stage
 			// Otherwise hasNotice is reset so no notice marker is shown.
 			if(GameNoticeData.GetInstance().HasNoticeData() && LocalUserData.GetInstance().userListData.guide_id > 300)
 			{
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eGameAnnounce, false);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameAnnounceFrame, false);
 			}
 			else
 			{
@@ -524,42 +524,42 @@ namespace Welvavex.Logic.Stage
 			switch(UICommonUtil.LOSE_HOME)
 			{
 			case UICommonUtil.ELose2Home.eHomeShowArena:
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eArena, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eArenaFrame, false, null);
                 UICommonUtil.LOSE_HOME = UICommonUtil.ELose2Home.eNone;
 				break;
 				
 			case UICommonUtil.ELose2Home.eHomeShowDott:
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eDott, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDottFrame, false, null);
                 UICommonUtil.LOSE_HOME = UICommonUtil.ELose2Home.eNone;
 				break;
 				
 			case UICommonUtil.ELose2Home.eHomeShowActivity:
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eActivityInstance, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameActivityFrame, false, null);
                 UICommonUtil.LOSE_HOME = UICommonUtil.ELose2Home.eNone;
 				break;
 				
 			case UICommonUtil.ELose2Home.eHomeChangeFormArmy:
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eArmyList, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, false, null);
                 UICommonUtil.LOSE_HOME = UICommonUtil.ELose2Home.eNone;
 				break;
 				
 			case UICommonUtil.ELose2Home.eHomeBag:			// 进背包
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eBag, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePropFrame, false, null);
                 UICommonUtil.LOSE_HOME = UICommonUtil.ELose2Home.eNone;
 				break;
 				
 			case UICommonUtil.ELose2Home.eHomeChangeStrong:			// 进强化面板
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eEquipStrong, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStrongFrameId, false, null);
                 UICommonUtil.LOSE_HOME = UICommonUtil.ELose2Home.eNone;
 				break;
 				
 			case UICommonUtil.ELose2Home.eHeroCall:
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eHierophant, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaFrame, false, null);
                 UICommonUtil.LOSE_HOME = UICommonUtil.ELose2Home.eNone;
 				break;
 
 			case UICommonUtil.ELose2Home.eHome2CardList:			// 进卡牌界面
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eCardList, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardListFrame, false, null);
                 UICommonUtil.LOSE_HOME = UICommonUtil.ELose2Home.eNone;
 				break;
 			default:
@@ -774,11 +774,11 @@ namespace Welvavex.Logic.Stage
 					}
 						
 					bUpdateFrameData = true;
-					DottFrame frame = (GUIFrameMgrFactory.GetInstance().GetFrame((uint)GUIFrameID.eDott)) as DottFrame;
+					DottFrame frame = (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eDottFrame)) as DottFrame;
 					// This value is the ActivityId the Dott frame is opened with when entered from
 					// the tower rather than from an activity.
 					frame.ActivityId = 99999999;
-					GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eDott, true);
+					GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDottFrame, true);
 				}
 			}
 			else if(hit.transform.gameObject.name.Equals(name = "Arena"))
@@ -794,11 +794,11 @@ namespace Welvavex.Logic.Stage
 				{
 					if(LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHomeArena))
 					{
-						HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame((uint)GUIFrameID.eHome) as HomeFrame;
+						HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
 						homeFrame.ClearNewFeatureHalo();
 					}
 					bUpdateFrameData = true;
-					GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eArena, false, null);
+					GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eArenaFrame, false, null);
 				}
 			}
 			else if(hit.transform.gameObject.name.Equals(name = "coin"))
@@ -814,7 +814,7 @@ namespace Welvavex.Logic.Stage
 				{
 					if(LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHomeRes))
 					{
-						HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame((uint)GUIFrameID.eHome) as HomeFrame;
+						HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
 						homeFrame.ClearNewFeatureHalo();
 					}
 					bUpdateFrameData = true;
@@ -835,7 +835,7 @@ namespace Welvavex.Logic.Stage
 				if(isUnlock)
 				{
 					bUpdateFrameData = true;
-					GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eWorldBoss, false);
+					GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eWorldBossFrame, false);
 				}
 			}
 			else if(hit.transform.gameObject.name.Equals(name = "NewMap"))
@@ -854,7 +854,7 @@ namespace Welvavex.Logic.Stage
 					return false;
 				}
 				bUpdateFrameData = true;
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eHierophant, false);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaFrame, false);
 			}
 			else if(hit.transform.gameObject.name.Contains(name = "guanqia"))//选择关卡
 			{
@@ -939,11 +939,11 @@ namespace Welvavex.Logic.Stage
 			if(IGameMapFactory.GetInstance().GetCurMapType() == EMapType.ePvpMap)
 			{
 				//因为指引中指向了竞技场按钮，直接打开竞技场按钮界面
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.ePvpMapFrame, true);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSelectPvpMapFrame, true);
 			} 
 			else 
 			{
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.ePveMap, true);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSelectMapFrame, true);
 			}
 			
 			// Remembered so the next Start after a battle returns to this map.
@@ -959,25 +959,25 @@ namespace Welvavex.Logic.Stage
 			timer.Create(520, delegate()
 			{
 				GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(true);
-				GUIFrameMgrFactory.GetInstance().Deactive((uint)GUIFrameID.eHome, true);
+				GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStageHomeFrame, true);
 				
 				IGameMapFactory.GetInstance().SetCurMapDifficulty(mapDiff);
 				IGameMapFactory.GetInstance().SetCurMap(mapid);
 				mapPanComp.PanMovePage(mapid, true);
 
-				SelectMapFrame frame = (SelectMapFrame)GUIFrameMgrFactory.GetInstance().GetFrame((uint)GUIFrameID.ePveMap);
+				SelectMapFrame frame = (SelectMapFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame);
 				frame.show_box = false;
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.ePveMap, true);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSelectMapFrame, true);
 				// The stage panel is skipped only during the Fight1_3 guide while the latest stage
 				// is 1103, so the guide can drive the next step itself.
 				if(LocalUserData.GetInstance().userListData.guide_id != Guide_Fight1_3.GUIDE_ID || IGameMapFactory.GetInstance().GetLatestPveStage().stageInfoData.id != 1103)
 				{
-					PveStageInfoFrame stageInfoFrame = (PveStageInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame((uint)GUIFrameID.ePveStageInfo);
+					PveStageInfoFrame stageInfoFrame = (PveStageInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePveStageInfoFrame);
 					stageInfoFrame.curStageId = stageId;
 					stageInfoFrame.curMapId = mapid;
 					// The frame recover runs after the panel opens. The equip cache is dropped
 					// first because the cached wearer details can be stale.
-					GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.ePveStageInfo, false, delegate()
+					GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePveStageInfoFrame, false, delegate()
 					                                              {
 						// 人物属性中缓存了装备者的详细信息，当其没有装备，需要清理对应的缓存。
 						FrameRecover.Inst().RemoveCaCheAtId(GUIFrameID.eCardAttrWithEquip);
@@ -994,11 +994,11 @@ namespace Welvavex.Logic.Stage
 			PlayCloudAnim();
 			timer.Create(520, delegate()
 			{
-				GUIFrameMgrFactory.GetInstance().Deactive((uint)GUIFrameID.eHome, true);
+				GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStageHomeFrame, true);
 				IGameMapFactory.GetInstance().SetCurMapDifficulty(mapDiff);
 				IGameMapFactory.GetInstance().SetCurMap(mapId);
 
-				GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.ePveMap, true);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSelectMapFrame, true);
 				mapPanComp.PanMovePage(mapId, true);
 			},out timerID,false,false,false);
 			timer.Start(timerID);
@@ -1015,7 +1015,7 @@ namespace Welvavex.Logic.Stage
 		{
 			GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(true);
 			IGameMapFactory.GetInstance().SetCurMap(0);
-			GUIFrameMgrFactory.GetInstance().ForwardFrame((uint)GUIFrameID.eHome, true);
+			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageHomeFrame, true);
 		}
 		
 		public GameObject GetMapRootGo()
@@ -1086,9 +1086,9 @@ namespace Welvavex.Logic.Stage
 		{
 			if(!aPause)
 			{
-				if(GUIFrameMgrFactory.GetInstance().IsActive((uint)GUIFrameID.eMarquee, false))
+				if(GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eMarqueeFrame, false))
 				{
-					GUIFrameMgrFactory.GetInstance().Deactive((uint)GUIFrameID.eMarquee, true);
+					GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMarqueeFrame, true);
 				}
 			}
 		}

@@ -503,15 +503,15 @@ namespace Welvavex.Logic.Stage
             // The frame is fetched with an as cast and dereferenced at once, so the eStageLogin
             // frame must be a StageLoginFrame. showState is set before refreshing or forwarding,
             // so the frame shows the new state either way.
-            var ssLoginFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameFact.EFrameType.eStageLogin) as StageLoginFrame;
+            var ssLoginFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageLoginFrame) as StageLoginFrame;
             ssLoginFrame.showState = ServerData.EState.eCreateNewAccount;
-            if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameFact.EFrameType.eStageLogin))
+            if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eStageLoginFrame))
             {
                 ssLoginFrame.RefreshShow();
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameFact.EFrameType.eStageLogin);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageLoginFrame);
             }
         }
 
@@ -533,31 +533,31 @@ namespace Welvavex.Logic.Stage
 
         void State_ReadyLogin()
         {
-            var ssLoginFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameFact.EFrameType.eStageLogin) as StageLoginFrame;
+            var ssLoginFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageLoginFrame) as StageLoginFrame;
             ssLoginFrame.showState = ServerData.EState.eReadyEnterGame;
-            if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameFact.EFrameType.eStageLogin))
+            if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eStageLoginFrame))
             {
                 // If the frame is already active it is refreshed in place, and any create-role
                 // frame on top of it is closed.
                 ssLoginFrame.RefreshShow();
-                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameFact.EFrameType.eCreateRole);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCreatePlayerFrame);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameFact.EFrameType.eStageLogin);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageLoginFrame);
             }
         }
 
         void State_CreateNewPlayer()
         {
-            var frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameFact.EFrameType.eCreatePlayer) as CreatePlayerFrame;
+            var frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCreatePlayerFrame) as CreatePlayerFrame;
             // The frame may not exist yet. The flag is reset only when it exists, and the frame is
             // forwarded in both cases.
             if(frame != null)
             {
                 frame.isUpdateName = false;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameFact.EFrameType.eCreatePlayer);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCreatePlayerFrame);
         }
 
         bool OnPlatformLoginCB(EventDataBase data)
@@ -673,18 +673,18 @@ namespace Welvavex.Logic.Stage
                 case EState_JP.eGoHome:
                     Logger.LogMsg("=========== JP SDK GO HOME");
                     // The disclaimer is closed before the age check starts.
-                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameFact.EFrameType.eDisclaimer);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDisclaimerFrame);
                     //计算年龄
                     PlatformFactory.GetInstance().VerifyAge(VerifyAgeSuccess, VerifyAgeFaith);
                     break;
                 case EState_JP.eDisclaimer:
                     Logger.LogMsg("=========== JP SDK DISCLAIMER");
-                    GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameFact.EFrameType.eDisclaimer);
+                    GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eDisclaimerFrame);
                     // The account explanation appears on top of the disclaimer only when the
                     // platform reports no registration.
                     if (!PlatformFactory.GetInstance().IsRegister())
                     {
-                        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameFact.EFrameType.eAccountExplain);
+                        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eAccountFrame);
                     }
                     break;
                 default:
@@ -793,9 +793,9 @@ namespace Welvavex.Logic.Stage
             else
             {
                 // On resume an open password input frame is closed.
-                if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameFact.EFrameType.eInputPassword))
+                if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eLoginDataTranslateSetJPFrame))
                 {
-                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameFact.EFrameType.eInputPassword);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eLoginDataTranslateSetJPFrame);
                 }
             }
         }

@@ -121,15 +121,15 @@ namespace Welvavex.Logic.Stage
                 // Which overlay prefab is used depends on the stage being left, not on the one
                 // being entered.
                 string assetName = currentStage.IsNeedShowLoadUI() ? "Default/LoadingUI.prefab" : "Default/LoadingUIBlack.prefab";
-                Welvavex.Logic.UI.Frame.LoadingUIFrame loadingFrame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(ZensaRix.UI.GUIFrameID.eLoadingUIFrame) as Welvavex.Logic.UI.Frame.LoadingUIFrame;
+                Welvavex.Logic.UI.Frame.LoadingUIFrame loadingFrame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eLoadingFrame) as Welvavex.Logic.UI.Frame.LoadingUIFrame;
                 if (loadingFrame == null)
                 {
-                    loadingFrame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().BuildFrame<Welvavex.Logic.UI.Frame.LoadingUIFrame>(ZensaRix.UI.GUIFrameID.eLoadingUIFrame, ZensaRix.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+                    loadingFrame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().BuildFrame<Welvavex.Logic.UI.Frame.LoadingUIFrame>((int)ZensaRix.UI.GUIFrameID.eLoadingFrame, ZensaRix.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
                 }
                 loadingFrame.assetName = assetName;
                 // The teardown waits until the modal overlay has been shown, so the old stage is
                 // never destroyed while it is still on screen.
-                ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal(ZensaRix.UI.GUIFrameID.eLoadingUIFrame, () =>
+                ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)ZensaRix.UI.GUIFrameID.eLoadingFrame, () =>
                 {
                     int timerId;
                     // After a 100 ms delay the music bundle is unloaded, then the old stage is
@@ -265,7 +265,7 @@ namespace Welvavex.Logic.Stage
             int timerId;
             ZensaRix.Time.TimerFactory.GetInstance().Create(300, () =>
             {
-                ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(ZensaRix.UI.GUIFrameID.eLoadingUIFrame, true, null);
+                ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eLoadingFrame, true, null);
                 isLoading = false;
             }, out timerId, false, false, false);
             ZensaRix.Time.TimerFactory.GetInstance().Start(timerId);

@@ -58,24 +58,24 @@ namespace Welvavex.Logic.UData
                 case EChanStrong.eEquip:
                     // Equipment, card draw, pay and the buy cases skip the unlock check and always
                     // report open.
-                    _frameid = (int)EFrameID.WNDEquipPanel;
+                    _frameid = (int)ZensaRix.UI.GUIFrameID.eEquipListFrame;
                     isOpen = true;
                     
                     break;
                 case EChanStrong.eRisingStar:
-                    isOpen = FunisOpen(EHomeFeature.eHeroGrowStar, (int)EFrameID.WNDHeroUpStar);
+                    isOpen = FunisOpen(EHomeFeature.eHeroGrowStar, (int)ZensaRix.UI.GUIFrameID.eAddStarFrame);
                     break;
                 case EChanStrong.eFormation: //列阵
                     // This frame id is overwritten by FunisOpen when the feature is unlocked; it
                     // only survives when the feature is locked.
-                    _frameid = (int)EFrameID.WNDHeroUpStar;
-                    isOpen = FunisOpen(EHomeFeature.eHomeForm, (int)EFrameID.WNDHeroUpStar);
+                    _frameid = (int)ZensaRix.UI.GUIFrameID.eAddStarFrame;
+                    isOpen = FunisOpen(EHomeFeature.eHomeForm, (int)ZensaRix.UI.GUIFrameID.eAddStarFrame);
                     break;
                 case EChanStrong.eLootGem:
-                    isOpen = FunisOpen(EHomeFeature.eGoForRes, (int)EFrameID.WNDShop);
+                    isOpen = FunisOpen(EHomeFeature.eGoForRes, (int)ZensaRix.UI.GUIFrameID.eShopFrame);
                     break;
                 case EChanStrong.eGold:
-                    isOpen = ClickActivity((int)EActivityType.eGoldBattle, (int)EFrameID.WNDHomeActivity);
+                    isOpen = ClickActivity((int)EActivityType.eGoldBattle, (int)ZensaRix.UI.GUIFrameID.eGameActivityFrame);
                     break;
                 case EChanStrong.eElite:
                     // With no frame id passed, an unlocked feature returns true with frame id 0,
@@ -88,7 +88,7 @@ namespace Welvavex.Logic.UData
                     isOpen = false;
                     break;
                 case EChanStrong.eCallCard:
-                    _frameid = (int)EFrameID.WNDDrawCards;
+                    _frameid = (int)ZensaRix.UI.GUIFrameID.eGachaFrame;
                     isOpen = true;
                     break;
                 case EChanStrong.eGeneral:
@@ -98,23 +98,23 @@ namespace Welvavex.Logic.UData
                     isOpen = FunisOpen(EHomeFeature.eHomeShop);
                     break;
                 case EChanStrong.eFragment:
-                    isOpen = FunisOpen(EHomeFeature.eCallEquipment, (int)EFrameID.WNDEquipPanel);
+                    isOpen = FunisOpen(EHomeFeature.eCallEquipment, (int)ZensaRix.UI.GUIFrameID.eEquipListFrame);
                     break;
                 case EChanStrong.eTask:
-                    isOpen = FunisOpen(EHomeFeature.eHomeQuest, (int)EFrameID.WND_TASK);
+                    isOpen = FunisOpen(EHomeFeature.eHomeQuest, (int)ZensaRix.UI.GUIFrameID.eQuestFrame);
                     break;
                 case EChanStrong.eDayTask:
-                    isOpen = FunisOpen(EHomeFeature.eDailyQuest, (int)EFrameID.WND_DAILYTASK);
+                    isOpen = FunisOpen(EHomeFeature.eDailyQuest, (int)ZensaRix.UI.GUIFrameID.eDailyQuestFrame);
                     break;
                 case EChanStrong.eResources:
                     isOpen = FunisOpen(EHomeFeature.eHomeRes);     
                     break;
                 case EChanStrong.ePay:
-                    _frameid = (int)EFrameID.WNDVipPanel;
+                    _frameid = (int)ZensaRix.UI.GUIFrameID.ePayFrame;
                     isOpen = true;
                     break;
                 case EChanStrong.eMatch:
-                    isOpen = FunisOpen(EHomeFeature.eHomeArena, (int)EFrameID.WNDHomeAwakeCell);
+                    isOpen = FunisOpen(EHomeFeature.eHomeArena, (int)ZensaRix.UI.GUIFrameID.eArenaFrame);
                     break;
 
                 case EChanStrong.eBuyGold:
@@ -124,11 +124,11 @@ namespace Welvavex.Logic.UData
                     isOpen = true;
                     break;
                 case EChanStrong.eCheckIn:
-                    _frameid = (int)EFrameID.WNDActivity;
-                    isOpen = FunisOpen(EHomeFeature.eCheckIn, (int)EFrameID.WNDActivity);
+                    _frameid = (int)ZensaRix.UI.GUIFrameID.eCheckInFrame;
+                    isOpen = FunisOpen(EHomeFeature.eCheckIn, (int)ZensaRix.UI.GUIFrameID.eCheckInFrame);
                     break;
                 case EChanStrong.eExpBattle:
-                    isOpen = ClickActivity((int)EActivityType.eRuneBattle, (int)EFrameID.WNDHomeActivity);
+                    isOpen = ClickActivity((int)EActivityType.eRuneBattle, (int)ZensaRix.UI.GUIFrameID.eGameActivityFrame);
                     break;
                 default:
                     // Unhandled values leave isOpen false and both outputs empty.
@@ -152,7 +152,7 @@ namespace Welvavex.Logic.UData
             // the caller gets a message instead.
             if (LocalUserData.GetInstance().userListData.vip < VIPData.GetInstance().MaxVip)
             {
-                _frameid = (int)EFrameID.WNDVipPanel;
+                _frameid = (int)ZensaRix.UI.GUIFrameID.ePayFrame;
                 VIPData.GetInstance().IsOpenVipFrame = true;
                 isOpen = true;
             }

@@ -24,5 +24,7 @@ namespace Welvavex.Logic.UData
 		eRobTreasure=7,
 		eOneWorldOneBoss=8,
 		eCrystalRefill= 9,
+		// Used by the activity frames but not in the numbered list above; no act_type is known for it.
+		eWuBian = 10,
 	}
 }

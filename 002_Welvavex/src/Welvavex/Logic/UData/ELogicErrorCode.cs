@@ -151,5 +151,9 @@ namespace Welvavex.Logic.UData
         /// value.
         /// </summary>
         eMaxCount = 910738,     //最大计数
+        // Shown by the friend frames; their text ids are not known, so the text shown is the name.
+        ECode_succeedToaceepteney,
+        ECode_aceepteneyMaxLimit,
+        eFriendApplySuccess,
     }
 }

@@ -138,7 +138,7 @@ namespace Welvavex.Logic.UData
                     // The frame lookup returns null when the change-form frame isn't open, and
                     // then it is skipped. The as-cast also gives null if the id maps to a
                     // different frame type.
-                    ChangeFormFrame form = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameMgr.EFRAME_ID.ID_CHANGE_FORM) as ChangeFormFrame;
+                    ChangeFormFrame form = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
                     if (null != form)
                     {
                         form.UpdateCard(update);

@@ -6,7 +6,6 @@ using ZensaRix.NetWork;
 using ZensaRix.Db;
 using Welvavex.Game.Event.Extend;
 using ZensaRix.Event;
-using uSequencer;
 using ZensaRix.Time;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.UData.GActData;

@@ -2495,7 +2495,7 @@ namespace Welvavex.Logic.UData
             if (0 >= stageId)
             {
                 nextStageId = Scene.IGameMapFactory.GetInstance().GetFirstStageId();
-                if (Scene.EStageActivateStatus.eActivate == Welvavex.Logic.Scene.IGameMapFactory.GetInstance().CanPveStageBeActived(nextStageId)
+                if (ELogicErrorCode.eSucceed == Welvavex.Logic.Scene.IGameMapFactory.GetInstance().CanPveStageBeActived(nextStageId)
                     && !myPveStages.ContainsKey(nextStageId))  //first stage of latest map
                 {
                     AddPveStage(nextStageId, 1, 0, 0, 0, 0, 0);
@@ -2504,7 +2504,7 @@ namespace Welvavex.Logic.UData
             else
             {
                 nextStageId = Scene.IGameMapFactory.GetInstance().GetNextPveStageId(stageId);
-                if (Scene.EStageActivateStatus.eActivate == Welvavex.Logic.Scene.IGameMapFactory.GetInstance().CanPveStageBeActived(nextStageId)) //normal stage'
+                if (ELogicErrorCode.eSucceed == Welvavex.Logic.Scene.IGameMapFactory.GetInstance().CanPveStageBeActived(nextStageId)) //normal stage'
                 {
                     ZensaRix.Db.stage_info.stage_info_data stageData = Formula_cs.GetPveStageInfoDataByID(nextStageId);
                     AddPveStage(nextStageId, stageData.map_id, 0, 0, 0, 0, 0);

@@ -15,13 +15,13 @@ namespace Welvavex.Logic.UI
         /// </summary>
         public static void Build_CommonUI()
         {
-            GUIFrameMgrFactory.GetInstance().BuildFrame<WaitingBlockFrame>((int)eFrameUIType.NET_CONNECTING, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CurtainCallFrame>((int)eFrameUIType.CurtainCall, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<WaitingBlockFrame>((int)GUIFrameID.eWaitingBlockFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CurtainCallFrame>((int)GUIFrameID.eCurtainCall, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ItemHomeUINewFrame>((int)eFrameUIType.ITEM_HOME_UI_NEW, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<EquipControlMiniFrame>((int)eFrameUIType.EquipControlMini, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<MessageBoxJPFrame>((int)eFrameUIType.MessageBoxJP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BuyBoxJPFrame>((int)eFrameUIType.BuyBoxJP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ItemHomeUINewFrame>((int)GUIFrameID.eItemHomeHomeUIFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<EquipControlMiniFrame>((int)GUIFrameID.eItemDetailFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<MessageBoxJPFrame>((int)GUIFrameID.eMessageBoxJP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BuyBoxJPFrame>((int)GUIFrameID.eBuyBoxJP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
         }
         /// <summary>
         /// Destroys the slots built by Build_CommonUI. ShutDown calls this first, before any stage
@@ -29,13 +29,13 @@ namespace Welvavex.Logic.UI
         /// </summary>
         public static void Destroy_CommonUI()
         {
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.NET_CONNECTING);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CurtainCall);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWaitingBlockFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCurtainCall);
             
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ITEM_HOME_UI_NEW);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.EquipControlMini);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.MessageBoxJP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BuyBoxJP);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eItemHomeHomeUIFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eItemDetailFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMessageBoxJP);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBuyBoxJP);
         }
 
         /// <summary>
@@ -44,17 +44,17 @@ namespace Welvavex.Logic.UI
         /// </summary>
         public static void Build_StageBootUI()
         {
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LoadingBootFrame>((int)eFrameUIType.LoadingBoot, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LoadingBootFrame>((int)GUIFrameID.eGUIFrameBootLoading, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             // This must run after BuildFrame above, because it forwards the frame held in the
             // LoadingBoot slot. Passing null gives no extra argument to the frame.
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)eFrameUIType.LoadingBoot, true, null);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGUIFrameBootLoading, true, null);
         }
         /// <summary>
         /// Only LoadingBoot is removed here. Destroy_LoginUI also destroys the same slot id.
         /// </summary>
         public static void Destroy_StageBootUI()
         {
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.LoadingBoot);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGUIFrameBootLoading);
         }
 
         /// <summary>
@@ -69,45 +69,45 @@ namespace Welvavex.Logic.UI
             // frames start from a fresh layer allocation. Destroy_BattleUI also returns them as
             // its last step.
             GUIFrameMgrFactory.GetInstance().ReturnAllLayerIndices();
-            GUIFrameMgrFactory.GetInstance().BuildFrame<StageBattleFrame>((int)eFrameUIType.STAGE_BATTLE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<StoryBoardFrame>((int)eFrameUIType.STORY_BOARD, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BattleWinResultFrame>((int)eFrameUIType.BATTLE_WIN_RESULT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BattleLoseResultFrame>((int)eFrameUIType.BATTLE_LOSE_RESULT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<WorldBossBattleResultFrame>((int)eFrameUIType.WORLD_BOSS_BATTLE_RESULT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<StageBattleFrame>((int)GUIFrameID.eStageBattleFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<StoryBoardFrame>((int)GUIFrameID.eStoryBoardFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BattleWinResultFrame>((int)GUIFrameID.eBattleWinResultFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BattleLoseResultFrame>((int)GUIFrameID.eBattleLoseResultFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<WorldBossBattleResultFrame>((int)GUIFrameID.eWorldBossBattleResultFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             // TabFrameBaseImpl is used directly for this slot. Build_HomeUI registers the same
             // type under the same id.
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TabFrameBaseImpl>((int)eFrameUIType.BATTLE_SELECT_ROLE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SoldierBaseFrame>((int)eFrameUIType.ATLAS_SELECT_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<RoleListForBattle>((int)eFrameUIType.ROLELIST_FOR_BATTLE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LevelUpFrame>((int)eFrameUIType.ROLE_LEVELUP_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SkillLevelupFrame>((int)eFrameUIType.SKILL_LEVELUP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ShowSkillLevelupFrame>((int)eFrameUIType.SHOW_SKILL_LEVELUP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BloodFrame>((int)eFrameUIType.BLOOD, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PvpBattleWinResultFrame>((int)eFrameUIType.PVP_BATTLE_WIN_RESULT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PvpBattleLoseResultFrame>((int)eFrameUIType.PVP_BATTLE_LOSE_RESULT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CountDownFrame>((int)eFrameUIType.BATLLE_COUNT_DOWN, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PlayerLevelUpFrame>((int)eFrameUIType.PLAYER_LEVEL_UP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AssistantPopUpFrame>((int)eFrameUIType.ASSISTANT_POP_UP_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AssistantPopUpRightFrame>((int)eFrameUIType.ASSISTANT_POP_UP_FRAME_RIGHT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BattleWinDott>((int)eFrameUIType.BATTLE_WIN_DOTT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BattleLoseDott>((int)eFrameUIType.BATTLE_LOSE_DOTT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TeachMoveFrame>((int)eFrameUIType.TEACH_MOVE_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ArenaBattleLoseResult>((int)eFrameUIType.ARENA_BATTLE_LOSE_RESULT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ArenaBattleWinResult>((int)eFrameUIType.ARENA_BATTLE_WIN_RESULT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<StoryFrame>((int)eFrameUIType.STORY_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ReinforceFrame>((int)eFrameUIType.REINFORCE_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeFormFrame>((int)eFrameUIType.CHANGE_FORM_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<EmbattleChangeFormFrame>((int)eFrameUIType.EMBATTLE_CHANGE_FORM_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PokerHelper>((int)eFrameUIType.GUIDE_BATTLE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BattlePauseFrame>((int)eFrameUIType.BATTLE_PAUSE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TabCardEquipAttr>((int)eFrameUIType.TAB_CARD_EQUIP_ATTR, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AddStarFrame>((int)eFrameUIType.ADD_STAR_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<HeroBackGroundFrame>((int)eFrameUIType.HERO_BACK_GROUND_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AddSoldier_New>((int)eFrameUIType.ADD_SOLDIER_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PopUpWinFrame>((int)eFrameUIType.POP_UP_WIN_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<HandsFrame>((int)eFrameUIType.HAND_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SkillSplashFrame>((int)eFrameUIType.SKILL_SPLASH_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CommonQuickJump>((int)eFrameUIType.COMMON_QUICK_JUMP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TabFrameBaseImpl>((int)GUIFrameID.eTabFrameBaseImple, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SoldierBaseFrame>((int)GUIFrameID.eSoldierBaseFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<RoleListForBattle>((int)GUIFrameID.eRoleListForBattle, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LevelUpFrame>((int)GUIFrameID.eLevelUpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SkillLevelupFrame>((int)GUIFrameID.eSkillLevelupFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ShowSkillLevelupFrame>((int)GUIFrameID.eShowSkillLevelupFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BloodFrame>((int)GUIFrameID.eBloodFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PvpBattleWinResultFrame>((int)GUIFrameID.ePvpBattleWinResultFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PvpBattleLoseResultFrame>((int)GUIFrameID.ePvpBattleLoseResultFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CountDownFrame>((int)GUIFrameID.eCountDown, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PlayerLevelUpFrame>((int)GUIFrameID.ePlayerLevelUpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AssistantPopUpFrame>((int)GUIFrameID.eAssistantPopUpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AssistantPopUpRightFrame>((int)GUIFrameID.eAssistantPopUpRightFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BattleWinDott>((int)GUIFrameID.eBattleWinDott, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BattleLoseDott>((int)GUIFrameID.eBattleLoseDott, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TeachMoveFrame>((int)GUIFrameID.eTeachMoveFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ArenaBattleLoseResult>((int)GUIFrameID.eArenaBattleLoseResult, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ArenaBattleWinResult>((int)GUIFrameID.eArenaBattleWinResult, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<StoryFrame>((int)GUIFrameID.eStoryFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ReinforceFrame>((int)GUIFrameID.eRinforceFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeFormFrame>((int)GUIFrameID.eChangeFormArmy, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<EmbattleChangeFormFrame>((int)GUIFrameID.eEmbattleChangeFormFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PokerHelper>((int)GUIFrameID.ePokerHelper, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BattlePauseFrame>((int)GUIFrameID.eBattlePause, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TabCardEquipAttr>((int)GUIFrameID.eCardAttrWithEquip, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AddStarFrame>((int)GUIFrameID.eAddStarFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<HeroBackGroundFrame>((int)GUIFrameID.eHeroBackGround, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AddSoldier_New>((int)GUIFrameID.eAddSoldierFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PopUpWinFrame>((int)GUIFrameID.ePopUpWinFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<HandsFrame>((int)GUIFrameID.eHandsFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SkillSplashFrame>((int)GUIFrameID.eSkillSplashFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CommonQuickJump>((int)GUIFrameID.eQuickJumpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
         }
 
         /// <summary>
@@ -118,48 +118,48 @@ namespace Welvavex.Logic.UI
         public static void Destroy_BattleUI()
         {
             // POP_UP_WIN_FRAME is the first battle slot released, before STAGE_BATTLE.
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.POP_UP_WIN_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.STAGE_BATTLE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.STORY_BOARD);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATTLE_WIN_RESULT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATTLE_LOSE_RESULT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.NOPVE_BATTLE_LOSE_RESULT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.WORLD_BOSS_BATTLE_RESULT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATTLE_MAIN_UI);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATTLE_SELECT_ROLE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ATLAS_SELECT_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ROLELIST_FOR_BATTLE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ROLE_LEVELUP_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SKILL_LEVELUP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SHOW_SKILL_LEVELUP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BLOOD);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PVP_BATTLE_WIN_RESULT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PVP_BATTLE_LOSE_RESULT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATLLE_COUNT_DOWN);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PLAYER_LEVEL_UP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ASSISTANT_POP_UP_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ASSISTANT_POP_UP_FRAME_RIGHT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATTLE_WIN_DOTT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATTLE_LOSE_DOTT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TEACH_MOVE_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ARENA_BATTLE_LOSE_RESULT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ARENA_BATTLE_WIN_RESULT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.STORY_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.REINFORCE_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CHANGE_FORM_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.EMBATTLE_CHANGE_FORM_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATTLE_PAUSE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GUIDE_BATTLE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TAB_CARD_EQUIP_ATTR);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ADD_STAR_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.HERO_BACK_GROUND_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ADD_SOLDIER_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CHANGE_FORM_FRAME_MINI);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.HAND_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.COMMON_QUICK_JUMP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SKILL_SPLASH_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CommonMaitian);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SkillSplashFrameTen);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePopUpWinFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStageBattleFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStoryBoardFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBattleWinResultFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBattleLoseResultFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eNoPveBattleLoseResultFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWorldBossBattleResultFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBattleMainUIFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTabFrameBaseImple);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSoldierBaseFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eRoleListForBattle);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eLevelUpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSkillLevelupFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eShowSkillLevelupFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBloodFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePvpBattleWinResultFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePvpBattleLoseResultFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCountDown);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePlayerLevelUpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAssistantPopUpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAssistantPopUpRightFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBattleWinDott);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBattleLoseDott);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTeachMoveFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eArenaBattleLoseResult);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eArenaBattleWinResult);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStoryFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eRinforceFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eChangeFormArmy);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eEmbattleChangeFormFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBattlePause);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePokerHelper);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCardAttrWithEquip);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAddStarFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eHeroBackGround);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAddSoldierFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eChangeFormMiniFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eHandsFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eQuickJumpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSkillSplashFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCommonMaitianFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSkillSplashTenFrame);
             // The frame stack is cleared to the bottom only after every battle slot is gone. After
             // that, the layer indices are returned.
             GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(true);
@@ -176,166 +176,166 @@ namespace Welvavex.Logic.UI
         /// </summary>
         public static void Build_HomeUI()
         {
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ExchangeCodeFrame>((int)eFrameUIType.ExchangeCode, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<StartServerRewardsFrame>((int)eFrameUIType.StartServerRewards, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SinglePayAward>((int)eFrameUIType.SinglePayAward, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SumPayAwardFrame>((int)eFrameUIType.SumPayAward, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<RechargeRebateFrame>((int)eFrameUIType.RechargeRebateFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TotalExpenseFrame>((int)eFrameUIType.TotalExpenseFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SevenDayLogin>((int)eFrameUIType.SevenDayLogin, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<HolidayAddLandingFrame>((int)eFrameUIType.HolidayAddLanding, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<OpenServerFoundationFrame>((int)eFrameUIType.OpenServerFoundationFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AllWelfareFrame>((int)eFrameUIType.AllWelfareFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<WelfareDesFrame>((int)eFrameUIType.WelfareDesFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TeamLevelFrame>((int)eFrameUIType.TeamLevelFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TeamForcesFrame>((int)eFrameUIType.TeamForceFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TeamRushLevelFrame>((int)eFrameUIType.TeamRushLevelFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<VIPFrame>((int)eFrameUIType.VIPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ExchangeCodeFrame>((int)GUIFrameID.eExchangeCodeFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<StartServerRewardsFrame>((int)GUIFrameID.eStartServerRewardsFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SinglePayAward>((int)GUIFrameID.eSinglePayAwardFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SumPayAwardFrame>((int)GUIFrameID.eSumPayAwardFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<RechargeRebateFrame>((int)GUIFrameID.eRechargeAwardFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TotalExpenseFrame>((int)GUIFrameID.eTotalExpenseAwardFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SevenDayLogin>((int)GUIFrameID.eSevenLoginFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<HolidayAddLandingFrame>((int)GUIFrameID.eHolidayAddLandingFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<OpenServerFoundationFrame>((int)GUIFrameID.eOpenServerFoundation, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AllWelfareFrame>((int)GUIFrameID.eAllWelfareFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<WelfareDesFrame>((int)GUIFrameID.eWelfareDesFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TeamLevelFrame>((int)GUIFrameID.eTeamLevelFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TeamForcesFrame>((int)GUIFrameID.eTeamForcesFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TeamRushLevelFrame>((int)GUIFrameID.eTeamRushLevelFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<VIPFrame>((int)GUIFrameID.eVIPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
             // The PayFrame slot is built with PayFrameJP.
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PayFrameJP>((int)eFrameUIType.PayFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PayFrameJP>((int)GUIFrameID.ePayFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
-            GUIFrameMgrFactory.GetInstance().BuildFrame<StoryBoardFrame>((int)eFrameUIType.STORY_BOARD, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<StoryBoardFrame>((int)GUIFrameID.eStoryBoardFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             // These ids are also built by Build_BattleUI, so this set and the battle set both
             // claim them.
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TabFrameBaseImpl>((int)eFrameUIType.BATTLE_SELECT_ROLE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SoldierBaseFrame>((int)eFrameUIType.ATLAS_SELECT_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<RoleListFrame>((int)eFrameUIType.ROLELIST, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LevelUpFrame>((int)eFrameUIType.ROLE_LEVELUP_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SkillLevelupFrame>((int)eFrameUIType.SKILL_LEVELUP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ShowSkillLevelupFrame>((int)eFrameUIType.SHOW_SKILL_LEVELUP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CardDropInfoFrameNew>((int)eFrameUIType.CardDropInfoNew, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<HomeFrame>((int)eFrameUIType.HOME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-			GUIFrameMgrFactory.GetInstance().BuildFrame<UnlockFeatureFrame>((int)eFrameUIType.UnlockFeature, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<MailCommonTabFrame>((int)eFrameUIType.MAIL_TAB, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<MailFrame>((int)eFrameUIType.MAIL, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<MessageEvolve>((int)eFrameUIType.MESSAGE_EVOLVE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<MessageSoldier>((int)eFrameUIType.MESSAGE_SOLDIER, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<MessageStar>((int)eFrameUIType.MESSAGE_STAR, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<IntelligenceFrame>((int)eFrameUIType.INTELLIGENCE_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<WarningMessageFrame>((int)eFrameUIType.WARNING, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PlayerInfoFrame>((int)eFrameUIType.PLAYER_INFO, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ShopFrame>((int)eFrameUIType.SHOP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TowerInfoTabFrame>((int)eFrameUIType.TOWER_INFO, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GachaFrame>((int)eFrameUIType.GACHA, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SocialCommonTabFrame>((int)eFrameUIType.SOCIAL_TAB, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<FriendListFrame>((int)eFrameUIType.FRIEND_LIST, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AddFriendFrame>((int)eFrameUIType.ADD_FRIEND, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ApplyFriendFrame>((int)eFrameUIType.APPLY_FRIEND, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SocialPowerFrame>((int)eFrameUIType.Social_Power, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AddSoldier_New>((int)eFrameUIType.ADD_SOLDIER_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SetReinforceFrame>((int)eFrameUIType.SET_REINFORCE_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ArenaFrame>((int)eFrameUIType.ARENA, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TabFrameBaseImpl>((int)GUIFrameID.eTabFrameBaseImple, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SoldierBaseFrame>((int)GUIFrameID.eSoldierBaseFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<RoleListFrame>((int)GUIFrameID.eCardListFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LevelUpFrame>((int)GUIFrameID.eLevelUpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SkillLevelupFrame>((int)GUIFrameID.eSkillLevelupFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ShowSkillLevelupFrame>((int)GUIFrameID.eShowSkillLevelupFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CardDropInfoFrameNew>((int)GUIFrameID.eSoulDroppedNewFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<HomeFrame>((int)GUIFrameID.eStageHomeFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+			GUIFrameMgrFactory.GetInstance().BuildFrame<UnlockFeatureFrame>((int)GUIFrameID.eFlagUnlockFeatureFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<MailCommonTabFrame>((int)GUIFrameID.eMailCommonTabFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<MailFrame>((int)GUIFrameID.eMailFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<MessageEvolve>((int)GUIFrameID.eMessageEvolve, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<MessageSoldier>((int)GUIFrameID.eMessageSoldier, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<MessageStar>((int)GUIFrameID.eMessageStar, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<IntelligenceFrame>((int)GUIFrameID.eIntelligenceFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<WarningMessageFrame>((int)GUIFrameID.eWarningMessage, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PlayerInfoFrame>((int)GUIFrameID.ePlayerInfoFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ShopFrame>((int)GUIFrameID.eShopFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TowerInfoTabFrame>((int)GUIFrameID.eTowerInfoFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GachaFrame>((int)GUIFrameID.eGachaFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SocialCommonTabFrame>((int)GUIFrameID.eSocialCommonFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<FriendListFrame>((int)GUIFrameID.eFriendListFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AddFriendFrame>((int)GUIFrameID.eAddFriendFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ApplyFriendFrame>((int)GUIFrameID.eApplyFriendFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SocialPowerFrame>((int)GUIFrameID.eSocialPower, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AddSoldier_New>((int)GUIFrameID.eAddSoldierFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SetReinforceFrame>((int)GUIFrameID.eSetReinforceFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ArenaFrame>((int)GUIFrameID.eArenaFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ActitRewdConl>((int)eFrameUIType.ActitRewdFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SweepSettlenebtFrame>((int)eFrameUIType.SweepSettlenebt, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<HighHistory>((int)eFrameUIType.HighHistory, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TeamDetailedPop>((int)eFrameUIType.TeamDetailed, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<RankingListHelp>((int)eFrameUIType.RankingListHelp, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<RankFrame>((int)eFrameUIType.Ranking_List, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ArenaShop>((int)eFrameUIType.ArenaShop, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ChallengeRecord>((int)eFrameUIType.ChallengeRecord, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<EquipPop>((int)eFrameUIType.Equip, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<UsePropFrame>((int)eFrameUIType.UseProp, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BatchUsePropFram>((int)eFrameUIType.BatchUsePropFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PropInfoConl>((int)eFrameUIType.PropInfo, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GetGiftListFrame>((int)eFrameUIType.GetGiftList, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ActitRewdConl>((int)GUIFrameID.eActivReward, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SweepSettlenebtFrame>((int)GUIFrameID.eSweepSettlenebtFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<HighHistory>((int)GUIFrameID.eHighHistory, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TeamDetailedPop>((int)GUIFrameID.eArenaDetailed, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<RankingListHelp>((int)GUIFrameID.eRankListHelp, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<RankFrame>((int)GUIFrameID.eRankList, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ArenaShop>((int)GUIFrameID.eArenaShop, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ChallengeRecord>((int)GUIFrameID.eChallengeRecord, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<EquipPop>((int)GUIFrameID.eEquipPop, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<UsePropFrame>((int)GUIFrameID.ePropFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BatchUsePropFram>((int)GUIFrameID.eBatchUsePropFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PropInfoConl>((int)GUIFrameID.ePropInfoConl, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GetGiftListFrame>((int)GUIFrameID.eGetGiftListFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SpecialRechargeRewardsFrame>((int)eFrameUIType.SpecialRechargeRewardsFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SpecialRechargeRewardsFrame>((int)GUIFrameID.eSpecialRechargeRewardsFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SelectMapFrame>((int)eFrameUIType.PVEMAP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SelectPvpMapFrame>((int)eFrameUIType.PVPMAP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CloudEffectFrame>((int)eFrameUIType.CLOUD_EFFECT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SelectMapFrame>((int)GUIFrameID.eSelectMapFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SelectPvpMapFrame>((int)GUIFrameID.eSelectPvpMapFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CloudEffectFrame>((int)GUIFrameID.eCloudEffectFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PveStageInfoFrame>((int)eFrameUIType.PVE_STAGE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PvpStageInfoFrame>((int)eFrameUIType.PVP_STAGE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<MapBoxInfoFrame>((int)eFrameUIType.MapBox, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<NoviceTeachingCardFrame>((int)eFrameUIType.NoviceTeachingCard, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CardDropInfoFrame>((int)eFrameUIType.CardDropInfo, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AssistantPopUpFrame>((int)eFrameUIType.ASSISTANT_POP_UP_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<HandsFrame>((int)eFrameUIType.HAND_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GachaHeroInfoFrame>((int)eFrameUIType.GachaHeroInfo, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CheckInFrame>((int)eFrameUIType.CheckIn, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CheckInHelpFrame>((int)eFrameUIType.CheckInHelp, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<QuestFrame>((int)eFrameUIType.QuestFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DailyQuestFrame>((int)eFrameUIType.DailyTask, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeFormFrame>((int)eFrameUIType.CHANGE_FORM_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ConfirmPurchaseFrame>((int)eFrameUIType.CONFIRM_PURCHASE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<NoBuyBoxFrame>((int)eFrameUIType.NO_BUY_BOX_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<EquipListFrame>((int)eFrameUIType.EquipListFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ControlNoneEquip>((int)eFrameUIType.ControlNoneEquipFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ControlEqiupFrame>((int)eFrameUIType.CONTROL_EQUIP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ControlMaterial>((int)eFrameUIType.ControlMaterial, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TabCardEquipAttr>((int)eFrameUIType.TAB_CARD_EQUIP_ATTR, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SyntheticSuccessFrame>((int)eFrameUIType.SyntheticSuccess, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PokerHelper>((int)eFrameUIType.GUIDE_BATTLE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<RoleListForBattle>((int)eFrameUIType.ROLELIST_FOR_BATTLE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AddStarFrame>((int)eFrameUIType.ADD_STAR_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<HeroBackGroundFrame>((int)eFrameUIType.HERO_BACK_GROUND_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GMFrame>((int)eFrameUIType.GM, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GetFourGiftsFrame>((int)eFrameUIType.GET_FOUR_GIFTS_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PopUpWinFrame>((int)eFrameUIType.POP_UP_WIN_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PopUpSkillFrame>((int)eFrameUIType.PopUpSkillFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PlayerLevelUpFrame>((int)eFrameUIType.PLAYER_LEVEL_UP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AssistantPopUpRightFrame>((int)eFrameUIType.ASSISTANT_POP_UP_FRAME_RIGHT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GameAnnounFrame>((int)eFrameUIType.GAME_ANNOUN, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GameActivityFrame>((int)eFrameUIType.GAME_ACTIVITY, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ActivityBattleFrame>((int)eFrameUIType.ACTIVITY_BATTLE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ActivityTakingFrame>((int)eFrameUIType.ACTIVITY_TAKING, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PveStageInfoFrame>((int)GUIFrameID.ePveStageInfoFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PvpStageInfoFrame>((int)GUIFrameID.ePvpStageInfoFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<MapBoxInfoFrame>((int)GUIFrameID.eMapBoxFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<NoviceTeachingCardFrame>((int)GUIFrameID.eNoviceTeachingCard, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CardDropInfoFrame>((int)GUIFrameID.eCardDropInfoFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AssistantPopUpFrame>((int)GUIFrameID.eAssistantPopUpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<HandsFrame>((int)GUIFrameID.eHandsFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GachaHeroInfoFrame>((int)GUIFrameID.eGachaHeroInfoFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CheckInFrame>((int)GUIFrameID.eCheckInFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CheckInHelpFrame>((int)GUIFrameID.eCheckInHelpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<QuestFrame>((int)GUIFrameID.eQuestFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DailyQuestFrame>((int)GUIFrameID.eDailyQuestFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeFormFrame>((int)GUIFrameID.eChangeFormArmy, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ConfirmPurchaseFrame>((int)GUIFrameID.eConfirmPurchaseFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<NoBuyBoxFrame>((int)GUIFrameID.eNoBuyBoxFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<EquipListFrame>((int)GUIFrameID.eEquipListFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ControlNoneEquip>((int)GUIFrameID.eControlNoneEquip, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ControlEqiupFrame>((int)GUIFrameID.eControlEquipFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ControlMaterial>((int)GUIFrameID.eControlMaterial, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TabCardEquipAttr>((int)GUIFrameID.eCardAttrWithEquip, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SyntheticSuccessFrame>((int)GUIFrameID.eSyntheticSuccessFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PokerHelper>((int)GUIFrameID.ePokerHelper, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<RoleListForBattle>((int)GUIFrameID.eRoleListForBattle, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AddStarFrame>((int)GUIFrameID.eAddStarFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<HeroBackGroundFrame>((int)GUIFrameID.eHeroBackGround, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GMFrame>((int)GUIFrameID.eGMFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GetFourGiftsFrame>((int)GUIFrameID.eGetFourGiftsFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PopUpWinFrame>((int)GUIFrameID.ePopUpWinFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PopUpSkillFrame>((int)GUIFrameID.ePopUpSkillFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PlayerLevelUpFrame>((int)GUIFrameID.ePlayerLevelUpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AssistantPopUpRightFrame>((int)GUIFrameID.eAssistantPopUpRightFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GameAnnounFrame>((int)GUIFrameID.eGameAnnounceFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GameActivityFrame>((int)GUIFrameID.eGameActivityFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ActivityBattleFrame>((int)GUIFrameID.eActivityBattleFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ActivityTakingFrame>((int)GUIFrameID.eActivTackFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
             //限时活动战斗
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TimeLimitBattleBaseFrame>((int)eFrameUIType.TIME_LIMIT_BATTLE_BASE_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ControlDrawings>((int)eFrameUIType.ControlDrawings, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TimeLimitBattleBaseFrame>((int)GUIFrameID.eTimeLimitBattleFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ControlDrawings>((int)GUIFrameID.eControlDrawings, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
             //限时活动攻防
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ActDottContentFrame>((int)eFrameUIType.ACT_DOTT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DottFrame>((int)eFrameUIType.DOTT_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DottEnemyDetail>((int)eFrameUIType.DOTT_ENEMY_DETAIL, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DottChangeFormFrame>((int)eFrameUIType.DOTT_TEAM_SORT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DottBoxDetail>((int)eFrameUIType.DOTT_BOX_DETAIL, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DottSupplyDetail>((int)eFrameUIType.DOTT_SUPPLY_DETAIL, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DottRankFrame>((int)eFrameUIType.DOTT_RANK_FRAME, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<WorldBossFrame>((int)eFrameUIType.WORLD_BOSS, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<WorldBossEntryFrame>((int)eFrameUIType.WORLD_BOSS_ENTRY, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<WorldBossReportFrame>((int)eFrameUIType.WORLD_BOSS_REPORT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ActStageInfoFrame>((int)eFrameUIType.ACT_STAGE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ActDottContentFrame>((int)GUIFrameID.eAct_DottFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DottFrame>((int)GUIFrameID.eDottFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DottEnemyDetail>((int)GUIFrameID.eDottEnemyDetailFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DottChangeFormFrame>((int)GUIFrameID.eDottChangeForm, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DottBoxDetail>((int)GUIFrameID.eDottBoxFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DottSupplyDetail>((int)GUIFrameID.eDottSupplyFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DottRankFrame>((int)GUIFrameID.eDottRankFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<WorldBossFrame>((int)GUIFrameID.eWorldBossFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<WorldBossEntryFrame>((int)GUIFrameID.eWorldBossEntryFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<WorldBossReportFrame>((int)GUIFrameID.eWorldBossReportFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ActStageInfoFrame>((int)GUIFrameID.eActStageInfo, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TargetPlayerDetailedPop>((int)eFrameUIType.TargetPlayerDetailed, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<FirstRechargeRewardsFrame>((int)eFrameUIType.FirstRecharge, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GachaTenTimesFrame>((int)eFrameUIType.GACHACARDSGET, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<StrengThen_FirstFrame>((int)eFrameUIType.StrengThenFirst, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeStrongFrame>((int)eFrameUIType.ChangeStrong, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeStrongContentFrame>((int)eFrameUIType.ChangeStrongContent, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TalkFrame>((int)eFrameUIType.TalkFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<TalkPlayerFrame>((int)eFrameUIType.TalkPlayerFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DottHelpFrame>((int)eFrameUIType.DottHelpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<RewardDayFrame>((int)eFrameUIType.RewardDayFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ActivityShowPicFrame>((int)eFrameUIType.AcitivityFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PveBattleBeforeFrame>((int)eFrameUIType.PveBattleBeforeFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TargetPlayerDetailedPop>((int)GUIFrameID.eTargetDetailDetailed, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<FirstRechargeRewardsFrame>((int)GUIFrameID.eFirstPayFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GachaTenTimesFrame>((int)GUIFrameID.eGachaTenTimes, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<StrengThen_FirstFrame>((int)GUIFrameID.eStrengFirstFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeStrongFrame>((int)GUIFrameID.eStrongFrameId, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeStrongContentFrame>((int)GUIFrameID.eStrongContentFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TalkFrame>((int)GUIFrameID.eTalkFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<TalkPlayerFrame>((int)GUIFrameID.eTalkDetail, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DottHelpFrame>((int)GUIFrameID.eDottHelpFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<RewardDayFrame>((int)GUIFrameID.eRewardDay, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ActivityShowPicFrame>((int)GUIFrameID.eShowActPicFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PveBattleBeforeFrame>((int)GUIFrameID.ePveBattleBefore, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
           
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangePotraitFrame>((int)eFrameUIType.CHANGEPORTAIT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangePotraitFrame>((int)GUIFrameID.eChangePotrait, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             // CreatePlayerFrame is also built by Build_LoginUI under the same id.
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CreatePlayerFrame>((int)eFrameUIType.CreatePlayerFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeSignatureFrame>((int)eFrameUIType.CHANGE_SIGNATURE, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GetNewHeroFrame>((int)eFrameUIType.GETNEWHERO, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SendCodeFrame>((int)eFrameUIType.SendCodeFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GetCodeFrame>((int)eFrameUIType.GetCodeFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PlayerSettingFrame>((int)eFrameUIType.PlayerSettingFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CreatePlayerFrame>((int)GUIFrameID.eCreatePlayerFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ChangeSignatureFrame>((int)GUIFrameID.eChangeSignatureFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GetNewHeroFrame>((int)GUIFrameID.eGetNewHeroFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SendCodeFrame>((int)GUIFrameID.eSendCodeFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GetCodeFrame>((int)GUIFrameID.eGetCodeFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PlayerSettingFrame>((int)GUIFrameID.ePlayerSettingFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
           
             // The LoginDataTranslateFrame id is shared with the login set, which builds the same
             // type.
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginDataTranslateJPFrame>((int)eFrameUIType.LoginDataTranslateFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginDataTranslateSetJPFrame>((int)eFrameUIType.LoginDataTranslateSetFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginDataTranslateJPFrame>((int)GUIFrameID.eLoginDataTranslateJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginDataTranslateSetJPFrame>((int)GUIFrameID.eLoginDataTranslateSetJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
            
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DisclaimerCloseFrame>((int)eFrameUIType.DisclaimerClose, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<GetExpWayFrame>((int)eFrameUIType.GetExpWayFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AgeJPFrame>((int)eFrameUIType.Age, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BirthdayJPFrame>((int)eFrameUIType.Birthday, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<BuyLimitJPFrame>((int)eFrameUIType.BuyLimit, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<ProtocolJPFrame>((int)eFrameUIType.Protocol, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<PayRecordsFrame>((int)eFrameUIType.PayRecords, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DisclaimerCloseFrame>((int)GUIFrameID.eDisclaimerCloseFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<GetExpWayFrame>((int)GUIFrameID.eGetExpWayFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AgeJPFrame>((int)GUIFrameID.eAgeJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BirthdayJPFrame>((int)GUIFrameID.eBirthdayJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<BuyLimitJPFrame>((int)GUIFrameID.eBuyLimitJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<ProtocolJPFrame>((int)GUIFrameID.eProtocolJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<PayRecordsFrame>((int)GUIFrameID.ePayRecordsFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DottChangeFormEnemyListFrame>((int)eFrameUIType.DOTTCHANGEFORM_ENEMY_LIST, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DottChangeFormEnemyListFrame>((int)GUIFrameID.eDottEnemyListOnChangeFormFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
         }
 
         /// <summary>
@@ -344,143 +344,143 @@ namespace Welvavex.Logic.UI
         /// </summary>
         public static void Destroy_HomeUI()
         {
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.StrengThenFirst);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ExchangeCode);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.StartServerRewards);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SinglePayAward);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SumPayAward);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.RechargeRebateFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TotalExpenseFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SevenDayLogin);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.HolidayAddLanding);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.OpenServerFoundationFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.AllWelfareFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.WelfareDesFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TeamLevelFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TeamForceFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TeamRushLevelFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.VIPFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ControlMaterial);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ControlDrawings);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PayFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ACTIVITY_TAKING);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.STORY_BOARD);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BATTLE_SELECT_ROLE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.HOME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.UnlockFeature);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ATLAS_SELECT_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ROLE_LEVELUP_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SKILL_LEVELUP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SHOW_SKILL_LEVELUP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CardDropInfoNew);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ROLELIST);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ARENA);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.RankingListHelp);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SweepSettlenebt);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ControlNoneEquipFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.Equip);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.HighHistory);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.UseProp);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PropInfo);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ActitRewdFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SummonAnim);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.BatchUsePropFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GetGiftList);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.MESSAGE_EVOLVE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.MESSAGE_SOLDIER);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.MESSAGE_STAR);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GACHACARDS);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TeamDetailed);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.Ranking_List);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ArenaShop);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ChallengeRecord);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GMCHANGE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.WARNING);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.MAIL_TAB);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.MAIL);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.INTELLIGENCE_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PLAYER_INFO);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SHOP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.Social_Power);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TOWER_INFO);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GACHA);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SOCIAL_TAB);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.FRIEND_LIST);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ADD_FRIEND);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.APPLY_FRIEND);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ADD_SOLDIER_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SET_REINFORCE_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PVEMAP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PVPMAP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CLOUD_EFFECT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SHOP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PVE_STAGE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PVP_STAGE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.NoviceTeachingCard);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CardDropInfo);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ASSISTANT_POP_UP_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.HAND_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CheckIn);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CheckInHelp);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.QuestFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DailyTask);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CHANGE_FORM_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CONFIRM_PURCHASE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.NO_BUY_BOX_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CONTROL_EQUIP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.EquipListFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TAB_CARD_EQUIP_ATTR);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GUIDE_BATTLE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ROLELIST_FOR_BATTLE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ADD_STAR_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.HERO_BACK_GROUND_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GM);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GET_FOUR_GIFTS_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.POP_UP_WIN_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PopUpSkillFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PLAYER_LEVEL_UP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ASSISTANT_POP_UP_FRAME_RIGHT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GAME_ANNOUN);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.MapBox);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GAME_ACTIVITY);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ACTIVITY_BATTLE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TIME_LIMIT_BATTLE_BASE_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ACT_DOTT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DOTT_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DOTT_ENEMY_DETAIL);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DOTT_TEAM_SORT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DOTT_BOX_DETAIL);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DOTT_SUPPLY_DETAIL);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DOTT_RANK_FRAME);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ACT_STAGE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TargetPlayerDetailed);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.FirstRecharge);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GachaHeroInfo);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SyntheticSuccess);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GACHACARDSGET);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.WORLD_BOSS);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.WORLD_BOSS_REPORT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.WORLD_BOSS_ENTRY);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ChangeStrong);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TalkFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.TalkPlayerFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.RewardDayFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DottHelpFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PveBattleBeforeFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CHANGEPORTAIT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CreatePlayerFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CHANGE_SIGNATURE);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GETNEWHERO);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SendCodeFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GetCodeFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PlayerSettingFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.LoginDataTranslateFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.LoginDataTranslateSetFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DisclaimerClose);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.GetExpWayFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DOTTCHANGEFORM_ENEMY_LIST);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.Protocol);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.PayRecords);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStrengFirstFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eExchangeCodeFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStartServerRewardsFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSinglePayAwardFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSumPayAwardFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eRechargeAwardFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTotalExpenseAwardFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSevenLoginFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eHolidayAddLandingFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eOpenServerFoundation);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAllWelfareFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWelfareDesFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTeamLevelFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTeamForcesFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTeamRushLevelFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eVIPFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eControlMaterial);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eControlDrawings);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePayFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eActivTackFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStoryBoardFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTabFrameBaseImple);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStageHomeFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eFlagUnlockFeatureFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSoldierBaseFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eLevelUpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSkillLevelupFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eShowSkillLevelupFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSoulDroppedNewFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCardListFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eArenaFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eRankListHelp);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSweepSettlenebtFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eControlNoneEquip);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eEquipPop);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eHighHistory);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePropFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePropInfoConl);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eActivReward);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSummonAnimFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBatchUsePropFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGetGiftListFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMessageEvolve);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMessageSoldier);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMessageStar);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGachaCardsFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eArenaDetailed);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eRankList);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eArenaShop);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eChallengeRecord);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGMChangeFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWarningMessage);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMailCommonTabFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMailFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eIntelligenceFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePlayerInfoFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eShopFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSocialPower);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTowerInfoFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGachaFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSocialCommonFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eFriendListFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAddFriendFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eApplyFriendFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAddSoldierFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSetReinforceFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSelectMapFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSelectPvpMapFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCloudEffectFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eShopFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePveStageInfoFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePvpStageInfoFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eNoviceTeachingCard);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCardDropInfoFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAssistantPopUpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eHandsFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCheckInFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCheckInHelpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eQuestFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDailyQuestFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eChangeFormArmy);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eConfirmPurchaseFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eNoBuyBoxFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eControlEquipFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eEquipListFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCardAttrWithEquip);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePokerHelper);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eRoleListForBattle);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAddStarFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eHeroBackGround);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGMFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGetFourGiftsFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePopUpWinFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePopUpSkillFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePlayerLevelUpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAssistantPopUpRightFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGameAnnounceFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMapBoxFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGameActivityFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eActivityBattleFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTimeLimitBattleFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAct_DottFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottEnemyDetailFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottChangeForm);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottBoxFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottSupplyFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottRankFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eActStageInfo);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTargetDetailDetailed);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eFirstPayFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGachaHeroInfoFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSyntheticSuccessFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGachaTenTimes);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWorldBossFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWorldBossReportFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWorldBossEntryFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStrongFrameId);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTalkFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTalkDetail);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eRewardDay);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottHelpFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePveBattleBefore);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eChangePotrait);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCreatePlayerFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eChangeSignatureFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGetNewHeroFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSendCodeFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGetCodeFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePlayerSettingFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eLoginDataTranslateJPFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eLoginDataTranslateSetJPFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDisclaimerCloseFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGetExpWayFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottEnemyListOnChangeFormFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eProtocolJPFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePayRecordsFrame);
             // The frame stack is cleared to the bottom after the home slots are destroyed. Unlike
             // Destroy_BattleUI, the layer indices are not returned here.
             GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(true);
@@ -492,20 +492,20 @@ namespace Welvavex.Logic.UI
         /// </summary>
         public static void Build_LoginUI()
         {
-            GUIFrameMgrFactory.GetInstance().BuildFrame<StageLoginFrame>((int)eFrameUIType.LOGIN, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<AccountFrame>((int)eFrameUIType.ACCOUNT, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SelectServer>((int)eFrameUIType.SELECT_SERVER, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<StageLoginFrame>((int)GUIFrameID.eStageLoginFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<AccountFrame>((int)GUIFrameID.eAccountFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SelectServer>((int)GUIFrameID.eSelectServer, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             // Build_StageBootUI also builds this slot. Here it is built but not forwarded.
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LoadingBootFrame>((int)eFrameUIType.LoadingBoot, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<CreatePlayerFrame>((int)eFrameUIType.CreatePlayerFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LoadingBootFrame>((int)GUIFrameID.eGUIFrameBootLoading, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<CreatePlayerFrame>((int)GUIFrameID.eCreatePlayerFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
 
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginJPFrame>((int)eFrameUIType.LoginJP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<SelectServerJPFrame>((int)eFrameUIType.SelectServerJP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginHelpJPFrame>((int)eFrameUIType.LoginHelpJP, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<MigrationResultPreviewFrame>((int)eFrameUIType.MigrationPreview, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DisclaimerFrame>((int)eFrameUIType.DisclaimerFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<DisclaimerCloseFrame>((int)eFrameUIType.DisclaimerClose, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
-            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginDataTranslateJPFrame>((int)eFrameUIType.LoginDataTranslateFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginJPFrame>((int)GUIFrameID.eLoginJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<SelectServerJPFrame>((int)GUIFrameID.eSelectServerJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginHelpJPFrame>((int)GUIFrameID.eLoginHelpJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<MigrationResultPreviewFrame>((int)GUIFrameID.eMigrationResultPreviewFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DisclaimerFrame>((int)GUIFrameID.eDisclaimerFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<DisclaimerCloseFrame>((int)GUIFrameID.eDisclaimerCloseFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+            GUIFrameMgrFactory.GetInstance().BuildFrame<LoginDataTranslateJPFrame>((int)GUIFrameID.eLoginDataTranslateJPFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
         }
 
         /// <summary>
@@ -514,21 +514,21 @@ namespace Welvavex.Logic.UI
         /// </summary>
         public static void Destroy_LoginUI()
         {
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.LOGIN);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.ACCOUNT);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SELECT_SERVER);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStageLoginFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eAccountFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSelectServer);
 
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.CreatePlayerFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.LoadingBoot);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eCreatePlayerFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGUIFrameBootLoading);
 
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.LoginJP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.SelectServerJP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.LoginHelpJP);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.MigrationPreview);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DisclaimerFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.DisclaimerClose);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.LoginDataTranslateFrame);
-            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)eFrameUIType.JpRecharge);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eLoginJPFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSelectServerJPFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eLoginHelpJPFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMigrationResultPreviewFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDisclaimerFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDisclaimerCloseFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eLoginDataTranslateJPFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eJpRechargeFrame);
             GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(true);
         }
         /// <summary>

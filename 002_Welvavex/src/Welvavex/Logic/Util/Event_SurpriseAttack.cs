@@ -74,7 +74,7 @@ namespace Welvavex.Logic.Util
 
             isShow = true;
             // The home side and other sides use different prefabs.
-            string IconPath = playerSide == EPlayerSide.EPS_HOME ? labelPrefabPath : labelPrefabPath_Enemy;
+            string IconPath = playerSide == EPlayerSide.ePlayerA ? labelPrefabPath : labelPrefabPath_Enemy;
             // The callback is looked up by the name "OnLoadFinish", so renaming that method breaks
             // the load.
             ZensaRix.Res.IResFact.Inst().LoadAssetAsync(IconPath, this, "OnLoadFinish", true, default(ZensaRix.Res.ELoadAsyncChannel));

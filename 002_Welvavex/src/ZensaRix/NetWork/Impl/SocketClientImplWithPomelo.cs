@@ -353,6 +353,7 @@ namespace ZensaRix.NetWork.Impl
             {
                 
                 pc.on("disconnect", onDisconnect);
+                Welvavex.Logic.UData.Formula_cs.RegisterUpdateData();
 
 				IEventFactory.GetInstance().SendEvent(new Event_ConnectToServer());
                 Logger.LogMsg(" Connect To Server! ");

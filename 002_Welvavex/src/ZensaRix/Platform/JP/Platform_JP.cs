@@ -581,13 +581,13 @@ namespace ZensaRix.Platform.JP
                             if (ZensaRix.Plat.PaymentData.GetInstance().Age_group == (int)Age_JP._EAGE_JP_UNKNOW)
                             {
                                 Welvavex.Logic.UI.UIUtil.BlockScreenForWaiting(false, Welvavex.Logic.Util.EEvent_WaitingBlockState.eDelayCard);
-                                Welvavex.Logic.UI.Frame.AgeJPFrame age_jp = (Welvavex.Logic.UI.Frame.AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)Welvavex.Logic.UI.EUI_JP.eAgeConfirmJP);
+                                Welvavex.Logic.UI.Frame.AgeJPFrame age_jp = (Welvavex.Logic.UI.Frame.AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eAgeJPFrame);
                                 // If the age frame is unavailable the purchase ends silently after
                                 // the block has been released.
                                 if (age_jp == null)
                                     return;
                                 age_jp.ui_type = (int)Welvavex.Logic.UI.EUI_Age_Confirm_Jp._EUI_AGE_CONFIRM_JP_AGE;
-                                ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)Welvavex.Logic.UI.EUI_JP.eAgeConfirmJP, null);
+                                ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)ZensaRix.UI.GUIFrameID.eAgeJPFrame, null);
                             }
                             else
                             {
@@ -606,11 +606,11 @@ namespace ZensaRix.Platform.JP
                     if (ZensaRix.Plat.PaymentData.GetInstance().Age_group == (int)Age_JP._EAGE_JP_UNKNOW)
                     {
                         Welvavex.Logic.UI.UIUtil.BlockScreenForWaiting(false, Welvavex.Logic.Util.EEvent_WaitingBlockState.eDelayCard);
-                        Welvavex.Logic.UI.Frame.AgeJPFrame age_jp = (Welvavex.Logic.UI.Frame.AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)Welvavex.Logic.UI.EUI_JP.eAgeConfirmJP);
+                        Welvavex.Logic.UI.Frame.AgeJPFrame age_jp = (Welvavex.Logic.UI.Frame.AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eAgeJPFrame);
                         if (age_jp == null)
                             return;
                         age_jp.ui_type = (int)Welvavex.Logic.UI.EUI_Age_Confirm_Jp._EUI_AGE_CONFIRM_JP_AGE;
-                        ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)Welvavex.Logic.UI.EUI_JP.eAgeConfirmJP, null);
+                        ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)ZensaRix.UI.GUIFrameID.eAgeJPFrame, null);
                     }
                     else
                     {
@@ -651,9 +651,9 @@ namespace ZensaRix.Platform.JP
         private void MinorLimitCB(ZensaRix.Event.EventDataBase data)
         {
             Welvavex.Logic.UI.UIUtil.BlockScreenForWaiting(false, Welvavex.Logic.Util.EEvent_WaitingBlockState.eDelayCard);
-            Welvavex.Logic.UI.Frame.BuyLimitJPFrame age_jp = (Welvavex.Logic.UI.Frame.BuyLimitJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)Welvavex.Logic.UI.EUI_JP.eBuyLimintJP);
+            Welvavex.Logic.UI.Frame.BuyLimitJPFrame age_jp = (Welvavex.Logic.UI.Frame.BuyLimitJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eBuyLimitJPFrame);
             age_jp.ui_type = (int)Welvavex.Logic.UI.EUI_BuyLimit_Jp._EUI_BUYLIMIT_JP_MINOR_LIMIT;
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)Welvavex.Logic.UI.EUI_JP.eBuyLimintJP, null);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)ZensaRix.UI.GUIFrameID.eBuyLimitJPFrame, null);
         }
         private void MinorCB(ZensaRix.Event.EventDataBase data)
         {
@@ -663,9 +663,9 @@ namespace ZensaRix.Platform.JP
             // Saved so Submit can complete the same order once the minor confirms.
             ZensaRix.Plat.PaymentData.GetInstance().Order = ed.order_data;
 
-            Welvavex.Logic.UI.Frame.AgeJPFrame age_jp = (Welvavex.Logic.UI.Frame.AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)Welvavex.Logic.UI.EUI_JP.eAgeConfirmJP); ;
+            Welvavex.Logic.UI.Frame.AgeJPFrame age_jp = (Welvavex.Logic.UI.Frame.AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eAgeJPFrame); ;
             age_jp.ui_type = (int)Welvavex.Logic.UI.EUI_Age_Confirm_Jp._EUI_AGE_CONFIRM_JP_MINOR;
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)Welvavex.Logic.UI.EUI_JP.eAgeConfirmJP, null);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)ZensaRix.UI.GUIFrameID.eAgeJPFrame, null);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
         private EFlagState lastState;
         private EFlagState curState;
-        private EFlagActionState mActionState = EFlagActionState.eNONE;
+        private EFlagActionState mActionState = EFlagActionState.eNone;
 
         private TeamFormMono mFormMono = null;
         public TeamFormMono formMono

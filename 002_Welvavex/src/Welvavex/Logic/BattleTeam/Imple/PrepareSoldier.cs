@@ -3,6 +3,7 @@ using UnityEngine;
 using Welvavex.Logic.Role.Imple;
 using ZensaRix.Util;
 using Welvavex.Logic.CoDef;
+using Welvavex.Logic.Role.CoDef;
 using ZensaRix.Time;
 
 

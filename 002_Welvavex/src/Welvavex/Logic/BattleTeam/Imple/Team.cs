@@ -599,7 +599,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 					{
 						EnableCollisionDetection(false);
 						GetCenterFlag().ExeCmd("FixedPos",null, true);
-                        GetCenterFlag().SetCurStage(BattleTeam.EFlagState.eRunnable);
+                        GetCenterFlag().SetCurStage(EFlagState.eRunnable);
                         if (callBackToGroup != null)
                         {
                             callBackToGroup(cmd, this, id);

@@ -323,7 +323,7 @@ namespace Welvavex.Logic.BattleTeam.Mgr
             groupList[(int)side].MoveToPos(moveTarget, rightNow);
         }
 
-        public void FreshSelectedTeamTarget(EPlayerSide side, RoleMoveTarget moveTarget, EFlagMoveDesType desType, ESoldierCarceer carceer = ESoldierCarceer.eNull)
+        public void FreshSelectedTeamTarget(EPlayerSide side, RoleMoveTarget moveTarget, EFlagMoveDesType desType, ESoldierCarceer carceer = ESoldierCarceer.eNone)
         {
             groupList[(int)side].FreshSelectedLegionTarget(moveTarget, desType, carceer);
         }

@@ -23,11 +23,11 @@ namespace Welvavex.Logic.Formation.Mgr
 		public string strFlagRoleType;
 		public string strRoleType;
 		public int MemberRoleId;
-		private CoDef.ESoldierCarceer mSoldierCarceer;
+		private Role.CoDef.ESoldierCarceer mSoldierCarceer;
 		public int kind;
 		//RoleType 标识
 		public int teamRoleType = 0;
-		public CoDef.ESuit teamRoleColor ;
+		public Role.CoDef.ESuit teamRoleColor ;
 		public int card_id;
 		public int level;
 		public int team_id;
@@ -60,7 +60,7 @@ namespace Welvavex.Logic.Formation.Mgr
 			}
 		}
 
-		public CoDef.ESoldierCarceer soldierCarceer{
+		public Role.CoDef.ESoldierCarceer soldierCarceer{
 			get {
 				return mSoldierCarceer;
 			}
@@ -74,7 +74,7 @@ namespace Welvavex.Logic.Formation.Mgr
 		}
 
 		public TeamData (int form_id, int grpId, float radius, Vector3 RelaInGroup, Vector3 flagBirthPos, int member_num, int kind, 
-		                 int teamRoleType, CoDef.ESuit teamRoleColor, int card_id, int team_id, int team_shape, int quality, int grade, int legionId)
+		                 int teamRoleType, Role.CoDef.ESuit teamRoleColor, int card_id, int team_id, int team_shape, int quality, int grade, int legionId)
 		{
 			this.formId = form_id;
 			this.grpId = grpId;

@@ -89,13 +89,13 @@ namespace Welvavex.Logic.Role.Anim
 
         public override void MoveStart()
         {
-            animator.Play("run", Random.Range(0.0f, 0.5f), EPlayMode.eLoop);
+            animator.Play("run", UnityEngine.Random.Range(0.0f, 0.5f), EPlayMode.eLoop);
         }
         
         public override void Idle()
         {
             // Picks "idle" or "leisure" with equal odds, since the upper bound of 2 is exclusive.
-            string idle = Random.Range(0, 2) == 0 ? "idle" : "leisure";
+            string idle = UnityEngine.Random.Range(0, 2) == 0 ? "idle" : "leisure";
             animator.Play(idle, 0.0f, EPlayMode.eOnce);
         }
         

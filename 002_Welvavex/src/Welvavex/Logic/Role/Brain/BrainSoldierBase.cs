@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Welvavex.Logic.Role.Brain.State.Action;
 using Welvavex.Logic.BattleTeam.Imple;
 using Welvavex.Logic.BattleTeam;
+using Welvavex.Logic.Role.CoDef;
 
 namespace Welvavex.Logic.Role.Brain
 {

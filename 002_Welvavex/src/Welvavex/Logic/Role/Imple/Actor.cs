@@ -1880,7 +1880,7 @@ namespace Welvavex.Logic.Role.Imple
                 
             }
 
-            this.isAlive = aIsAlive ? EDeathState.eAlive : EDeathState.eDead;
+            this.isAlive = aIsAlive ? EDeathState.eFine : EDeathState.eDead;
             // Per-frame updates are attached on every activation; Destroy does not detach them.
             roleCommonObj.roleMonoHandler.AttachUpdate(this.UpatePerFrame);
         }

@@ -58,13 +58,13 @@ namespace Welvavex.Logic.Skill.Impl
 
         List<object> Filter()
         {
-            if (commonData.data.status_condition == ESearchCondition.eExtra)
+            if (commonData.data.status_condition == (int)ESearchCondition.eExtra)
             {
                 return commonData.curModelTargetList;
             }
             // eSkilled reuses the first targets recorded by M_NormalSkill for the same common
             // data.
-            if (commonData.data.status_condition == ESearchCondition.eSkilled)
+            if (commonData.data.status_condition == (int)ESearchCondition.eSkilled)
             {
                 return commonData.firstTargetList;
             }

@@ -52,12 +52,12 @@ namespace Welvavex.Logic.Skill.Impl
         public static List<object> Filter(SkillCommonData cData)
         {
             
-            if (cData.data.skill_target_condition == ESearchCondition.eExtra)
+            if (cData.data.skill_target_condition == (int)ESearchCondition.eExtra)
             {
                 // eExtra reuses whatever targets are already on the common data; no search is run.
                 return cData.curModelTargetList;
             }
-            else if (cData.data.skill_target_condition == ESearchCondition.eNeareast)
+            else if (cData.data.skill_target_condition == (int)ESearchCondition.eMinDis)
             {//最近敌人单位
                 if (cData.heroLegion != null)
                 {
@@ -77,7 +77,7 @@ namespace Welvavex.Logic.Skill.Impl
                     else
                     {
                         var tmpData = new SearchData();
-                        tmpData.condition = ESearchCondition.eNearest;
+                        tmpData.condition = (int)ESearchCondition.eMinDis;
                         tmpData.count = cData.data.skill_target_num;
                         tmpData.HeroObj = cData.heroLegion;
                         // eMate searches the caster's own side; every other value searches the

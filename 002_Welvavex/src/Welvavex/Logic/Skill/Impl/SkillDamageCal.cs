@@ -99,7 +99,7 @@ namespace Welvavex.Logic.Skill.Impl
         }
 
         // 技能伤害结算
-        public int CreateSkillDamage(ITargetActor heroActor, ZensaRix.Db.skill_active_info_data_Extend data, List<ITargetActor> receivers, Vector3 goEffectCenter, int delayCreatTime = -1, bool isSuperSkill = false, CoDef.EPlayerSide side = CoDef.EPlayerSide.eEnemy)
+        public int CreateSkillDamage(ITargetActor heroActor, ZensaRix.Db.skill_active_info_data_Extend data, List<ITargetActor> receivers, Vector3 goEffectCenter, int delayCreatTime = -1, bool isSuperSkill = false, CoDef.EPlayerSide side = CoDef.EPlayerSide.ePlayerB)
         {
             return 0;
         }

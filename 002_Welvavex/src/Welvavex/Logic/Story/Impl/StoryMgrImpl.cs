@@ -63,9 +63,9 @@ namespace Welvavex.Logic.Story.Impl
         public void Start()
         {
             storyPlayer.Start();
-            IEventFactory.GetInstance().RegisterEvent(EventDefine.eEv_StoryDialog, OnStoryDialog);
-            IEventFactory.GetInstance().RegisterEvent(EventDefine.eEv_IntroTower, OnIntroTower);
-            IEventFactory.GetInstance().RegisterEvent(EventDefine.eEv_FateOut, OnFateOut);
+            IEventFactory.GetInstance().RegisterEvent(Event_StoryDialog.EVENT_ID, OnStoryDialog);
+            IEventFactory.GetInstance().RegisterEvent(Event_IntroTower.EVENT_ID, OnIntroTower);
+            IEventFactory.GetInstance().RegisterEvent(Event_FateOut.EVENT_ID, OnFateOut);
         }
         /// <summary>
         /// Puts every field back to its initial value, so a later Start begins with no scene
@@ -79,9 +79,9 @@ namespace Welvavex.Logic.Story.Impl
             stageStar = 0;
             onStoryFinCB = null;
 
-            IEventFactory.GetInstance().UnregisterEvent(EventDefine.eEv_StoryDialog, OnStoryDialog);
-            IEventFactory.GetInstance().UnregisterEvent(EventDefine.eEv_IntroTower, OnIntroTower);
-            IEventFactory.GetInstance().UnregisterEvent(EventDefine.eEv_FateOut, OnFateOut);
+            IEventFactory.GetInstance().UnregisterEvent(Event_StoryDialog.EVENT_ID, OnStoryDialog);
+            IEventFactory.GetInstance().UnregisterEvent(Event_IntroTower.EVENT_ID, OnIntroTower);
+            IEventFactory.GetInstance().UnregisterEvent(Event_FateOut.EVENT_ID, OnFateOut);
         }
         //////////////////////////////////////////////////////////////////////////////////
         public void PlayAnim(EStoryChanceID id, Void_Void aOnStoryFinCB)
@@ -171,21 +171,21 @@ namespace Welvavex.Logic.Story.Impl
 
             // The dialogue frame is built on first use and reused after that. Its close callback
             // is replaced on every call.
-            StoryBoardFrame dialogFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIScene.ESC_StoryNPC) as StoryBoardFrame;
+            StoryBoardFrame dialogFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStoryBoardFrame) as StoryBoardFrame;
             if (dialogFrame == null)
             {
-                dialogFrame = GUIFrameMgrFactory.GetInstance().BuildFrame<StoryBoardFrame>((int)EGUIScene.ESC_StoryNPC, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
+                dialogFrame = GUIFrameMgrFactory.GetInstance().BuildFrame<StoryBoardFrame>((int)GUIFrameID.eStoryBoardFrame, GUIAssetType.EResoType.EGAT_AUTO_SCALE);
             }
 
             dialogFrame.SetSessionId(story_id);
             dialogFrame.onFrameDeactive = onDlgFinCB;
 
-            GUIFrameMgrFactory.GetInstance().Active((int)EGUIScene.ESC_StoryNPC);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eStoryBoardFrame);
         }
         public void Stop()
         {
             storyPlayer.Stop();
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIScene.ESC_StoryNPC, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStoryBoardFrame, true);
         }
         public void ReSetStoryPlay()
         {
@@ -248,7 +248,7 @@ namespace Welvavex.Logic.Story.Impl
                 int aTimerIndex = 0;
                 TimerFactory.GetInstance().CreateAndStart(500, () =>
                 {
-                    if (GUIFrameMgrFactory.GetInstance().IsActive((int)EGUIScene.ESC_StoryBoard))
+                    if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eStoryBoardFrame))
                     {
                         GameClock.GetInstance().SetUnityTimeScale(EScaleTimeType.eNewBie, 0.0f);
                     }
@@ -265,7 +265,7 @@ namespace Welvavex.Logic.Story.Impl
                 int aTimerIndex = 0;
                 TimerFactory.GetInstance().CreateAndStart(500, () =>
                 {
-                    if (GUIFrameMgrFactory.GetInstance().IsActive((int)EGUIScene.ESC_StoryBoard))
+                    if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eStoryBoardFrame))
                     {
                         GameClock.GetInstance().SetUnityTimeScale(EScaleTimeType.eNewBie, 0.0f);
                     }
@@ -282,7 +282,7 @@ namespace Welvavex.Logic.Story.Impl
                 int aTimerIndex = 0;
                 TimerFactory.GetInstance().CreateAndStart(500, () =>
                 {
-                    if (GUIFrameMgrFactory.GetInstance().IsActive((int)EGUIScene.ESC_StoryBoard))
+                    if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eStoryBoardFrame))
                     {
                         GameClock.GetInstance().SetUnityTimeScale(EScaleTimeType.eNewBie, 0.0f);
                     }
@@ -405,7 +405,7 @@ namespace Welvavex.Logic.Story.Impl
             IBattleTeamFactory.GetInstance().HiddenAllLegion(true);
             storyPlayer.PlayStory(GetStoryAnimRes(EStoryChanceID.eFirstEntryAnim),
                 OnRoleArrFirstStory, OnEntryStoryFinFirstEntry);
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIScene.ESC_StoryMode);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eStoryFrame);
         }
         void OnEntryStoryFinFirstEntry()
         {
@@ -609,7 +609,7 @@ namespace Welvavex.Logic.Story.Impl
                 BattleData.GetInstance().PauseTime();
                 IBattleTeamFactory.GetInstance().HiddenAllLegion(true);
                 storyPlayer.PlayStory(data.anim1, OnRoleArrFirstStory, PlayCurtainCall_StoryBeforBtlEnd);
-                GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIScene.ESC_StoryMode);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eStoryFrame);
                 return;
             }
 
@@ -628,7 +628,7 @@ namespace Welvavex.Logic.Story.Impl
                     // 隐藏我方&敌方
                     IBattleTeamFactory.GetInstance().HiddenAllLegion(true);
                     storyPlayer.PlayStory(anim, OnRoleArrForBtl, PlayCurtainCall_StoryBeforBtlEnd);
-                    GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIScene.ESC_StoryMode);
+                    GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eStoryFrame);
                 }
                 else
                 {
@@ -640,12 +640,12 @@ namespace Welvavex.Logic.Story.Impl
                         BattleData.GetInstance().PauseTime();
 
                         // The frame is taken with GetFrame and is not built here.
-                        StoryBoardFrame dlgFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIScene.ESC_StoryNPC) as StoryBoardFrame;
+                        StoryBoardFrame dlgFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStoryBoardFrame) as StoryBoardFrame;
                         dlgFrame.SetSessionId(story_id);
                         dlgFrame.onFrameDeactive = PlayCurtainCall_StoryBeforBtlEnd;
 
                         /// 应该只有dlgFrame。后置回调会设置为不播放BOSS出场
-                        GUIFrameMgrFactory.GetInstance().Active((int)EGUIScene.ESC_StoryNPC);
+                        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eStoryBoardFrame);
                     }
                 }
             }
@@ -672,7 +672,7 @@ namespace Welvavex.Logic.Story.Impl
                 // 隐藏我方&敌方
                 IBattleTeamFactory.GetInstance().HiddenAllLegion(true);
                 storyPlayer.PlayStory(data.anim2, OnRoleArrFirstStory, OnStoryFinAftBtl);
-                GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIScene.ESC_StoryMode);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eStoryFrame);
                 return;
             }
 
@@ -690,7 +690,7 @@ namespace Welvavex.Logic.Story.Impl
                             hasStory = true;
                             IBattleTeamFactory.GetInstance().HiddenAllLegion(true);
                             storyPlayer.PlayStory(anim, OnRoleArrForBtl, OnStoryFinAftBtl);
-                            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIScene.ESC_StoryMode);
+                            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eStoryFrame);
                         }
                         else
                         {
@@ -700,10 +700,10 @@ namespace Welvavex.Logic.Story.Impl
                             if (0 != story3)
                             {
                                 hasStory = true;
-                                StoryBoardFrame dlgFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIScene.ESC_StoryNPC) as StoryBoardFrame;
+                                StoryBoardFrame dlgFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStoryBoardFrame) as StoryBoardFrame;
                                 dlgFrame.SetSessionId(story3);
 
-                                GUIFrameMgrFactory.GetInstance().Active((int)EGUIScene.ESC_StoryNPC);
+                                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eStoryBoardFrame);
                                 // Added with += but cleared by assignment in BattleEndDialogueEnd,
                                 // so that clears every subscriber, not just this one.
                                 DialogueSystemEventMgr.onBattleEndDialogueCB += BattleEndDialogueEnd;
@@ -724,7 +724,7 @@ namespace Welvavex.Logic.Story.Impl
         /// </summary>
         void OnStoryFinBefBtl()
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIScene.ESC_StoryMode, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStoryFrame, true);
             curPlayStoryIdx = EStoryChanceID.eMax;
 
             /// 有这样一个顺序限制：BOSS出场要在通知server战斗后
@@ -736,18 +736,18 @@ namespace Welvavex.Logic.Story.Impl
         /// </summary>
         void OnStoryFinAftBtl()
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIScene.ESC_StoryMode, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStoryFrame, true);
             curPlayStoryIdx = EStoryChanceID.eMax;
 
-            CurtainCallFrame curFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIScene.ESC_CurtainCall) as CurtainCallFrame;
-            curFrame.SetEndCallBack(() =>
+            CurtainCallFrame curFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCurtainCall) as CurtainCallFrame;
+            curFrame.SetEndCallBack(null, () =>
             {
                 if (null != onStoryFinCB)
                 {
                     onStoryFinCB();
                 }
             });
-            GUIFrameMgrFactory.GetInstance().Active((int)EGUIScene.ESC_CurtainCall);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCurtainCall);
         }
         /// <summary>
         /// Final step for the battle-start scenes. It resumes the time paused earlier, shows the
@@ -766,9 +766,9 @@ namespace Welvavex.Logic.Story.Impl
         }
         void PlayCurtainCall_StoryBeforBtlEnd()
         {       
-            CurtainCallFrame curFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIScene.ESC_CurtainCall) as CurtainCallFrame;
-            curFrame.SetEndCallBack(OnStoryFinBefBtl);
-            GUIFrameMgrFactory.GetInstance().Active((int)EGUIScene.ESC_CurtainCall);
+            CurtainCallFrame curFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCurtainCall) as CurtainCallFrame;
+            curFrame.SetEndCallBack(null, OnStoryFinBefBtl);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCurtainCall);
         }
         /// <summary>
         /// Used for first-entry and perform scenes. The role tree is moved to the world origin, and

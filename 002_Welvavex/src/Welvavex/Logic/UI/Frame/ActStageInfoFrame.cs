@@ -103,8 +103,8 @@ namespace Welvavex.Logic.UI.Frame
 
             // Paired with the UnRegisteEvent calls in OnDeactive, so handlers attach once per
             // activation.
-            GUIEventMgr.RegisteEvent(GUIFrameEventID.eClickPveInfo, Play);
-            GUIEventMgr.RegisteEvent(GUIFrameEventID.ePveInfoPanelClose, OnPveInfoPanelClose);
+            GUIEventMgr.RegisteEvent(GUIFrameEventID.eActStageInfoPlay, Play);
+            GUIEventMgr.RegisteEvent(GUIFrameEventID.eSelectMapInfoPanelClose, OnPveInfoPanelClose);
 
             // Runs before ActivityId is copied into actStageInfoData. OnShowDialog reads
             // this.ActivityId and stageListData directly, so that order does not matter to it.
@@ -132,8 +132,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.UnRegisteEvent(GUIFrameEventID.eClickPveInfo, Play);
-            GUIEventMgr.UnRegisteEvent(GUIFrameEventID.ePveInfoPanelClose, OnPveInfoPanelClose);
+            GUIEventMgr.UnRegisteEvent(GUIFrameEventID.eActStageInfoPlay, Play);
+            GUIEventMgr.UnRegisteEvent(GUIFrameEventID.eSelectMapInfoPanelClose, OnPveInfoPanelClose);
         }
 
 
@@ -144,7 +144,7 @@ namespace Welvavex.Logic.UI.Frame
             LocalUserData.GetInstance().curFormationtype = (Welvavex.Logic.UData.FormationType)actStageInfoData.stageListData.stageInfoData.act_form;
             Formula_cs.IsFirstOpenFormation(LocalUserData.GetInstance().curFormationtype, () => 
             {
-                ChangeFormFrame changeFormFrame = GUIFrameMgrFactory.GetInstance().GetFrame(EGUIFrameID.ChangeFrom) as ChangeFormFrame;
+                ChangeFormFrame changeFormFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
                 if (null != changeFormFrame)
                 {
                     // The formation frame gets this stage and activity before it is forwarded to,
@@ -152,7 +152,7 @@ namespace Welvavex.Logic.UI.Frame
                     changeFormFrame.stageActivityData = this.stageListData;
                     changeFormFrame.ActivityId = this.ActivityId;
                 }
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(EGUIFrameID.ChangeFrom);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy);
             });
         }
 
@@ -370,7 +370,7 @@ namespace Welvavex.Logic.UI.Frame
                 // an empty slot.
                 GameObject iconRootGo = rootGo.transform.FindChild("Award/drop" + "/drop" + showCount).gameObject;
                 EItemType type_e = Formula_cs.GetItemType(id);
-                if (type_e == EItemType.NoItem)
+                if (type_e == EItemType.eNone)
                 {
                     continue;
                 }

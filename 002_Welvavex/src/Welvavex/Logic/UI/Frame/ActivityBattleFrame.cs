@@ -52,7 +52,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Join is subscribed on activate and removed in both OnDeactive and OnDeactiveEvent.
             // Removing a delegate that is not present has no effect, so calling both is harmless.
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventName.eActivityInfoJoin] += Join;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eJoinActivity] += Join;
 
             // FreshContent needs the root from OnLoadFinished. If the root is missing, it asserts
             // and returns.
@@ -62,13 +62,13 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventName.eActivityInfoJoin] -= Join;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eJoinActivity] -= Join;
         
         }
 
         public override void OnDeactiveEvent()
         {
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventName.eActivityInfoJoin] -= Join;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eJoinActivity] -= Join;
         }
 
 		public override void OnLoadAsset()
@@ -172,9 +172,9 @@ namespace Welvavex.Logic.UI.Frame
         }
 
         protected virtual void ForwardActFrame() { 
-            TimeLimitBattleBaseFrame staFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameKey.eTimeLimitBattle) as TimeLimitBattleBaseFrame;
+            TimeLimitBattleBaseFrame staFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTimeLimitBattleFrame) as TimeLimitBattleBaseFrame;
             staFrame.ActivityId = activityId;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameKey.eTimeLimitBattle);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eTimeLimitBattleFrame);
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void CloseByAndroidBackBtn() {
             // Back is routed to the parent activity frame, which is expected to be registered
             // under eGameAct.
-            GameActivityFrame gameAct = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameKey.eGameAct) as GameActivityFrame;
+            GameActivityFrame gameAct = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGameActivityFrame) as GameActivityFrame;
             gameAct.CloseByAndroidBackBtn();
         }
 
@@ -449,13 +449,13 @@ namespace Welvavex.Logic.UI.Frame
             // Ref runs before Join is subscribed. With async loading the root may not exist yet,
             // and in that case Ref returns without drawing.
             Ref();
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventName.eActivityInfoJoin] += Join;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eJoinActivity] += Join;
         }
 
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventName.eActivityInfoJoin] -= Join;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eJoinActivity] -= Join;
         }
 
         /// <summary>
@@ -477,7 +477,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameKey.eGoForResAsk);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSelectPvpMapFrame);
         }
         /// <summary>
         /// 刷新
@@ -662,9 +662,9 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         protected override void ForwardActFrame()
         {
-            DottFrame staFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameKey.eDott) as DottFrame;
+            DottFrame staFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eDottFrame) as DottFrame;
             staFrame.ActivityId = activityId;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameKey.eDott);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDottFrame);
         }
         public override void Join(GameObject btnGo, UnityEngine.Object obj, string command)
         {

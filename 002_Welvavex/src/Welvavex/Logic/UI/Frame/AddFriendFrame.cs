@@ -71,9 +71,9 @@ namespace Welvavex.Logic.UI.Frame
 
         private void initLogic()
         {
-            buindBtnHandle(GetRoot().transform.FindChild("left/IDButton").gameObject, new EventDelegate(OnFindFriendByID));
-            buindBtnHandle(GetRoot().transform.FindChild("left/NameButton").gameObject, new EventDelegate(OnFindFriendByNickName));
-            buindBtnHandle(GetRoot().transform.FindChild("right/Button").gameObject, new EventDelegate(recommendFriends));
+            buindBtnHandle(GetRoot().transform.FindChild("left/IDButton").gameObject, new UI.MonoHandler.EventDelegate(OnFindFriendByID));
+            buindBtnHandle(GetRoot().transform.FindChild("left/NameButton").gameObject, new UI.MonoHandler.EventDelegate(OnFindFriendByNickName));
+            buindBtnHandle(GetRoot().transform.FindChild("right/Button").gameObject, new UI.MonoHandler.EventDelegate(recommendFriends));
         }
 
         private void ReFreshFriend()
@@ -105,7 +105,7 @@ namespace Welvavex.Logic.UI.Frame
             // The player id travels as the button's message, so addFriend receives it as its
             // command.
             buindBtnHandle(card.transform.FindChild("Button").gameObject,
-                          new EventDelegate(addFriend), friend.player_id);
+                          new UI.MonoHandler.EventDelegate(addFriend), friend.player_id);
             card.transform.FindChild("fight/fight_text").gameObject.GetComponent<UILabel>().text
                                                                   = friend.show_force.ToString();
             card.transform.FindChild("level").gameObject.GetComponent<UILabel>().text = "Lv." + friend.level;
@@ -122,7 +122,7 @@ namespace Welvavex.Logic.UI.Frame
         /// <param name="btn"></param>
         /// <param name="cb"></param>
         /// <param name="EventMsg">if not will be "".</param>
-        private void buindBtnHandle(GameObject btn, EventDelegate cb,string EventMsg="")
+        private void buindBtnHandle(GameObject btn, UI.MonoHandler.EventDelegate cb,string EventMsg="")
         {
             BtnMonoHandler Btn = null;
             if (null == (Btn = btn.GetComponent(typeof(BtnMonoHandler)) as BtnMonoHandler))
@@ -310,7 +310,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.CloseByAndroidBackBtn();
 
-            SocialCommonTabFrame tabFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameId.FRAME_ID_SOCIAL_COMMON_TAB) as SocialCommonTabFrame;
+            SocialCommonTabFrame tabFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSocialCommonFrame) as SocialCommonTabFrame;
             // The back button also closes the tab frame that contains this page.
             tabFrame.CloseByAndroidBackBtn();
         }

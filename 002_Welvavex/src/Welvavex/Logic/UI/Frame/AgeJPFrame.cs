@@ -25,8 +25,8 @@ namespace Welvavex.Logic.UI.Frame
 			
 			// All four handlers are added here and removed in OnDeactive; the lists must stay
 			// matched.
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eVIPHandBookLevelBtnCB] += this.OnCancel;
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickCloseBtn] += this.OnClose;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eAgeJPCancel] += this.OnCancel;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += this.OnClose;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eAgeJPOK] += this.OnAgeJPOK;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eAgeWebJPOk] += this.OnAgeWebJPOk;
 
@@ -46,8 +46,8 @@ namespace Welvavex.Logic.UI.Frame
 		
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eVIPHandBookLevelBtnCB] -= this.OnCancel;
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickCloseBtn] -= this.OnClose;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eAgeJPCancel] -= this.OnCancel;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= this.OnClose;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eAgeJPOK] -= this.OnAgeJPOK;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eAgeWebJPOk] -= this.OnAgeWebJPOk;
 
@@ -56,32 +56,32 @@ namespace Welvavex.Logic.UI.Frame
 		
 		private void OnCancel(GameObject go, UnityEngine.Object obj, string command)
 		{
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameId.FRAME_ID_AGEJP_FRAME);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eAgeJPFrame);
 		}
 
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameId.FRAME_ID_AGEJP_FRAME);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eAgeJPFrame);
 
             if (ui_type == 0)
             {
                 // Closing the age prompt opens the get-age frame, and closing the guardian prompt
                 // opens the guardian frame with its type set to 1.
-                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameId.FRAME_ID_GET_AGEJP_FRAME, null);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eBirthdayJPFrame, null);
             }
             else if (ui_type == 1)
             {
                 BuyLimitJPFrame buyLimitJPFrame = GUIFrameMgrFactory.GetInstance().GetFrame(
-                                                    (int)GUIFrameId.FRAME_ID_GUARDIAN_AGEJP_FRAME) as BuyLimitJPFrame;
+                                                    (int)GUIFrameID.eBuyLimitJPFrame) as BuyLimitJPFrame;
                 buyLimitJPFrame.ui_type = 1;
                 GUIFrameMgrFactory.GetInstance().Active(
-                    (int)GUIFrameId.FRAME_ID_GUARDIAN_AGEJP_FRAME, null);
+                    (int)GUIFrameID.eBuyLimitJPFrame, null);
             }
         }
 		
 		private void OnAgeJPOK(GameObject go, UnityEngine.Object obj, string command)
 		{
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameId.FRAME_ID_AGEJP_FRAME);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eAgeJPFrame);
 
             // 获取年龄
             if (ui_type == 0)

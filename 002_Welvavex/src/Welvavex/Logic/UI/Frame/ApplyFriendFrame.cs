@@ -50,7 +50,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSocialFriendApplySelect] += OnFriendlistSelect;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFriendSelect] += OnFriendlistSelect;
             // Refreshes whenever a global UI refresh is raised, for example after the request list
             // changes elsewhere.
             GUIEventMgr.EventRefreshUICB += ReFresh;
@@ -59,7 +59,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSocialFriendApplySelect] -= OnFriendlistSelect;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFriendSelect] -= OnFriendlistSelect;
             GUIEventMgr.EventRefreshUICB -= ReFresh;
             // Unload the hero bundle before destroying the instance so its assets can be freed by
             // ClearHero.
@@ -376,7 +376,7 @@ namespace Welvavex.Logic.UI.Frame
             base.CloseByAndroidBackBtn();
             // Android back also closes the parent social tab frame; the cast throws if that frame
             // is another type.
-            var frame = (SocialCommonTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSocialTabFrame);
+            var frame = (SocialCommonTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSocialCommonFrame);
             frame.CloseByAndroidBackBtn();
         }
     }

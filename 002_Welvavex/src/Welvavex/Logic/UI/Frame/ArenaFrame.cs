@@ -58,15 +58,15 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-			GUIEventMgr.funcs[GUIEventMgr.EventType.RankChallenge] += RankChallenge;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.CloseRankFrame] += CloseRankFrame;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.ShowInstructions] += ShowInstructions;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.ShowRankList] += ShowRankList;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.ReArenaList] += ReArenaList;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.OnShowShop] += OnShowShop;
-            GUIEventMgr.funcs[GUIEventMgr.EventType.OnShowRecord] += OnShowRecord;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.ResetCoolingTimeBox] += ResetCoolingTimeBox;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.OnSetDefFormation] += OnSetDefFormation;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormAnchorChallenge] += RankChallenge;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] += CloseRankFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormAnchorInstructions] += ShowInstructions;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormRank] += ShowRankList;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormRefAnchor] += ReArenaList;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eShowArenaShop] += OnShowShop;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eArenaRecord] += OnShowRecord;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eResetCooling] += ResetCoolingTimeBox;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSetDefFormation] += OnSetDefFormation;
 			GUIEventMgr.EventRefreshUICB += ReRankData;
 
 			ArenaTime time = LocalUserData.GetInstance().m_arenaRankTime;
@@ -80,15 +80,15 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[GUIEventMgr.EventType.RankChallenge] -= RankChallenge;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.CloseRankFrame] -= CloseRankFrame;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.ShowRankList] -= ShowRankList;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.ShowInstructions] -= ShowInstructions;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.ReArenaList] -= ReArenaList;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.OnShowShop] -= OnShowShop;
-            GUIEventMgr.funcs[GUIEventMgr.EventType.OnShowRecord] -= OnShowRecord;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.ResetCoolingTimeBox] -= ResetCoolingTimeBox;
-			GUIEventMgr.funcs[GUIEventMgr.EventType.OnSetDefFormation] -= OnSetDefFormation;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormAnchorChallenge] -= RankChallenge;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] -= CloseRankFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormRank] -= ShowRankList;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormAnchorInstructions] -= ShowInstructions;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormRefAnchor] -= ReArenaList;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eShowArenaShop] -= OnShowShop;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eArenaRecord] -= OnShowRecord;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eResetCooling] -= ResetCoolingTimeBox;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSetDefFormation] -= OnSetDefFormation;
 			GUIEventMgr.EventRefreshUICB -= ReRankData;
 			ArenaTime time = LocalUserData.GetInstance().m_arenaRankTime;
 			time.timeCb -= RefTimes;
@@ -141,7 +141,7 @@ namespace Welvavex.Logic.UI.Frame
                     if (getFH.code == ErrorCode.OK)
                     {
 						LocalUserData.GetInstance().RefArenaRecor(getFH.History);
-						GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameMgr.FrameIdent.ARENARECORD);
+						GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChallengeRecord);
                     }
                     else
                     {
@@ -362,7 +362,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			if(1 == LocalUserData.GetInstance().m_arenaHistory.newMr)
 			{
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameMgr.FrameIdent.ARENA_CHAMPION);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eHighHistory);
 			}
 			if (1 == LocalUserData.GetInstance().m_arenaRank.rank)
 			{
@@ -553,7 +553,7 @@ namespace Welvavex.Logic.UI.Frame
 			LocalUserData.GetInstance().curFormationtype = (FormationType)data.arena_def_form;
 			
 			Formula_cs.IsFirstOpenFormation(LocalUserData.GetInstance().curFormationtype,()=>{ 
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameMgr.FrameIdent.FROMATION, true); 
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true); 
 			});
 		}
 
@@ -596,7 +596,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			if (!independentControl)
 			{
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameMgr.FrameIdent.ARENARULE);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRankListHelp);
 				independentControl = true;
 			}
 		}
@@ -620,7 +620,7 @@ namespace Welvavex.Logic.UI.Frame
 					return;
 				}
 				LocalUserData.GetInstance().curFormationtype = (FormationType)data.arena_atk_form;
-				ChangeFormFrame f = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameMgr.FrameIdent.FROMATION) as ChangeFormFrame;
+				ChangeFormFrame f = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
 				int idx = -1;
 				// The formation frame opens only if it exists and command parses as an opponent
 				// index; otherwise the tap does nothing.
@@ -628,7 +628,7 @@ namespace Welvavex.Logic.UI.Frame
 				{
 					f.selectArenaIndex = idx;
 					Formula_cs.IsFirstOpenFormation(LocalUserData.GetInstance().curFormationtype,()=>{ 
-						GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameMgr.FrameIdent.FROMATION, true); 
+						GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true); 
 					});
 				}
 			}
@@ -708,7 +708,7 @@ namespace Welvavex.Logic.UI.Frame
 					if (res.code == ZensaRix.NetWork.ErrorCode.OK)
 					{
 						Welvavex.Logic.UData.LocalUserData.GetInstance().RefreshArenaList( res.List, 2);
-						GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameMgr.FrameIdent.RANKLIST);
+						GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRankList);
 					}
 					else
 					{

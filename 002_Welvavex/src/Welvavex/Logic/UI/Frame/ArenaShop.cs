@@ -67,9 +67,9 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     // The callback sets the pay frame's close type once the pay frame exists, so
                     // that closing it goes back to the previous frame.
-                    GUIFrameMgr.GetInstance().ForwardFrame((int)ZensaRix.UI.EGUIFrameLayerType.PAYFRAME, true, () =>
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)ZensaRix.UI.GUIFrameID.ePayFrame, true, () =>
                     {
-                        PayFrame payFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.EGUIFrameLayerType.PAYFRAME) as PayFrame;
+                        PayFrame payFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.ePayFrame) as PayFrame;
                         if (payFrame != null)
                         {
                             (payFrame as PayFrame).CurrCloseFrameType = CloseFrameType.BackFrame;
@@ -80,14 +80,14 @@ namespace Welvavex.Logic.UI.Frame
             }
             // If the frame is already showing, it is redrawn in place. Otherwise opening it fires
             // OnActive, which builds the list.
-            if (GUIFrameMgrFactory.GetInstance().IsActive((int)ZensaRix.UI.EGUIFrameLayerType.ARENSHOPFRAME))
+            if (GUIFrameMgrFactory.GetInstance().IsActive((int)ZensaRix.UI.GUIFrameID.eArenaShop))
             {
                 RefShopInfo();
                 ReFreshShopList(shopType);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)ZensaRix.UI.EGUIFrameLayerType.ARENSHOPFRAME);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)ZensaRix.UI.GUIFrameID.eArenaShop);
             }
             shopType = eventData.shopType;
         }
@@ -110,10 +110,10 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // These subscriptions are paired one to one with the removals in OnDeactive. If either
             // side is changed alone, handlers pile up on each reopen.
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.EUIEvent.ViewRankList] += CloseRankFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.EUIEvent.ShowArenaShopBuyConfirm] += ShowBuyBox;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.EUIEvent.ShowArenaShopRefConfirm] += ShowRefBox;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.EUIEvent.RefreshArenaShopType] += this.RefShopType;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eArenaShopClose] += CloseRankFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eBugArenaShop] += ShowBuyBox;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eRefArenaShop] += ShowRefBox;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eShopTypeSwitch] += this.RefShopType;
             ZensaRix.UI.GUIEventMgr.EventShopRefreshUI += this.RefAll;
             ZensaRix.UI.GUIEventMgr.EventRefreshUICB += RefShopInfo;
             RefShopInfo();
@@ -161,10 +161,10 @@ namespace Welvavex.Logic.UI.Frame
             {
                 UICommonUtil.NoticeServerFirstClickNewFeature(EHomeFeature.eHomeShop);
             }
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.EUIEvent.ViewRankList] -= CloseRankFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.EUIEvent.ShowArenaShopBuyConfirm] -= ShowBuyBox;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.EUIEvent.ShowArenaShopRefConfirm] -= ShowRefBox;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.EUIEvent.RefreshArenaShopType] -= this.RefShopType;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eArenaShopClose] -= CloseRankFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eBugArenaShop] -= ShowBuyBox;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eRefArenaShop] -= ShowRefBox;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eShopTypeSwitch] -= this.RefShopType;
             // The cell maps are cleared here because the grid cells no longer belong to this
             // screen once it is deactivated.
             lShopList.Clear();
@@ -468,15 +468,15 @@ namespace Welvavex.Logic.UI.Frame
                 all_cards_info.all_cards_info_data tmpData1 = (all_cards_info.all_cards_info_data)json_d;
                 switch (tmpData1.card_type)
                 {
-                    case (int)EItemType.ECT_HERO:
+                    case (int)EItemType.eCard:
                         shopItem = UICommonUtil.MakeHeroCard(tmpData1, itemGo.transform.FindChild("icon").gameObject);
                         shopItem.transform.FindChild("Label").gameObject.SetActive(false);
                         break;
-                    case (int)EItemType.ECT_CARDSOUL:
+                    case (int)EItemType.eSoulCard:
                         shopItem = UICommonUtil.MakeSoulCard(tmpData1, shopdata.num, itemGo.transform.FindChild("icon").gameObject);
                         shopItem.transform.FindChild("Label").gameObject.SetActive(false);
                         break;
-                    case (int)EItemType.ECT_TROOP:
+                    case (int)EItemType.eSoldierCard:
                         shopItem = UICommonUtil.MakeSoldierCard(tmpData1, shopdata.num, itemGo.transform.FindChild("icon").gameObject);
                         shopItem.transform.FindChild("Label").gameObject.SetActive(false);
                         break;
@@ -488,7 +488,7 @@ namespace Welvavex.Logic.UI.Frame
             }, (json_d) =>
             {
                 equipment_info.equipment_info_data tmpData2 = (equipment_info.equipment_info_data)json_d;
-                itemInfo tmpData5 = new itemInfo { item_id = shopdata.id, num = 0, type = (int)EItemType.ECT_EQUIPMENT };
+                itemInfo tmpData5 = new itemInfo { item_id = shopdata.id, num = 0, type = (int)EItemType.eEquip };
                 shopItem = UICommonUtil.MakeEquipCardSquare(tmpData5, itemGo.transform.FindChild("icon").gameObject);
                 shopItem.transform.FindChild("Label").gameObject.SetActive(false);
                 itemGo.transform.FindChild("item_name").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(tmpData2.name);
@@ -502,7 +502,7 @@ namespace Welvavex.Logic.UI.Frame
             }, (json_d) =>
             {
                 equipment_info.equipment_info_data tmpData3 = (equipment_info.equipment_info_data)json_d;
-                itemInfo tmpData6 = new itemInfo { item_id = shopdata.id, num = 0, type = (int)EItemType.ECT_EQUIPMENT };
+                itemInfo tmpData6 = new itemInfo { item_id = shopdata.id, num = 0, type = (int)EItemType.eEquip };
                 shopItem = UICommonUtil.MakeEquipFragSquare(tmpData6, itemGo.transform.FindChild("icon").gameObject);
                 shopItem.transform.FindChild("Label").gameObject.SetActive(false);
                 itemGo.transform.FindChild("item_name").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(tmpData3.name);
@@ -514,7 +514,7 @@ namespace Welvavex.Logic.UI.Frame
                     Logger.Assert(false, "Error:item_info.item_info_data is null");
                     return;
                 }
-                itemInfo tmpData6 = new itemInfo { item_id = shopdata.id, num = 0, type = (int)EItemType.ECT_USEITEM };
+                itemInfo tmpData6 = new itemInfo { item_id = shopdata.id, num = 0, type = (int)EItemType.eProp };
                 shopItem = UICommonUtil.MakeItemSquare(tmpData6, itemGo.transform.FindChild("icon").gameObject);
                 shopItem.transform.FindChild("Label").gameObject.SetActive(false);
                 itemGo.transform.FindChild("item_name").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(tmpData5.name);
@@ -680,7 +680,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public void CloseRankFrame(GameObject btnGo, UnityEngine.Object obj, string command)
         {
-            ArenaFrame tcFrame = (ArenaFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.EGUIFrameLayerType.ARENFRAME);
+            ArenaFrame tcFrame = (ArenaFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eArenaFrame);
             tcFrame.independentControl = false;
             GUIFrameMgrFactory.GetInstance().BackFrame();
         }

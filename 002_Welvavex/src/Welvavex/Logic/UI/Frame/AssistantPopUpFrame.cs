@@ -84,7 +84,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Sets the root's z to 0 and keeps its x and y unchanged.
             GetRoot().transform.localPosition = new Vector3(GetRoot().transform.localPosition.x, GetRoot().transform.localPosition.y, 0);
-            GUIEventMgr.funcs[(int)CommandID.ASSISTANT_FRAME_POP_FINISH] += OnCloseAssistant;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseAssistant] += OnCloseAssistant;
             FreshText();
 
         }
@@ -95,7 +95,7 @@ namespace Welvavex.Logic.UI.Frame
             // Cleanup runs before base.OnDeactive: the end callback and the deactivate event fire,
             // then the resource choice and click flag go back to their defaults, so each display
             // starts again from the big effect.
-            GUIEventMgr.funcs[(int)CommandID.ASSISTANT_FRAME_POP_FINISH] -= OnCloseAssistant;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseAssistant] -= OnCloseAssistant;
 
             //发送小助手对话结束的回调
             if (DialogueSystemEventMgr.onAssistantDialogueEndCB != null)

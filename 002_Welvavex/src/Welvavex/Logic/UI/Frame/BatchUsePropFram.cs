@@ -33,10 +33,10 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)EEvent.eEvent_BatchUseSure] += BatchUse; 
-            GUIEventMgr.funcs[(int)EEvent.eEvent_BatchUseMinAndMax] += BatchUseMinAndMax; 
-			GUIEventMgr.funcs[(int)EEvent.eEvent_BatchUsePlusAndMinus] += BatchUsePlusAndMinus; 
-			GUIEventMgr.funcs[(int)EEvent.eEvent_ClosePropControlFram] += BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseProp] += BatchUse; 
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseMinAndMax] += BatchUseMinAndMax; 
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUsePlusAndMinus] += BatchUsePlusAndMinus; 
+			GUIEventMgr.funcs[(int)GUIFrameEventID.ePropConl] += BackFrame;
 			RefLableNum();
 			RefpropFrame();
         }
@@ -44,10 +44,10 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)EEvent.eEvent_BatchUseSure] -= BatchUse;
-			GUIEventMgr.funcs[(int)EEvent.eEvent_BatchUseMinAndMax] -= BatchUseMinAndMax; 
-			GUIEventMgr.funcs[(int)EEvent.eEvent_BatchUsePlusAndMinus] -= BatchUsePlusAndMinus;
-			GUIEventMgr.funcs[(int)EEvent.eEvent_ClosePropControlFram] -= BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseProp] -= BatchUse;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseMinAndMax] -= BatchUseMinAndMax; 
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUsePlusAndMinus] -= BatchUsePlusAndMinus;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.ePropConl] -= BackFrame;
 			curItemNum = 1;
         }
         
@@ -58,7 +58,7 @@ namespace Welvavex.Logic.UI.Frame
         
         public void BackFrame(GameObject btnGo, UnityEngine.Object obj, string command)
 		{
-			GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.bathuseprop_Frame);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eBatchUsePropFrame);
 		}
         
         public override void OnLoadAsset()

@@ -15,7 +15,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public BattleLoseResultFrame(int id) : base(id)
         {
-            aiv = GUIFrameID.eBattleLoseResultFrame;
+            SetID((int)GUIFrameID.eBattleLoseResultFrame);
         }
 
         public override void OnInitOnce()

@@ -24,7 +24,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Reuses the win frame ID, which PvpBattleWinResultFrame also assigns, so both frames
             // report the same ID.
-            this.aiv = GUIFrameID.eBattleWinResultFrame;
+            this.SetID((int)GUIFrameID.eBattleWinResultFrame);
         }
 
         public override void OnInitOnce()
@@ -42,8 +42,8 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers are added here and removed in OnDeactive; each activation must be paired
             // with one deactivation, or a click would run the handler twice.
-            GUIEventMgr.funcs[(int)(GUIEvent.eOKEvent_BattleResult_Win)] += this.OnBattleOk;    //点击确定
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_BattleResult_Win_ToMap] += this.OnToSelectMap;
+            GUIEventMgr.funcs[(int)((int)GUIFrameEventID.eBattleWinOk)] += this.OnBattleOk;    //点击确定
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2SelectedMap] += this.OnToSelectMap;
 
             // InitResultUI runs before ShowResult, so the base result UI is set up before stars
             // and rewards are written.
@@ -57,8 +57,8 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)(GUIEvent.eOKEvent_BattleResult_Win)] -= this.OnBattleOk;    //点击确定
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_BattleResult_Win_ToMap] -= this.OnToSelectMap;
+            GUIEventMgr.funcs[(int)((int)GUIFrameEventID.eBattleWinOk)] -= this.OnBattleOk;    //点击确定
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2SelectedMap] -= this.OnToSelectMap;
             // The effect asset is released and nulled before base.OnDeactive, so a second
             // deactivation cannot release it twice.
             if (go_victory_effectAsset != null)
@@ -206,7 +206,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            PlayerLevelUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePlayerLevelUpBattleFrame) as PlayerLevelUpFrame;
+            PlayerLevelUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePlayerLevelUpFrame) as PlayerLevelUpFrame;
             if (null == frame)
             {
                 return;
@@ -219,7 +219,7 @@ namespace Welvavex.Logic.UI.Frame
             // the popup closes.
             this.ShowEndButton();
 
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePlayerLevelUpBattleFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePlayerLevelUpFrame);
         }
 
         private void OnBattleOk(GameObject go, UnityEngine.Object obj, string command)

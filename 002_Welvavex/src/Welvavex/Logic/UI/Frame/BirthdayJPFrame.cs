@@ -297,7 +297,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void RegisterAgeSuccess(ZensaRix.Event.EventDataBase data)
         {
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eBirthdayJPFrame, true);
             // The chain runs in order: register the age, then verify it, then query the product
             // list, then query the order. A failure at any step goes to CB.
             ZensaRix.Plat.PlatformFactory.GetInstance().VerifyAge(VerifyAgeSuccess, CB);
@@ -328,11 +328,11 @@ namespace Welvavex.Logic.UI.Frame
         private void MinorLimitCB(ZensaRix.Event.EventDataBase data)
         {
             CB(null);
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
-            BuyLimitJPFrame frame = (BuyLimitJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(UIDef.FRAME_ID_LIMIT_BUY);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eBirthdayJPFrame, true);
+            BuyLimitJPFrame frame = (BuyLimitJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eBuyLimitJPFrame);
             // Type 0 makes the limit dialog show its "BuyLose" panel.
             frame.ui_type = 0;
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active(UIDef.FRAME_ID_LIMIT_BUY);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)ZensaRix.UI.GUIFrameID.eBuyLimitJPFrame);
         }
 
         private void MinorCB(ZensaRix.Event.EventDataBase data)
@@ -340,17 +340,17 @@ namespace Welvavex.Logic.UI.Frame
             CB(null);
             Logic.Util.Event_OrderData pData = (Logic.Util.Event_OrderData)data;
             PaymentData.GetInstance().Order = pData.order_data;
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
-            AgeJPFrame frame = (AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(UIDef.FRAME_ID_AGE);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eBirthdayJPFrame, true);
+            AgeJPFrame frame = (AgeJPFrame)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eAgeJPFrame);
             // Type 1 selects which variant the age dialog shows; the order is stored first for it
             // to use.
             frame.ui_type = 1;
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active(UIDef.FRAME_ID_AGE);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Active((int)ZensaRix.UI.GUIFrameID.eAgeJPFrame);
         }
 
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_AGE_DAY, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eBirthdayJPFrame, true);
         }
 
 

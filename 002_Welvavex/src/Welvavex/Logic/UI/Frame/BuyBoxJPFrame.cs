@@ -86,7 +86,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_BUY_BOX, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eBuyBoxJP, true);
         }
 
         public override void OnLoadAsset()

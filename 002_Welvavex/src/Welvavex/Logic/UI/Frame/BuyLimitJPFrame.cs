@@ -44,7 +44,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(UIDef.FRAME_ID_LIMIT_BUY, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eBuyLimitJPFrame, true);
         }
 
         public override void OnLoadAsset()

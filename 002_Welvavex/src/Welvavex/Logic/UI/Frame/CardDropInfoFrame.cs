@@ -139,14 +139,14 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			// Closes this popup and any modals before jumping, so the battle stage opens on a
 			// clean stack. The command string carries the stage to go to.
-			GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrame.DropInfo_Frame, true);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCardDropInfoFrame, true);
 			GUIFrameMgrFactory.GetInstance().ReleaseAllModal();
 			DropInfoUtil.GetInstance().GoToDropStageBattle(command);
 		}
 		
 		void CloseDropInfo(GameObject go, object obj, string command)
 		{
-			GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrame.DropInfo_Frame, true);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCardDropInfoFrame, true);
 		}
 		
 		void InitNoneDrop()

@@ -117,13 +117,13 @@ namespace Welvavex.Logic.UI.Frame
 		void GoToGetCard(GameObject go, object obj, string command)
 		{
 			// Does nothing while the card equipment tab or role list frame is active.
-			if(GUIFrameMgrFactory.GetInstance().IsActive((int)EGUIFrame.TabCardEquipAttr_Frame) ||GUIFrameMgrFactory.GetInstance().IsActive((int)EGUIFrame.RoleList_Frame)){
+			if(GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eCardAttrWithEquip) ||GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eCardListFrame)){
 				return ;
 			}
 
 			// Copies the page, frame type and formation into the card main frame before jumping.
 			// This assumes that frame is a TabCardEquipAttr, since a failed cast leaves null here.
-			TabCardEquipAttr tabCardEquipAttr = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.CardInfoMainFrame) as TabCardEquipAttr;
+			TabCardEquipAttr tabCardEquipAttr = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as TabCardEquipAttr;
 			tabCardEquipAttr.cardEquipment.page = Page;
 			tabCardEquipAttr.cardEquipment.frameType = tabCardEquipAttr.FrameType;
 			tabCardEquipAttr.cardEquipment.curformationType = LocalUserData.GetInstance().curFormationtype;
@@ -132,7 +132,7 @@ namespace Welvavex.Logic.UI.Frame
 		
 		void CloseDropInfo(GameObject go, object obj, string command)
 		{
-			GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrame.DropInfoNew_Frame, true);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eSoulDroppedNewFrame, true);
 		}
 		
 		void InitNoneDrop()

@@ -43,8 +43,8 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers are added on activation and removed in OnDeactive; the pairs must stay
             // matched or a second activation would fire each handler twice.
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.FORM_BACK] += FormBack;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.RANK_POP] += RankShowPopFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eArenaRecordClose] += FormBack;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eRankShowPop] += RankShowPopFrame;
             RefreshTeam();
             CenterListerCamera();
         }
@@ -52,8 +52,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.FORM_BACK] -= FormBack;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.RANK_POP] -= RankShowPopFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eArenaRecordClose] -= FormBack;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eRankShowPop] -= RankShowPopFrame;
         }
 
         public void AddCardSoul(string itemPrefabFile, GridContentUserData aData, UIGridContent.RefreshContentCallback callbacktion)
@@ -81,7 +81,7 @@ namespace Welvavex.Logic.UI.Frame
                     if (temp2.code == ErrorCode.OK)
                     {
                         Welvavex.Logic.UData.LocalUserData.GetInstance().SetRankInfo(temp2.Info);
-                        ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)CommandID.ARENA_POPUP_FRAME, null);
+                        ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)ZensaRix.UI.GUIFrameID.eArenaDetailed, null);
                     }
                     else
                     {
@@ -181,7 +181,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Clears the arena frame's independent flag before going back; the cast result is used
             // unchecked, so the arena frame must be registered as an ArenaFrame.
-            ArenaFrame temp = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)CommandID.ARENA_FRAME) as ArenaFrame;
+            ArenaFrame temp = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eArenaFrame) as ArenaFrame;
             temp.independentControl = false;
 
             ZensaRix.UI.GUIFrameMgrFactory.GetInstance().BackFrame();

@@ -34,15 +34,15 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive ();
 			// Handlers are added on every activation and removed in OnDeactive, so the two must
 			// stay paired or a second activation fires each handler twice.
-			GUIEventMgr.funcs [EEvent.eChangePotraitClose.GetHashCode ()] += this.OnCloseFrame;  
-			GUIEventMgr.funcs [EEvent.eChangePotraitName.GetHashCode ()] += this.OnSelectPortrait;
+			GUIEventMgr.funcs [GUIFrameEventID.eClosePortrait.GetHashCode ()] += this.OnCloseFrame;  
+			GUIEventMgr.funcs [GUIFrameEventID.eSelectPortrait.GetHashCode ()] += this.OnSelectPortrait;
 			LoadFrameList ();
 		}
 
 		public override void OnDeactive ()
 		{
-			GUIEventMgr.funcs [EEvent.eChangePotraitClose.GetHashCode ()] -= this.OnCloseFrame;  
-			GUIEventMgr.funcs [EEvent.eChangePotraitName.GetHashCode ()] -= this.OnSelectPortrait;
+			GUIEventMgr.funcs [GUIFrameEventID.eClosePortrait.GetHashCode ()] -= this.OnCloseFrame;  
+			GUIEventMgr.funcs [GUIFrameEventID.eSelectPortrait.GetHashCode ()] -= this.OnSelectPortrait;
 			base.OnDeactive ();
 		}
 
@@ -76,7 +76,7 @@ namespace Welvavex.Logic.UI.Frame
 			// closes the frame instead of sending a request.
 			if (!int.TryParse (command, out parid)) {
 				Logger.LogWarning ("Error:command convert to int error;command="+command);
-				GUIFrameMgrFactory.GetInstance().Deactive (EFrameType.ePortait_change,true);
+				GUIFrameMgrFactory.GetInstance().Deactive ((int)GUIFrameID.eChangePotrait,true);
 				return;
 			}
 			// Picking the card already shown sends nothing and leaves the frame open.
@@ -99,7 +99,7 @@ namespace Welvavex.Logic.UI.Frame
 					//更新，个人信息
 					IEventFactory.GetInstance ().SendEvent (
 						new Event_RefreshNameAndIcon ());					
-					GUIFrameMgrFactory.GetInstance().Deactive (EFrameType.ePortait_change,true);
+					GUIFrameMgrFactory.GetInstance().Deactive ((int)GUIFrameID.eChangePotrait,true);
 				} else {
 					// On error the frame stays open so the player can pick again.
 					EventSystem.Instance ().DispatchEvent ("nethint", msg.code);
@@ -109,7 +109,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		public void OnCloseFrame (UnityEngine.GameObject go, System.Object obj, string command)
 		{
-			GUIFrameMgrFactory.GetInstance ().Deactive (EFrameType.ePortait_change,true);
+			GUIFrameMgrFactory.GetInstance ().Deactive ((int)GUIFrameID.eChangePotrait,true);
 		}
 
 		private void RefreshCardCallBack (GridContentUserData userData, UnityEngine.GameObject itemGo)

@@ -32,8 +32,8 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive ()
 		{
 			base.OnActive ();
-			GUIEventMgr.funcs [EEvent.eEditNameScc.GetHashCode ()] += this.OnConfirmUpdateName;
-			GUIEventMgr.funcs [EEvent.eEditNameCancel.GetHashCode ()] += this.OnCancelUpdateName;
+			GUIEventMgr.funcs [GUIFrameEventID.eConfirmUpdateName.GetHashCode ()] += this.OnConfirmUpdateName;
+			GUIEventMgr.funcs [GUIFrameEventID.eCancelUpdateName.GetHashCode ()] += this.OnCancelUpdateName;
 				
 			// lab_name is set in OnLoadFinished, so this relies on OnLoadAsset having run before
 			// the first activation.
@@ -42,8 +42,8 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive ()
 		{
-			GUIEventMgr.funcs [EEvent.eEditNameScc.GetHashCode ()] -= this.OnConfirmUpdateName;
-			GUIEventMgr.funcs [EEvent.eEditNameCancel.GetHashCode ()] -= this.OnCancelUpdateName;
+			GUIEventMgr.funcs [GUIFrameEventID.eConfirmUpdateName.GetHashCode ()] -= this.OnConfirmUpdateName;
+			GUIEventMgr.funcs [GUIFrameEventID.eCancelUpdateName.GetHashCode ()] -= this.OnCancelUpdateName;
 
 			base.OnDeactive ();
 		}
@@ -112,7 +112,7 @@ namespace Welvavex.Logic.UI.Frame
 					//更新，个人信息
 					IEventFactory.GetInstance ().SendEvent (
 						new Event_RefreshNameAndIcon ());	
-					GUIFrameMgrFactory.GetInstance ().Deactive (EFrameType.eSignature_change,true);		                                      					
+					GUIFrameMgrFactory.GetInstance ().Deactive ((int)GUIFrameID.eChangeSignatureFrame,true);		                                      					
 				} else {
 					EventSystem.Instance ().DispatchEvent ("nethint", msg.code);
 					if (null != this.lab_name) {
@@ -125,7 +125,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		private void OnCancelUpdateName (UnityEngine.GameObject go, UnityEngine.Object obj, string command)
 		{
-			GUIFrameMgrFactory.GetInstance ().Deactive (EFrameType.eSignature_change,true);
+			GUIFrameMgrFactory.GetInstance ().Deactive ((int)GUIFrameID.eChangeSignatureFrame,true);
 		}
 	}
 }

@@ -34,14 +34,14 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive ()
 		{
 			base.OnActive ();
-			GUIEventMgr.funcs [EEvent.eChangeStrongMyGo.GetHashCode ()] += this.OnClickGoto;
+			GUIEventMgr.funcs [GUIFrameEventID.eStrengGoto.GetHashCode ()] += this.OnClickGoto;
 			LoadScrollRes ();
 		}
 	
 		public override void OnDeactive ()
 		{
 			base.OnDeactive ();
-			GUIEventMgr.funcs [EEvent.eChangeStrongMyGo.GetHashCode ()] -= this.OnClickGoto;
+			GUIEventMgr.funcs [GUIFrameEventID.eStrengGoto.GetHashCode ()] -= this.OnClickGoto;
 		}
 
 		public void LoadScrollRes ()
@@ -107,20 +107,20 @@ namespace Welvavex.Logic.UI.Frame
 			// This guide is closed before the target opens, so the target is not stacked on top of
 			// it.
 			GUIFrameMgrFactory.GetInstance().BackFrame ();
-			GUIFrameMgrFactory.GetInstance().Deactive(EFrameType.eStrongen_Tabl,true);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStrongContentFrame,true);
 			switch (echan) {
 			case EChanStrong.eFormation:   //提升队伍战力
 				// The army_or_form value and the edit flags must be set before ForwardFrame so the
 				// formation frame opens in edit mode with the PvE formation.
 				UICommonUtil.army_or_form = 2;
-				ChangeFormFrame frm1 = GUIFrameMgrFactory.GetInstance().GetFrame(EFrameType.eChange_Form) as ChangeFormFrame;
+				ChangeFormFrame frm1 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
 				if(null != frm1)
 				{
 					frm1.isEditChange = true;
 					LocalUserData.GetInstance().curFormationtype = FormationType.ePveAct;
 				}
 				//显示点击框 
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(EFrameType.eChange_Form,true);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy,true);
 				break;
 			case EChanStrong.ePay:	//增加元宝储备
 			case EChanStrong.eVIP:	//提升VIP等级
@@ -137,13 +137,13 @@ namespace Welvavex.Logic.UI.Frame
 				UICommonUtil.GoToMap(IGameMapFactory.GetInstance().GetLatestMap(), EStageDifficulty.eHard);
 				break;
 			case EChanStrong.eLuckyShop:				
-				arenaHandler.ShowRankList((int)ShopType.eLucky, (int)ShopTab.ePracticeShop);
+				arenaHandler.ShowRankList(0, (int)ShopType.eFateShop);
 				break;
 			case EChanStrong.eResources:
 				StageHome.GetInstance().ShowHome2Map(IGameMapFactory.GetInstance().GetCurMapPosIdxByMapType(EMapType.ePvpMap), EStageDifficulty.eNormal, EFrom.eStrong);
 				break;
 			case EChanStrong.eArmy:
-				GameActivityFrame frm2 = GUIFrameMgrFactory.GetInstance().GetFrame(EFrameType.eActivity) as GameActivityFrame;
+				GameActivityFrame frm2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGameActivityFrame) as GameActivityFrame;
 				if(frm2 == null)
 				{
 					Logger.Assert(false, "Error: GameActivityFrame is null");
@@ -152,7 +152,7 @@ namespace Welvavex.Logic.UI.Frame
 				// firstIndex is set on the frame instance before it is shown, so it chooses the
 				// starting tab; army uses 2, rune and exp battle use 1.
 				frm2.firstIndex = 2;
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(EFrameType.eActivity);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameActivityFrame);
 				break;
 			case EChanStrong.eRune:
 				GameActivityFrame frm3 = GUIFrameMgrFactory.GetInstance().GetFrame(luanid) as GameActivityFrame;
@@ -176,7 +176,7 @@ namespace Welvavex.Logic.UI.Frame
 				break;
 			default:
 				//显示frame
-				if (luanid != (int)EFrameType.eInvalid)
+				if (luanid != 0)
 				{						
 					GUIFrameMgrFactory.GetInstance().ForwardFrame(luanid, true, delegate()
 					{						
@@ -196,14 +196,14 @@ namespace Welvavex.Logic.UI.Frame
 			// tab; other entries need no setup.
 			switch (echan) {			
 			case EChanStrong.eFragment:	//寻找神兵碎片
-				EquipListFrame frm1 = GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrameType.eEquip_List) as EquipListFrame;
+				EquipListFrame frm1 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eEquipListFrame) as EquipListFrame;
 				if(frm1 != null)
 				{
 					frm1.treaTab = (int)EquipListFrmType.ePieceTabe;
 				}
 				break;						
 			case EChanStrong.eEquip:	//获取神兵				
-				EquipListFrame frm2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrameType.eEquip_List) as EquipListFrame;
+				EquipListFrame frm2 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eEquipListFrame) as EquipListFrame;
 				if(frm2 != null)
 				{
 					frm2.treaTab = (int)EquipListFrmType.eActivedTabe;
@@ -220,7 +220,7 @@ namespace Welvavex.Logic.UI.Frame
 			base.CloseByAndroidBackBtn();
 			// Back on this right-hand frame also closes the parent guide through its own back
 			// handler.
-			ChangeStrongFrame frm = (ChangeStrongFrame) GUIFrameMgrFactory.GetInstance ().GetFrame ((int)EFrameType.eStrongen);
+			ChangeStrongFrame frm = (ChangeStrongFrame) GUIFrameMgrFactory.GetInstance ().GetFrame ((int)GUIFrameID.eStrongFrameId);
 			frm.CloseByAndroidBackBtn ();
 		}
 

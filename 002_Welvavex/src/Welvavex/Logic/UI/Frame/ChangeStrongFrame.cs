@@ -40,16 +40,16 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive ()
 		{
 			base.OnActive ();
-			GUIEventMgr.funcs [EEvent.eChangeStrongFristTabGo.GetHashCode ()] += this.OnClickFirstMenu;
-			GUIEventMgr.funcs [EEvent.eChangeStrongClose.GetHashCode ()] += this.OnCloseFrame;
+			GUIEventMgr.funcs [GUIFrameEventID.eStrengFirstMenu.GetHashCode ()] += this.OnClickFirstMenu;
+			GUIEventMgr.funcs [GUIFrameEventID.eStrengClose.GetHashCode ()] += this.OnCloseFrame;
 			LoadScrollRes ();
 		}
 			
 		public override void OnDeactive ()
 		{				
 			base.OnDeactive ();
-			GUIEventMgr.funcs [EEvent.eChangeStrongFristTabGo.GetHashCode ()] -= this.OnClickFirstMenu;
-			GUIEventMgr.funcs [EEvent.eChangeStrongClose.GetHashCode ()] -= this.OnCloseFrame;
+			GUIEventMgr.funcs [GUIFrameEventID.eStrengFirstMenu.GetHashCode ()] -= this.OnClickFirstMenu;
+			GUIEventMgr.funcs [GUIFrameEventID.eStrengClose.GetHashCode ()] -= this.OnCloseFrame;
 		}
 	
 		private void LoadScrollRes ()
@@ -99,12 +99,12 @@ namespace Welvavex.Logic.UI.Frame
 				Logger.Assert (false, "Error:ChangeStrongData.GetInstance ().GetSecondStrendByFirstid (com) is null "+"command="+command);
 				return;
 			}
-			ChangeStrongContentFrame frm = GUIFrameMgrFactory.GetInstance().GetFrame(EFrameType.eStrongen_Tabl) as ChangeStrongContentFrame;
+			ChangeStrongContentFrame frm = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStrongContentFrame) as ChangeStrongContentFrame;
 			// The list is handed over before activation or reload, because LoadScrollRes reads it.
 			frm.list = ids;		
-			if (!GUIFrameMgrFactory.GetInstance().IsActive(EFrameType.eStrongen_Tabl,false))
+			if (!GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eStrongContentFrame,false))
 			{
-				GUIFrameMgrFactory.GetInstance().Active(EFrameType.eStrongen_Tabl, delegate() {
+				GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eStrongContentFrame, delegate() {
 					// The toggle is set in the activation callback so it happens after the content
 					// frame has been shown.
 					UnityEngine.GameObject findTrans = this.firstListdic[fristId];
@@ -119,7 +119,7 @@ namespace Welvavex.Logic.UI.Frame
 		public void OnCloseFrame (UnityEngine.GameObject go, System.Object obj, string command)
 		{
 			// The content frame is closed before going back, so it does not outlive the menu.
-			GUIFrameMgrFactory.GetInstance ().Deactive (EFrameType.eStrongen_Tabl,true);
+			GUIFrameMgrFactory.GetInstance ().Deactive ((int)GUIFrameID.eStrongContentFrame,true);
 			GUIFrameMgrFactory.GetInstance ().BackFrame ();
 		}
 

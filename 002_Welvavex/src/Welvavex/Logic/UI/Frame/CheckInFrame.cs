@@ -23,10 +23,10 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-			GUIEventMgr.funcs[GUIFrameEventID.eCheckIn] += OnCheckIn;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCheckIn] += OnCheckIn;
 
-			GUIEventMgr.funcs[GUIFrameEventID.eDailyGiftFrameClose] += CloseFrame;
-            GUIEventMgr.funcs[GUIFrameEventID.eCheckInHelpFrameOpen] += OnClickCheckInHelp;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseCheckIn] += CloseFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickCheckInHelp] += OnClickCheckInHelp;
             GUIEventMgr.EventCheckRefreshUI += RefreshFrame;
             EventSystem.Instance().RegistEventListener("updataMeta", updataUIMeta);
 
@@ -53,10 +53,10 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnDeactive();
 
-			GUIEventMgr.funcs[GUIFrameEventID.eCheckIn] -= OnCheckIn;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCheckIn] -= OnCheckIn;
 			
-			GUIEventMgr.funcs[GUIFrameEventID.eDailyGiftFrameClose] -= CloseFrame;
-			GUIEventMgr.funcs[GUIFrameEventID.eCheckInHelpFrameOpen] -= OnClickCheckInHelp;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseCheckIn] -= CloseFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickCheckInHelp] -= OnClickCheckInHelp;
             GUIEventMgr.EventCheckRefreshUI -= RefreshFrame;
             EventSystem.Instance().UnregistEventListener("updataMeta", updataUIMeta);
         }
@@ -71,7 +71,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public void updataUIMeta(EventBase eb)
         {
-            HomeFrame home = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eHomeFrameID) as HomeFrame;
+            HomeFrame home = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
             home.UpdateBaseMeta();
             home.ChangeCheckInBtnStatus();
         }
@@ -285,7 +285,7 @@ namespace Welvavex.Logic.UI.Frame
                 string txt = MLangMgr.Inst().GetTextById(70312, dg.data.vip_lv.ToString());
                 MessageBox.Show(txt, EMsgBoxType.eOkAndCancelBtn, () =>
                 {
-                    GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.eVipFrame);
+                    GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame);
                 });
                 return;
             }
@@ -367,7 +367,7 @@ namespace Welvavex.Logic.UI.Frame
 
         void OnClickCheckInHelp(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.eCheckInHelpFrame);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eCheckInHelpFrame);
         }
 
         void GoToGetGiftFrame(int id, int num)

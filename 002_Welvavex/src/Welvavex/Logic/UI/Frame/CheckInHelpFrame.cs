@@ -18,14 +18,14 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // The handler is added when the frame activates and removed when it deactivates, so an
             // inactive help frame never receives close events.
-            GUIEventMgr.funcs[GUIFrameEventID.eCheckInHelpFrameClose] += OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseCheckInHelp] += OnClose;
         }
 
 
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[GUIFrameEventID.eCheckInHelpFrameClose] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseCheckInHelp] -= OnClose;
         }
 
         public override void OnLoadAsset()
@@ -47,7 +47,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Closing deactivates only this modal help frame, and the check-in frame under it
             // stays active.
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.eCheckInHelpFrame);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCheckInHelpFrame);
         }
 
         public override void CloseByAndroidBackBtn()

@@ -68,15 +68,15 @@ namespace Welvavex.Logic.UI.Frame
 			firstClick = true;
 			// Handlers are added on activate and removed on deactivate; keeping the two symmetric
 			// avoids double calls after reopening.
-			GUIEventMgr.funcs[EventDefine.EVENT_FIRST_CLICK] += OnFirstClick;
-			GUIEventMgr.funcs[EventDefine.EVENT_JUMP_CLICK] += OnJumpClick;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eMonkeyClickScreen] += OnFirstClick;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickJumpBtn] += OnJumpClick;
 		}
 
 		override public void OnDeactive()
 		{
 			base.OnDeactive ();
-			GUIEventMgr.funcs[EventDefine.EVENT_FIRST_CLICK] -= OnFirstClick;
-			GUIEventMgr.funcs[EventDefine.EVENT_JUMP_CLICK] -= OnJumpClick;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eMonkeyClickScreen] -= OnFirstClick;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickJumpBtn] -= OnJumpClick;
 		}
 		
 		override public bool IsCustomOpenCloseAnimation()

@@ -35,25 +35,25 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[EventDefine.EVENT_giveUP] += OnCancel;
-			GUIEventMgr.funcs[EventDefine.EVENT_CANCEL1] += OnCancel;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyBoxJPOKCancel] += OnCancel;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyNo] += OnCancel;
 
 
-			GUIEventMgr.funcs[EventDefine.EVENT_JWXY] += OnShowDisclaimer;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eShowDisclaimer] += OnShowDisclaimer;
 
-			GUIEventMgr.funcs[EventDefine.EVENT_OK] += OnOK;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyYes] += OnOK;
 		}
 
 		override public void OnDeactive()
 		{
 			base.OnDeactive();
 
-			GUIEventMgr.funcs[EventDefine.EVENT_giveUP] -= OnCancel;
-			GUIEventMgr.funcs[EventDefine.EVENT_CANCEL1] -= OnCancel;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyBoxJPOKCancel] -= OnCancel;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyNo] -= OnCancel;
 
-			GUIEventMgr.funcs[EventDefine.EVENT_JWXY] -= OnShowDisclaimer;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eShowDisclaimer] -= OnShowDisclaimer;
 
-			GUIEventMgr.funcs[EventDefine.EVENT_OK] -= OnOK;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyYes] -= OnOK;
 		}
 
 		
@@ -244,7 +244,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			if (is_show_mode)
 			{
-				GUIFrameMgrFactory.GetInstance().Deactive(EGUIFrameDepth.PurchaseAlert, true);
+				GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eConfirmPurchaseFrame, true);
 				is_show_mode = false;
 			}
 			else
@@ -256,7 +256,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			if (is_show_mode)
 			{
-				GUIFrameMgrFactory.GetInstance().Deactive(EGUIFrameDepth.PurchaseAlert, true);
+				GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eConfirmPurchaseFrame, true);
 				is_show_mode = false;
 			}
 			else

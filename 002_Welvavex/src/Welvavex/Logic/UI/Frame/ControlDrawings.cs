@@ -41,9 +41,9 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[(int)EEvent.eEvent_EquipFormulaBack] += FormBack;
-			GUIEventMgr.funcs[(int)EEvent.eEvent_EquipSellSureBtn] += Sell;
-			GUIEventMgr.funcs[(int)EEvent.eEvent_EquipFormulaSystheticBtn] += Synthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseEquipControl] += FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSell] += Sell;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSyntheticBtn] += Synthetic;
 			// Hands the root and its ItemControl animation to the shared equipment state machine;
 			// ShutDown in OnDeactive ends it.
 			EquipStateManager.Inst().SetEquipMainState(EquipMainstate.EDrawingsControl,this.GetRoot(),this.GetRoot().transform.FindChild("ItemControl").GetComponent<Animation>());
@@ -53,9 +53,9 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[(int)EEvent.eEvent_EquipFormulaBack] -= FormBack;
-			GUIEventMgr.funcs[(int)EEvent.eEvent_EquipFormulaSystheticBtn] -= Synthetic;
-			GUIEventMgr.funcs[(int)EEvent.eEvent_EquipSellSureBtn] -= Sell;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseEquipControl] -= FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSyntheticBtn] -= Synthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSell] -= Sell;
 			EquipStateManager.Inst().ShutDown();
 			base.OnDeactive();
 		}
@@ -100,7 +100,7 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			// Removing the cache keeps this screen from being restored after the sale.
 			FrameRecover.Inst().RemoveCaChe(GUIFrameID.eControlDrawings);
-			UsePropFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.useitemFrame) as UsePropFrame;
+			UsePropFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePropFrame) as UsePropFrame;
 			UseAndSellData data;
 			data = new Welvavex.Logic.UData.UseAndSellData();
 			data.icon = eData.GetItemInfo.skill_icon;
@@ -111,7 +111,7 @@ namespace Welvavex.Logic.UI.Frame
 			data.sellNum = eData.GetItemInfo.sell_consume;
 			data.type = SellType.eMaterial;
 			frame.useData = data;
-			GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.useitemFrame, null);
+			GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePropFrame, null);
 		}
 		public void ReFresh()
 		{
@@ -139,7 +139,7 @@ namespace Welvavex.Logic.UI.Frame
 		public void FormBack(GameObject btnGo, UnityEngine.Object obj, string command)
 		{
 			FrameRecover.Inst().RemoveCaChe(GUIFrameID.eControlDrawings);
-			ControlEqiupFrame controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eEquipControlFrame) as ControlEqiupFrame;
+			ControlEqiupFrame controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
 			controlFrame.controlEquipment.equipdata = null;
 			controlFrame.controlEquipment.curData = null;
 			controlFrame.controlEquipment.nextData = null;
@@ -152,7 +152,7 @@ namespace Welvavex.Logic.UI.Frame
 		/// </summary>
 		public void Synthetic(GameObject btnGo, UnityEngine.Object obj, string command)
 		{
-			ControlEqiupFrame controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eEquipControlFrame) as ControlEqiupFrame;
+			ControlEqiupFrame controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
 			controlFrame.controlEquipment.equipdata = null;
 			controlFrame.controlEquipment.curData = null;
 			controlFrame.controlEquipment.nextData = null;

@@ -289,12 +289,12 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnActive();
 			//保持layer状态不用从装备中切换
-			GUIEventMgr.funcs[GUIEventMgr.ID_FrameReturn] += FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseEquipControl] += FormBack;
 
-			GUIEventMgr.funcs[GUIEventMgr.ID_Strengthen] += Strengthen;
-			GUIEventMgr.funcs[GUIEventMgr.ID_EquipSellBtn] += Sell;
-			GUIEventMgr.funcs[GUIEventMgr.ID_FindWear] += FindPeopleWear;	//寻访同款
-			GUIEventMgr.funcs[GUIEventMgr.ID_RecommendWearEquip] += ShowEquipList;  //推荐穿戴装备
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipControlFrameClickStrengthen] += Strengthen;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSell] += Sell;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFindPeopleWear] += FindPeopleWear;	//寻访同款
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRecommendWearEquip] += ShowEquipList;  //推荐穿戴装备
 
 
             // Requires a "main" child holding an Animation. GetRoot must be set by OnLoadAsset
@@ -319,11 +319,11 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			// Every handler added in OnActive is removed here. Otherwise handlers would pile up on
 			// each activation and fire more than once.
-			GUIEventMgr.funcs[GUIEventMgr.ID_FrameReturn] -= FormBack;
-			GUIEventMgr.funcs[GUIEventMgr.ID_Strengthen] -= Strengthen;
-			GUIEventMgr.funcs[GUIEventMgr.ID_EquipSellBtn] -= Sell;
-			GUIEventMgr.funcs[GUIEventMgr.ID_RecommendWearEquip] -= ShowEquipList;  //推荐穿戴装备
-			GUIEventMgr.funcs[GUIEventMgr.ID_FindWear] -= FindPeopleWear;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseEquipControl] -= FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipControlFrameClickStrengthen] -= Strengthen;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSell] -= Sell;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRecommendWearEquip] -= ShowEquipList;  //推荐穿戴装备
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFindPeopleWear] -= FindPeopleWear;
             // Resets to the default package so the next open does not inherit the tab.
             packType = EPlayerPackageType.eEquipment;
 			EquipStateManager.Inst().ShutDown();

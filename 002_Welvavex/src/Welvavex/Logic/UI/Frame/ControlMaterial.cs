@@ -51,11 +51,11 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnActive();
 			//保持layer状态不用从装备中切换
-            GUIEventMgr.funcs[GUIEventMgr.ID_FrameReturn] += BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseEquipControl] += BackFrame;
 			// Use and sell in bulk both go through the shared UsePropFrame, which receives its
 			// data before being shown.
-			GUIEventMgr.funcs[GUIEventMgr.ID_BatchDealConsumption] += this.BatchUseSell;
-			GUIEventMgr.funcs[GUIEventMgr.ID_SynthesisMaterial] += Synthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseSell] += this.BatchUseSell;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFragSynthetic] += Synthetic;
 
 			// Requires an "ItemControl" child with an Animation. The root comes from the same
 			// prefab the equipment screen uses.
@@ -69,9 +69,9 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnDeactive()
 		{
 			// Unhooks every handler added in OnActive so repeated activations do not stack them.
-			GUIEventMgr.funcs[GUIEventMgr.ID_FrameReturn] -= BackFrame;
-            GUIEventMgr.funcs[GUIEventMgr.ID_BatchDealConsumption] -= this.BatchUseSell;
-			GUIEventMgr.funcs[GUIEventMgr.ID_SynthesisMaterial] -= Synthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseEquipControl] -= BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseSell] -= this.BatchUseSell;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFragSynthetic] -= Synthetic;
 			EquipStateManager.Inst().ShutDown();
 
 			
@@ -105,7 +105,7 @@ namespace Welvavex.Logic.UI.Frame
         {
 
 
-            UsePropFrame useFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eUsePropFrame) as UsePropFrame;
+            UsePropFrame useFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePropFrame) as UsePropFrame;
             UseAndSellData danData;
 
             danData = new UseAndSellData();
@@ -119,7 +119,7 @@ namespace Welvavex.Logic.UI.Frame
             danData.type = SellType.eMaterial;
             // useData must be assigned before ShowModal so the modal opens with this material.
             useFrame.useData = danData;
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eUsePropFrame, null);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePropFrame, null);
         }
 		
 		public void BackFrame(GameObject btnGo, UnityEngine.Object obj, string command)

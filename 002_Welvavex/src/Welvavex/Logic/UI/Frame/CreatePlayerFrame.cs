@@ -30,12 +30,12 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[(int)EBtnIndex.CreatePlayer_EntryGame] += OnEntryGame;
-            GUIEventMgr.funcs[(int)EBtnIndex.CreatePlayer_PlayerGuy] += OnPlayerGuy;
-            GUIEventMgr.funcs[(int)EBtnIndex.CreatePlayer_Player_lady] += OnPlayerlady;
-            GUIEventMgr.funcs[(int)EBtnIndex.CreatePlayer_NextName] += OnNextName;
-            GUIEventMgr.funcs[(int)EBtnIndex.UpdateName_Confirm] += OnConfirmUpdateName;
-			GUIEventMgr.funcs[(int)EBtnIndex.UpdateName_Cancel] += OnCancelUpdateName;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCreatePlayerEntry] += OnEntryGame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCreatePlayerGuy] += OnPlayerGuy;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCreatePlayerlady] += OnPlayerlady;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCreatePlayerNextName] += OnNextName;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eConfirmUpdateName] += OnConfirmUpdateName;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCancelUpdateName] += OnCancelUpdateName;
             // Each suggested-name reply dispatches "OUTOName", which re-enters AUTOName through
             // this listener. It must be registered before the OnNextName call below, or the first
             // reply would not reach the label.
@@ -55,13 +55,13 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)EBtnIndex.CreatePlayer_EntryGame] -= OnEntryGame;
-            GUIEventMgr.funcs[(int)EBtnIndex.CreatePlayer_PlayerGuy] -= OnPlayerGuy;
-            GUIEventMgr.funcs[(int)EBtnIndex.CreatePlayer_Player_lady] -= OnPlayerlady;
-            GUIEventMgr.funcs[(int)EBtnIndex.CreatePlayer_NextName] -= OnNextName;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCreatePlayerEntry] -= OnEntryGame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCreatePlayerGuy] -= OnPlayerGuy;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCreatePlayerlady] -= OnPlayerlady;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCreatePlayerNextName] -= OnNextName;
             EventSystem.Instance().UnregistEventListener("OUTOName", AUTOName);
-            GUIEventMgr.funcs[(int)EBtnIndex.UpdateName_Confirm] -= this.OnConfirmUpdateName;
-            GUIEventMgr.funcs[(int)EBtnIndex.UpdateName_Cancel] -= this.OnCancelUpdateName;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eConfirmUpdateName] -= this.OnConfirmUpdateName;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCancelUpdateName] -= this.OnCancelUpdateName;
             base.OnDeactive();
         }
 
@@ -107,7 +107,7 @@ namespace Welvavex.Logic.UI.Frame
             if (LocalUserData.GetInstance().updateNameCost != 0)
             {
                 // Cancelling the paid dialog closes the whole frame, not just the dialog.
-                MessageBox.Show(MLangMgr.Inst().GetTextById(70316, LocalUserData.GetInstance().updateNameCost.ToString()), EMsgBoxType.eOkAndCancelBtn, UpDateName, () => { GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ID_CreatePlayer, true); });
+                MessageBox.Show(MLangMgr.Inst().GetTextById(70316, LocalUserData.GetInstance().updateNameCost.ToString()), EMsgBoxType.eOkAndCancelBtn, UpDateName, () => { GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCreatePlayerFrame, true); });
             }
             else
             {
@@ -148,12 +148,12 @@ namespace Welvavex.Logic.UI.Frame
                     ZensaRix.Event.EventSystem.Instance().DispatchEvent("nethint", stcupdatePlayerName.code);
                 }
                 // The frame closes after any reply. On failure only the "nethint" hint remains.
-                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ID_CreatePlayer, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCreatePlayerFrame, true);
             });
         }
         private void OnCancelUpdateName(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ID_CreatePlayer, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCreatePlayerFrame, true);
         }
 
 		private void OnPlayerlady(GameObject go, UnityEngine.Object obj, string command)

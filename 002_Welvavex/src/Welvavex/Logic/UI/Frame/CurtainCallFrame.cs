@@ -113,7 +113,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		private void OnEndTimeOver()
 		{
-			GUIFrameMgrFactory.GetInstance().Deactive(EGUIFrameDepth.CurtainCall);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCurtainCall);
 		}
 	}
 }

@@ -56,7 +56,7 @@ namespace Welvavex.Logic.UI.Frame
             // Every handler added here must be removed in OnDeactive; a missed removal would let a
             // hidden frame keep reacting to clicks and refreshes.
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickDailyQuestDone] += new GUIEventMgr.EventFunction(OnClickDone);
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosedFrame] += new GUIEventMgr.EventFunction(OnClose);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDailyQuest] += new GUIEventMgr.EventFunction(OnClose);
 			GUIEventMgr.funcs [(int)GUIFrameEventID.eDailyQuestGoTo] += new GUIEventMgr.EventFunction (OnDailyQuestGoTo);
             GUIEventMgr.EventRefreshUICB += new GUIEventMgr.EventRefreshUI(UpdateQuestList);
             GUIEventMgr.EventRefreshUIAfterBuyCB += new GUIEventMgr.EventRefreshUIAfterBuy(UpdateQuestList);
@@ -82,7 +82,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickDailyQuestDone] -= new GUIEventMgr.EventFunction(OnClickDone);
-		    GUIEventMgr.funcs[(int)GUIFrameEventID.eClosedFrame] -= new GUIEventMgr.EventFunction(OnClose);
+		    GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDailyQuest] -= new GUIEventMgr.EventFunction(OnClose);
 			GUIEventMgr.funcs [(int)GUIFrameEventID.eDailyQuestGoTo] -= new GUIEventMgr.EventFunction (OnDailyQuestGoTo);
             GUIEventMgr.EventRefreshUICB -= new GUIEventMgr.EventRefreshUI(UpdateQuestList);
             GUIEventMgr.EventRefreshUIAfterBuyCB -= new GUIEventMgr.EventRefreshUIAfterBuy(UpdateQuestList);
@@ -336,7 +336,7 @@ namespace Welvavex.Logic.UI.Frame
             {
             case (int)EDailyQuest2OtherFrame.eDailyLevelUpToUnlockStage:
                 {
-            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eVIP/*121*/);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame/*121*/);
 
             // Both VIP cases open the same frame; this flag, true here and false for eDailyVIP, is
             // what sets them apart.
@@ -345,13 +345,13 @@ namespace Welvavex.Logic.UI.Frame
             
             case (int)EDailyQuest2OtherFrame.eDailyAddTalen:
                 {
-            ChangeFormFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormFrame/*73*/) as ChangeFormFrame;
+            ChangeFormFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy/*73*/) as ChangeFormFrame;
             if (frame != null)
             {
                 frame.isEditChange = true;
                 LocalUserData.GetInstance().curFormationtype = FormationType.ePveAct;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormFrame/*73*/);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy/*73*/);
                 }break;
 
             case (int)EDailyQuest2OtherFrame.eDailyRefineSkill:
@@ -380,7 +380,7 @@ namespace Welvavex.Logic.UI.Frame
 
             case (int)EDailyQuest2OtherFrame.eDailyEquitDevelop:
                 {
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMapFrame, true);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSelectMapFrame, true);
                 }break;
             case (int)EDailyQuest2OtherFrame.eDailyPVEMap:
                 {  
@@ -393,13 +393,13 @@ namespace Welvavex.Logic.UI.Frame
 
                     if( UICommonUtil.UnlockNewFeature( EHomeFeature.eHomeShop, true ) )
                     {
-                        arenaHandler.ShowRankList(0, (int)EShopType.eShopType_Normal);
+                        arenaHandler.ShowRankList(0, (int)ShopType.eMysterious);
                     }
                 }
                 break;
             case (int)EDailyQuest2OtherFrame.eDailyMailRead:
                 {
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameDilem, true);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMailCommonTabFrame, true);
                 }
                 break;
             case (int)EDailyQuest2OtherFrame.eDailyMailSend:
@@ -413,7 +413,7 @@ namespace Welvavex.Logic.UI.Frame
 
             case (int)EDailyQuest2OtherFrame.eDailyVIP:
                 {  
-            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eVIP/*121*/);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame/*121*/);
 
             VIPData.GetInstance().IsOpenVipFrame = false;
                 }  break;
@@ -422,7 +422,7 @@ namespace Welvavex.Logic.UI.Frame
                 {  
             if( UICommonUtil.UnlockNewFeature( EHomeFeature.eHomeArena, true ) )
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCampFrame);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eArenaFrame);
             }
                 }  break;
 
@@ -456,7 +456,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     if( UICommonUtil.UnlockNewFeature( EHomeFeature.eWorldBoss, true ) )
                     {
-                        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eBossMainFrame);
+                        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eWorldBossEntryFrame);
                     }
                 }break;
 
@@ -484,7 +484,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            GameActivityFrame activityFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGameActivity/*114*/) as GameActivityFrame;
+            GameActivityFrame activityFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGameActivityFrame/*114*/) as GameActivityFrame;
 
             if(activityFrame == null)
             {
@@ -492,7 +492,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
             activityFrame.firstIndex = i;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameActivity/*114*/);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameActivityFrame/*114*/);
         }
 
         void ShowAttr()
@@ -501,7 +501,7 @@ namespace Welvavex.Logic.UI.Frame
             // goes through HomeFrame rather than FrameRecover.
             FrameRecover.Inst().RemoveCaChe(GUIFrameID.eDailyQuestFrame);
             HomeFrame.SHOW_DAILY_QUESTS = true;
-            TabCardEquipAttr tabCardEquipAttr = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardEquipmentAttrFrame/*79*/) as TabCardEquipAttr;
+            TabCardEquipAttr tabCardEquipAttr = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip/*79*/) as TabCardEquipAttr;
             Welvavex.Logic.UData.LocalUserData.GetInstance().curFormationtype = Welvavex.Logic.UData.FormationType.ePveAct;
             tabCardEquipAttr.Page = 0;
             tabCardEquipAttr.ContentType = 1;
@@ -509,7 +509,7 @@ namespace Welvavex.Logic.UI.Frame
             tabCardEquipAttr.cardEquipment.frameType = 1;
             tabCardEquipAttr.FrameType = 1;
 
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardEquipmentAttrFrame); 
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardAttrWithEquip); 
         }
 
         public override void CloseByAndroidBackBtn()

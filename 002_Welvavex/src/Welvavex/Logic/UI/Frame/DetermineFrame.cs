@@ -33,9 +33,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eDetermineFrameYes] += new GUIEventMgr.EventFunction(OnDetermineFrameYes);
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eDetermineFrameNo] += new GUIEventMgr.EventFunction(OnDetermineFrameNo);
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseFrame] += new GUIEventMgr.EventFunction(OnCloseFrame);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessageBoxYes] += new GUIEventMgr.EventFunction(OnDetermineFrameYes);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessageBoxNo] += new GUIEventMgr.EventFunction(OnDetermineFrameNo);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += new GUIEventMgr.EventFunction(OnCloseFrame);
 
             OnShow();
 
@@ -47,9 +47,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnDeactive();
 
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eDetermineFrameYes] -= new GUIEventMgr.EventFunction(OnDetermineFrameYes);
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eDetermineFrameNo] -= new GUIEventMgr.EventFunction(OnDetermineFrameNo);
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseFrame] -= new GUIEventMgr.EventFunction(OnCloseFrame);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessageBoxYes] -= new GUIEventMgr.EventFunction(OnDetermineFrameYes);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessageBoxNo] -= new GUIEventMgr.EventFunction(OnDetermineFrameNo);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= new GUIEventMgr.EventFunction(OnCloseFrame);
 
         }
 

@@ -29,7 +29,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Deactivates this frame rather than going back one frame, so the frame underneath
             // stays as it is.
-            GUIFrameMgrFactory.GetInstance().Deactive(EGUIFrameID.DottBoxDetail);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottBoxFrame);
         }
 
         public override void OnInitOnce()

@@ -148,7 +148,7 @@ namespace Welvavex.Logic.UI.Frame
             base.CloseByAndroidBackBtn();
             // Closing this list also closes the formation frame. The direct cast throws if that
             // frame is another type, and a missing frame causes a null reference.
-            DottChangeFormFrame pre = (DottChangeFormFrame)GUIFrameMgrFactory.GetInstance().GetFrame(EGUIFrameID.DottChangeFormFrame);
+            DottChangeFormFrame pre = (DottChangeFormFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eDottChangeForm);
             pre.CloseByAndroidBackBtn();
 
         }

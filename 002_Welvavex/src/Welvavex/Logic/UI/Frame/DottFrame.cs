@@ -201,7 +201,7 @@ namespace Welvavex.Logic.UI.Frame
             // Tower hp is a percentage, so 75 becomes a slider value of 0.75.
             frameMono.bloodSliderValue = LocalUserData.GetInstance().GameActInstance.GetCurTowerInfo().gTower.hp * 0.01f;
 
-            if(LocalUserData.GetInstance().buildingDatasDic!=null&&  LocalUserData.GetInstance().buildingDatasDic.ContainsKey((int)buildingType.wallItem))
+            if(LocalUserData.GetInstance().buildingDatasDic!=null&&  LocalUserData.GetInstance().buildingDatasDic.ContainsKey(LocalUserData.PLAYER_BUILDING_ID))
             {
                  frameMono.towerHpStr = string.Empty; 
             }
@@ -230,7 +230,7 @@ namespace Welvavex.Logic.UI.Frame
             // confirmation as the reset button.
             if (tower.gTower.hp <= 0)
             {
-                Welvavex.Logic.UI.MessageBox.Show(MLangMgr.Inst().GetText(70330), EMsgBoxType.eOkAndCancelBtn, EnsureReSet, null);
+                MessageBox.Show(MLangMgr.Inst().GetText(70330), EMsgBoxType.eOkAndCancelBtn, EnsureReSet, null);
             }
             else
             {

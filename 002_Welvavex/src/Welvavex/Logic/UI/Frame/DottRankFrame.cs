@@ -164,10 +164,10 @@ namespace Welvavex.Logic.UI.Frame
                 if (scts.code == ErrorCode.OK)
                 {
                     LocalUserData.GetInstance().GameActInstance.UpdateDottRankInfo(scts.DetailInfo);
-                    TargetPlayerDetailedPop pop = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.tagPlayerDetailedPop) as TargetPlayerDetailedPop;
+                    TargetPlayerDetailedPop pop = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTargetDetailDetailed) as TargetPlayerDetailedPop;
                     pop.playerId = cts.TargetID;
                     pop.playerRank = info.rank.ToString();
-                    GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.tagPlayerDetailedPop);
+                    GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eTargetDetailDetailed);
                 }
                 else
                 {

@@ -44,17 +44,17 @@ namespace Welvavex.Logic.UI.Frame
 
         protected override void On2Home(GameObject go, UnityEngine.Object obj, string command)
         {
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)EFrame.ePopDottSupplyDetail, true);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottSupplyFrame, true);
         }
 
         protected override void OnShopBack(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EFrame.ePopDottSupplyDetail, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottSupplyFrame, true);
         }
 
         public virtual void FormBack(GameObject btnGo, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EFrame.ePopDottSupplyDetail, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottSupplyFrame, true);
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace Welvavex.Logic.UI.Frame
         private void GetHeroSupply(int supplyId, glorySupply gs)
         {
             RoleListForBattle roleList = (RoleListForBattle)GUIFrameMgrFactory.GetInstance().
-                GetFrame((int)EFrame.eRoleList);
+                GetFrame((int)GUIFrameID.eRoleListForBattle);
             // The role list is shared with other screens, so earlier selection must be cleared
             // before reuse.
             roleList.ClearSelected();
@@ -272,14 +272,14 @@ namespace Welvavex.Logic.UI.Frame
 
             // This popup closes before the role list opens; OnRoleListFrameClose reopens it only
             // if a supply is still pending.
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EFrame.ePopDottSupplyDetail, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottSupplyFrame, true);
             UIUtil.BlockScreenForWaiting(true, EEvent_WaitingBlockState.eQuickCard);
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EFrame.eRoleList);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRoleListForBattle);
         }
 
         private void ResetRolelistForBattle()
         {
-            RoleListForBattle tmpRfb = (RoleListForBattle)GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrame.eRoleList);
+            RoleListForBattle tmpRfb = (RoleListForBattle)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRoleListForBattle);
             if (null != tmpRfb)
             {
                 tmpRfb.ClearSelected();
@@ -297,7 +297,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 curSelectedSupply = null;
                 GUIFrameMgrFactory.GetInstance().Active(
-                    (int)EFrame.ePopDottSupplyDetail, null);
+                    (int)GUIFrameID.eDottSupplyFrame, null);
             }
 
             ResetRolelistForBattle();
@@ -340,14 +340,14 @@ namespace Welvavex.Logic.UI.Frame
 
                     // On success or failure, return from the role list or close this popup,
                     // whichever is open.
-                    if (GUIFrameMgrFactory.GetInstance().IsActive((int)EFrame.eRoleList))
+                    if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eRoleListForBattle))
                     {
                         GUIFrameMgrFactory.GetInstance().BackFrame();
                         ResetRolelistForBattle();
                     }
-                    else if (GUIFrameMgrFactory.GetInstance().IsActive((int)EFrame.ePopDottSupplyDetail))
+                    else if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eDottSupplyFrame))
                     {
-                        GUIFrameMgrFactory.GetInstance().Deactive((int)EFrame.ePopDottSupplyDetail, true);
+                        GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottSupplyFrame, true);
                     }
                 });
         }

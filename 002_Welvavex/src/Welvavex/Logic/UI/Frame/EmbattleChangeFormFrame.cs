@@ -65,11 +65,11 @@ namespace Welvavex.Logic.UI.Frame
         private void ShowPokerDescribe(GameObject btnGo, UnityEngine.Object obj, string command)
         {
             //强制使用moveright，目的是不用UIManager中对上次打开的界面进行管理
-            CommonFrame printFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCardSkillFrame) as CommonFrame;
+            CommonFrame printFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePokerHelper) as CommonFrame;
             // The prefab path is set before forwarding, so the frame loads this layout. Forwarding
             // with false bypasses the UIManager history of the last opened frame.
             printFrame.prefabPath = "UI/Prefab/Layer_Background/CardSkillFrame.prefab";
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eCardSkillFrame, false);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePokerHelper, false);
         }
 
 
@@ -550,7 +550,7 @@ namespace Welvavex.Logic.UI.Frame
 
             if (show_skill_name)
             {
-                Welvavex.Logic.UI.MessageBox.Show(ZensaRix.MLan.MLangMgr.Inst().GetTextById(21121, pokerName), Welvavex.Logic.UI.EMsgBoxType.eTips);
+                MessageBox.Show(ZensaRix.MLan.MLangMgr.Inst().GetTextById(21121, pokerName), EMsgBoxType.eTips);
             }
         }
 
@@ -588,9 +588,9 @@ namespace Welvavex.Logic.UI.Frame
             // This returns through the cache before opening reinforcement selection.
             // form2reinforce tells that frame it was opened from this screen.
             BackBottom(null, null, string.Empty);
-            ReinforceFrame fr = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eReinforceFrame) as ReinforceFrame;
+            ReinforceFrame fr = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRinforceFrame) as ReinforceFrame;
             fr.form2reinforce = true;//从编制进入
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eReinforceFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRinforceFrame);
         }
 
         public void ChangeTeamSkill(GameObject btnGo, UnityEngine.Object obj, string command)

@@ -36,13 +36,13 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[(int)EEvent.eEvent_PressEquipClose] += OnClose; 
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePressEquipClose] += OnClose; 
             Show();
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)EEvent.eEvent_PressEquipClose] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePressEquipClose] -= OnClose;
             base.OnDeactive();
         }
 
@@ -53,7 +53,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public void Show()
         {
-        	if(para.frame_type == EFrameType.eCheckIn) 
+        	if(para.frame_type == GUIFrameID.eCheckInFrame) 
         	{
 				GetRoot().transform.Find("checklabel").gameObject.GetComponent<UILabel>().text = ZensaRix.MLan.MLangMgr.Inst().GetTextById(101109,para.check_index.ToString());	
 			}

@@ -155,12 +155,12 @@ namespace Welvavex.Logic.UI.Frame
 
             //! 自身事件注册
             GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList2Home] += OnCardList2Home;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBack] += OnBack;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipPackageExpand] += OnEquipPackageExpand;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] += OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eExpandEquipPackage] += OnEquipPackageExpand;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipCardSelected] += OnSelectedEquip;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipListQuickSellConfirm] += OnQuickSell;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.EquipListQuickSellMode] += OnQuickSellState;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyResGold] += UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eQuickSell] += OnQuickSell;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eQuickSellState] += OnQuickSellState;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickPorpItem] += ClickPorpItem;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickDrawingslItem] += ClickDrawingslItem;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickMaterialItem] += ClickMaterialItem;
@@ -215,12 +215,12 @@ namespace Welvavex.Logic.UI.Frame
         {
             //! 自身事件注销
             GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList2Home] -= OnCardList2Home;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBack] -= OnBack;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipPackageExpand] -= OnEquipPackageExpand;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] -= OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eExpandEquipPackage] -= OnEquipPackageExpand;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipCardSelected] -= OnSelectedEquip;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipListQuickSellConfirm] -= OnQuickSell;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.EquipListQuickSellMode] -= OnQuickSellState;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyResGold] -= UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eQuickSell] -= OnQuickSell;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eQuickSellState] -= OnQuickSellState;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
             GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
             EventSystem.Instance().UnregistEventListener("ShowQuickSellOkTips", ShowQuickSellOkTips);
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickPorpItem] -= ClickPorpItem;
@@ -907,14 +907,14 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                ControlMaterial getreward = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eMaterialControl) as ControlMaterial;
+                ControlMaterial getreward = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlMaterial) as ControlMaterial;
                 getreward.mdata = LocalUserData.GetInstance().mPlayerPackageData.MaterialPackage[int.Parse(command)];
 
 				// The clicked index is stored so that the recovered frame can reopen on this
 				// entry.
 				this.recoverFrame.equipId = command;
                 //forward 
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMaterialControl);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eControlMaterial);
             }
         }
 
@@ -929,11 +929,11 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                ControlDrawings controlequip = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eDrawingsControlFrame) as ControlDrawings;
+                ControlDrawings controlequip = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlDrawings) as ControlDrawings;
                 controlequip.mEData = LocalUserData.GetInstance().mPlayerPackageData.DrawingsPackage[int.Parse(command)];
                 this.recoverFrame.equipId = command;    
                 //forward 
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDrawingsControlFrame);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eControlDrawings);
             }
         }
 
@@ -1334,7 +1334,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 EquipData data = equipListData[index];
 
-                ControlEqiupFrame controlequip = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEqiupFrame) as ControlEqiupFrame;
+                ControlEqiupFrame controlequip = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
                 // Tab index 4 opens the detail frame in treasure mode. Every other tab opens it in
                 // equipment mode.
                 if (4 == tab.mCurTabIndex)
@@ -1349,7 +1349,7 @@ namespace Welvavex.Logic.UI.Frame
                 controlequip.controlType = EControlFrameType.eFromList;
                 controlequip.curSelectedIdx = index;
                 //forward 
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eControlEqiupFrame);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eControlEquipFrame);
                 curSelectedIdx = index;
             }
         }

@@ -33,41 +33,41 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // These handlers are removed again in OnDeactive, so showing the pop again does not
             // add a second copy of each.
-            GUIEventMgr.funcs[GUIControlID.EquipPopsell] += EquipPopSell;
-            GUIEventMgr.funcs[GUIControlID.EquipPopclose] += EquipPopClose;
-            GUIEventMgr.funcs[GUIControlID.EquipPopbuy] += EquipPopBuy;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipPopSell] += EquipPopSell;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipPopClose] += EquipPopClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipPopBuy] += EquipPopBuy;
             // This needs the root set in OnLoadFinished, because it looks up Label_in under it.
             OnShowPop();
         }
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[GUIControlID.EquipPopsell] -= EquipPopSell;
-            GUIEventMgr.funcs[GUIControlID.EquipPopclose] -= EquipPopClose;
-            GUIEventMgr.funcs[GUIControlID.EquipPopbuy] -= EquipPopBuy;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipPopSell] -= EquipPopSell;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipPopClose] -= EquipPopClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipPopBuy] -= EquipPopBuy;
         }
         public void EquipPopClose(GameObject go,UnityEngine.Object obj,string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.EQUIP_POP_FRAME,true,null);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eEquipPop,true,null);
         }
         public void EquipPopBuy(GameObject go, UnityEngine.Object obj, string command)
         {
             EquipTools.GetInstance().OnEquipPackageExpand(this.packType,null);
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.EQUIP_POP_FRAME,true,null);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eEquipPop,true,null);
         }
         public void EquipPopSell(GameObject go, UnityEngine.Object obj, string command)
         {
 
             // The list frame is set up before it is forwarded to: show-only mode, no position
             // filter (-1), and the tab of this pop's bag.
-            EquipListFrame equipListFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.EQUIP_LIST_FRAME) as EquipListFrame;
+            EquipListFrame equipListFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eEquipListFrame) as EquipListFrame;
             equipListFrame.mListState = EEquipListState.eOnlyForShow;
             equipListFrame.mPosFilter = -1;
             equipListFrame.mEquipTab = null;
             equipListFrame.treaTab = (int)this.packType;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.EQUIP_LIST_FRAME, true, null);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eEquipListFrame, true, null);
 
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.EQUIP_POP_FRAME, true, null);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eEquipPop, true, null);
         }
         public override void OnLoadAsset()
         {

@@ -301,8 +301,8 @@ namespace Welvavex.Logic.UI.Frame
             eData = EquipStateManager.Inst().equipData;
             levelUpMono = root.GetComponent<EquipLevelUpMono>();
             // End removes these same three handlers.
-            GUIEventMgr.funcs[GUIControlID.CRLEQUIP_BACK] += BackState;
-            GUIEventMgr.funcs[GUIControlID.EquipPartStrengthen] += StrengthenOnce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBackLast] += BackState;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipStrengthenOnce] += StrengthenOnce;
             GUIEventMgr.EventRefBackPackUI += RefEquipUi;
             levelUpMono.data = eData;
             levelUpMono.RefreshCard();
@@ -315,7 +315,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             ReFresh(0);
             // The control frame's data is updated too, so it matches the refreshed cards.
-            ControlEqiupFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.CONTROL_EQUIP_FRAME) as ControlEqiupFrame;
+            ControlEqiupFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
             frame.mEData = eData;
             frame.ReFresh();
         }
@@ -337,8 +337,8 @@ namespace Welvavex.Logic.UI.Frame
             }
             curAni = null;
             levelUpMono = null;
-            GUIEventMgr.funcs[GUIControlID.CRLEQUIP_BACK] -= BackState;
-            GUIEventMgr.funcs[GUIControlID.EquipPartStrengthen] -= StrengthenOnce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBackLast] -= BackState;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipStrengthenOnce] -= StrengthenOnce;
             GUIEventMgr.EventRefBackPackUI -= RefEquipUi;
         }
     }

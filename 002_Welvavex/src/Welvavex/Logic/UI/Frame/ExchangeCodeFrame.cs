@@ -52,15 +52,15 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_SendExchangeCode] += OnSendExchangeCode;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_ExchangeFilter] += OnClickFilterBtn;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSendExchangeCode] += OnSendExchangeCode;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList_FilterBtn] += OnClickFilterBtn;
             this.InitPopupList();
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_SendExchangeCode] -= OnSendExchangeCode;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_ExchangeFilter] -= OnClickFilterBtn;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSendExchangeCode] -= OnSendExchangeCode;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList_FilterBtn] -= OnClickFilterBtn;
             
             base.OnDeactive();
         }
@@ -116,7 +116,7 @@ namespace Welvavex.Logic.UI.Frame
             // A code is not sent without a category; a hint is shown instead.
             if (filterType == 0)
             {
-                ZensaRix.UI.MessageBox.Show(Formula_cs.GetErrorStringByID(910883), EMsgBoxType.eTips, null, null, string.Empty, string.Empty);		
+                MessageBox.Show(Formula_cs.GetErrorStringByID(910883), EMsgBoxType.eTips, null, null, string.Empty, string.Empty);		
                 return;
             }
 
@@ -148,14 +148,14 @@ namespace Welvavex.Logic.UI.Frame
                         // frame.
                         if (d.AwardInfo == null)
                         {
-                            ZensaRix.UI.MessageBox.Show(Formula_cs.GetErrorStringByID(101169), EMsgBoxType.eTips, null, null, string.Empty, string.Empty);		
+                            MessageBox.Show(Formula_cs.GetErrorStringByID(101169), EMsgBoxType.eTips, null, null, string.Empty, string.Empty);		
                         }
                         else
                         {
                             // The reward frame reads the award from LocalUserData, so it is stored
                             // before that frame is opened.
                             LocalUserData.GetInstance().actAward = d.AwardInfo;
-                            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameIDEnum.ACTIVITY_AWARD_REWARD_FRAME, false);
+                            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eActivReward, false);
                         }
                     }
                     else
@@ -173,7 +173,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void CloseByAndroidBackBtn()
         {
             // Back is handled by the parent activity controller frame.
-            ActitRewdConl parent = GUIFrameMgrFactory.GetInstance().GetFrame((int)(GUIFrameIDEnum.ACTIVITY_AWARD_CONTROLLER)) as ActitRewdConl;
+            ActitRewdConl parent = GUIFrameMgrFactory.GetInstance().GetFrame((int)((int)GUIFrameID.eActivReward)) as ActitRewdConl;
             parent.CloseByAndroidBackBtn();
 
         }

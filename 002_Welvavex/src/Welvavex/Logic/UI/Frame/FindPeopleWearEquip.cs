@@ -73,8 +73,8 @@ namespace Welvavex.Logic.UI.Frame
 
             // Handlers added here must be removed in End, or a later Start would add them a second
             // time.
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.eReplaceEquip] += ReplaceEquip;
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.equipTypeChange] += OtherEquip;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipReplaceEquip] += ReplaceEquip;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOtherEquip] += OtherEquip;
 
             // With no candidates in either list, only the empty-state text is shown and no rows or
             // toggle are built.
@@ -103,8 +103,8 @@ namespace Welvavex.Logic.UI.Frame
             }
             curAni = null;
 
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.eReplaceEquip] -= ReplaceEquip;
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.equipTypeChange] -= OtherEquip;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipReplaceEquip] -= ReplaceEquip;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOtherEquip] -= OtherEquip;
 
             // Rows are destroyed before the prefab assets are released below, and the grid is
             // scrolled back to the origin for the next Start.

@@ -36,9 +36,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_Pay_First] += OnFirstPay;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_First_Pay_Award] += OnGetAward;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_First_Pay_Award_Close] += CloseHomeFirstPay;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFirstPay] += OnFirstPay;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFristPayGetAward] += OnGetAward;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseHomeFirstPay] += CloseHomeFirstPay;
             GUIEventMgr.EventRefreshUICB += RefreshFrame;
 
             // Shop entry 55 gives the price shown in the text and the product id used when paying.
@@ -57,9 +57,9 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_Pay_First] -= OnFirstPay;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_First_Pay_Award] -= OnGetAward;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_First_Pay_Award_Close] -= CloseHomeFirstPay;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFirstPay] -= OnFirstPay;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFristPayGetAward] -= OnGetAward;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseHomeFirstPay] -= CloseHomeFirstPay;
             GUIEventMgr.EventRefreshUICB -= RefreshFrame;
 
             base.OnDeactive();

@@ -23,7 +23,7 @@ namespace Welvavex.Logic.UI.Frame
         protected override void OnFreshOver()
         {
             // Uses its own frame id so that closing it does not touch a plain ScreenTipsFrame.
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EFrameIDDefine.eFrameID_FlashScreenTipsFrame);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eFlashTipsFrame);
         }
     }
 

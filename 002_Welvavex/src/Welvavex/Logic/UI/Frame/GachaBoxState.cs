@@ -38,8 +38,8 @@ namespace Welvavex.Logic.UI.Frame
 		public override void Start()
 		{
 			drawState = false;
-			GUIEventMgr.funcs[(int)EGUIEventType.Original_GachaFrame_BackButton] += this.OnClickBack;
-			GUIEventMgr.funcs[(int)EGUIEventType.Gacha_OnClickTryBtn] += this.OnClickTry;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaBackToSelect] += this.OnClickBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaTry] += this.OnClickTry;
 			this.ChangeBackGround();
 			this.BeginGacha();
 		}
@@ -154,8 +154,8 @@ namespace Welvavex.Logic.UI.Frame
 		}
 		public override void End()
 		{
-			GUIEventMgr.funcs[(int)EGUIEventType.Original_GachaFrame_BackButton] -= this.OnClickBack;
-			GUIEventMgr.funcs[(int)EGUIEventType.Gacha_OnClickTryBtn] -= this.OnClickTry;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaBackToSelect] -= this.OnClickBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaTry] -= this.OnClickTry;
 			frame.ClearCardGrp();
 			this.ShowBtn(false);
 		}

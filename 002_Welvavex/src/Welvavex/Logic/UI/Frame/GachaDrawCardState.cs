@@ -35,10 +35,10 @@ namespace Welvavex.Logic.UI.Frame
 		public override void Start()
 		{
 			drawState = false;
-			GUIEventMgr.funcs[(int)EGUIEventType.PeepBtn] += this.OnClkPeepBtn;
-			GUIEventMgr.funcs[(int)EGUIEventType.Original_GachaFrame_BackButton] += this.OnClickBack;
-			GUIEventMgr.funcs[(int)EGUIEventType.Original_GachaFrame_LuckyDraw] += OnClickLuckyDraw;
-			GUIEventMgr.funcs[(int)EGUIEventType.Gacha_OnClickTryBtn] += this.OnClickTry;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.ePeepBtn] += this.OnClkPeepBtn;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaBackToSelect] += this.OnClickBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLuckyDraw] += OnClickLuckyDraw;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaTry] += this.OnClickTry;
 			frame.EnableCardClick(true);
 			frame.HideAllBtn4Subframe2();
 			this.ShowBtn(true);
@@ -56,10 +56,10 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void End()
 		{
-			GUIEventMgr.funcs[(int)EGUIEventType.PeepBtn] -= this.OnClkPeepBtn;
-			GUIEventMgr.funcs[(int)EGUIEventType.Original_GachaFrame_BackButton] -= this.OnClickBack;
-			GUIEventMgr.funcs[(int)EGUIEventType.Original_GachaFrame_LuckyDraw] -= OnClickLuckyDraw;
-			GUIEventMgr.funcs[(int)EGUIEventType.Gacha_OnClickTryBtn] -= this.OnClickTry;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.ePeepBtn] -= this.OnClkPeepBtn;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaBackToSelect] -= this.OnClickBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLuckyDraw] -= OnClickLuckyDraw;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaTry] -= this.OnClickTry;
 			frame.ClearCardGrp();
 			this.ShowBtn(false);
 		}

@@ -162,7 +162,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // While the double board is closed, the panel is left exactly as it was, neither shown
             // nor hidden.
-            if (!Formula_cs.DoubleOpening(EDoubleBoardType.eSenceGemGacha))
+            if (!Formula_cs.DoubleOpening((int)TabType.GacheDouble))
                 return;
             
             GameObject go = frame.GetRoot();
@@ -222,9 +222,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             // The click table is global, so entering this state replaces whatever handlers the
             // previous state had put there.
-            GUIEventMgr.funcs[(int)GuiEventId.OnClkGachaDrawBtn] = OnClkDraw;
-            GUIEventMgr.funcs[(int)GuiEventId.OnClkGachaChangeBtn] = OnClkBack;
-            GUIEventMgr.funcs[(int)GuiEventId.OnClkGachaChangeCardBtn] = OnClkChange;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaDrawBtn] = OnClkDraw;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBackContiDrawBtn] = OnClkBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeContiCardBtn] = OnClkChange;
 
             frame.ClearHeroModal();
             int d;
@@ -499,9 +499,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Drawing is switched off during the preview. This state's End does not restore it, so
             // that is left to the next state's Start.
-            GUIEventMgr.funcs[(int)GuiEventId.OnClkGachaDrawBtn] = null;
-            GUIEventMgr.funcs[(int)GuiEventId.OnClkGachaChangeBtn] = OnClkBack;
-            GUIEventMgr.funcs[(int)GuiEventId.OnClkGachaDrawHaiguBtn] = OnClkStartContiDraw;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaDrawBtn] = null;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBackContiDrawBtn] = OnClkBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStartContiDrawBtn] = OnClkStartContiDraw;
             
             frame.HideAllBtn4Subframe2();
             ShowBtn(false);
@@ -529,8 +529,8 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void End()
         {
-            GUIEventMgr.funcs[(int)GuiEventId.OnClkGachaDrawHaiguBtn] = null;
-            GUIEventMgr.funcs[(int)GuiEventId.OnClkGachaChangeBtn] = null;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStartContiDrawBtn] = null;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBackContiDrawBtn] = null;
             ShowBtn(false);
         }
 

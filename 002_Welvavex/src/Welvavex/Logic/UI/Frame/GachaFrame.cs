@@ -110,12 +110,12 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[(int)EGUIEvent.CommonCloseWindow] += OnClickCloseFrame;
-            GUIEventMgr.funcs[(int)EGUIEvent.Gacha4BackFrame] += OnClickBackFrame;
-            GUIEventMgr.funcs[(int)EGUIEvent.Gacha4SelectType] += OnClickGachaSelect;
-            GUIEventMgr.funcs[(int)EGUIEvent.Gacha4TenTimes] += OnGachaTenTimes;
-            GUIEventMgr.funcs[(int)EGUIEvent.Gacha4HeroInfo] += OnGachaHeroInfo;
-            GUIEventMgr.funcs[(int)EGUIEvent.CommonBuyGold] += UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += OnClickCloseFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] += OnClickBackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaSelect] += OnClickGachaSelect;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaTenTimes] += OnGachaTenTimes;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaHeroInfoOpen] += OnGachaHeroInfo;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
 
             GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
             GUIEventMgr.EventRefreshUICB += RefreshRes;
@@ -147,12 +147,12 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)EGUIEvent.CommonCloseWindow] -= OnClickCloseFrame;
-            GUIEventMgr.funcs[(int)EGUIEvent.Gacha4BackFrame] -= OnClickBackFrame;
-            GUIEventMgr.funcs[(int)EGUIEvent.Gacha4SelectType] -= OnClickGachaSelect;
-            GUIEventMgr.funcs[(int)EGUIEvent.Gacha4TenTimes] -= OnGachaTenTimes;
-            GUIEventMgr.funcs[(int)EGUIEvent.Gacha4HeroInfo] -= OnGachaHeroInfo;
-            GUIEventMgr.funcs[(int)EGUIEvent.CommonBuyGold] -= UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= OnClickCloseFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] -= OnClickBackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaSelect] -= OnClickGachaSelect;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaTenTimes] -= OnGachaTenTimes;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaHeroInfoOpen] -= OnGachaHeroInfo;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
 
             GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
             GUIEventMgr.EventRefreshUICB -= RefreshRes;
@@ -230,8 +230,8 @@ namespace Welvavex.Logic.UI.Frame
             var label1 = GetRoot().transform.Find(string.Format("{0}/{1}",activityRootPath, gachaDoubleName));
             var label2 = GetRoot().transform.Find(string.Format("{0}/{1}", activityRootPath, gachaAddRewardName));
             var effectGo = GetRoot().transform.Find(string.Format("{0}/{1}", activityRootPath, gachaDoubleEffectName));
-            var bOpen1 = Formula_cs.DoubleOpening((int)EWelfActivity.eGemGachaAddReward);
-            var bOpen2 = Formula_cs.DoubleOpening((int)EWelfActivity.eGachaGetMoreItems);
+            var bOpen1 = Formula_cs.DoubleOpening((int)TabType.GachaAddReward);
+            var bOpen2 = Formula_cs.DoubleOpening((int)TabType.GacheDouble);
 
             // The shared parent is shown when at least one of the two activities is open. The
             // children are then toggled one by one, so with only one activity open the other label
@@ -834,11 +834,11 @@ namespace Welvavex.Logic.UI.Frame
                 var content = MLangMgr.Inst().GetTextById(910638, new string[] { num.ToString(), MLangMgr.Inst().GetText(9001) });
                 UICommonUtil.ShowMessageBoxJP(title, content, () =>
                 {
-                    GachaTenTimesFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameID.GachaTen) as GachaTenTimesFrame;
+                    GachaTenTimesFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGachaTenTimes) as GachaTenTimesFrame;
                     // The raw command (6 or 7) is handed to the ten-draw frame as tenTimesType,
                     // not the EGachaType value.
                     frame.tenTimesType = cmd;
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameID.GachaTen, false);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaTenTimes, false);
                 }, false);
             }
 
@@ -849,9 +849,9 @@ namespace Welvavex.Logic.UI.Frame
                 var content = MLangMgr.Inst().GetTextById(910638, new string[] { num.ToString(), MLangMgr.Inst().GetText(9002) });
                 UICommonUtil.ShowMessageBoxJP(title, content, () =>
                 {
-                    GachaTenTimesFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameID.GachaTen) as GachaTenTimesFrame;
+                    GachaTenTimesFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGachaTenTimes) as GachaTenTimesFrame;
                     frame.tenTimesType = cmd;
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameID.GachaTen, false);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaTenTimes, false);
                 }, true);
             }
         }
@@ -878,7 +878,7 @@ namespace Welvavex.Logic.UI.Frame
                     // The server list replaces the stored list before the hero-info frame opens,
                     // so that frame reads fresh ids.
                     LocalUserData.GetInstance().gachaHeroIdList = receive.CardIDs;
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameID.GachaHeroInfo, false);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaHeroInfoFrame, false);
                 }
                 else
                 {
@@ -1024,7 +1024,7 @@ namespace Welvavex.Logic.UI.Frame
                 //上场卡牌
                 all_cards_info.all_cards_info_data cardInfoData = Formula_cs.GetAllCardsInfoByIdFromDB(aItemInfo.item_id);
                 int type = cardInfoData.card_type;
-                if (type == (int)EBagCardType.eSoldier)//兵卡
+                if (type == (int)EItemType.eSoldierCard)//兵卡
                 {
                     SoldierCardData cardData = new SoldierCardData();
                     cardData.id = cardInfoData.army_id;
@@ -1053,7 +1053,7 @@ namespace Welvavex.Logic.UI.Frame
                         }
                     }
 
-                    if (type == (int)EBagCardType.eHero1)
+                    if (type == (int)EItemType.eSoulCard)
                     {
                         // For eHero1 the drawn count is shown as a soul count.
                         rd.cardListData.soul_num = aItemInfo.num;
@@ -1063,7 +1063,7 @@ namespace Welvavex.Logic.UI.Frame
                         card.transform.localPosition = new Vector3(0, 0, -60);
                         card.transform.localScale = Vector3.one;
                     }
-                    else if (type == (int)EBagCardType.eHero2)
+                    else if (type == (int)EItemType.eCard)
                     {
                         GameObject card = UICommonUtil.MakeCardSoul(rd, cardRootGo.gameObject, true);
                         card.transform.FindChild("progress_bar").gameObject.SetActive(false);
@@ -1144,7 +1144,7 @@ namespace Welvavex.Logic.UI.Frame
                     itemInfo item_data = new itemInfo();
                     item_data.item_id = aItemInfo.item_id;
                     item_data.num = aItemInfo.num;
-                    item_data.type = (int)EBagCardType.eLegendDrawingFrag;
+                    item_data.type = (int)EItemType.eBulePrintItem;
                     GameObject card = UICommonUtil.MakeMaterialItemCard(item_data, cardRootGo.gameObject);
                     card.transform.localPosition = new Vector3(0, 0, -60);
                     card.transform.localScale = Vector3.one;
@@ -1159,7 +1159,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 else
                 {
-                    GameObject card = UICommonUtil.MakeMaterialItemCard(new itemInfo() { item_id = aItemInfo.item_id, num = aItemInfo.num, type = (int)EBagCardType.eLegendDrawing }, cardRootGo.gameObject);
+                    GameObject card = UICommonUtil.MakeMaterialItemCard(new itemInfo() { item_id = aItemInfo.item_id, num = aItemInfo.num, type = (int)EItemType.eBulePrintPlan }, cardRootGo.gameObject);
                 }
             },
             null);
@@ -1290,19 +1290,19 @@ namespace Welvavex.Logic.UI.Frame
             hero.SetRedererQAndLayer(GetLayerIndex());
             hero.SetActive(true);
 
-            GetNewHeroFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameID.GetNewRole) as GetNewHeroFrame;
+            GetNewHeroFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetNewHeroFrame) as GetNewHeroFrame;
             frame.name = UtilForFrame.GetRoleHeadUISpriteByBasicAvatar(selectCardRoleData.roleHeroInfo.icon_name, UtilForFrame.EHeadIconSize.eLarge);
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrameID.GetNewRole);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetNewHeroFrame);
 
             int timerid = 0;
             // After 2000 ms the tutorial card frame opens on top of the new-hero modal, using the
             // same selected role data.
             TimerFactory.GetInstance().CreateAndStart(2000, () =>
             {
-                NoviceTeachingCardFrame narrfame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrameID.GachaTeacher_2) as NoviceTeachingCardFrame;
+                NoviceTeachingCardFrame narrfame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eNoviceTeachingCard) as NoviceTeachingCardFrame;
                 narrfame.rd = selectCardRoleData;
                 narrfame.is_show_mode = true;
-                GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrameID.GachaTeacher_2);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eNoviceTeachingCard);
             }, out timerid, false, false, true);
 
             // The event fires right after the model is shown. UICommonUtil.NewbieGachaEnd receives
@@ -1383,7 +1383,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             UILabel gachaLabel = GetRoot().transform.FindChild("SubFrame2/label_liest").gameObject.GetComponent<UILabel>();
             var normalGemOneGachaRewardTipGo = GetRoot().transform.Find(gachaOneAddRewardTextPath);
-            var bGemOneDouble = Formula_cs.DoubleOpening((int)EWelfActivity.eGachaGetMoreItems);
+            var bGemOneDouble = Formula_cs.DoubleOpening((int)TabType.GacheDouble);
             if (gachaLabel != null)
             {
                 int gacha_item = Formula_cs.GetGachaByType((int)type).gacha_item;
@@ -1404,7 +1404,7 @@ namespace Welvavex.Logic.UI.Frame
                     {
                         normalGemOneGachaRewardTipGo.gameObject.SetActive(true);
                         UILabel normalGachaOneDoubleTipLabel = normalGemOneGachaRewardTipGo.GetComponent<UILabel>();
-                        var welfareActivityData = WelfareAwardData.Inst().dataDic[(int)EWelfActivity.eGachaGetMoreItems];
+                        var welfareActivityData = WelfareAwardData.Inst().dataDic[(int)TabType.GacheDouble];
                         var dones = welfareActivityData.activityData.dones;
                         var bases = dones[0].rewards;
                         var langKey = Formula_cs.GetLangNameByID(bases[0].id);

@@ -22,6 +22,8 @@ namespace Welvavex.Logic.UI.Frame
 	public class GameActivityFrame : ListFrameBase
 	{
 		public int firstIndex = 0;
+		// Rows of the activity list that other screens open on.
+		public enum EGameActivityFrameIndex { Friends = 0 }
 		
 		private GameActivityData gameActivity = new GameActivityData(); 
 		private AssetRef frameAsset;
@@ -69,8 +71,8 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBackID] += FormBack;
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eOnActivityListClick] += OnListItemClick;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBack] += FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eActivityListItemClick] += OnListItemClick;
 
 			IEventFactory.GetInstance().RegisterEvent((int)EEventID.UpdateActValid, OnUpdateActValid);
 
@@ -86,8 +88,8 @@ namespace Welvavex.Logic.UI.Frame
 		}
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBackID] -= FormBack;
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eOnActivityListClick] -= OnListItemClick;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBack] -= FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eActivityListItemClick] -= OnListItemClick;
 
 			IEventFactory.GetInstance().UnregisterEvent((int)EEventID.UpdateActValid, OnUpdateActValid);
 
@@ -159,15 +161,15 @@ namespace Welvavex.Logic.UI.Frame
 				{
 					continue;
 				}
-				if (info.info.act_type == (int)EActivityType.eCEActivity)
+				if (info.info.act_type == (int)EActivityType.eCrystalRefill)
 				{
 					continue;
 				}
-				if (info.info.act_type == (int)EActivityType.eDefendTower)
+				if (info.info.act_type == (int)EActivityType.eDott)
 				{
 					continue;
 				}
-				if (info.info.act_type == (int)EActivityType.eWuBian && !Formula_cs.DoubleOpening((int)EDoubleActivityType.EDAT_ShengYuan))
+				if (info.info.act_type == (int)EActivityType.eWuBian && !Formula_cs.DoubleOpening((int)TabType.ExpPveDoubleDrop))
 				{
 					continue;
 				}
@@ -237,11 +239,11 @@ namespace Welvavex.Logic.UI.Frame
 			// type. This relies on the order of ActivityDataList.
 			if (i + 1 == 1)
 			{
-                itemGo.transform.FindChild("item/Double").gameObject.SetActive(Formula_cs.DoubleOpening((int)EDoubleActivityType.EDAT_FuBen));
+                itemGo.transform.FindChild("item/Double").gameObject.SetActive(Formula_cs.DoubleOpening((int)TabType.GenPveDoubleDrop));
 			}
 			if (i + 1 == 2)
 			{
-				itemGo.transform.FindChild("item/Double").gameObject.SetActive(Formula_cs.DoubleOpening((int)EDoubleActivityType.EDAT_HuangJin));
+				itemGo.transform.FindChild("item/Double").gameObject.SetActive(Formula_cs.DoubleOpening((int)TabType.GoldPveDoubleDrop));
 			}
 
 			// The sixth row shows a highlight effect only while the tower-defence feature has
@@ -375,7 +377,7 @@ namespace Welvavex.Logic.UI.Frame
 			}
 
 
-			if (actInfo.info.act_type == (int)EActivityType.eDefendTower && LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eDefendTower))
+			if (actInfo.info.act_type == (int)EActivityType.eDott && LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eDefendTower))
 			{
                 int iMsg = Formula_cs.GetFeatureUnlockTutorialMsg(EHomeFeature.eDefendTower);
 				UICommonUtil.ShowAssistant(iMsg, true, false);
@@ -383,7 +385,7 @@ namespace Welvavex.Logic.UI.Frame
 				// slot before reporting the first click to the server.
 				Welvavex.Logic.Story.DialogueSystemEventMgr.onAssistantDialogueEndCB = OnDTAssistantDialogueEndCB;
 			}
-			if (actInfo.info.act_type == (int)EActivityType.eShengyuan && LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eGoForRes))
+			if (actInfo.info.act_type == (int)EActivityType.eRobTreasure && LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eGoForRes))
 			{
                 int iMsg = Formula_cs.GetFeatureUnlockTutorialMsg(EHomeFeature.eGoForRes);
 				UICommonUtil.ShowAssistant(iMsg, true, false);

@@ -101,7 +101,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers are added on activate and removed in OnDeactive, so each activation must
             // pair with exactly one deactivation or clicks fire more than once.
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eUIEvent_ClickBackBtn] += BackBottom;            
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBack] += BackBottom;            
             GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickAnnounListItem] += OnClickListItem;
             
             ActiveAnnounInfo();        
@@ -109,7 +109,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private bool CloseAnnounceFrame()
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGameAnnoun, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGameAnnounceFrame, true);
             return true;
         }
 
@@ -117,7 +117,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Clearing the notice flag on close marks the notices as seen.
             UICommonUtil.hasNotice = false;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eUIEvent_ClickBackBtn] -= BackBottom;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBack] -= BackBottom;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickAnnounListItem] -= OnClickListItem;
             base.OnDeactive();
         }

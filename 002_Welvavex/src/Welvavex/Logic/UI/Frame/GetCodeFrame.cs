@@ -30,9 +30,9 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive ();
 			// Handlers are added here and removed in OnDeactive, so each activation subscribes
 			// once and nothing fires while the frame is hidden.
-			GUIEventMgr.funcs[(int)GUIEvent.Get_CommonCode] += OnGetCode;
-			GUIEventMgr.funcs[(int)GUIEvent.CommonCode_Close] += OnCloseGetCodeFrame;
-			GUIEventMgr.funcs[(int)GUIEvent.Cb_GetInvitationCode] += OnOpenSendInvitationCodeFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGetCodeJP] += OnGetCode;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseGetCodeFrame] += OnCloseGetCodeFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenSendInvitationCodeFrame] += OnOpenSendInvitationCodeFrame;
 			GetRoot ().transform.Find ("Invitation/label_code").gameObject.GetComponent<UILabel> ().text = code;
 			GetRoot ().transform.Find ("Invitation/Explain37").gameObject.GetComponent<UILabel> ().text = MLangMgr.Inst ().GetTextById (
 					910741, new[] { InvitationNum.ToString () });
@@ -50,9 +50,9 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive ()
 		{
-			GUIEventMgr.funcs[(int)GUIEvent.Get_CommonCode] -= OnGetCode;
-			GUIEventMgr.funcs[(int)GUIEvent.CommonCode_Close] -= OnCloseGetCodeFrame;
-			GUIEventMgr.funcs[(int)GUIEvent.Cb_GetInvitationCode] -= OnOpenSendInvitationCodeFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGetCodeJP] -= OnGetCode;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseGetCodeFrame] -= OnCloseGetCodeFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenSendInvitationCodeFrame] -= OnOpenSendInvitationCodeFrame;
 			base.OnDeactive ();
 		}
 		

@@ -18,20 +18,20 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnActive ();
 			//点击点亮图标切换界面方式
-			GUIEventMgr.funcs[(int)GUIEvent.Cb_GotoActivity] += GotoActivity;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2Activity] += GotoActivity;
 			//点击转蛋图标切换界面方式
-			GUIEventMgr.funcs[(int)GUIEvent.Cb_GotoGacha] += GotoGacha;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2Gacha] += GotoGacha;
 			//点击商店图标切换界面方式
-			GUIEventMgr.funcs[(int)GUIEvent.Cb_GotoShop] += GotoShop;
-			GUIEventMgr.funcs[(int)GUIEvent.Btn_Common_Light] += FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2LuckyShop] += GotoShop;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += FormBack;
 		}
 		
 		public override void OnDeactive ()
 		{
-			GUIEventMgr.funcs[(int)GUIEvent.Cb_GotoActivity] -= GotoActivity;
-			GUIEventMgr.funcs[(int)GUIEvent.Cb_GotoGacha] -= GotoGacha;
-			GUIEventMgr.funcs[(int)GUIEvent.Cb_GotoShop] -= GotoShop;
-			GUIEventMgr.funcs[(int)GUIEvent.Btn_Common_Light] -= FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2Activity] -= GotoActivity;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2Gacha] -= GotoGacha;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2LuckyShop] -= GotoShop;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= FormBack;
 			base.OnDeactive ();
 		}
 
@@ -112,11 +112,11 @@ namespace Welvavex.Logic.UI.Frame
 				}
 				// Without cached normal arena shop data, the rank list is requested from the
 				// network. With the data cached, only a change event is sent.
-				if (!LocalUserData.GetInstance ().arenshop.ContainsKey (ArenaClass.NORMAL)) {
-					NetWork.arenaHandler.ShowRankList (0, ArenaClass.NORMAL);
+				if (!LocalUserData.GetInstance ().arenshop.ContainsKey ((int)ShopType.eMysterious)) {
+					NetWork.arenaHandler.ShowRankList (0, (int)ShopType.eMysterious);
 				} else {
 					ZensaRix.Event.IEventFactory.GetInstance ().SendEvent (
-				new Util.Event_ArenaDataChanged (0, ArenaClass.NORMAL));
+				new Util.Event_ArenaDataChanged (0, (int)ShopType.eMysterious));
 				}
 			}
 		}

@@ -32,13 +32,13 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_General_Str] += OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseGiftFrame] += OnClose;
             Show();
         }
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_General_Str] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseGiftFrame] -= OnClose;
         }
 
         public override void OnLoadAsset()
@@ -155,7 +155,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIEvent.Btn_GLF] += BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseGetGift] += BackFrame;
             //特殊处理一下点击界面关闭的问题
             GetRoot().transform.FindChild("main/Btn").gameObject.SetActive(false);
             GetRoot().transform.FindChild("starbox").gameObject.SetActive(false);
@@ -164,7 +164,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)GUIEvent.Btn_GLF] -= BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseGetGift] -= BackFrame;
             base.OnDeactive();
         }
 
@@ -178,7 +178,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().Deactive((int)EFrameID.eUpGrade);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePlayerLevelUpFrame);
             }
 
             UtilForFrame.PlayerLvUp();

@@ -37,7 +37,7 @@ namespace Welvavex.Logic.UI.Frame {//获得英雄框架
             int timerid = 0;
             // The timer deactivates the frame by its EFrameID rather than through this instance.
             TimerFactory.GetInstance().CreateAndStart(1500, () => {
-                GUIFrameMgrFactory.GetInstance().Deactive((int)EFrameID.eGetNewHeroAni);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGetNewHeroFrame);
             }
             , out timerid, false, false);
 
@@ -69,12 +69,12 @@ namespace Welvavex.Logic.UI.Frame {//获得英雄框架
         public override void OnActive() {
             base.OnActive();
 
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_ChangeGuildIcon] += this.OnChangeGuildIcon;
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_BuildGuild] += this.OnBuildGuild;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeGuildIconBtn] += this.OnChangeGuildIcon;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuildGuild] += this.OnBuildGuild;
         }
         public override void OnDeactive() {
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_ChangeGuildIcon] -= this.OnChangeGuildIcon;
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_BuildGuild] -= this.OnBuildGuild;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeGuildIconBtn] -= this.OnChangeGuildIcon;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuildGuild] -= this.OnBuildGuild;
             base.OnDeactive();
         }
         public override void OnLoadAsset() {
@@ -111,15 +111,15 @@ namespace Welvavex.Logic.UI.Frame {//获得英雄框架
         }
         public override void OnActive() {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_BuildGuildTabClose] += OnClose;
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_GuildTabChanged] += OnSelectedTab;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuildGuildTabClose] += OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuildGuildTab] += OnSelectedTab;
             // ResetTab always selects the guild list tab, so every activation starts on that tab.
             this.ResetTab();
             tab.ChangeTab(GetTabNum());
         }
         public override void OnDeactive() {
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_BuildGuildTabClose] -= OnClose;
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_GuildTabChanged] -= OnSelectedTab;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuildGuildTabClose] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuildGuildTab] -= OnSelectedTab;
             base.OnDeactive();
         }
         public override void OnLoadAsset() {
@@ -137,13 +137,13 @@ namespace Welvavex.Logic.UI.Frame {//获得英雄框架
             switch (GetTabNum()) {
 
                 case (int)TabType.GuildListTabIndex:
-                    GUIFrameMgrFactory.GetInstance().Deactive((int)EFrameID.eGuildList);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eGuildListFrame);
                     break;
                 case (int)TabType.BuildGuildTabIndex:
-                    GUIFrameMgrFactory.GetInstance().Deactive((int)EFrameID.eBuildGuild);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eBuildGuildFrame);
                     break;
                 case (int)TabType.FindGuildTabindex:
-                    GUIFrameMgrFactory.GetInstance().Deactive((int)EFrameID.eFindGuild);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eFindGuildFrame);
                     break;
             }
         }
@@ -163,19 +163,19 @@ namespace Welvavex.Logic.UI.Frame {//获得英雄框架
         }
         public bool GuildListTabSele(bool selected) {
             if (selected) {
-                GUIFrameMgrFactory.GetInstance().Active((int)EFrameID.eGuildList);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eGuildListFrame);
             }
             return true;
         }
         public bool BuildGuildTabSele(bool selected) {
             if (selected) {
-                GUIFrameMgrFactory.GetInstance().Active((int)EFrameID.eBuildGuild);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eBuildGuildFrame);
             }
             return true;
         }
         public bool FindGuildTabSele(bool selected) {
             if (selected) {
-                GUIFrameMgrFactory.GetInstance().Active((int)EFrameID.eFindGuild);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eFindGuildFrame);
             }
             return true;
         }
@@ -226,10 +226,10 @@ namespace Welvavex.Logic.UI.Frame {//获得英雄框架
         }
         public override void OnActive() {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_ChangeGuildIconClose] += OnCloseChangeGuildIconFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseChangeGuildIconFrame] += OnCloseChangeGuildIconFrame;
         }
         public override void OnDeactive() {
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_ChangeGuildIconClose] -= OnCloseChangeGuildIconFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseChangeGuildIconFrame] -= OnCloseChangeGuildIconFrame;
             base.OnDeactive();
         }
         void OnCloseChangeGuildIconFrame(GameObject go, Object obj, string command) {
@@ -279,11 +279,11 @@ namespace Welvavex.Logic.UI.Frame {//获得英雄框架
         }
         public override void OnActive() {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_FindByID] += OnFindGuildByID;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFindGuildByID] += OnFindGuildByID;
 
         }
         public override void OnDeactive() {
-            GUIEventMgr.funcs[(int)GUIEvent.Cb_FindByID] -= OnFindGuildByID;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFindGuildByID] -= OnFindGuildByID;
             base.OnDeactive();
         }
         void OnFindGuildByID(GameObject go, Object obj, string command) {

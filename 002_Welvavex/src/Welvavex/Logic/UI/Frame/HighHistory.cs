@@ -14,7 +14,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             //注册事件
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.HISTORY_BACK] += CloseHistoryFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eArenaHighestClose] += CloseHistoryFrame;
 
             //刷新界面
             ReFreshHistory();
@@ -24,7 +24,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnDeactive();
 
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.HISTORY_BACK] -= CloseHistoryFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eArenaHighestClose] -= CloseHistoryFrame;
         }
 
         public override void OnLoadAsset()

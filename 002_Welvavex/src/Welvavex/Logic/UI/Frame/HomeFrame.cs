@@ -198,42 +198,42 @@ namespace Welvavex.Logic.UI.Frame
             // compares target and method, so the new delegate instance there removes the one added
             // here. A handler added without its removal would fire once more for every later
             // activation.
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SELECTMAP] += new GUIEventMgr.EventFunction(OnHome2SelectMap);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2NEWBIEACTIVITY] += new GUIEventMgr.EventFunction(OnNewbieHome2Activity);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2MAIL] += new GUIEventMgr.EventFunction(OnHome2Mail);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2Battle] += new GUIEventMgr.EventFunction(OnHome2Battle);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2MARKET] += new GUIEventMgr.EventFunction(OnHome2Market);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2TROOPS] += new GUIEventMgr.EventFunction(OnHome2Troops);
-            GUIEventMgr.funcs[GUIEventIndex.TROOP2HOME] += new GUIEventMgr.EventFunction(OnTroops2Home);
-            GUIEventMgr.funcs[GUIEventIndex.OPENLEVELUPFRAME] += new GUIEventMgr.EventFunction(OnOpenLevelUpFrame);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2GEMLIST] += new GUIEventMgr.EventFunction(OnHome2GemList);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2TACTICS] += new GUIEventMgr.EventFunction(OnHome2Tactics);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SOLDIERLIST] += new GUIEventMgr.EventFunction(OnHome2SoldierList);
-            GUIEventMgr.funcs[GUIEventIndex.SOLDIERLIST2BASE] += new GUIEventMgr.EventFunction(OnSoldierList2SoldierBase);
-            GUIEventMgr.funcs[GUIEventIndex.SOLDIERBASE2LIST] += new GUIEventMgr.EventFunction(OnSoldierBase2SoldierList);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SKILLSTREE] += new GUIEventMgr.EventFunction(OnHome2SkillsTree);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2FORM] += new GUIEventMgr.EventFunction(OnHome2Form);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2PLAYERINFO] += new GUIEventMgr.EventFunction(UICommonUtil.OnHome2PlayerInfo);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SUMMON] += new GUIEventMgr.EventFunction(OnOpenGachaFrame);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SOCIAL] += new GUIEventMgr.EventFunction(OnHome2Social);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2DAILYGIFT] += new GUIEventMgr.EventFunction(OnHome2DailyGift);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2QUEST] += new GUIEventMgr.EventFunction(OnHome2Quest);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2DAILYQUEST] += new GUIEventMgr.EventFunction(OnHome2DailyQuest);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2VIP] += new GUIEventMgr.EventFunction(OnHomeVipFrame);
-            GUIEventMgr.funcs[GUIEventIndex.BUYGOLD] += new GUIEventMgr.EventFunction(UICommonUtil.OnBuyGold);
-            GUIEventMgr.funcs[GUIEventIndex.BUYPOWER] += new GUIEventMgr.EventFunction(UICommonUtil.OnBuyPower);
-            GUIEventMgr.funcs[GUIEventIndex.HOMETOPARTYCENTER] += new GUIEventMgr.EventFunction(ShowPartyCenterViwe);
-            GUIEventMgr.funcs[GUIEventIndex.HomeToPackage] += new GUIEventMgr.EventFunction(OnHomeToPackage);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2FAITH] += new GUIEventMgr.EventFunction(OnHome2Faith);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2NEWGAMEACTIVITY] += new GUIEventMgr.EventFunction(Home2Activity);
-            GUIEventMgr.funcs[GUIEventIndex.HOMEFIRSTPAY] += new GUIEventMgr.EventFunction(HomeFirstPay);
-            GUIEventMgr.funcs[GUIEventIndex.CHANGESTRONG] += new GUIEventMgr.EventFunction(OnChangeStrong);
-            GUIEventMgr.funcs[GUIEventIndex.HOMESHOWTALK] += new GUIEventMgr.EventFunction(OnShowTalk);
-            GUIEventMgr.funcs[GUIEventIndex.CLICKROULETTE] += new GUIEventMgr.EventFunction(OnClickRoultte);
-            GUIEventMgr.funcs[GUIEventIndex.OPERATEACTIVITY] += new GUIEventMgr.EventFunction(OnOperateActivity);
-            GUIEventMgr.funcs[GUIEventIndex.SHOWSPECIFICCLICK] += new GUIEventMgr.EventFunction(ShowSpecificClick);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SHOP] += new GUIEventMgr.EventFunction(OnHome2Shop);
-            GUIEventMgr.funcs[GUIEventIndex.HOMESPECIALREWARD] += new GUIEventMgr.EventFunction(OnHome2SpecalReWard);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eTempMap] += new GUIEventMgr.EventFunction(OnHome2SelectMap);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eNewbieHome2Activity] += new GUIEventMgr.EventFunction(OnNewbieHome2Activity);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Mail] += new GUIEventMgr.EventFunction(OnHome2Mail);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Battle] += new GUIEventMgr.EventFunction(OnHome2Battle);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Market] += new GUIEventMgr.EventFunction(OnHome2Market);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Troops] += new GUIEventMgr.EventFunction(OnHome2Troops);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eTroops2Home] += new GUIEventMgr.EventFunction(OnTroops2Home);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLevelUpFrame_Open] += new GUIEventMgr.EventFunction(OnOpenLevelUpFrame);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2GemList] += new GUIEventMgr.EventFunction(OnHome2GemList);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Tactics] += new GUIEventMgr.EventFunction(OnHome2Tactics);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2SoldierList] += new GUIEventMgr.EventFunction(OnHome2SoldierList);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSoldierList2SoldierBase] += new GUIEventMgr.EventFunction(OnSoldierList2SoldierBase);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSoldierBase2SoldierList] += new GUIEventMgr.EventFunction(OnSoldierBase2SoldierList);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2SkillsTree] += new GUIEventMgr.EventFunction(OnHome2SkillsTree);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Form] += new GUIEventMgr.EventFunction(OnHome2Form);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2PlayerInfo] += new GUIEventMgr.EventFunction(UICommonUtil.OnHome2PlayerInfo);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaFrame_Open] += new GUIEventMgr.EventFunction(OnOpenGachaFrame);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Social] += new GUIEventMgr.EventFunction(OnHome2Social);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2DailyGift] += new GUIEventMgr.EventFunction(OnHome2DailyGift);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Quest] += new GUIEventMgr.EventFunction(OnHome2Quest);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2DailyQuest] += new GUIEventMgr.EventFunction(OnHome2DailyQuest);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnHomeVipFrame] += new GUIEventMgr.EventFunction(OnHomeVipFrame);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += new GUIEventMgr.EventFunction(UICommonUtil.OnBuyGold);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyPower] += new GUIEventMgr.EventFunction(UICommonUtil.OnBuyPower);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenPlatformCenter] += new GUIEventMgr.EventFunction(ShowPartyCenterViwe);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Bag] += new GUIEventMgr.EventFunction(OnHomeToPackage);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Faith] += new GUIEventMgr.EventFunction(OnHome2Faith);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Activity] += new GUIEventMgr.EventFunction(Home2Activity);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeFirstPay] += new GUIEventMgr.EventFunction(HomeFirstPay);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBeStronger] += new GUIEventMgr.EventFunction(OnChangeStrong);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowStalkFrame] += new GUIEventMgr.EventFunction(OnShowTalk);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeRoulette] += new GUIEventMgr.EventFunction(OnClickRoultte);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOperateActivity] += new GUIEventMgr.EventFunction(OnOperateActivity);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowSpecificClick] += new GUIEventMgr.EventFunction(ShowSpecificClick);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePayShop] += new GUIEventMgr.EventFunction(OnHome2Shop);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeToSpecalReWard] += new GUIEventMgr.EventFunction(OnHome2SpecalReWard);
             //add for refresh
             GUIEventMgr.EventRefreshUIAfterBuyCB  += new GUIEventMgr.EventRefreshUIAfterBuy(UpdateBaseMeta);
             GUIEventMgr.EventRefreshUICB += new GUIEventMgr.EventRefreshUI(UpdateBaseMeta);
@@ -326,14 +326,14 @@ namespace Welvavex.Logic.UI.Frame
 				HomeFrame.ACTIVITY_BTN_HIGHTLIGHT = false;
 			}
             //open ActitRewdConl from home
-            ActitRewdConl home = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameIndex.AtivitiRewardsConl) as ActitRewdConl;
+            ActitRewdConl home = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eActivReward) as ActitRewdConl;
             int type = -1;
             // If command does not parse as an int, cur_tab keeps its previous value.
             if (int.TryParse(command,out type))
             {
                 home.cur_tab = type;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.AtivitiRewardsConl);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eActivReward);
         }
 
         private void OnHome2SpecalReWard(GameObject go, object obj, string command)
@@ -352,11 +352,11 @@ namespace Welvavex.Logic.UI.Frame
             // Without special rewards the retail frame opens in place of the special-reward frame.
             if (flag == false)
             {
-                GUIFrameMgrFactory.GetInstance().Active(GUIFrameIndex.Retail);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().Active(GUIFrameIndex.SpecalReWardFrame);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eSpecialRechargeRewardsFrame);
 
             }
         }
@@ -374,7 +374,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void ActivePayFrame(EventDataBase data)
         {
-            GUIFrameMgrFactory.GetInstance().Active(GUIFrameIndex.Retail);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame);
         }
 
         //根据数据刷新显示
@@ -754,42 +754,42 @@ namespace Welvavex.Logic.UI.Frame
         //home篇面隐藏时，取消消息回调，并充值标志变量
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[GUIEventIndex.HOME2NEWBIEACTIVITY] -= new GUIEventMgr.EventFunction(OnNewbieHome2Activity);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2MAIL] -= new GUIEventMgr.EventFunction(OnHome2Mail);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2Battle] -= new GUIEventMgr.EventFunction(OnHome2Battle);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2MARKET] -= new GUIEventMgr.EventFunction(OnHome2Market);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2TROOPS] -= new GUIEventMgr.EventFunction(OnHome2Troops);
-            GUIEventMgr.funcs[GUIEventIndex.TROOP2HOME] -= new GUIEventMgr.EventFunction(OnTroops2Home);
-            GUIEventMgr.funcs[GUIEventIndex.HOMETOPARTYCENTER] -= new GUIEventMgr.EventFunction(ShowPartyCenterViwe);
-            GUIEventMgr.funcs[GUIEventIndex.OPENLEVELUPFRAME] -= new GUIEventMgr.EventFunction(OnOpenLevelUpFrame);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2GEMLIST] -= new GUIEventMgr.EventFunction(OnHome2GemList);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2TACTICS] -= new GUIEventMgr.EventFunction(OnHome2Tactics);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SOLDIERLIST] -= new GUIEventMgr.EventFunction(OnHome2SoldierList);
-            GUIEventMgr.funcs[GUIEventIndex.SOLDIERLIST2BASE] -= new GUIEventMgr.EventFunction(OnSoldierList2SoldierBase);
-            GUIEventMgr.funcs[GUIEventIndex.SOLDIERBASE2LIST] -= new GUIEventMgr.EventFunction(OnSoldierBase2SoldierList);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SELECTMAP] -= new GUIEventMgr.EventFunction(OnHome2SelectMap);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SKILLSTREE] -= new GUIEventMgr.EventFunction(OnHome2SkillsTree);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2FORM] -= new GUIEventMgr.EventFunction(OnHome2Form);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2PLAYERINFO] -= new GUIEventMgr.EventFunction(UICommonUtil.OnHome2PlayerInfo);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2FAITH] -= new GUIEventMgr.EventFunction(OnHome2Faith);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SUMMON] -= new GUIEventMgr.EventFunction(OnOpenGachaFrame);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SOCIAL] -= new GUIEventMgr.EventFunction(OnHome2Social);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2DAILYGIFT] -= new GUIEventMgr.EventFunction(OnHome2DailyGift);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2QUEST] -= new GUIEventMgr.EventFunction(OnHome2Quest);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2DAILYQUEST] -= new GUIEventMgr.EventFunction(OnHome2DailyQuest);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2VIP] -= new GUIEventMgr.EventFunction(OnHomeVipFrame);
-            GUIEventMgr.funcs[GUIEventIndex.BUYGOLD] -= new GUIEventMgr.EventFunction(UICommonUtil.OnBuyGold);
-            GUIEventMgr.funcs[GUIEventIndex.BUYPOWER] -= new GUIEventMgr.EventFunction(UICommonUtil.OnBuyPower);
-            GUIEventMgr.funcs[GUIEventIndex.HomeToPackage] -= new GUIEventMgr.EventFunction(OnHomeToPackage);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2NEWGAMEACTIVITY] -= new GUIEventMgr.EventFunction(Home2Activity);
-            GUIEventMgr.funcs[GUIEventIndex.HOMEFIRSTPAY] -= new GUIEventMgr.EventFunction(HomeFirstPay);
-            GUIEventMgr.funcs[GUIEventIndex.CHANGESTRONG] -= new GUIEventMgr.EventFunction(OnChangeStrong);
-            GUIEventMgr.funcs[GUIEventIndex.HOMESHOWTALK] -= new GUIEventMgr.EventFunction(OnShowTalk);
-            GUIEventMgr.funcs[GUIEventIndex.CLICKROULETTE] -= new GUIEventMgr.EventFunction(OnClickRoultte);
-            GUIEventMgr.funcs[GUIEventIndex.OPERATEACTIVITY] -= new GUIEventMgr.EventFunction(OnOperateActivity);
-            GUIEventMgr.funcs[GUIEventIndex.SHOWSPECIFICCLICK] -= new GUIEventMgr.EventFunction(ShowSpecificClick);
-            GUIEventMgr.funcs[GUIEventIndex.HOME2SHOP] -= new GUIEventMgr.EventFunction(OnHome2Shop);
-            GUIEventMgr.funcs[GUIEventIndex.HOMESPECIALREWARD] -= new GUIEventMgr.EventFunction(OnHome2SpecalReWard);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eNewbieHome2Activity] -= new GUIEventMgr.EventFunction(OnNewbieHome2Activity);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Mail] -= new GUIEventMgr.EventFunction(OnHome2Mail);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Battle] -= new GUIEventMgr.EventFunction(OnHome2Battle);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Market] -= new GUIEventMgr.EventFunction(OnHome2Market);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Troops] -= new GUIEventMgr.EventFunction(OnHome2Troops);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eTroops2Home] -= new GUIEventMgr.EventFunction(OnTroops2Home);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenPlatformCenter] -= new GUIEventMgr.EventFunction(ShowPartyCenterViwe);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLevelUpFrame_Open] -= new GUIEventMgr.EventFunction(OnOpenLevelUpFrame);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2GemList] -= new GUIEventMgr.EventFunction(OnHome2GemList);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Tactics] -= new GUIEventMgr.EventFunction(OnHome2Tactics);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2SoldierList] -= new GUIEventMgr.EventFunction(OnHome2SoldierList);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSoldierList2SoldierBase] -= new GUIEventMgr.EventFunction(OnSoldierList2SoldierBase);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSoldierBase2SoldierList] -= new GUIEventMgr.EventFunction(OnSoldierBase2SoldierList);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eTempMap] -= new GUIEventMgr.EventFunction(OnHome2SelectMap);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2SkillsTree] -= new GUIEventMgr.EventFunction(OnHome2SkillsTree);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Form] -= new GUIEventMgr.EventFunction(OnHome2Form);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2PlayerInfo] -= new GUIEventMgr.EventFunction(UICommonUtil.OnHome2PlayerInfo);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Faith] -= new GUIEventMgr.EventFunction(OnHome2Faith);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGachaFrame_Open] -= new GUIEventMgr.EventFunction(OnOpenGachaFrame);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Social] -= new GUIEventMgr.EventFunction(OnHome2Social);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2DailyGift] -= new GUIEventMgr.EventFunction(OnHome2DailyGift);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Quest] -= new GUIEventMgr.EventFunction(OnHome2Quest);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2DailyQuest] -= new GUIEventMgr.EventFunction(OnHome2DailyQuest);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnHomeVipFrame] -= new GUIEventMgr.EventFunction(OnHomeVipFrame);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= new GUIEventMgr.EventFunction(UICommonUtil.OnBuyGold);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyPower] -= new GUIEventMgr.EventFunction(UICommonUtil.OnBuyPower);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Bag] -= new GUIEventMgr.EventFunction(OnHomeToPackage);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Activity] -= new GUIEventMgr.EventFunction(Home2Activity);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeFirstPay] -= new GUIEventMgr.EventFunction(HomeFirstPay);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBeStronger] -= new GUIEventMgr.EventFunction(OnChangeStrong);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowStalkFrame] -= new GUIEventMgr.EventFunction(OnShowTalk);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeRoulette] -= new GUIEventMgr.EventFunction(OnClickRoultte);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOperateActivity] -= new GUIEventMgr.EventFunction(OnOperateActivity);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowSpecificClick] -= new GUIEventMgr.EventFunction(ShowSpecificClick);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePayShop] -= new GUIEventMgr.EventFunction(OnHome2Shop);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeToSpecalReWard] -= new GUIEventMgr.EventFunction(OnHome2SpecalReWard);
             //refresh event
             GUIEventMgr.EventRefreshUIAfterBuyCB -= new GUIEventMgr.EventRefreshUIAfterBuy(UpdateBaseMeta);
             GUIEventMgr.EventRefreshUICB -= new GUIEventMgr.EventRefreshUI(UpdateBaseMeta);
@@ -836,14 +836,14 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.AtivitiRewardsConl);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eActivReward);
         }
 
         private void OnNewbieHome2Activity(GameObject go, UnityEngine.Object obj, string command)
         {
-            GameActivityFrame gaf = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameIndex.GameActivity) as GameActivityFrame;
+            GameActivityFrame gaf = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGameActivityFrame) as GameActivityFrame;
             gaf.firstIndex = (int)GameActivityFrame.EGameActivityFrameIndex.Friends;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.GameActivity, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameActivityFrame, true);
         }
 
         private void HomeFirstPay(GameObject go, UnityEngine.Object obj, string command)
@@ -866,12 +866,12 @@ namespace Welvavex.Logic.UI.Frame
             // The effect is hidden before the frame opens, and nothing in this frame turns it back
             // on.
             GetRoot().transform.FindChild("Anchor_RT/FirstPay/UI_home_effect001").gameObject.SetActive(false);
-            GUIFrameMgrFactory.GetInstance().Active(GUIFrameIndex.FirstPayFrame);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eFirstPayFrame);
         }
 
         private void OnClickRoultte(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.RouletteFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRouletteFrame);
         }
 
         //点击聊天按钮事件
@@ -888,7 +888,7 @@ namespace Welvavex.Logic.UI.Frame
                 Logger.LogWarning("Error:HomeFrame Anchor_L/Talk not fount");
                 return;
             }
-            TalkFrame tf = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameIndex.Talk) as TalkFrame;
+            TalkFrame tf = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTalkFrame) as TalkFrame;
             // A locked chat feature blocks opening, except while talk_show is already true.
             if (!tf.talk_show && !LocalUserData.GetInstance().GetMainFeatureStatus(EMainFeature.eChat))
             {
@@ -896,9 +896,9 @@ namespace Welvavex.Logic.UI.Frame
             }
             // The talk button is hidden only inside the callback, and only once the talk frame has
             // a root.
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.Talk, false, delegate()
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eTalkFrame, false, delegate()
             {
-                TalkFrame talkFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameIndex.Talk) as TalkFrame;
+                TalkFrame talkFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTalkFrame) as TalkFrame;
                 if (talkFrame == null || null == talkFrame.GetRoot())
                 {
                     Logger.LogWarning("Error:TalkFrame is null");
@@ -921,7 +921,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.ChangeNewStrongFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStrongFrameId);
         }
 
         public void ShowPartyCenterViwe(GameObject go, UnityEngine.Object obj, string command)
@@ -939,7 +939,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             Event_GuiNotice ev = eData as Event_GuiNotice;
             // Only the gacha frame, just before it deactivates, triggers a halo refresh.
-            if (ev.frameId != GUIFrameIndex.GachaFrame)
+            if (ev.frameId != (int)GUIFrameID.eGachaFrame)
             {
                 return;
             }
@@ -1159,7 +1159,7 @@ namespace Welvavex.Logic.UI.Frame
 			if (HomeFrame.ACTIVITY_BTN_HIGHTLIGHT){
 				HomeFrame.ACTIVITY_BTN_HIGHTLIGHT = false;
 			}
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.GameActivity);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameActivityFrame);
         }
         private void OnHome2Battle(GameObject go, UnityEngine.Object obj, string command)
         {
@@ -1172,7 +1172,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHomeShop))
                 {
-                    HomeFrame hf = (HomeFrame)GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameIndex.Home);
+                    HomeFrame hf = (HomeFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame);
                     hf.ClearNewFeatureHalo();
                 }
                 // With no arena shop entry for key 1, the rank list is requested. Otherwise
@@ -1189,7 +1189,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         private void OnHome2Social(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.SocialHome);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSocialCommonFrame);
         }
         private void OnHome2Troops(GameObject go, UnityEngine.Object obj, string command)
         {
@@ -1198,22 +1198,22 @@ namespace Welvavex.Logic.UI.Frame
 			if (HomeFrame.ARMY_BTN_HIGHTLIGHT){
 				HomeFrame.ARMY_BTN_HIGHTLIGHT = false;
 			}
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.Army, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true);
         }
         private void OnTroops2Home(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameIndex.ShowEquip, false);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eSoldierBaseFrame, false);
         }
         private void OnOpenLevelUpFrame(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.LevelUpFrame, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eLevelUpFrame, true);
         }
         /// <summary>
         /// Opened as a forwarded frame. OnGuiUpdate refreshes the halos just before it deactivates.
         /// </summary>
         private void OnOpenGachaFrame(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.GachaFrame, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaFrame, true);
         }
 
         private void OnHome2Tactics(GameObject go, UnityEngine.Object obj, string command)
@@ -1225,17 +1225,17 @@ namespace Welvavex.Logic.UI.Frame
         }
         private void OnHome2SoldierList(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.Army, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true);
         }
         private void OnSoldierList2SoldierBase(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameIndex.Army, true);
-            GUIFrameMgrFactory.GetInstance().Active(GUIFrameIndex.ShowEquip);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eChangeFormArmy, true);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eSoldierBaseFrame);
         }
         private void OnSoldierBase2SoldierList(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameIndex.ShowEquip, true);
-            GUIFrameMgrFactory.GetInstance().Active(GUIFrameIndex.Army);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eSoldierBaseFrame, true);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eChangeFormArmy);
         }
         private void OnHome2SelectMap(GameObject go, UnityEngine.Object obj, string command)
         {
@@ -1243,15 +1243,15 @@ namespace Welvavex.Logic.UI.Frame
         }
         private void OnHome2SkillsTree(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.SkillTree, true);
-            TowerInfoTabFrame tab = (TowerInfoTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameIndex.SkillTree);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eTowerInfoFrame, true);
+            TowerInfoTabFrame tab = (TowerInfoTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTowerInfoFrame);
             // ContentType is assigned after ForwardFrame has been called.
             tab.ContentType = (int)TowerInfoTabFrame.ETowerInfoTabType.eInfoTab_Faith;
         }
 
         private void OnHome2Mail(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.Mail);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMailCommonTabFrame);
         }
         private void OnHome2Faith(GameObject go, UnityEngine.Object obj, string command)
         {
@@ -1261,7 +1261,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.BlessingFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eFaithFrame);
         }
         private void OnHomeVipFrame(GameObject go, UnityEngine.Object obj, string command)
         {
@@ -1270,7 +1270,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnHomeToPackage(GameObject btnGo, UnityEngine.Object obj, string command)
         {
-            EquipListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameIndex.EquipList) as EquipListFrame;
+            EquipListFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eEquipListFrame) as EquipListFrame;
 
             if (frame == null)
             {
@@ -1283,7 +1283,7 @@ namespace Welvavex.Logic.UI.Frame
             frame.mListState = EEquipListState.eOnlyForShow;
             frame.mPosFilter = -1;
             frame.mEquipTab = null;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.EquipList, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eEquipListFrame, true);
         }
 
         private void OnHome2Form(GameObject go, UnityEngine.Object obj, string command)
@@ -1292,13 +1292,13 @@ namespace Welvavex.Logic.UI.Frame
 				HomeFrame.FORM_BTN_HIGHTLIGHT = false;
 			}
             UICommonUtil.army_or_form = 2;
-			ChangeFormFrame tab = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameIndex.ChangeFormFrame) as ChangeFormFrame;
+			ChangeFormFrame tab = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
             if(tab!=null){
                 // isEditChange and the PVE formation type are set only when the frame is found.
                 tab.isEditChange = true;
             	LocalUserData.GetInstance().curFormationtype= FormationType.ePveAct;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.ChangeFormFrame, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true);
         }
 
         private void OnHome2DailyGift(GameObject go, UnityEngine.Object obj, string command)
@@ -1307,7 +1307,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.DailyGiftFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eAllWelfareFrame);
         }
 
         private void OnHome2Quest(GameObject go, UnityEngine.Object obj, string command)
@@ -1323,7 +1323,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.QuestFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eQuestFrame);
         }
 
         private void OnHome2DailyQuest(GameObject go, UnityEngine.Object obj, string command)
@@ -1343,7 +1343,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameIndex.DailyQuestFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDailyQuestFrame);
         }
 
         //更新体力

@@ -400,7 +400,7 @@ namespace Welvavex.Logic.UI.Frame
             base.CloseByAndroidBackBtn ();
             // The cast throws InvalidCastException if the registered frame is not a
             // MailCommonTabFrame, and GetFrame may return null.
-            MailCommonTabFrame tabFrame = (MailCommonTabFrame)GUIFrameMgrFactory.GetInstance ().GetFrame (EGUIFrameID.eMailCommonTabFrame);
+            MailCommonTabFrame tabFrame = (MailCommonTabFrame)GUIFrameMgrFactory.GetInstance ().GetFrame ((int)GUIFrameID.eMailCommonTabFrame);
             tabFrame.CloseByAndroidBackBtn ();
         }
     }

@@ -324,15 +324,15 @@ public class LevelUpFrame : RoleAttribBaseFrame
                 if (propD.cellMapNet.num != 0)
                 {
                     BatchUsePropFram pFrame =
-                        (BatchUsePropFram) ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameType.Frame_BatchUsePro);
+                        (BatchUsePropFram) ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eBatchUsePropFrame);
                     pFrame.pdata = propD;
                     pFrame.SetCurItemNum(propD.cellMapNet.num);
-                    ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameType.Frame_BatchUsePro, null);
+                    ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eBatchUsePropFrame, null);
                     return;
                 }
             }
         }
-        ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameType.FRAME_CURRENCYUSEPROMPTFRAME, false);
+        ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGetExpWayFrame, false);
         return;
         }
 
@@ -345,7 +345,7 @@ public class LevelUpFrame : RoleAttribBaseFrame
             // Applies the level-up locally and returns the new card data; nothing is sent when
             // this fails.
             ELogicErrorCode code = Welvavex.Logic.UData.Formula_cs.ProcessLevelUp_Card(ref roleData, out newCard, _step);
-            if (code != ELogicErrorCode.eOk)
+            if (code != ELogicErrorCode.eSucceed)
             {
                 if (code == ELogicErrorCode.eNotEnoughGold)
                 {
@@ -414,7 +414,7 @@ public class LevelUpFrame : RoleAttribBaseFrame
     //是否显示将魂
     private void ShowSoul()
     {
-        TabCardEquipAttr card_attr = (TabCardEquipAttr)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameType.FRAME_TABCARDEQUIP);
+        TabCardEquipAttr card_attr = (TabCardEquipAttr)ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip);
         // Tower cards hide the whole promotion block, so no level-up is offered for them.
         if (card_attr.FrameType == CardInfoType.eTower || card_attr.FrameType == CardInfoType.eTowerPreview)
         {
@@ -437,7 +437,7 @@ public class LevelUpFrame : RoleAttribBaseFrame
     {
         base.CloseByAndroidBackBtn();
 
-        TabCardEquipAttr _Frame = (TabCardEquipAttr)(GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameType.FRAME_TABCARDEQUIP));
+        TabCardEquipAttr _Frame = (TabCardEquipAttr)(GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip));
         // The tab frame holding this page is closed along with it.
         _Frame.CloseByAndroidBackBtn();
     }

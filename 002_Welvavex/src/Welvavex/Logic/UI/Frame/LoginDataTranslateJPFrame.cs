@@ -14,6 +14,8 @@ namespace Welvavex.Logic.UI.Frame
     {
         public string code = string.Empty;
         public int ui_type=0;
+        // ui_type 0: the player enters a transfer code to log in.
+        public enum EUIType { Login = 0 }
         public LoginDataTranslateJPFrame(int id) : base(id) { }
 
         public override void OnInitOnce()
@@ -25,9 +27,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[GuiEventID.LoginTranslateDataHelpJP] += OnLoginTranslateDataHelpJP;
-            GUIEventMgr.funcs[GuiEventID.LoginTranslateDataJPOK] += OnLoginTranslateDataJPOK;
-            GUIEventMgr.funcs[GuiEventID.LoginTranslateDataJPQuit] += OnLoginTranslateDataJPQuit;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataHelpJP] += OnLoginTranslateDataHelpJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataJPOK] += OnLoginTranslateDataJPOK;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataJPQuit] += OnLoginTranslateDataJPQuit;
 
             ShowUI();
         }
@@ -36,9 +38,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             ui_type = 0;
 
-            GUIEventMgr.funcs[GuiEventID.LoginTranslateDataHelpJP] -= OnLoginTranslateDataHelpJP;
-            GUIEventMgr.funcs[GuiEventID.LoginTranslateDataJPOK] -= OnLoginTranslateDataJPOK;
-            GUIEventMgr.funcs[GuiEventID.LoginTranslateDataJPQuit] -= OnLoginTranslateDataJPQuit;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataHelpJP] -= OnLoginTranslateDataHelpJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataJPOK] -= OnLoginTranslateDataJPOK;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataJPQuit] -= OnLoginTranslateDataJPQuit;
             base.OnDeactive();
         }
         private void ShowUI()
@@ -93,7 +95,7 @@ namespace Welvavex.Logic.UI.Frame
                         if (stcMsg.code == ErrorCode.OK)
                         {
                             UIUtil.BlockScreenForWaiting(false, Welvavex.Logic.Util.EEvent_WaitingBlockState.eDelayCard);
-                            MigrationResultPreviewFrame mrpFrame = (MigrationResultPreviewFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameRes.EGUIFrame.ePanel_MigrationPreview);
+                            MigrationResultPreviewFrame mrpFrame = (MigrationResultPreviewFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eMigrationResultPreviewFrame);
                             mrpFrame.XUID = result.sourceXUID;
                             mrpFrame.PlayerName = stcMsg.Friend.player_name;
                             mrpFrame.PlayerLevel = stcMsg.Friend.level.ToString();
@@ -104,10 +106,10 @@ namespace Welvavex.Logic.UI.Frame
                                 Payment.requestMigration(result, () =>
                                 {
                                     UIUtil.BlockScreenForWaiting(false, Welvavex.Logic.Util.EEvent_WaitingBlockState.eDelayCard);
-                                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameRes.EGUIFrame.ePanel_MigrationPreview);
-                                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameRes.EGUIFrame.ePanel_DataTranslateRadioButton);
-                                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameRes.EGUIFrame.eLoginTranslateDataFrame);
-                                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameRes.EGUIFrame.eLoginFrame);
+                                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMigrationResultPreviewFrame);
+                                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eLoginDataTranslateSetJPFrame);
+                                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eLoginDataTranslateJPFrame);
+                                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eLoginJPFrame);
                                     StageLogin.GetInstance().SwitchState_JP(StageLogin.EState_JP.eLogin);
                                 }, (int code1, string error1) =>
                                 {
@@ -118,7 +120,7 @@ namespace Welvavex.Logic.UI.Frame
                                     }
                                 });
                             };
-                            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameRes.EGUIFrame.ePanel_MigrationPreview);
+                            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eMigrationResultPreviewFrame);
                         }
                         else
                         {
@@ -182,7 +184,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnLoginTranslateDataJPQuit(GameObject go, Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameRes.EGUIFrame.ePanel_DataTranslateRadioButton);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eLoginDataTranslateSetJPFrame);
         }
 
         public override void OnLoadAsset()

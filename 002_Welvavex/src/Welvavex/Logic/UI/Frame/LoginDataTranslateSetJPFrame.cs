@@ -69,11 +69,11 @@ namespace Welvavex.Logic.UI.Frame
 			// is.
 			QuaviNex.Payment.requestMigrationCode(0, delegate(string code)
 			{
-				LoginDataTranslateJPFrame frame = (LoginDataTranslateJPFrame)GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameMgrFactory.GUIFrameID.LOGIN_TRANSLATE);
+				LoginDataTranslateJPFrame frame = (LoginDataTranslateJPFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eLoginDataTranslateJPFrame);
 				frame.ui_type = 1;
 				frame.code = code;
 		
-				GUIFrameMgrFactory.GetInstance().Active(GUIFrameMgrFactory.GUIFrameID.LOGIN_TRANSLATE, null);
+				GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eLoginDataTranslateJPFrame, null);
 			},
 			delegate(int code, string error)
 			{
@@ -85,7 +85,7 @@ namespace Welvavex.Logic.UI.Frame
 		{						
 			// This closes LOGIN_TRANSLATE2, not LOGIN_TRANSLATE, so it acts on whichever frame is
 			// registered under that id.
-			GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameMgrFactory.GUIFrameID.LOGIN_TRANSLATE2, true, null);			
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eLoginDataTranslateSetJPFrame, true, null);			
 		}
 
 		///常override.OnLoadAsset实现加载资源。

@@ -26,16 +26,16 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)CEvent.Login_JP_GM] += OnLoginHelpJPGM;
-            GUIEventMgr.funcs[(int)CEvent.Login_JP_TRANSLATE] += OnLoginHelpJPTranlateData;
-            GUIEventMgr.funcs[(int)CEvent.Login_JP_CLOSE] += OnCloseLoginHelpJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginHelpJPGM] += OnLoginHelpJPGM;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginHelpJPTranlateData] += OnLoginHelpJPTranlateData;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseLoginHelpJP] += OnCloseLoginHelpJP;
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)CEvent.Login_JP_GM] -= OnLoginHelpJPGM;
-            GUIEventMgr.funcs[(int)CEvent.Login_JP_TRANSLATE] -= OnLoginHelpJPTranlateData;
-            GUIEventMgr.funcs[(int)CEvent.Login_JP_CLOSE] -= OnCloseLoginHelpJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginHelpJPGM] -= OnLoginHelpJPGM;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginHelpJPTranlateData] -= OnLoginHelpJPTranlateData;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseLoginHelpJP] -= OnCloseLoginHelpJP;
             base.OnDeactive();
         }
 
@@ -50,13 +50,13 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
             // ui_type is set before Active, so the transfer frame opens in Login mode.
-            LoginDataTranslateJPFrame ui = (LoginDataTranslateJPFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eLoginDataTranslateJP);
+            LoginDataTranslateJPFrame ui = (LoginDataTranslateJPFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eLoginDataTranslateJPFrame);
             ui.ui_type = (int)LoginDataTranslateJPFrame.EUIType.Login;
-            GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.eLoginDataTranslateJP);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eLoginDataTranslateJPFrame);
         }
         private void OnCloseLoginHelpJP(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrame.eLoginHelpJP, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eLoginHelpJPFrame, true);
         }
         public override void OnLoadAsset()
         {

@@ -34,10 +34,10 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            GUIEventMgr.funcs[GUIEventID.eLoginJPChooseServer] += OnLoginJPChooseServer;
-            GUIEventMgr.funcs[GUIEventID.eLoginJPJoin] += OnLoginJPEntryGame;
-            GUIEventMgr.funcs[GUIEventID.eLoginJPHelp] += OnLoginJPHelp;
-            GUIEventMgr.funcs[GUIEventID.eGoogleAchieve] += GoogleAchievements;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginJPChooseServer] += OnLoginJPChooseServer;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginJPEntryGame] += OnLoginJPEntryGame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginJPHelp] += OnLoginJPHelp;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGoogleSAchievements] += GoogleAchievements;
 
             // All four helpers look up children of the root created in OnLoadFinished, so they
             // depend on the prefab having loaded before activation.
@@ -50,10 +50,10 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[GUIEventID.eLoginJPChooseServer] -= OnLoginJPChooseServer;
-            GUIEventMgr.funcs[GUIEventID.eLoginJPJoin] -= OnLoginJPEntryGame;
-            GUIEventMgr.funcs[GUIEventID.eLoginJPHelp] -= OnLoginJPHelp;
-            GUIEventMgr.funcs[GUIEventID.eGoogleAchieve] -= GoogleAchievements;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginJPChooseServer] -= OnLoginJPChooseServer;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginJPEntryGame] -= OnLoginJPEntryGame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginJPHelp] -= OnLoginJPHelp;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGoogleSAchievements] -= GoogleAchievements;
             base.OnDeactive();
         }
 
@@ -108,7 +108,7 @@ namespace Welvavex.Logic.UI.Frame
                     if (ret.code == ErrorCode.OK)
                     {
                         Welvavex.Logic.UData.ServerData.GetInstance().AddServerInfo(ret.Servers);
-                        GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.eLoginJPServerDialogFrame);
+                        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eSelectServerJPFrame);
                     }
                     else
                     {
@@ -125,7 +125,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnLoginJPHelp(UnityEngine.GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.eLoginJPHelpFrame);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eLoginHelpJPFrame);
         }
 
         public override void OnLoadAsset()

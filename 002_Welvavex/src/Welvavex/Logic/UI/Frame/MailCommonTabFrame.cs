@@ -48,9 +48,9 @@ namespace Welvavex.Logic.UI.Frame
             // Paired with UnRegisterRemindJudge_Mail in OnDeactive.
             RemindJudge.GetInstance().RegisterRemindJudge_Mail();
 
-            GUIEventMgr.funcs[GUIEventID.eMailCommonFrame_Back] += OnBack;
-            GUIEventMgr.funcs[GUIEventID.eMailCommonFrame_Close] += OnClose;
-            GUIEventMgr.funcs[GUIEventID.ePackageCommonFrame_BuyGold] += UICommonUtil.OnBuyGold;     // 购买金币
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] += OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;     // 购买金币
             GUIEventMgr.EventRefreshUIAfterBuyCB+=this.RefreshRes;
             
 
@@ -162,9 +162,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             RemindJudge.GetInstance().UnRegisterRemindJudge_Mail();
-            GUIEventMgr.funcs[GUIEventID.eMailCommonFrame_Back] -= OnBack;
-            GUIEventMgr.funcs[GUIEventID.eMailCommonFrame_Close] -= OnClose;
-            GUIEventMgr.funcs[GUIEventID.ePackageCommonFrame_BuyGold] -= UICommonUtil.OnBuyGold;     // 购买金币
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] -= OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;     // 购买金币
 
             GUIEventMgr.EventRefreshUIAfterBuyCB -= this.RefreshRes;
             // Also removed here because the frame may be deactivated while the mail tab is open.

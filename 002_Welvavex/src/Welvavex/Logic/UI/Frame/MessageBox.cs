@@ -25,7 +25,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 case EMsgBoxType.eOkBtn:
                     {
-                        frameID = (int)EGuiFrame.EGUI_MESSAGEBOX_OK;
+                        frameID = (int)GUIFrameID.eMessageBoxFrame;
                         MessageBoxFrame msgbox = GUIFrameMgrFactory.GetInstance().GetFrame(frameID) as MessageBoxFrame;
                         if (msgbox == null)
                         {
@@ -57,7 +57,7 @@ namespace Welvavex.Logic.UI.Frame
                     break;
                 case EMsgBoxType.eOkAndCancelBtn:
                     {
-                        frameID = (int)EGuiFrame.EGUI_MESSAGEBOX_YESNO;
+                        frameID = (int)GUIFrameID.eDetermineFrame;
                         DetermineFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(frameID) as DetermineFrame;
                         if (frame == null)
                         {
@@ -94,7 +94,7 @@ namespace Welvavex.Logic.UI.Frame
                     break;
                 case EMsgBoxType.eTips:
                     {
-                        frameID = (int)EGuiFrame.EGUI_SCREEN_TIPS;
+                        frameID = (int)GUIFrameID.eScreenTipsFrame;
                         ScreenTipsFrame tipsFrame = GUIFrameMgrFactory.GetInstance().GetFrame(frameID) as ScreenTipsFrame;
                         if (tipsFrame == null)
                         {
@@ -109,7 +109,7 @@ namespace Welvavex.Logic.UI.Frame
                     break;
                 case EMsgBoxType.eFlashTips:
                     {
-                        frameID = (int)EGuiFrame.EGUI_FALISH_SCREEN_TIPS;
+                        frameID = (int)GUIFrameID.eFlashTipsFrame;
                         FlashScreenTipsFrame tipsFrame = GUIFrameMgrFactory.GetInstance().GetFrame(frameID) as FlashScreenTipsFrame;
                         if (tipsFrame == null)
                         {
@@ -136,7 +136,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 case EMsgBoxType.eOkBtn:
                     {
-                        frameID = (int)EGuiFrame.EGUI_MESSAGEBOX_OK;
+                        frameID = (int)GUIFrameID.eMessageBoxFrame;
                         MessageBoxFrame msgbox = GUIFrameMgrFactory.GetInstance().GetFrame(frameID) as MessageBoxFrame;
                         if (msgbox == null)
                         {

@@ -35,9 +35,9 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers are added on every activation and removed in OnDeactive, so each activate
             // must be paired with a deactivate or the handlers stack and fire more than once.
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_CLOSE_VIPMESSAGEBOX] += this.OnClose;
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_SHOW_DISCLAIMER] += this.OnShowDisclaimer;
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_OK_VIPMESSAGEBOX] += this.OnOK;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessageBoxJPCancel] += this.OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowDisclaimer] += this.OnShowDisclaimer;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessageBoxJP] += this.OnOK;
             // show_info hides both bottom labels for this showing only; OnDeactive resets it to
             // true, so a caller wanting it hidden must clear it before each activation.
             GetRoot().transform.Find("Buy_label").gameObject.SetActive(show_info);
@@ -47,9 +47,9 @@ namespace Welvavex.Logic.UI.Frame
         }
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_CLOSE_VIPMESSAGEBOX] -= this.OnClose;
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_SHOW_DISCLAIMER] -= this.OnShowDisclaimer;
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_OK_VIPMESSAGEBOX] -= this.OnOK;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessageBoxJPCancel] -= this.OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowDisclaimer] -= this.OnShowDisclaimer;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessageBoxJP] -= this.OnOK;
             // Reset after the handlers are removed, so the next showing defaults to visible
             // labels.
             show_info = true;
@@ -81,7 +81,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             // Closes by FRAMEID_MESSAGEBOX rather than by this frame's own id, so the frame must
             // be registered under that id for OK, close and disclaimer to hide it.
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameConstant.FRAMEID_MESSAGEBOX, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMessageBoxJP, true);
 
         }
         private void OnShowDisclaimer(GameObject go, Object obj, string command)
@@ -91,12 +91,12 @@ namespace Welvavex.Logic.UI.Frame
             // row is absent, datas is null and the next line throws before the box closes.
             var datas = config_info.GetDataById(18);
             UICommonUtil.OpenWebView(datas.game_state);
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameConstant.FRAMEID_MESSAGEBOX, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMessageBoxJP, true);
         }
     
         private void OnClose(GameObject go, Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameConstant.FRAMEID_MESSAGEBOX, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMessageBoxJP, true);
         }
         public override void OnLoadAsset()
         {

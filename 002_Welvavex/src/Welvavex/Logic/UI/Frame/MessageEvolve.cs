@@ -34,13 +34,13 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_EVOLVE_CLOSE] += this.OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessagePromptClose] += this.OnBack;
             RefInfo();
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_EVOLVE_CLOSE] -= this.OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessagePromptClose] -= this.OnBack;
             base.OnDeactive();
         }
 
@@ -65,7 +65,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Closes by MessageBoxUp_ID, and the troop and star windows also listen on
             // FRAMEID_EVOLVE_CLOSE, so one close event reaches every one of them that is active.
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameConstant.MessageBoxUp_ID, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMessageEvolve, true);
         }
 
         public void RefInfo()

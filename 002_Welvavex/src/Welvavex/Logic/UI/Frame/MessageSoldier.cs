@@ -31,13 +31,13 @@ namespace Welvavex.Logic.UI.Frame
             // RefInfo runs before the close handler is added, so if a lookup throws, the handler
             // is never attached for this showing.
             RefInfo();
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_EVOLVE_CLOSE] += this.OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessagePromptClose] += this.OnBack;
 
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_EVOLVE_CLOSE] -= this.OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessagePromptClose] -= this.OnBack;
             base.OnDeactive();
         }
         public override void OnLoadAsset()
@@ -56,7 +56,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public void OnBack(GameObject go, Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameConstant.MessageBoxAdd_ID, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMessageSoldier, true);
         }
 
         public void RefInfo()

@@ -32,13 +32,13 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_EVOLVE_CLOSE] += this.OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessagePromptClose] += this.OnBack;
             RefInfo();
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_EVOLVE_CLOSE] -= this.OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMessagePromptClose] -= this.OnBack;
             base.OnDeactive();
         }
         public override void OnLoadAsset()
@@ -55,7 +55,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public void OnBack(GameObject go, Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameConstant.MessageBoxStar_ID, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMessageStar, true);
         }
 
         public void RefInfo()

@@ -35,8 +35,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_MIGRATIONINFOSUBMIT_OK] += this.OnMigrationOK;
-          GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_MIGRATIONINFOSUBMIT_CLOSE] += this.OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMigrationOK] += this.OnMigrationOK;
+          GUIEventMgr.funcs[(int)GUIFrameEventID.eMigrationCancel] += this.OnClose;
             GetRoot().transform.Find("PlayerId/Number").gameObject.GetComponent<UILabel>().text = XUID;
             GetRoot().transform.Find("PlayerUseName/Name").gameObject.GetComponent<UILabel>().text = PlayerName;
             GetRoot().transform.Find("PlayerLv/Number1").gameObject.GetComponent<UILabel>().text = PlayerLevel;
@@ -45,8 +45,8 @@ namespace Welvavex.Logic.UI.Frame
         }
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_MIGRATIONINFOSUBMIT_OK] -= this.OnMigrationOK;
-            GUIEventMgr.funcs[GUIFrameConstant.FRAMEID_MIGRATIONINFOSUBMIT_CLOSE] -= this.OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMigrationOK] -= this.OnMigrationOK;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMigrationCancel] -= this.OnClose;
             base.OnDeactive();
         }
         private void OnMigrationOK(GameObject go, Object obj, string command)
@@ -58,12 +58,12 @@ namespace Welvavex.Logic.UI.Frame
             else
             {
                 // Closes by LOGIN_DATA1, the id this frame is expected to be registered under.
-                GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameConstant.LOGIN_DATA1, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMigrationResultPreviewFrame, true);
             }
         }
         private void OnClose(GameObject go, Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameConstant.LOGIN_DATA1, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eMigrationResultPreviewFrame, true);
         }
         public override void OnLoadAsset()
         {

@@ -171,9 +171,9 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Each handler added here is removed again in OnDeactive. Without that pairing, a
             // second activation would register the handler twice and every click would fire twice.
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectType] += OnSelectTypeClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormSelectSoldier] += OnSelectTypeClick;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleAIBtn] += OnBattleAIBtnClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleOK] += OnBattle2SelectedMap;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2SelectedMap] += OnBattle2SelectedMap;
             BattleData.GetInstance().onPrepareClickBtn += OnClickEmptyBtn;            
             InitArmyBtnUIGo(btnGoStrList);
         }
@@ -190,9 +190,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectType] -= OnSelectTypeClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormSelectSoldier] -= OnSelectTypeClick;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleAIBtn] -= OnBattleAIBtnClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleOK] -= OnBattle2SelectedMap;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2SelectedMap] -= OnBattle2SelectedMap;
             BattleData.GetInstance().onPrepareClickBtn -= OnClickEmptyBtn;
             // Clearing oldRdList makes the next OnClickEmptyBtn capture a fresh snapshot of the
             // starting lineup.
@@ -436,7 +436,7 @@ namespace Welvavex.Logic.UI.Frame
         /// <param name="btnId"></param>
         public void OnClickEmptyBtn(int btnId)
         {
-            var RoleFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRoleListBattle) as RoleListForBattle;
+            var RoleFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRoleListForBattle) as RoleListForBattle;
             // The shared list frame's previous selection is cleared before this frame's roles are
             // added to it.
             RoleFrame.ClearSelected();
@@ -517,7 +517,7 @@ namespace Welvavex.Logic.UI.Frame
 
             UIUtil.BlockScreenForWaiting(true, EEvent_WaitingBlockState.eQuickCard);
             // The waiting block is switched on just before moving to the list frame.
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRoleListBattle, mCloseCurFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eRoleListForBattle, mCloseCurFrame);
 
         }
 

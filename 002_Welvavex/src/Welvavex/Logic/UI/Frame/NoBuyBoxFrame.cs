@@ -12,7 +12,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eCancel] += OnCancel;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyNoTimes] += OnCancel;
 
             //更改提示内容
             GetRoot().transform.Find("Label_in").gameObject.GetComponent<UILabel>().text = ZensaRix.MLan.MLangMgr.Inst().GetText(50040);
@@ -21,7 +21,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eCancel] -= OnCancel;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyNoTimes] -= OnCancel;
         }
 
         public override void OnLoadAsset()

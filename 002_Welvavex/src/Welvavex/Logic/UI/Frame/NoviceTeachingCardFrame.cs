@@ -255,7 +255,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Subscribed on every activation and removed in OnDeactive, so each activation must be
             // paired with a deactivation or OnSkip runs twice.
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eMsgBoxNoviceSkip] += OnSkip;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSkipTeachingGetCard] += OnSkip;
         }
 
         #endregion
@@ -266,7 +266,7 @@ namespace Welvavex.Logic.UI.Frame
                 GetRoot().GetComponent<BtnMonoHandler>().eventID = GUIFrameEventID.eNone;
             }
 
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eMsgBoxNoviceSkip] -= OnSkip;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSkipTeachingGetCard] -= OnSkip;
             ClearHero();
             base.OnDeactive();
         }
@@ -280,7 +280,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             if (null != hero)
             {
-                if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID_Novice.NOVICE_FRAME) == false)
+                if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eNoviceTeachingCard) == false)
                 {
                     DownloadManager.Instance.UnloadBundle(bundleName);
                 }
@@ -303,7 +303,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIFrameMgrFactory.GetInstance().BackFrame();
             else
             {
-                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID_GalgameNovice.NOVICECARD_PREVIEW_FRAME, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eNoviceTeachingCard, true);
 
             }
             

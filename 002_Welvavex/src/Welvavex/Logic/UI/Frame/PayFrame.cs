@@ -88,8 +88,8 @@ namespace Welvavex.Logic.UI.Frame
             // Every handler added here is removed in OnDeactive; keep both lists matched, or
             // repeated activations will register the same handler more than once.
             ZensaRix.UI.GUIEventMgr.EventRefreshUICB	+= OnRefFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBack] += OnClickHeadBtn;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eClose] += OnClosePayFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] += OnClickHeadBtn;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePayFrame] += OnClosePayFrame;
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyVIPBox] += new ZensaRix.UI.GUIEventMgr.EventFunction(OnBuyVipBox);
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eVipBoxDetail] += new ZensaRix.UI.GUIEventMgr.EventFunction(OnVipBoxDetail);
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyProduct] += BuyProduct;
@@ -100,8 +100,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             ZensaRix.UI.GUIEventMgr.EventRefreshUICB -= OnRefFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBack] -= OnClickHeadBtn;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eClose] -= OnClosePayFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] -= OnClickHeadBtn;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePayFrame] -= OnClosePayFrame;
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyVIPBox] -= this.OnBuyVipBox;
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eVipBoxDetail] -= this.OnVipBoxDetail;
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyProduct] -= BuyProduct;
@@ -160,17 +160,17 @@ namespace Welvavex.Logic.UI.Frame
                 case Welvavex.Logic.UData.BtnType.ePay:
                     titleId = pay_id;
                     ShowShopList(true);
-                    GUIFrameMgrFactory.GetInstance().Deactive(UIIDDefine.eID_PayFrame_vipPrivilege, true);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eVIPFrame, true);
 
                     break;
                 case Welvavex.Logic.UData.BtnType.eVipPrivilege:
                     titleId = privilege_id;
                     ShowShopList(false);
-                    GUIFrameMgrFactory.GetInstance().Active(UIIDDefine.eID_PayFrame_vipPrivilege);
+                    GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eVIPFrame);
                     break;
                 case Welvavex.Logic.UData.BtnType.eVipPackage:
                     titleId = package_id;
-                    GUIFrameMgrFactory.GetInstance().Deactive(UIIDDefine.eID_PayFrame_vipPrivilege, true);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eVIPFrame, true);
                     VIPData.GetInstance().GetVipBoxState();
 
                     break;
@@ -318,7 +318,7 @@ namespace Welvavex.Logic.UI.Frame
         public static void OpenPayFrame(CloseFrameType type, bool closeCur = false)
         {
             
-            PayFrame curPayFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)UiModuleId.PayFrame) as PayFrame;
+            PayFrame curPayFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePayFrame) as PayFrame;
             
             if (null == curPayFrame)
             {
@@ -329,11 +329,11 @@ namespace Welvavex.Logic.UI.Frame
 
             if (CloseFrameType.BackFrame == type)
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(UiModuleId.PayFrame, closeCur);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePayFrame, closeCur);
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().Active(UiModuleId.PayFrame);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame);
             }
             
         }
@@ -436,13 +436,13 @@ namespace Welvavex.Logic.UI.Frame
 
         public void OnClosePayFrame(GameObject go, UnityEngine.Object obj, string command)
         {            
-            GUIFrameMgrFactory.GetInstance().Deactive(UIIDDefine.eID_PayFrame_vipPrivilege, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eVIPFrame, true);
 
             // A frame opened through ForwardFrame goes back once, then resets to DeActive so that
             // the next close simply hides it. The pay tab is restored for the next opening.
             if (CloseFrameType.DeActive == CurrCloseFrameType)
             {
-                GUIFrameMgrFactory.GetInstance().Deactive(UiModuleId.PayFrame, true);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePayFrame, true);
             }
             else
             {
@@ -455,11 +455,11 @@ namespace Welvavex.Logic.UI.Frame
         public static void ClickOK()
         {
             // GetFrame may return null, and there is no check here.
-            PayFrame curPayFrame = GUIFrameMgrFactory.GetInstance().GetFrame(UiModuleId.PayFrame) as PayFrame;
+            PayFrame curPayFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePayFrame) as PayFrame;
             
             curPayFrame.VipBtnType = Welvavex.Logic.UData.BtnType.eVipPrivilege;
             
-            GUIFrameMgrFactory.GetInstance().Active(UiModuleId.PayFrame);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame);
         }
         
         private void RefMainFaceText()
@@ -576,9 +576,9 @@ namespace Welvavex.Logic.UI.Frame
 
             // The month and week cards are merged into the current tab's list before sorting, so
             // they appear alongside the diamond packs ordered by id.
-            AddendShopToList(shopList, (int)Welvavex.Logic.UData.BtnType.eMonthOrder);
+            AddendShopToList(shopList, (int)DIAMOND_TABLE.eMonthCard);
 
-            AddendShopToList(shopList, (int)Welvavex.Logic.UData.BtnType.eWeekOrder);
+            AddendShopToList(shopList, (int)DIAMOND_TABLE.eWeekCard);
             
             shopList.Sort(SortProduct);
 

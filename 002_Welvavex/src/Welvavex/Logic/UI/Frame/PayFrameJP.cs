@@ -35,11 +35,11 @@ namespace Welvavex.Logic.UI.Frame
 
             IEventFactory.GetInstance().RegisterEvent((int)EEvent_GUIEvent.eRefreshDiamond, ShowDiamond);
 
-            GUIEventMgr.funcs[(int)EUIEvent.ePayOrderHistory] += OnOrderHistory;
-            GUIEventMgr.funcs[(int)EUIEvent.eGMPayJP] += OnGMPayJP;
-            GUIEventMgr.funcs[(int)EUIEvent.eAge] += OnAge;
-            GUIEventMgr.funcs[(int)EUIEvent.eSoftwareMoneyLaw] += OnSoftwareMoneyLaw;
-            GUIEventMgr.funcs[(int)EUIEvent.eFundCloseLaw] += OnFundCloseLaw;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOrderHistory] += OnOrderHistory;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGMPayJP] += OnGMPayJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eAge] += OnAge;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSoftwareMoneyLaw] += OnSoftwareMoneyLaw;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFundCloseLaw] += OnFundCloseLaw;
 
             // Called once by hand so the balance shows at once, before any eRefreshDiamond event
             // arrives.
@@ -50,18 +50,18 @@ namespace Welvavex.Logic.UI.Frame
         {
             IEventFactory.GetInstance().UnregisterEvent((int)EEvent_GUIEvent.eRefreshDiamond, ShowDiamond);
 
-            GUIEventMgr.funcs[(int)EUIEvent.ePayOrderHistory] -= OnOrderHistory;
-            GUIEventMgr.funcs[(int)EUIEvent.eGMPayJP] -= OnGMPayJP;
-            GUIEventMgr.funcs[(int)EUIEvent.eAge] -= OnAge;
-            GUIEventMgr.funcs[(int)EUIEvent.eSoftwareMoneyLaw] -= OnSoftwareMoneyLaw;
-            GUIEventMgr.funcs[(int)EUIEvent.eFundCloseLaw] -= OnFundCloseLaw;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOrderHistory] -= OnOrderHistory;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGMPayJP] -= OnGMPayJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eAge] -= OnAge;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSoftwareMoneyLaw] -= OnSoftwareMoneyLaw;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFundCloseLaw] -= OnFundCloseLaw;
             // Teardown mirrors OnActive: this frame's handlers come off first, then the base frame
             // deactivates.
             base.OnDeactive();
         }
         void OnOrderHistory(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Active((int)EFrameIDJP.ePayRecordsFrame);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayRecordsFrame);
         }
 
         void OnGMPayJP(GameObject go, UnityEngine.Object obj, string command)
@@ -197,8 +197,8 @@ namespace Welvavex.Logic.UI.Frame
 
             // Month and week cards are added to this tab's product list before sorting, so they
             // take their place by SortProduct order.
-            AddendShopToList(shops, (int)eStrongholdSubject.eSubject1);//添加月卡
-            AddendShopToList(shops, (int)eStrongholdSubject.eSubject2);//添加周卡
+            AddendShopToList(shops, (int)DIAMOND_TABLE.eMonthCard);//添加月卡
+            AddendShopToList(shops, (int)DIAMOND_TABLE.eWeekCard);//添加周卡
 
             shops.Sort(SortProduct); //产品排序
 
@@ -264,12 +264,12 @@ namespace Welvavex.Logic.UI.Frame
 
             // Only month cards go through the unlock check, the more-than-3-days check and the
             // confirm box. Every other product goes straight to the purchase.
-            if (shop.tab == (int)eShopItemType.eMonthCard)
+            if (shop.tab == (int)DIAMOND_TABLE.eMonthCard)
             {
                 // 如果商店月卡没有解锁
                 if (!Formula_cs.IsFeatureUnlock(EHomeFeature.eBuyMonthCard))
                 {
-                    feature_unlock_info.feature_unlock_info_data unlockData = feature_unlock_info.GetDataById((int)EMultiLanguageConstValue.eNormalCardUnlockLevel);
+                    feature_unlock_info.feature_unlock_info_data unlockData = feature_unlock_info.GetDataById((int)EHomeFeature.eBuyMonthCard);
                     // The unlock level is a story id; it is shown to the player as its map number
                     // and position number.
                     string stag = Formula_cs.GetPVEStoryById(unlockData.unlock_level).map_id.ToString();

@@ -33,11 +33,11 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)EUIEvent.eOnGM] += OnGM;
-            GUIEventMgr.funcs[(int)EUIEvent.eOnRefresh] += OnRefresh;
-            GUIEventMgr.funcs[(int)EUIEvent.eClose] += OnClose;
-            GUIEventMgr.funcs[(int)EUIEvent.ePayOnNext] += OnNext;
-            GUIEventMgr.funcs[(int)EUIEvent.ePayOnPrev] += OnPrev;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePayRecordsGMJP] += OnGM;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePayRecordsRefreshJP] += OnRefresh;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePurchaseHistoryNext] += OnNext;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePurchaseHistoryPrev] += OnPrev;
             Init();
             // Paid and free balances come from the platform. Their labels stay hidden until the
             // reply fills them.
@@ -77,11 +77,11 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)EUIEvent.eOnGM] -= OnGM;
-            GUIEventMgr.funcs[(int)EUIEvent.eOnRefresh] -= OnRefresh;
-            GUIEventMgr.funcs[(int)EUIEvent.eClose] -= OnClose;
-            GUIEventMgr.funcs[(int)EUIEvent.ePayOnNext] -= OnNext;
-            GUIEventMgr.funcs[(int)EUIEvent.ePayOnPrev] -= OnPrev;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePayRecordsGMJP] -= OnGM;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePayRecordsRefreshJP] -= OnRefresh;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePurchaseHistoryNext] -= OnNext;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePurchaseHistoryPrev] -= OnPrev;
             base.OnDeactive();
            
         }
@@ -221,7 +221,7 @@ namespace Welvavex.Logic.UI.Frame
 
         void OnClose(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EFrameIDJP.ePayRecordsFrame);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePayRecordsFrame);
         }
 
         public override void OnInitOnce()

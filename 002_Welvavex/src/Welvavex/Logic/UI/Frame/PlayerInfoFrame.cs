@@ -3,7 +3,6 @@ using ZensaRix.Res;
 using ZensaRix.UI;
 using Welvavex.Logic.UData;
 using UnityEngine;
-using BaseObject = ZensaRix.Def.Object;
 using Welvavex.Logic.Audio.Mgr;
 using ZensaRix.MLan;
 using ZensaRix.NetWork;

@@ -132,7 +132,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_PlayerLevelUp_ClickClose] += this.OnCloseFrame;   // 点击关闭按钮
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePlayerLvUpFrame] += this.OnCloseFrame;   // 点击关闭按钮
             this.UpdateUI();
 
             SoundMgr.GetInstance().Play("SE_levelup.ogg", 0.8f);
@@ -140,7 +140,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_PlayerLevelUp_ClickClose] -= this.OnCloseFrame;   // 点击关闭按钮
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePlayerLvUpFrame] -= this.OnCloseFrame;   // 点击关闭按钮
             base.OnDeactive();
         }
 
@@ -169,7 +169,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePlayerLevelUpBattleFrame);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePlayerLevelUpFrame);
                 this.back = true;
             }
 

@@ -30,7 +30,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            GUIEventMgr.funcs[(int)GUIEvent.SelectSkill] += OpenSkillInfo;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowSkillInfo] += OpenSkillInfo;
             // Resetting to -1 makes sure the first selection after opening is never skipped as a
             // duplicate.
             team_skill_index = -1;
@@ -95,7 +95,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)GUIEvent.SelectSkill] -= OpenSkillInfo;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowSkillInfo] -= OpenSkillInfo;
             base.OnDeactive();
         }
 

@@ -30,7 +30,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
 
             //注册close事件
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIEventDefine.eFrame_CLOSE_COMMON] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFrame_Close] += OnClose;
             // Runs after the close handler is registered, so a close raised while filling the
             // panel is still handled.
             Show();
@@ -38,7 +38,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             //反注册close事件
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIEventDefine.eFrame_CLOSE_COMMON] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFrame_Close] -= OnClose;
             base.OnDeactive();
         }
 

@@ -53,13 +53,13 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
 
             //注册close事件
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIEventDefine.cs_eFrame_PopUpWinSkillFrame_CLOSE] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClosePopUpTextWin] += OnClose;
             Show();
         }
         public override void OnDeactive()
         {
             //反注册close事件
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIEventDefine.cs_eFrame_PopUpWinSkillFrame_CLOSE] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClosePopUpTextWin] -= OnClose;
             base.OnDeactive();
         }
 
@@ -250,7 +250,7 @@ namespace Welvavex.Logic.UI.Frame
             }
 
             //非签到时不显示该文字
-            if (para.frame_type != EFrameType.eCheckIn)
+            if (para.frame_type != ZensaRix.UI.GUIFrameID.eCheckInFrame)
             {
                 // Outside check-in the daily line is cleared, not hidden.
                 GetRoot().transform.Find(DAILY_TEXT).gameObject.GetComponent<UILabel>().text = string.Empty;

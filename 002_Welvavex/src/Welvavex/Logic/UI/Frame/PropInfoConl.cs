@@ -29,11 +29,11 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Every handler added here is removed in OnDeactive, so reopening the frame does not
             // add duplicates.
-            GUIEventMgr.funcs[CommonDef.SELL_PROP] += ShowSell;
-            GUIEventMgr.funcs[CommonDef.PROP_USE] += PropConlUse;
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.goToGachaClick] += GotoGacha;
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.goToShopClick] += GotoShop;
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.eBackFrame] += BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSellProp] += ShowSell;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePropConlUse] += PropConlUse;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2Gacha] += GotoGacha;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2LuckyShop] += GotoShop;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePropConl] += BackFrame;
             GUIEventMgr.EventRefBackPackUI += ReFreshNum;
             RefpropFrame();
         }
@@ -41,11 +41,11 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[CommonDef.SELL_PROP] -= ShowSell;
-            GUIEventMgr.funcs[CommonDef.PROP_USE] -= PropConlUse;
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.goToGachaClick] -= GotoGacha;
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.goToShopClick] -= GotoShop;
-            GUIEventMgr.funcs[(int)GUIEventMgr.SysEvent.eBackFrame] -= BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSellProp] -= ShowSell;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePropConlUse] -= PropConlUse;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2Gacha] -= GotoGacha;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGetExp2LuckyShop] -= GotoShop;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePropConl] -= BackFrame;
             GUIEventMgr.EventRefBackPackUI -= ReFreshNum;
         }
 
@@ -91,10 +91,10 @@ namespace Welvavex.Logic.UI.Frame
             // used right away.
             if (0 < itemData.batch)
             {
-                BatchUsePropFram frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eBatchUsePropFram) as BatchUsePropFram;
+                BatchUsePropFram frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eBatchUsePropFrame) as BatchUsePropFram;
 
                 frame.pdata = pdata;
-                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eBatchUsePropFram);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eBatchUsePropFrame);
             }
             else
             {
@@ -124,7 +124,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            UsePropFrame okqFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eUsePropFrame) as UsePropFrame;
+            UsePropFrame okqFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePropFrame) as UsePropFrame;
             UseAndSellData useData;
             useData = new UseAndSellData();
             useData.icon = pdata.itemInfo.icon;
@@ -135,7 +135,7 @@ namespace Welvavex.Logic.UI.Frame
             useData.sellNum = pdata.itemInfo.sell_num;
             useData.type = SellType.eProp;
             okqFrame.useData = useData;
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eUsePropFrame);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePropFrame);
         }
 
         /// <summary>
@@ -197,8 +197,8 @@ namespace Welvavex.Logic.UI.Frame
                 // first, so Back from gacha returns home.
                 FrameRecover.Inst().RemoveCaChe(GUIFrameID.eEquipListFrame);
                 GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(true);
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eHomeFrame, true);
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameChanceFrame, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageHomeFrame, true);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaFrame, false);
             }
         }
 
@@ -208,21 +208,21 @@ namespace Welvavex.Logic.UI.Frame
             {
                 FrameRecover.Inst().RemoveCaChe(GUIFrameID.eEquipListFrame);
                 GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(true);
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eHomeFrame, true);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStageHomeFrame, true);
                 if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eHomeShop))
                 {
-                    HomeFrame homeFrame = (HomeFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eHomeFrame);
+                    HomeFrame homeFrame = (HomeFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame);
                     homeFrame.ClearNewFeatureHalo();
                 }
                 // Arena shop data is requested from the server only if it is not cached. Otherwise
                 // an event is raised with the same arguments.
-                if (!LocalUserData.GetInstance().arenshop.ContainsKey((int)EShopType.Arena_Shop))
+                if (!LocalUserData.GetInstance().arenshop.ContainsKey((int)ShopType.eMysterious))
                 {
-                    arenaHandler.ShowRankList(0, (int)EShopActivityTime.FORTNIGTH);
+                    arenaHandler.ShowRankList(0, (int)ShopType.eMysterious);
                 }
                 else
                 {
-                    IEventFactory.GetInstance().SendEvent(new Event_ArenaDataChanged(0, (int)EShopActivityTime.FORTNIGTH));
+                    IEventFactory.GetInstance().SendEvent(new Event_ArenaDataChanged(0, (int)ShopType.eMysterious));
                 }
             }
         }

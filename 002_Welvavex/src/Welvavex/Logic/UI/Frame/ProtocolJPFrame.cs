@@ -21,16 +21,16 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Both handlers live only while the frame is active; OnDeactive removes them in the
             // same pairing.
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.GUIEventDefine.CS_EVENT_SHOW_DISCLAIMER] += OnShowDisclaimer;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eShowDisclaimer] += OnShowDisclaimer;
 
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.GUIEventDefine.eFrame_ARPU_yes] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseProtocolJP] += OnClose;
         }
 
         public override void OnDeactive()
         {
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.GUIEventDefine.CS_EVENT_SHOW_DISCLAIMER] -= OnShowDisclaimer;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eShowDisclaimer] -= OnShowDisclaimer;
 
-            ZensaRix.UI.GUIEventMgr.funcs[(int)Welvavex.Logic.UI.GUIEventDefine.eFrame_ARPU_yes] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseProtocolJP] -= OnClose;
 
             base.OnDeactive();           
         }
@@ -50,7 +50,7 @@ namespace Welvavex.Logic.UI.Frame
         void OnClose(GameObject go, System.Object obj, string command)
         {
             //close
-           ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)Welvavex.Logic.UI.frameList.Prot_jp, true, null);
+           ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eProtocolJPFrame, true, null);
         }
 
         public override void OnLoadAsset()

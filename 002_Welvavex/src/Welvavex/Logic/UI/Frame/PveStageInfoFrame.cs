@@ -72,12 +72,12 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int) EGUIEventID.ePveInfoPanelStartFight] += OnStartFight;
-            GUIEventMgr.funcs[(int) EGUIEventID.ePveShowMap2Home] += OnSelectMap2home;
-            GUIEventMgr.funcs[(int) EGUIEventID.ePveInfoPanelClose] += OnPveInfoPanelClose;
-            GUIEventMgr.funcs[(int) EGUIEventID.ePveSelectQuickFight] += OnQuickFight;
-            GUIEventMgr.funcs[(int) EGUIEventID.eHardPveHardTimeBuy] += OnBuyHardTime;
-            GUIEventMgr.funcs[(int) EGUIEventID.eResetHardPveTime] += OnResetHardPveTime;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eSelectMapPlay] += OnStartFight;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eSelectMap2home] += OnSelectMap2home;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eSelectMapInfoPanelClose] += OnPveInfoPanelClose;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eQuickFight] += OnQuickFight;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eBuyHardTime] += OnBuyHardTime;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eResetHardPveTime] += OnResetHardPveTime;
             GUIEventMgr.EventRefreshUICB += RefreshHardTime;
 
             IEventFactory.GetInstance()
@@ -108,12 +108,12 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Each subscription made in OnActive is removed here, so handlers do not pile up when
             // the frame is shown again.
-            GUIEventMgr.funcs[(int) EGUIEventID.ePveInfoPanelStartFight] -= OnStartFight;
-            GUIEventMgr.funcs[(int) EGUIEventID.ePveShowMap2Home] -= OnSelectMap2home;
-            GUIEventMgr.funcs[(int) EGUIEventID.ePveInfoPanelClose] -= OnPveInfoPanelClose;
-            GUIEventMgr.funcs[(int) EGUIEventID.ePveSelectQuickFight] -= OnQuickFight;
-            GUIEventMgr.funcs[(int) EGUIEventID.eHardPveHardTimeBuy] -= OnBuyHardTime;
-            GUIEventMgr.funcs[(int) EGUIEventID.eResetHardPveTime] -= OnResetHardPveTime;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eSelectMapPlay] -= OnStartFight;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eSelectMap2home] -= OnSelectMap2home;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eSelectMapInfoPanelClose] -= OnPveInfoPanelClose;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eQuickFight] -= OnQuickFight;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eBuyHardTime] -= OnBuyHardTime;
+            GUIEventMgr.funcs[(int) GUIFrameEventID.eResetHardPveTime] -= OnResetHardPveTime;
             GUIEventMgr.EventRefreshUICB -= RefreshHardTime;
 
             IEventFactory.GetInstance()
@@ -157,10 +157,10 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int) EGUIFrameID.eConfirmFrame, false,
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int) GUIFrameID.eConfirmPurchaseFrame, false,
                 () =>
                 {
-                    ConfirmPurchaseFrame confirmFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int) EGUIFrameID.eConfirmFrame) as ConfirmPurchaseFrame;
+                    ConfirmPurchaseFrame confirmFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int) GUIFrameID.eConfirmPurchaseFrame) as ConfirmPurchaseFrame;
                     // The remaining resets shown are the allowance minus the resets already used.
                     confirmFrame.UpdateUI(EHomeGoodType.eBuyPveChallenge, stageListData.pveStageListData.resetcost, stageListData.stageInfoData.limits, LocalUserData.GetInstance().good.maxResetPveStageCount - stageListData.pveStageListData.reset, LocalUserData.GetInstance().good.maxResetPveStageCount);
                     ((BtnMonoHandler) confirmFrame.GetRoot().transform.Find("OKbtn").GetComponent(typeof (BtnMonoHandler))).eventID = GUIFrameEventID.eResetHardPveTime;
@@ -353,7 +353,7 @@ namespace Welvavex.Logic.UI.Frame
             if (eventData.isError)
             {
                 RefreshHardTime();
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameID.eSweepSettlementFrame, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSweepSettlenebtFrame, false);
             }
         }
 
@@ -370,7 +370,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnStartFight(GameObject go, UnityEngine.Object obj, string command)
         {
-            PveBattleBeforeFrame beforeframe = GUIFrameMgrFactory.GetInstance().GetFrame((int) EGUIFrameID.ePveBeforeBattle) as PveBattleBeforeFrame;
+            PveBattleBeforeFrame beforeframe = GUIFrameMgrFactory.GetInstance().GetFrame((int) GUIFrameID.ePveBattleBefore) as PveBattleBeforeFrame;
             if (beforeframe != null)
             {
                 beforeframe.stageListData = stageListData;
@@ -424,7 +424,7 @@ namespace Welvavex.Logic.UI.Frame
                         if (resp.Reinforcements != null)
                         {
                             beforeframe.foreList = resp.Reinforcements;
-                            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrameID.ePveBeforeBattle, true);
+                            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePveBattleBefore, true);
                         }
                     }
                 });
@@ -699,15 +699,15 @@ namespace Welvavex.Logic.UI.Frame
                     all_cards_info.all_cards_info_data singleAllCardData = (all_cards_info.all_cards_info_data)obj;
                     switch (singleAllCardData.card_type)
                     {
-                        case (int)ECardType.eHero:
+                        case (int)EItemType.eCard:
                             GameObject heroCard = UICommonUtil.MakeHeroCard(singleAllCardData, iconRootGo);
                             heroCard.transform.FindChild("Label").gameObject.SetActive(false);
                             break;
-                        case (int)ECardType.eSoul:
+                        case (int)EItemType.eSoulCard:
                             GameObject soulCard = UICommonUtil.MakeSoulCard(singleAllCardData, rewardNum[i - 1], iconRootGo, true);
                             soulCard.transform.FindChild("Label").gameObject.SetActive(false);
                             break;
-                        case (int)ECardType.eSoldier:
+                        case (int)EItemType.eSoldierCard:
                             GameObject soldierCard = UICommonUtil.MakeSoldierCard(singleAllCardData, rewardNum[i - 1], iconRootGo, false, true);
                             soldierCard.transform.FindChild("Label").gameObject.SetActive(false);
                             break;
@@ -748,7 +748,7 @@ namespace Welvavex.Logic.UI.Frame
                     itemInfo info = new itemInfo();
                     info.item_id = rewards[i - 1];
                     info.num = rewardNum[i - 1];
-                    info.type = (int)EItemType.eMaterialNew;
+                    info.type = (int)EItemType.eBulePrintItem;
                     GameObject curIcon = UICommonUtil.MakeMaterialSquare(info, iconRootGo);
                     curIcon.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (typeObj) =>
@@ -756,7 +756,7 @@ namespace Welvavex.Logic.UI.Frame
                     itemInfo info = new itemInfo();
                     info.item_id = rewards[i - 1];
                     info.num = rewardNum[i - 1];
-                    info.type = (int)EItemType.eMaterialToken;
+                    info.type = (int)EItemType.eBulePrintPlan;
                     GameObject curIcon = UICommonUtil.MakeMaterialSquare(info, iconRootGo);
                     curIcon.transform.FindChild("Label").gameObject.SetActive(false);
                 }, null);

@@ -40,26 +40,26 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroUpdate] += this.LoseHeroUpdate;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroEvolve] += this.LoseHeroEvolve;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroGrowStar] += this.LoseHeroGrowStar;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroAddSoldier] += this.LoseHeroAddSoldier;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroReforce] += this.LoseHeroReforce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroUpdate] += this.LoseHeroUpdate;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroEvolve] += this.LoseHeroEvolve;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroGrowStar] += this.LoseHeroGrowStar;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroAddSoldier] += this.LoseHeroAddSoldier;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroReforce] += this.LoseHeroReforce;
             // Six handlers are added here and the same six are removed in OnDeactive. Adding one
             // here means removing it there too, or it fires again on the next activation.
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_BattleResult_Lose_Raise] += this.GoToStrong;//拔高战力
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMyChangeStrong] += this.GoToStrong;//拔高战力
             this.ShowButton();
         }
 
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroUpdate] -= this.LoseHeroUpdate;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroEvolve] -= this.LoseHeroEvolve;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroGrowStar] -= this.LoseHeroGrowStar;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroAddSoldier] -= this.LoseHeroAddSoldier;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_LoseHeroReforce] -= this.LoseHeroReforce;
-            GUIEventMgr.funcs[(int)GUIEvent.eEvent_BattleResult_Lose_Raise] -= this.GoToStrong;//拔高战力
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroUpdate] -= this.LoseHeroUpdate;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroEvolve] -= this.LoseHeroEvolve;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroGrowStar] -= this.LoseHeroGrowStar;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroAddSoldier] -= this.LoseHeroAddSoldier;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroReforce] -= this.LoseHeroReforce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMyChangeStrong] -= this.GoToStrong;//拔高战力
         }
 
         public override void OnLoadAsset()

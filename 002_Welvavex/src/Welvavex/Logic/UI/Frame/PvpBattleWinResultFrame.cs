@@ -23,8 +23,8 @@ namespace Welvavex.Logic.UI.Frame
         public PvpBattleWinResultFrame(int id)
             : base(id)
         {
-            // Uses the same frame ID as BattleWinResultFrame.
-            this.aiv = GUIFrameID.eBattleWinResultFrame;
+            // Uses its own frame ID, not BattleWinResultFrame's.
+            this.SetID((int)GUIFrameID.ePvpBattleWinResultFrame);
         }
 
         public override void OnActive()

@@ -337,7 +337,7 @@ namespace Welvavex.Logic.UI.Frame
                                 sprite = root.transform.Find("Button/Refresh_button/Gold_Icon").GetComponent(typeof(UISprite)) as UISprite;
                                 // The refresh button appears only when the formula returns eOK.
                                 // Otherwise it is hidden, and its stale price is left as it was.
-                                if (Formula_cs.GetPvpStageRefreshMoney(this.stageListData, out num, out type) == EMessageBoxType.eOK)
+                                if (Formula_cs.GetPvpStageRefreshMoney(this.stageListData, out num, out type) == ELogicErrorCode.eSucceed)
                                 {
                                     if (null != transform3)
                                     {

@@ -41,8 +41,8 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             //注册事件
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.RANK_LIST_BACK] += CloseRankFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.RANK_POP] += RankShowPopFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFormRankClose] += CloseRankFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eRankShowPop] += RankShowPopFrame;
             //刷新界面
             ReFreshRankList();
         }
@@ -50,8 +50,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.RANK_LIST_BACK] -= CloseRankFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.RANK_POP] -= RankShowPopFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFormRankClose] -= CloseRankFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eRankShowPop] -= RankShowPopFrame;
         }
 
         protected ArenaListRe GetDataPath(int itme) { return (ArenaListRe)GetRankListData()[itme]; }
@@ -123,7 +123,7 @@ namespace Welvavex.Logic.UI.Frame
                 if (temp2.code == ErrorCode.OK)
                 {
                     Welvavex.Logic.UData.LocalUserData.GetInstance().SetRankInfo(temp2.Info);
-                    ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)CommandID.ARENA_POPUP_FRAME, null);
+                    ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)ZensaRix.UI.GUIFrameID.eArenaDetailed, null);
                 }
                 else
                 {
@@ -134,7 +134,7 @@ namespace Welvavex.Logic.UI.Frame
         //返回
         public void CloseRankFrame(GameObject btnGo, Object obj, string command)
         {
-            ArenaFrame temp = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)CommandID.ARENA_FRAME) as ArenaFrame;
+            ArenaFrame temp = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eArenaFrame) as ArenaFrame;
             // The arena frame is cast and used without a check, so it must exist as an ArenaFrame
             // when this runs.
             temp.independentControl = false;

@@ -15,7 +15,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             //注册事件
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.HELP_BACK] += CloseHelpFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFormAnchorClose] += CloseHelpFrame;
             // Filling the page needs the loaded root; if the asset is not ready yet, RefHelpReward
             // logs and returns, leaving the labels empty.
             RefHelpReward();
@@ -26,13 +26,13 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnDeactive();
 
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.HELP_BACK] -= CloseHelpFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFormAnchorClose] -= CloseHelpFrame;
         }
 
         //返回
         public void CloseHelpFrame(GameObject btnGo, Object obj, string command)
         {
-            ArenaFrame temp = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)CommandID.ARENA_FRAME) as ArenaFrame;
+            ArenaFrame temp = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eArenaFrame) as ArenaFrame;
             temp.independentControl = false;
             ZensaRix.UI.GUIFrameMgrFactory.GetInstance().BackFrame();
         }

@@ -45,7 +45,7 @@ namespace Welvavex.Logic.UI.Frame
 			down.Clear();
 			isShowUI = true;
 			type = ChangeType.EUp;
-			var temp = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCardEquipAttr) as IFrameWithEquipInfo;
+			var temp = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as IFrameWithEquipInfo;
 			RoleData roleData=temp.GetRoleData();
 			if (roleData==null)
 			{

@@ -70,7 +70,7 @@ namespace Welvavex.Logic.UI.Frame
             InitMecenaryData();
 
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectedReinforceItem] += OnReinforceSelected;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eReinforceConfirm] += OnSelectReinforceOK;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eReinforceOk] += OnSelectReinforceOK;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eReinforceCancel] += OnReinforceCancel;
 
             // 暂停战斗场景时间
@@ -84,7 +84,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectedReinforceItem] -= OnReinforceSelected;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eReinforceConfirm] -= OnSelectReinforceOK;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eReinforceOk] -= OnSelectReinforceOK;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eReinforceCancel] -= OnReinforceCancel;
 
 
@@ -233,13 +233,13 @@ namespace Welvavex.Logic.UI.Frame
             form2reinforce = false;
             UICommonUtil.army_or_form = 2;
 
-            EmbattleChangeFormFrame frame=GUIFrameMgrFactory.GetInstance().GetFrame((int)EUIFrame.eUiChangeTeam) as EmbattleChangeFormFrame;
+            EmbattleChangeFormFrame frame=GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eEmbattleChangeFormFrame) as EmbattleChangeFormFrame;
 
             if (frame != null)
             {
                 frame.OnlyHasEmptyRemind = true;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EUIFrame.eUiChangeTeam);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eEmbattleChangeFormFrame);
             
         }
 

@@ -190,22 +190,22 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList2Home] += OnCardList2Home;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBack_RoleList] += OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCardListBack] += OnBack;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eCardListCardSelect] += OnCardSelect;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eCardSoulSelect] += OnCardSoulSelect;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickZeroSoulCard] += OnCardZeroSoulSelect;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickSortBtn] += OnClickSortBtn;
             
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickOkBtn_RoleList] += OnClickOk;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList_OK] += OnClickOk;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectedSoldierCard] += OnSoldierCardSelected;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eCallCard] += OnClickCallCard;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eAddSoulNum] += OnAddSoulNum;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSubSoulNum] += OnSubSoulNum;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eShowAddSubBtn] += OnShowAddSubBtn;
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyGold_RoleList] += UICommonUtil.OnBuyGold;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
 			
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eRuneGetway] += OnRuneGetWay;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickFilterBtn] += OnClickFilterBtn;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRnueGetWay] += OnRuneGetWay;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList_FilterBtn] += OnClickFilterBtn;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eSortClose] += OnSortClose;
 			GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
             
@@ -235,20 +235,20 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnDeactive()
 		{
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList2Home] -= OnCardList2Home;
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eBack_RoleList] -= OnBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCardListBack] -= OnBack;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eCardListCardSelect] -= OnCardSelect;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eCardSoulSelect] -= OnCardSoulSelect;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickZeroSoulCard] -= OnCardZeroSoulSelect;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectedSoldierCard] -= OnSoldierCardSelected;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickSortBtn] -= OnClickSortBtn;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickOkBtn_RoleList] -= OnClickOk;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList_OK] -= OnClickOk;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eCallCard] -= OnClickCallCard;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eAddSoulNum] -= OnAddSoulNum;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eSubSoulNum] -= OnSubSoulNum;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eShowAddSubBtn] -= OnShowAddSubBtn;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyGold_RoleList] -= UICommonUtil.OnBuyGold;
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eRuneGetway] -= OnRuneGetWay;
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickFilterBtn] -= OnClickFilterBtn;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRnueGetWay] -= OnRuneGetWay;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList_FilterBtn] -= OnClickFilterBtn;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eSortClose] -= OnSortClose;
 			GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
             GUIEventMgr.EventRefreshUICB -= new GUIEventMgr.EventRefreshUI(OnEventRefreshUICB);
@@ -673,7 +673,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                TabCardEquipAttr _card = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameDefine.EFrameID_TabCardEquipAttr) as TabCardEquipAttr;
+                TabCardEquipAttr _card = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as TabCardEquipAttr;
                 _card.Page = page;
                 _card.ContentType = TabCardEquipAttr.contentType_RoleListFrame;
 
@@ -681,7 +681,7 @@ namespace Welvavex.Logic.UI.Frame
                 _card.cardEquipment.frameType = 0;
 
                 _card.FrameType = 0;
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameDefine.EFrameID_TabCardEquipAttr, true);               
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardAttrWithEquip, true);               
             }
         }
 
@@ -844,14 +844,14 @@ namespace Welvavex.Logic.UI.Frame
         {
             int page = Convert.ToInt32(command);
 
-            TabCardEquipAttr _tCard = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameDefine.EFrameID_TabCardEquipAttr) as TabCardEquipAttr;
+            TabCardEquipAttr _tCard = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as TabCardEquipAttr;
             _tCard.Page = page;
             _tCard.ContentType = TabCardEquipAttr.contentType_RoleListFrame;
             _tCard.cardEquipment.page = page;
             _tCard.cardEquipment.frameType = 2;
             _tCard.FrameType = 2;
 
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameDefine.EFrameID_TabCardEquipAttr, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardAttrWithEquip, true);
         }
 
         #region 点击碎片列表
@@ -859,14 +859,14 @@ namespace Welvavex.Logic.UI.Frame
         {
             int page = Convert.ToInt32(command);
 
-            TabCardEquipAttr _tCard = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameDefine.EFrameID_TabCardEquipAttr) as TabCardEquipAttr;
+            TabCardEquipAttr _tCard = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as TabCardEquipAttr;
             _tCard.Page = page;
             _tCard.ContentType = TabCardEquipAttr.contentType_RoleListFrame;
             _tCard.cardEquipment.page = page;
             _tCard.cardEquipment.frameType = 2;
             _tCard.FrameType = 2;
 
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameDefine.EFrameID_TabCardEquipAttr, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardAttrWithEquip, true);
         }
         #endregion
 
@@ -897,10 +897,10 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     BtnMonoHandler.SetLastClickTime();
 
-                    NoviceTeachingCardFrame _cSframe = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameDefine.EFrameID_NovTeachCardFrame) as NoviceTeachingCardFrame;
+                    NoviceTeachingCardFrame _cSframe = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eNoviceTeachingCard) as NoviceTeachingCardFrame;
                     _cSframe.rd = rd;
                     _cSframe.is_show_mode = true;
-                    GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameDefine.EFrameID_NovTeachCardFrame);
+                    GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eNoviceTeachingCard);
 
 
                     ReFresh();
@@ -1350,9 +1350,9 @@ namespace Welvavex.Logic.UI.Frame
             }
 
             int id = int.Parse(command);
-            CardDropInfoFrame cFrame = (CardDropInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameDefine.EFrameID_CardDropInfoFrame);
+            CardDropInfoFrame cFrame = (CardDropInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardDropInfoFrame);
             cFrame.SetDropInfo(id);
-            GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameDefine.EFrameID_CardDropInfoFrame);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eCardDropInfoFrame);
         }
         #endregion
 
@@ -1522,9 +1522,9 @@ namespace Welvavex.Logic.UI.Frame
         private void OnRuneGetWay(GameObject go, UnityEngine.Object obj, string command)
         {
             int page = int.Parse(command);
-            CardDropInfoFrame cFrame = (CardDropInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameDefine.EFrameID_CardDropInfoFrame);
+            CardDropInfoFrame cFrame = (CardDropInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardDropInfoFrame);
             cFrame.SetDropInfo(page);
-            GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameDefine.EFrameID_CardDropInfoFrame);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eCardDropInfoFrame);
         }
         #endregion
         #endregion

@@ -131,7 +131,7 @@ namespace Welvavex.Logic.UI.Frame
             if ( 0 == mTimeUpTexts.Count )
             {
                 cloneTarget = null;
-                GUIFrameMgrFactory.GetInstance( ).Deactive((int) GUIFrameDefine.eSecondMenu, true );
+                GUIFrameMgrFactory.GetInstance( ).Deactive((int) GUIFrameID.eScreenTipsFrame, true );
             }
         }
 

@@ -43,13 +43,13 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Every handler added here must be removed in OnDeactive; otherwise the shared event
             // tables keep calling this frame after it is hidden.
-            GUIEventMgr.funcs[(int)EGUIEvent.OnHomeBuyPvpTime] += OnHomeBuyPvpTime;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnBack2Home] += OnBack2Home;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnHome2PlayerInfo] += UICommonUtil.OnHome2PlayerInfo;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnBuyGold] += UICommonUtil.OnBuyGold;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnBuyPower] += UICommonUtil.OnBuyPower;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnHomeVip] += OnHomeVipFrame;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnHome2Quest] += OnHome2Quest;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyPvpTime] += OnHomeBuyPvpTime;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMap2home] += OnBack2Home;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2PlayerInfo] += UICommonUtil.OnHome2PlayerInfo;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyPower] += UICommonUtil.OnBuyPower;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnHomeVipFrame] += OnHomeVipFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Quest] += OnHome2Quest;
             EventSystem.Instance().RegistEventListener("updataPower", updataUIPower);
             UICommonUtil.UpdateQuestBtn(GetRoot());
             Welvavex.Logic.UI.Frame.RemindShowFactory.GetPromptShow().UpdateRemind(ERemindType.eHomeQuest, null, GetRoot().transform.FindChild("Anchor_RT/QuestBtn/RemindRoot").gameObject, false);
@@ -80,14 +80,14 @@ namespace Welvavex.Logic.UI.Frame
       
         public override void OnDeactive() {
 
-            GUIEventMgr.funcs[(int)EGUIEvent.OnHomeBuyPvpTime] -= OnHomeBuyPvpTime;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnBack2Home] -= OnBack2Home;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnHome2PlayerInfo] -= UICommonUtil.OnHome2PlayerInfo;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnBuyGold] -= UICommonUtil.OnBuyGold;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnBuyPower] -= UICommonUtil.OnBuyPower;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnHome2Quest] -= OnHome2Quest;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyPvpTime] -= OnHomeBuyPvpTime;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMap2home] -= OnBack2Home;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2PlayerInfo] -= UICommonUtil.OnHome2PlayerInfo;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyPower] -= UICommonUtil.OnBuyPower;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHome2Quest] -= OnHome2Quest;
             GUIEventMgr.EventRefreshUICB -= OnEventRefreshQuestUICB;
-            GUIEventMgr.funcs[(int)EGUIEvent.OnHomeVip] -= OnHomeVipFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnHomeVipFrame] -= OnHomeVipFrame;
             GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
             StageHome.GetInstance().onSelectLevel -= OnSelectLevel;
             IEventFactory.GetInstance().UnregisterEvent((int)EEventCmd.OnDataChangeMeta, OnDataChange_Meta);
@@ -313,7 +313,7 @@ namespace Welvavex.Logic.UI.Frame
             if(!UICommonUtil.UnlockNewFeature(EHomeFeature.eHomeQuest, true)){
                 return;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EFrameId.Quest, false, null);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eQuestFrame, false, null);
         }
 
         #endregion
@@ -519,7 +519,7 @@ namespace Welvavex.Logic.UI.Frame
         protected void ShowIslandColored(Transform parent, bool colored) {
             UserDataForLevel ud = parent.GetComponent(typeof(UserDataForLevel)) as UserDataForLevel;
 
-            StageHome.GetInstance().ChangeBuildingColor(ud.prefab, colored ? StageHome.EBuildColor.eNormal : StageHome.EBuildColor.eGrey);
+            StageHome.GetInstance().ChangeBuildingColor(ud.prefab, colored ? StageHome.EBuildColor.eColor : StageHome.EBuildColor.eBlack);
 
         }
 
@@ -618,8 +618,8 @@ namespace Welvavex.Logic.UI.Frame
                 } else {
                     // The confirm frame is filled in from the callback that runs once it has been
                     // activated, since before that GetFrame may not return a ready frame.
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EFrameId.ConfirmPurchaseDefault, false, delegate() {
-                        ConfirmPurchaseFrame confirmFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrameId.ConfirmPurchaseDefault) as ConfirmPurchaseFrame;
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eConfirmPurchaseFrame, false, delegate() {
+                        ConfirmPurchaseFrame confirmFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eConfirmPurchaseFrame) as ConfirmPurchaseFrame;
                         playerPvpCount countData = LocalUserData.GetInstance().pvpRemainCount;
                         // Arguments give the cost, an amount of 5, the purchases still left and
                         // the total allowed.

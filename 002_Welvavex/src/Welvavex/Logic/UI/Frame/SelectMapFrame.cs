@@ -54,8 +54,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameMapPrevNextDisplayButton] += new GUIEventMgr.EventFunction(OnArrows);
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameMapDifficultControlDisplayButton] += new GUIEventMgr.EventFunction(OnSelectDifficult);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapArrows] += new GUIEventMgr.EventFunction(OnArrows);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapDifficult] += new GUIEventMgr.EventFunction(OnSelectDifficult);
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickMapBox] += new GUIEventMgr.EventFunction(OnClickMapBox);
             IEventFactory.GetInstance().RegisterEvent((int)EventId.MAP_CHANGE, OnMapChange);
             UnlockNewFeatureBtn();
@@ -64,8 +64,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             show_box = true;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameMapPrevNextDisplayButton] -= new GUIEventMgr.EventFunction(OnArrows);
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameMapDifficultControlDisplayButton] -= new GUIEventMgr.EventFunction(OnSelectDifficult);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapArrows] -= new GUIEventMgr.EventFunction(OnArrows);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapDifficult] -= new GUIEventMgr.EventFunction(OnSelectDifficult);
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickMapBox] -= new GUIEventMgr.EventFunction(OnClickMapBox);
             TimerFactory.GetInstance().Remove(tiemrId);
             IEventFactory.GetInstance().UnregisterEvent((int)EventId.MAP_CHANGE, OnMapChange);
@@ -436,18 +436,18 @@ namespace Welvavex.Logic.UI.Frame
                 LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eBox1))
             {
                 //开启通行证能点击引导
-                Step_EnableColliders ot = new Step_EnableColliders() { type = EColliderType.ePutOnHeroHead };
+                Step_EnableColliders ot = new Step_EnableColliders() { type = (int)EColliderState.eAllOpen };
                 ot.Enter();
                 NewbieCommon.FORBID_TOUCH_LEVEL = false;
-                if(GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eAssistantDialogueFrame))
+                if(GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eAssistantPopUpFrame))
                 {
-                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eAssistantDialogueFrame);
+                    GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eAssistantPopUpFrame);
                 }
             }
 
             int curMapid = IGameMapFactory.GetInstance().GetCurMap();
             EStageDifficulty curDiff = IGameMapFactory.GetInstance().GetCurMapDifficulty();
-            MapBoxInfoFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eMapBoxInfoFrame) as MapBoxInfoFrame;
+            MapBoxInfoFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eMapBoxFrame) as MapBoxInfoFrame;
             if(null == frame)
             {
                 Logger.Assert(false, " MapBoxInfoFrame is Null!! ");
@@ -456,7 +456,7 @@ namespace Welvavex.Logic.UI.Frame
             // Data is pushed into the info frame before it is forwarded, so the frame can read it
             // when it becomes active.
             frame.SetActiveNecessaryData(curMapid, curDiff, (EBoxType)unti);
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMapBoxInfoFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMapBoxFrame);
         }
 
         /// <summary>
@@ -536,7 +536,7 @@ namespace Welvavex.Logic.UI.Frame
             if (id == 2 && LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eMapDiffHard))
             {
                 Step_EnableColliders step =
-                  new Step_EnableColliders() { type = EColliderType.ePutOnHeroHead };
+                  new Step_EnableColliders() { type = (int)EColliderState.eAllOpen };
                 step.Enter();
                 NewbieCommon.FORBID_TOUCH_LEVEL = false;
                 GetRoot().transform.Find("Anchor_BC/Banner/BannerBtn2/UI_home_effect001").gameObject.SetActive(false);
@@ -777,12 +777,12 @@ namespace Welvavex.Logic.UI.Frame
 
             if (null != data.stageListData)
             {
-                PveStageInfoFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePveStageFrame) as PveStageInfoFrame;
+                PveStageInfoFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePveStageInfoFrame) as PveStageInfoFrame;
                 // Stage data is fetched fresh from user data by id, not from the cached data on
                 // the island.
                 frame.stageListData = LocalUserData.GetInstance().GetPveStageDataById(data.stageListData.stageInfoData.id);
 
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePveStageFrame);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePveStageInfoFrame);
             }
             else
             {

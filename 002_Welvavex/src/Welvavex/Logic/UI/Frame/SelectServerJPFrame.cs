@@ -35,17 +35,17 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // The handlers are added on activation and removed in OnDeactive, so a frame that is
             // no longer showing gets no button events.
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSeverButton] += OnSelectServerJP;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSerPortraitButton] += OnClickServerJP;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBackSeverButton] += OnCloseSelectServerJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectServerJP] += OnSelectServerJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickServerJP] += OnClickServerJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSelectServerJP] += OnCloseSelectServerJP;
             RefreshServerList();
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSeverButton] -= OnSelectServerJP;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSerPortraitButton] -= OnClickServerJP;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBackSeverButton] -= OnCloseSelectServerJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectServerJP] -= OnSelectServerJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickServerJP] -= OnClickServerJP;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSelectServerJP] -= OnCloseSelectServerJP;
             base.OnDeactive();
         }
 
@@ -68,8 +68,8 @@ namespace Welvavex.Logic.UI.Frame
         public void OK()
         {
             ServerData.GetInstance().currentServerId = server_id;
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameDefine.eSelectServer_JP, true);
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameDefine.eLogin_JP, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eSelectServerJPFrame, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eLoginJPFrame, true);
 
             StageLogin.GetInstance().SwitchState_JP(StageLogin.EState_JP.eLogin);
         }
@@ -94,7 +94,7 @@ namespace Welvavex.Logic.UI.Frame
         /// <param name="command"></param>
         private void OnCloseSelectServerJP(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameDefine.eSelectServer_JP, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eSelectServerJPFrame, true);
         }
 
         private void OnLoadFinished(string name,AssetRef asset)

@@ -9,7 +9,6 @@ using ZensaRix.NetWork;
 using ZensaRix.MLan;
 using SimpleJson;
 using ZensaRix.Event;
-using uSequencer;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.Stage;
 namespace Welvavex.Logic.UI.Frame
@@ -33,14 +32,14 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSendCode] += OnSendCode;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSendCode] += OnCloseSendCodeFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSendCodeJP] += OnSendCode;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSendCodeFrame] += OnCloseSendCodeFrame;
         }
         public override void OnDeactive()
         {
            
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eSendCode] -= OnSendCode;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSendCode] -= OnCloseSendCodeFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSendCodeJP] -= OnSendCode;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSendCodeFrame] -= OnCloseSendCodeFrame;
             
             base.OnDeactive();
         }

@@ -82,10 +82,10 @@ namespace Welvavex.Logic.UI.Frame
 
 			RemindJudge.GetInstance().RegisterRemindJudge_Social();
 			
-			GUIEventMgr.funcs [EVntID.back] += this.OnBack;
-			GUIEventMgr.funcs [EVntID.close] += this.OnClose;
-			GUIEventMgr.funcs [EVntID.eSocial] += this.OnChangeTabClick;
-			GUIEventMgr.funcs [EVntID.Buy_Power] += UICommonUtil.OnBuyGold;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eFrame_Back] += this.OnBack;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eFrame_Close] += this.OnClose;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eCommonTabSelected] += this.OnChangeTabClick;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
 			GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
 			
 			IEventFactory.GetInstance ().RegisterEvent (EVnt.REMIND_FRIEND_REQUEST, InitSocialTabRemind);
@@ -115,10 +115,10 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			RemindJudge.GetInstance().UnRegisterRemindJudge_Social();
 			
-			GUIEventMgr.funcs [EVntID.back] -= this.OnBack;
-			GUIEventMgr.funcs [EVntID.close] -= this.OnClose;
-			GUIEventMgr.funcs [EVntID.eSocial] -= this.OnChangeTabClick;
-			GUIEventMgr.funcs [EVntID.Buy_Power] -= UICommonUtil.OnBuyGold;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eFrame_Back] -= this.OnBack;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eFrame_Close] -= this.OnClose;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eCommonTabSelected] -= this.OnChangeTabClick;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
 			GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
 			
 			IEventFactory.GetInstance().UnregisterEvent(EVnt.REMIND_FRIEND_REQUEST, InitSocialTabRemind);
@@ -258,7 +258,7 @@ namespace Welvavex.Logic.UI.Frame
 					
 					if(soldier != null )
 					{
-						SetReinforceFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eSetReinforceFrame) as SetReinforceFrame;
+						SetReinforceFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSetReinforceFrame) as SetReinforceFrame;
 						// The id must be set before ChangeBtn activates the frame so it opens with
 						// this reinforcement.
 						frame.ReinforceId = rep.Cid.ToString ();

@@ -401,7 +401,7 @@ namespace Welvavex.Logic.UI.Frame
 			base.CloseByAndroidBackBtn ();
 
 			SocialCommonTabFrame fram = 
-				(SocialCommonTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame(UIName.eHaveAFriendUI);
+				(SocialCommonTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSocialCommonFrame);
 			fram.CloseByAndroidBackBtn();
 		}
     }

@@ -11,7 +11,6 @@ using ZensaRix.Plat;
 using ZensaRix.NetWork;
 using ZensaRix.Event;
 using ZensaRix.Time;
-using uSequencer;
 
 namespace Welvavex.Logic.UI.Frame
 {

@@ -46,8 +46,8 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive ()
 		{
 			base.OnActive ();
-			GUIEventMgr.funcs[EVntID.eSpecialRewardsClose] +=	this.BackFrame;
-			GUIEventMgr.funcs[EVntID.eSpecialRewardsBuy]  +=  this.BuySpecialRewards; 
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSpecialRewards] +=	this.BackFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eBuySpecialRewards]  +=  this.BuySpecialRewards; 
 			GUIEventMgr.EventRefreshUICB += RefreshFrame;
 
 			// Labels are looked up again on every activation because the root can be different
@@ -158,8 +158,8 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive ()
 		{
-			GUIEventMgr.funcs[EVntID.eSpecialRewardsClose] -=  this.BackFrame;
-			GUIEventMgr.funcs[EVntID.eSpecialRewardsBuy]  -=  this.BuySpecialRewards; 
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSpecialRewards] -=  this.BackFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eBuySpecialRewards]  -=  this.BuySpecialRewards; 
 			GUIEventMgr.EventRefreshUICB -= RefreshFrame;
 			base.OnDeactive ();
 		}
@@ -252,7 +252,7 @@ namespace Welvavex.Logic.UI.Frame
 		public void BackFrame(GameObject btnGo, UnityEngine.Object obj, string command)
 		{
 	
-	 	 GUIFrameMgrFactory.GetInstance().Deactive (GUIFrameID.eSpecialRechargeRewardsFrame);
+	 	 GUIFrameMgrFactory.GetInstance().Deactive ((int)GUIFrameID.eSpecialRechargeRewardsFrame);
 	
 		}
 

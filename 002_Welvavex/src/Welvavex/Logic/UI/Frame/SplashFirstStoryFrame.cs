@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Welvavex.Logic.UData;
 using ZensaRix.Time;
 using ZensaRix.MLan;
-using uSequencer;
 
 namespace Welvavex.Logic.UI.Frame
 {
@@ -44,8 +43,8 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive ()
 		{
 			base.OnActive ();
-			GUIEventMgr.funcs [EVntID.eCommandName] += OnFirstClick;
-			GUIEventMgr.funcs [EVntID.eSkipStory] += OnJumpClick;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eMonkeyClickScreen] += OnFirstClick;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eClickJumpBtn] += OnJumpClick;
 		}
 
 		/// <summary>
@@ -89,9 +88,9 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnDeactive ()
 		{
 			base.OnDeactive ();
-			GUIEventMgr.funcs [EVntID.eCommandName] -= OnFirstClick;
-			GUIEventMgr.funcs [EVntID.eSkipStory] -= OnJumpClick;
-			GUIFrameMgrFactory.GetInstance ().Deactive (GUIFrameID.eFirstStoryBgFrame);
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eMonkeyClickScreen] -= OnFirstClick;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eClickJumpBtn] -= OnJumpClick;
+			GUIFrameMgrFactory.GetInstance ().Deactive ((int)GUIFrameID.eFirstStoryBgFrame);
 		}
 
 		/// <summary>
@@ -157,7 +156,7 @@ namespace Welvavex.Logic.UI.Frame
 					tran.gameObject.SetActive (false);
 				}
 				TimerFactory.GetInstance ().CreateAndStart (300, () => {
-					GUIFrameMgrFactory.GetInstance ().Deactive (GUIFrameID.eFirstStoryFrame);
+					GUIFrameMgrFactory.GetInstance ().Deactive ((int)GUIFrameID.eSplashFirstStoryFrame);
 				}, out timeid, false, true, true);
 				return;
 			}

@@ -192,24 +192,24 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             //注册事件
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleLeftRoleInfo] += OnHeroBtnClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleHero1] += OnHeroBtnClick;
             // Every += here has a matching -= in OnDeactive. A second += without a removal would
             // make the multicast delegate call the handler twice.
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleView] += OnViewClick;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSpeedUp] += OnScaleUnityTimeClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleReplaceCameraLocation] += OnResetCamClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSelectedArmy1] += OnUseSkillClick1;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSelectedArmy2] += OnUseSkillClick2;           
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleCam] += OnResetCamClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSkill1] += OnUseSkillClick1;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSkill2] += OnUseSkillClick2;           
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSpy] += OnSpyClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleEmbattleInfo] += OnBattleEmClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleLoadAside] += OnAutoLoadASide;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleClearAside] += OnClearASide;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2ChooseMap] += OnBattle2SelectedMap;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleEm] += OnBattleEmClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eAutoLoadASide] += OnAutoLoadASide;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClearASide] += OnClearASide;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2SelectedMap] += OnBattle2SelectedMap;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleTactic1] += OnBattleTactic1;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleTactic2] += OnBattleTactic2;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleTactic3] += OnBattleTactic3;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattlePause] += BattlePause;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleUseTeamSkill] += OnBattleTeamSkill;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleTeamSkill] += OnBattleTeamSkill;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSkipBattle_Rob] += SkipBattle_Rob;
             BattleData.GetInstance().onTowerBloodChange += ChangeGroupBlood;
             BattleData.GetInstance().onHeroBloodChange += ChangeHeroBlood;            
@@ -650,22 +650,22 @@ namespace Welvavex.Logic.UI.Frame
             ClearSpawnedEffect();
 
             //反注册事件
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleLeftRoleInfo] -= OnHeroBtnClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleHero1] -= OnHeroBtnClick;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleView] -= OnViewClick;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSpeedUp] -= OnScaleUnityTimeClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleReplaceCameraLocation] -= OnResetCamClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSelectedArmy1] -= OnUseSkillClick1;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSelectedArmy2] -= OnUseSkillClick2;            
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleCam] -= OnResetCamClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSkill1] -= OnUseSkillClick1;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSkill2] -= OnUseSkillClick2;            
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleSpy] -= OnSpyClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleEmbattleInfo] -= OnBattleEmClick;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleLoadAside] -= OnAutoLoadASide;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleClearAside] -= OnClearASide;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2ChooseMap] -= OnBattle2SelectedMap;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleEm] -= OnBattleEmClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eAutoLoadASide] -= OnAutoLoadASide;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClearASide] -= OnClearASide;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2SelectedMap] -= OnBattle2SelectedMap;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleTactic1] -= OnBattleTactic1;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleTactic2] -= OnBattleTactic2;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleTactic3] -= OnBattleTactic3;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattlePause] -= BattlePause;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleUseTeamSkill] -= OnBattleTeamSkill;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleTeamSkill] -= OnBattleTeamSkill;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSkipBattle_Rob] -= SkipBattle_Rob;
             BattleData.GetInstance().onTowerBloodChange -= ChangeGroupBlood;
             BattleData.GetInstance().onHeroBloodChange -= ChangeHeroBlood;            

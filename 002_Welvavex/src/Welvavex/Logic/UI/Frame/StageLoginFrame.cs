@@ -63,12 +63,12 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)CEvent.ENTER_HOME_CLICK] += OnLogin2Home;
-            GUIEventMgr.funcs[(int)CEvent.QUICK_ENTER_GAME] += OnQuickGame;
-            GUIEventMgr.funcs[(int)CEvent.WITCHING_ACCOUNT_CLICK] += OnWitching;
-            GUIEventMgr.funcs[(int)CEvent.SELECT_SERVER_CLICK] += OnSelectServer;
-            GUIEventMgr.funcs[(int)CEvent.ENTRY_GAME_CLICK] += OnEntryGame;
-            GUIEventMgr.funcs[(int)CEvent.USER_LOGOUT] += OnUserLogout;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLogin2Home] += OnLogin2Home;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginQuickGame] += OnQuickGame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginSwitching] += OnWitching;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginSelectServer] += OnSelectServer;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEntryGame] += OnEntryGame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginUserLogout] += OnUserLogout;
 
             // The cast picks the EventCallback delegate type, so the same handler can be matched
             // again when it is unregistered in OnDeactive.
@@ -83,12 +83,12 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[(int)CEvent.ENTER_HOME_CLICK] -= OnLogin2Home;
-            GUIEventMgr.funcs[(int)CEvent.QUICK_ENTER_GAME] -= OnQuickGame;
-            GUIEventMgr.funcs[(int)CEvent.WITCHING_ACCOUNT_CLICK] -= OnWitching;
-            GUIEventMgr.funcs[(int)CEvent.SELECT_SERVER_CLICK] -= OnSelectServer;
-            GUIEventMgr.funcs[(int)CEvent.ENTRY_GAME_CLICK] -= OnEntryGame;
-            GUIEventMgr.funcs[(int)CEvent.USER_LOGOUT] -= OnUserLogout;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLogin2Home] -= OnLogin2Home;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginQuickGame] -= OnQuickGame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginSwitching] -= OnWitching;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginSelectServer] -= OnSelectServer;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEntryGame] -= OnEntryGame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginUserLogout] -= OnUserLogout;
             EventSystem.Instance().UnregistEventListener("OnUpdataServers", (EventSystem.EventCallback)UpDataServer);
         }
 
@@ -114,7 +114,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnRelease()
         {
             base.OnRelease();
-            GUIEventMgr.funcs[(int)CEvent.ENTER_HOME_CLICK] -= OnLogin2Home;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLogin2Home] -= OnLogin2Home;
         }
         #endregion
 
@@ -232,7 +232,7 @@ namespace Welvavex.Logic.UI.Frame
             // current state.
             if (ServerData.GetInstance().IsShowLogin(_showState))
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrame.eChangeAccount, true, null);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eAccountFrame, true, null);
             }
             else
             {
@@ -246,7 +246,7 @@ namespace Welvavex.Logic.UI.Frame
             // known.
             if (ServerData.GetInstance().GetServerCount() > 0)
             {
-                GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eSelectServer, null);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eSelectServer, null);
             } else {
                 Logger.Assert (false, "Error:OnSelectServer servers count is 0");
             }

@@ -68,7 +68,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)EventIdGUI.NEXTENTENCE] += OnNextEntenceClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eNextEntence] += OnNextEntenceClick;
             // A null list goes straight to the end branch in OnNextEntenceClick, so the board
             // closes on the first tap.
             saylist = Formula_cs.GetStoryListByStoryId(session_id);           
@@ -84,7 +84,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {                        
-            GUIEventMgr.funcs[(int)EventIdGUI.NEXTENTENCE] -= OnNextEntenceClick;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eNextEntence] -= OnNextEntenceClick;
             // The callback is cleared after one call, so each activation needs its own subscriber.
             if(onFrameDeactive != null)
             {
@@ -153,8 +153,8 @@ namespace Welvavex.Logic.UI.Frame
                 TypewriterEffect eff = null;
                 if (data.avatar_position == AvatarPositionLeft)
                 {              
-                    ShowOrHide((int)DialogueSide.leftSide, true);
-                    ShowOrHide((int)DialogueSide.rightSide, false);
+                    ShowOrHide(StoryBoardInfo.leftSide, true);
+                    ShowOrHide(StoryBoardInfo.rightSide, false);
 
                     // A new effect is added for every line and removed when typing finishes, so at
                     // most one stays on a label.
@@ -170,8 +170,8 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 else if (data.avatar_position == AvatarPositionRight)
                 {
-                    ShowOrHide((int)DialogueSide.leftSide, false);
-                    ShowOrHide((int)DialogueSide.rightSide, true);
+                    ShowOrHide(StoryBoardInfo.leftSide, false);
+                    ShowOrHide(StoryBoardInfo.rightSide, true);
 
 
                     eff = GetRoot().transform.FindChild("leftAnchor/common/rightLabel").gameObject.AddComponent("TypewriterEffect") as TypewriterEffect;                   
@@ -299,7 +299,7 @@ namespace Welvavex.Logic.UI.Frame
                 Transform leftPortrait = root.transform.FindChild("leftAnchor");
                 Transform rightPortrait = root.transform.FindChild("rightAnchor");
 				
-                if (side == (int)DialogueSide.leftSide)
+                if (side == StoryBoardInfo.leftSide)
                 {
                     avatarTex = leftPortrait.FindChild("leftBoard/ManSprite/Sprite").GetComponent<UITextureWrap>();
                 }

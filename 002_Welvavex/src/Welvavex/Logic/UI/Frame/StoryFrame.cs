@@ -20,14 +20,14 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)  EventIdGUI.StoryFinished] += OnSkipStory;
+            GUIEventMgr.funcs[(int)  GUIFrameEventID.eStorySkipAnim] += OnSkipStory;
             // The root collider is turned off on every activation.
             GetRoot().transform.GetComponent<BoxCollider>().enabled = false;
         }
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)EventIdGUI.StoryFinished] -= OnSkipStory;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStorySkipAnim] -= OnSkipStory;
             base.OnDeactive();
         }
 

@@ -53,20 +53,20 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)EventIdGUI.GotoWeb] += OnGotoWeb;
-            GUIEventMgr.funcs[(int)EventIdGUI.CloseStrengThenFrame] += OnClose;
-            GUIEventMgr.funcs[(int)EventIdGUI.OnStrengthen] += OnStreng;
-            GUIEventMgr.funcs[(int)EventIdGUI.GotoStrengthenFAQ] += OnGotoFAQ;
-            GUIEventMgr.funcs[(int)EventIdGUI.Customer_Service] += OnGotoGM;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengGoWeb] += OnGotoWeb;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengClose] += OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengFirst] += OnStreng;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengGoFAQ] += OnGotoFAQ;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengGoGM] += OnGotoGM;
             GetRoot().transform.FindChild("Strengthen_title").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(910792);
         }
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)EventIdGUI.CloseStrengThenFrame] -= OnClose;
-            GUIEventMgr.funcs[(int)EventIdGUI.GotoWeb] -= OnGotoWeb;
-            GUIEventMgr.funcs[(int)EventIdGUI.OnStrengthen] -= OnStreng;
-            GUIEventMgr.funcs[(int)EventIdGUI.GotoStrengthenFAQ] -= OnGotoFAQ;
-            GUIEventMgr.funcs[(int)EventIdGUI.Customer_Service] -= OnGotoGM;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengClose] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengGoWeb] -= OnGotoWeb;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengFirst] -= OnStreng;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengGoFAQ] -= OnGotoFAQ;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eStrengGoGM] -= OnGotoGM;
             base.OnDeactive();
         }
         private void OnClose(GameObject go, UnityEngine.Object obj, string command)
@@ -113,7 +113,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Tells the follow-up frame to open on the strengthen tab.
             ChangeStrongData.GetInstance().OpenDefFirstId = (int)EStrengthenType.Strengthen;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIWndDefine.StrengthenFollow);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eStrongFrameId);
         }
 
         public override void CloseByAndroidBackBtn()

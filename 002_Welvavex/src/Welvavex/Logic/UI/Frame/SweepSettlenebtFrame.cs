@@ -151,7 +151,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Added on every activation, so repeated activations add more than one to the grid.
             this.gridGo.gameObject.AddComponent<QuickCallAnim>();
-            GUIEventMgr.funcs[(int)EventIdGUI.CloseSweepFrame] += CloseSweepFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += CloseSweepFrame;
             itemIndex = -1;
             animidex = -1;
             curItemPath = itemPath;
@@ -160,7 +160,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)EventIdGUI.CloseSweepFrame] -= CloseSweepFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= CloseSweepFrame;
             // Also runs at the end of the chain, so the level-up check may happen twice.
             UtilForFrame.PlayerLvUp(null);
             base.OnDeactive();
@@ -264,18 +264,18 @@ namespace Welvavex.Logic.UI.Frame
                 all_cards_info.all_cards_info_data data = (all_cards_info.all_cards_info_data)obj;
                 switch (data.card_type)
                 {
-                    case (int)ECardType.Card_HERO:
+                    case (int)EItemType.eCard:
                         {
                             GameObject go = UICommonUtil.MakeHeroCard(data, item);
                             go.transform.FindChild("Label").gameObject.SetActive(false);
                         }
                         break;
-                    case (int)ECardType.Card_HEROSOUL:
+                    case (int)EItemType.eSoulCard:
                         {
                             UICommonUtil.MakeSoulCard(data, num, item, true);
                         }
                         break;
-                    case (int)ECardType.Card_SOLDIER:
+                    case (int)EItemType.eSoldierCard:
                         {
                             UICommonUtil.MakeSoldierCard(data, num, item, false, true);
                         }

@@ -34,7 +34,7 @@ namespace Welvavex.Logic.UI.Frame
 		}
 		public override void Start(){
 			isShowUI = true;
-			ControlEqiupFrame frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
+			ControlEqiupFrame frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
 			if (frame == null)
 			{
 				Logger.LogMsg("cef");
@@ -162,13 +162,13 @@ namespace Welvavex.Logic.UI.Frame
 		}
 		private void GoToGetCard(GameObject go,object obj,string command)
 		{
-			TabCardEquipAttr frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCardEquipAttr) as TabCardEquipAttr;
+			TabCardEquipAttr frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as TabCardEquipAttr;
 			// Saves page, frame type, formation and the synthesis state before leaving for the
 			// stage, so the frames can be rebuilt on return.
 			frame.cardEquipment.page = frame.Page;
 			frame.cardEquipment.frameType = frame.FrameType;
 			frame.cardEquipment.curformationType = LocalUserData.GetInstance().curFormationtype;
-			ControlEqiupFrame controlFrame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
+			ControlEqiupFrame controlFrame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
 			controlFrame.controlEquipment.curState = EquipBranchState.ESynthetic;
 			DropInfoUtil.GetInstance().GoToDropStageBattle(command);
 		}
@@ -181,12 +181,12 @@ namespace Welvavex.Logic.UI.Frame
 				SendMessage();
 				return;
 			}
-			var frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCardEquipAttr) as IFrameWithEquipInfo;
+			var frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as IFrameWithEquipInfo;
 			RoleData roleData=frame.GetRoleData();
 			
 			if (nextData.equip_Info.use_level>roleData.cardListData.level)
 			{
-				MessageBox.Show(MLangMgr.Inst().GetText(70411), ZensaRix.UI.EMsgBoxType.eOkAndCancelBtn, ()=>{
+				MessageBox.Show(MLangMgr.Inst().GetText(70411), EMsgBoxType.eOkAndCancelBtn, ()=>{
 					SendMessage();
 				},null);
 				return;
@@ -239,7 +239,7 @@ namespace Welvavex.Logic.UI.Frame
 					STCcombineEqpt check = new STCcombineEqpt();
 					check.Parse(jd);
 					if (check.code == ErrorCode.OK) {
-						SyntheticSuccessFrame frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eSuccessSynthetic) as SyntheticSuccessFrame;
+						SyntheticSuccessFrame frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSyntheticSuccessFrame) as SyntheticSuccessFrame;
 						// equip_Data is captured by the closure, so the success frame shows the
 						// tier above the part actually consumed.
 						frame.data = LocalUserData.GetInstance().mPlayerPackageData.GetNextData(equip_Data.equip_Info.whole);
@@ -248,7 +248,7 @@ namespace Welvavex.Logic.UI.Frame
 						//如果穿着当前装备，退回属性界面
 						if(EquipStateManager.Inst().equipData.equip_Info.whole == nextData.equip_List.id)
 						{
-							ControlEqiupFrame cframe=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
+							ControlEqiupFrame cframe=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
 							cframe.controlEquipment.equipdata = null;
 							cframe.controlEquipment.curData = null;
 							cframe.controlEquipment.nextData = null;
@@ -262,7 +262,7 @@ namespace Welvavex.Logic.UI.Frame
 							Refresh();
 						}
 						//打开合成成功界面
-						ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.eSuccessSynthetic);
+						ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eSyntheticSuccessFrame);
 					} else {
 						EventSystem.Instance().DispatchEvent("nethint", check.code);
 
@@ -271,13 +271,13 @@ namespace Welvavex.Logic.UI.Frame
 
 				});
 			}else{
-				MessageBox.Show(MLangMgr.Inst().GetText(70321),ZensaRix.UI.EMsgBoxType.eTips,null);
+				MessageBox.Show(MLangMgr.Inst().GetText(70321),EMsgBoxType.eTips,null);
 			}
 		}
 		public void EquipFrame(GameObject btnGo,Object obj,string command)
 		{
-			SyntheticSuccessFrame frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eSuccessSynthetic) as SyntheticSuccessFrame;
-			ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.eSuccessSynthetic);
+			SyntheticSuccessFrame frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSyntheticSuccessFrame) as SyntheticSuccessFrame;
+			ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eSyntheticSuccessFrame);
 		}
 		
 		/// <summary>
@@ -309,7 +309,7 @@ namespace Welvavex.Logic.UI.Frame
 					RefreshDrop(id);
 					syntheticMono.OnlyRefTagUI(curData,nextData);
 				}else{
-					ControlEqiupFrame frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
+					ControlEqiupFrame frame=ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
 					if(null != frame && null != frame.controlEquipment){
 						frame.controlEquipment.curData = curData;
 						frame.controlEquipment.nextData = nextData;

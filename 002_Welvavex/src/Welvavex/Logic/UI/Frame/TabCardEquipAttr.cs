@@ -35,6 +35,8 @@ namespace Welvavex.Logic.UI.Frame
 		bool nullEquipHasAddBtn = false;
 		bool equipHasAddBtn = false;
 		GameObject needShowRecomendNullEquip = null;
+		// Tab opened when the hero is picked from the hero list: the level-up tab.
+		public const int contentType_RoleListFrame = 1;
 		EquipData curSelectedEdata = null;
 		public bool showTakeOnEquipTips = false;
 		protected ChangePropertyMono changeProperty;
@@ -77,11 +79,11 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive();
 			// Each handler added here is removed in OnDeactive, so repeated activation does not
 			// stack duplicate handlers.
-			GUIEventMgr.funcs[(int)GUIEventType.GO_EquipBtn] += OnEquipClick;
-			GUIEventMgr.funcs[(int)GUIEventType.GO_QuickEquipBtn] += OnQuickEquip;
-			GUIEventMgr.funcs[(int)GUIEventType.GO_EvolveBtn] += OnClickOk_evolve;
-			GUIEventMgr.funcs[(int)GUIEventType.GO_CurCardDropInfo] += OnShowDropInfo;
-			GUIEventMgr.funcs[(int)GUIEventType.GO_OffQuickEquipBtn] += OffQuickEquip;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickAttrFrameEquip] += OnEquipClick;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOnQuickEquip] += OnQuickEquip;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEvolutionConfirm] += OnClickOk_evolve;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eShowDropCardInfo] += OnShowDropInfo;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOffQuickEquip] += OffQuickEquip;
 
 
 			GUIEventMgr.EventRefBackPackUI += ReFreshEquip;
@@ -123,11 +125,11 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[(int)GUIEventType.GO_EquipBtn] -= OnEquipClick;
-			GUIEventMgr.funcs[(int)GUIEventType.GO_QuickEquipBtn] -= OnQuickEquip;
-			GUIEventMgr.funcs[(int)GUIEventType.GO_OffQuickEquipBtn] -= OffQuickEquip;
-			GUIEventMgr.funcs[(int)GUIEventType.GO_EvolveBtn] -= OnClickOk_evolve;
-			GUIEventMgr.funcs[(int)GUIEventType.GO_CurCardDropInfo] -= OnShowDropInfo;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickAttrFrameEquip] -= OnEquipClick;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOnQuickEquip] -= OnQuickEquip;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOffQuickEquip] -= OffQuickEquip;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEvolutionConfirm] -= OnClickOk_evolve;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eShowDropCardInfo] -= OnShowDropInfo;
 			GUIEventMgr.EventRefBackPackUI -= ReFreshEquip;
 			base.OnDeactive();
 		}
@@ -599,7 +601,7 @@ namespace Welvavex.Logic.UI.Frame
 			{
 				curSelectedEdata = (EquipData)itemList[0].GetData();
 
-				ControlEqiupFrame controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eControlEquipFrameID) as ControlEqiupFrame;
+				ControlEqiupFrame controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
 				controlFrame.mEData = curSelectedEdata;
 				// Positions 5 and 6 belong to the treasure package, and 1 to 4 to the equipment
 				// package.
@@ -614,11 +616,11 @@ namespace Welvavex.Logic.UI.Frame
 
 				controlFrame.controlType = EControlFrameType.eFromAttr;
 
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eControlEquipFrameID);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eControlEquipFrame);
 			}
 			else
 			{
-				ControlNoneEquip controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eControlNoneEquip) as ControlNoneEquip;
+				ControlNoneEquip controlFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlNoneEquip) as ControlNoneEquip;
 
 				// If gear for this slot exists in the bag, the frame opens as a choice from the
 				// bag. Otherwise it opens in list mode.
@@ -633,7 +635,7 @@ namespace Welvavex.Logic.UI.Frame
 				}
 
 				controlFrame.mPosFilter = pos;
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(GUIFrameID.eControlNoneEquip);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eControlNoneEquip);
 			}
 		}
 
@@ -902,7 +904,7 @@ namespace Welvavex.Logic.UI.Frame
 			// window can show before and after.
 			Formula_cs.ValueCopy(roleData.cardListData, oldCardListData);
 			int oldforce = Formula_cs.GetPlayerRoleDataForce(roleData, true, true, false);
-			MessageEvolve m_frame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eMessageEvolve) as MessageEvolve;
+			MessageEvolve m_frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eMessageEvolve) as MessageEvolve;
 			m_frame.roleData = roleData;
 			m_frame.oldData = oldCardListData;
 			m_frame.oldForce = oldforce;
@@ -940,7 +942,7 @@ namespace Welvavex.Logic.UI.Frame
 				// beforehand.
 				if (cS2C.code == ZensaRix.NetWork.ErrorCode.OK)
 				{
-					GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.eMessageEvolve);
+					GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eMessageEvolve);
                 }
 				else
 				{
@@ -964,7 +966,7 @@ namespace Welvavex.Logic.UI.Frame
 				Event_TowerOrRoleLevelupOrEvolve myevent = new Event_TowerOrRoleLevelupOrEvolve();
 				myevent.effect_name = "UI/Effect/Fx_CardEquipment_effect_evolve.prefab";
 				myevent.root_transform = tran;
-				if (GUIFrameMgrFactory.GetInstance().IsActive(GUIFrameID.eProWindowFrameID, false))
+				if (GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.ePropInfoConl, false))
 				{
 					// The effect is flagged as non-hero UI while the property window frame is
 					// active.
@@ -975,7 +977,7 @@ namespace Welvavex.Logic.UI.Frame
 		}
 		public override void OnEventRefreshUICB()
 		{
-			TabFrameBaseImpl tabFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eTabFrameID) as TabFrameBaseImpl;
+			TabFrameBaseImpl tabFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTabFrameBaseImple) as TabFrameBaseImpl;
 			if (tabFrame == null)
 			{ return; }
 			tabFrame.updataUI_Hero();
@@ -1016,9 +1018,9 @@ namespace Welvavex.Logic.UI.Frame
 			int quality = role_data.cardListData.quality;
 			int grade = role_data.cardListData.grade;
 			card_advance_info_data evolve_info = Formula_cs.GetAdvanceInfoFormDic(role_data.cardListData.card_id, quality, grade);
-			CardDropInfoFrame frame = (CardDropInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eDropInfoFrame);
+			CardDropInfoFrame frame = (CardDropInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardDropInfoFrame);
 			frame.SetDropInfo(evolve_info.item1);
-			GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.eDropInfoFrame);
+			GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCardDropInfoFrame);
 		}
 		/// <summary>
 		/// 设置 数据源;

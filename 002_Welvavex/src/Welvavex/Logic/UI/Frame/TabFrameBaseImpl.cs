@@ -144,10 +144,10 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[(int)EventFuncIndex.EID_ON_BACK] += OnBack;
-            GUIEventMgr.funcs[(int)EventFuncIndex.EID_ON_CLOSE] += OnClose;
-			GUIEventMgr.funcs[(int)EventFuncIndex.EID_ON_ARROW] += OnArrow;
-			GUIEventMgr.funcs[(int)EventFuncIndex.EID_ON_BUY_GOLD] += UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] += OnBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += OnClose;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Arrow] += OnArrow;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
 			GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
 			// With fewer than two heroes there is nothing to page to, so both arrows are disabled.
 			if(mRoleSrcList.Count < 2)
@@ -175,10 +175,10 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			DownloadManager.Instance.UnloadBundle(bundleName);
 			ClearHero();
-			GUIEventMgr.funcs[(int)EventFuncIndex.EID_ON_BACK] -= OnBack;
-			GUIEventMgr.funcs[(int)EventFuncIndex.EID_ON_CLOSE] -= OnClose;
-			GUIEventMgr.funcs[(int)EventFuncIndex.EID_ON_ARROW] -= OnArrow;
-			GUIEventMgr.funcs[(int)EventFuncIndex.EID_ON_BUY_GOLD] -= UICommonUtil.OnBuyGold;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] -= OnBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= OnClose;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Arrow] -= OnArrow;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
 			GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
 			base.OnDeactive();
 		}

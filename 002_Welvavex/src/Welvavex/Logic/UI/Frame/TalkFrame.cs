@@ -52,13 +52,13 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive ();
 			curTalkType = TalkData.TalkType.eWorld;
             //消息发送
-            GUIEventMgr.funcs[(int)GUIEventType.eBtnSendTalk] += SendTalk;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSendTalk] += SendTalk;
             //本屏蔽按钮
-            GUIEventMgr.funcs[(int)GUIEventType.eBtnShield] += HidenFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHidenTalkFrame] += HidenFrame;
             //点击头像 弹出另一界面
-            GUIEventMgr.funcs[(int)GUIEventType.eclickicon] += ShowDetailFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowTalkDetail] += ShowDetailFrame;
 			//点击公会按钮
-			GUIEventMgr.funcs[(int)GUIEventType.eBtnBtnTalkGuild] += OnClickTalkGuild;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eTalkGuild] += OnClickTalkGuild;
 
 			// Id 0 asks for the latest page; later pages pass the id of the last stored message.
 			GetChart (0);
@@ -78,10 +78,10 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			chatList.Clear ();
 			//移除GUI消息注册
-			GUIEventMgr.funcs[(int)GUIEventType.eBtnSendTalk] -= SendTalk;
-			GUIEventMgr.funcs[(int)GUIEventType.eBtnShield] -= HidenFrame;
-            GUIEventMgr.funcs[(int)GUIEventType.eclickicon] -= ShowDetailFrame;
-			GUIEventMgr.funcs[(int)GUIEventType.eBtnBtnTalkGuild] -= OnClickTalkGuild;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSendTalk] -= SendTalk;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eHidenTalkFrame] -= HidenFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowTalkDetail] -= ShowDetailFrame;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eTalkGuild] -= OnClickTalkGuild;
 			IEventFactory.GetInstance ().UnregisterEvent(642,RefreshChatRecord);
 			talk_show = false;
             base.OnDeactive();

@@ -30,15 +30,15 @@ namespace Welvavex.Logic.UI.Frame
                 Logger.LogWarning ("Error:TalkPlayerFrame playerid is empty");
 				return;
 			}
-			GUIEventMgr.funcs [(int)GUIEventType.eBtnCloseTalkPlayer] += CloseDetailFrame;
-			GUIEventMgr.funcs [(int)GUIEventType.eBtnTalkAddFriend] += TalkAddFriend;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eCloseTalkDetail] += CloseDetailFrame;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eTalkAddFriend] += TalkAddFriend;
             FindFriend();
 		}
 
 		public override void OnDeactive ()
 		{
-			GUIEventMgr.funcs [(int)GUIEventType.eBtnCloseTalkPlayer] -= CloseDetailFrame;
-			GUIEventMgr.funcs [(int)GUIEventType.eBtnTalkAddFriend] -= TalkAddFriend;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eCloseTalkDetail] -= CloseDetailFrame;
+			GUIEventMgr.funcs [(int)GUIFrameEventID.eTalkAddFriend] -= TalkAddFriend;
 			base.OnDeactive ();
 		}
 

@@ -67,7 +67,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Closes ePopTargetSelected, not a frame id of its own, so the back button only works
             // if this popup is registered under that id.
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EFrame.ePopTargetSelected, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eTargetDetailDetailed, true);
         }
 
 		public override void OnLoadAsset()

@@ -130,11 +130,11 @@ namespace Welvavex.Logic.UI.Frame
 		{
             base.OnActive();
             // 注册关闭界面事件
-            GUIEventMgr.funcs[(int)GUIEventType.eBtnCloseTeachFrameWithLeft] += OnCloseFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eIKown] += OnCloseFrame;
 	
-            GUIEventMgr.funcs[(int)GUIEventType.eBtnCloseLeFT_TeachMoveFrame] += OnLeft;
-            GUIEventMgr.funcs[(int)GUIEventType.eBtnCloseRIGHT_TeachMoveFrame] += OnRight;
-            GUIEventMgr.funcs[(int)GUIEventType.OnClickChangeText] += OnChangeText;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eNewbieTeachLeft] += OnLeft;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eNewbieTeachRight] += OnRight;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickTeachingFrameText] += OnChangeText;
 
             title = GetRoot().transform.Find(TITLE).gameObject.GetComponent<UILabel>();
             content = GetRoot().transform.Find(CONTENT).gameObject.GetComponent<UILabel>();
@@ -162,10 +162,10 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnDeactive()
 		{
             // 取消关闭界面事件注册
-            GUIEventMgr.funcs[(int)GUIEventType.eBtnCloseTeachFrameWithLeft] -= OnCloseFrame;
-            GUIEventMgr.funcs[(int)GUIEventType.eBtnCloseLeFT_TeachMoveFrame] -= OnLeft;
-            GUIEventMgr.funcs[(int)GUIEventType.eBtnCloseRIGHT_TeachMoveFrame] -= OnRight;
-            GUIEventMgr.funcs[(int)GUIEventType.OnClickChangeText] -= OnChangeText;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eIKown] -= OnCloseFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eNewbieTeachLeft] -= OnLeft;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eNewbieTeachRight] -= OnRight;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickTeachingFrameText] -= OnChangeText;
             //清空故事剧情数据
             DestoryTeachContent();
             base.OnDeactive();

@@ -20,7 +20,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             //注册事件活动
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.ARENA_FRAME_POP_BACK] += FormBack;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eArenaDetailedClose] += FormBack;
 
             RefreshTeam();
         }
@@ -28,7 +28,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            ZensaRix.UI.GUIEventMgr.funcs[(int)CommandID.ARENA_FRAME_POP_BACK] -= FormBack;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eArenaDetailedClose] -= FormBack;
 
         }
 
@@ -36,7 +36,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Closes the popup by its frame ID, not through BackFrame, since it is shown as a
             // modal over another frame.
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)CommandID.ARENA_POPUP_FRAME);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eArenaDetailed);
         }
 
         public override void OnLoadAsset()

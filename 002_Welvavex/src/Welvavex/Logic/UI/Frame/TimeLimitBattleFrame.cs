@@ -53,7 +53,7 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBackID] += FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBack] += FormBack;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eOnActivityStageItemClick] += OnItemClicked;
 
 			FreshFrame();
@@ -64,7 +64,7 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnDeactive()
 		{
 			base.OnDeactive();
-			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBackID] -= FormBack;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBack] -= FormBack;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eOnActivityStageItemClick] -= OnItemClicked;
 
 		}
@@ -296,7 +296,7 @@ namespace Welvavex.Logic.UI.Frame
 				return;
 			}
 
-			ActStageInfoFrame frame = (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eActStageInfoFrame) as ActStageInfoFrame);
+			ActStageInfoFrame frame = (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eActStageInfo) as ActStageInfoFrame);
 			if(null == frame)
 			{
 				Logger.Assert(false," ActStageInfoFrame is Null! Can't Start Battle!");
@@ -308,7 +308,7 @@ namespace Welvavex.Logic.UI.Frame
 			frame.stageListData = stageActivityInfo;
 
 			timeLimitData.activeid = ActivityId;
-			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eActStageInfoFrame);
+			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eActStageInfo);
 		}
 
 		private void InitCommonList()

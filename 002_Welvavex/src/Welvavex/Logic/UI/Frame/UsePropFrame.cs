@@ -35,10 +35,10 @@ namespace Welvavex.Logic.UI.Frame
             // Each activation starts again at one item, whatever was chosen the last time.
             curItemNum = 1;
 
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_UseProBtn] += BatchUseSell;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Press_Bottom_List] += BatchUseMinAndMax;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Press_Plus_AndBottomNum] += BatchUsePlusAndMinus;
-            GUIEventMgr.funcs[(int)UI_EVENT.BTN_CLICK_UseProBackBtn] += BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseSell] += BatchUseSell;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseMinAndMax] += BatchUseMinAndMax;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUsePlusAndMinus] += BatchUsePlusAndMinus;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePropConl] += BackFrame;
 
             // RefpropFrame calls RefLableNum again, so this first call only refreshes the count
             // earlier.
@@ -51,10 +51,10 @@ namespace Welvavex.Logic.UI.Frame
         {                        
             base.OnDeactive();            
 
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Click_UseProBtn] -= BatchUseSell;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Press_Bottom_List] -= BatchUseMinAndMax;
-            GUIEventMgr.funcs[(int)UI_EVENT.Btn_Press_Plus_AndBottomNum] -= BatchUsePlusAndMinus;
-            GUIEventMgr.funcs[(int)UI_EVENT.BTN_CLICK_UseProBackBtn] -= BackFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseSell] -= BatchUseSell;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUseMinAndMax] -= BatchUseMinAndMax;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBatchUsePlusAndMinus] -= BatchUsePlusAndMinus;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePropConl] -= BackFrame;
         }
 
         /// <summary>

@@ -781,7 +781,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         public static void ActiveCountDownFrame(int second)
         {
-            GUIFrame gUIFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCountDownFrame);
+            GUIFrame gUIFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCountDown);
             // This is a hard cast. If the frame registered as eCountDownFrame is not a
             // CountDownFrame, it throws InvalidCastException.
             CountDownFrame countDwon = (CountDownFrame)gUIFrame;
@@ -789,8 +789,8 @@ namespace Welvavex.Logic.UI.Frame
             // shown only resets the time and refreshes it, so no second frame is stacked.
             if (!gUIFrame.IsActive())
             {
-                GUIFrameMgrFactory.GetInstance().Active(GUIFrameID.eCountDownFrame, null);
-                GUIFrameMgrFactory.GetInstance().BringToFront(GUIFrameID.eCountDownFrame, true);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCountDown, null);
+                GUIFrameMgrFactory.GetInstance().BringToFront((int)GUIFrameID.eCountDown, true);
                 countDwon.SetTime(second);
             }
             else
@@ -804,10 +804,10 @@ namespace Welvavex.Logic.UI.Frame
 
         public static void DeactiveCountDownFrame()
         {
-            GUIFrame gUIFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.eCountDownFrame);
+            GUIFrame gUIFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCountDown);
             if (gUIFrame.IsActive())
             {
-                GUIFrameMgrFactory.GetInstance().Deactive(GUIFrameID.eCountDownFrame, true, null);
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCountDown, true, null);
             }
         }
 
@@ -1040,7 +1040,7 @@ namespace Welvavex.Logic.UI.Frame
             // delegate. Nothing is shown unless hasLevelUp is set.
             if (LocalUserData.GetInstance().hasLevelUp)
             {
-                PlayerLevelUpFrame plUpFrame = GUIFrameMgrFactory.GetInstance().GetFrame(GUIFrameID.ePlUpLvFrame) as PlayerLevelUpFrame;
+                PlayerLevelUpFrame plUpFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePlayerLevelUpFrame) as PlayerLevelUpFrame;
                 if (plUpFrame != null)
                 {
 
@@ -1048,7 +1048,7 @@ namespace Welvavex.Logic.UI.Frame
                     plUpFrame.curUserLv = LocalUserData.GetInstance().cur_level;
                     plUpFrame.nextUserLv = LocalUserData.GetInstance().cur_level + diff;
                     plUpFrame.heroLevelLimit = Formula_cs.GetHeroLevelLimit();
-                    GUIFrameMgrFactory.GetInstance().ShowModal(GUIFrameID.ePlUpLvFrame);
+                    GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePlayerLevelUpFrame);
                 }
             }
         }

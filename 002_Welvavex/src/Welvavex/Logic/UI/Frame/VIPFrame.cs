@@ -159,7 +159,7 @@ namespace Welvavex.Logic.UI.Frame
             //先关掉VIPframe
             base.CloseByAndroidBackBtn();
             //在关掉PayFrame
-            PayFrame paycfg = (PayFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)FrameId.Frame_PayFrame);
+            PayFrame paycfg = (PayFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePayFrame);
             // Closing this frame by the back key also closes the pay frame beneath it; GetFrame's
             // result is cast without a null test.
             paycfg.CloseByAndroidBackBtn();

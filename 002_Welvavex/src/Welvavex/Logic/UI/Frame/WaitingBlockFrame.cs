@@ -80,8 +80,8 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // First show opens the frame modally and sets up its root in the callback once it
                 // is open; later enable events reach the else branch and reuse the open frame.
-                if( !GUIFrameMgrFactory.GetInstance().IsActive( (int)FrameId.Frame_WaitingBlock, false ) )
-                    GUIFrameMgrFactory.GetInstance().ShowModal( (int)FrameId.Frame_WaitingBlock, ()=>{
+                if( !GUIFrameMgrFactory.GetInstance().IsActive( (int)GUIFrameID.eWaitingBlockFrame, false ) )
+                    GUIFrameMgrFactory.GetInstance().ShowModal( (int)GUIFrameID.eWaitingBlockFrame, ()=>{
                     if( GetRoot() == null)return;
                     GetRoot().transform.parent.FindChild("GUIFrameCamera").GetComponent<Camera>().enabled = false;
                     GetRoot().transform.GetComponent<BoxCollider>().enabled = false;

@@ -155,7 +155,7 @@ namespace Welvavex.Logic.UI.Frame
                     // it.
                     quest.serverData = st.NewStatus;
                     ShowAwardBtn(quest, WelfareAwardData.Inst().GetActivitySeting(quest.localData.act_type, quest.localData.id), go.transform.parent.gameObject);
-                    HomeFrame mainbase = GUIFrameMgrFactory.GetInstance().GetFrame((int)FrameId.HomeFrame) as HomeFrame;
+                    HomeFrame mainbase = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
                     if (mainbase != null && mainbase.GetRoot() != null)
                     {
                         mainbase.OnEventRefreshOprationUICB();
@@ -335,7 +335,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public override void CloseByAndroidBackBtn()
         {
-            ActitRewdConl myframe = GUIFrameMgrFactory.GetInstance().GetFrame((int)FrameId.Frame_ActiviRewdConl) as ActitRewdConl;
+            ActitRewdConl myframe = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eActivReward) as ActitRewdConl;
             myframe.CloseByAndroidBackBtn();
         }
     }

@@ -270,14 +270,14 @@ namespace Welvavex.Logic.UI.Frame
         public static void ResetSelected()
         {
             // Requires the role list frame to exist; its result is cast and used directly.
-            RoleListFrame frame = (RoleListFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eRoleListFrame);
+            RoleListFrame frame = (RoleListFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame);
             frame.ClearSelected();
             frame.ResetNumSelected(0);
             frame.DisenableShowAlone();
         }
         public static void OnHome2PlayerInfo(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.ePlayerInfoFrame);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePlayerInfoFrame);
         }
         /// <summary>
         /// MessageBox点击金币不足的情况下跳出
@@ -314,9 +314,9 @@ namespace Welvavex.Logic.UI.Frame
                 // The confirm frame is filled in the forward callback from fresh user data.
                 // Remaining purchases are the total minus those used: 10 allowed with 3 used shows
                 // 7 of 10.
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrame.confirmPurchaseFrame, false, delegate
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eConfirmPurchaseFrame, false, delegate
                 {
-                    ConfirmPurchaseFrame frame = (ConfirmPurchaseFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.confirmPurchaseFrame);
+                    ConfirmPurchaseFrame frame = (ConfirmPurchaseFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eConfirmPurchaseFrame);
                     GoodData data = LocalUserData.GetInstance().good;
                     frame.UpdateUI(EHomeGoodType.eBuyGold, data.gold_price,
                         data.gold_quantity, data.gold_sum_times - data.gold_current_times, data.gold_sum_times);
@@ -333,9 +333,9 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrame.confirmPurchaseFrame, false, delegate
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eConfirmPurchaseFrame, false, delegate
                 {
-                    ConfirmPurchaseFrame frame = (ConfirmPurchaseFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.confirmPurchaseFrame);
+                    ConfirmPurchaseFrame frame = (ConfirmPurchaseFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eConfirmPurchaseFrame);
                     GoodData data = LocalUserData.GetInstance().good;
                     frame.UpdateUI(EHomeGoodType.eBuyGold, data.gold_price,
                         data.gold_quantity, data.gold_sum_times - data.gold_current_times, data.gold_sum_times);
@@ -365,9 +365,9 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrame.confirmPurchaseFrame, false, delegate
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eConfirmPurchaseFrame, false, delegate
                 {
-                    ConfirmPurchaseFrame frame = (ConfirmPurchaseFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.confirmPurchaseFrame);
+                    ConfirmPurchaseFrame frame = (ConfirmPurchaseFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eConfirmPurchaseFrame);
                     GoodData data = LocalUserData.GetInstance().good;
                     frame.UpdateUI(EHomeGoodType.eBuyPower, data.energy_price,
                         data.energy_quantity, data.energy_sum_times - data.energy_current_times, data.energy_sum_times);
@@ -615,7 +615,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     // Fragments and pieces use the fragment square. Everything else, including an
                     // id missing from the equipment table, uses the equipment square.
-                    if (ede.type == (int)EEquipmentType.eFrag || ede.type == (int)EEquipmentType.ePiece)
+                    if (ede.type == (int)EEquipmentType.eEquipFrag || ede.type == (int)EEquipmentType.eTreaFrag)
                     {
                         return MakeEquipFragSquare(iit, root);
                     }
@@ -685,11 +685,11 @@ namespace Welvavex.Logic.UI.Frame
         //显示物品详情的模板
         public static void ShowItemInfoWinHeroCard(PressParaBase para)
         {
-            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHeroCard_info);
+            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eItemDetailFrame);
             frame.para = para;
             // Positioning runs in the ShowModal callback and is skipped when the frame or its root
             // is missing.
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eHeroCard_info, delegate
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eItemDetailFrame, delegate
             {
                 if (frame != null && frame.GetRoot() != null)
                     frame.GetRoot().transform.localPosition = GetItemLocalPosition(frame, para);
@@ -698,9 +698,9 @@ namespace Welvavex.Logic.UI.Frame
         //显示物品详情的模板
         public static void ShowItemInfoWinHeroSoulCard(PressParaBase para)
         {
-            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHeroCard_info);
+            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eItemDetailFrame);
             frame.para = para;
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eHeroCard_info, delegate
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eItemDetailFrame, delegate
             {
                 if (frame != null && frame.GetRoot() != null)
                     frame.GetRoot().transform.localPosition = GetItemLocalPosition(frame, para);
@@ -710,16 +710,16 @@ namespace Welvavex.Logic.UI.Frame
         public static void ShowItemInfoFragSoulCard(PressParaBase para)
         {
             // Uses the small popup frame and keeps its prefab position, with no repositioning.
-            PopUpWinFrame frame = (PopUpWinFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eItemInfo_xiao);
+            PopUpWinFrame frame = (PopUpWinFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpWinFrame);
             frame.para = para;
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eItemInfo_xiao);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpWinFrame);
         }
         //显示物品详情的模板
         public static void ShowItemInfoWinSoldierCard(PressParaBase para)
         {
-            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHeroCard_info);
+            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eItemDetailFrame);
             frame.para = para;
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eHeroCard_info, delegate
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eItemDetailFrame, delegate
             {
                 if (frame != null && frame.GetRoot() != null)
                     frame.GetRoot().transform.localPosition = GetItemLocalPosition(frame, para);
@@ -728,16 +728,16 @@ namespace Welvavex.Logic.UI.Frame
         //显示物品详情的模板
         public static void ShowItemInfoWinRuneCard(PressParaBase para)
         {
-            PopUpWinFrame frame = (PopUpWinFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eItemInfo_xiao);
+            PopUpWinFrame frame = (PopUpWinFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpWinFrame);
             frame.para = para;
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eItemInfo_xiao);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpWinFrame);
         }
         //显示物品详情的模板
         public static void ShowItemInfoWinGoldCard(PressParaBase para)
         {
-            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHeroCard_info);
+            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eItemDetailFrame);
             frame.para = para;
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eHeroCard_info, delegate
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eItemDetailFrame, delegate
             {
                 if (frame != null && frame.GetRoot() != null)
                     frame.GetRoot().transform.localPosition = GetItemLocalPosition(frame, para);
@@ -819,10 +819,10 @@ namespace Welvavex.Logic.UI.Frame
         //显示物品详情的模板
         public static void ShowItemInfo(PressParaBase para)
         {
-            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHeroCard_info);
+            EquipControlMiniFrame frame = (EquipControlMiniFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eItemDetailFrame);
             frame.para = para;
 
-            GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eHeroCard_info, delegate
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eItemDetailFrame, delegate
             {
                 if (frame != null && frame.GetRoot() != null)
                     frame.GetRoot().transform.localPosition = GetItemLocalPosition(frame, para);
@@ -833,12 +833,12 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Takes the press parameter so it can be attached as a press-up handler; it closes the
             // popup whatever is passed.
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrame.eHeroCard_info);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eItemDetailFrame);
         }
         //关闭物品详情的模板
         public static void CloseItemInfoWinText(PressParaBase para = null)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrame.eHeroCard_info);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eItemDetailFrame);
         }
         //通用
         public static GameObject MakeGold(int num, GameObject root)
@@ -1284,7 +1284,7 @@ namespace Welvavex.Logic.UI.Frame
             // Fragments show the whole equipment's icon on the shared Icon sprite. Other types
             // hide Icon and turn on a child named by this entry's skill_icon, which then shows the
             // whole equipment's icon.
-            if (egd.type == (int)EEquipmentType.eFrag)
+            if (egd.type == (int)EEquipmentType.eEquipFrag)
             {
                 (iconTran.GetComponent(typeof(UISprite)) as UISprite).spriteName = Path.GetFileNameWithoutExtension(whole_data.skill_icon);
             }
@@ -2657,8 +2657,8 @@ namespace Welvavex.Logic.UI.Frame
         //右边引导手，如果目标gameObject变了，topleft会错误
         public static GameObject ShowHand(string name, Transform _tran,bool right = true)
         {
-            GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.eHand);
-            HandsFrame handsFrame = (HandsFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHand);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eHandsFrame);
+            HandsFrame handsFrame = (HandsFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eHandsFrame);
             if (handsFrame == null)
             {
                 Logger.LogMsg("handsframe == null");
@@ -2681,8 +2681,8 @@ namespace Welvavex.Logic.UI.Frame
         //强引导
         public static GameObject ShowHand(Vector3 worldPosInUI)
         {
-            GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.eHand);
-            HandsFrame handsFrame = (HandsFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHand);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eHandsFrame);
+            HandsFrame handsFrame = (HandsFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eHandsFrame);
             // Clearing targetGo makes the frame use the fixed position instead of following an
             // object.
             handsFrame.targetGo = null;
@@ -2896,10 +2896,10 @@ namespace Welvavex.Logic.UI.Frame
 
         public static void GoToGacha(GachaFrame.EWhereToGo whereToGo)
         {
-            GachaFrame frame = (GachaFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eGacha);
+            GachaFrame frame = (GachaFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGachaFrame);
             // Set before forwarding so the frame has it when it opens.
             frame.whereToGo = whereToGo;
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrame.eGacha);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGachaFrame);
         }
 
         /// <summary>
@@ -2938,8 +2938,8 @@ namespace Welvavex.Logic.UI.Frame
 
         public static void GoToAdvanceHero()
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EGUIFrame.eRoleListFrame);
-            RoleListFrame frame = (RoleListFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eRoleListFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardListFrame);
+            RoleListFrame frame = (RoleListFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardListFrame);
             // The tab is set after forwarding, on the frame instance that was just opened.
             frame.showTabAloneIdx = RoleListFrame.ETabIDx.eMax;
             frame.ResetTab(1);
@@ -3257,7 +3257,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             
             GameObject go = UnityEngine.Object.Instantiate(obj as UnityEngine.Object, Vector3.zero, Quaternion.identity) as GameObject;
-            TeachMoveFrame f = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eTeachMoveFrame) as TeachMoveFrame;
+            TeachMoveFrame f = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTeachMoveFrame) as TeachMoveFrame;
 
             Transform t = f.GetRoot().transform.Find("addroot");
             go.transform.parent = t;
@@ -3318,7 +3318,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // 0 and -1 are treated as no text, and nothing is shown.
             if (0 == langTextId || -1 == langTextId) return;
-            AssistantPopUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eAssistant) as AssistantPopUpFrame;
+            AssistantPopUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eAssistantPopUpFrame) as AssistantPopUpFrame;
             frame.SetSessionID(langTextId);
             if (high_mode)
             {
@@ -3329,13 +3329,13 @@ namespace Welvavex.Logic.UI.Frame
             if (show_mode)
             {
                 frame.mClickToDeactive = true;
-                GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eAssistant);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eAssistantPopUpFrame);
             }
             else
             {
                 frame.mClickToDeactive = false;
-                GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.eAssistant);
-                GUIFrameMgrFactory.GetInstance().BringToFront((int)EGUIFrame.eAssistant, true);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eAssistantPopUpFrame);
+                GUIFrameMgrFactory.GetInstance().BringToFront((int)GUIFrameID.eAssistantPopUpFrame, true);
             }
         }
 
@@ -3343,18 +3343,18 @@ namespace Welvavex.Logic.UI.Frame
         {
             // A null or empty list shows nothing. Only the first id of the list is shown.
             if (null == text_list || 0 == text_list.Count) return;
-            AssistantPopUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eAssistant) as AssistantPopUpFrame;
+            AssistantPopUpFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eAssistantPopUpFrame) as AssistantPopUpFrame;
             frame.SetSessionID(text_list[0]);
             if (show_mode)
             {
                 frame.mClickToDeactive = true;
-                GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eAssistant);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eAssistantPopUpFrame);
             }
             else
             {
                 frame.mClickToDeactive = false;
-                GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.eAssistant);
-                GUIFrameMgrFactory.GetInstance().BringToFront((int)EGUIFrame.eAssistant, true);
+                GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eAssistantPopUpFrame);
+                GUIFrameMgrFactory.GetInstance().BringToFront((int)GUIFrameID.eAssistantPopUpFrame, true);
             }
         }
 
@@ -3363,7 +3363,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public static void CloseAssistant()
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)EGUIFrame.eAssistant, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eAssistantPopUpFrame, true);
         }
 
         public static GameObject MakeDottStageIcon(DottEnemyData eData,GameObject root)
@@ -3595,14 +3595,14 @@ namespace Welvavex.Logic.UI.Frame
 				Logger.Assert(false, "no reward data!");
 				return;
 			}
-			ItemHomeUINewFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eItemAdd) as ItemHomeUINewFrame;
+			ItemHomeUINewFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eItemHomeHomeUIFrame) as ItemHomeUINewFrame;
 			if (frame != null)
 			{
 				// The lists are handed over by reference, so later changes the caller makes to
 				// them show up in the frame.
 				frame.itemList = itemIds;
 				frame.numList = itemNums;
-				GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eItemAdd);
+				GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eItemHomeHomeUIFrame);
 			}
 		}
 		/// <summary>
@@ -3620,8 +3620,8 @@ namespace Welvavex.Logic.UI.Frame
 				return;
 			}
 			// The gift list frame is filled inside the ShowModal callback.
-			GUIFrameMgrFactory.GetInstance().ShowModal((int)EGUIFrame.eGetGiftListFrame,delegate(){
-			GetGiftListFrame f = (GetGiftListFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eGetGiftListFrame);
+			GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eGetGiftListFrame,delegate(){
+			GetGiftListFrame f = (GetGiftListFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetGiftListFrame);
 			f.MakeGift(itemIds,itemNums,propGift);
                 f.UpdateFrameTitle(title);
             });
@@ -3633,7 +3633,7 @@ namespace Welvavex.Logic.UI.Frame
 		public static void ShowAndForwareGiftFrame(List<int> itemIds,List<int> itemNums,bool propGift = false,string title = "",bool isShowGet = true)
 		{
 			//显示详细界面
-			GetGiftListFrame giftframe = (GetGiftListFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eGetGiftListFrame);
+			GetGiftListFrame giftframe = (GetGiftListFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetGiftListFrame);
 			if(giftframe!=null)
 			{
 				giftframe.idlist = itemIds;
@@ -3755,7 +3755,7 @@ namespace Welvavex.Logic.UI.Frame
 			// The event must be an Event_UpdateCard whose hero_id is a key of roleDatasDic.
 			Event_UpdateCard ed = (Event_UpdateCard)data;
             Logger.LogWarning("Update Card ID : " + ed.hero_id.ToString());
-			ChangeFormFrame frame = (ChangeFormFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eArrangee);
+			ChangeFormFrame frame = (ChangeFormFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy);
 			if(frame != null)
 			{
 				int i = frame.GetEmptyPos();
@@ -3771,7 +3771,7 @@ namespace Welvavex.Logic.UI.Frame
         //集体进行阵型选择判定 可用位索引
         public static bool EmptyPos()
         {
-            ChangeFormFrame frame = (ChangeFormFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eArrangee);
+            ChangeFormFrame frame = (ChangeFormFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy);
             if (frame != null)
             {
                 int i = frame.GetEmptyPos();
@@ -3791,7 +3791,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public static void UpdateHomeInfo()
         {
-            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHome) as HomeFrame;
+            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
             if (frame != null && frame.GetRoot() != null)
             {
                 UpdateQuestBtn(frame.GetRoot());
@@ -3800,7 +3800,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         public static void UpdateNewFeature()
         {
-            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHome) as HomeFrame;
+            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
             if (frame != null && frame.GetRoot() != null)
             {
                 frame.UnlockNewFeatureBtn();
@@ -3808,7 +3808,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         public static void UpdateMainInfo()
         {
-            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eHome) as HomeFrame;
+            HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
             if (frame != null && frame.GetRoot() != null)
             {
                 UpdateQuestBtn(frame.GetRoot());
@@ -3822,14 +3822,14 @@ namespace Welvavex.Logic.UI.Frame
                 frame.RefreshFirstPay();
                 frame.UpdateSpecialRewards();
             }
-            SelectMapFrame f = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eSelectMap) as SelectMapFrame;
+            SelectMapFrame f = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame) as SelectMapFrame;
             if (f != null && f.GetRoot() != null)
             {
                 f.RefreshUI();
                 f.OnEventRefreshQuestUICB();
                 UpdateQuestBtn(f.GetRoot());
             }
-            SelectPvpMapFrame f1 = GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eSelectPvpMap) as SelectPvpMapFrame;
+            SelectPvpMapFrame f1 = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectPvpMapFrame) as SelectPvpMapFrame;
             if (f1 != null && f1.GetRoot() != null)
             {
                 f1.RefreshUI();
@@ -4036,11 +4036,11 @@ namespace Welvavex.Logic.UI.Frame
         {
 
             //加载页面
-            GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.eDisclaimer);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eDisclaimerCloseFrame);
 
             // GameObject.Find returns only active objects, so the disclaimer frame is activated
             // before the "WebView" lookup.
-            DisclaimerCloseFrame dis = (DisclaimerCloseFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eDisclaimer);
+            DisclaimerCloseFrame dis = (DisclaimerCloseFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eDisclaimerCloseFrame);
             WebViewMonoHandle webViewHelper = GameObject.Find("WebView").GetComponent<WebViewMonoHandle>();
             webViewHelper.Init(url);
             dis.view = webViewHelper;
@@ -4055,22 +4055,22 @@ namespace Welvavex.Logic.UI.Frame
 
         public static void ShowMessageBoxJP(string a, string b, Void_Void c, bool show_info = true)
         {
-	        MessageBoxJPFrame frame = (MessageBoxJPFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eMessageBoxJP);
+	        MessageBoxJPFrame frame = (MessageBoxJPFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eMessageBoxJP);
 	        frame.SetInfo(a, b, c);
             frame.show_info = show_info; //控制ShowInfo 按钮有无显示
-	        GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.eMessageBoxJP);
+	        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eMessageBoxJP);
         }
 
          public static void ShowBuyBoxJP(string a, string b, string n1 , string n2, string c, Void_Void d)
         {
-	        BuyBoxJPFrame frame = (BuyBoxJPFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EGUIFrame.eBuyBoxJP);
+	        BuyBoxJPFrame frame = (BuyBoxJPFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eBuyBoxJP);
 	        frame.SetInfo(a, b, n1, n2, c, d);
-	        GUIFrameMgrFactory.GetInstance().Active((int)EGUIFrame.eBuyBoxJP);
+	        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eBuyBoxJP);
         }
 
         public static bool IsHomeTop()
         {
-            if(GUIFrameMgrFactory.GetInstance().GetTopFrame() == (int)EGUIFrame.eHome)
+            if(GUIFrameMgrFactory.GetInstance().GetTopFrame() == (int)GUIFrameID.eStageHomeFrame)
             {
                 return true;
             }
@@ -4078,7 +4078,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         public static bool IsMapTop()
         {
-            if (GUIFrameMgrFactory.GetInstance().GetTopFrame() == (int)EGUIFrame.eSelectMap)
+            if (GUIFrameMgrFactory.GetInstance().GetTopFrame() == (int)GUIFrameID.eSelectMapFrame)
             {
                 return true;
             }

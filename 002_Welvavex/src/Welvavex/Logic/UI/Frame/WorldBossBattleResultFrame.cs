@@ -128,7 +128,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i - 1].item_id;
-                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eEquipment;
+                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eIDTypeEquipment;
                     tempInfo.num = mData.RewardItems[i-1].num;
                     GameObject equipCard = UICommonUtil.MakeEquipCardSquare(tempInfo, iconRootGo);
                     equipCard.transform.FindChild("Label").gameObject.SetActive(true);
@@ -140,7 +140,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i - 1].item_id;
-                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eEquipment;
+                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eIDTypeEquipment;
                     tempInfo.num = mData.RewardItems[i - 1].num;
                     GameObject equipFragCard = UICommonUtil.MakeEquipFragSquare(tempInfo, iconRootGo);
                     equipFragCard.transform.FindChild("Label").gameObject.SetActive(true);
@@ -148,7 +148,7 @@ namespace Welvavex.Logic.UI.Frame
                 {   
                     ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i-1].item_id;
-                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eULTIMATE;
+                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eIDTypeItem;
                     tempInfo.num = mData.RewardItems[i - 1].num;
                     GameObject ulCard = UICommonUtil.MakeItemSquare(tempInfo, iconRootGo);
                     ulCard.transform.FindChild("Label").gameObject.SetActive(true);
@@ -157,7 +157,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i - 1].item_id;
-                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eSoulStone;
+                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eIDTypeHeroSoulCard;
                     tempInfo.num = mData.RewardItems[i - 1].num;
                     GameObject soulstoneCard = UICommonUtil.MakeMaterialSquare(tempInfo, iconRootGo);
                     soulstoneCard.transform.FindChild("Label").gameObject.SetActive(true);
@@ -166,7 +166,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     ZensaRix.NetWork.itemInfo tempInfo = new ZensaRix.NetWork.itemInfo();
                     tempInfo.item_id = mData.RewardItems[i - 1].item_id;
-                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eFragment;
+                    tempInfo.type = (int)Welvavex.Logic.UData.EIDType.eIDTypeEquipFrag;
                     tempInfo.num = mData.RewardItems[i - 1].num;
                     GameObject fragmentCard = UICommonUtil.MakeMaterialSquare(tempInfo, iconRootGo);
                     fragmentCard.transform.FindChild("Label").gameObject.SetActive(true);

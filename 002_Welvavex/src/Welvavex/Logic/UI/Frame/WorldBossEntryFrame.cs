@@ -119,8 +119,8 @@ namespace Welvavex.Logic.UI.Frame
         {
             // The double-reward marker is toggled on every refresh, so it also hides when the
             // promotion is off.
-            GetRoot().transform.Find("Gift/Double").gameObject.SetActive(Formula_cs.DoubleOpening(ActivityType.DoubleBossReward));
-            if (Formula_cs.DoubleOpening(ActivityType.ActivityBubbleWithBossAttack))
+            GetRoot().transform.Find("Gift/Double").gameObject.SetActive(Formula_cs.DoubleOpening((int)TabType.WorldBossDoubleDrop));
+            if (Formula_cs.DoubleOpening((int)TabType.WorldBossAddReward))
             {
                 this.AddActivityReward();
             }
@@ -146,7 +146,7 @@ namespace Welvavex.Logic.UI.Frame
         private void AddActivityReward()
         {
             // Only the first "done" entry's rewards are shown. An empty dones list throws here.
-            WelfAcvitityData welfAcvitityData = WelfareAwardData.Inst().dataDic[(int)ActivityType.ActivityBubbleWithBossAttack];
+            WelfAcvitityData welfAcvitityData = WelfareAwardData.Inst().dataDic[(int)TabType.WorldBossAddReward];
             List<activityDone> dones = welfAcvitityData.activityData.dones;
             List<cellMap> rewards = dones[0].rewards;
             // Set before ShowActivity(true), because that call uses it to pick the bubble's slot.
@@ -181,7 +181,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = rewards[i].id;
-                    info.type = (int)IDType.EQUIP;
+                    info.type = (int)EIDType.eIDTypeEquipment;
                     GameObject equip = UICommonUtil.MakeEquipCardSquare(info, iconRootGo);
                     equip.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
@@ -192,28 +192,28 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = rewards[i].id;
-                    info.type = (int)IDType.EQUIP_FRAG;
+                    info.type = (int)EIDType.eIDTypeEquipFrag;
                     GameObject frag = UICommonUtil.MakeEquipFragSquare(info, iconRootGo);
                     frag.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = rewards[i].id;
-                    info.type = (int)IDType.ITEM;
+                    info.type = (int)EIDType.eIDTypeItem;
                     GameObject item = UICommonUtil.MakeItemSquare(info, iconRootGo);
                     item.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = rewards[i].id;
-                    info.type = (int)IDType.MATERIAL;
+                    info.type = (int)EIDType.eMaterial;
                     GameObject item = UICommonUtil.MakeMaterialSquare(info, iconRootGo);
                     item.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = rewards[i].id;
-                    info.type = (int)IDType.BOOK;
+                    info.type = (int)EIDType.eDrawings;
                     GameObject item = UICommonUtil.MakeMaterialSquare(info, iconRootGo);
                     item.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
@@ -319,7 +319,7 @@ namespace Welvavex.Logic.UI.Frame
                 LocalUserData.GetInstance().GameActInstance.ReliveTime = msg.ReliveTime;
                 LocalUserData.GetInstance().GameActInstance.NpcForms = msg.NpcForms;
 
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eActivityFightFrame, true, null);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eWorldBossFrame, true, null);
             }
             );
 
@@ -496,7 +496,7 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = infoAward[i - 1];
-                    info.type = (int)EIDType.EQUIP;
+                    info.type = (int)EIDType.eIDTypeEquipment;
                     GameObject equip = UICommonUtil.MakeEquipCardSquare(info, iconRootGo);
                     equip.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
@@ -507,28 +507,28 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = infoAward[i - 1];
-                    info.type = (int)EIDType.EQUIP_FRAG;
+                    info.type = (int)EIDType.eIDTypeEquipFrag;
                     GameObject frag = UICommonUtil.MakeEquipFragSquare(info, iconRootGo);
                     frag.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = infoAward[i - 1];
-                    info.type = (int)IDType.ITEM;
+                    info.type = (int)EIDType.eIDTypeItem;
                     GameObject item = UICommonUtil.MakeItemSquare(info, iconRootGo);
                     item.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = infoAward[i - 1];
-                    info.type = (int)IDType.MATERIAL;
+                    info.type = (int)EIDType.eMaterial;
                     GameObject item = UICommonUtil.MakeMaterialSquare(info, iconRootGo);
                     item.transform.FindChild("Label").gameObject.SetActive(false);
                 },(obj) =>
                 {
                     itemInfo info = new itemInfo();
                     info.item_id = infoAward[i - 1];
-                    info.type = (int)IDType.BOOK;
+                    info.type = (int)EIDType.eDrawings;
                     GameObject item = UICommonUtil.MakeMaterialSquare(info, iconRootGo);
                     item.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>

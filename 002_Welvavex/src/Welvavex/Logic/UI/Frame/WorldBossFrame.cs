@@ -65,13 +65,13 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             // 返回按钮
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventBackBtnOrKey] += FormBack;
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventCashInspire] += OnCashInspire;                // 元宝鼓舞
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventGoldInspire] += OnGoldInspire;                // 金币鼓舞
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] += FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossCashInspire] += OnCashInspire;                // 元宝鼓舞
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossGoldInspire] += OnGoldInspire;                // 金币鼓舞
 
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventWorldBossFight] += OnFight;                   //  挑战
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventWorldBossRelive] += OnRelive;                 //  复活
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventWorldBossAutoFight] += OnAutoFight;           // 自动挑战
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossOnFight] += OnFight;                   //  挑战
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossOnRelive] += OnRelive;                 //  复活
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossAutoFight] += OnAutoFight;           // 自动挑战
 
             GUIEventMgr.EventWorldbossRefreshUI += RefreshBossHp;
             InitFrame();
@@ -84,15 +84,15 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnDeactive();
             // 返回按钮
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventBackBtnOrKey] -= FormBack;
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventCashInspire] -= OnCashInspire;                // 元宝鼓舞
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventGoldInspire] -= OnGoldInspire;                // 金币鼓舞
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Back] -= FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossCashInspire] -= OnCashInspire;                // 元宝鼓舞
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossGoldInspire] -= OnGoldInspire;                // 金币鼓舞
 
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventWorldBossFight] -= OnFight;                   //  挑战
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventWorldBossRelive] -= OnRelive;                 //  复活
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossOnFight] -= OnFight;                   //  挑战
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossOnRelive] -= OnRelive;                 //  复活
 
 
-            GUIEventMgr.funcs[(int)GUIEventMgr.EventType.EventWorldBossAutoFight] -= OnAutoFight;           // 自动挑战
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossAutoFight] -= OnAutoFight;           // 自动挑战
 
             GUIEventMgr.EventWorldbossRefreshUI -= RefreshBossHp;
 
@@ -570,7 +570,7 @@ namespace Welvavex.Logic.UI.Frame
                     }
                     else
                     {
-                        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eFormationPreperationFrame);
+                        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy);
                     }
                 }
            );

@@ -26,14 +26,14 @@ public class WorldBossReportFrame : GUIFrameDefaultImpl
         base.OnActive();
         // Subscribed on activate and removed in OnDeactive, so a closed frame never handles the
         // back event.
-        GUIEventMgr.funcs[(uint)GUIEventID.ON_FORM_BACK] += FormBack;
+        GUIEventMgr.funcs[(uint)GUIFrameEventID.eFrame_Back] += FormBack;
 		
 		InitFrame();
     }
     public override void OnDeactive()
     {
         base.OnDeactive();
-        GUIEventMgr.funcs[(uint)GUIEventID.ON_FORM_BACK] -= FormBack;
+        GUIEventMgr.funcs[(uint)GUIFrameEventID.eFrame_Back] -= FormBack;
     }
     private void InitFrame()
     {
@@ -140,12 +140,12 @@ public class WorldBossReportFrame : GUIFrameDefaultImpl
                 type = Formula_cs.GetIdType(info.item1);
                 // Items whose id type is UNKNOWN are not drawn, so the icon keeps its prefab
                 // state.
-                if(type != EIDType.UNKNOWN)
+                if(type != EIDType.eNone)
                 {
                     UICommonUtil.DrawGiftByType(type, info.item1, info.num1, GetRoot().transform.FindChild(path + "reward1_icon").gameObject);
                 }
                 type = Formula_cs.GetIdType(info.item2);
-                if(type != EIDType.UNKNOWN)
+                if(type != EIDType.eNone)
                 {
                     UICommonUtil.DrawGiftByType(type, info.item2, info.num2, GetRoot().transform.FindChild(path + "reward2_icon").gameObject);
                 }

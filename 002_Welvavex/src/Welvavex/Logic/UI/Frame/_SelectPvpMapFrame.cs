@@ -38,7 +38,7 @@ namespace Welvavex.Logic.UI.Frame
                 (int)EventId.PVP_STAGE_DATA_CHANGED,
                 OnPvpStageDataChanged);
 
-            GUIEventMgr.funcs[(int)EUIEventDefine.EUIEvent_SetPvpDefendFormation] += new GUIEventMgr.EventFunction(OnSetDefFormation);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSetDefFormation] += new GUIEventMgr.EventFunction(OnSetDefFormation);
             GUIEventMgr.EventRefreshUICB += new GUIEventMgr.EventRefreshUI(RefreshUI);
             ResetPVPCount pvp = ResetPVPCount.GetInstance();
             pvp.timeCb += RefreshUI;
@@ -64,7 +64,7 @@ namespace Welvavex.Logic.UI.Frame
 
             // Removal uses a newly created delegate. This still works because delegate removal
             // compares by target and method, not by instance.
-            GUIEventMgr.funcs[(int)EUIEventDefine.EUIEvent_SetPvpDefendFormation] -= new GUIEventMgr.EventFunction(OnSetDefFormation);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSetDefFormation] -= new GUIEventMgr.EventFunction(OnSetDefFormation);
             GUIEventMgr.EventRefreshUICB -= new GUIEventMgr.EventRefreshUI(RefreshUI);
             ResetPVPCount pvp = ResetPVPCount.GetInstance();
             pvp.timeCb -= RefreshUI;
@@ -95,7 +95,7 @@ namespace Welvavex.Logic.UI.Frame
             LocalUserData.GetInstance().curFormationtype = (FormationType)mine.mine_def_form;
             Formula_cs.IsFirstOpenFormation(LocalUserData.GetInstance().curFormationtype, delegate()
             {
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EFrameId.eSetFormationFrame, true, null);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true, null);
             });
         }
 
@@ -130,7 +130,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // This assumes the home frame exists. The cast result is used without a null
                 // check.
-                HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrameId.eHomeFrame) as HomeFrame;
+                HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
                 frame.PlayGetGoldAnim();
                 // The collected amount is added to the local balance straight away, so the home
                 // resource labels update without waiting for a server reply.
@@ -144,7 +144,7 @@ namespace Welvavex.Logic.UI.Frame
             int gemOutput = StageStorage.GetInstance().OutPutAll(EStageOutputType.eDiamond);
             if (gemOutput > 0)
             {
-                HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrameId.eHomeFrame) as HomeFrame;
+                HomeFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
                 frame.PlayGetGemAnim();
                 LocalUserData.GetInstance().userListData.diamond += gemOutput;
                 frame.UpdateResUI();
@@ -242,9 +242,9 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                PvpStageInfoFrame frame = (PvpStageInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)EFrameId.ePvpStageInfoFrame);
+                PvpStageInfoFrame frame = (PvpStageInfoFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePvpStageInfoFrame);
                 frame.stageListData = data.stageListData;
-                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)EFrameId.ePvpStageInfoFrame, false, null);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePvpStageInfoFrame, false, null);
             }
         }
 

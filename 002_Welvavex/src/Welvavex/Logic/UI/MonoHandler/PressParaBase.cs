@@ -11,7 +11,7 @@ namespace Welvavex.Logic.UI.MonoHandler
         public int item_num;
         public int check_index;
         public int showitemid;
-        public EFrameType frame_type;
+        public ZensaRix.UI.GUIFrameID frame_type;
         public Transform trans;
         public string sTitle = string.Empty;
         public UIWidget sizeWidget = new UIWidget();

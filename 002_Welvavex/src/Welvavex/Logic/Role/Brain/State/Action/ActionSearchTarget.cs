@@ -433,11 +433,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         /// </summary>
         void SendPlayerFightStateChange(EFightState state)
         {
-            if ((roleCommonParam != null) &&(roleCommonParam.playerSide == CoDef.EPlayerSide.ePlayerA))
+            if ((roleCommonParam != null) &&(roleCommonParam.playerSide == Welvavex.Logic.CoDef.EPlayerSide.ePlayerA))
             {
                 if ((legionBrain != null) && (legionBrain.GetOurTeam() != null) && (legionBrain.GetOurTeam().OurLegion != null))
                 {
-                    IEventFactory.GetInstance().SendEvent(new Event_LegionChangeFightState(CoDef.EPlayerSide.ePlayerA, legionBrain.GetOurTeam().LegionId, state));
+                    IEventFactory.GetInstance().SendEvent(new Event_LegionChangeFightState(Welvavex.Logic.CoDef.EPlayerSide.ePlayerA, legionBrain.GetOurTeam().LegionId, state));
                     return;
                 }
             }

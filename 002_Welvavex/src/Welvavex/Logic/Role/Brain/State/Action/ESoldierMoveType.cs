@@ -8,7 +8,6 @@ using Welvavex.Logic.Role.Anim;
 using Welvavex.Logic.Role.Imple;
 using ZensaRix.Util;
 using ZensaRix.Time;
-using Layer = Welvavex.Logic.Role.Util.ESoldierLayer;
 using Welvavex.Logic.Skill;
 using Welvavex.Logic.Player;
 using Welvavex.Logic.NewbieGuide;

@@ -1,0 +1,15 @@
+namespace Welvavex.Logic.UI.Frame
+{
+	/// <summary>
+	/// Subtitle of a PvP battle report: which mine was attacked, and by whom. The values are the
+	/// lang_info ids of the texts, which the frame shows with GetText; eNone is no text.
+	/// </summary>
+	public enum EIntelligenceSubTitle
+	{
+		eNone = 0,
+		eAttackGoldMine,
+		eAttackGemMine,
+		eGoldMineAttacked,
+		eGemMineAttacked,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Welvavex.Logic.UI.Frame
+{
+	/// <summary>
+	/// gameConfig.purchase: whether the server lets the client sell anything.
+	/// </summary>
+	public enum ePurchaseControl
+	{
+		eClose = 0,
+	}
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using SimpleJson;
+using ZensaRix.Util;
+
+namespace ZensaRix.NetWork {
+	/// <summary>
+	/// Reply to CTSlogin (connector.loginHandler.login). Parse stops at a code other than OK; every
+	/// other key is optional.
+	/// </summary>
+	public class STClogin : STCObject {
+		private List<serverStatus> servers = new List<serverStatus>();
+
+		public STClogin() {
+		}
+
+		public override ErrorCode Parse(JsonObject jo) {
+			try {
+				this.code = (ErrorCode)Convert.ToInt32(jo["code"]);
+				if (code != ErrorCode.OK) {
+					return code;
+				}
+				if (jo.ContainsKey("servers")) {
+					List<object> arr = jo["servers"] as List<object>;
+					for (int i = 0, count = arr.Count; i < count; i++) {
+						this.servers.Add(serverStatus.Parse(arr[i] as JsonObject));
+					}
+				}
+			}
+			catch (KeyNotFoundException exp) {
+				Logger.LogWarning("STC Parse KeyNotFoundException  " + exp.ToString());
+			}
+			catch (Exception exp) {
+				Logger.LogWarning("STC Parse exception  " + exp.ToString());
+			}
+			return this.code;
+		}
+
+		public List<serverStatus> Servers {
+			get {
+				return this.servers;
+			}
+		}
+	}
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using SimpleJson;
+using ZensaRix.Util;
+
+namespace ZensaRix.NetWork {
+	/// <summary>
+	/// Reply to CTSrecommendFriends (backend.friendHandler.recommendFriends). Parse stops at a code
+	/// other than OK; every other key is optional.
+	/// </summary>
+	public class STCrecommendFriends : STCObject {
+		private List<playerFriend> friends = new List<playerFriend>();
+
+		public STCrecommendFriends() {
+		}
+
+		public override ErrorCode Parse(JsonObject jo) {
+			try {
+				this.code = (ErrorCode)Convert.ToInt32(jo["code"]);
+				if (code != ErrorCode.OK) {
+					return code;
+				}
+				if (jo.ContainsKey("friends")) {
+					List<object> arr = jo["friends"] as List<object>;
+					for (int i = 0, count = arr.Count; i < count; i++) {
+						this.friends.Add(playerFriend.Parse(arr[i] as JsonObject));
+					}
+				}
+			}
+			catch (KeyNotFoundException exp) {
+				Logger.LogWarning("STC Parse KeyNotFoundException  " + exp.ToString());
+			}
+			catch (Exception exp) {
+				Logger.LogWarning("STC Parse exception  " + exp.ToString());
+			}
+			return this.code;
+		}
+
+		public List<playerFriend> Friends {
+			get {
+				return this.friends;
+			}
+		}
+	}
+}

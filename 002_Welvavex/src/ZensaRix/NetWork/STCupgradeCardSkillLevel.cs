@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using SimpleJson;
+using ZensaRix.Util;
+
+namespace ZensaRix.NetWork {
+	/// <summary>
+	/// Reply to CTSupgradeCardSkillLevel (backend.cardHandler.upgradeCardSkillLevel): the code
+	/// only.
+	/// </summary>
+	public class STCupgradeCardSkillLevel : STCObject {
+		public STCupgradeCardSkillLevel() {
+		}
+
+		public override ErrorCode Parse(JsonObject jo) {
+			try {
+				this.code = (ErrorCode)Convert.ToInt32(jo["code"]);
+			}
+			catch (KeyNotFoundException exp) {
+				Logger.LogWarning("STC Parse KeyNotFoundException  " + exp.ToString());
+			}
+			catch (Exception exp) {
+				Logger.LogWarning("STC Parse exception  " + exp.ToString());
+			}
+			return this.code;
+		}
+	}
+}
