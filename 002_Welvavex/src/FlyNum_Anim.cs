@@ -34,7 +34,7 @@ public class FlyNum_Anim : MonoBehaviour
         text = FlyNumberType.GetPrefixStrByType(param.flyType) + param.numStr;
         color = FlyNumberType.GetSpriteByType(param.flyType);
         showNumType = param.showNumType;
-        course = Vector3.zero == param.course ? Vector3.up : param.course;
+        course = Vector3.zero == param.aCourse ? Vector3.up : param.aCourse;
         transform.position = param.locGoPos;
     }
 

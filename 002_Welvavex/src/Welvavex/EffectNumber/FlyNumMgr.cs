@@ -31,7 +31,7 @@ public class FlyNumParam
     /// aCourse is accepted but not stored, so the aCourse field stays zero.
     /// </summary>
     public FlyNumParam(string aNumStr, EFlyType aFlyType,
-        GameObject aLocGo, Vector3 aLocGoPos, Vector3 aCourse,EShowNumType aShowNumType, bool aImme)
+        GameObject aLocGo, Vector3 aLocGoPos, Vector3 aCourse,EShowNumType aShowNumType, bool aImme = true)
     {
         numStr = aNumStr;
         flyType = aFlyType;

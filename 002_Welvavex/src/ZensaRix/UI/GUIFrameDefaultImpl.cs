@@ -252,7 +252,7 @@ namespace ZensaRix.UI
             allowMultiTouch = aAllowed;
         }
 
-        public virtual void ActiveSub(GUISubFrameID id,bool rollBackChange)
+        public virtual void ActiveSub(GUISubFrameID id,bool rollBackChange = false)
         {
 			// Without rollback the recorded changes are dropped; with it they are replayed but
 			// left registered.

@@ -173,7 +173,7 @@ namespace ZensaRix.UI
                 Logger.LogWarning("Active: no frame built for id " + id);
                 return false;
             }
-            if (frame.IsActive())
+            if (frame.IsActive() || EFrameState.eActivating == frame.frameState)
             {
                 if (null != cb)
                 {
@@ -214,7 +214,9 @@ namespace ZensaRix.UI
             {
                 frame.frameState = EFrameState.eDeactived;
             }
-            if (!frame.IsActive())
+            // Also refused while its OnDeactive runs, so a frame closing itself from there is
+            // not closed twice.
+            if (!frame.IsActive() || EFrameState.ePrepareClose == frame.frameState)
             {
                 return false;
             }

@@ -11,7 +11,6 @@ using Welvavex.Logic.UI.Frame;
 using ZensaRix.UI;
 using Welvavex.Logic.UI;
 using ZensaRix.NetWork;
-using Msg = ZensaRix.NetWork.Msg;
 using ZensaRix.Res;
 using ZensaRix.Db;
 using Welvavex.Logic.Audio.Mgr;

@@ -327,10 +327,10 @@ namespace Welvavex.Logic.UData
         if (type == 0)
             return string.Empty;
 
-        if (type == (int)CardUse.Battle)
+        if (type == (int)ECardUserBy.eByFormation)
             return MLangMgr.Inst().GetText(70001);
 
-        if (type == (int)CardUse.Collector)
+        if (type == (int)ECardUserBy.eBySkill)
             return MLangMgr.Inst().GetText(70002);
 
         return string.Empty;

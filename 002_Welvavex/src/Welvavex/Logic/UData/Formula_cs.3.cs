@@ -6,6 +6,7 @@ using Welvavex.Logic.Role;
 using ZensaRix.Event;
 using UnityEngine;
 using Welvavex.Logic.UI.Frame;
+using Welvavex.Logic.Role.CoDef;
 using static ZensaRix.Db.role_info;
 using static ZensaRix.Db.role_level_info;
 using static ZensaRix.Db.card_info;

@@ -281,7 +281,7 @@ namespace Welvavex.Logic.UData
 				equipment_info.equipment_info_data eifData = (equipment_info.equipment_info_data)obj;
 				// Fragments and catalysts are equipment table rows, but they go to fragCB instead
 				// of equipCB.
-				if(eifData.type == (int)EquipmentType.FRAGMENT || eifData.type == (int)EquipmentType.CATALYST)
+				if(eifData.type == (int)EEquipmentType.eEquipFrag || eifData.type == (int)EEquipmentType.eTreaFrag)
 				{
 					if(fragCB != null)
 						fragCB(obj);

@@ -165,12 +165,12 @@ namespace Welvavex.Logic.UData
             foreach (var roleData in roleDatasDic.Values)
             {
                 // Heroes the player does not own are skipped.
-                if (roleData.cardListData.has_card != (int)ECardIsPossess.eYes)
+                if (roleData.cardListData.has_card != (int)EHaveCard.eHaveCard)
                 {//未拥有
                     continue;
                 }
 
-                if (CardEnableLevelUp(roleData) != ECardCanLevelUp.eCardUnable)
+                if (CardEnableLevelUp(roleData) != ELogicErrorCode.eSucceed)
                 {//可升级
                     continue;
                 }
@@ -194,7 +194,7 @@ namespace Welvavex.Logic.UData
             Dictionary<int, RoleData> roleDatasDic = LocalUserData.GetInstance().roleDatasDic;
             foreach (var roleData in roleDatasDic.Values)
             {
-                if (roleData.cardListData.has_card != (int)ECardIsPossess.eYes)
+                if (roleData.cardListData.has_card != (int)EHaveCard.eHaveCard)
                 {//未拥有
                     continue;
                 }
@@ -228,7 +228,7 @@ namespace Welvavex.Logic.UData
                     continue;
                 }
                 // Returns a red point as soon as any hero can grow a star.
-                if (CanCardGrowStar(roleData) == EGrowStarRemind.eRemind)
+                if (CanCardGrowStar(roleData) == ELogicErrorCode.eSucceed)
                 {
                     return (int)ERedPointRemind.eRedPointRemind;
                 }
@@ -252,7 +252,7 @@ namespace Welvavex.Logic.UData
                     continue;
                 }
 
-                if (CardEnableAddSoldier(roleData) != ECardEnableAddSoldier.eUnable)
+                if (CardEnableAddSoldier(roleData) != ELogicErrorCode.eSucceed)
                 {
                     return (int)ERedPointRemind.eNoRemind;
                 }
@@ -267,19 +267,19 @@ namespace Welvavex.Logic.UData
         {
             // An unknown career type returns an empty icon name.
             string icon = string.Empty;
-            EMainRoleType role = (EMainRoleType)carceer;
+            Role.CoDef.ESoldierCarceer role = (Role.CoDef.ESoldierCarceer)carceer;
             switch (role)
             {
-                case EMainRoleType.eSword:
+                case Role.CoDef.ESoldierCarceer.eWarrior:
                     icon = "wuqi2";
                     break;
-                case EMainRoleType.eSoldier:
+                case Role.CoDef.ESoldierCarceer.eShiled:
                     icon = "wuqi3";
                     break;
-                case EMainRoleType.eMagic:
+                case Role.CoDef.ESoldierCarceer.eMaster:
                     icon = "wuqi4";
                     break;
-                case EMainRoleType.eBow:
+                case Role.CoDef.ESoldierCarceer.eArchor:
                     icon = "wuqi1";
                     break;
                 default:

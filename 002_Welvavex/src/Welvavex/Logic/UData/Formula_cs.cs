@@ -1008,7 +1008,7 @@ namespace Welvavex.Logic.UData
 
 			// The glory formation is read from the activity's own form list rather than from
 			// formDatasDic.
-			if ((int)E_FormType.eGlory == type)
+			if ((int)FormationType.eDott == type)
 			{
 				return GetGloryForms();
 			}
@@ -1215,13 +1215,13 @@ namespace Welvavex.Logic.UData
         /// <param name="data">Data.根据类型,物品合成需求需考虑卡牌,碎片两类型表示</param>
         public static RoleData GetRoleDataByCardInfo(all_cards_info.all_cards_info_data data, itemInfo aItemInfo)
         {
-            if (all_cards_info.CardType.CARD == data.card_type)//钻石卡
+            if ((int)CardType.CARD == data.card_type)//钻石卡
             {
                 // Whole cards use their own card_id, with count 0 and the flag pair 1, 1.
                 return GetRoleDataByAllCardsInfo(data.card_id, data.star, data.hero_id, data.army_id, data.quality, 0, 1, 1);
             }
 
-            else if (all_cards_info.CardType.SOULSTONE == data.card_type)//碎片卡
+            else if ((int)CardType.SOULSTONE == data.card_type)//碎片卡
             {
                 // Soul-stone cards resolve to their whole card and carry the item count. aItemInfo
                 // is read only on this branch, so it may be null for whole cards.

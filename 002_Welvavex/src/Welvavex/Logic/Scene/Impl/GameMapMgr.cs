@@ -142,7 +142,7 @@ namespace Welvavex.Logic.Scene.Impl
         {
             // All mining stages sorted by map_id ascending; stages with no server record get a
             // blank entry so every island shows.
-            List<stage_info.stage_info_data> infoList = stage_info.GetDataByQuery(new string[]{"type"},new string[]{"="}, new string[]{((int)Welvavex.Logic.UData.EStageType.ePvp_Mining).ToString()},new string[]{"map_id"}, new string[]{"ASC"});
+            List<stage_info.stage_info_data> infoList = stage_info.GetDataByQuery(new string[]{"type"},new string[]{"="}, new string[]{((int)Welvavex.Logic.UData.ELevelType.ePvpLevel).ToString()},new string[]{"map_id"}, new string[]{"ASC"});
             List<Welvavex.Logic.UData.StageListData> result = new List<Welvavex.Logic.UData.StageListData>();
             Welvavex.Logic.UData.StageListData stageData;
             foreach (stage_info.stage_info_data info in infoList)
@@ -255,7 +255,7 @@ namespace Welvavex.Logic.Scene.Impl
             global::Welvavex.Logic.UData.StageListData data = null;
             foreach (global::Welvavex.Logic.UData.StageListData element in global::Welvavex.Logic.UData.LocalUserData.GetInstance().myPveStages.Values)
             {
-                if (element.stageInfoData.type == (int)global::Welvavex.Logic.UData.EStageType.eCampaign_Boss) continue;
+                if (element.stageInfoData.type == (int)global::Welvavex.Logic.UData.ELevelType.ePveMBoss) continue;
                 if (element.stageInfoData.difficulty != (int)GetCurMapDifficulty()) continue;
                 if (element.stageInfoData.map_id > maxMapId)
                 {
@@ -408,7 +408,7 @@ namespace Welvavex.Logic.Scene.Impl
         }
         public int GetLastPveStageInMap(int map_id, Welvavex.Logic.UData.EStageDifficulty diff)
         {
-            LastPveStageData lastData = new LastPveStageData(map_id, (int)diff, (int)Welvavex.Logic.UData.EStageType.eCampaign_Boss);
+            LastPveStageData lastData = new LastPveStageData(map_id, (int)diff, (int)Welvavex.Logic.UData.ELevelType.ePveMBoss);
             // Cached per map and difficulty; the key's type is always eCampaign_Boss, so it acts
             // only as a constant tag.
             if (pveStageRecDic.ContainsKey(lastData))
@@ -433,7 +433,7 @@ namespace Welvavex.Logic.Scene.Impl
                 stage_info.stage_info_data ele = list[i];
                 if (ele.difficulty != (int)diff) continue;
                 // Boss stages and any type above them are left out of the "last stage" choice.
-                if (ele.type >= (int)Welvavex.Logic.UData.EStageType.eCampaign_Boss) continue;
+                if (ele.type >= (int)Welvavex.Logic.UData.ELevelType.ePveMBoss) continue;
 
                 posIdList.Add(ele);
             }
@@ -525,7 +525,7 @@ namespace Welvavex.Logic.Scene.Impl
                 {
                     if (element.Value == null || element.Value.pveStageListData == null
                         || element.Value.stageInfoData.difficulty != diff
-                        || element.Value.stageInfoData.type == (int)Welvavex.Logic.UData.EStageType.eCampaign_Boss)
+                        || element.Value.stageInfoData.type == (int)Welvavex.Logic.UData.ELevelType.ePveMBoss)
                     {
                         continue;
                     }

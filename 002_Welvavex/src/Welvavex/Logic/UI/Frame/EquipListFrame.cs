@@ -17,6 +17,7 @@ using Logger = ZensaRix.Util.Logger;
 
 namespace Welvavex.Logic.UI.Frame
 {
+    using CoDef = Welvavex.Logic.Role.CoDef;
 	public class EquipListFrame : ListFrameBase, IFrameNeedLazyFresh, IFrameWithEquipInfo
     {
         public enum ESortType

@@ -251,21 +251,21 @@ namespace Welvavex.Logic.UI.Frame
             // Each RegisterEvent here is paired with an UnregisterEvent in OnDeactive.
             // PROMPT_SOCIALHOME and PROMPT_EXCHANGE share one handler, and so do the two mail
             // prompts.
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.PROMPT_WELFARE, OnUpdateWellfareRemindCB);
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.PROMPT_SOCIALHOME, InitSocialHomeRemind);
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.PROMPT_EXCHANGE, InitSocialHomeRemind);
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.PROMPT_MAIL, InitMailRemind);
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.PROMPT_MAIL_OVERFOW, InitMailRemind);
+            IEventFactory.GetInstance().RegisterEvent(Event_SignUpdateWellfareRemind.EVENT_ID, OnUpdateWellfareRemindCB);
+            IEventFactory.GetInstance().RegisterEvent(Event_ReceivePowerRemind.EVENT_ID, InitSocialHomeRemind);
+            IEventFactory.GetInstance().RegisterEvent(Event_ReceiveFriendRemind.EVENT_ID, InitSocialHomeRemind);
+            IEventFactory.GetInstance().RegisterEvent(Event_ReceiveMail.EVENT_ID, InitMailRemind);
+            IEventFactory.GetInstance().RegisterEvent(Event_ReceiveIntelligence.EVENT_ID, InitMailRemind);
 
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.UPDATE_MAIN_FEATURE, UpdateMainFeature);
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.GUI_UPDATED, OnGuiUpdate);
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.SHOW_MARQUEE, ShowMarquee);
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.UPDATE_HOME_NAMEICON, RefreshNameAndIcon);
-            IEventFactory.GetInstance().RegisterEvent(EventIndex.RefreshFreeGacha, ShowGachaFree);  
+            IEventFactory.GetInstance().RegisterEvent(Event_UpdateMainFeature.ID, UpdateMainFeature);
+            IEventFactory.GetInstance().RegisterEvent(Event_GuiNotice.EVENT_ID, OnGuiUpdate);
+            IEventFactory.GetInstance().RegisterEvent(Event_ShowMarquee.EVENT_ID, ShowMarquee);
+            IEventFactory.GetInstance().RegisterEvent(Event_RefreshNameAndIcon.EVENT_ID, RefreshNameAndIcon);
+            IEventFactory.GetInstance().RegisterEvent(Event_GachaFree.EVENT_ID, ShowGachaFree);  
             EventSystem.Instance().RegistEventListener("updataPower", this.updataUIPower);
             ResetPVPCount.GetInstance().timeCb += RefreshPvpMap;
             // The marquee is shown once directly, without waiting for a SHOW_MARQUEE event.
-            ShowMarquee(new EventDataBase(EventIndex.SHOW_MARQUEE));
+            ShowMarquee(new EventDataBase(Event_ShowMarquee.EVENT_ID));
 
             //update btn remind
             UITweenerToggleGroup tg = (UITweenerToggleGroup)GetRoot().transform.FindChild(ButtonMain).GetComponent(typeof(UITweenerToggleGroup));
@@ -803,17 +803,17 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.EventRefreshUICB -= new GUIEventMgr.EventRefreshUI(ShowRoulette);
             GUIEventMgr.EventRefreshUICB -= new GUIEventMgr.EventRefreshUI(OnEventRefreshOprationUICB);
             GUIEventMgr.EventMailRefeshUI -= new GUIEventMgr.MailRefeshUI(OnEventRefreshMailUICB);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.PROMPT_EXCHANGE, InitSocialHomeRemind);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.PROMPT_SOCIALHOME, InitSocialHomeRemind);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.PROMPT_MAIL, InitMailRemind);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.PROMPT_MAIL_OVERFOW, InitMailRemind);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.SHOW_MARQUEE, ShowMarquee);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.UPDATE_HOME_NAMEICON, RefreshNameAndIcon);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ReceiveFriendRemind.EVENT_ID, InitSocialHomeRemind);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ReceivePowerRemind.EVENT_ID, InitSocialHomeRemind);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ReceiveMail.EVENT_ID, InitMailRemind);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ReceiveIntelligence.EVENT_ID, InitMailRemind);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ShowMarquee.EVENT_ID, ShowMarquee);
+            IEventFactory.GetInstance().UnregisterEvent(Event_RefreshNameAndIcon.EVENT_ID, RefreshNameAndIcon);
 
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.UPDATE_MAIN_FEATURE, UpdateMainFeature);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.GUI_UPDATED, OnGuiUpdate);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.PROMPT_WELFARE, OnUpdateWellfareRemindCB);
-            IEventFactory.GetInstance().UnregisterEvent(EventIndex.RefreshFreeGacha, ShowGachaFree);
+            IEventFactory.GetInstance().UnregisterEvent(Event_UpdateMainFeature.ID, UpdateMainFeature);
+            IEventFactory.GetInstance().UnregisterEvent(Event_GuiNotice.EVENT_ID, OnGuiUpdate);
+            IEventFactory.GetInstance().UnregisterEvent(Event_SignUpdateWellfareRemind.EVENT_ID, OnUpdateWellfareRemindCB);
+            IEventFactory.GetInstance().UnregisterEvent(Event_GachaFree.EVENT_ID, ShowGachaFree);
             EventSystem.Instance().UnregistEventListener("updataPower", this.updataUIPower);
             ResetPVPCount.GetInstance().timeCb -= RefreshPvpMap;
             ClearNewFeatureHalo();

@@ -93,7 +93,7 @@ namespace Welvavex.Logic.UI.Frame
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyVIPBox] += new ZensaRix.UI.GUIEventMgr.EventFunction(OnBuyVipBox);
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eVipBoxDetail] += new ZensaRix.UI.GUIEventMgr.EventFunction(OnVipBoxDetail);
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyProduct] += BuyProduct;
-            IEventFactory.GetInstance().RegisterEvent((int)EventID.CHANGED_VIP_BOX_STATE, LoadVipGiftList);
+            IEventFactory.GetInstance().RegisterEvent(Event_LoadVipGiftList.EVENT_ID, LoadVipGiftList);
             InitOnce();
         }
         
@@ -105,7 +105,7 @@ namespace Welvavex.Logic.UI.Frame
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyVIPBox] -= this.OnBuyVipBox;
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eVipBoxDetail] -= this.OnVipBoxDetail;
             ZensaRix.UI.GUIEventMgr.funcs[(int)GUIFrameEventID.eBuyProduct] -= BuyProduct;
-            IEventFactory.GetInstance().UnregisterEvent((int)EventID.CHANGED_VIP_BOX_STATE, LoadVipGiftList);
+            IEventFactory.GetInstance().UnregisterEvent(Event_LoadVipGiftList.EVENT_ID, LoadVipGiftList);
             base.OnDeactive();
         }
         

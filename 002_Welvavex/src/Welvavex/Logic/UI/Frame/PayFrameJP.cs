@@ -33,7 +33,7 @@ namespace Welvavex.Logic.UI.Frame
             // handler twice.
             base.OnActive();
 
-            IEventFactory.GetInstance().RegisterEvent((int)EEvent_GUIEvent.eRefreshDiamond, ShowDiamond);
+            IEventFactory.GetInstance().RegisterEvent(Event_UpdateDiamondPrivilege.ID, ShowDiamond);
 
             GUIEventMgr.funcs[(int)GUIFrameEventID.eOrderHistory] += OnOrderHistory;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eGMPayJP] += OnGMPayJP;
@@ -48,7 +48,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            IEventFactory.GetInstance().UnregisterEvent((int)EEvent_GUIEvent.eRefreshDiamond, ShowDiamond);
+            IEventFactory.GetInstance().UnregisterEvent(Event_UpdateDiamondPrivilege.ID, ShowDiamond);
 
             GUIEventMgr.funcs[(int)GUIFrameEventID.eOrderHistory] -= OnOrderHistory;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eGMPayJP] -= OnGMPayJP;

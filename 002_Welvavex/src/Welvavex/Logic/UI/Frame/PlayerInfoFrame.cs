@@ -10,7 +10,6 @@ using Object = UnityEngine.Object;
 using SimpleJson;
 using ZensaRix.Plat;
 using ZensaRix.Event;
-using UnitySampleAssets.ImageEffects;
 using Welvavex.Logic.Util;
 
 namespace Welvavex.Logic.UI.Frame

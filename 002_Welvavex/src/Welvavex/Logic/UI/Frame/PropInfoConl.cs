@@ -100,7 +100,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // The handler is registered before the request is sent, so a data-changed reply
                 // cannot arrive before anything is listening. Sellful then unregisters itself.
-                IEventFactory.GetInstance().RegisterEvent((int)EventTrigger.eDataChanged, Sellful);
+                IEventFactory.GetInstance().RegisterEvent(Event_EquipDataChanged.EVENT_ID, Sellful);
                 EquipmentHandler.PropUse(pdata.cellMapNet.id, 1);
             }
         }
@@ -114,7 +114,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePropInfoConl, true);
             }
-            IEventFactory.GetInstance().UnregisterEvent((int)EventTrigger.eDataChanged, Sellful);
+            IEventFactory.GetInstance().UnregisterEvent(Event_EquipDataChanged.EVENT_ID, Sellful);
         }
 
         public void ShowSell(GameObject btnGo, UnityEngine.Object obj, string command)

@@ -600,25 +600,25 @@ namespace Welvavex.Logic.UI.Frame
                     break;
                 }
                 pve_form_info.pve_form_info_data singleData = showPveformDb[i];
-                if (singleData.show_type <= (int)EPveFormInfoShowType.eNone)
+                if (singleData.show_type <= (int)EShowType.eHide)
                 {
                     continue;
                 }
                 //是否显示Boss图标
                 GameObject bossGo = root.transform.FindChild("Enemy/enemy_army/army" + j.ToString() + "/boss").gameObject;
-                if (singleData.show_type == (int)EPveFormInfoShowType.eHero ||
-                    singleData.show_type == (int)EPveFormInfoShowType.eSingleBoss)
+                if (singleData.show_type == (int)EShowType.eShowAndBoss ||
+                    singleData.show_type == (int)EShowType.eShowLittleBoss)
                 {
                     bossGo.SetActive(true);
                 }
 
                 //显示卡牌
                 GameObject cardRootGo = root.transform.FindChild("Enemy/enemy_army/army" + j.ToString()).gameObject;
-                if (singleData.show_type == (int)EPveFormInfoShowType.eSquare)
+                if (singleData.show_type == (int)EShowType.eShowEnemy)
                 {
                     UICommonUtil.MakeSquareEnemyIcon(singleData, cardRootGo, true);
                 }
-                else if (singleData.show_type == (int)EPveFormInfoShowType.eTower)
+                else if (singleData.show_type == (int)EShowType.eTower)
                 {
                     UICommonUtil.MakeTower(Formula_cs.GetRoleInfo(singleData.hero_id), cardRootGo);
                 }
@@ -631,8 +631,8 @@ namespace Welvavex.Logic.UI.Frame
                     }
                     GameObject heroCard = UICommonUtil.MakeHeroCard(singleData, cardRootGo);
                     heroCard.transform.localScale = Vector3.one;
-                    if (singleData.show_type == (int)EPveFormInfoShowType.eHero ||
-                        singleData.show_type == (int)EPveFormInfoShowType.eSingleBoss)
+                    if (singleData.show_type == (int)EShowType.eShowAndBoss ||
+                        singleData.show_type == (int)EShowType.eShowLittleBoss)
                     {
                         // Hero and single-boss entries are drawn larger than the rest of the
                         // lineup.

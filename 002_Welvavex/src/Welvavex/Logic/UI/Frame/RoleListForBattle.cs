@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace Welvavex.Logic.UI.Frame
 {
+    using CoDef = Welvavex.Logic.Role.CoDef;
     /// <summary>
     /// Card list for picking a battle team; item status marks are hidden and picked cards get a
     /// "used by" label.

@@ -57,7 +57,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
 
             StageHome.GetInstance().onSelectLevel += OnSelectLevel;
-            IEventFactory.GetInstance().RegisterEvent((int)EEventCmd.OnDataChangeMeta, OnDataChange_Meta);
+            IEventFactory.GetInstance().RegisterEvent(Util.Event_MetaDataChanged.EVENT_ID, OnDataChange_Meta);
 
             // panComp is fetched on each activation because the main camera root belongs to the
             // home stage, not to this frame.
@@ -68,9 +68,9 @@ namespace Welvavex.Logic.UI.Frame
             RefreshUI();
 
 
-            IEventFactory.GetInstance().RegisterEvent((int)EEventCmd.RefreshForce, RefreshForce);
-            IEventFactory.GetInstance().RegisterEvent((int)EEventCmd.NoticeFunListSucc, ShowMarquee);
-            IEventFactory.GetInstance().RegisterEvent((int)EEventCmd.OnPlayerDataChanged, RefreshNameAndIcon);
+            IEventFactory.GetInstance().RegisterEvent(Util.Event_RefreshForce.EVENT_ID, RefreshForce);
+            IEventFactory.GetInstance().RegisterEvent(Util.Event_ShowMarquee.EVENT_ID, ShowMarquee);
+            IEventFactory.GetInstance().RegisterEvent(Util.Event_RefreshNameAndIcon.EVENT_ID, RefreshNameAndIcon);
             // Clicks on the map are allowed again each time the frame opens; OnBack2Home turns
             // them off while it leaves.
             notRaycast = false;
@@ -90,10 +90,10 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[(int)GUIFrameEventID.eOnHomeVipFrame] -= OnHomeVipFrame;
             GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
             StageHome.GetInstance().onSelectLevel -= OnSelectLevel;
-            IEventFactory.GetInstance().UnregisterEvent((int)EEventCmd.OnDataChangeMeta, OnDataChange_Meta);
-            IEventFactory.GetInstance().UnregisterEvent((int)EEventCmd.NoticeFunListSucc, ShowMarquee);
-            IEventFactory.GetInstance().UnregisterEvent((int)EEventCmd.RefreshForce, RefreshForce);
-            IEventFactory.GetInstance().UnregisterEvent((int)EEventCmd.OnPlayerDataChanged, RefreshNameAndIcon);
+            IEventFactory.GetInstance().UnregisterEvent(Util.Event_MetaDataChanged.EVENT_ID, OnDataChange_Meta);
+            IEventFactory.GetInstance().UnregisterEvent(Util.Event_ShowMarquee.EVENT_ID, ShowMarquee);
+            IEventFactory.GetInstance().UnregisterEvent(Util.Event_RefreshForce.EVENT_ID, RefreshForce);
+            IEventFactory.GetInstance().UnregisterEvent(Util.Event_RefreshNameAndIcon.EVENT_ID, RefreshNameAndIcon);
         
             EventSystem.Instance().UnregistEventListener("updataPower", updataUIPower);
             base.OnDeactive();

@@ -57,7 +57,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapArrows] += new GUIEventMgr.EventFunction(OnArrows);
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapDifficult] += new GUIEventMgr.EventFunction(OnSelectDifficult);
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickMapBox] += new GUIEventMgr.EventFunction(OnClickMapBox);
-            IEventFactory.GetInstance().RegisterEvent((int)EventId.MAP_CHANGE, OnMapChange);
+            IEventFactory.GetInstance().RegisterEvent(Util.Event_ChangeGameMap.EVENT_ID, OnMapChange);
             UnlockNewFeatureBtn();
         }
 
@@ -68,7 +68,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapDifficult] -= new GUIEventMgr.EventFunction(OnSelectDifficult);
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickMapBox] -= new GUIEventMgr.EventFunction(OnClickMapBox);
             TimerFactory.GetInstance().Remove(tiemrId);
-            IEventFactory.GetInstance().UnregisterEvent((int)EventId.MAP_CHANGE, OnMapChange);
+            IEventFactory.GetInstance().UnregisterEvent(Util.Event_ChangeGameMap.EVENT_ID, OnMapChange);
             base.OnDeactive();
         }
 

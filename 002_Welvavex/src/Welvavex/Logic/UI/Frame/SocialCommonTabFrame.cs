@@ -88,9 +88,9 @@ namespace Welvavex.Logic.UI.Frame
 			GUIEventMgr.funcs [(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
 			GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
 			
-			IEventFactory.GetInstance ().RegisterEvent (EVnt.REMIND_FRIEND_REQUEST, InitSocialTabRemind);
+			IEventFactory.GetInstance ().RegisterEvent (Event_ReceiveFriendRemind.EVENT_ID, InitSocialTabRemind);
 			
-			IEventFactory.GetInstance ().RegisterEvent (EVnt.REMIND_RECEIVE_POWER_SEND, InitSocialTabRemind);
+			IEventFactory.GetInstance ().RegisterEvent (Event_ReceivePowerRemind.EVENT_ID, InitSocialTabRemind);
 
 			// btns is filled on every activation and cleared in OnDeactive; without that clear a
 			// second activation would hold stale duplicates and btns[ContentType - 1] would still
@@ -121,14 +121,14 @@ namespace Welvavex.Logic.UI.Frame
 			GUIEventMgr.funcs [(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
 			GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
 			
-			IEventFactory.GetInstance().UnregisterEvent(EVnt.REMIND_FRIEND_REQUEST, InitSocialTabRemind);
+			IEventFactory.GetInstance().UnregisterEvent(Event_ReceiveFriendRemind.EVENT_ID, InitSocialTabRemind);
 			
-			IEventFactory.GetInstance().UnregisterEvent(EVnt.REMIND_RECEIVE_POWER_SEND, InitSocialTabRemind);
+			IEventFactory.GetInstance().UnregisterEvent(Event_ReceivePowerRemind.EVENT_ID, InitSocialTabRemind);
 
 			btns.Clear();
 			// Raised after this frame has unregistered, so only other listeners refresh the
 			// friend-request badge.
-			IEventFactory.GetInstance().SendEvent(new EventDataBase(EVnt.REMIND_FRIEND_REQUEST));
+			IEventFactory.GetInstance().SendEvent(new EventDataBase(Event_ReceiveFriendRemind.EVENT_ID));
 			CurTabIndex = 0;
 			base.OnDeactive ();
 		}

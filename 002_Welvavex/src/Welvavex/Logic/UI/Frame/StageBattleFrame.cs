@@ -229,14 +229,14 @@ namespace Welvavex.Logic.UI.Frame
             // time out event 
             StageBattleFactory.GetCurStageBattle().onTimeOut += OnTimeOutCb;
 
-            IEventFactory.GetInstance().RegisterEvent((int)EventClassType.eEvent_BattleMainLegionInfo,
+            IEventFactory.GetInstance().RegisterEvent(Event_BattleMainLegionInfo.EVENT_ID,
                         OnBattleMainInfoChange);
-            IEventFactory.GetInstance().RegisterEvent((int)EventClassType.eEvent_UseTeamSkillDone_ASide, OnUseTeamSkill);
+            IEventFactory.GetInstance().RegisterEvent(Event_UseTeamSkill_ASide.EVENT_ID, OnUseTeamSkill);
 
             ///wave event
-            IEventFactory.GetInstance().RegisterEvent((int)EventClassType.EEvebt_BattleWave, OnWaveChange);
+            IEventFactory.GetInstance().RegisterEvent(Event_LoadNextWaveEnemy.EVENT_ID, OnWaveChange);
             //LoadNextWave Finish Event
-            IEventFactory.GetInstance().RegisterEvent((int)EventClassType.eEvent_LoadNextWaveEnemyFinish, OnLoadNextWaveFinish);
+            IEventFactory.GetInstance().RegisterEvent(Event_NewEnemyAppear.EVENT_ID, OnLoadNextWaveFinish);
 
             // The panel paths must be built before InitBattleMainInfo reads them below.
             InitPlayerInfoPath();
@@ -496,7 +496,7 @@ namespace Welvavex.Logic.UI.Frame
         void OnEnemyHerosAllDeadCB(EventDataBase data)
         {
             // The handler unregisters itself first, so it runs at most once per registration.
-            IEventFactory.GetInstance().UnregisterEvent((int)EventClassType.eEvent_AllEnmeyHerosDead,
+            IEventFactory.GetInstance().UnregisterEvent(Event_EnemyHerosAllDead.EVENT_ID,
                         OnEnemyHerosAllDeadCB);
             if (is_Defense)
             {
@@ -519,7 +519,7 @@ namespace Welvavex.Logic.UI.Frame
         void OnDefendTowerCB(EventDataBase data)
         {
             // This is a one-shot handler, unregistered before anything else runs.
-            IEventFactory.GetInstance().UnregisterEvent((int)EventClassType.eEvent_AllDefenceTowerDead, OnDefendTowerCB);
+            IEventFactory.GetInstance().UnregisterEvent(Event_DefendTower.EVENT_ID, OnDefendTowerCB);
             
             if (LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eAttackNDefend))
             {
@@ -691,12 +691,12 @@ namespace Welvavex.Logic.UI.Frame
             // the next activation if seconds remain.
             TimerFactory.GetInstance().Remove(EnableJumpTimerId);
 
-            IEventFactory.GetInstance().UnregisterEvent((int)EventClassType.eEvent_BattleMainLegionInfo,
+            IEventFactory.GetInstance().UnregisterEvent(Event_BattleMainLegionInfo.EVENT_ID,
                         OnBattleMainInfoChange);
-            IEventFactory.GetInstance().UnregisterEvent((int)EventClassType.eEvent_UseTeamSkillDone_ASide, OnUseTeamSkill);
+            IEventFactory.GetInstance().UnregisterEvent(Event_UseTeamSkill_ASide.EVENT_ID, OnUseTeamSkill);
 
-            IEventFactory.GetInstance().UnregisterEvent((int)EventClassType.EEvebt_BattleWave, OnWaveChange);
-            IEventFactory.GetInstance().UnregisterEvent((int)EventClassType.eEvent_LoadNextWaveEnemyFinish, OnLoadNextWaveFinish);
+            IEventFactory.GetInstance().UnregisterEvent(Event_LoadNextWaveEnemy.EVENT_ID, OnWaveChange);
+            IEventFactory.GetInstance().UnregisterEvent(Event_NewEnemyAppear.EVENT_ID, OnLoadNextWaveFinish);
         }
 
         /// <summary>

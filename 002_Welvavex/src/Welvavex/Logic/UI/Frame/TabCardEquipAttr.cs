@@ -25,7 +25,6 @@ namespace Welvavex.Logic.UI.Frame
 	using Object = UnityEngine.Object;
 	using Logger = ZensaRix.Util.Logger;
 	using Welvavex.Logic.Util;
-	using utils = ZensaRix.Res.AS3Wrap.utils;
 	using Welvavex.Logic.Frame;
 	using Welvavex.Logic.Scene;
 

@@ -115,7 +115,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Registers for the data-changed reply before sending, so the result is not missed;
             // Sellful unregisters it.
-            IEventFactory.GetInstance().RegisterEvent(EventID.ON_EQUIP_DATA_CHANGED, new Void_EventDataBase(Sellful));            
+            IEventFactory.GetInstance().RegisterEvent(Event_EquipDataChanged.EVENT_ID, new Void_EventDataBase(Sellful));            
 #region 快捷使用
             if (useData.type == SellType.eProp)
             {               
@@ -148,7 +148,7 @@ namespace Welvavex.Logic.UI.Frame
                 GUIFrameMgrFactory.GetInstance().BackFrame();
             }
              
-            IEventFactory.GetInstance().UnregisterEvent(EventID.ON_EQUIP_DATA_CHANGED, new Void_EventDataBase(Sellful));
+            IEventFactory.GetInstance().UnregisterEvent(Event_EquipDataChanged.EVENT_ID, new Void_EventDataBase(Sellful));
         }
 
         /// <summary>

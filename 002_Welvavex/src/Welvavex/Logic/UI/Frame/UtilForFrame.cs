@@ -1024,7 +1024,7 @@ namespace Welvavex.Logic.UI.Frame
         #region 升级多部件
         public static void UnregisterLevelUp()
         {
-            IEventFactory.GetInstance().UnregisterEvent(EventID.ePlayerLevelUp, PlayerLvUp);
+            IEventFactory.GetInstance().UnregisterEvent(Util.Event_PlayerLevelUp.EVENT_ID, PlayerLvUp);
         }
         /// <summary>
         /// 玩家升级 判断玩家是否升级

@@ -34,12 +34,12 @@ namespace Welvavex.Logic.UI.Frame
             base.OnInitOnce();
             // Registered once here and unregistered only in OnDestroy, because the frame outlives
             // each show and hide.
-            IEventFactory.GetInstance().RegisterEvent( (int)ECSEventType.eWaitingBlock, OnWaitingBlockEvent );
+            IEventFactory.GetInstance().RegisterEvent( Event_WaitingBlock.EVENT_ID, OnWaitingBlockEvent );
         }
 
         public override void OnDestroy()
         {
-            IEventFactory.GetInstance().UnregisterEvent( (int)ECSEventType.eWaitingBlock, OnWaitingBlockEvent );
+            IEventFactory.GetInstance().UnregisterEvent( Event_WaitingBlock.EVENT_ID, OnWaitingBlockEvent );
             base.OnDestroy();
         }
 

@@ -31,11 +31,11 @@ namespace Welvavex.Logic.UI.Frame
             // Every handler registered here must be removed in OnDeactive. A handler left
             // registered would keep firing on a frame that is no longer active.
             IEventFactory.GetInstance().RegisterEvent(
-                (int)EventId.PVP_OUTCOME_PERIOD,
+                Util.Event_PvpOutcomePeriod.EVENT_ID,
                 OnPvpOutcomePeriod);
 
             IEventFactory.GetInstance().RegisterEvent(
-                (int)EventId.PVP_STAGE_DATA_CHANGED,
+                Util.Event_PvpStageDataChanged.EVENT_ID,
                 OnPvpStageDataChanged);
 
             GUIEventMgr.funcs[(int)GUIFrameEventID.eSetDefFormation] += new GUIEventMgr.EventFunction(OnSetDefFormation);
@@ -55,11 +55,11 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             IEventFactory.GetInstance().UnregisterEvent(
-                (int)EventId.PVP_OUTCOME_PERIOD,
+                Util.Event_PvpOutcomePeriod.EVENT_ID,
                 OnPvpOutcomePeriod);
 
             IEventFactory.GetInstance().UnregisterEvent(
-                (int)EventId.PVP_STAGE_DATA_CHANGED,
+                Util.Event_PvpStageDataChanged.EVENT_ID,
                 OnPvpStageDataChanged);
 
             // Removal uses a newly created delegate. This still works because delegate removal

@@ -6,7 +6,7 @@ using Welvavex.Logic.Role.CoDef;
 using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 
-namespace Welvavex.Logic.Role.Imple
+namespace Welvavex.Logic.Role
 {
     /// <summary>
     /// Role helpers: the battlefield's bounds (leftTop is the least x and greatest z, rightBottom

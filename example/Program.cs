@@ -1,0 +1,72 @@
+// The host program: runs the game from its Boot scene and carries out the commands given.
+//   dotnet run --project example -- [--rows rows.sql] [--run-folder DIR] COMMAND...
+// Commands, in order:
+//   run:SECONDS        run the frame loop for that game time
+//   until:TEXT:SECONDS run until some label on screen shows TEXT (at most SECONDS)
+//   click:PATH         click the active object at PATH (as NGUI's UICamera would)
+//   print              print the active frames and their labels' texts
+// The game finds the gate through the setting WELVAVEX_GATE (host:port); see example/run.sh.
+using System;
+using System.IO;
+using System.Linq;
+
+namespace Welvavex.Example
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string root = FindRoot();
+            string runFolder = Path.Combine(Path.GetTempPath(), "welvavex-run");
+            string rows = null;
+            int i = 0;
+            for (; i < args.Length && args[i].StartsWith("--"); i += 2)
+            {
+                if (args[i] == "--rows") rows = File.ReadAllText(args[i + 1]);
+                else if (args[i] == "--run-folder") runFolder = args[i + 1];
+                else { Console.Error.WriteLine("unknown option " + args[i]); return 2; }
+            }
+
+            Host host = new Host(root, runFolder);
+            host.Prepare(rows);
+            host.Boot();
+            for (; i < args.Length; i++)
+            {
+                string[] cmd = args[i].Split(new[] { ':' }, 2);
+                switch (cmd[0])
+                {
+                    case "run":
+                        host.Run(float.Parse(cmd[1]));
+                        break;
+                    case "until":
+                        int cut = cmd[1].LastIndexOf(':');
+                        string text = cmd[1].Substring(0, cut);
+                        if (!host.RunUntil(() => host.Screen().Contains(text), float.Parse(cmd[1].Substring(cut + 1))))
+                            Console.WriteLine("# not seen: " + text);
+                        break;
+                    case "click":
+                        if (!host.Click(cmd[1]))
+                            Console.WriteLine("# no active object at " + cmd[1]);
+                        break;
+                    case "print":
+                        Console.WriteLine(host.Screen());
+                        break;
+                    default:
+                        Console.Error.WriteLine("unknown command " + args[i]);
+                        return 2;
+                }
+            }
+            UnityEngine.EngineHost.Quit();
+            return 0;
+        }
+
+        // The project's root: the folder above this program that holds Welvavex.csproj.
+        private static string FindRoot()
+        {
+            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+                if (d.GetFiles("Welvavex.csproj").Any())
+                    return d.FullName;
+            return Directory.GetCurrentDirectory();
+        }
+    }
+}
