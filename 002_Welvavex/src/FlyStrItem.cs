@@ -35,7 +35,7 @@ public class FlyStrItem : MonoBehaviour {
     /// <summary>
     /// Expects exactly two entries: index 0 fills the name label, index 1 the value label.
     /// </summary>
-    public void SetString(FlyStrParam[] fParams)
+    public void SetString(params FlyStrParam[] fParams)
     {
         if(fParams.Length != 2)
         {

@@ -128,7 +128,7 @@ public class SyntheticEquipMono : MonoBehaviour
             // Outside AllCan mode the first material is treated as owned once, so that row always
             // passes.
             int matNum = 0;
-            if (EquipStateManager.Inst().controlType == EControlType.AllCan)
+            if (EquipStateManager.Inst().controlType == EControlFrameType.eFromList)
             {
                 LocalUserData user1 = LocalUserData.GetInstance();
                 // Owned count is the number of matching equipment entries, and the requirement is

@@ -97,6 +97,32 @@ namespace ZensaRix.MLan
             return StringReplace(GetText(id), "#", args);
         }
 
+        /// <summary>
+        /// A text whose marks name a column of data in braces ("{harm_num}"): each is filled from
+        /// the field or property of that name; a name data lacks stays for a later pass.
+        /// </summary>
+        public string GetTextById(int id, object data)
+        {
+            return GetTextById(GetText(id), data);
+        }
+
+        public string GetTextById(string text, object data)
+        {
+            if (string.IsNullOrEmpty(text) || null == data)
+            {
+                return text;
+            }
+            System.Type type = data.GetType();
+            return System.Text.RegularExpressions.Regex.Replace(text, @"\{(\w+)\}", m =>
+            {
+                System.Reflection.FieldInfo f = type.GetField(m.Groups[1].Value);
+                if (null != f)
+                    return System.Convert.ToString(f.GetValue(data));
+                System.Reflection.PropertyInfo p = type.GetProperty(m.Groups[1].Value);
+                return null != p ? System.Convert.ToString(p.GetValue(data, null)) : m.Value;
+            });
+        }
+
         public string GetTextByAlias(string alias, params string[] args)
         {
             int id;

@@ -80,7 +80,7 @@ namespace ZensaRix.Plat
 		/// <summary>
 		/// days bounds how far back the balance query reaches.
 		/// </summary>
-		void QueryBalance( Void_EventDataBase success_CB, Void_EventDataBase fail_CB, int days );
+		void QueryBalance( Void_EventDataBase success_CB, Void_EventDataBase fail_CB, int days = 0 );
 
 		/// <summary>
 		/// Paged query: _offset is the first record to return and _limit the page size.

@@ -42,7 +42,7 @@ namespace ZensaRix.Res
 		/// bundleName defaults to empty for types that do not load from a bundle; userCB gets the
 		/// resource name and the loaded object.
 		/// </summary>
-		void AddRes( ELoaderType type, string res, Void_Str_Obj userCB, string bundleName ="" );
+		void AddRes( ELoaderType type, string res, Void_Str_Obj userCB = null, string bundleName ="" );
 
 		/// <summary>
 		/// loadDoneCB fires once for the batch, not once for each resource.

@@ -19,7 +19,7 @@ namespace Welvavex.Game.CameraControl
         /// <summary>
         /// imme and offense are passed straight to the camera controller when the flow starts.
         /// </summary>
-        void Begin(bool imme, bool offense);
+        void Begin(bool imme = false, bool offense = false);
         void Stop();
         void Pause(bool pause, bool force = false);
         void SetBattleCamera(GameObject camGo);

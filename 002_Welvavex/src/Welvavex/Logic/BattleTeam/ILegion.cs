@@ -29,6 +29,7 @@ namespace Welvavex.Logic.BattleTeam
         Team[] GetOurTeams();
         TeamBase GetHeroTeam();
         GameObject GetFlagGameObject();
+        GameObject GetGameObject();
         TeamBase GetMemberTeam();
         List<Legion> GetTargetLegionList();
         List<Legion> GetOurLegionList();

@@ -395,6 +395,7 @@ namespace Welvavex.Logic.Role.CoDef
         eHeroArchor,
         eHeroMaster,
         eMax,
+        eBomb,          // 魔法塔 (after eMax, which sizes the per-brain reports)
     }
 
     /// <summary>

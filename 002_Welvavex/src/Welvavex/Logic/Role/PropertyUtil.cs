@@ -335,7 +335,7 @@ namespace Welvavex.Logic.Role
         /// <summary>
         /// 计算HP回复
         /// </summary>
-        public static float CalHpRecover(Property op, Property dp, AffectData data, float ratio)
+        public static float CalHpRecover(Property op, Property dp, AffectData data, float ratio = 1f)
         {
             if (data == null || data.SkillInfo == null)
             {
@@ -369,7 +369,7 @@ namespace Welvavex.Logic.Role
             return heal;
         }
 
-        public static float CalHpRecover_TeamSkill(Property op, skill_active_info_data_Extend data, float ratio)
+        public static float CalHpRecover_TeamSkill(Property op, skill_active_info_data_Extend data, float ratio = 1f)
         {
             // This uses op.attack, not the physical or magic attack fields, and the result is
             // clamped at 0.

@@ -10,5 +10,6 @@ namespace Welvavex.Logic.Skill
 		eNormalSkill = 1,
 		eTrigger = 2,
 		eStatue = 3,
+		eNum = 4,		// 模型种类数
 	}
 }

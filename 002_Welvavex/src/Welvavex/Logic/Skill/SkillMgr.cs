@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Welvavex.Logic.BattleTeam;
 using Welvavex.Logic.Skill.Impl;
+using Welvavex.Logic.Util;
 using ZensaRix.Event;
 using ZensaRix.Util;
 

@@ -98,6 +98,22 @@ namespace Welvavex.Logic.Stage
 			OnPreCreateEnd();
 		}
 
+		/// <summary>
+		/// The same battle again on the loaded scene (a retry from the result frame).
+		/// </summary>
+		public void Start()
+		{
+			Clear();
+			if (null != battleTeam)
+			{
+				battleTeam.DetachOnBattleEndCb(OnBattleEndCb);
+				battleTeam.Destroy();
+				battleTeam = null;
+			}
+			state = StageBattleState.eNone;
+			OnPreCreateEnd();
+		}
+
 		public override void Destroy(Void_Void finCB)
 		{
 			UnregisterTimer();

@@ -177,7 +177,7 @@ namespace Welvavex.Logic.Stage
             SysUtil.DumpLastTimeInterval("do : Audio Play bgm_home");
 
             ZensaRix.Event.EventSystem.Instance().RegistEventListener("onGotoGame", onGotoGame);
-            ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent((int)Welvavex.Logic.UI.GUIFrameFact.EEvent.EntryGame, OnEntryGame);
+            ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(Event_EntryGame.EVENT_ID, OnEntryGame);
 
             Welvavex.Logic.UI.GUIFrameFact.Build_LoginUI();
 
@@ -205,7 +205,7 @@ namespace Welvavex.Logic.Stage
         {
             Logger.LogMsg("Logout callback star");
             this.Logout(true);
-            ZensaRix.Event.IEventFactory.GetInstance().SendEvent(new EventDataBase((int)Welvavex.Logic.UI.GUIFrameFact.EEvent.CancelToGame));
+            ZensaRix.Event.IEventFactory.GetInstance().SendEvent(new EventDataBase((int)Welvavex.Logic.Util.EEventID.CancelToGame));
             Logger.LogMsg("Logout callback end");
         }
 
@@ -622,7 +622,7 @@ namespace Welvavex.Logic.Stage
             // These two unregistrations mirror the registrations in Start. Keep the two sets
             // matching, or handlers stay bound after the stage is gone.
             EventSystem.Instance().UnregistEventListener("onGotoGame", onGotoGame);
-            ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent((int)Welvavex.Logic.UI.GUIFrameFact.EEvent.EntryGame, OnEntryGame);
+            ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(Event_EntryGame.EVENT_ID, OnEntryGame);
 
             GoPoolFactory.GetPool().DespawnAll();
 

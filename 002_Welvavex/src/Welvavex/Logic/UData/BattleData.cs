@@ -1700,7 +1700,7 @@ namespace Welvavex.Logic.UData {
 				Logger.Assert (false, "error! pveFormDatasDic[levelId=" + levelId + "] return null!");
 				return null;
 			}
-			pve_form_info_data data;
+			ZensaRix.Db.pve_form_list.pve_form_list_data data;
 			int count = 1;
 			for ( int i = 0, iMax = l.Count; i < iMax; i++ ) {
 				data = l [i].pveFormInfoData;
@@ -3398,7 +3398,7 @@ namespace Welvavex.Logic.UData {
 					return;
 				}
 				if ( ea.legionId > 0 ) {
-					WriteRecord ((int)ea.playerSide == 0 ? ERecordType.eLeagueAType05 : ERecordType.eLeagueBType05, new BattleRecordNode (ea.playerSide, ea.legionId));
+					WriteRecord ((int)ea.playerSide == 0 ? ERecordType.eLastAtk_PlayerA : ERecordType.eLastAtk_PlayerB, new BattleRecordNode (ea.playerSide, ea.legionId));
 				}
 			}
 		}

@@ -56,12 +56,4 @@ namespace Welvavex.Logic.UData
     {
         public const int eEquipListId = 1;
     }
-
-    /// <summary>
-    /// Kind of battle camera animation (CameraAnimMgr.Play).
-    /// </summary>
-    public enum CameraAnimType
-    {
-        eSkill,
-    }
 }

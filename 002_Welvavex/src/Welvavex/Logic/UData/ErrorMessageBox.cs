@@ -69,7 +69,7 @@ namespace Welvavex.Logic.UData
 		public ELogicErrorCode MsgBox(ELogicErrorCode code, ErrorParasBase _paras = null)
 		{
 			// eNone does nothing: no sound and no box.
-			if (code == ELogicErrorCode.eNone)
+			if (code == ELogicErrorCode.eSucceed)
 			{
 				return code;
 			}

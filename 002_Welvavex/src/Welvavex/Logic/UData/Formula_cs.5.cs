@@ -477,7 +477,7 @@ namespace Welvavex.Logic.UData
             // way.
             if (!Logger.Assert(null != data, "error! skill_active_info not found id=" + skill_id))
             {
-                return Skill.ESkillShowType.eNone;
+                return default(Skill.ESkillShowType);
             }
             return (Skill.ESkillShowType)data.show_type;
         }

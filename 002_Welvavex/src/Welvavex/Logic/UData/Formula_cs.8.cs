@@ -229,9 +229,6 @@ namespace Welvavex.Logic.UData
                 case EStageOutputType.eDiamond:
                     type = EMoneyType.eDiamond;
                     break;
-                // eNano has no money type and maps to eNone like unknown values.
-                case EStageOutputType.eNano:
-                    break;
                 default:
                     break;
             }
@@ -275,7 +272,6 @@ namespace Welvavex.Logic.UData
                     outcomeRatio = configData.diamond_get_ratio;
                     break;
                 case EMoneyType.eNone:
-                case EMoneyType.eNano:
                 default:
                     break;
             }

@@ -268,7 +268,7 @@ namespace Welvavex.Logic.UData
                 numList.Add(propAward[i].num);
             }
             // The ids and counts go in two parallel lists whose indices match.
-            UICommonUtil.ForwardGetGiftFrame(idList, numList, true);
+            UICommonUtil.ForwardGetGiftFrame(idList, numList, true, string.Empty);
         }
 
         public GoodData good = new GoodData();
@@ -388,7 +388,7 @@ namespace Welvavex.Logic.UData
         public int[,] SuitInfoArray = new int[4, 4];
 
         public List<ChallengeRecordData> arenaRecorlist = new List<ChallengeRecordData>();
-        public arenaHistory recor = new arenaHistory();
+        public ZensaRix.NetWork.arenaHistory recor = new ZensaRix.NetWork.arenaHistory();
         public Dictionary<int, Dictionary<int, ArenaShopData>> arenshop = new Dictionary<int, Dictionary<int, ArenaShopData>>();
         public List<ZensaRix.NetWork.cellMap> ShopRefreshPrice = new List<ZensaRix.NetWork.cellMap>();
         public RobArena robArena = new RobArena();
@@ -1346,7 +1346,7 @@ namespace Welvavex.Logic.UData
                 userListData.exp = meta.exp;
                 userListData.energy = meta.energy;
                 // The energy timer restarts on every meta update.
-                PowerTime.GetInstance().StartPowerTimer(meta.energyRecoveryTime);
+                PowerTime.GetInstance().StartPowerTimer(meta.energyRecoveryTime, false);
 
                 userListData.gold = meta.gold;
                 userListData.diamond = meta.diamond;

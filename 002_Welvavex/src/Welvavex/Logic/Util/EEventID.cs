@@ -46,5 +46,7 @@ namespace Welvavex.Logic.Util
         eFirstUpdateRPGCamera = 7003,
         // Event_TeamSkillWait carries this id when a teammate's hp calls for the team skill.
         eWaitTeammateHp = 7004,
+        // Sent by StageLogin when the platform logs the account out.
+        CancelToGame = 7007,
     }
 }

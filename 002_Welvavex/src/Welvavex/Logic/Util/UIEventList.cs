@@ -228,7 +228,7 @@ namespace Welvavex.Logic.Util
 	public class CanSelectedLegion : ZensaRix.Event.EventDataBase
 	{
 		
-		public const int EVENT_ID = UI.IEventMain.LogicBegin+75;
+		public const int EVENT_ID = IEventMain.LogicBegin+75;
 
 		public int card_id;
 		public Logic.Role.CoDef.ESuit suit;

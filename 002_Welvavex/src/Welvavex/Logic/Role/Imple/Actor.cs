@@ -234,7 +234,7 @@ namespace Welvavex.Logic.Role.Imple
         /// <summary>
         /// 通知brain目标发生变化
         /// </summary>
-        public void ReSetTarget(Welvavex.Logic.BattleTeam.TeamBase _targetTeam,float priority )
+        public void ReSetTarget(Welvavex.Logic.BattleTeam.TeamBase _targetTeam,float priority = 0f)
         {
             if (null != brain && this.IsAlive())
             {

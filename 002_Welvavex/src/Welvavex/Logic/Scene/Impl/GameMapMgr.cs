@@ -241,7 +241,7 @@ namespace Welvavex.Logic.Scene.Impl
         {
             if (diff == curDifficulty) return;
             // Values at or above eNum are ignored, so the difficulty stays a valid index.
-            if (UData.EStageDifficulty.eNum <= diff) return;
+            if (UData.EStageDifficulty.eMax <= diff) return;
             curDifficulty = diff;
         }
         /// <summary>

@@ -12,6 +12,9 @@ using ZensaRix.Util;
 using ZensaRix.NetWork;
 using ZensaRix.Event;
 using ZensaRix.Db;
+using static ZensaRix.Db.act_form_info;
+using static ZensaRix.Db.pve_form_info;
+using static ZensaRix.Db.all_cards_info;
 using Welvavex.Logic.UData;
 
 using SimpleJson;

@@ -286,7 +286,7 @@ namespace Welvavex.Logic.UI.Frame
             }
 
             var btnGobj = GetRoot().transform.FindChild("okBtn").gameObject;
-            UtilForFrame.EnabelBtn(btnGobj, enable: enable);
+            UtilForFrame.EnabelBtn(btnGobj, enable);
 
             ShowAwardItem();
         }
@@ -519,7 +519,7 @@ namespace Welvavex.Logic.UI.Frame
             lable.gameObject.SetActive(false);
             GetRoot().transform.FindChild("okBtn/text").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(101221);
             var btnGobj = GetRoot().transform.FindChild("okBtn").gameObject;
-            UtilForFrame.EnabelBtn(btnGobj, enable: enable);
+            UtilForFrame.EnabelBtn(btnGobj, enable);
 
             // If lable/title_time is missing, Ref returns before ShowAwardItem, so no rewards are
             // drawn.

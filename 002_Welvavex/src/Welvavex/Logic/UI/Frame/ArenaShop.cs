@@ -94,14 +94,14 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnInitOnce()
         {
-            IEventFactory.GetInstance().RegisterEvent((int)ZensaRix.UI.EGUIEvent.EVENT_OPENARENASHOP, this.OpenShop);
+            IEventFactory.GetInstance().RegisterEvent(Event_ArenaDataChanged.EVENT_ID, this.OpenShop);
             this.framePrefabFile = "UI/Prefab/Layer_Background/ArenaShop/ArenaShop.prefab";
             base.OnInitOnce();
         }
 
         public override void OnDestroy()
         {
-            IEventFactory.GetInstance().UnregisterEvent((int)ZensaRix.UI.EGUIEvent.EVENT_OPENARENASHOP, this.OpenShop);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ArenaDataChanged.EVENT_ID, this.OpenShop);
             base.OnDestroy();
         }
 

@@ -107,7 +107,7 @@ namespace Welvavex.Logic.UI.Frame
 		/// </summary>
 		public void BatchUse(GameObject btnGo, UnityEngine.Object obj, string command)
 		{
-			IEventFactory.GetInstance().RegisterEvent((int)EEvent.eEvent_PropBatchUseData, Sellful);
+			IEventFactory.GetInstance().RegisterEvent(Event_EquipDataChanged.EVENT_ID, Sellful);
 			EquipmentHandler.PropUse(pdata.cellMapNet.id, curItemNum);
 		}
 
@@ -124,7 +124,7 @@ namespace Welvavex.Logic.UI.Frame
 				BackFrame(null, null, string.Empty);
 			}
 
-			IEventFactory.GetInstance().UnregisterEvent((int)EEvent.eEvent_PropBatchUseData, Sellful);
+			IEventFactory.GetInstance().UnregisterEvent(Event_EquipDataChanged.EVENT_ID, Sellful);
 		}
 		
 

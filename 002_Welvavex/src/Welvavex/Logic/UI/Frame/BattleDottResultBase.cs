@@ -95,7 +95,7 @@ namespace Welvavex.Logic.UI.Frame
 
         protected void OnLoadFinished(string name, AssetRef asset)
         {
-            var go = Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            var go = GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             // The reference is kept for as long as the instance exists.
             asset.AddRef();
             SetRoot(go);

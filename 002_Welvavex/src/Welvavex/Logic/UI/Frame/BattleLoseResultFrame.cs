@@ -88,7 +88,7 @@ namespace Welvavex.Logic.UI.Frame
 
         protected override void OnLoadFinished(string name, AssetRef asset)
         {
-            var go = Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
+            var go = GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             asset.AddRef();
             SetRoot(go);
             // Uses the hero from the last player attack. If there is none, it uses the first

@@ -1033,7 +1033,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void StartArenaFight()
         {
-            RankInfoData data = UData.LocalUserData.GetInstance().arenalist.Values[this.selectArenaIndex];
+            UData.ArenaListRe data = UData.LocalUserData.GetInstance().arenalist.Values[this.selectArenaIndex];
             playerArenaRank rank = data.m_playerArenaRank;
             // A non-empty npcForms means the opponent is an NPC and only its forms are loaded.
             // Otherwise the player's cards, building, form and equipment buffs are loaded. PvP

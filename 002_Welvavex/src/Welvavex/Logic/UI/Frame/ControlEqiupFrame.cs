@@ -30,7 +30,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public EPlayerPackageType packType = EPlayerPackageType.eEquipment;
 
-        private UserGiftFrame forwardGiftFrame;
+        private GetGiftListFrame forwardGiftFrame;
         public EControlFrameType controlType = EControlFrameType.eNone;
 
         public ControlEqiupFrame(int id)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using static ZensaRix.Db.equipment_info;
+using ZensaRix.Db;
 using static ZensaRix.Db.equipment_list;
 using static ZensaRix.Db.stage_info;
 using ZensaRix.MLan;

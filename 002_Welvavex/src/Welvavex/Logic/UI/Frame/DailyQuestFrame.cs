@@ -334,7 +334,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             switch( type )
             {
-            case (int)EDailyQuest2OtherFrame.eDailyLevelUpToUnlockStage:
+            case (int)EDailyQuest2OtherFrame.eVIP:
                 {
             GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame/*121*/);
 
@@ -343,7 +343,7 @@ namespace Welvavex.Logic.UI.Frame
             VIPData.GetInstance().IsOpenVipFrame = true;
                 }break;
             
-            case (int)EDailyQuest2OtherFrame.eDailyAddTalen:
+            case (int)EDailyQuest2OtherFrame.eFormation:
                 {
             ChangeFormFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy/*73*/) as ChangeFormFrame;
             if (frame != null)
@@ -354,22 +354,22 @@ namespace Welvavex.Logic.UI.Frame
             GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy/*73*/);
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyRefineSkill:
+            case (int)EDailyQuest2OtherFrame.eRune:
                 {
                     DailyQuest2Acitvity(2);
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailySourceActivity:
+            case (int)EDailyQuest2OtherFrame.eResources:
                 {
                 DailyQuest2Acitvity( 1 );
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyGoldActivity:
+            case (int)EDailyQuest2OtherFrame.eGold:
                 {
                 DailyQuest2Acitvity(0);
                 }  break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyPVEChapter:
+            case (int)EDailyQuest2OtherFrame.eElite:
                 {
                 if( UICommonUtil.UnlockNewFeature( EHomeFeature.eMapDiffHard, true ) )
                 {
@@ -378,17 +378,17 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyEquitDevelop:
+            case (int)EDailyQuest2OtherFrame.eEquip:
                 {
                     GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eSelectMapFrame, true);
                 }break;
-            case (int)EDailyQuest2OtherFrame.eDailyPVEMap:
+            case (int)EDailyQuest2OtherFrame.eGeneral:
                 {  
                 IGameMapFactory.GetInstance().SetCurMapDifficulty(EStageDifficulty.eNormal);
                 UICommonUtil.GoToMap(IGameMapFactory.GetInstance().GetLatestMap(), EStageDifficulty.eNormal);
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyArenaRank:
+            case (int)EDailyQuest2OtherFrame.eLuckyShop:
                 {
 
                     if( UICommonUtil.UnlockNewFeature( EHomeFeature.eHomeShop, true ) )
@@ -397,12 +397,12 @@ namespace Welvavex.Logic.UI.Frame
                     }
                 }
                 break;
-            case (int)EDailyQuest2OtherFrame.eDailyMailRead:
+            case (int)EDailyQuest2OtherFrame.eTask:
                 {
                     GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMailCommonTabFrame, true);
                 }
                 break;
-            case (int)EDailyQuest2OtherFrame.eDailyMailSend:
+            case (int)EDailyQuest2OtherFrame.eLootGem:
                 {
                     if( UICommonUtil.UnlockNewFeature( EHomeFeature.eHomeRes, true ) )
                     {
@@ -411,14 +411,14 @@ namespace Welvavex.Logic.UI.Frame
                     }
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyVIP:
+            case (int)EDailyQuest2OtherFrame.ePay:
                 {  
             GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame/*121*/);
 
             VIPData.GetInstance().IsOpenVipFrame = false;
                 }  break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyArena:
+            case (int)EDailyQuest2OtherFrame.eMatch:
                 {  
             if( UICommonUtil.UnlockNewFeature( EHomeFeature.eHomeArena, true ) )
             {
@@ -426,22 +426,22 @@ namespace Welvavex.Logic.UI.Frame
             }
                 }  break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyLastGameActive:
+            case (int)EDailyQuest2OtherFrame.eDayTask:
                 {
                     DailyQuest2Acitvity(0);
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyGoldRefresh:
+            case (int)EDailyQuest2OtherFrame.eBuyGold:
                 {  
             UICommonUtil.OnBuyGold(null, null, string.Empty);
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailySoulRefresh:
+            case (int)EDailyQuest2OtherFrame.eBuyPower:
                 {  
             UICommonUtil.OnBuyPower(null, null, string.Empty);
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyTowerClimb:
+            case (int)EDailyQuest2OtherFrame.eFaith:
                 {
             if( UICommonUtil.UnlockNewFeature( EHomeFeature.eDefendTower, true ) )
             {
@@ -452,7 +452,7 @@ namespace Welvavex.Logic.UI.Frame
             }
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyWorldBossHard:
+            case (int)EDailyQuest2OtherFrame.eWorldBoss:
                 {
                     if( UICommonUtil.UnlockNewFeature( EHomeFeature.eWorldBoss, true ) )
                     {
@@ -460,13 +460,13 @@ namespace Welvavex.Logic.UI.Frame
                     }
                 }break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyEquipAdvanced:
-            case (int)EDailyQuest2OtherFrame.eDailyEquipSoulPointUp:
+            case (int)EDailyQuest2OtherFrame.eRisingStar:
+            case (int)EDailyQuest2OtherFrame.eArmy:
                 {
                 ShowAttr();
                 }  break;
 
-            case (int)EDailyQuest2OtherFrame.eDailyEquipStoneInlay:
+            case (int)EDailyQuest2OtherFrame.eMainFormAttri:
                 {
                 ShowAttr();
                 }  break;

@@ -147,7 +147,7 @@ namespace Welvavex.Logic.UI.Frame
             if (GetFormTeams().Contains(rd))
             {
                 cto.title_SelectMask.SetActive(true);
-                cto.status.text = UData.Formula_cs.GetCardUsedByText((int)CARD_STATUS.CARD_GLORY);
+                cto.status.text = UData.Formula_cs.GetCardUsedByText((int)UData.ECardUserBy.eByFormation);
                 cto.flag.gameObject.SetActive(true);
                 cto.status.gameObject.SetActive(true);
             }

@@ -5,6 +5,8 @@ using UnityEngine;
 using ZensaRix.UI;
 using Welvavex.Logic.UData;
 using ZensaRix.Db;
+using static ZensaRix.Db.guard_tower_item_info;
+using static ZensaRix.Db.tve_stage_info;
 using ZensaRix.Util;
 using Welvavex.Logic.Frame;
 using ZensaRix.NetWork;

@@ -148,7 +148,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Boss levels hide the reinforcement lock, and all other levels show it.
             bool isShow = true;
-            if (BattleData.GetInstance().stageType == ELevelType.ePveLBoss || BattleData.GetInstance().stageType == ELevelType.ePveMBoss || BattleData.GetInstance().stageType == ELevelType.ePveEBoss)
+            if (BattleData.GetInstance().stageType == ELevelType.ePveLBoss || BattleData.GetInstance().stageType == ELevelType.ePveMBoss)
             {
                 isShow = false;
             }

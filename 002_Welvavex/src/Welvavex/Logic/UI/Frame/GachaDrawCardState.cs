@@ -45,7 +45,7 @@ namespace Welvavex.Logic.UI.Frame
 			ShowDrawPrice();
 			this.ChangeBackGround();
 			IEventFactory.GetInstance().SendEvent(new Event_NewbieStartGachaSelectCard());
-			IEventFactory.GetInstance().RegisterEvent(EEvent.eNewFeature_Peep, NewFeaturePeep);
+			IEventFactory.GetInstance().RegisterEvent(Event_CloseNewFeatureUI.EVENT_ID, NewFeaturePeep);
 			frame.ShowPeepBtnEffect(false);
 			frame.ShowItemText(frame.curGachaType, true, string.Empty);
 			int peekTimerId = 0;

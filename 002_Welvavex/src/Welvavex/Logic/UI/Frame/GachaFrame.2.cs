@@ -25,7 +25,7 @@ namespace Welvavex.Logic.UI.Frame
         
         public override void Start()
         {
-            IEventFactory.GetInstance().RegisterEvent(EEvent.DiamondPrivilegeUpdate, UpdateDiamondPrivilege);
+            IEventFactory.GetInstance().RegisterEvent(Event_UpdateDiamondPrivilege.ID, UpdateDiamondPrivilege);
             Refresh();
 
             //动画效果
@@ -37,7 +37,7 @@ namespace Welvavex.Logic.UI.Frame
         
         public override void End()
         {
-            IEventFactory.GetInstance().UnregisterEvent(EEvent.DiamondPrivilegeUpdate, UpdateDiamondPrivilege);
+            IEventFactory.GetInstance().UnregisterEvent(Event_UpdateDiamondPrivilege.ID, UpdateDiamondPrivilege);
             //动画效果
             int d = 0;
             TimerFactory.GetInstance().Create(1, OnPlayEndAnim, out d); //关闭动画效果

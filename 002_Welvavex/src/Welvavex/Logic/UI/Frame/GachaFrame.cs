@@ -120,9 +120,9 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
             GUIEventMgr.EventRefreshUICB += RefreshRes;
 
-            IEventFactory.GetInstance().RegisterEvent((int)EEvent.FreeGachaTimeOut, OnFreeGachaTimeOut);
-            IEventFactory.GetInstance().RegisterEvent((int)EEvent.UpdateFreeGachaTime, OnUpdateFreeGachaTime);
-            IEventFactory.GetInstance().RegisterEvent((int)EEvent.Update_SoulBoxGacha, OnUpdateGachaBox);
+            IEventFactory.GetInstance().RegisterEvent(Event_FreeGachaTimeOut.EVENT_ID, OnFreeGachaTimeOut);
+            IEventFactory.GetInstance().RegisterEvent(Event_UpdateFreeGachaTime.EVENT_ID, OnUpdateFreeGachaTime);
+            IEventFactory.GetInstance().RegisterEvent(Event_UpdateGachaBox.EVENT_ID, OnUpdateGachaBox);
 
             ZensaRix.Event.EventSystem.Instance().RegistEventListener("NewbieGachaEnd", UICommonUtil.NewbieGachaEnd);
 
@@ -157,9 +157,9 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
             GUIEventMgr.EventRefreshUICB -= RefreshRes;
 
-            IEventFactory.GetInstance().UnregisterEvent((int)EEvent.FreeGachaTimeOut, OnFreeGachaTimeOut);
-            IEventFactory.GetInstance().UnregisterEvent((int)EEvent.UpdateFreeGachaTime, OnUpdateFreeGachaTime);
-            IEventFactory.GetInstance().UnregisterEvent((int)EEvent.Update_SoulBoxGacha, OnUpdateGachaBox);
+            IEventFactory.GetInstance().UnregisterEvent(Event_FreeGachaTimeOut.EVENT_ID, OnFreeGachaTimeOut);
+            IEventFactory.GetInstance().UnregisterEvent(Event_UpdateFreeGachaTime.EVENT_ID, OnUpdateFreeGachaTime);
+            IEventFactory.GetInstance().UnregisterEvent(Event_UpdateGachaBox.EVENT_ID, OnUpdateGachaBox);
             // Passing eMax ends the current state without creating a new one. This has to run
             // before whereToGo is reset, so the next activation starts from a clean state.
             ChangeState(EGachaFrameState.eMax);

@@ -340,7 +340,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // All four callback slots get the same method, so the special-reward flow opens
             // whichever callback is invoked.
-            if (PlatformFactory.GetInstance().ConfirmPurchaseTransaction(SpecalReWardFrame, SpecalReWardFrame, SpecalReWardFrame, SpecalReWardFrame))
+            PlatformFactory.GetInstance().ConfirmPurchaseTransaction(SpecalReWardFrame, SpecalReWardFrame, SpecalReWardFrame, SpecalReWardFrame);
             {
                 return;
             }
@@ -365,7 +365,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Every callback slot gets ActivePayFrame, so the retail frame opens whichever one is
             // invoked.
-            if (PlatformFactory.GetInstance().ConfirmPurchaseTransaction(ActivePayFrame, ActivePayFrame, ActivePayFrame, ActivePayFrame))
+            PlatformFactory.GetInstance().ConfirmPurchaseTransaction(ActivePayFrame, ActivePayFrame, ActivePayFrame, ActivePayFrame);
             {
                 return;
             }
@@ -855,7 +855,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            if (PlatformFactory.GetInstance().ConfirmPurchaseTransaction(ActiveFirstPayFrame, ActiveFirstPayFrame, ActiveFirstPayFrame, ActiveFirstPayFrame))
+            PlatformFactory.GetInstance().ConfirmPurchaseTransaction(ActiveFirstPayFrame, ActiveFirstPayFrame, ActiveFirstPayFrame, ActiveFirstPayFrame);
             {
                 return;
             }

@@ -315,7 +315,7 @@ namespace Welvavex.Logic.UI.Frame
 
         }
         
-        public static void OpenPayFrame(CloseFrameType type, bool closeCur = false)
+        public static void OpenPayFrame(CloseFrameType type = CloseFrameType.DeActive, bool closeCur = false)
         {
             
             PayFrame curPayFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePayFrame) as PayFrame;

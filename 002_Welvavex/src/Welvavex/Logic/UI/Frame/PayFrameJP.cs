@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using ZensaRix.UI;
+using ZensaRix.Db;
 using Welvavex.Logic.Util;
 using Welvavex.Logic.UData;
 using ZensaRix.Event;

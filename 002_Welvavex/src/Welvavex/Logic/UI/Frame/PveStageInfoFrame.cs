@@ -81,7 +81,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.EventRefreshUICB += RefreshHardTime;
 
             IEventFactory.GetInstance()
-                .RegisterEvent((int) EEvent.eSweepSettlementBtnDataChanged, ShowSweepFrame);
+                .RegisterEvent(Event_SweepSettlenebtDataChanged.EVENT_ID, ShowSweepFrame);
 
             // The selection is reset so that ShowSelected only ever reflects the stage loaded by
             // InitInfo.
@@ -117,7 +117,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.EventRefreshUICB -= RefreshHardTime;
 
             IEventFactory.GetInstance()
-                .UnregisterEvent((int) EEvent.eSweepSettlementBtnDataChanged, ShowSweepFrame);
+                .UnregisterEvent(Event_SweepSettlenebtDataChanged.EVENT_ID, ShowSweepFrame);
 
             base.OnDeactive();
         }

@@ -5,6 +5,7 @@ namespace Welvavex.Logic.UI.Frame
 	using ZensaRix.Event;
 	using ZensaRix.NetWork;
 	using ZensaRix.UI;
+	using ZensaRix.Db;
 	using ZensaRix.Util;
 	using Welvavex.Logic.Scene;
 	using Welvavex.Logic.UData;

@@ -27,7 +27,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Subscribed once at init and removed only in OnRelease, so splashes fire even while
             // the frame is inactive.
-            IEventFactory.GetInstance().RegisterEvent((int)EEvent.StartSkill, OnReceiveSkillStart);
+            IEventFactory.GetInstance().RegisterEvent(Event_StartHeroSkill.EVENT_ID, OnReceiveSkillStart);
         }
 
         public override void OnActive()
@@ -70,7 +70,7 @@ namespace Welvavex.Logic.UI.Frame
                 frameAsset.Release();
                 frameAsset = null;
             }
-            IEventFactory.GetInstance().UnregisterEvent((int)EEvent.StartSkill, OnReceiveSkillStart);
+            IEventFactory.GetInstance().UnregisterEvent(Event_StartHeroSkill.EVENT_ID, OnReceiveSkillStart);
         }
 
         /////////////////////////////////////////////////////////////////////////////////////////

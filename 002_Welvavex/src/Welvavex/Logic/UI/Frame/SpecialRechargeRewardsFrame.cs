@@ -10,6 +10,7 @@ using ZensaRix.NetWork;
 using ZensaRix.Event;
 using ZensaRix.Time;
 using ZensaRix.Db;
+using static ZensaRix.Db.shop_info_ios;
 using ZensaRix.MLan;
 using System;
 

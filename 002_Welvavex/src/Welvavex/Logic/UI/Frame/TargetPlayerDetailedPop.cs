@@ -4,6 +4,7 @@ using UnityEngine;
 using ZensaRix.UI;
 using Welvavex.Logic.UData;
 using ZensaRix.Db;
+using static ZensaRix.Db.all_cards_info;
 using ZensaRix.Util;
 using Welvavex.Logic.Frame;
 using ZensaRix.NetWork;

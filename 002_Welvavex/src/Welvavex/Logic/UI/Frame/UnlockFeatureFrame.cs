@@ -162,7 +162,7 @@ namespace Welvavex.Logic.UI.Frame
         /// The first two parameters are never read, which lets the auto-close timer call this with
         /// nulls.
         /// </summary>
-        public void OnClose(GameObject go, UnityEngine.Object obj, string command)
+        public void OnClose(GameObject go = null, UnityEngine.Object obj = null, string command = "")
         {
             // The linked button is revealed only when active_target is set and go_target is not
             // null.

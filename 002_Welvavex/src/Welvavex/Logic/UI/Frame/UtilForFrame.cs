@@ -1030,7 +1030,7 @@ namespace Welvavex.Logic.UI.Frame
         /// 玩家升级 判断玩家是否升级
         /// </summary>
         /// <param name="data"></param>
-        public static void PlayerLvUp(EventDataBase data)
+        public static void PlayerLvUp(EventDataBase data = null)
         {
             // diff is the number of levels gained since cur_level. The popup shows cur_level
             // through cur_level + diff, so it can span several levels in one step.

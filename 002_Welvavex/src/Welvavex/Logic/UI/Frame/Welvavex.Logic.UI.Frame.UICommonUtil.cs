@@ -769,7 +769,7 @@ namespace Welvavex.Logic.UI.Frame
                 , transRoot.localPosition.z);
 
                 //1 自定义区域，表示相对坐标(scrollview下面)的区域，
-                Rect customArea = camUI.GetViewWorldRange(Vector2.zero);
+                Rect customArea = NGUIToolsEx.GetViewWorldRange(camUI, Vector2.zero);
                 Vector2 areaMin = new Vector2(customArea.xMin, customArea.yMin), areaMax = new Vector2(customArea.xMax, customArea.yMax);
 
                 //裁剪面板的世界坐标，坐标以左上角为原点，左上点：（-64,+36） 右下：（+64，-36）（这里的值是自定义的，以此为依据）
@@ -1493,17 +1493,17 @@ namespace Welvavex.Logic.UI.Frame
         #region 获取卡牌辅助小标签
         public static string GetEquipType(int type)
         {
-            if (type == (int)EEquipPart.eWeapon)
+            if (type == (int)EequipType.eWeapon)
                 return "weapon_icon";
-            else if (type == (int)EEquipPart.eArmour)
+            else if (type == (int)EequipType.eArmor)
                 return "armor_icon";
-            else if (type == (int)EEquipPart.eJewelry)
+            else if (type == (int)EequipType.eJewelry)
                 return "jewellery_icon";
-            else if (type == (int)EEquipPart.eBoots)
+            else if (type == (int)EequipType.eShoe)
                 return "shoes_icon";
-            else if (type == (int)EEquipPart.eRelics)
+            else if (type == (int)EequipType.eRelic)
                 return "relics_icon";
-            else if (type == (int)EEquipPart.ReviewSlot1)
+            else if (type == (int)EequipType.eAccessary)
                 return "accessory_icon";
             // An unknown equipment part gives an empty sprite name.
             return string.Empty;
@@ -3656,7 +3656,7 @@ namespace Welvavex.Logic.UI.Frame
 			slider.value = Mathf.Max(0.001f, value);
 		}
 
-        public static void SetCompValue(string childPath, object value, GameObject root, string typeName)
+        public static void SetCompValue(string childPath, object value, GameObject root, string typeName = "UILabel")
         {
             if (null == root)
             {

@@ -488,7 +488,7 @@ namespace Welvavex.Logic.UI.Frame
                             break;
 
                         case 3:
-                            GameObject soldierCard = UICommonUtil.MakeSoldierCard(data2, 0, iconRootGo, showLevel: false, createQualityFrame: true);
+                            GameObject soldierCard = UICommonUtil.MakeSoldierCard(data2, 0, iconRootGo, false, true);
                             soldierCard.transform.FindChild("Label").gameObject.SetActive(false);
                             break;
                     }

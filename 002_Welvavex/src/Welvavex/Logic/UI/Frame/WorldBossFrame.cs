@@ -9,6 +9,7 @@ using ZensaRix.Db;
 using ZensaRix.MLan;
 using ZensaRix.Res;
 using ZensaRix.NetWork;
+using SimpleJson;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.UData.GActData;
 using Welvavex.Logic.Frame;

@@ -1,0 +1,10 @@
+/// <summary>
+/// State of a SplineController's path: none, a temporary path begun (TempFollowSpline), or a
+/// normal path ended, which hands the camera over to following its target.
+/// </summary>
+public enum TempLocusState
+{
+    eNone = 0,
+    eBegin,
+    eEnd,
+}
