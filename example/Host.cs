@@ -14,6 +14,9 @@ namespace Welvavex.Example
     public class Host
     {
         public const float FrameTime = 1f / 30f;
+        // Game time runs faster than the wall clock; each frame leaves the network threads a
+        // moment, as the frames of a real player do.
+        private const int FramePauseMs = 5;
 
         private readonly string repoRoot;
         private readonly string runFolder;
@@ -36,20 +39,36 @@ namespace Welvavex.Example
             string data = Path.Combine(runFolder, "Data");
             string persistent = Path.Combine(runFolder, "Persistent");
             string streaming = Path.Combine(data, "StreamingAssets");
-            Directory.CreateDirectory(Path.Combine(data, "LocalRes"));
             Directory.CreateDirectory(persistent);
             Directory.CreateDirectory(streaming);
-            EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+            // the game's own platform: the JP store build runs on Android
+            EngineHost.Platform = RuntimePlatform.Android;
             EngineHost.DataPath = data;
             EngineHost.PersistentDataPath = persistent;
             EngineHost.StreamingAssetsPath = streaming;
             EngineHost.TemporaryCachePath = Path.Combine(runFolder, "Temp");
             EngineHost.ResourcesFolder = Path.Combine(repoRoot, "example", "Resources");
-            BuildDatabase(Path.Combine(data, "LocalRes", "static_client.bytes"), rowsSql);
+            // on Android DataBaseMgr looks for the database in persistentDataPath
+            BuildDatabase(Path.Combine(persistent, "static_client.bytes"), rowsSql);
 
             EngineHost.RegisterScene("Boot", () => { NewMainCamera(); new GameObject("Main").AddComponent<Main>(); });
-            foreach (string scene in new[] { "LoginScene", "Home", "Use4Shutdown" })
+            foreach (string scene in new[] { "LoginScene", "Use4Shutdown" })
                 EngineHost.RegisterScene(scene, () => NewMainCamera());
+            // The scenes' art is missing: the objects their ResInterface names are blank placeholders.
+            EngineHost.RegisterScene("Home", () => BlankScene("HomeRoot", "chapter_line", "chapter_lineElite",
+                "MainCamera_Home", "Home_LD", "Home_LD_Programing", "UICloud"));
+        }
+
+        private static void BlankScene(params string[] items)
+        {
+            NewMainCamera();
+            ResInterface resInterface = new GameObject("ResInterface").AddComponent<ResInterface>();
+            foreach (string name in items)
+            {
+                GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name));
+                go.name = name;
+                resInterface.items.Add(go);
+            }
         }
 
         private void BuildDatabase(string file, string rowsSql)
@@ -91,7 +110,10 @@ namespace Welvavex.Example
         public void Run(float seconds)
         {
             for (float t = 0; t < seconds; t += FrameTime)
+            {
                 EngineHost.Tick(FrameTime);
+                System.Threading.Thread.Sleep(FramePauseMs);
+            }
         }
 
         /// <summary>Runs frames until the condition holds; false when the time ran out.</summary>
@@ -102,18 +124,29 @@ namespace Welvavex.Example
                 if (condition())
                     return true;
                 EngineHost.Tick(FrameTime);
-                // replies arrive on the network thread: give them a moment
-                System.Threading.Thread.Sleep(1);
+                System.Threading.Thread.Sleep(FramePauseMs);
             }
             return condition();
         }
 
-        /// <summary>A click on the active object at path, delivered as NGUI's UICamera does.</summary>
-        public bool Click(string path)
+        /// <summary>
+        /// A click on the object at path, delivered as NGUI's UICamera does: its UIEventListener,
+        /// its UIButton, then the "OnClick" message. path is a full path or one starting at a
+        /// frame's root ("login_JP(Clone)/Btn_enter"). The buttons' GUI events come from the
+        /// prefabs, which are missing art: eventId names the GUIFrameEventID the button carries
+        /// (and message its EventMsg), as its prefab would.
+        /// </summary>
+        public bool Click(string path, string eventId = null, string message = null)
         {
-            GameObject go = GameObject.Find(path);
+            GameObject go = Find(path);
             if (go == null)
                 return false;
+            if (eventId != null)
+            {
+                BtnMonoHandler btn = go.GetComponent<BtnMonoHandler>() ?? go.AddComponent<BtnMonoHandler>();
+                btn.eventID = (ZensaRix.UI.GUIFrameEventID)Enum.Parse(typeof(ZensaRix.UI.GUIFrameEventID), eventId);
+                btn.EventMsg = message ?? string.Empty;
+            }
             UIEventListener listener = go.GetComponent<UIEventListener>();
             if (listener != null && listener.onClick != null)
                 listener.onClick(go);
@@ -128,20 +161,43 @@ namespace Welvavex.Example
             return true;
         }
 
+        private static GameObject Find(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            if (go != null)
+                return go;
+            int cut = path.IndexOf('/');
+            string frame = cut < 0 ? path : path.Substring(0, cut);
+            foreach (Transform node in UnityEngine.Object.FindObjectsOfType<Transform>().Where(n => n.name == "FrameNode"))
+            {
+                Transform root = node.Find(frame);
+                if (root != null && root.gameObject.activeInHierarchy)
+                    return cut < 0 ? root.gameObject : root.Find(path.Substring(cut + 1))?.gameObject;
+            }
+            return null;
+        }
+
         /// <summary>
-        /// What is on screen: each active frame under the UI root with the texts of its active
+        /// What is on screen: each active frame (its id and class) with the texts of its active
         /// labels, one "path: text" line each.
         /// </summary>
         public string Screen()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (IGrouping<string, UILabel> frame in UnityEngine.Object.FindObjectsOfType<UILabel>()
-                .Where(l => l.enabled && l.gameObject.activeInHierarchy)
-                .GroupBy(l => FrameName(l.transform)))
+            ZensaRix.UI.GUIFrameMgr mgr = ZensaRix.UI.GUIFrameMgrFactory.GetInstance();
+            HashSet<int> seen = new HashSet<int>();
+            foreach (ZensaRix.UI.GUIFrameID id in Enum.GetValues(typeof(ZensaRix.UI.GUIFrameID)))
             {
-                sb.AppendLine("[" + frame.Key + "]");
-                foreach (UILabel label in frame)
-                    sb.AppendLine("  " + PathBelow(label.transform, frame.Key) + ": " + label.text);
+                if (!seen.Add((int)id) || !mgr.IsActive((int)id))
+                    continue;
+                ZensaRix.UI.GUIFrame frame = mgr.GetFrame((int)id);
+                GameObject root = frame is ZensaRix.UI.GUIFrameDefaultImpl impl ? impl.GetRoot() : null;
+                sb.AppendLine("[" + id + " " + frame.GetType().Name + (root != null ? " " + root.name : "") + "]");
+                if (root == null)
+                    continue;
+                foreach (UILabel label in root.GetComponentsInChildren<UILabel>(false))
+                    if (label.enabled)
+                        sb.AppendLine("  " + PathBelow(label.transform, root.name) + ": " + label.text);
             }
             return sb.ToString();
         }
@@ -152,15 +208,6 @@ namespace Welvavex.Example
             UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>()
                 .FirstOrDefault(l => l.gameObject.activeInHierarchy && FullPath(l.transform).EndsWith(pathEnd));
             return label == null ? null : label.text;
-        }
-
-        // The frame a widget belongs to: the child of "FrameNode" it sits under, else its root.
-        private static string FrameName(Transform t)
-        {
-            Transform top = t;
-            while (top.parent != null && top.parent.name != "FrameNode")
-                top = top.parent;
-            return top.name;
         }
 
         private static string PathBelow(Transform t, string frame)

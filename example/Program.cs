@@ -3,7 +3,8 @@
 // Commands, in order:
 //   run:SECONDS        run the frame loop for that game time
 //   until:TEXT:SECONDS run until some label on screen shows TEXT (at most SECONDS)
-//   click:PATH         click the active object at PATH (as NGUI's UICamera would)
+//   click:PATH[=EVENT[:MSG]]  click the object at PATH (as NGUI's UICamera would); EVENT is the
+//                      GUIFrameEventID its prefab gives the button, MSG the button's message
 //   print              print the active frames and their labels' texts
 // The game finds the gate through the setting WELVAVEX_GATE (host:port); see example/run.sh.
 using System;
@@ -45,7 +46,9 @@ namespace Welvavex.Example
                             Console.WriteLine("# not seen: " + text);
                         break;
                     case "click":
-                        if (!host.Click(cmd[1]))
+                        string[] click = cmd[1].Split(new[] { '=' }, 2);
+                        string[] ev = click.Length > 1 ? click[1].Split(new[] { ':' }, 2) : new string[] { null };
+                        if (!host.Click(click[0], ev[0], ev.Length > 1 ? ev[1] : null))
                             Console.WriteLine("# no active object at " + cmd[1]);
                         break;
                     case "print":

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): built-in components with no renderer, physics, sound or
-// navigation behind them: they keep the values set (Animation marks a clip playing for its length).
+// navigation mesh behind them: they keep the values set (Animation marks a clip playing for its length;
+// a NavMeshAgent walks the straight line to its destination).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -271,17 +272,38 @@ namespace UnityEngine
     public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
     public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
 
-    // No navigation mesh: the agent keeps its destination; the remaining distance is the straight line to it.
+    // No navigation mesh: the path is the straight line to the destination. As in Unity, an
+    // enabled agent on an active object moves its object along it each frame at its speed and
+    // halts within its stopping distance.
     public class NavMeshAgent : Behaviour
     {
+        static readonly List<NavMeshAgent> s_agents = new List<NavMeshAgent>();
         Vector3? m_destination;
         public float speed = 3.5f, radius = 0.5f, stoppingDistance;
         public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
         public float remainingDistance { get { return m_destination.HasValue ? Vector3.Distance(transform.position, m_destination.Value) : 0f; } }
-        public bool SetDestination(Vector3 target) { m_destination = target; return true; }
+        public bool SetDestination(Vector3 target)
+        {
+            m_destination = target;
+            if (!s_agents.Contains(this)) s_agents.Add(this);
+            return true;
+        }
         public void ResetPath() { m_destination = null; }
         public void Resume() { }
+
+        internal static void MoveAll(float dt)
+        {
+            s_agents.RemoveAll(a => a.m_destroyed || a.m_go == null || a.m_go.m_destroyed);
+            foreach (var a in s_agents.ToArray())
+            {
+                if (!a.m_enabled || !a.m_go.activeInHierarchy || !a.m_destination.HasValue) continue;
+                var t = a.transform;
+                float left = Vector3.Distance(t.position, a.m_destination.Value) - a.stoppingDistance;
+                if (left > 0f) t.position += (a.m_destination.Value - t.position).normalized * Mathf.Min(left, a.speed * dt);
+            }
+        }
+        internal static void Reset() { s_agents.Clear(); }
     }
 
     public static class Gizmos

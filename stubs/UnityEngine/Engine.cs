@@ -53,6 +53,25 @@ namespace UnityEngine
         }
 
         // --- lifecycle --------------------------------------------------------------
+        // A script is made as Unity makes it: its parameterless constructor runs when it has one,
+        // otherwise none of its own constructors runs (so neither do its field initializers);
+        // the engine's part of the object (the UnityEngine base class) is set up either way.
+        internal static Component NewComponent(Type type)
+        {
+            const BindingFlags ctors = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            Component c;
+            if (type.GetConstructor(ctors, null, Type.EmptyTypes, null) != null)
+                c = (Component)Activator.CreateInstance(type, true);
+            else
+            {
+                c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                var engineType = type;
+                while (engineType.Namespace != "UnityEngine") engineType = engineType.BaseType;
+                engineType.GetConstructor(ctors, null, Type.EmptyTypes, null).Invoke(c, null);
+            }
+            Cloner.FillSerialized(c);
+            return c;
+        }
         internal static void OnComponentAdded(Component c)
         {
             if (c is MonoBehaviour mb && c.m_go.m_inScene)
@@ -300,6 +319,7 @@ namespace UnityEngine
                 }
                 RunInvokes();
                 RunCoroutines();
+                NavMeshAgent.MoveAll(dt);
                 foreach (var mb in Behaviours())
                     if (mb.m_live && mb.m_started && !mb.m_destroyed) Messages.Call(mb, "LateUpdate");
 
@@ -336,7 +356,9 @@ namespace UnityEngine
             s_destroys.Clear(); s_nextFrame.Clear(); s_loads.Clear(); s_asyncLoads = 0;
             Time.Reset();
             Application.s_loadedLevel = -1; Application.s_loadedLevelName = ""; Application.s_quitRequested = false; Application.s_openedUrls.Clear();
+            Application.s_platform = RuntimePlatform.WindowsPlayer;
             Resources.Reset();
+            NavMeshAgent.Reset();
         }
     }
 

@@ -126,7 +126,7 @@ namespace UnityEngine
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var rt in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
                     if (rt != null && Find(rt) == null && !rt.IsAbstract) AddComponent(rt);
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = Engine.NewComponent(type);
             c.m_go = this;
             m_comps.Add(c);
             Engine.OnComponentAdded(c);

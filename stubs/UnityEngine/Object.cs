@@ -124,7 +124,7 @@ namespace UnityEngine
             foreach (var c in src.m_comps)
             {
                 if (c is Transform || c.m_destroyed) continue;
-                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                var copy = Engine.NewComponent(c.GetType());
                 copy.m_go = go;
                 if (c is Behaviour b) ((Behaviour)copy).m_enabled = b.m_enabled;
                 go.m_comps.Add(copy);
@@ -156,6 +156,21 @@ namespace UnityEngine
                         list.Add(fi);
                     }
                 return s_fields[type] = list.ToArray();
+            }
+        }
+
+        // As Unity's serializer leaves them on a new script: serialized strings, arrays, lists and
+        // serializable classes are never null.
+        internal static void FillSerialized(Component c)
+        {
+            foreach (var fi in FieldsOf(c.GetType()))
+            {
+                if (fi.GetValue(c) != null || fi.IsDefined(typeof(CompilerGeneratedAttribute), false)) continue;
+                Type t = fi.FieldType;
+                if (t == typeof(string)) fi.SetValue(c, string.Empty);
+                else if (t.IsArray) fi.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (!t.IsValueType && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+                    fi.SetValue(c, Activator.CreateInstance(t));
             }
         }
 

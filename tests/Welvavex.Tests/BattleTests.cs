@@ -24,13 +24,16 @@ namespace Welvavex.Tests
     /// The battle code: its formulas, its target search, the death of a legion and a whole
     /// battle of two small forms (side A: one legion; side B: two legions, one near and one
     /// far) run to its end. The forms are pve forms (form 1 for A, 2 for B) of a warrior hero
-    /// leading three soldiers, on a database built from the shipped schema.
+    /// leading three soldiers, on a database built from the shipped schema; the battle is set
+    /// up and started as StageBattle_Perform does for its two pve forms.
     /// </summary>
     [Collection("Engine")]
     public class BattleTests
     {
         const int HeroRole = 101;       // brain eHeroWarrior, role type hero
         const int SoldierRole = 201;    // brain eWarrior, role type soldier
+        const int Card = 1;             // the hero's card: its stats grow from role_info by card_grade_info
+        const int NormalAttack = 1;     // skill_id1 of both roles: the normal attack at 100%
 
         [Fact]
         public void NormalAttackDamageIsAttackLessDefenceAtLeastATenth()
@@ -107,7 +110,7 @@ namespace Welvavex.Tests
         {
             using (BattleWorld world = new BattleWorld())
             {
-                world.Team.Fight();
+                world.Fight();
                 world.Run(120f);
 
                 // Side B has twice the men: it wins, and side A has lost its only legion.
@@ -115,13 +118,19 @@ namespace Welvavex.Tests
                 Assert.False(world.Team.GetLegionById(EPlayerSide.ePlayerA, 1).IsAlive());
                 Assert.True(world.Team.GetLegionById(EPlayerSide.ePlayerB, 1).IsAlive()
                     || world.Team.GetLegionById(EPlayerSide.ePlayerB, 2).IsAlive());
-                BattleResultInfo lost = BattleResult.loseReport[EBrainType.eMax];
-                Assert.Equal(lost.GetAll(), lost.GetDie());                   // every man of A died
+                // The reports are kept by side: A's under winReport, B's under loseReport.
+                BattleResultInfo lostA = BattleResult.winReport[EBrainType.eMax];
+                Assert.Equal(4f, lostA.GetAll());
+                Assert.Equal(4f, lostA.GetDie());                             // every man of A died
+                BattleResultInfo lostB = BattleResult.loseReport[EBrainType.eMax];
+                Assert.Equal(8f, lostB.GetAll());
+                Assert.True(lostB.GetDie() < 8f);                               // B came through
             }
         }
 
         /// <summary>
-        /// The database, the forms and the two loaded groups; Run drives the frame loop and the
+        /// The database, the forms, the battle data of the legions and the two loaded groups;
+        /// Fight starts the battle as StageBattle.Play does; Run drives the frame loop and the
         /// timers until the battle has a winner or the time is up.
         /// </summary>
         class BattleWorld : IDisposable
@@ -131,6 +140,8 @@ namespace Welvavex.Tests
 
             public BattleWorld()
             {
+                // The battle's scene: loading it drops what an earlier battle left (its pooled roles too).
+                Application.LoadLevel("Battle_Scene_500");
                 string dataPath = Path.Combine(Path.GetTempPath(), "battle_" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(dataPath);
                 EngineHost.DataPath = dataPath;
@@ -142,17 +153,47 @@ namespace Welvavex.Tests
                     var cmd = conn.CreateCommand();
                     cmd.CommandText = File.ReadAllText(SchemaFile());
                     cmd.ExecuteNonQuery();
-                    InsertRole(conn, HeroRole, "hero_warrior", (int)EBrainType.eHeroWarrior, 1, 2000, 120);
-                    InsertRole(conn, SoldierRole, "soldier_warrior", (int)EBrainType.eWarrior, 0, 300, 40);
+                    Insert(conn, "role_info", Role(HeroRole, "hero", EBrainType.eHeroWarrior, 1, 2000, 120));
+                    Insert(conn, "role_info", Role(SoldierRole, "soldier", EBrainType.eWarrior, 0, 300, 40));
+                    Insert(conn, "skill_info", new Dictionary<string, object> { { "id", NormalAttack }, { "skill_effect_ratio", 100 } });
+                    Insert(conn, "card_info", new Dictionary<string, object> { { "id", Card } });
+                    Insert(conn, "card_grade_info", new Dictionary<string, object> { { "id", 1 }, { "base_up11", 100 } });
                 }
                 DataBaseMgr.GetInstance().Start();
                 role_info.LoadAllData();
+                skill_info.LoadAllData();
+                card_info.LoadAllData();
+                card_grade_info.LoadAllData();
 
+                // The art a soldier's prefab would carry: its sprite animator's Root, and the
+                // battle scene's main camera that the animator faces.
+                foreach (string art in new[] { "soldier", "soldier_enemy" })
+                {
+                    GameObject prefab = (GameObject)Resources.Load(art);
+                    prefab.GetComponent<SixWayAnim>().Root = prefab;
+                }
+                GameObject camera = new GameObject("MainCamera_Battle");
+                camera.tag = "MainCamera";
+                camera.AddComponent<Camera>();
+
+                // Grid cells: x from the centre column, z from side B's edge (side A's is mirrored).
                 LocalUserData.GetInstance().pveFormDatasDic[1] = new List<PveFormInfoData> { Form(1, 0f, 0f, 3) };
-                LocalUserData.GetInstance().pveFormDatasDic[2] = new List<PveFormInfoData> { Form(2, 0f, 0f, 3), Form(2, 6f, 6f, 3) };
+                LocalUserData.GetInstance().pveFormDatasDic[2] = new List<PveFormInfoData> { Form(2, 0f, 6f, 3), Form(2, 6f, 0f, 3) };
 
                 StageBattleFactory.SetStageBattle(StageBattle.GetInstance());
-                BattleData.GetInstance().stageType = ELevelType.ePveLevel;
+                BattleData data = BattleData.GetInstance();
+                data.InitData();
+                data.stageType = ELevelType.ePveLevel;
+                data.PveLevelID = 2;
+                int legionId = 1;
+                foreach (PveFormInfoData form in LocalUserData.GetInstance().pveFormDatasDic[1])
+                {
+                    RoleData role = Formula_cs.GetRoleDataByPveFormList(form.pveFormInfoData, false);
+                    data.playerRoleDic[legionId] = role;
+                    data.AddPlayerLegion(legionId++, role);
+                }
+                data.InitEnemyRoleDic();
+                BattleTeamUtil.BattleCenter = Vector3.zero;
                 Team = IBattleTeamFactory.GetInstance();
                 Team.SetPlayerPos(EPlayerSide.ePlayerA, new Vector3(0f, 0f, -20f));
                 Team.SetPlayerPos(EPlayerSide.ePlayerB, new Vector3(0f, 0f, 20f));
@@ -161,6 +202,13 @@ namespace Welvavex.Tests
                 Team.LoadFormInfo(EFormInfoType.ePveForm, EPlayerSide.ePlayerA, 1, ELevelType.ePveLevel);
                 Team.LoadFormInfo(EFormInfoType.ePveForm, EPlayerSide.ePlayerB, 2, ELevelType.ePveLevel);
                 Team.AttachOnBattleEndCb(side => Winner = side);
+            }
+
+            public void Fight()
+            {
+                BattleData.GetInstance().Play();
+                BattleData.GetInstance().SetTime(StageBattle.BattleTimeLimit);
+                Team.Fight();
             }
 
             public void Run(float seconds)
@@ -175,6 +223,7 @@ namespace Welvavex.Tests
             public void Dispose()
             {
                 Team.Destroy();
+                BattleData.GetInstance().Quit();
                 LocalUserData.GetInstance().pveFormDatasDic.Remove(1);
                 LocalUserData.GetInstance().pveFormDatasDic.Remove(2);
                 DataBaseMgr.GetInstance().Shutdown();
@@ -188,11 +237,14 @@ namespace Welvavex.Tests
                 data.pveFormInfoData.level_id = levelId;
                 data.pveFormInfoData.hero_id = HeroRole;
                 data.pveFormInfoData.army_id = SoldierRole;
+                data.pveFormInfoData.card_id = Card;
                 data.pveFormInfoData.member_num = soldiers;
                 data.pveFormInfoData.pos_x = x;
                 data.pveFormInfoData.pos_z = z;
                 data.pveFormInfoData.team_type = 1;
                 data.pveFormInfoData.level = 1;
+                data.pveFormInfoData.quality = 1;
+                data.pveFormInfoData.grade = 1;
                 data.pveFormInfoData.star = 1;
                 data.pveFormInfoData.wave = 1;
                 data.pveFormInfoData.status = (int)EFightState.eOffense;
@@ -201,14 +253,24 @@ namespace Welvavex.Tests
                 return data;
             }
 
+            static Dictionary<string, object> Role(int id, string name, EBrainType brain, int roleType, int hp, int atk)
+            {
+                return new Dictionary<string, object> {
+                    { "id", id }, { "base_name", name }, { "avatar_name", name }, { "brain_type", (int)brain },
+                    { "role_type", roleType }, { "soldiers_career", 1 }, { "hp", hp }, { "ph_atk", atk }, { "ph_def", 10 },
+                    { "hit_rate", 100 }, { "common_atk_type", (int)EAttackBaseType.ePhy }, { "common_atk_ph_ratio", 100 },
+                    { "move_speed", 10 }, { "attack_speed", 100 }, { "max_attack_scope", 3 }, { "search_scope", 50 },
+                    { "space", 1 }, { "bullet_res", "NULL" }, { "skill_id1", NormalAttack } };
+            }
+
             /// <summary>
-            /// A role_info row: every column 0 or "", then the few a fight needs.
+            /// A row of the table: every column 0 or "", then the given ones.
             /// </summary>
-            static void InsertRole(Microsoft.Data.Sqlite.SqliteConnection conn, int id, string name, int brain, int roleType, int hp, int atk)
+            static void Insert(Microsoft.Data.Sqlite.SqliteConnection conn, string table, Dictionary<string, object> values)
             {
                 Dictionary<string, object> row = new Dictionary<string, object>();
                 var info = conn.CreateCommand();
-                info.CommandText = "PRAGMA table_info(role_info)";
+                info.CommandText = "PRAGMA table_info(" + table + ")";
                 using (var reader = info.ExecuteReader())
                 {
                     while (reader.Read())
@@ -216,14 +278,12 @@ namespace Welvavex.Tests
                         row[reader.GetString(1)] = reader.GetString(2).ToUpperInvariant() == "TEXT" ? (object)"" : 0;
                     }
                 }
-                row["id"] = id; row["base_name"] = name; row["avatar_name"] = name;
-                row["brain_type"] = brain; row["role_type"] = roleType; row["soldiers_career"] = 1;
-                row["hp"] = hp; row["ph_atk"] = atk; row["ph_def"] = 10; row["hit_rate"] = 100;
-                row["common_atk_type"] = (int)EAttackBaseType.ePhy; row["common_atk_ph_ratio"] = 100;
-                row["move_speed"] = 10; row["attack_speed"] = 100; row["max_attack_scope"] = 3;
-                row["search_scope"] = 50; row["space"] = 1; row["bullet_res"] = "NULL";
+                foreach (var kv in values)
+                {
+                    row[kv.Key] = kv.Value;
+                }
                 var insert = conn.CreateCommand();
-                insert.CommandText = "INSERT INTO role_info (" + string.Join(",", row.Keys) + ") VALUES (@"
+                insert.CommandText = "INSERT INTO " + table + " (" + string.Join(",", row.Keys) + ") VALUES (@"
                     + string.Join(",@", row.Keys) + ")";
                 foreach (var kv in row)
                 {

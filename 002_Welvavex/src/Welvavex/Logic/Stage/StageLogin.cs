@@ -679,6 +679,8 @@ namespace Welvavex.Logic.Stage
                     break;
                 case EState_JP.eDisclaimer:
                     Logger.LogMsg("=========== JP SDK DISCLAIMER");
+                    // The start screen stands beneath the disclaimer; agreeing uncovers it.
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eLoginJPFrame);
                     GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eDisclaimerFrame);
                     // The account explanation appears on top of the disclaimer only when the
                     // platform reports no registration.
