@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using GameServer;
+using Welvavex.Example;
+using ZensaRix.UI;
+
+namespace Welvavex.Tests
+{
+    /// <summary>
+    /// A run of the game from its start to the home frame, as example/run.sh does it: the game
+    /// server stand-in answers with example/replies.json changed by the test, the database holds
+    /// the schema, example/rows.sql and the test's own rows. A job's test goes on from home.
+    /// </summary>
+    public sealed class HomeRun : IDisposable
+    {
+        public static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+
+        public readonly Host Host;
+        public readonly GUIFrameMgr Frames;
+        private readonly GameServerHost server;
+        private readonly StringWriter received = new StringWriter();
+
+        public HomeRun(Action<JsonNode> replies = null, string rows = null)
+        {
+            JsonNode file = JsonNode.Parse(File.ReadAllText(Path.Combine(Root, "example", "replies.json")));
+            if (replies != null)
+                replies(file["replies"]);
+            server = new GameServerHost(file.ToJsonString(), TextWriter.Synchronized(received));
+            server.Start(0, 0);
+            Environment.SetEnvironmentVariable("WELVAVEX_GATE", "127.0.0.1:" + server.GatePort);
+            Environment.SetEnvironmentVariable("QUAVINEX_USER_ID", "777");
+            Host = new Host(Root, Path.Combine(Path.GetTempPath(), "welvavex-test-run"));
+            Host.Prepare(File.ReadAllText(Path.Combine(Root, "example", "rows.sql")) + rows);
+            Host.Boot();
+            Frames = GUIFrameMgrFactory.GetInstance();
+        }
+
+        /// <summary>Agrees to the disclaimer and joins from the start screen; false if home never showed.</summary>
+        public bool GoHome()
+        {
+            if (!Host.RunUntil(() => Frames.IsActive((int)GUIFrameID.eDisclaimerFrame), 30))
+                return false;
+            Host.Run(1);
+            Host.Click("Disclaimer(Clone)/Btn_agree", "eAgreeDisclaimer");
+            Host.Run(1);
+            Host.Click("login_JP(Clone)/Btn_enter", "eLoginJPEntryGame");
+            if (!Host.RunUntil(() => Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30))
+                return false;
+            Host.Run(1);
+            return true;
+        }
+
+        /// <summary>What the server received, one line per message.</summary>
+        public string Received
+        {
+            get { return received.ToString(); }
+        }
+
+        public void Dispose()
+        {
+            UnityEngine.EngineHost.Reset();
+            server.Dispose();
+        }
+    }
+}
