@@ -25,7 +25,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return m_go.GetComponentInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_go.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
 
         public Animation animation { get { return m_go.animation; } }
         public Renderer renderer { get { return m_go.renderer; } }
@@ -40,10 +39,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object value) { m_go.BroadcastMessage(methodName, value); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { m_go.BroadcastMessage(methodName, options); }
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { m_go.BroadcastMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName) { m_go.SendMessageUpwards(methodName); }
-        public void SendMessageUpwards(string methodName, object value) { m_go.SendMessageUpwards(methodName, value); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_go.SendMessageUpwards(methodName, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_go.SendMessageUpwards(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -66,7 +61,6 @@ namespace UnityEngine
         internal bool m_awoken, m_started, m_live;
         internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
 
-        public static void print(object message) { Debug.Log(message); }
 
         // --- coroutines -------------------------------------------------------------
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -86,18 +80,11 @@ namespace UnityEngine
             var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
             return Engine.StartCoroutine(this, e, methodName);
         }
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_method == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_root == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
         // --- Invoke -----------------------------------------------------------------
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 
     public class YieldInstruction { }

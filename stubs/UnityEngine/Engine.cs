@@ -248,10 +248,6 @@ namespace UnityEngine
         {
             s_invokes.RemoveAll(i => i.mb == (object)mb && (name == null || i.name == name));
         }
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            return s_invokes.Any(i => i.mb == (object)mb && (name == null || i.name == name));
-        }
         static void RunInvokes()
         {
             foreach (var inv in s_invokes.ToArray())
@@ -438,12 +434,6 @@ namespace UnityEngine
             bool found = SendTo(go, name, value, withArg);
             foreach (Transform ch in go.m_transform)
                 foreach (var g in ch.m_go.Tree(false)) found |= SendTo(g, name, value, withArg);
-            NoReceiver(found, name, o);
-        }
-        internal static void Upwards(GameObject go, string name, object value, bool withArg, SendMessageOptions o)
-        {
-            bool found = false;
-            for (var t = go.m_transform; t != null; t = t.m_parent) found |= SendTo(t.m_go, name, value, withArg);
             NoReceiver(found, name, o);
         }
     }

@@ -106,13 +106,6 @@ namespace UnityEngine
         {
             return Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = m_transform; t != null; t = t.m_parent)
-                if (t.m_go.activeInHierarchy && t.m_go.Find(typeof(T)) is Component c) return (T)(object)c;
-            return default(T);
-        }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string className)
         {
@@ -148,10 +141,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object value) { Messages.Broadcast(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.Broadcast(this, methodName, null, false, options); }
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Messages.Broadcast(this, methodName, value, true, options); }
-        public void SendMessageUpwards(string methodName) { Messages.Upwards(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { Messages.Upwards(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { Messages.Upwards(this, methodName, null, false, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Messages.Upwards(this, methodName, value, true, options); }
 
         // --- static find ------------------------------------------------------------
         public static GameObject Find(string name)

@@ -14,7 +14,16 @@ namespace Welvavex.Tests
     /// </summary>
     public sealed class HomeRun : IDisposable
     {
-        public static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+        /// <summary>The project's root: the folder above the tests that holds Welvavex.csproj.</summary>
+        public static readonly string Root = FindRoot();
+
+        private static string FindRoot()
+        {
+            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "Welvavex.csproj")))
+                    return d.FullName;
+            return Environment.GetEnvironmentVariable("WELVAVEX_ROOT");
+        }
 
         public readonly Host Host;
         public readonly GUIFrameMgr Frames;
