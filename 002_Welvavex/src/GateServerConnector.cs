@@ -103,6 +103,11 @@ public class GateServerConnector
                     {
                         isClosed = (1 == Convert.ToInt32(jo["isClosed"]));
                     }
+                    // the version server the login gate names, which VersChkr asks next
+                    if (jo.ContainsKey("resServerUrl"))
+                    {
+                        ZensaRix.Res.ResDefine.GetInstance().RES_SERVER_URL_BY_LOGIN = jo["resServerUrl"] as string;
+                    }
                     if (ErrorCode.OK == (ErrorCode)Convert.ToInt32(jo["code"]))
                     {
                         _gameServerIP = jo["gameServerIP"] as string;

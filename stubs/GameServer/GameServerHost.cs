@@ -8,8 +8,8 @@
 //     "replies": {
 //       "<route>": { ...reply... },            the same reply every time
 //       "<route>": [ {...}, {...} ],            answered in order; the last one again after that
-//       "gate": { ... },                       the gate's HTTP answer (GET /gate); when absent:
-//                                              {"code":200,"gameServerIP":"127.0.0.1",
+//       "gate": { ... },                       the gate's HTTP answer (GET /gate); the keys it leaves
+//                                              out are {"code":200,"gameServerIP":"127.0.0.1",
 //                                               "gameServerPort":<port>,"isClosed":0,"serverMsg":""}
 //       "*": { ... }                           for a route the file does not name (else no reply)
 //     },
@@ -17,7 +17,8 @@
 //       "<route>": [ {"route": "<push route>", "body": { ... }} ]   sent after each message on route
 //     }
 //   }
-// An HTTP GET /<name>?... is answered like route <name>.
+// An HTTP GET /<name>?... is answered like route <name>; a reply that is a JSON string is sent as
+// that text itself (e.g. a version file or an update file), any other reply as JSON.
 //
 // Pomelo's framing: a package is a 4-byte header (type; body length, 3 bytes big-endian) and the
 // body. Packages: 1 handshake, 2 handshake ack, 3 heartbeat, 4 data, 5 kick. The client's
@@ -334,21 +335,24 @@ namespace GameServer
                     if (query >= 0) route = route.Substring(0, query);
 
                     JsonNode reply = NextReply(route);
-                    if (reply == null && route == "gate")
+                    if (route == "gate" && (reply == null || reply is JsonObject))
                     {
-                        JsonObject gate = new JsonObject();
-                        gate["code"] = 200;
-                        gate["gameServerIP"] = "127.0.0.1";
-                        gate["gameServerPort"] = Port;
-                        gate["isClosed"] = 0;
-                        gate["serverMsg"] = string.Empty;
+                        // the file's gate answer, with this server's address where it gives none
+                        JsonObject gate = reply == null ? new JsonObject() : (JsonObject)reply.DeepClone();
+                        if (!gate.ContainsKey("code")) gate["code"] = 200;
+                        if (!gate.ContainsKey("gameServerIP")) gate["gameServerIP"] = "127.0.0.1";
+                        if (!gate.ContainsKey("gameServerPort")) gate["gameServerPort"] = Port;
+                        if (!gate.ContainsKey("isClosed")) gate["isClosed"] = 0;
+                        if (!gate.ContainsKey("serverMsg")) gate["serverMsg"] = string.Empty;
                         reply = gate;
                     }
                     Print("http " + target + (reply == null ? " (no reply in the file)" : string.Empty));
 
-                    byte[] body = Encoding.UTF8.GetBytes(reply == null ? "{}" : reply.ToJsonString());
+                    // a string reply is the body itself (a text or file the game fetches), any other JSON
+                    bool text = reply is JsonValue value && value.TryGetValue(out string _);
+                    byte[] body = Encoding.UTF8.GetBytes(reply == null ? "{}" : text ? (string)reply : reply.ToJsonString());
                     string status = reply == null ? "404 Not Found" : "200 OK";
-                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: "
+                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: " + (text ? "text/plain" : "application/json") + "; charset=utf-8\r\nContent-Length: "
                         + body.Length + "\r\nConnection: close\r\n\r\n");
                     stream.Write(head, 0, head.Length);
                     stream.Write(body, 0, body.Length);

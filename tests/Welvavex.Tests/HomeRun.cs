@@ -29,6 +29,7 @@ namespace Welvavex.Tests
         public readonly GUIFrameMgr Frames;
         private readonly GameServerHost server;
         private readonly StringWriter received = new StringWriter();
+        private readonly string runFolder = Path.Combine(Path.GetTempPath(), "welvavex-test-" + Guid.NewGuid().ToString("N"));
 
         public HomeRun(Action<JsonNode> replies = null, string rows = null)
         {
@@ -39,7 +40,9 @@ namespace Welvavex.Tests
             server.Start(0, 0);
             Environment.SetEnvironmentVariable("WELVAVEX_GATE", "127.0.0.1:" + server.GatePort);
             Environment.SetEnvironmentVariable("QUAVINEX_USER_ID", "777");
-            Host = new Host(Root, Path.Combine(Path.GetTempPath(), "welvavex-test-run"));
+            // each run is a fresh install; game time starts again at 0, so no earlier click holds the buttons back
+            BtnMonoHandler.ClearLastClickTime();
+            Host = new Host(Root, runFolder);
             Host.Prepare(File.ReadAllText(Path.Combine(Root, "example", "rows.sql")) + rows);
             Host.Boot();
             Frames = GUIFrameMgrFactory.GetInstance();
@@ -66,10 +69,16 @@ namespace Welvavex.Tests
             get { return received.ToString(); }
         }
 
+        /// <summary>The game quits as on the device; the next run is a new process for it.</summary>
         public void Dispose()
         {
+            UnityEngine.EngineHost.Quit();
+            // ResMgr keeps the async loaders it put on this run's "Main", which the reset destroys
+            object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
+            res.GetType().GetField("loadAsync", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(res, null);
             UnityEngine.EngineHost.Reset();
             server.Dispose();
+            Directory.Delete(runFolder, true);
         }
     }
 }

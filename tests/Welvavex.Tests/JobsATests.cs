@@ -1,0 +1,314 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json.Nodes;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+using ZensaRix.Res;
+using ZensaRix.UI;
+
+namespace Welvavex.Tests
+{
+    /// <summary>
+    /// Group A, before home: the version check and resource update, the refund page of a closed
+    /// service, the server list, creating a character and the data transfer. The start screen is
+    /// driven by hand from the boot.
+    /// </summary>
+    [Collection("Engine")]
+    public class JobsATests
+    {
+        private readonly ITestOutputHelper output;
+
+        public JobsATests(ITestOutputHelper output)
+        {
+            this.output = output;
+        }
+
+        /// <summary>
+        /// A fresh install (HomeRun's), booted with the changed replies and rows; the gate names
+        /// the version server at versionUrl when given (without one the versions stay local).
+        /// </summary>
+        private void Play(Action<JsonNode> replies, string rows, Action<HomeRun> job, string versionUrl = null)
+        {
+            using (HomeRun run = new HomeRun(r =>
+            {
+                if (versionUrl != null)
+                    r["gate"] = new JsonObject { ["resServerUrl"] = versionUrl };
+                if (replies != null)
+                    replies(r);
+            }, rows))
+            {
+                try
+                {
+                    job(run);
+                }
+                finally
+                {
+                    output.WriteLine(run.Host.Screen());
+                    output.WriteLine(run.Received);
+                    ResDefine.GetInstance().RES_SERVER_URL_BY_LOGIN = null;
+                }
+            }
+        }
+
+        /// <summary>A second HTTP server (version texts, update files, the gate's fixed port 2099) answering routes with these replies.</summary>
+        private static GameServerHost Serve(int gatePort, JsonObject replies)
+        {
+            GameServerHost server = new GameServerHost(new JsonObject { ["replies"] = replies }.ToJsonString(), null);
+            server.Start(0, gatePort);
+            return server;
+        }
+
+        private static int FreePort()
+        {
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>Agrees to the disclaimer: the start screen (login_JP) is showing.</summary>
+        private static void ToStartScreen(HomeRun run)
+        {
+            Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eDisclaimerFrame), 30));
+            run.Host.Run(1);
+            run.Host.Click("Disclaimer(Clone)/Btn_agree", "eAgreeDisclaimer");
+            run.Host.Run(1);
+        }
+
+        private const string UpdateSql = "INSERT INTO lang_info (id, jp) VALUES (990001, 'updated');";
+
+        /// <summary>
+        /// The version text and the update to resource version 2: one SQL file (sql, the served
+        /// file: a text, or a list answered in order) and its md5 sidecar, both under at.
+        /// </summary>
+        private static JsonObject UpdateFiles(string at, JsonNode sql, int sizeKB)
+        {
+            string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(UpdateSql)).Select(b => b.ToString("x2")));
+            return new JsonObject
+            {
+                ["version"] = "code=1\nres=2\nres_size=" + sizeKB + "\nres_url_2=" + at + "resource_2.sql," + at + "resource_2.md5\n",
+                ["resource_2.sql"] = sql,
+                ["resource_2.md5"] = md5,
+            };
+        }
+
+        [Fact]
+        public void ResourceUpdateAsksForTheSizeDownloadsAndAppliesIt()
+        {
+            int port = FreePort();
+            string at = "http://127.0.0.1:" + port + "/";
+            using (GameServerHost cdn = Serve(port, UpdateFiles(at, UpdateSql, 5000)))
+            {
+                Play(null, null, run =>
+                {
+                    // 5000 KB to download: the size prompt comes first
+                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMessageBoxFrame), 30));
+                    run.Host.Run(1);
+                    Assert.Equal("5MB of data will be downloaded.", run.Host.LabelText("MessageBox(Clone)/Label_in"));
+                    run.Host.Click("MessageBox(Clone)/OKbtn", "eMessageBoxOk");
+                    ToStartScreen(run);
+                    // downloaded, checked against its md5, run against the database, then the start screen
+                    Assert.Equal("2", run.Host.LabelText("login_JP(Clone)/info/version"));
+                    Assert.Equal("updated", ZensaRix.MLan.MLangMgr.Inst().GetText(990001));
+                }, at + "version");
+            }
+        }
+
+        [Fact]
+        public void DamagedUpdateIsReportedAndFetchedAgain()
+        {
+            int port = FreePort();
+            string at = "http://127.0.0.1:" + port + "/";
+            JsonArray served = new JsonArray("INSERT INTO lang_info (id, jp) VALUES (990001, 'damaged');", UpdateSql);
+            using (GameServerHost cdn = Serve(port, UpdateFiles(at, served, 50)))
+            {
+                Play(null, null, run =>
+                {
+                    // 50 KB: no size prompt; the first file fails its md5 check
+                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMessageBoxFrame), 30));
+                    run.Host.Run(1);
+                    Assert.Equal("The update is damaged.  ", run.Host.LabelText("MessageBox(Clone)/Label_in"));
+                    run.Host.Click("MessageBox(Clone)/OKbtn", "eMessageBoxOk");
+                    ToStartScreen(run);
+                    Assert.Equal(2, cdn.Lines.Count(l => l.Contains("/resource_2.sql")));
+                    Assert.Equal("updated", ZensaRix.MLan.MLangMgr.Inst().GetText(990001));
+                }, at + "version");
+            }
+        }
+
+        [Fact]
+        public void ForcedUpdateSendsThePlayerToTheStoreAndGoesNoFurther()
+        {
+            int port = FreePort();
+            JsonObject files = new JsonObject { ["version"] = "code=1.0\nmin_code=1.2\ncode_url=https://store.example/welvavex\n" };
+            using (GameServerHost versions = Serve(port, files))
+            {
+                Play(null, null, run =>
+                {
+                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMessageBoxFrame), 30));
+                    run.Host.Run(1);
+                    Assert.Equal("A new version is out. Please update the game.", run.Host.LabelText("MessageBox(Clone)/Label_in"));
+                    run.Host.Click("MessageBox(Clone)/OKbtn", "eMessageBoxOk");
+                    run.Host.Run(3);
+                    Assert.Contains("https://store.example/welvavex", EngineHost.OpenedUrls);
+                    Assert.DoesNotContain("handshake", run.Received);
+                    Assert.False(run.Frames.IsActive((int)GUIFrameID.eLoginJPFrame));
+                }, "http://127.0.0.1:" + port + "/version");
+            }
+        }
+
+        [Fact]
+        public void ClosedServiceShowsTheRefundPage()
+        {
+            // the refund address is the gate's host on the gate's fixed port 2099
+            JsonObject gate = new JsonObject { ["refundCode"] = JsonNode.Parse("{\"code\":200,\"refundCode\":\"RF-1234\",\"notice\":\"The service has ended.\"}") };
+            using (GameServerHost refunds = Serve(2099, gate))
+            {
+                Play(replies =>
+                {
+                    replies["gate"] = JsonNode.Parse("{\"code\":200,\"gameServerIP\":\"127.0.0.1\",\"gameServerPort\":1,\"isClosed\":1,\"serverMsg\":\"\"}");
+                }, null, run =>
+                {
+                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eRefundFrame), 30));
+                    Assert.Equal("The service has ended.", run.Host.LabelText("RefundFrame(Clone)/Label_1"));
+                    Assert.Contains("/refundCode?account=777&token=", string.Join("\n", refunds.Lines));
+                    // with a code the OK button (the refund form, a web view the blank art lacks) shows
+                    GameObject root = ((GUIFrameDefaultImpl)run.Frames.GetFrame((int)GUIFrameID.eRefundFrame)).GetRoot();
+                    Assert.True(root.transform.Find("OKbtn").gameObject.activeSelf);
+                    run.Host.Run(1);
+                    run.Host.Click("RefundFrame(Clone)/closebtn", "eFrame_Close");
+                    Assert.True(EngineHost.QuitRequested);
+                    // the game never connects to its server
+                    Assert.DoesNotContain("handshake", run.Received);
+                });
+            }
+        }
+
+        [Fact]
+        public void ServerListShowsTheServersAndEntersTheChosenOne()
+        {
+            Play(replies =>
+            {
+                replies["connector.loginHandler.getServerList"]["servers"] = JsonNode.Parse(
+                    "[{\"server_id\":1,\"server_name\":\"Local\",\"status\":1},{\"server_id\":2,\"server_name\":\"Second\",\"status\":1}]");
+            }, "INSERT INTO lang_info (id, jp) VALUES (901025, 'Enter #?');", run =>
+            {
+                ToStartScreen(run);
+                run.Host.Click("login_JP(Clone)/Btn_Server", "eLoginJPChooseServer");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSelectServerJPFrame), 10));
+                run.Host.Run(1);
+                Assert.Contains("Btn_serverCell1/Label: Second", run.Host.Screen());
+                run.Host.Click("selectServerJP(Clone)/Btn_Goin", "eSelectServerJP", "2");
+                run.Host.Run(1);
+                Assert.Equal("Enter Second?", run.Host.LabelText("Determine(Clone)/Label_in"));
+                run.Host.Click("Determine(Clone)/OKbtn", "eMessageBoxYes");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30));
+                Assert.Contains("connector.loginHandler.entry {\"serverid\":2}", run.Received);
+            });
+        }
+
+        [Fact]
+        public void FirstEntryCreatesTheCharacterWithTheSuggestedName()
+        {
+            Play(replies =>
+            {
+                JsonNode created = replies["connector.loginHandler.entry"].DeepClone();
+                created["info"]["player_name"] = "Kaito";
+                replies["connector.loginHandler.newEntry"] = created;
+                replies["connector.loginHandler.entry"] = JsonNode.Parse("{\"code\":1052}");
+                replies["connector.loginHandler.getNames"] = JsonNode.Parse("{\"code\":200,\"names\":[\"Kaito\",\"Ren\"]}");
+            }, null, run =>
+            {
+                ToStartScreen(run);
+                run.Host.Click("login_JP(Clone)/Btn_enter", "eLoginJPEntryGame");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame), 30));
+                run.Host.Run(1);
+                Assert.Equal("Kaito", run.Host.LabelText("createPlayer(Clone)/Input/Label"));
+                run.Host.Click("createPlayer(Clone)/OKbtn", "eCreatePlayerEntry");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30));
+                run.Host.Run(1);
+                Assert.Contains("\"playerName\":\"Kaito\",\"status\":\"Kaito\"}", run.Received);
+                Assert.Equal("Kaito", run.Host.LabelText("PlayerName/PlayerAid"));
+            });
+        }
+
+        [Fact]
+        public void RenameFromThePlayerInfoTakesTheSuggestedName()
+        {
+            Play(replies =>
+            {
+                replies["backend.homeHandler.getChangeNameList"] = JsonNode.Parse("{\"code\":200,\"cost\":0,\"names\":[\"Sora\",\"Yui\"]}");
+                replies["backend.homeHandler.updatePlayerName"] = JsonNode.Parse("{\"code\":200,\"playerName\":\"Sora\"}");
+            }, null, run =>
+            {
+                ToStartScreen(run);
+                run.Host.Click("login_JP(Clone)/Btn_enter", "eLoginJPEntryGame");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30));
+                run.Host.Run(1);
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_LT/PlayerAInfo/playerA_Icon", "eHome2PlayerInfo");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePlayerInfoFrame), 10));
+                run.Host.Run(1);
+                run.Host.Click("PlayerInfo(Clone)/ChangeName", "eChangeName");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame), 10));
+                run.Host.Run(1);
+                Assert.Equal("Sora", run.Host.LabelText("createPlayer(Clone)/Input/Label"));
+                run.Host.Click("createPlayer(Clone)/reset_name/OKbtn", "eConfirmUpdateName");
+                run.Host.Run(1);
+                Assert.Contains("backend.homeHandler.updatePlayerName {\"playerName\":\"Sora\"}", run.Received);
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame));
+                Assert.Equal("Sora", run.Host.LabelText("PlayerName/PlayerAid"));
+            });
+        }
+
+        [Fact]
+        public void NewEntryForAnExistingCharacterEntersAgain()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                replies["connector.loginHandler.entry"] = new JsonArray(JsonNode.Parse("{\"code\":1052}"), entry.DeepClone());
+                replies["connector.loginHandler.newEntry"] = JsonNode.Parse("{\"code\":1053}");
+                replies["connector.loginHandler.getNames"] = JsonNode.Parse("{\"code\":200,\"names\":[\"Kaito\"]}");
+            }, null, run =>
+            {
+                ToStartScreen(run);
+                run.Host.Click("login_JP(Clone)/Btn_enter", "eLoginJPEntryGame");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame), 30));
+                run.Host.Run(1);
+                run.Host.Click("createPlayer(Clone)/OKbtn", "eCreatePlayerEntry");
+                // SERVER_NOT_FIRST_LOGIN: the character exists, the game enters it as usual
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30));
+                run.Host.Run(1);
+                Assert.Equal(2, run.Received.Split('\n').Count(l => l.Contains("connector.loginHandler.entry ")));
+                Assert.Equal("Hero", run.Host.LabelText("PlayerName/PlayerAid"));
+            });
+        }
+
+        [Fact]
+        public void DataTransferShowsTheRefusalOfTheSignInService()
+        {
+            Play(null, "INSERT INTO lang_info (id, jp) VALUES (901023, 'The transfer code or password is wrong.');", run =>
+            {
+                ToStartScreen(run);
+                run.Host.Click("login_JP(Clone)/Btn_help", "eLoginJPHelp");
+                run.Host.Run(1);
+                run.Host.Click("login_help(Clone)/Btn_data", "eLoginHelpJPTranlateData");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eLoginDataTranslateJPFrame), 10));
+                run.Host.Run(1);
+                GameObject.Find("login_Data(Clone)/ID/input/Label").GetComponent<UILabel>().text = "MIG-0001";
+                GameObject.Find("login_Data(Clone)/PassWord/input/Label").GetComponent<UILabel>().text = "secret-pass";
+                run.Host.Click("login_Data(Clone)/Transferbtn", "eLoginTranslateDataJPOK");
+                run.Host.Run(1);
+                // the QuaviNex stand-in refuses the code: the game shows the tip and stays on the transfer frame
+                Assert.Equal("The transfer code or password is wrong.", run.Host.LabelText("ScreenTipsFrame(Clone)/ScreenTips(Clone)"));
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eLoginDataTranslateJPFrame));
+                Assert.DoesNotContain("backend.friendHandler.getFriendByID", run.Received);
+            });
+        }
+    }
+}
