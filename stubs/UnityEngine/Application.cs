@@ -165,14 +165,24 @@ namespace UnityEngine
         internal static void EndFrame() { s_down.Clear(); s_up.Clear(); s_touches = new Touch[0]; }
     }
 
-    // No physics: nothing is ever hit.
+    // No physics: a ray hits only the collider the host says is under the pointer
+    // (EngineHost.PointAt), when it is active and its layer is in the mask; else nothing.
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+        internal static Collider s_pointed;
+        static bool Hit(int layerMask, out RaycastHit hitInfo)
+        {
+            hitInfo = default(RaycastHit);
+            Collider c = s_pointed;
+            if (c == null || c.gameObject == null || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0) return false;
+            hitInfo = new RaycastHit { collider = c, point = c.transform.position };
+            return true;
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Hit(~0, out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Hit(~0, out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Hit(layerMask, out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Hit(layerMask, out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Hit(layerMask, out h); }
     }
 
     public struct LayerMask

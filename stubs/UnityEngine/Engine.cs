@@ -355,6 +355,8 @@ namespace UnityEngine
             Application.s_platform = RuntimePlatform.WindowsPlayer;
             Resources.Reset();
             NavMeshAgent.Reset();
+            Physics.s_pointed = null;
+            Transform.s_lacks.Clear();
         }
     }
 

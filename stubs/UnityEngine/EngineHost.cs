@@ -32,6 +32,8 @@ namespace UnityEngine
         public static void MouseButtonDown(int button) { Input.s_down.Add(button); }
         public static void MouseButtonUp(int button) { Input.s_up.Add(button); }
         public static void SetTouches(params Touch[] touches) { Input.s_touches = touches ?? new Touch[0]; }
+        /// <summary>The collider under the pointer, which Physics.Raycast hits (null: none).</summary>
+        public static void PointAt(Collider collider) { Physics.s_pointed = collider; }
 
         /// <summary>The URLs Application.OpenURL was asked to open, and whether Application.Quit was called.</summary>
         public static System.Collections.Generic.IReadOnlyList<string> OpenedUrls { get { return Application.s_openedUrls; } }
@@ -43,5 +45,10 @@ namespace UnityEngine
 
         /// <summary>Destroys every object, forgets pending work and restarts the clock (for tests).</summary>
         public static void Reset() { Engine.Reset(); }
+
+        // Missing art is blank wherever the code looks for a child, except at the paths the host
+        // names here as not in the art, e.g. "CardEquipment(Clone)/Tab/BannerBtn6" where a row of
+        // tab buttons ends (a path matches the end of an object's full path). Cleared by Reset.
+        public static void ArtLacks(string path) { Transform.s_lacks.Add(path); }
     }
 }

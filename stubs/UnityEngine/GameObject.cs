@@ -57,12 +57,13 @@ namespace UnityEngine
             foreach (var c in m_comps) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        // GetComponent: on placeholder art a missing component is added, so the caller's code can run.
+        // GetComponent: on placeholder art a missing component is added, so the caller's code can run;
+        // it stands for one the art carries, so its references come wired (Cloner.WireBlank).
         internal Component Get(Type type)
         {
             var c = Find(type);
             if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
-                c = AddComponent(type);
+                c = AddComponent(type, true);
             return c;
         }
         public T GetComponent<T>() { return (T)(object)Get(typeof(T)); }
@@ -113,7 +114,8 @@ namespace UnityEngine
             if (t == null) { Debug.LogError("AddComponent: no script class named '" + className + "'"); return null; }
             return AddComponent(t);
         }
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) { return AddComponent(type, false); }
+        Component AddComponent(Type type, bool wired)
         {
             if (type == typeof(Transform)) return m_transform;
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -122,6 +124,7 @@ namespace UnityEngine
             var c = Engine.NewComponent(type);
             c.m_go = this;
             m_comps.Add(c);
+            if (wired) Cloner.WireBlank(c);
             Engine.OnComponentAdded(c);
             return c;
         }

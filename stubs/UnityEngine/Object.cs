@@ -172,6 +172,21 @@ namespace UnityEngine
             }
         }
 
+        // A component of missing art, as its prefab would carry it: each reference it holds to an
+        // object, a transform or a script (widgets included) is wired, before Awake, to a blank
+        // child named by the field, as the art wires them in the editor.
+        internal static void WireBlank(Component c)
+        {
+            foreach (var fi in FieldsOf(c.GetType()))
+            {
+                Type t = fi.FieldType;
+                if (fi.GetValue(c) != null || fi.IsDefined(typeof(CompilerGeneratedAttribute), false)) continue;
+                if (t != typeof(GameObject) && t != typeof(Transform) && !(typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract)) continue;
+                GameObject child = c.transform.Find(fi.Name).gameObject;
+                fi.SetValue(c, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)(child.Find(t) ?? child.AddComponent(t)));
+            }
+        }
+
         static bool Copyable(Type t)
         {
             if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;

@@ -103,13 +103,24 @@ namespace UnityEngine
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         // Find a child by name or by path "a/b/c" (inactive ones too). Under placeholder art the missing
-        // children along the path are made, so that the screen's code finds what it looks for.
+        // children along the path are made, so that the screen's code finds what it looks for; this
+        // holds for GameObject.Find's paths too, from the first placeholder on the path.
         public Transform Find(string name)
         {
             if (name == null) return null;
             return FindPath(name.Split('/'), 0, m_go.m_placeholder);
         }
         public Transform FindChild(string name) { return Find(name); }
+
+        // Paths the host says the missing art has not (EngineHost.ArtLacks): no blank is made there.
+        internal static readonly List<string> s_lacks = new List<string>();
+        static bool Lacks(Transform parent, string name)
+        {
+            if (s_lacks.Count == 0) return false;
+            string path = name;
+            for (var p = parent; p != null; p = p.m_parent) path = p.m_go.m_name + "/" + path;
+            return s_lacks.Exists(l => ("/" + path).EndsWith("/" + l));
+        }
 
         internal Transform FindPath(string[] parts, int from, bool create)
         {
@@ -121,7 +132,7 @@ namespace UnityEngine
                 foreach (var c in t.m_children) if (c.m_go.m_name == parts[i] && !c.m_go.m_destroyed) { next = c; break; }
                 if (next == null)
                 {
-                    if (!create || t.m_go.m_destroyed) return null;
+                    if (!(create || t.m_go.m_placeholder) || t.m_go.m_destroyed || Lacks(t, parts[i])) return null;
                     var go = new GameObject(parts[i], t.m_go.m_inScene) { layer = t.m_go.layer };
                     go.m_placeholder = true;
                     next = go.m_transform;

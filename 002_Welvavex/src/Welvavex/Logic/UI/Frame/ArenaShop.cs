@@ -78,6 +78,7 @@ namespace Welvavex.Logic.UI.Frame
                 }, null);
                 return;
             }
+            shopType = eventData.shopType;
             // If the frame is already showing, it is redrawn in place. Otherwise opening it fires
             // OnActive, which builds the list.
             if (GUIFrameMgrFactory.GetInstance().IsActive((int)ZensaRix.UI.GUIFrameID.eArenaShop))
@@ -89,7 +90,6 @@ namespace Welvavex.Logic.UI.Frame
             {
                 GUIFrameMgrFactory.GetInstance().ForwardFrame((int)ZensaRix.UI.GUIFrameID.eArenaShop);
             }
-            shopType = eventData.shopType;
         }
 
         public override void OnInitOnce()

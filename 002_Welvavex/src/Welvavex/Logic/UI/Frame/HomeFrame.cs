@@ -1198,7 +1198,7 @@ namespace Welvavex.Logic.UI.Frame
 			if (HomeFrame.ARMY_BTN_HIGHTLIGHT){
 				HomeFrame.ARMY_BTN_HIGHTLIGHT = false;
 			}
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardListFrame, true);
         }
         private void OnTroops2Home(GameObject go, UnityEngine.Object obj, string command)
         {
@@ -1225,17 +1225,17 @@ namespace Welvavex.Logic.UI.Frame
         }
         private void OnHome2SoldierList(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardListFrame, true);
         }
         private void OnSoldierList2SoldierBase(GameObject go, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eChangeFormArmy, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCardListFrame, true);
             GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eSoldierBaseFrame);
         }
         private void OnSoldierBase2SoldierList(GameObject go, UnityEngine.Object obj, string command)
         {
             GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eSoldierBaseFrame, true);
-            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eChangeFormArmy);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCardListFrame);
         }
         private void OnHome2SelectMap(GameObject go, UnityEngine.Object obj, string command)
         {

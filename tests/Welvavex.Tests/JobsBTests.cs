@@ -1,0 +1,299 @@
+using System;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Welvavex.Logic.Stage;
+using Welvavex.Logic.UData;
+using Xunit;
+using ZensaRix.UI;
+
+namespace Welvavex.Tests
+{
+    /// <summary>
+    /// Group B, the home city and the player: the home HUD and its 3D buildings, the player's
+    /// profile and settings, buying gold and energy, and the become-stronger guide.
+    /// </summary>
+    [Collection("Engine")]
+    public class JobsBTests
+    {
+        private const string Home = "StageHomeUInew(Clone)/";
+
+        /// <summary>Boots with the changed replies and rows, goes home, runs the job, and quits the game.</summary>
+        private static void Play(Action<JsonNode> replies, string rows, Action<HomeRun> job)
+        {
+            // the click throttle's time is kept across runs, while game time starts again at 0
+            BtnMonoHandler.ClearLastClickTime();
+            using (HomeRun run = new HomeRun(replies, rows))
+            {
+                try
+                {
+                    Assert.True(run.GoHome());
+                    job(run);
+                }
+                finally
+                {
+                    // The game's singletons outlive the run: its own shutdown, then what the
+                    // process keeps that a player's next start would not (the loaders on the
+                    // destroyed "Main", a tap's lockout whose timer died with the run).
+                    EngineHost.Quit();
+                    const BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
+                    object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
+                    res.GetType().GetField("loadAsync", field).SetValue(res, null);
+                    typeof(StageHome).GetField("clickFlag", field).SetValue(StageHome.GetInstance(), false);
+                }
+            }
+        }
+
+        /// <summary>The entry's meta with the given changes, as an updateMeta push carries it.</summary>
+        private static JsonNode Meta(JsonNode replies, Action<JsonNode> change)
+        {
+            JsonNode meta = replies["connector.loginHandler.entry"]["meta"].DeepClone();
+            change(meta);
+            return new JsonObject { ["meta"] = meta };
+        }
+
+        /// <summary>Sends push route with body after each message the client sends on route.</summary>
+        private static void PushAfter(JsonNode replies, string route, string push, JsonNode body)
+        {
+            JsonNode root = replies.Parent;
+            if (root["pushes"] == null)
+                root["pushes"] = new JsonObject();
+            root["pushes"][route] = new JsonArray(new JsonObject { ["route"] = push, ["body"] = body });
+        }
+
+        /// <summary>
+        /// A click on a frame's button as a player makes it: after the half second the buttons
+        /// wait between clicks, once no frame is opening.
+        /// </summary>
+        private static void Click(HomeRun run, string path, string eventId, string message = null)
+        {
+            run.Host.Run(0.6f);
+            Assert.True(run.Host.RunUntil(() => !GUIFrameMgrFactory.GetInstance().IsBusyActiving(), 5));
+            Assert.True(run.Host.Click(path, eventId, message));
+        }
+
+        private static string Lang(int id, string text)
+        {
+            return "INSERT INTO lang_info (id, jp) VALUES (" + id + ", '" + text + "');\n";
+        }
+
+        /// <summary>A tap on a 3D building of the home island: its collider is under the pointer.</summary>
+        private static void TapBuilding(HomeRun run, string name)
+        {
+            Assert.True(run.Host.RunUntil(() => !GUIFrameMgrFactory.GetInstance().IsBusyActiving(), 5));
+            GameObject building = new GameObject(name);
+            building.layer = LayerMask.NameToLayer("selectable");
+            EngineHost.PointAt(building.AddComponent<BoxCollider>());
+            EngineHost.MouseButtonDown(0);
+            run.Host.Run(Example.Host.FrameTime);
+            EngineHost.MouseButtonUp(0);
+            run.Host.Run(Example.Host.FrameTime);
+        }
+
+        // Job 9: the HUD shows the updateMeta push; the arena, unlocked and not yet used, is
+        // reported with featureOpen, and a tap on its building opens the arena.
+        [Fact]
+        public void HomeHudFollowsUpdateMetaAndArenaBuildingOpensTheArena()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                JsonArray features = new JsonArray();
+                for (int i = 0; i < 50; i++)
+                    features.Add(i == (int)EHomeFeature.eHomeArena - 1 ? 0 : 1);
+                entry["features"] = features;
+                replies["backend.homeHandler.featureOpen"] = new JsonObject { ["code"] = 200, ["features"] = features.DeepClone() };
+                replies["backend.homeHandler.featureOpen"]["features"][(int)EHomeFeature.eHomeArena - 1] = 1;
+                // listEnergy is sent when home opens
+                PushAfter(replies, "backend.friendHandler.listEnergy", "updateMeta", Meta(replies, m =>
+                {
+                    m["level"] = 9;
+                    m["gold"] = 2500;
+                    m["diamond"] = 130;
+                    m["energyRecoveryTime"] = 600;      // the next energy point is 10 minutes off
+                }));
+            }, "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (10, 1, 5);\n"
+                + "INSERT INTO user_level_info (lv, energy) VALUES (9, 60);", run =>
+            {
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("gold/num") == "2500", 5));
+                Assert.Equal("9", run.Host.LabelText("playerA_Icon/Label"));
+                Assert.Equal("30/60", run.Host.LabelText("vitality/Label"));
+                Assert.Equal("130", run.Host.LabelText("gem/test"));
+                Assert.Contains("backend.homeHandler.featureOpen {\"id\":10}", run.Received);
+                run.Host.Run(2.5f);     // the second notice, 2 s after home opened, is not needed any more
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.Received, "featureOpen"));
+
+                TapBuilding(run, "Arena");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eArenaFrame), 5));
+            });
+        }
+
+        // Job 9: a locked building tells at which level it opens.
+        [Fact]
+        public void LockedWorldBossBuildingShowsTheUnlockLevel()
+        {
+            Play(null, "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (24, 1, 30);\n"
+                + "INSERT INTO lang_info (id, alias, jp) VALUES (990900, 'feature_unlock_msg', 'Opens at level #');", run =>
+            {
+                TapBuilding(run, "WorldBoss");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Opens at level 30", 1));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eWorldBossFrame));
+            });
+        }
+
+        // Job 9: a feature the server closes (updateGameConfig push) refuses its building's tap.
+        [Fact]
+        public void ArenaClosedByUpdateGameConfigRefusesTheTap()
+        {
+            Play(replies =>
+            {
+                JsonNode config = replies["connector.loginHandler.entry"]["gameConfig"].DeepClone();
+                config["module"] = new JsonArray(1, 1, 1, 2, 1, 1, 1, 1, 1, 1, 1, 1);   // 3: the arena, 2: closed
+                PushAfter(replies, "backend.friendHandler.listEnergy", "updateGameConfig", new JsonObject { ["gameConfig"] = config });
+            }, "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (10, 1, 5);\n" + Lang(70158, "Closed for now"), run =>
+            {
+                run.Host.Run(1);
+                TapBuilding(run, "Arena");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Closed for now", 1));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eArenaFrame));
+            });
+        }
+
+        // Job 10: the profile shows the player; the sound toggle is saved; a new signature is sent
+        // with updateStatus and shows on the profile; the invitation code comes from the server.
+        [Fact]
+        public void PlayerProfileSendsSignatureSavesSoundAndShowsInvitationCode()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                entry["info"]["self_status"] = "old note";
+                entry["gameConfig"]["invitation"] = 1;
+                replies["backend.homeHandler.updateStatus"] = new JsonObject { ["code"] = 200 };
+                replies["backend.invitationHandler.getSelfInvitationCode"] = new JsonObject
+                {
+                    ["code"] = 200, ["invitationCode"] = "K7Q2", ["invitationNum"] = 3, ["selfUsed"] = 0
+                };
+            }, "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (7, 1, 1);\n"
+                + "INSERT INTO user_level_info (lv, exp) VALUES (8, 500);\n"
+                + Lang(101121, "Sound on") + Lang(101122, "Sound off") + Lang(101175, "Saved"), run =>
+            {
+                Click(run, Home + "Anchor_LT/PlayerAInfo/playerA_Icon", "eHome2PlayerInfo");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("Player_Info/PlayerName/Name") != null, 5));
+                Assert.Equal("Hero", run.Host.LabelText("Player_Info/PlayerName/Name"));
+                Assert.Equal("10001", run.Host.LabelText("Player_Info/PlayerId/Number"));
+                Assert.Equal("7", run.Host.LabelText("Player_Info/PlayerLevel/Number"));
+                Assert.Equal("0 / 500", run.Host.LabelText("Player_Info/PlayerExp/Number1"));
+                Assert.Equal("old note", run.Host.LabelText("Player_Info/PlayerNote/Label"));
+
+                bool muted = Welvavex.Logic.Audio.Mgr.SoundMgr.CLOSE_SOUND;
+                Click(run, "PlayerInfo(Clone)/SoundBtn", "530");
+                run.Host.Run(0.5f);
+                Assert.Equal(muted ? "Sound on" : "Sound off", run.Host.LabelText("PlayerInfo(Clone)/SoundBtn/sound_on"));
+                Assert.Equal(muted, LocalUserData.GetInstance().GetPlaySound());
+
+                Click(run, "PlayerInfo(Clone)/Window_Up/Player_Info/PlayerNote/ChangeBtn", "eChangeSignature");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ChangeSignature(Clone)/Input/Label") == "old note", 5));
+                GameObject.Find("ChangeSignature(Clone)/Input/Label").GetComponent<UILabel>().text = "new note";
+                Click(run, "ChangeSignature(Clone)/OkBtn", "eConfirmUpdateName");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Saved", 5));
+                Assert.Contains("backend.homeHandler.updateStatus {\"self_status\":\"new note\"}", run.Received);
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eChangeSignatureFrame));
+                Assert.Equal("new note", run.Host.LabelText("Player_Info/PlayerNote/Label"));
+
+                Click(run, "PlayerInfo(Clone)/requestBtn", "eGetCode");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("Invitation/label_code") == "K7Q2", 5));
+            });
+        }
+
+        // Job 11: the confirm frame shows the price and the purchases left; OK sends buyGold and
+        // the gold the updateMeta push brings shows on the HUD.
+        [Fact]
+        public void BuyGoldConfirmsSendsBuyGoldAndHudShowsTheNewGold()
+        {
+            Play(replies =>
+            {
+                replies["connector.loginHandler.entry"]["shop"] = new JsonObject
+                {
+                    ["gold_price"] = 10, ["gold_quantity"] = 1000, ["gold_available"] = 1, ["gold_total"] = 5,
+                    ["energy_price"] = 20, ["energy_quantity"] = 60, ["energy_available"] = 0, ["energy_total"] = 3
+                };
+                replies["backend.homeHandler.buyGold"] = new JsonObject
+                {
+                    ["code"] = 200,
+                    ["shop"] = new JsonObject { ["gold_price"] = 10, ["gold_quantity"] = 1000, ["gold_available"] = 2, ["gold_total"] = 5 }
+                };
+                PushAfter(replies, "backend.homeHandler.buyGold", "updateMeta", Meta(replies, m => m["gold"] = 2500));
+            }, Lang(101114, "Pay # gems for # gold"), run =>
+            {
+                Click(run, Home + "Anchor_LT/gold/gold_icon", "eHomeBuyGold");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("BuyBox_JP(Clone)/Buy/Label_in") != null, 5));
+                Assert.Equal("Pay 10 gems for 1000 gold", run.Host.LabelText("BuyBox_JP(Clone)/Buy/Label_in"));
+                Assert.Equal("4", run.Host.LabelText("BuyBox_JP(Clone)/Buy/num1"));
+
+                Click(run, "BuyBox_JP(Clone)/Buy/OK", "eHomeBuyYes");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("gold/num") == "2500", 5));
+                Assert.Contains("backend.homeHandler.buyGold {}", run.Received);
+                Assert.Equal(2, LocalUserData.GetInstance().good.gold_current_times);
+            });
+        }
+
+        // Job 11: energy bought without enough diamonds asks to go to the pay frame.
+        [Fact]
+        public void BuyEnergyWithoutDiamondsShowsTheNoDiamondMessage()
+        {
+            Play(replies =>
+            {
+                replies["connector.loginHandler.entry"]["shop"] = new JsonObject
+                {
+                    ["energy_price"] = 20, ["energy_quantity"] = 60, ["energy_available"] = 0, ["energy_total"] = 3
+                };
+                replies["backend.homeHandler.buyEnergy"] = new JsonObject { ["code"] = 1043 };
+            }, null, run =>
+            {
+                Click(run, Home + "Anchor_LT/PlayerAInfo/vitality", "eHomeBuyPower");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("BuyBox_JP(Clone)/Buy/num1") != null, 5));
+                Click(run, "BuyBox_JP(Clone)/Buy/OK", "eHomeBuyYes");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("Determine(Clone)/Label_in") == "eBuyNoDiamond", 5));
+                Assert.Contains("backend.homeHandler.buyEnergy {}", run.Received);
+            });
+        }
+
+        // Job 11: with every purchase of the day used, no confirm frame opens and nothing is sent.
+        [Fact]
+        public void BuyEnergyWithNoPurchaseLeftOnlyTellsSo()
+        {
+            Play(replies => replies["connector.loginHandler.entry"]["shop"] = new JsonObject
+            {
+                ["energy_price"] = 20, ["energy_quantity"] = 60, ["energy_available"] = 3, ["energy_total"] = 3
+            }, "INSERT INTO vip_info (id, vip) VALUES (1, 0);\n"     // no VIP level above the player's to buy more with
+                + Lang(990001, "No more purchases today"), run =>
+            {
+                Click(run, Home + "Anchor_LT/PlayerAInfo/vitality", "eHomeBuyPower");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "No more purchases today", 2));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eConfirmPurchaseFrame));
+                Assert.DoesNotContain("buyEnergy", run.Received);
+            });
+        }
+
+        // Job 12: the guide lists its ways to get stronger; "go" on the check-in way opens check-in.
+        [Fact]
+        public void BecomeStrongerListsTheWaysAndGoOpensCheckIn()
+        {
+            Play(null, "INSERT INTO strengthen (id, streng_tye, tye_name, function, function_name, function_explain) VALUES (1, 1, 990901, 24, 990902, 990903);\n"
+                + "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (17, 1, 1);\n"
+                + Lang(990901, "Daily") + Lang(990902, "Check in") + Lang(990903, "Sign in every day"), run =>
+            {
+                Click(run, Home + "Anchor_LT/Strong", "eBeStronger");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame), 5));
+                Assert.Equal("Daily", run.Host.LabelText("Strengthen_themeleft(Clone)/GameObject/name"));
+                Assert.Equal("Check in", run.Host.LabelText("Strengthen_themeright(Clone)/GameObject/name"));
+                Assert.Equal("Sign in every day", run.Host.LabelText("Strengthen_themeright(Clone)/GameObject/content"));
+
+                Click(run, "StrengthenContent(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeright(Clone)/BannerBtn1", "eStrengGoto", "24");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCheckInFrame), 5));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eStrongFrameId));
+            });
+        }
+    }
+}
