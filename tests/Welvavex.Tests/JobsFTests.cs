@@ -1,0 +1,334 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Welvavex.Logic.Stage;
+using Welvavex.Logic.UData;
+using Xunit;
+using ZensaRix.UI;
+
+namespace Welvavex.Tests
+{
+    /// <summary>
+    /// Group F, economy, social and rewards: pay and the JP purchase checks, quests, check-in,
+    /// welfare and friends, each driven from the home frame.
+    /// </summary>
+    [Collection("Engine")]
+    public class JobsFTests
+    {
+        private const string Home = "StageHomeUInew(Clone)/";
+
+        /// <summary>Boots with the changed replies and rows, goes home, runs the job, and quits the game.</summary>
+        private static void Play(Action<JsonNode> replies, string rows, Action<HomeRun> job)
+        {
+            // the click throttle's time is kept across runs, while game time starts again at 0
+            BtnMonoHandler.ClearLastClickTime();
+            using (HomeRun run = new HomeRun(replies, rows))
+            {
+                try
+                {
+                    Assert.True(run.GoHome());
+                    job(run);
+                }
+                finally
+                {
+                    // The game's singletons outlive the run: its own shutdown, then what the
+                    // process keeps that a player's next start would not.
+                    EngineHost.Quit();
+                    const BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
+                    object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
+                    res.GetType().GetField("loadAsync", field).SetValue(res, null);
+                    typeof(StageHome).GetField("clickFlag", field).SetValue(StageHome.GetInstance(), false);
+                }
+            }
+        }
+
+        /// <summary>A click on a frame's button after the half second buttons wait, once no frame is opening.</summary>
+        private static void Click(HomeRun run, string path, string eventId = null, string message = null)
+        {
+            run.Host.Run(0.6f);
+            Assert.True(run.Host.RunUntil(() => !GUIFrameMgrFactory.GetInstance().IsBusyActiving(), 5));
+            Assert.True(run.Host.Click(path, eventId, message));
+        }
+
+        private static string Lang(int id, string text)
+        {
+            return "INSERT INTO lang_info (id, jp) VALUES (" + id + ", '" + text + "');\n";
+        }
+
+        private static JsonNode Json(string text)
+        {
+            return JsonNode.Parse(text);
+        }
+
+        // Job 35: the shop lists the product from shop_info_ios; buying it asks the server for an
+        // order, then the player's age, then QuaviNex, whose unpaid answer ends the purchase.
+        [Fact]
+        public void PayFrameListsTheProductAndAnUnpaidPurchaseFails()
+        {
+            Play(replies =>
+            {
+                replies["backend.orderHandler.applyNewOrderForSelf"] = Json("{\"code\":200,\"orderID\":\"ord-1\"}");
+            }, "INSERT INTO shop_info_ios (id, product_id, tab, name, num, money, currency) VALUES (101, 'jp.gem.60', 0, 990101, 60, 990102, 990103);\n"
+                + Lang(990101, "60 gems") + Lang(990102, "120") + Lang(990103, " yen") + Lang(910744, "Purchase failed: "), run =>
+            {
+                Click(run, Home + "Anchor_RT/BuyDmd", "ePayShop");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePayFrame), 5));
+                const string item = "Pay_Frame(Clone)/ScrollView/Grid/ItemNode/Pay_Item(Clone)";
+                Assert.Equal("60 gems", run.Host.LabelText(item + "/fight/goods"));
+                Assert.Equal("120 yen", run.Host.LabelText(item + "/fight/money"));
+
+                // the item's prefab gives it eBuyProduct; the code sets the product id as its message
+                Click(run, item, "eBuyProduct", "101");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame), 5));
+                Assert.Contains("backend.orderHandler.applyNewOrderForSelf {\"pf\":\"Google\",\"amount\":0,\"shopID\":\"jp.gem.60\"", run.Received);
+
+                // the age given, QuaviNex is asked for the order: billing is unpaid, so it fails
+                Click(run, "MessageBox_Age(Clone)/SureAge/OK", "eAgeJPOK");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Purchase failed: -1Error : billing stand-in: not paid", 5));
+                Assert.False(run.Frames.IsWaitingBlock);
+                Assert.Equal(120, LocalUserData.GetInstance().userListData.diamond);
+            });
+        }
+
+        // Job 35: the VIP badge opens the privilege tab: the bar counts the diamonds bought
+        // toward the next level, and the arrows step through the levels' perks.
+        [Fact]
+        public void VipTabShowsTheProgressAndStepsThroughThePerks()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                entry["meta"]["vip"] = 1;
+                entry["purchase"] = Json("{\"diamonds\":250}");
+            }, "INSERT INTO vip_info (id, vip, gem_num, des) VALUES (1, 0, 0, 990401), (2, 1, 100, 990402), (3, 2, 500, 990403);\n"
+                + Lang(990401, "No perks") + Lang(990402, "Double check-in") + Lang(990403, "More stamina"), run =>
+            {
+                Click(run, Home + "Anchor_LT/PlayerAInfo/VIP", "eOnHomeVipFrame");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("VIP_info(Clone)/main/text") == "Double check-in", 5));
+                Assert.Equal("250", run.Host.LabelText("Pay_Frame(Clone)/Exp/num1"));
+                Assert.Equal("500", run.Host.LabelText("Pay_Frame(Clone)/Exp/num2"));
+                Assert.Equal(0.5f, ((GUIFrameDefaultImpl)run.Frames.GetFrame((int)GUIFrameID.ePayFrame)).GetRoot().transform.Find("Exp/Progress Bar").GetComponent<UISlider>().value);
+
+                // the right arrow's prefab gives it event 808
+                Click(run, "VIP_info(Clone)/Btn_two", ((GUIFrameEventID)808).ToString());
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("VIP_info(Clone)/main/text") == "More stamina", 5));
+                Assert.Equal("2", run.Host.LabelText("VIP_info(Clone)/main/num"));
+                Assert.Null(run.Host.LabelText("VIP_info(Clone)/Btn_two/vip2"));
+            });
+        }
+
+        // Job 39: a done quest is listed; claiming it sends its id, opens the reward frame and
+        // takes the quest off the list.
+        [Fact]
+        public void QuestFrameClaimsADoneQuest()
+        {
+            Play(replies =>
+            {
+                replies["connector.loginHandler.entry"]["mission"] = Json("[{\"id\":1,\"done\":1}]");
+                replies["backend.homeHandler.getMissionGift"] = Json("{\"code\":200,\"mission\":[]}");
+            }, "INSERT INTO quest_info (id, sort_id, obj_length, id1, num1) VALUES (1, 1, 1, 1, 100);\n"
+                + "INSERT INTO feature_unlock_info (id) VALUES (12);\n", run =>
+            {
+                Click(run, Home + "Anchor_RT/QuestBtn", "eHome2Quest");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eQuestFrame), 5));
+                const string quest = "QuestFrame(Clone)/ScrollView/Grid/ItemNode/quest(Clone)";
+                Assert.Equal("1/1", run.Host.LabelText(quest + "/GameObject/progress"));
+
+                Click(run, quest);
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
+                Assert.Contains("backend.homeHandler.getMissionGift {\"missionID\":1}", run.Received);
+                Assert.Null(run.Host.LabelText(quest + "/GameObject/progress"));
+            });
+        }
+
+        // Job 39: "go" on an unfinished gacha quest closes the list and opens the gacha.
+        [Fact]
+        public void QuestGoToOpensTheGachaForAGachaQuest()
+        {
+            Play(replies =>
+            {
+                replies["connector.loginHandler.entry"]["mission"] = Json("[{\"id\":2,\"done\":1}]");
+            }, "INSERT INTO quest_info (id, sort_id, obj_type, obj_length) VALUES (2, 1, 7, 5);\n"
+                + "INSERT INTO feature_unlock_info (id) VALUES (12);\n", run =>
+            {
+                Click(run, Home + "Anchor_RT/QuestBtn", "eHome2Quest");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("quest(Clone)/GameObject/progress") == "1/5", 5));
+
+                // GoTo carries eQuestGoTo from its prefab; the code sets the quest id
+                Click(run, "QuestFrame(Clone)/ScrollView/Grid/ItemNode/quest(Clone)/GameObject/GoTo", "eQuestGoTo", "2");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eGachaFrame), 5));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eQuestFrame));
+            });
+        }
+
+        // Job 40: the friend list shows the server's friends; giving one energy names the friend
+        // and tells the player it was sent.
+        [Fact]
+        public void FriendListShowsFriendsAndGivesEnergy()
+        {
+            Play(replies =>
+            {
+                replies["backend.friendHandler.listFriends"] = Json("{\"code\":200,\"maxFriend\":30,\"friends\":[{\"player_id\":\"p2\","
+                    + "\"player_name\":\"Alice\",\"self_status\":\"\",\"show_card_id\":1,\"level\":9,\"quality\":1,\"grade\":1,"
+                    + "\"show_hero_id\":1,\"show_army_id\":1,\"gift\":0}]}");
+                replies["backend.friendHandler.giftEnergy"] = Json("{\"code\":200}");
+            }, "INSERT INTO role_info (id, icon_name) VALUES (1, 'hero1');\n" + Lang(910910, "Energy sent"), run =>
+            {
+                Click(run, Home + "Anchor_RB/Social", "eHome2Social");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FriendList(Clone)/right/num") == "1/30", 5));
+                const string friend = "FriendList(Clone)/ScrollView/Grid/ItemNode/FriendScroll(Clone)";
+                Assert.Equal("Alice", run.Host.LabelText(friend + "/name"));
+
+                Click(run, friend + "/GiveButton");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Energy sent", 5));
+                Assert.Contains("backend.friendHandler.giftEnergy {\"playerId\":\"p2\"}", run.Received);
+            });
+        }
+
+        // Job 40: world chat shows the server's lines; a line sent goes out on the world channel
+        // and comes back in the server's push.
+        [Fact]
+        public void WorldChatShowsLinesAndSendsOne()
+        {
+            Play(replies =>
+            {
+                replies["backend.chatHandler.getChat"] = Json("{\"code\":200,\"chats\":[" + Chat(1, "Bob", "hello") + "]}");
+                replies["backend.chatHandler.sendChat"] = Json("{\"code\":200}");
+                replies.Parent["pushes"]["backend.chatHandler.sendChat"] = Json("[{\"route\":\"pushWorldChat\",\"body\":{\"chats\":[" + Chat(2, "Hero", "hi all") + "]}}]");
+            }, null, run =>
+            {
+                Click(run, Home + "Anchor_LB/Talk", "eShowStalkFrame");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("TalkTheme(Clone)/Root/GameObject/content") == "hello", 5));
+                Assert.Equal("Bob", run.Host.LabelText("TalkTheme(Clone)/Root/GameObject/name"));
+
+                Transform root = UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == "TalkCommon(Clone)" && t.gameObject.activeInHierarchy);
+                root.Find("Anchor/Frame/input/Text").GetComponent<UIInput>().value = "hi all";
+                Click(run, "TalkCommon(Clone)/Anchor/Frame/Send", "eSendTalk");
+                Assert.True(run.Host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.text == "hi all" && l.name == "content"), 5));
+                Assert.Contains("backend.chatHandler.sendChat {\"channel\":1,\"message\":\"hi all\"}", run.Received);
+                Assert.Equal("", root.Find("Anchor/Frame/input/Text").GetComponent<UIInput>().value);
+            });
+        }
+
+        private static string Chat(int id, string name, string text)
+        {
+            return "{\"id\":" + id + ",\"msg\":\"" + text + "\",\"time\":1765600000,\"pid\":\"p" + id + "\",\"pname\":\"" + name
+                + "\",\"plv\":5,\"pvip\":0,\"prole\":1}";
+        }
+
+        // Job 38: check-in opened from the become-stronger guide shows the month's rewards;
+        // signing in sends signMonthly, shows the server's count and opens the reward frame.
+        [Fact]
+        public void CheckInSignsTodayAndShowsTheNewCount()
+        {
+            Play(replies =>
+            {
+                replies["connector.loginHandler.entry"]["sign"] = Json("{\"month\":12,\"cnt\":2,\"today\":0}");
+                replies["backend.homeHandler.signMonthly"] = Json("{\"code\":200,\"sign\":{\"month\":12,\"cnt\":3,\"today\":1}}");
+            }, "INSERT INTO strengthen (id, streng_tye, tye_name, function, function_name, function_explain) VALUES (1, 1, 0, 24, 0, 0);\n"
+                + "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (17, 1, 1);\n"
+                + "INSERT INTO checkin_info (id, unit, item, num) VALUES (1, 12, 9001, 100), (2, 12, 9001, 200), (3, 12, 9002, 5), (4, 12, 9001, 300);\n"
+                + Lang(910020, "Signed # days"), run =>
+            {
+                Click(run, Home + "Anchor_LT/Strong", "eBeStronger");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame), 5));
+                Click(run, "StrengthenContent(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeright(Clone)/BannerBtn1", "eStrengGoto", "24");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCheckInFrame), 5));
+                Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
+                Assert.Equal("5", run.Host.LabelText("Gift/Gift3/ActivityDailyGift(Clone)/SquareDiamond(Clone)/Label"));
+
+                // today's gift is the third; its prefab gives it eCheckIn, the code its index
+                Click(run, "ActivityDailyGiftFrame(Clone)/Gift/Gift3/ActivityDailyGift(Clone)", "eCheckIn", "2");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
+                Assert.Contains("backend.homeHandler.signMonthly {}", run.Received);
+                Assert.Equal("Signed 3 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
+                Assert.Equal(1, LocalUserData.GetInstance().sign.today);
+            });
+        }
+
+        // Job 37: the welfare hall lists a reached welfare quest as claimable; claiming it sends
+        // its id, opens the reward frame and marks the row claimed.
+        [Fact]
+        public void WelfareHallClaimsAReachedQuest()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                entry["activitySettings"].AsArray().Add(Json("{\"type\":14,\"dones\":[{\"id\":3001,\"goal\":5,\"rewards\":[{\"id\":9001,\"num\":500}]}]}"));
+                entry["act_quest"].AsArray().Add(Json("{\"id\":3001,\"done\":7,\"sts\":0,\"times\":0}"));
+                replies["backend.homeHandler.refreshServerWelfareActiveNum"] = Json("{\"code\":200,\"activityNum\":12}");
+                replies["backend.homeHandler.getWelfareGift"] = Json("{\"code\":200,\"rewards\":[{\"id\":9001,\"num\":500}],"
+                    + "\"updateMissions\":{\"id\":3001,\"done\":7,\"sts\":1,\"times\":1}}");
+            }, "INSERT INTO operation_activity_client_info (id, act_type, gift_name1) VALUES (3001, 14, 990201);\n"
+                + Lang(990201, "Reach level #"), run =>
+            {
+                Click(run, Home + "Anchor_RT/Welfare", "eHome2DailyGift");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAllWelfareFrame), 5));
+                const string row = "ActivityRewardInfo(Clone)/ScrollViewBig/Grid/ItemNode/ActivityQuestFrame(Clone)";
+                Assert.Equal("Reach level 5", run.Host.LabelText(row + "/title/text"));
+                Assert.Equal("500", run.Host.LabelText(row + "/item/item1/SquareGold(Clone)/Label"));
+
+                // the row's button carries eWelfareAward from its prefab; the code sets the quest id
+                Click(run, row + "/btn", "eWelfareAward", "3001");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
+                Assert.Contains("backend.homeHandler.refreshServerWelfareActiveNum {}", run.Received);
+                Assert.Contains("backend.homeHandler.getWelfareGift {\"questID\":3001}", run.Received);
+                Assert.True(UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == "alreadyicon" && t.gameObject.activeInHierarchy));
+            });
+        }
+
+        // Job 37: a gift code typed on the code tab goes out with its category; a code the
+        // server takes without an award says so.
+        [Fact]
+        public void ExchangeCodeSendsTheCodeWithItsCategory()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                entry["activitySettings"].AsArray().Add(Json("{\"type\":27,\"dones\":[{\"id\":4001,\"goal\":0}]}"));
+                entry["act_quest"].AsArray().Add(Json("{\"id\":4001,\"done\":0,\"sts\":0,\"times\":0}"));
+                replies["backend.activationHandler.useSubscribersCode"] = Json("{\"code\":200}");
+            }, "INSERT INTO operation_activity_client_info (id, act_type) VALUES (4001, 27);\n"
+                + "INSERT INTO cd_key_client (id, type, name) VALUES (1, 3, 990302);\n" + Lang(101169, "Code accepted"), run =>
+            {
+                // the home's activity button opens the reward hall on the tab its message names
+                Click(run, Home + "Anchor_RT/Oper", "eOperateActivity", "27");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eExchangeCodeFrame), 5));
+                Click(run, "ActivityGiftBag(Clone)/Filter", "eCardList_FilterBtn", "0");
+                Type("ActivityGiftBag(Clone)", "input/Label", "123456");
+                Click(run, "ActivityGiftBag(Clone)/OK", "eSendExchangeCode");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Code accepted", 5));
+                Assert.Contains("backend.activationHandler.useSubscribersCode {\"subscribersCode\":\"123456\",\"type\":3}", run.Received);
+            });
+        }
+
+        // Job 36: a new player's first-pay offer orders shop item 55; the server refusing a
+        // second month card names the card and the three days.
+        [Fact]
+        public void FirstPayOrdersItsProductAndShowsTheServersRefusal()
+        {
+            Play(replies =>
+            {
+                replies["backend.orderHandler.applyNewOrderForSelf"] = Json("{\"code\":1012}");
+            }, "INSERT INTO shop_info_ios (id, product_id, tab, price) VALUES (55, 'jp.first.pay', 1, 120);\n"
+                + Lang(91102, "Month card") + Lang(70235, "# again in # days"), run =>
+            {
+                Click(run, Home + "Anchor_RT/FirstPay", "eHomeFirstPay");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eFirstPayFrame), 5));
+                Click(run, "FirstRechargeRewards(Clone)/RechargeBtn", "eFirstPay");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Month card again in 3 days", 5));
+                Assert.Contains("backend.orderHandler.applyNewOrderForSelf {\"pf\":\"Google\",\"amount\":0,\"shopID\":\"jp.first.pay\"", run.Received);
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame));
+            });
+        }
+
+        /// <summary>Types text into the label at path under the active frame root named frame.</summary>
+        private static void Type(string frame, string path, string text)
+        {
+            Transform root = UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == frame && t.gameObject.activeInHierarchy);
+            root.Find(path).GetComponent<UILabel>().text = text;
+        }
+    }
+}
