@@ -1,0 +1,341 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Welvavex.Logic.UData;
+using Xunit;
+using ZensaRix.UI;
+
+namespace Welvavex.Tests
+{
+    /// <summary>
+    /// Jobs E (heroes, equipment, gacha), each driven from the home frame as a player would.
+    /// The player owns the hero Arthur (card 101, in the formation) and holds 12 of the 10 souls
+    /// that summon Merlin (card 102).
+    /// </summary>
+    [Collection("Engine")]
+    public class JobsETests
+    {
+        private const string Rows = @"
+INSERT INTO all_cards_info (id, card_id, card_type, suits, num, quality, level, star, hero_id, available) VALUES (1, 101, 1, 4, 1, 1, 1, 1, 1001, 1);
+INSERT INTO all_cards_info (id, card_id, card_type, suits, num, quality, level, star, hero_id, available) VALUES (2, 102, 1, 3, 2, 1, 1, 1, 1002, 1);
+INSERT INTO card_info (id, suits, number, soul_star1) VALUES (101, 4, 1, 10);
+INSERT INTO card_info (id, suits, number, soul_star1) VALUES (102, 3, 2, 10);
+INSERT INTO role_info (id, role_name, hp, ph_atk, avatar_name, icon_name, base_name) VALUES (1001, 900001, 100, 10, 'CH_arthur_3D', 'arthur', 'arthur');
+INSERT INTO role_info (id, role_name, hp, ph_atk, avatar_name, icon_name, base_name) VALUES (1002, 900002, 120, 12, 'CH_merlin_3D', 'merlin', 'merlin');
+INSERT INTO role_level_info (level, lvup_exp, lvup_gold) VALUES (0, 0, 0);
+INSERT INTO role_level_info (level, lvup_exp, lvup_gold) VALUES (1, 100, 10);
+INSERT INTO role_level_info (level, lvup_exp, lvup_gold) VALUES (2, 200, 20);
+INSERT INTO card_grade_info (id, base_up10, base_up20, hero_level_limit) VALUES (1, 100, 150, 60);
+INSERT INTO card_advance_info (id, card_id, quality, grade, item1, num1, gold) VALUES (1, 101, 1, 0, 0, 0, 300);
+INSERT INTO card_advance_info (id, card_id, quality, grade, item1, num1, gold) VALUES (2, 101, 2, 0, 0, 0, 500);
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900001, 'Arthur', 'Arthur', 'Arthur', 'Arthur');
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900002, 'Merlin', 'Merlin', 'Merlin', 'Merlin');
+INSERT INTO map_info (id, map_id, difficulty, map_name, level_limit, map_res_id) VALUES (1, 1, 1, 19001, 1, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, type, level, energy, limits) VALUES (101, 1, 1, 1, 9101, 0, 1, 6, 3);
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (5, 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (6, 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (7, 0, 0);
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (8, 0, 0);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_price, time_span) VALUES (1, 5, 1000, 600);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_price, time_span) VALUES (2, 1, 280, 86400);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_price) VALUES (6, 10, 9000);
+INSERT INTO gacha_info (id, gacha_cnt, gacha_price) VALUES (7, 10, 2500);
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (910569, '# s', '# s', '# s', '# s');
+INSERT INTO equipment_info (id, pos, type, quality, use_level, ph_atk, available, loot_info) VALUES (40001, 1, 1, 2, 5, 30, 1, 1);
+INSERT INTO equipment_info (id, pos, type, quality, use_level, ph_atk, available, loot_info) VALUES (40002, 1, 1, 2, 10, 40, 1, 1);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost) VALUES (1, 40001, 1, 0);
+INSERT INTO equipment_lv_info (id, equipment_id, lv, exp_cost) VALUES (2, 40001, 2, 50);
+INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (1, 1, 300);
+INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (2, 2, 300);
+INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (3, 3, 300);
+INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (4, 4, 300);
+INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (5, 5, 300);
+INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (6, 6, 300);
+INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (7, 7, 300);
+INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
+";
+
+        private const string ArmyBtn = "StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/ArmyBtn";
+
+        private static string Card(int id, int cardId, int heroId, int level, int soulNum, int hasCard)
+        {
+            return "{\"id\":" + id + ",\"card_id\":" + cardId + ",\"quality\":1,\"grade\":0,\"hero_id\":" + heroId
+                + ",\"used_by\":0,\"level\":" + level + ",\"exp\":0,\"ph_atk\":0,\"mg_atk\":0,\"ph_def\":0,\"mg_def\":0,\"hp\":0,\"force\":0,\"soul_num\":"
+                + soulNum + ",\"has_card\":" + hasCard + "}";
+        }
+
+        /// <summary>
+        /// Boots to home with the two heroes, the formation and a cleared stage, runs the job, and
+        /// lets the home's tap lockout run out.
+        /// </summary>
+        private static void Play(Action<JsonNode> replies, Action<HomeRun> job, string rows = null)
+        {
+            using (HomeRun run = new HomeRun(r =>
+            {
+                JsonNode entry = r["connector.loginHandler.entry"];
+                entry["card"] = JsonNode.Parse("[" + Card(5001, 101, 1001, 1, 0, 1) + "," + Card(5002, 102, 1002, 1, 12, 0) + "]");
+                entry["form"] = JsonNode.Parse("[{\"form_id\":1,\"card_id\":5001,\"pos_x\":0,\"pos_z\":0,\"idx\":1}]");
+                entry["pve_stage"] = JsonNode.Parse("[{\"id\":101,\"map_id\":1,\"stars\":3,\"times\":1}]");
+                entry["meta"]["hero_exp"] = 500;
+                if (replies != null)
+                    replies(r);
+            }, Rows + rows))
+            {
+                BtnMonoHandler.ClearLastClickTime();
+                // The missing art: the heroes' 3D bundles are there (blank), and the hero screen's
+                // row of tab buttons ends at the fifth.
+                foreach (string bundle in new[] { "CH_arthur_3D", "CH_merlin_3D" })
+                    File.WriteAllText(Path.Combine(Application.persistentDataPath, bundle + ".bundle"), "");
+                EngineHost.ArtLacks("CardEquipment(Clone)/Tab/BannerBtn6");
+                try
+                {
+                    Assert.True(run.GoHome());
+                    job(run);
+                }
+                finally
+                {
+                    // The run ends as JobsDTests' do: the home's tap lockout runs out, the screens
+                    // close, the game quits, and ResMgr's async loader, which sat on this run's
+                    // "Main", is dropped.
+                    run.Host.Run(1.5f);
+                    // The screens opened here are closed, so that their handlers leave the
+                    // process-wide GUI event table before the next run.
+                    foreach (int id in Enum.GetValues(typeof(GUIFrameID)).Cast<int>().Distinct())
+                        if (run.Frames.IsActive(id, true))
+                            run.Frames.Deactive(id);
+                    // A hero screen's tab pages never count as active, so their OnDeactive never
+                    // runs: what they hooked into the table is taken off here.
+                    for (int i = 0; i < GUIEventMgr.funcs.Length; i++)
+                        GUIEventMgr.funcs[i] = (GUIEventMgr.EventFunction)WithoutFrames(GUIEventMgr.funcs[i]);
+                    foreach (FieldInfo f in typeof(GUIEventMgr).GetFields(BindingFlags.Public | BindingFlags.Static))
+                        if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+                            f.SetValue(null, WithoutFrames((Delegate)f.GetValue(null)));
+                    EngineHost.Quit();
+                    object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
+                    res.GetType().GetField("loadAsync", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(res, null);
+                }
+            }
+        }
+
+        private static Delegate WithoutFrames(Delegate d)
+        {
+            return d == null ? null : d.GetInvocationList().Where(h => !(h.Target is GUIFrame)).Aggregate((Delegate)null, Delegate.Combine);
+        }
+
+        /// <summary>Clicks the list item that shows the label text, as NGUI delivers a click.</summary>
+        private static void ClickItem(HomeRun run, string labelText)
+        {
+            UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>().First(l => l.gameObject.activeInHierarchy && l.text == labelText);
+            Transform item = label.transform;
+            while (item.gameObject.GetComponents<BtnMonoHandler>().Length == 0)
+                item = item.parent;
+            item.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        private static string PushCard(string card)
+        {
+            return "[{\"route\":\"updateCard\",\"body\":{\"card\":[" + card + "]}}]";
+        }
+
+        // Job 28: the army button opens the hero list; Merlin's souls (12 of 10) summon him.
+        [Fact]
+        public void HeroListSummonsAHeroFromItsSouls()
+        {
+            Play(r =>
+            {
+                r["backend.cardHandler.unite"] = JsonNode.Parse("{\"code\":200}");
+                r.Parent["pushes"]["backend.cardHandler.unite"] = JsonNode.Parse(PushCard(Card(5002, 102, 1002, 1, 2, 1)));
+            }, run =>
+            {
+                run.Host.Click(ArmyBtn, "eHome2Troops");
+                run.Host.Run(1);
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eCardListFrame));
+                Assert.Equal("Arthur", run.Host.LabelText("White_Prefab(Clone)/army_name"));
+                Assert.Equal("12 / 10", run.Host.LabelText("Soul_Prefab(Clone)/title/soul_num"));
+
+                ClickItem(run, "Merlin");
+                run.Host.Run(2);
+                Assert.Contains("backend.cardHandler.unite {\"target_id\":5002}", run.Received);
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eNoviceTeachingCard));
+                Assert.Equal("Merlin", run.Host.LabelText("noviceTeachingCard03(Clone)/property/Left/root/Label_PlayerName"));
+                Assert.Equal(1, LocalUserData.GetInstance().roleDatasDic[5002].cardListData.has_card);
+                Assert.Null(run.Host.LabelText("Soul_Prefab(Clone)/title/soul_num"));
+            });
+        }
+
+        // Job 29: from the hero list to Arthur's level-up tab; one level costs 100 of the 500 EXP.
+        [Fact]
+        public void HeroLevelUpSpendsPoolExpAndSendsUpgrade()
+        {
+            Play(r =>
+            {
+                r["backend.cardHandler.upgrade"] = JsonNode.Parse("{\"code\":200}");
+                r.Parent["pushes"]["backend.cardHandler.upgrade"] = JsonNode.Parse(PushCard(Card(5001, 101, 1001, 2, 0, 1)));
+            }, run =>
+            {
+                OpenArthur(run);
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eLevelUpFrame));
+                Assert.Equal("1", run.Host.LabelText("NewLevelUp(Clone)/Property/Description/level_Num"));
+                Assert.Equal("500", run.Host.LabelText("NewLevelUp(Clone)/PromotionInfo/ExpPool/gold_num"));
+
+                run.Host.Click("NewLevelUp(Clone)/PromotionInfo/UpdateBtn", "eLevelUpConfirm");
+                run.Host.Run(2);
+                Assert.Contains("backend.cardHandler.upgrade {\"id\":5001,\"level\":1,\"step\":1}", run.Received);
+                Assert.Equal("2", run.Host.LabelText("NewLevelUp(Clone)/Property/Description/level_Num"));
+                Assert.Equal("400", run.Host.LabelText("NewLevelUp(Clone)/PromotionInfo/ExpPool/gold_num"));
+            });
+        }
+
+        // Job 30: Arthur evolves from quality 1 to 2 for 300 gold; the evolve popup compares before
+        // and after, and the next step's cost (500) is shown.
+        [Fact]
+        public void HeroEvolvePaysGoldAndRaisesQuality()
+        {
+            Play(r => r["backend.cardHandler.evolution"] = JsonNode.Parse("{\"code\":200}"), run =>
+            {
+                OpenArthur(run);
+                Assert.Equal("300", run.Host.LabelText("CardEquipment(Clone)/EvolveInfo/UpdateExpend/gold_num"));
+
+                run.Host.Click("CardEquipment(Clone)/EvolveInfo/UpdateBtn", "eEvolutionConfirm");
+                run.Host.Run(2);
+                Assert.Contains("backend.cardHandler.evolution {\"target_id\":5001}", run.Received);
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eMessageEvolve));
+                Assert.Equal("100", run.Host.LabelText("MessageBoxUp(Clone)/UP/Label5/general_life3_num1"));
+                Assert.Equal("150", run.Host.LabelText("MessageBoxUp(Clone)/UP/Label5/general_life3_num2"));
+                Assert.Equal("500", run.Host.LabelText("CardEquipment(Clone)/EvolveInfo/UpdateExpend/gold_num"));
+                Assert.Equal(2, LocalUserData.GetInstance().roleDatasDic[5001].cardListData.quality);
+                Assert.Equal(1200, LocalUserData.GetInstance().userListData.gold);
+            });
+        }
+
+        // Job 30 (skills): the skill tab lists Arthur's five skills; levelling the first costs 100
+        // gold and asks upgradeCardSkillLevel for slot 1; its level and next cost (200) follow.
+        [Fact]
+        public void SkillLevelUpRaisesTheSkillAndSendsTheSlot()
+        {
+            const string skills = @"
+UPDATE role_info SET skill_id1 = 6001, skill_id2 = 6002, skill_id3 = 6003, skill_id4 = 6004, skill_id5 = 6005 WHERE id = 1001;
+INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6001, 900003, 0, 1);
+INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6002, 900003, 0, 1);
+INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6003, 900003, 0, 1);
+INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6004, 900003, 0, 1);
+INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6005, 900003, 0, 1);
+INSERT INTO skill_expend_info (id, skill_main, skill_level, expend_num) VALUES (1, 1, 1, 100);
+INSERT INTO skill_expend_info (id, skill_main, skill_level, expend_num) VALUES (2, 1, 2, 200);
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900003, 'Excalibur', 'Excalibur', 'Excalibur', 'Excalibur');
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1);
+";
+            Play(r => r["backend.cardHandler.upgradeCardSkillLevel"] = JsonNode.Parse("{\"code\":200}"), run =>
+            {
+                OpenArthur(run);
+                run.Host.Click("CardEquipment(Clone)/Tab/BannerBtn3", "eOperateCard_Tab", "3");
+                run.Host.Run(1);
+                const string skill1 = "skill_card(Clone)/Skill/skill1/";
+                Assert.Equal("Excalibur", run.Host.LabelText(skill1 + "skill_name"));
+                Assert.Equal("0", run.Host.LabelText(skill1 + "skill_lv_num"));
+                Assert.Equal("100", run.Host.LabelText(skill1 + "MoneyValue"));
+
+                run.Host.Click(skill1 + "LevelUpBtn", "eOnClickSkillLevelup", "1");
+                run.Host.Run(2);
+                Assert.Contains("backend.cardHandler.upgradeCardSkillLevel {\"card_id\":5001,\"skillIndex\":1}", run.Received);
+                Assert.Equal("1", run.Host.LabelText(skill1 + "skill_lv_num"));
+                Assert.Equal("200", run.Host.LabelText(skill1 + "MoneyValue"));
+            }, skills);
+        }
+
+        // Job 31: quick-equip on Arthur's hero screen goes out through EquipTools; the server's
+        // updateEquipment puts the sword (use level 5) into slot 1.
+        [Fact]
+        public void QuickEquipSendsEquip1KeyAndFillsTheSlot()
+        {
+            Play(r =>
+            {
+                r["backend.equipmentHandler.equip1Key"] = JsonNode.Parse("{\"code\":200}");
+                r.Parent["pushes"]["backend.equipmentHandler.equip1Key"] = JsonNode.Parse(
+                    "[{\"route\":\"updateEquipment\",\"body\":{\"eqpt\":[{\"id\":7001,\"eid\":40001,\"cid\":5001,\"team_index\":0,\"level\":3}]}}]");
+            }, run =>
+            {
+                OpenArthur(run);
+                Assert.True(string.IsNullOrEmpty(run.Host.LabelText("CardEquipment(Clone)/Item/Item1/level")));
+
+                run.Host.Click("CardEquipment(Clone)/QuickEquip", "eOnQuickEquip");
+                run.Host.Run(2);
+                Assert.Contains("backend.equipmentHandler.equip1Key {\"card_id\":5001}", run.Received);
+                Assert.Equal("Lv.5", run.Host.LabelText("CardEquipment(Clone)/Item/Item1/level"));
+            });
+        }
+
+        // Job 33: the bag opens on the props tab; the equipment tab lists the unworn sword the
+        // server pushed; quick-sell mode, the sword, sell and yes send sellSelectedEqpts.
+        [Fact]
+        public void BagListsEquipmentAndQuickSellsIt()
+        {
+            Play(r =>
+            {
+                r["backend.equipmentHandler.sellSelectedEqpts"] = JsonNode.Parse("{\"code\":200}");
+                r.Parent["pushes"]["backend.friendHandler.listEnergy"] = JsonNode.Parse(
+                    "[{\"route\":\"updateEquipment\",\"body\":{\"eqpt\":[{\"id\":7002,\"eid\":40001,\"cid\":0,\"team_index\":0,\"level\":1}]}}]");
+            }, run =>
+            {
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/BagBtn", "eHome2Bag");
+                run.Host.Run(1);
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eEquipListFrame));
+                Assert.Null(run.Host.LabelText("EquipItem_Green(Clone)/strengConsump"));
+
+                run.Host.Click("EquipList(Clone)/Banner/BannerBtn2", "eCommonTabSelected", "2");
+                run.Host.Run(1);
+                Assert.Equal("1", run.Host.LabelText("EquipList(Clone)/Widget/Info/pkgWeight"));
+                Assert.Equal("50", run.Host.LabelText("EquipItem_Green(Clone)/strengConsump"));
+
+                run.Host.Click("EquipList(Clone)/Widget/QuickSellBtn", "eQuickSellState", "true");
+                run.Host.Run(1);
+                run.Host.Click("EquipList(Clone)/ScrollView/Grid/ItemNode/EquipItem_Green(Clone)");
+                run.Host.Run(1);
+                run.Host.Click("EquipList(Clone)/Widget/SellBtn", "eQuickSell");
+                run.Host.Run(1);
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eDetermineFrame));
+                run.Host.Click("Determine(Clone)/Yes", "eMessageBoxYes");
+                run.Host.Run(2);
+                Assert.Contains("backend.equipmentHandler.sellSelectedEqpts {\"eqpts\":[7002]}", run.Received);
+            });
+        }
+
+        // Job 34: the summon button opens the gacha; the free gold draw counts down from the
+        // recovery time the server gives (120 s), the prices come from gacha_info.
+        [Fact]
+        public void GachaShowsPricesAndCountsDownTheFreeDraw()
+        {
+            Play(r => r["backend.gachaHandler.getPlayerGachaInfo"] = JsonNode.Parse(
+                "{\"code\":200,\"gachaInfo\":{\"gold_cnt\":2,\"goldRecoveryTime\":120,\"diamondRecoveryTime\":3600,\"multiple\":0}}"), run =>
+            {
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/SummonBtn", "eGachaFrame_Open");
+                run.Host.Run(3);
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eGachaFrame));
+                Assert.Contains("backend.gachaHandler.getPlayerGachaInfo {}", run.Received);
+                const string card1 = "GachaFrame(Clone)/SubFrame1/SelectFrame/GachaCard1/CardBack/";
+                Assert.Equal("1000", run.Host.LabelText(card1 + "OneBtn/MoneyValue"));
+                Assert.Equal("9000", run.Host.LabelText(card1 + "TenBtn/MoneyValue"));
+                Assert.Equal("280", run.Host.LabelText("GachaCard2/CardBack/OneBtn/MoneyValue"));
+                string before = run.Host.LabelText(card1 + "num");
+                Assert.StartsWith("00:01:5", before);
+                run.Host.Run(2);
+                Assert.NotEqual(before, run.Host.LabelText(card1 + "num"));
+                Assert.StartsWith("00:59:5", run.Host.LabelText("GachaCard2/CardBack/num"));
+            });
+        }
+
+        /// <summary>Home → hero list → Arthur's card: the hero screen on its level-up tab.</summary>
+        private static void OpenArthur(HomeRun run)
+        {
+            run.Host.Click(ArmyBtn, "eHome2Troops");
+            run.Host.Run(1);
+            ClickItem(run, "Arthur");
+            run.Host.Run(1);
+            Assert.True(run.Frames.IsActive((int)GUIFrameID.eCardAttrWithEquip));
+            Assert.Equal("Arthur", run.Host.LabelText("CardEquipment(Clone)/heroShow/NameJP/hero_name"));
+        }
+    }
+}
