@@ -1,0 +1,382 @@
+using System;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Welvavex.Logic.UData;
+using Welvavex.Logic.UI.Frame;
+using Xunit;
+using ZensaRix.UI;
+
+namespace Welvavex.Tests
+{
+    /// <summary>
+    /// The PvE campaign from home: the world map, its star chests, a stage's info panel with its
+    /// sweep, the helper list and the start, the formation, the result and the stories. The map's
+    /// 3D art is missing: a tap on a building or island goes through StageHome's own input handler
+    /// (InputMgr → raycast → the object the host points at), and the islands a map prefab would
+    /// carry are made by the test.
+    /// </summary>
+    [Collection("Engine")]
+    public class JobsCTests
+    {
+        // Map 1 (normal) with three stages: 101 cleared with 3 stars, 102 with 1; the client opens
+        // 103, the next one, itself.
+        private const string Rows = @"
+INSERT INTO map_info (id, map_id, difficulty, map_name, level_limit, map_res_id) VALUES (1, 1, 1, 19001, 1, 1);
+INSERT INTO lang_info (id, jp) VALUES (19001, 'Green Hills');
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, type, level, next_stage, energy, limits, reward_gold) VALUES (101, 1, 1, 1, 9101, 0, 1, 102, 6, 3, 250);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, type, level, pre_stage, next_stage, energy, limits) VALUES (102, 1, 2, 1, 9102, 0, 1, 101, 103, 6, 3);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, type, level, pre_stage, energy, limits) VALUES (103, 1, 3, 1, 9103, 0, 1, 102, 6, 3);
+INSERT INTO lang_info (id, jp) VALUES (9101, 'Stage One');
+INSERT INTO lang_info (id, jp) VALUES (9102, 'Stage Two');
+INSERT INTO pve_form_info (id, level_id) VALUES (1, 101);
+INSERT INTO pve_form_info (id, level_id) VALUES (2, 102);
+INSERT INTO map_reward_info (id, map_id, difficulty, star_num, star_cop, cop_item1, cop_num1, star_sil, star_gold) VALUES (1, 1, 1, 9, 3, 9001, 500, 6, 9);
+INSERT INTO lang_info (id, jp) VALUES (9001, 'Gold');
+INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
+";
+
+        /// <summary>
+        /// Boots to home with map 1's progress in the entry reply and the replies changed, then runs
+        /// the job (HomeRun quits the game at its end).
+        /// </summary>
+        private static void Play(Action<JsonNode> replies, Action<HomeRun> job, string rows = null)
+        {
+            using (HomeRun run = new HomeRun(r =>
+            {
+                r["connector.loginHandler.entry"]["pve_stage"] = JsonNode.Parse(
+                    "[{\"id\":101,\"map_id\":1,\"stars\":3,\"times\":1},{\"id\":102,\"map_id\":1,\"stars\":1,\"times\":0}]");
+                if (replies != null)
+                    replies(r);
+            }, Rows + rows))
+            {
+                try
+                {
+                    Assert.True(run.GoHome());
+                    job(run);
+                }
+                finally
+                {
+                    // StageHome outlives the run: its 1.3 s lockout after a tap is let run out.
+                    run.Host.Run(1.5f);
+                }
+            }
+        }
+
+        /// <summary>A tap on a 3D object: the pointer over its collider, pressed and released.</summary>
+        private static void Tap(HomeRun run, GameObject go)
+        {
+            go.layer = LayerMask.NameToLayer("selectable");
+            EngineHost.PointAt(go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
+            EngineHost.MouseButtonDown(0);
+            run.Host.Run(0.04f);
+            EngineHost.MouseButtonUp(0);
+            run.Host.Run(0.04f);
+            EngineHost.PointAt(null);
+            // StageHome takes no other tap for 1.3 s.
+            run.Host.Run(1.4f);
+        }
+
+        /// <summary>
+        /// The islands of map 1 as its prefab has them (each with the level prefab it is cloned
+        /// into), then a tap on the home's map building; true when the map frame is up.
+        /// </summary>
+        private static bool OpenMap(HomeRun run)
+        {
+            Transform map = UnityEngine.Object.FindObjectsOfType<ResInterface>()[0].GetGo("HomeRoot").transform.Find("Levels_Group/map1");
+            for (int i = 1; i <= 3; i++)
+            {
+                GameObject level = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("island"));
+                level.name = "island" + i;
+                map.Find("guanqia" + i).GetComponent<UserDataForLevel>().prefab = level;
+            }
+            Tap(run, GameObject.Find("Home_LD/NewMap"));
+            return run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSelectMapFrame), 5);
+        }
+
+        private static bool OpenStage(HomeRun run, int pos)
+        {
+            Tap(run, GameObject.Find("island" + pos + "/root/guanqia" + pos));
+            return run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveStageInfoFrame), 5);
+        }
+
+        /// <summary>The battle scene's objects (blank art), as the host registers the home scene's.</summary>
+        private static void BattleScene()
+        {
+            EngineHost.RegisterScene("Battle_Scene_500", () =>
+            {
+                GameObject cam = new GameObject("MainCamera");
+                cam.tag = "MainCamera";
+                cam.AddComponent<Camera>();
+                cam.AddComponent<LogicMonoHandler>();
+                ResInterface res = new GameObject("ResInterface").AddComponent<ResInterface>();
+                GameObject root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BattleRoot"));
+                root.name = "BattleRoot";
+                res.items.Add(root);
+            });
+        }
+
+        /// <summary>From the stage's panel: fight, the first helper, start; true when the battle stage is up.</summary>
+        private static bool StartBattle(HomeRun run, int pos)
+        {
+            Assert.True(OpenStage(run, pos));
+            run.Host.Click("PvE_GameLevelInfo(Clone)/Button/PlayBtn", "eSelectMapPlay");
+            Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveBattleBefore), 5));
+            run.Host.Run(1);
+            run.Host.Click("EditReinforceForm(Clone)/StartBtn", "ePveStartFight");
+            return run.Host.RunUntil(() => Welvavex.Logic.Stage.StageMgr.Inst().GetCurStageType() == Welvavex.Logic.Stage.EStageType.eStageBattle, 10);
+        }
+
+        // Job 13: the map opens from the home's building with its name and the stars earned.
+        [Fact]
+        public void MapBuildingOpensTheWorldMapWithItsStars()
+        {
+            Play(null, run =>
+            {
+                Assert.True(OpenMap(run));
+                Assert.Equal("Green Hills", run.Host.LabelText("Anchor_TC/Map_Name/Label"));
+                Assert.Equal("4 / 9", run.Host.LabelText("Anchor_RB/Blood/Star_Num"));
+                Assert.Equal("3", run.Host.LabelText("Anchor_RB/Box1/StarNum"));
+            });
+        }
+
+        // Job 14: the copper chest (3 stars, 4 earned) is claimed and counts as opened.
+        [Fact]
+        public void StarChestIsClaimed()
+        {
+            Play(r => r["backend.mapHandler.getMapReward"] = JsonNode.Parse("{\"code\":200}"), run =>
+            {
+                Assert.True(OpenMap(run));
+                run.Host.Click("StageMapUI(Clone)/Anchor_RB/Box1", "eClickMapBox", "1");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMapBoxFrame), 5));
+                run.Host.Run(1);
+                Assert.Equal("x500", run.Host.LabelText("GiftItem(Clone)/gift_num"));
+                run.Host.Click("GetGiftListFrame(Clone)/OKbtn", "eOpenBox");
+                run.Host.Run(1);
+                Assert.Contains("backend.mapHandler.getMapReward {\"mapID\":1,\"difficult\":1,\"boxIndex\":0}", run.Received);
+                Assert.Equal(EOpenState.eNull, Formula_cs.IsBoxOpenEnable(1, EStageDifficulty.eNormal, EBoxType.eCopBox));
+            });
+        }
+
+        // A chest whose stars are not reached is refused on the spot.
+        [Fact]
+        public void StarChestWithoutTheStarsIsNotRequested()
+        {
+            Play(null, run =>
+            {
+                Assert.True(OpenMap(run));
+                run.Host.Click("StageMapUI(Clone)/Anchor_RB/Box2", "eClickMapBox", "2");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMapBoxFrame), 5));
+                run.Host.Click("GetGiftListFrame(Clone)/OKbtn", "eOpenBox");
+                run.Host.Run(1);
+                Assert.DoesNotContain("getMapReward", run.Received);
+            });
+        }
+
+        // Job 15: a stage's panel (name, tries, cost) and a sweep with its result list.
+        [Fact]
+        public void StagePanelShowsTheStageAndSweeps()
+        {
+            Play(r =>
+            {
+                r["connector.loginHandler.entry"]["player_pkg"]["props"] = JsonNode.Parse("[{\"id\":7001,\"num\":5}]");
+                r["backend.mapHandler.pass1Key"] = JsonNode.Parse(
+                    "{\"code\":200,\"times\":1,\"itemList\":[{\"index\":1,\"reward_gold\":120,\"reward_exp\":30,\"hero_exp\":5,\"items\":[]}]}");
+            }, run =>
+            {
+                Assert.True(OpenMap(run));
+                Assert.True(OpenStage(run, 1));
+                Assert.Equal("Stage One", run.Host.LabelText("background/Tittle_Name"));
+                Assert.Equal("2 / 3", run.Host.LabelText("Award/FightTimeNum"));
+                Assert.Equal("6", run.Host.LabelText("Vitality/Vitality_Num"));
+                Assert.Equal("250", run.Host.LabelText("Award/Gold_Num"));
+                run.Host.Click("PvE_GameLevelInfo(Clone)/Button/QuickFightX1Btn", "eQuickFight", "1");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSweepSettlenebtFrame), 5));
+                Assert.Contains("backend.mapHandler.pass1Key {\"stageID\":101,\"times\":1,\"cost\":0}", run.Received);
+                Assert.Equal("Battle 1", run.Host.LabelText("QuickFight(Clone)/title"));
+                Assert.Equal("120", run.Host.LabelText("QuickFight(Clone)/Gold_Num"));
+            });
+        }
+
+        // The player's team (one hero card in the pve attack form), a friend's card, and the
+        // helper feature unlocked from level 1; stage 101 is fought with form 1 on its scene.
+        private const string TeamRows = @"
+UPDATE stage_info SET pve_form = 1, s_map_file = 'Battle_Scene_500' WHERE id = 101;
+UPDATE feature_unlock_info SET unlock_type = 1, unlock_level = 1 WHERE id = 15;
+INSERT INTO card_info (id, suits, number) VALUES (1, 1, 1);
+INSERT INTO card_info (id, suits, number) VALUES (2, 2, 5);
+INSERT INTO role_info (id, base_name, role_type) VALUES (101, 'hero', 1);
+INSERT INTO role_info (id, base_name, role_type) VALUES (102, 'friend', 1);
+INSERT INTO card_grade_info (id, base_up11) VALUES (1, 100);
+INSERT INTO role_level_info (level, lvup_exp) VALUES (5, 100);
+";
+
+        private static void Team(JsonNode r)
+        {
+            r["connector.loginHandler.entry"]["card"] = JsonNode.Parse("[{\"id\":5001,\"card_id\":1,\"quality\":1,\"grade\":1,\"hero_id\":101,"
+                + "\"used_by\":0,\"level\":5,\"exp\":0,\"ph_atk\":0,\"mg_atk\":0,\"ph_def\":0,\"mg_def\":0,\"hp\":100,\"force\":50,"
+                + "\"soul_num\":0,\"has_card\":1,\"sl1\":1,\"sl2\":0,\"sl3\":0,\"sl4\":0,\"sl5\":0}]");
+            r["connector.loginHandler.entry"]["form"] = JsonNode.Parse("[{\"form_id\":1,\"card_id\":5001,\"pos_x\":0,\"pos_z\":0,\"idx\":1}]");
+            r["backend.friendHandler.listReinforcements"] = JsonNode.Parse("{\"code\":200,\"reinforcements\":[{\"player_id\":\"p42\","
+                + "\"player_name\":\"Ally\",\"self_status\":\"\",\"show_card_id\":2,\"show_force\":900,\"level\":9,\"quality\":1,\"grade\":1,"
+                + "\"gift\":0,\"show_hero_id\":102,\"show_army_id\":0,\"energy_value\":5,\"time\":0,\"isfriend\":1,\"star\":1,"
+                + "\"show_card_level\":9,\"vip\":0,\"guild\":\"\",\"total_force\":900,\"card_id\":2}]}");
+            r["backend.mapHandler.pveStart"] = JsonNode.Parse("{\"code\":200,\"forms\":[],\"items\":[]}");
+        }
+
+        // Job 16: "fight" lists the helpers, the first one is picked, the start sends it and the
+        // battle stage loads.
+        [Fact]
+        public void HelperIsPickedAndTheBattleStarts()
+        {
+            Play(Team, run =>
+            {
+                Assert.True(OpenMap(run));
+                Assert.True(OpenStage(run, 1));
+                run.Host.Click("PvE_GameLevelInfo(Clone)/Button/PlayBtn", "eSelectMapPlay");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveBattleBefore), 5));
+                Assert.Contains("backend.friendHandler.listReinforcements {\"form_id\":1}", run.Received);
+                Assert.Equal("Ally", run.Host.LabelText("White_Prefab(Clone)/army_name"));
+                run.Host.Run(1);
+                run.Host.Click("EditReinforceForm(Clone)/StartBtn", "ePveStartFight");
+                Assert.True(run.Host.RunUntil(() => Welvavex.Logic.Stage.StageMgr.Inst().GetCurStageType() == Welvavex.Logic.Stage.EStageType.eStageBattle, 10));
+                Assert.Contains("backend.mapHandler.pveStart {\"mapID\":1,\"stageID\":101,\"reinforceID\":\"p42\"}", run.Received);
+            }, TeamRows);
+        }
+
+        // Job 17: from home's formation button, an empty slot is filled from the card list; the
+        // exchange is sent and the slot shows the card.
+        [Fact]
+        public void FormationSlotIsFilledFromTheCardList()
+        {
+            Play(r =>
+            {
+                Team(r);
+                JsonNode card = r["connector.loginHandler.entry"]["card"][0].DeepClone();
+                card["id"] = 5002;
+                card["card_id"] = 2;
+                card["hero_id"] = 102;
+                card["level"] = 5;
+                r["connector.loginHandler.entry"]["card"].AsArray().Add(card);
+                r["backend.cardHandler.exchangeCardInForm"] = JsonNode.Parse("{\"code\":200,\"form\":["
+                    + "{\"form_id\":1,\"card_id\":5001,\"pos_x\":0,\"pos_z\":0,\"idx\":1},{\"form_id\":1,\"card_id\":5002,\"pos_x\":0,\"pos_z\":0,\"idx\":2}]}");
+            }, run =>
+            {
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/FormationBtn", "eHome2Form");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eChangeFormArmy), 5));
+                Assert.Equal("G", run.Host.LabelText("Form0/Grid1/CardBack/background/cardPos/White_Prefab(Clone)/suitnum/level_Num"));
+                Assert.Null(run.Host.LabelText("Form0/Grid2/CardBack/background/cardPos/White_Prefab(Clone)/suitnum/level_Num"));
+                run.Host.Click("EditBattleForm(Clone)/Form0/Grid2", "eFormFrameChangeTeam", "2");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eRoleListForBattle), 5));
+                run.Host.Run(1);
+                run.Host.Click("CardList(Clone)Battle/ScrollView/Grid/ItemNode/White_Prefab(Clone)");
+                run.Host.Run(1);
+                Assert.Contains("backend.cardHandler.exchangeCardInForm {\"formPos\":2,\"cardIndex\":5002,\"formID\":1}", run.Received);
+                Assert.Equal("4", run.Host.LabelText("Form0/Grid2/CardBack/background/cardPos/White_Prefab(Clone)/suitnum/level_Num"));
+                Assert.Equal(2, Formula_cs.GetBattleTeamByType((int)FormationType.ePveAct).Count);
+            }, TeamRows);
+        }
+
+        // Job 15: on the elite (hard) map a stage with no tries left is reset through the
+        // purchase confirmation; the reply's tries are shown.
+        [Fact]
+        public void EliteStageIsResetWhenItsTriesAreUsedUp()
+        {
+            const string elite = @"
+INSERT INTO map_info (id, map_id, difficulty, map_name, level_limit, map_res_id) VALUES (2, 1, 2, 19002, 1, 1);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, type, level, energy, limits) VALUES (1101, 1, 1, 2, 9111, 0, 1, 12, 3);
+INSERT INTO lang_info (id, jp) VALUES (9111, 'Elite One');
+INSERT INTO pve_form_info (id, level_id) VALUES (11, 1101);
+INSERT INTO vip_info (id, vip, elite_count) VALUES (1, 0, 2);
+INSERT INTO map_reward_info (id, map_id, difficulty, star_num, star_cop, star_sil, star_gold) VALUES (2, 1, 2, 3, 1, 2, 3);
+";
+            Play(r =>
+            {
+                r["connector.loginHandler.entry"]["pve_stage"] = JsonNode.Parse("[{\"id\":101,\"map_id\":1,\"stars\":3,\"times\":1},"
+                    + "{\"id\":102,\"map_id\":1,\"stars\":3,\"times\":0},{\"id\":103,\"map_id\":1,\"stars\":3,\"times\":0},"
+                    + "{\"id\":1101,\"map_id\":1,\"stars\":2,\"times\":3,\"reset\":0,\"resetCost\":50}]");
+                r["backend.mapHandler.resetElitePveStage"] = JsonNode.Parse(
+                    "{\"code\":200,\"pveStage\":{\"id\":1101,\"map_id\":1,\"stars\":2,\"times\":0,\"reset\":1,\"resetCost\":100}}");
+            }, run =>
+            {
+                Assert.True(OpenMap(run));
+                run.Host.Click("StageMapUI(Clone)/Anchor_BC/Banner/BannerBtn2", "eSelectMapDifficult", "2");
+                run.Host.Run(1);
+                Assert.Equal("2 / 3", run.Host.LabelText("Anchor_RB/Blood/Star_Num"));
+                Assert.True(OpenStage(run, 1));
+                Assert.Equal("Elite One", run.Host.LabelText("background/Tittle_Name"));
+                Assert.Equal("0 / 3", run.Host.LabelText("Award/FightTimeNum"));
+                run.Host.Click("PvE_GameLevelInfo(Clone)/Button/reset_button", "eBuyHardTime");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eConfirmPurchaseFrame), 5));
+                run.Host.Run(1);  // a button takes no click within 0.5 s of the last one
+                run.Host.Click("BuyBox_JP(Clone)/OKbtn");
+                run.Host.Run(1);
+                Assert.Contains("backend.mapHandler.resetElitePveStage {\"stageID\":1101}", run.Received);
+                Assert.Equal("3 / 3", run.Host.LabelText("Award/FightTimeNum"));
+            }, elite);
+        }
+
+        // Job 20: the latest stage (103, its second part not yet seen) opens with its dialogue;
+        // the enemy comes in the start's reply and the battle scene is the host's blank one.
+        [Fact]
+        public void LatestStageOpensWithItsDialogue()
+        {
+            const string story = @"
+UPDATE stage_info SET pve_form = 1, s_map_file = 'Battle_Scene_500', story_id1 = 501 WHERE id = 103;
+INSERT INTO pve_form_info (id, level_id) VALUES (4, 103);
+UPDATE role_info SET avatar_name = 'hero' WHERE id IN (101, 102);
+INSERT INTO story_info (id, session_id, avatar_position, info_describe) VALUES (1, 501, 11, 9501);
+INSERT INTO lang_info (id, jp) VALUES (9501, 'Halt! Who goes there?');
+";
+            Play(r =>
+            {
+                Team(r);
+                r["backend.mapHandler.pveStart"]["forms"] = JsonNode.Parse("[{\"card_id\":2,\"grade\":1,\"hero_id\":102,\"level\":1,"
+                    + "\"num\":5,\"pos_x\":0,\"pos_z\":6,\"quality\":1,\"show_type\":0,\"status\":1,\"suits\":2,\"wave\":1}]");
+            }, run =>
+            {
+                BattleScene();
+                Assert.True(OpenMap(run));
+                Assert.True(StartBattle(run, 3));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStoryBoardFrame), 10));
+                Assert.Equal(Welvavex.Logic.Stage.StageBattleState.ePreStory, Welvavex.Logic.Stage.StageBattleFactory.GetCurStageBattle().GetCurState());
+                // The line is typed out on game time.
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("leftAnchor/common/leftLabel") == "Halt! Who goes there?", 5));
+                // Closed before the game quits: on blank art the tap that would end it only finishes
+                // the typing again (the blank label always has a TypewriterEffect), and a dialogue
+                // still open at the quit breaks off the game's shutdown for the next run.
+                run.Frames.Deactive((int)GUIFrameID.eStoryBoardFrame);
+                run.Host.Run(1);
+            }, TeamRows + story);
+        }
+
+        // Job 19: the battle of stage 101 (its enemy from the start's reply) runs out its clock;
+        // its end sends pveEnd from BattleData and the loss's result frame opens. The camera's
+        // intro of the enemy hero ends with the fade-out its missing sequence would send.
+        [Fact]
+        public void BattleEndSendsTheResultAndShowsIt()
+        {
+            const string battle = @"
+UPDATE stage_info SET goal = 1 WHERE id = 101;
+UPDATE role_info SET avatar_name = base_name, brain_type = 8, hp = 2000, ph_atk = 120, ph_def = 10, move_speed = 10,
+  attack_speed = 100, max_attack_scope = 3, search_scope = 50, space = 1, bullet_res = 'NULL' WHERE id IN (101, 102);
+";
+            Play(r =>
+            {
+                Team(r);
+                r["backend.mapHandler.pveStart"]["forms"] = JsonNode.Parse("[{\"card_id\":2,\"grade\":1,\"hero_id\":102,\"level\":1,"
+                    + "\"num\":5,\"pos_x\":0,\"pos_z\":6,\"quality\":1,\"show_type\":0,\"status\":1,\"suits\":2,\"wave\":1}]");
+                r["backend.mapHandler.pveEnd"] = JsonNode.Parse("{\"code\":200}");
+            }, run =>
+            {
+                BattleScene();
+                Assert.True(OpenMap(run));
+                Assert.True(StartBattle(run, 1));
+                run.Host.Run(3);
+                ZensaRix.Event.IEventFactory.GetInstance().SendEvent(new Welvavex.Logic.Util.Event_FateOut(string.Empty));
+                Assert.True(run.Host.RunUntil(() => Welvavex.Logic.Stage.StageBattleFactory.GetCurStageBattle().GetCurState() == Welvavex.Logic.Stage.StageBattleState.eStateBattle, 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleLoseResultFrame), Welvavex.Logic.Stage.StageBattle.BattleTimeLimit + 10));
+                Assert.Contains("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":101,\"stars\":0,", run.Received);
+            }, TeamRows + battle);
+        }
+    }
+}
