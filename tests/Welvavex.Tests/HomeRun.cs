@@ -69,13 +69,20 @@ namespace Welvavex.Tests
             get { return received.ToString(); }
         }
 
-        /// <summary>The game quits as on the device; the next run is a new process for it.</summary>
+        /// <summary>
+        /// The game quits as on the device. The next run is a new process for it: what the test
+        /// process keeps that a new start would not have goes back to its first value.
+        /// </summary>
         public void Dispose()
         {
             UnityEngine.EngineHost.Quit();
+            const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             // ResMgr keeps the async loaders it put on this run's "Main", which the reset destroys
             object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
-            res.GetType().GetField("loadAsync", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(res, null);
+            res.GetType().GetField("loadAsync", field).SetValue(res, null);
+            // a 3D tap's lockout, whose timer dies with the run; a lost fight's way back home
+            typeof(Welvavex.Logic.Stage.StageHome).GetField("clickFlag", field).SetValue(Welvavex.Logic.Stage.StageHome.GetInstance(), false);
+            Welvavex.Logic.UI.Frame.UICommonUtil.LOSE_HOME = Welvavex.Logic.UI.Frame.UICommonUtil.ELose2Home.eNone;
             UnityEngine.EngineHost.Reset();
             server.Dispose();
             Directory.Delete(runFolder, true);

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Welvavex.Logic.Stage;
@@ -21,26 +20,10 @@ namespace Welvavex.Tests
         /// <summary>Boots with the changed replies and rows, goes home, runs the job, and quits the game.</summary>
         private static void Play(Action<JsonNode> replies, string rows, Action<HomeRun> job)
         {
-            // the click throttle's time is kept across runs, while game time starts again at 0
-            BtnMonoHandler.ClearLastClickTime();
             using (HomeRun run = new HomeRun(replies, rows))
             {
-                try
-                {
-                    Assert.True(run.GoHome());
-                    job(run);
-                }
-                finally
-                {
-                    // The game's singletons outlive the run: its own shutdown, then what the
-                    // process keeps that a player's next start would not (the loaders on the
-                    // destroyed "Main", a tap's lockout whose timer died with the run).
-                    EngineHost.Quit();
-                    const BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
-                    object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
-                    res.GetType().GetField("loadAsync", field).SetValue(res, null);
-                    typeof(StageHome).GetField("clickFlag", field).SetValue(StageHome.GetInstance(), false);
-                }
+                Assert.True(run.GoHome());
+                job(run);
             }
         }
 

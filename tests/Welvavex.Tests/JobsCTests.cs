@@ -49,16 +49,8 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
                     replies(r);
             }, Rows + rows))
             {
-                try
-                {
-                    Assert.True(run.GoHome());
-                    job(run);
-                }
-                finally
-                {
-                    // StageHome outlives the run: its 1.3 s lockout after a tap is let run out.
-                    run.Host.Run(1.5f);
-                }
+                Assert.True(run.GoHome());
+                job(run);
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using Xunit;
 using ZensaRix.UI;
@@ -21,20 +20,8 @@ namespace Welvavex.Tests
         {
             using (HomeRun run = new HomeRun(replies, rows))
             {
-                try
-                {
-                    Assert.True(run.GoHome());
-                    job(run);
-                }
-                finally
-                {
-                    run.Host.Run(1.5f);
-                    UnityEngine.EngineHost.Quit();
-                    object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
-                    res.GetType().GetField("loadAsync", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(res, null);
-                    // a fight started here would send the next run's home back to the arena
-                    Welvavex.Logic.UI.Frame.UICommonUtil.LOSE_HOME = Welvavex.Logic.UI.Frame.UICommonUtil.ELose2Home.eNone;
-                }
+                Assert.True(run.GoHome());
+                job(run);
             }
         }
 

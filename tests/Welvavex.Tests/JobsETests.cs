@@ -84,7 +84,6 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
                     replies(r);
             }, Rows + rows))
             {
-                BtnMonoHandler.ClearLastClickTime();
                 // The missing art: the heroes' 3D bundles are there (blank), and the hero screen's
                 // row of tab buttons ends at the fifth.
                 foreach (string bundle in new[] { "CH_arthur_3D", "CH_merlin_3D" })
@@ -97,10 +96,6 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
                 }
                 finally
                 {
-                    // The run ends as JobsDTests' do: the home's tap lockout runs out, the screens
-                    // close, the game quits, and ResMgr's async loader, which sat on this run's
-                    // "Main", is dropped.
-                    run.Host.Run(1.5f);
                     // The screens opened here are closed, so that their handlers leave the
                     // process-wide GUI event table before the next run.
                     foreach (int id in Enum.GetValues(typeof(GUIFrameID)).Cast<int>().Distinct())
@@ -113,9 +108,6 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
                     foreach (FieldInfo f in typeof(GUIEventMgr).GetFields(BindingFlags.Public | BindingFlags.Static))
                         if (typeof(Delegate).IsAssignableFrom(f.FieldType))
                             f.SetValue(null, WithoutFrames((Delegate)f.GetValue(null)));
-                    EngineHost.Quit();
-                    object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
-                    res.GetType().GetField("loadAsync", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(res, null);
                 }
             }
         }
