@@ -319,6 +319,46 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             });
         }
 
+        // Job 34 (draw): the free gold draw (ready, no countdown) on the first card sends gacha
+        // with the slot and type; the potions the reply gives are revealed on that card, the
+        // label names them with the faith bonus (gacha_item), the gift popup opens, and the
+        // free draw counts down again from the reply's 600 s.
+        [Fact]
+        public void GachaFreeDrawSendsGachaAndRevealsTheItem()
+        {
+            Play(r =>
+            {
+                r["backend.gachaHandler.getPlayerGachaInfo"] = JsonNode.Parse(
+                    "{\"code\":200,\"gachaInfo\":{\"gold_cnt\":2,\"goldRecoveryTime\":0,\"diamondRecoveryTime\":3600,\"multiple\":0}}");
+                r["backend.gachaHandler.gacha"] = JsonNode.Parse(
+                    "{\"code\":200,\"info\":{\"gold_cnt\":1,\"goldRecoveryTime\":600,\"diamondRecoveryTime\":3600,\"multiple\":0},"
+                    + "\"item\":{\"items\":[{\"item_id\":3002,\"num\":3},{\"item_id\":3001,\"num\":1}],\"isNewCard\":0}}");
+            }, run =>
+            {
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/SummonBtn", "eGachaFrame_Open");
+                run.Host.Run(3);
+                run.Host.Click("GachaFrame(Clone)/SubFrame1/SelectFrame/GachaCard1/CardBack/OneBtn", "eGachaSelect", "1");
+                run.Host.Run(2);
+                run.Host.Click("GachaFrame(Clone)/SubFrame2/GachaCard1/GachaCard_ForeFrame/CardBack/Button", "eLuckyDraw", "1");
+                run.Host.Run(4);
+                Assert.Contains("backend.gachaHandler.gacha {\"clickIndex\":1,\"gachaType\":1}", run.Received);
+                Assert.Equal("Potion", run.Host.LabelText("GachaCard1/GachaCard/CardFore/CardItem/item_gacha_white(Clone)/title/equip_name"));
+                Assert.Equal("3", run.Host.LabelText("GachaCard1/GachaCard/CardFore/CardItem/item_gacha_white(Clone)/title/Number/num"));
+                Assert.Equal("Potion + Faith x1", run.Host.LabelText("GachaFrame(Clone)/SubFrame2/label_liest"));
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame));
+                Assert.StartsWith("00:09:5", run.Host.LabelText("GachaCard1/CardBack/num"));
+            }, @"
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (16, 0, 0);
+UPDATE gacha_info SET gacha_item = 3001, gacha_num = 1 WHERE id = 1;
+INSERT INTO item_info (id, name, quality) VALUES (3001, 900011, 2);
+INSERT INTO item_info (id, name, quality) VALUES (3002, 900012, 1);
+INSERT INTO id_info (id_start, id_end, item_type) VALUES (3000, 3999, 7);
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900011, 'Faith', 'Faith', 'Faith', 'Faith');
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900012, 'Potion', 'Potion', 'Potion', 'Potion');
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (101367, '# + # x#', '# + # x#', '# + # x#', '# + # x#');
+");
+        }
+
         /// <summary>Home → hero list → Arthur's card: the hero screen on its level-up tab.</summary>
         private static void OpenArthur(HomeRun run)
         {
