@@ -196,6 +196,29 @@ namespace Welvavex.Tests
             });
         }
 
+        // Job 40: the home's mail button opens the mail screen; the entry's unread mail puts it
+        // on the mail tab, ahead of an unread battle report.
+        [Fact]
+        public void MailButtonOpensTheMailTabForAnUnreadMail()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                // every key is sent: playerMail.Parse stops at the first one missing
+                entry["mail"] = Json("[{\"id\":7,\"type\":2,\"title\":\"Welcome\",\"sender\":\"GM\",\"contents\":\"Hi\",\"isread\":0,\"time\":1765600000,"
+                    + "\"id1\":9001,\"num1\":100,\"id2\":0,\"num2\":0,\"id3\":0,\"num3\":0,\"id4\":0,\"num4\":0,\"gets\":0}]");
+                entry["pvp_history"] = Json("[{\"id\":3,\"isread\":0,\"opp_name\":\"Rival\"}]");
+            }, null, run =>
+            {
+                // the mail screen's tab row (mail, intelligence) ends at the second button
+                EngineHost.ArtLacks("MailCommon(Clone)/Tab/BannerBtn3");
+                Click(run, Home + "Anchor_RB/Pop/PanelH/GrpH/MailBtn", "eHome2Mail");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMailFrame), 5));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eIntelligenceFrame));
+                Assert.Equal(7, LocalUserData.GetInstance().mails.Single().mail.id);
+            });
+        }
+
         private static string Chat(int id, string name, string text)
         {
             return "{\"id\":" + id + ",\"msg\":\"" + text + "\",\"time\":1765600000,\"pid\":\"p" + id + "\",\"pname\":\"" + name
