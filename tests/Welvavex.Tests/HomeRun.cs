@@ -48,6 +48,16 @@ namespace Welvavex.Tests
             Frames = GUIFrameMgrFactory.GetInstance();
         }
 
+        /// <summary>Boots with the changed replies and rows, goes home, runs the job, and quits the game.</summary>
+        public static void Play(Action<JsonNode> replies, string rows, Action<HomeRun> job)
+        {
+            using (HomeRun run = new HomeRun(replies, rows))
+            {
+                Xunit.Assert.True(run.GoHome());
+                job(run);
+            }
+        }
+
         /// <summary>Agrees to the disclaimer and joins from the start screen; false if home never showed.</summary>
         public bool GoHome()
         {

@@ -5,6 +5,7 @@ using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 using Xunit;
 using ZensaRix.UI;
+using static Welvavex.Tests.HomeRun;
 
 namespace Welvavex.Tests
 {
@@ -16,16 +17,6 @@ namespace Welvavex.Tests
     public class JobsBTests
     {
         private const string Home = "StageHomeUInew(Clone)/";
-
-        /// <summary>Boots with the changed replies and rows, goes home, runs the job, and quits the game.</summary>
-        private static void Play(Action<JsonNode> replies, string rows, Action<HomeRun> job)
-        {
-            using (HomeRun run = new HomeRun(replies, rows))
-            {
-                Assert.True(run.GoHome());
-                job(run);
-            }
-        }
 
         /// <summary>The entry's meta with the given changes, as an updateMeta push carries it.</summary>
         private static JsonNode Meta(JsonNode replies, Action<JsonNode> change)

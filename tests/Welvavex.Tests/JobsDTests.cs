@@ -2,6 +2,7 @@ using System;
 using System.Text.Json.Nodes;
 using Xunit;
 using ZensaRix.UI;
+using static Welvavex.Tests.HomeRun;
 
 namespace Welvavex.Tests
 {
@@ -13,18 +14,6 @@ namespace Welvavex.Tests
     [Collection("Engine")]
     public class JobsDTests
     {
-        // A run from the start to home, the job, and the end of the run. StageHome and ResMgr's
-        // async loader outlive the run's engine reset: the tap lockout is let run out and the
-        // loader, which sat on this run's "Main", is dropped (as JobsCTests does).
-        private static void Play(Action<JsonNode> replies, string rows, Action<HomeRun> job)
-        {
-            using (HomeRun run = new HomeRun(replies, rows))
-            {
-                Assert.True(run.GoHome());
-                job(run);
-            }
-        }
-
         // Home → daily quests → a quest's "go" button, which carries the EDailyQuest2OtherFrame
         // value of the screen it leads to.
         private static void GoFromDailyQuest(HomeRun run, int target)

@@ -6,6 +6,7 @@ using Welvavex.Logic.Stage;
 using Welvavex.Logic.UData;
 using Xunit;
 using ZensaRix.UI;
+using static Welvavex.Tests.HomeRun;
 
 namespace Welvavex.Tests
 {
@@ -17,16 +18,6 @@ namespace Welvavex.Tests
     public class JobsFTests
     {
         private const string Home = "StageHomeUInew(Clone)/";
-
-        /// <summary>Boots with the changed replies and rows, goes home, runs the job, and quits the game.</summary>
-        private static void Play(Action<JsonNode> replies, string rows, Action<HomeRun> job)
-        {
-            using (HomeRun run = new HomeRun(replies, rows))
-            {
-                Assert.True(run.GoHome());
-                job(run);
-            }
-        }
 
         /// <summary>A click on a frame's button after the half second buttons wait, once no frame is opening.</summary>
         private static void Click(HomeRun run, string path, string eventId = null, string message = null)
