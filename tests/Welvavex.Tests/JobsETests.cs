@@ -69,7 +69,7 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
 
         /// <summary>
         /// Boots to home with the two heroes, the formation and a cleared stage, runs the job, and
-        /// lets the home's tap lockout run out.
+        /// closes the screens it opened.
         /// </summary>
         private static void Play(Action<JsonNode> replies, Action<HomeRun> job, string rows = null)
         {
