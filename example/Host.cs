@@ -49,17 +49,52 @@ namespace Welvavex.Example
             EngineHost.TemporaryCachePath = Path.Combine(runFolder, "Temp");
             EngineHost.ResourcesFolder = Path.Combine(repoRoot, "example", "Resources");
             // on Android DataBaseMgr looks for the database in persistentDataPath
-            BuildDatabase(Path.Combine(persistent, "static_client.bytes"), rowsSql);
+            string database = Path.Combine(persistent, "static_client.bytes");
+            BuildDatabase(database, rowsSql);
+            // the heroes' 3D bundles, blank, where DownloadManager looks for them
+            foreach (string[] role in Query(database, "SELECT DISTINCT avatar_name FROM role_info WHERE instr(avatar_name, '_') > 0"))
+                File.WriteAllText(Path.Combine(persistent, (role[0].EndsWith("_3D") ? role[0] : "CH_" + role[0].Split('_')[1] + "_3D") + ".bundle"), "");
+            // each stage's island on its map, as the map frames look them up: a mine (stage type 3)
+            // by its stage id, the others by their position
+            List<string[]> islands = Query(database, "SELECT DISTINCT m.map_res_id, CASE s.type WHEN 3 THEN s.id ELSE s.pos_id END"
+                + " FROM stage_info s JOIN map_info m ON m.map_id = s.map_id");
 
             EngineHost.RegisterScene("Boot", () => { NewMainCamera(); new GameObject("Main").AddComponent<Main>(); });
             foreach (string scene in new[] { "LoginScene", "Use4Shutdown" })
                 EngineHost.RegisterScene(scene, () => NewMainCamera());
             // The scenes' art is missing: the objects their ResInterface names are blank placeholders.
-            EngineHost.RegisterScene("Home", () => BlankScene("HomeRoot", "chapter_line", "chapter_lineElite",
-                "MainCamera_Home", "Home_LD", "Home_LD_Programing", "UICloud"));
+            EngineHost.RegisterScene("Home", () => Islands(BlankScene("HomeRoot", "chapter_line", "chapter_lineElite",
+                "MainCamera_Home", "Home_LD", "Home_LD_Programing", "UICloud"), islands));
+            // Blank art has every child the code looks for: a row of tab buttons, counted until
+            // one is missing, ends where its frame's code has no more tabs.
+            foreach (string end in TabRowEnds)
+                EngineHost.ArtLacks(end);
         }
 
-        private static void BlankScene(params string[] items)
+        /// <summary>Where the rows of tab buttons the host knows of end (EngineHost.ArtLacks).</summary>
+        public static readonly string[] TabRowEnds =
+        {
+            "CardEquipment(Clone)/Tab/BannerBtn6", "NewOperateCard(Clone)/Tab/BannerBtn6",
+            "MailCommon(Clone)/Tab/BannerBtn3", "TowerInfo(Clone)/Tab/BannerBtn2",
+        };
+
+        /// <summary>
+        /// Each island (map res id, number) under HomeRoot's Levels_Group/mapN/guanqiaK, with the
+        /// level prefab it is cloned into: a blank "island" named "mapN_islandK", so that the
+        /// clone a stage is tapped on is at "mapN_islandK/root/guanqiaK".
+        /// </summary>
+        private static void Islands(GameObject homeRoot, List<string[]> islands)
+        {
+            foreach (string[] island in islands)
+            {
+                GameObject level = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("island"));
+                level.name = "map" + island[0] + "_island" + island[1];
+                homeRoot.transform.Find("Levels_Group/map" + island[0] + "/guanqia" + island[1]).GetComponent<UserDataForLevel>().prefab = level;
+            }
+        }
+
+        /// <summary>The scene's camera and its ResInterface with the items; returns the first item.</summary>
+        private static GameObject BlankScene(params string[] items)
         {
             NewMainCamera();
             ResInterface resInterface = new GameObject("ResInterface").AddComponent<ResInterface>();
@@ -69,6 +104,7 @@ namespace Welvavex.Example
                 go.name = name;
                 resInterface.items.Add(go);
             }
+            return resInterface.items[0];
         }
 
         private void BuildDatabase(string file, string rowsSql)
@@ -90,6 +126,25 @@ namespace Welvavex.Example
                 }
                 con.Close();
             }
+        }
+
+        /// <summary>The rows of a query on the database file, each column as text.</summary>
+        private static List<string[]> Query(string file, string sql)
+        {
+            List<string[]> rows = new List<string[]>();
+            using (SqliteConnection con = new SqliteConnection("Data Source=" + file))
+            {
+                con.Open();
+                using (SqliteCommand cmd = con.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    using (SqliteDataReader reader = cmd.ExecuteReader())
+                        while (reader.Read())
+                            rows.Add(Enumerable.Range(0, reader.FieldCount).Select(i => Convert.ToString(reader.GetValue(i))).ToArray());
+                }
+                con.Close();
+            }
+            return rows;
         }
 
         // Every scene of the game has a "MainCamera" carrying LogicMonoHandler.
@@ -132,20 +187,24 @@ namespace Welvavex.Example
         /// <summary>
         /// A click on the object at path, delivered as NGUI's UICamera does: its UIEventListener,
         /// its UIButton, then the "OnClick" message. path is a full path or one starting at a
-        /// frame's root ("login_JP(Clone)/Btn_enter"). The buttons' GUI events come from the
+        /// frame's root ("login_JP(Clone)/Btn_enter"), "#N" at its end picks the N-th of the
+        /// active objects at that path (list rows). The buttons' GUI events come from the
         /// prefabs, which are missing art: eventId names the GUIFrameEventID the button carries
-        /// (and message its EventMsg), as its prefab would.
+        /// (and message its EventMsg), as its prefab would; what is not named stays as the
+        /// frame's code set it.
         /// </summary>
         public bool Click(string path, string eventId = null, string message = null)
         {
             GameObject go = Find(path);
             if (go == null)
                 return false;
-            if (eventId != null)
+            if (eventId != null || message != null)
             {
                 BtnMonoHandler btn = go.GetComponent<BtnMonoHandler>() ?? go.AddComponent<BtnMonoHandler>();
-                btn.eventID = (ZensaRix.UI.GUIFrameEventID)Enum.Parse(typeof(ZensaRix.UI.GUIFrameEventID), eventId);
-                btn.EventMsg = message ?? string.Empty;
+                if (eventId != null)
+                    btn.eventID = (ZensaRix.UI.GUIFrameEventID)Enum.Parse(typeof(ZensaRix.UI.GUIFrameEventID), eventId);
+                if (message != null)
+                    btn.EventMsg = message;
             }
             UIEventListener listener = go.GetComponent<UIEventListener>();
             if (listener != null && listener.onClick != null)
@@ -161,8 +220,46 @@ namespace Welvavex.Example
             return true;
         }
 
+        /// <summary>
+        /// A tap on the 3D object at path (a building, an island, a mine): the pointer over its
+        /// collider on the "selectable" layer, as its art has them, pressed for a frame and
+        /// released, as the device gives it to the game's InputMgr.
+        /// </summary>
+        public bool Tap(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null)
+                return false;
+            go.layer = LayerMask.NameToLayer("selectable");
+            EngineHost.PointAt(go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
+            EngineHost.MouseButtonDown(0);
+            Run(FrameTime);
+            EngineHost.MouseButtonUp(0);
+            Run(FrameTime);
+            EngineHost.PointAt(null);
+            return true;
+        }
+
+        /// <summary>
+        /// Typing text into the NGUI input field at path: its value is set as NGUI sets it on
+        /// each key, then submitted as the device's keyboard does when it closes.
+        /// </summary>
+        public bool Type(string path, string text)
+        {
+            GameObject go = Find(path);
+            UIInput input = go == null ? null : go.GetComponent<UIInput>();
+            if (input == null)
+                return false;
+            input.value = text;
+            input.Submit();
+            return true;
+        }
+
         private static GameObject Find(string path)
         {
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int index))
+                return Tree().Where(t => ("/" + FullPath(t)).EndsWith("/" + path.Substring(0, hash))).ElementAtOrDefault(index - 1)?.gameObject;
             GameObject go = GameObject.Find(path);
             if (go != null)
                 return go;
@@ -172,9 +269,26 @@ namespace Welvavex.Example
             {
                 Transform root = node.Find(frame);
                 if (root != null && root.gameObject.activeInHierarchy)
-                    return cut < 0 ? root.gameObject : root.Find(path.Substring(cut + 1))?.gameObject;
+                {
+                    go = cut < 0 ? root.gameObject : root.Find(path.Substring(cut + 1))?.gameObject;
+                    return go != null && go.activeInHierarchy ? go : null;
+                }
             }
             return null;
+        }
+
+        /// <summary>The active objects, each root's tree in its children's order.</summary>
+        private static IEnumerable<Transform> Tree()
+        {
+            Stack<Transform> todo = new Stack<Transform>(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Reverse());
+            while (todo.Count > 0)
+            {
+                Transform t = todo.Pop();
+                yield return t;
+                foreach (Transform child in t.Cast<Transform>().Reverse())
+                    if (child.gameObject.activeSelf)
+                        todo.Push(child);
+            }
         }
 
         /// <summary>

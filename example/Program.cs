@@ -4,7 +4,14 @@
 //   run:SECONDS        run the frame loop for that game time
 //   until:TEXT:SECONDS run until some label on screen shows TEXT (at most SECONDS)
 //   click:PATH[=EVENT[:MSG]]  click the object at PATH (as NGUI's UICamera would); EVENT is the
-//                      GUIFrameEventID its prefab gives the button, MSG the button's message
+//                      GUIFrameEventID its prefab gives the button, MSG the button's message;
+//                      left out, they stay as the frame's code set them
+//   tap:PATH           tap the 3D object at PATH (a home building, a map's island, a mine): the
+//                      pointer over its collider, pressed and released
+//   type:PATH=TEXT     type TEXT into the NGUI input field at PATH and close the keyboard
+//   PATH ends with #N for the N-th of the active objects at that path (list rows); it is a full
+//   path or starts at a frame's root. On the blank Home scene the island of a stage is at
+//   mapM_islandK/root/guanqiaK (M the map's map_res_id, K the stage's pos_id, a mine's stage id).
 //   print              print the active frames and their labels' texts
 // The game finds the gate through the setting WELVAVEX_GATE (host:port); see example/run.sh.
 using System;
@@ -48,8 +55,17 @@ namespace Welvavex.Example
                     case "click":
                         string[] click = cmd[1].Split(new[] { '=' }, 2);
                         string[] ev = click.Length > 1 ? click[1].Split(new[] { ':' }, 2) : new string[] { null };
-                        if (!host.Click(click[0], ev[0], ev.Length > 1 ? ev[1] : null))
+                        if (!host.Click(click[0], ev[0] == "" ? null : ev[0], ev.Length > 1 ? ev[1] : null))
                             Console.WriteLine("# no active object at " + cmd[1]);
+                        break;
+                    case "tap":
+                        if (!host.Tap(cmd[1]))
+                            Console.WriteLine("# no active object at " + cmd[1]);
+                        break;
+                    case "type":
+                        string[] typed = cmd[1].Split(new[] { '=' }, 2);
+                        if (!host.Type(typed[0], typed.Length > 1 ? typed[1] : ""))
+                            Console.WriteLine("# no active input field at " + typed[0]);
                         break;
                     case "print":
                         Console.WriteLine(host.Screen());

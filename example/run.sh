@@ -14,7 +14,7 @@ server=$!
 trap 'kill $server 2>/dev/null; pkill -P $$ tail 2>/dev/null || true' EXIT
 for _ in $(seq 100); do grep -q "WELVAVEX_GATE=" "$log" && break; sleep 0.1; done
 export WELVAVEX_GATE=$(sed -n 's/.*WELVAVEX_GATE=\([0-9.:]*\).*/\1/p' "$log" | head -1)
-export QUAVINEX_USER_ID="${QUAVINEX_USER_ID:-10001}"
+export QUAVINEX_USER_ID="${QUAVINEX_USER_ID-10001}"
 dotnet "$root/example/bin/Release/net10.0/Example.dll" --rows "${ROWS:-$root/example/rows.sql}" "$@"
 echo "--- the server received:"
 cat "$log"
