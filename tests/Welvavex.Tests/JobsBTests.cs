@@ -51,17 +51,11 @@ namespace Welvavex.Tests
             return "INSERT INTO lang_info (id, jp) VALUES (" + id + ", '" + text + "');\n";
         }
 
-        /// <summary>A tap on a 3D building of the home island: its collider is under the pointer.</summary>
+        /// <summary>A tap on a 3D building of the home island, once no frame is opening.</summary>
         private static void TapBuilding(HomeRun run, string name)
         {
             Assert.True(run.Host.RunUntil(() => !GUIFrameMgrFactory.GetInstance().IsBusyActiving(), 5));
-            GameObject building = new GameObject(name);
-            building.layer = LayerMask.NameToLayer("selectable");
-            EngineHost.PointAt(building.AddComponent<BoxCollider>());
-            EngineHost.MouseButtonDown(0);
-            run.Host.Run(Example.Host.FrameTime);
-            EngineHost.MouseButtonUp(0);
-            run.Host.Run(Example.Host.FrameTime);
+            Assert.True(run.Host.Tap("Home_LD/" + name));
         }
 
         // Job 9: the HUD shows the updateMeta push; the arena, unlocked and not yet used, is

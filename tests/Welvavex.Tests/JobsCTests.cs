@@ -12,8 +12,8 @@ namespace Welvavex.Tests
     /// The PvE campaign from home: the world map, its star chests, a stage's info panel with its
     /// sweep, the helper list and the start, the formation, the result and the stories. The map's
     /// 3D art is missing: a tap on a building or island goes through StageHome's own input handler
-    /// (InputMgr → raycast → the object the host points at), and the islands a map prefab would
-    /// carry are made by the test.
+    /// (InputMgr → raycast → the object the host taps), on the islands of the host's blank Home
+    /// scene.
     /// </summary>
     [Collection("Engine")]
     public class JobsCTests
@@ -54,40 +54,23 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
             }
         }
 
-        /// <summary>A tap on a 3D object: the pointer over its collider, pressed and released.</summary>
-        private static void Tap(HomeRun run, GameObject go)
+        /// <summary>A tap on a 3D object; StageHome takes no other tap for 1.3 s.</summary>
+        private static void Tap(HomeRun run, string path)
         {
-            go.layer = LayerMask.NameToLayer("selectable");
-            EngineHost.PointAt(go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
-            EngineHost.MouseButtonDown(0);
-            run.Host.Run(0.04f);
-            EngineHost.MouseButtonUp(0);
-            run.Host.Run(0.04f);
-            EngineHost.PointAt(null);
-            // StageHome takes no other tap for 1.3 s.
+            Assert.True(run.Host.Tap(path));
             run.Host.Run(1.4f);
         }
 
-        /// <summary>
-        /// The islands of map 1 as its prefab has them (each with the level prefab it is cloned
-        /// into), then a tap on the home's map building; true when the map frame is up.
-        /// </summary>
+        /// <summary>A tap on the home's map building; true when the map frame is up.</summary>
         private static bool OpenMap(HomeRun run)
         {
-            Transform map = UnityEngine.Object.FindObjectsOfType<ResInterface>()[0].GetGo("HomeRoot").transform.Find("Levels_Group/map1");
-            for (int i = 1; i <= 3; i++)
-            {
-                GameObject level = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("island"));
-                level.name = "island" + i;
-                map.Find("guanqia" + i).GetComponent<UserDataForLevel>().prefab = level;
-            }
-            Tap(run, GameObject.Find("Home_LD/NewMap"));
+            Tap(run, "Home_LD/NewMap");
             return run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSelectMapFrame), 5);
         }
 
         private static bool OpenStage(HomeRun run, int pos)
         {
-            Tap(run, GameObject.Find("island" + pos + "/root/guanqia" + pos));
+            Tap(run, "map1_island" + pos + "/root/guanqia" + pos);
             return run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveStageInfoFrame), 5);
         }
 
@@ -273,21 +256,24 @@ INSERT INTO role_level_info (level, lvup_exp) VALUES (5, 100);
         [Fact]
         public void EliteStageIsResetWhenItsTriesAreUsedUp()
         {
+            // the hard button shows once the hard map's first stage (1203, as GameMapMgr names it)
+            // can open and the hard maps (feature 9) are unlocked
             const string elite = @"
 INSERT INTO map_info (id, map_id, difficulty, map_name, level_limit, map_res_id) VALUES (2, 1, 2, 19002, 1, 1);
-INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, type, level, energy, limits) VALUES (1101, 1, 1, 2, 9111, 0, 1, 12, 3);
+INSERT INTO stage_info (id, map_id, pos_id, difficulty, name, type, level, energy, limits) VALUES (1203, 1, 1, 2, 9111, 0, 1, 12, 3);
 INSERT INTO lang_info (id, jp) VALUES (9111, 'Elite One');
-INSERT INTO pve_form_info (id, level_id) VALUES (11, 1101);
+INSERT INTO pve_form_info (id, level_id) VALUES (11, 1203);
 INSERT INTO vip_info (id, vip, elite_count) VALUES (1, 0, 2);
 INSERT INTO map_reward_info (id, map_id, difficulty, star_num, star_cop, star_sil, star_gold) VALUES (2, 1, 2, 3, 1, 2, 3);
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (9, 0, 0);
 ";
             Play(r =>
             {
                 r["connector.loginHandler.entry"]["pve_stage"] = JsonNode.Parse("[{\"id\":101,\"map_id\":1,\"stars\":3,\"times\":1},"
                     + "{\"id\":102,\"map_id\":1,\"stars\":3,\"times\":0},{\"id\":103,\"map_id\":1,\"stars\":3,\"times\":0},"
-                    + "{\"id\":1101,\"map_id\":1,\"stars\":2,\"times\":3,\"reset\":0,\"resetCost\":50}]");
+                    + "{\"id\":1203,\"map_id\":1,\"stars\":2,\"times\":3,\"reset\":0,\"resetCost\":50}]");
                 r["backend.mapHandler.resetElitePveStage"] = JsonNode.Parse(
-                    "{\"code\":200,\"pveStage\":{\"id\":1101,\"map_id\":1,\"stars\":2,\"times\":0,\"reset\":1,\"resetCost\":100}}");
+                    "{\"code\":200,\"pveStage\":{\"id\":1203,\"map_id\":1,\"stars\":2,\"times\":0,\"reset\":1,\"resetCost\":100}}");
             }, run =>
             {
                 Assert.True(OpenMap(run));
@@ -302,7 +288,7 @@ INSERT INTO map_reward_info (id, map_id, difficulty, star_num, star_cop, star_si
                 run.Host.Run(1);  // a button takes no click within 0.5 s of the last one
                 run.Host.Click("BuyBox_JP(Clone)/OKbtn");
                 run.Host.Run(1);
-                Assert.Contains("backend.mapHandler.resetElitePveStage {\"stageID\":1101}", run.Received);
+                Assert.Contains("backend.mapHandler.resetElitePveStage {\"stageID\":1203}", run.Received);
                 Assert.Equal("3 / 3", run.Host.LabelText("Award/FightTimeNum"));
             }, elite);
         }

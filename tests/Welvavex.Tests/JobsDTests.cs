@@ -294,20 +294,6 @@ namespace Welvavex.Tests
             "INSERT INTO mine_config_info (id, get_number_caps, mine_atk_from) VALUES (1, 10, 5);\n" +
             "INSERT INTO vip_info (id, vip, mine_hold) VALUES (1, 0, 2);\n";
 
-        /// <summary>A tap on a 3D object: the pointer over its collider, pressed and released.</summary>
-        private static void Tap(HomeRun run, UnityEngine.GameObject go)
-        {
-            go.layer = UnityEngine.LayerMask.NameToLayer("selectable");
-            UnityEngine.EngineHost.PointAt(go.GetComponent<UnityEngine.Collider>() ?? go.AddComponent<UnityEngine.BoxCollider>());
-            UnityEngine.EngineHost.MouseButtonDown(0);
-            run.Host.Run(0.04f);
-            UnityEngine.EngineHost.MouseButtonUp(0);
-            run.Host.Run(0.04f);
-            UnityEngine.EngineHost.PointAt(null);
-            // StageHome takes no other tap for 1.3 s.
-            run.Host.Run(1.4f);
-        }
-
         [Fact]
         public void PvpMapShowsAMinesHolderAndAttacksIt()
         {
@@ -321,20 +307,13 @@ namespace Welvavex.Tests
                     "\"building\":{\"kind\":1,\"level\":1,\"attack\":10,\"health\":100,\"defense\":5,\"exp\":0,\"force\":50}}");
             }, Unlocked + CardRows + MineRows, run =>
             {
-                // the map's island of mine 3001 as its prefab has it, with the level prefab it is
-                // cloned into
-                UnityEngine.Transform map = UnityEngine.Object.FindObjectsOfType<ResInterface>()[0].GetGo("HomeRoot").transform.Find("Levels_Group/map19");
-                UnityEngine.GameObject level = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("island"));
-                level.name = "island1";
-                map.Find("guanqia3001").GetComponent<UserDataForLevel>().prefab = level;
-
                 GoFromDailyQuest(run, 5);
                 // the map opens behind the clouds' transition
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSelectPvpMapFrame), 5));
                 run.Host.Run(1);
                 Assert.Equal("3", run.Host.LabelText("Anchor_RB/Map_Info/RemainTime"));
 
-                Tap(run, UnityEngine.GameObject.Find("island1/root/guanqia3001"));
+                Assert.True(run.Host.Tap("map19_island3001/root/guanqia3001"));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePvpStageInfoFrame), 5));
                 run.Host.Run(1);
                 Assert.Equal("Miner", run.Host.LabelText("EnemyInfo/name"));

@@ -39,6 +39,8 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (5, 0, 0)
 INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (6, 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (7, 0, 0);
 INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (8, 0, 0);
+-- the first equipment slot, which shows the home's army button
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (31, 0, 0);
 INSERT INTO gacha_info (id, gacha_cnt, gacha_price, time_span) VALUES (1, 5, 1000, 600);
 INSERT INTO gacha_info (id, gacha_cnt, gacha_price, time_span) VALUES (2, 1, 280, 86400);
 INSERT INTO gacha_info (id, gacha_cnt, gacha_price) VALUES (6, 10, 9000);
@@ -84,11 +86,6 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
                     replies(r);
             }, Rows + rows))
             {
-                // The missing art: the heroes' 3D bundles are there (blank), and the hero screen's
-                // row of tab buttons ends at the fifth.
-                foreach (string bundle in new[] { "CH_arthur_3D", "CH_merlin_3D" })
-                    File.WriteAllText(Path.Combine(Application.persistentDataPath, bundle + ".bundle"), "");
-                EngineHost.ArtLacks("CardEquipment(Clone)/Tab/BannerBtn6");
                 try
                 {
                     Assert.True(run.GoHome());

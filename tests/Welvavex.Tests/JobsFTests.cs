@@ -179,7 +179,7 @@ namespace Welvavex.Tests
                 Assert.Equal("Bob", run.Host.LabelText("TalkTheme(Clone)/Root/GameObject/name"));
 
                 Transform root = UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == "TalkCommon(Clone)" && t.gameObject.activeInHierarchy);
-                root.Find("Anchor/Frame/input/Text").GetComponent<UIInput>().value = "hi all";
+                Assert.True(run.Host.Type("TalkCommon(Clone)/Anchor/Frame/input/Text", "hi all"));
                 Click(run, "TalkCommon(Clone)/Anchor/Frame/Send", "eSendTalk");
                 Assert.True(run.Host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.text == "hi all" && l.name == "content"), 5));
                 Assert.Contains("backend.chatHandler.sendChat {\"channel\":1,\"message\":\"hi all\"}", run.Received);
@@ -201,8 +201,6 @@ namespace Welvavex.Tests
                 entry["pvp_history"] = Json("[{\"id\":3,\"isread\":0,\"opp_name\":\"Rival\"}]");
             }, null, run =>
             {
-                // the mail screen's tab row (mail, intelligence) ends at the second button
-                EngineHost.ArtLacks("MailCommon(Clone)/Tab/BannerBtn3");
                 Click(run, Home + "Anchor_RB/Pop/PanelH/GrpH/MailBtn", "eHome2Mail");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMailFrame), 5));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eIntelligenceFrame));
@@ -310,6 +308,8 @@ namespace Welvavex.Tests
             Play(replies =>
             {
                 replies["backend.orderHandler.applyNewOrderForSelf"] = Json("{\"code\":1012}");
+                // a new player: the first-pay quest is not yet done, so the recharge button shows
+                replies["connector.loginHandler.entry"]["act_quest"][0]["done"] = 0;
             }, "INSERT INTO shop_info_ios (id, product_id, tab, price) VALUES (55, 'jp.first.pay', 1, 120);\n"
                 + Lang(91102, "Month card") + Lang(70235, "# again in # days"), run =>
             {
