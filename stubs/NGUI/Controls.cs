@@ -71,10 +71,23 @@ public class UIInput : MonoBehaviour
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     [SerializeField] string mValue = "";
 
+    // The label shows the value, or defaultText while the value is empty, as NGUI's input does.
     public string value
     {
         get { return mValue; }
-        set { mValue = value ?? ""; }
+        set
+        {
+            mValue = value ?? "";
+            UILabel label = Label();
+            if (label != null) label.text = mValue.Length > 0 ? mValue : defaultText;
+        }
+    }
+
+    // The input's label: on its prefab the child "Label", as NGUI's input is built.
+    UILabel Label()
+    {
+        Transform t = transform.Find("Label");
+        return t == null ? null : t.GetComponent<UILabel>();
     }
 
     // Runs onSubmit with current set to this input.
