@@ -158,6 +158,7 @@ namespace UnityEngine
                     if (mb.m_awoken) Messages.Call(mb, "OnDestroy");
                 }
                 c.m_go?.m_comps.Remove(c);
+                c.m_go?.m_removed.Add(c.GetType());
                 Kill(c);
             }
             else obj.m_destroyed = true;

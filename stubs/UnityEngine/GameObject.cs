@@ -13,6 +13,7 @@ namespace UnityEngine
         internal bool m_inScene;        // false for assets (prefabs from Resources / bundles)
         internal bool m_placeholder;    // made for missing art: Find creates children, GetComponent adds
         internal bool m_dontDestroy;
+        internal readonly HashSet<Type> m_removed = new HashSet<Type>();  // components the code destroyed here
 
         public string tag = "Untagged";
         public int layer;
@@ -58,11 +59,12 @@ namespace UnityEngine
             return null;
         }
         // GetComponent: on placeholder art a missing component is added, so the caller's code can run;
-        // it stands for one the art carries, so its references come wired (Cloner.WireBlank).
+        // it stands for one the art carries, so its references come wired (Cloner.WireBlank). One
+        // that the code destroyed on this object is not added again.
         internal Component Get(Type type)
         {
             var c = Find(type);
-            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
+            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !m_removed.Contains(type))
                 c = AddComponent(type, true);
             return c;
         }

@@ -193,8 +193,9 @@ namespace Welvavex.Logic.UI.Frame
 		private void ReFreshFriendItem(GridContentUserData userData, UnityEngine.GameObject card)
 		{
 			playerFriend playerFriend = (playerFriend)((object)userData);
+			// UIGridContent has taken the row's drag camera off (drags go to the scroll view).
 			UIDragCamera component = card.GetComponent<UIDragCamera>();
-			component.draggableCamera = udraggablecamera;
+			if (component != null) component.draggableCamera = udraggablecamera;
 			card.GetComponent<BtnMonoHandler>().EventMsg = playerFriend.player_id;
 			card.GetComponent<BtnMonoHandler>().eventID = GUIFrameEventID.eFriendSelect;
 			// A non-zero gift means energy was already given to this friend, so the "gave" sprite
