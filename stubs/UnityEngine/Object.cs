@@ -174,17 +174,36 @@ namespace UnityEngine
 
         // A component of missing art, as its prefab would carry it: each reference it holds to an
         // object, a transform or a script (widgets included) is wired, before Awake, to a blank
-        // child named by the field, as the art wires them in the editor.
+        // child named by the field, as the art wires them in the editor. A script's empty array or
+        // list of them gets BlankEntries entries, entry i under its own blank child "<field>i"; one
+        // of assets (clips, textures) gets blank assets.
+        const int BlankEntries = 4;     // enough for the fixed counts the screens index
         internal static void WireBlank(Component c)
         {
             foreach (var fi in FieldsOf(c.GetType()))
             {
                 Type t = fi.FieldType;
-                if (fi.GetValue(c) != null || fi.IsDefined(typeof(CompilerGeneratedAttribute), false)) continue;
-                if (t != typeof(GameObject) && t != typeof(Transform) && !(typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract)) continue;
-                GameObject child = c.transform.Find(fi.Name).gameObject;
-                fi.SetValue(c, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)(child.Find(t) ?? child.AddComponent(t)));
+                object v = fi.GetValue(c);
+                if (fi.IsDefined(typeof(CompilerGeneratedAttribute), false)) continue;
+                if (v is IList list && list.Count == 0 && c is MonoBehaviour)
+                {
+                    Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                    if (!Wirable(et) && (!typeof(Object).IsAssignableFrom(et) || typeof(Component).IsAssignableFrom(et) || et.IsAbstract)) continue;
+                    if (t.IsArray) fi.SetValue(c, list = Array.CreateInstance(et, BlankEntries));
+                    for (int i = 0; i < BlankEntries; i++)
+                    {
+                        object e = Wirable(et) ? Blank(c.transform.Find(fi.Name + i + "/" + fi.Name).gameObject, et) : Resources.Placeholder(fi.Name + i, et);
+                        if (t.IsArray) list[i] = e; else list.Add(e);
+                    }
+                }
+                if (v == null && Wirable(t)) fi.SetValue(c, Blank(c.transform.Find(fi.Name).gameObject, t));
             }
+        }
+
+        static bool Wirable(Type t) { return t == typeof(GameObject) || t == typeof(Transform) || (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract); }
+        static object Blank(GameObject child, Type t)
+        {
+            return t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)(child.Find(t) ?? child.AddComponent(t));
         }
 
         static bool Copyable(Type t)

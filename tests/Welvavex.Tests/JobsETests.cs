@@ -321,8 +321,8 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
 
         // Job 34 (draw): the free gold draw (ready, no countdown) on the first card sends gacha
         // with the slot and type; the potions the reply gives are revealed on that card, the
-        // label names them with the faith bonus (gacha_item), the gift popup opens, and the
-        // free draw counts down again from the reply's 600 s.
+        // label names them with the faith bonus (gacha_item), the gift popup opens and closes,
+        // and the free draw counts down again from the reply's 600 s.
         [Fact]
         public void GachaFreeDrawSendsGachaAndRevealsTheItem()
         {
@@ -340,12 +340,12 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                 run.Host.Click("GachaFrame(Clone)/SubFrame1/SelectFrame/GachaCard1/CardBack/OneBtn", "eGachaSelect", "1");
                 run.Host.Run(2);
                 run.Host.Click("GachaFrame(Clone)/SubFrame2/GachaCard1/GachaCard_ForeFrame/CardBack/Button", "eLuckyDraw", "1");
-                run.Host.Run(4);
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 4));
+                Assert.True(run.Host.RunUntil(() => !run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
                 Assert.Contains("backend.gachaHandler.gacha {\"clickIndex\":1,\"gachaType\":1}", run.Received);
                 Assert.Equal("Potion", run.Host.LabelText("GachaCard1/GachaCard/CardFore/CardItem/item_gacha_white(Clone)/title/equip_name"));
                 Assert.Equal("3", run.Host.LabelText("GachaCard1/GachaCard/CardFore/CardItem/item_gacha_white(Clone)/title/Number/num"));
                 Assert.Equal("Potion + Faith x1", run.Host.LabelText("GachaFrame(Clone)/SubFrame2/label_liest"));
-                Assert.True(run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame));
                 Assert.StartsWith("00:09:5", run.Host.LabelText("GachaCard1/CardBack/num"));
             }, @"
 INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (16, 0, 0);
