@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using GameServer;
 using SimpleJson;
+using Welvavex.Logic.UData;
 using Welvavex.Logic.UData.GActData;
 using Xunit;
 using ZensaRix.Event;
@@ -117,25 +118,27 @@ namespace Welvavex.Tests
         }
 
         [Fact]
-        public void ErrorCodeReachesNethint()
+        public void FailedReplyGoesThroughTheErrorManagerBackToLogin()
         {
-            int failure = (int)ErrorCode.MAP_PVP_NO_PVP_COUNT;
-            Connect("{\"replies\":{\"" + VALID_ACTIVITY_ROUTE + "\":{\"code\":" + failure + "}}}");
+            Connect("{\"replies\":{\"" + VALID_ACTIVITY_ROUTE + "\":{\"code\":" + (int)ErrorCode.FAILED + "}}}");
 
-            object hint = null;
-            EventSystem.EventCallback onHint = (eb) => hint = eb.eventValue;
-            EventSystem.Instance().RegistEventListener("nethint", onHint);
+            // the game's own error manager, which LogicMgr.Init creates, listens on "nethint";
+            // its answer to FAILED is the game's re-entry event (540), LogicMgr's back-to-login
+            bool toLogin = false;
+            Void_EventDataBase onReentry = (data) => toLogin = true;
+            IEventFactory.GetInstance().RegisterEvent(540, onReentry);
+            ErrMgrFact.Inst();
             bool called = false;
             try
             {
                 new GameActData().GetVaildActivityType(() => called = true);
-                Assert.True(Pump(() => hint != null), "nethint was raised");
+                Assert.True(Pump(() => toLogin), "the error manager sent the game back to login");
             }
             finally
             {
-                EventSystem.Instance().UnregistEventListener("nethint", onHint);
+                ErrMgrFact.ShutDown();
+                IEventFactory.GetInstance().UnregisterEvent(540, onReentry);
             }
-            Assert.Equal(ErrorCode.MAP_PVP_NO_PVP_COUNT, (ErrorCode)hint);
             Assert.False(called);
         }
     }

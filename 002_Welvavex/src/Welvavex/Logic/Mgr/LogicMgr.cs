@@ -108,6 +108,7 @@ namespace Welvavex.Logic.Mgr
            // Main is kept across scene loads, including the Boot load in ReStart.
            UnityEngine.Object.DontDestroyOnLoad(mainGo);  
            NetChkrFact.Inst().Start();
+           ErrMgrFact.Inst();
            FrameRecover.Inst().Start();
 
            StoryMgrFact.Inst().Start();
@@ -190,6 +191,7 @@ namespace Welvavex.Logic.Mgr
 
 
             NetChkrFact.Inst().ShutDown();
+            ErrMgrFact.ShutDown();
             EffectPlayCenter.GetInstance().ShutDown();
             PerfMgrFact.Inst().ShutDown();
             // The event systems are shut down late, after the subsystems that may dispatch events
