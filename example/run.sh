@@ -5,6 +5,10 @@
 set -euo pipefail
 root="$(cd "$(dirname "$0")/.." && pwd)"
 replies="${REPLIES:-$root/example/replies.json}"
+# the QuaviNex stand-in's one data transfer: its code and password, and the account it moves here
+export QUAVINEX_MIGRATION_CODE="${QUAVINEX_MIGRATION_CODE-TR-20002}"
+export QUAVINEX_MIGRATION_PASSWORD="${QUAVINEX_MIGRATION_PASSWORD-transfer-pass}"
+export QUAVINEX_MIGRATION_USER_ID="${QUAVINEX_MIGRATION_USER_ID-20002}"
 dotnet build "$root/stubs/GameServer/GameServer.csproj" -c Release -v q -nologo >/dev/null
 dotnet build "$root/example/Example.csproj" -c Release -v q -nologo >/dev/null
 log=$(mktemp)

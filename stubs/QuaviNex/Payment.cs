@@ -4,15 +4,24 @@
 // (Xuid, Order, Product, TransactionHistory, MigrationCodeVerifyResult), so it is compiled into
 // Welvavex.csproj, not Stubs.csproj.
 //
-// Plain: it decides nothing the real service would decide. Callbacks run at once, on the caller's
-// thread. Failures answer code -1 (a code the game handles as a plain failure) with a message.
+// Plain: besides a registered birthday's age group it decides nothing the real service would
+// decide. Callbacks run at once, on the caller's thread. Failures answer code -1 (a code the game
+// handles as a plain failure) with a message.
 //  - Sign-in: authorize signs in the user id named by the environment variable QUAVINEX_USER_ID
-//    (refused when it is unset or empty); queryXUserIdWithRetry hands back that id with the app id
-//    given to initialize; sign gives an empty signature (no signing key here).
+//    (refused when it is unset or empty), or the transferred account after a data migration;
+//    queryXUserIdWithRetry hands back that id with the app id given to initialize; sign gives an
+//    empty signature (no signing key here).
 //  - Billing answers unpaid: no products, a zero balance, an empty history, no unfinished order;
 //    queryOrder and submit are refused. Only a test's own call to SetBillingForTest changes that.
-//  - Age: registerAge keeps the birthday given; verifyAge hands it back with age group 0 and limit 0.
-//  - Data migration (codes, passwords, transfer) is refused.
+//  - Age: registerAge keeps what was registered; verifyAge hands back the birthday with its age
+//    group: 0 while nothing is registered, 3 for an adult (registered as no minor, or a birthday
+//    ADULT_AGE or more years ago), 1 for the birthday of a minor. The limit is 0: a minor may buy
+//    nothing here, so queryOrder refuses a minor with MINOR_LIMIT_CODE (the minor's limit).
+//  - Data migration: verifyMigrationCode accepts only the code and password that the settings
+//    QUAVINEX_MIGRATION_CODE and QUAVINEX_MIGRATION_PASSWORD name and answers the source account
+//    that QUAVINEX_MIGRATION_USER_ID names; requestMigration with that answer signs that account
+//    in from then on. Any other code, and issuing codes or passwords, is refused.
+//  - What was registered or transferred lasts until the next initialize (the next start).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,11 +34,25 @@ namespace QuaviNex
         /// <summary>The setting that names the signed-in user id.</summary>
         public const string USER_ID_SETTING = "QUAVINEX_USER_ID";
 
+        /// <summary>The settings that name the one transfer code, its password and its account.</summary>
+        public const string MIGRATION_CODE_SETTING = "QUAVINEX_MIGRATION_CODE";
+        public const string MIGRATION_PASSWORD_SETTING = "QUAVINEX_MIGRATION_PASSWORD";
+        public const string MIGRATION_USER_ID_SETTING = "QUAVINEX_MIGRATION_USER_ID";
+
         private const int ERROR_CODE = -1;
+        /// <summary>queryOrder's refusal of a purchase over a minor's limit.</summary>
+        private const int MINOR_LIMIT_CODE = 16002;
+        private const int ADULT_AGE = 20;
+        private const int GROUP_UNKNOWN = 0;
+        private const int GROUP_MINOR = 1;
+        private const int GROUP_ADULT = 3;
+        private const string MIGRATION_TOKEN = "stand-in-migration";
 
         private static string appId = string.Empty;
         private static bool authorized;
         private static string birthday = string.Empty;
+        private static int ageGroup = GROUP_UNKNOWN;
+        private static string migratedUserId;
 
         private static bool paid;
         private static ProductList products = new ProductList();
@@ -49,6 +72,10 @@ namespace QuaviNex
         public static void initialize(string applicationId, string securityCode, Dictionary<string, string> parameters)
         {
             appId = applicationId ?? string.Empty;
+            // a start: what the last run registered or transferred is gone
+            birthday = string.Empty;
+            ageGroup = GROUP_UNKNOWN;
+            migratedUserId = null;
         }
 
         public static void authorize(string option, Action success, Action<int, string> fail)
@@ -96,6 +123,11 @@ namespace QuaviNex
         /// <param name="minor">called instead of success when the service asks a minor to confirm; never here</param>
         public static void queryOrder(string productId, Action<Order> success, Action<int, string> fail, Action<Order> minor)
         {
+            if (ageGroup == GROUP_MINOR)
+            {
+                fail(MINOR_LIMIT_CODE, "billing stand-in: over the minor's limit");
+                return;
+            }
             if (!paid)
             {
                 fail(ERROR_CODE, "billing stand-in: not paid");
@@ -146,13 +178,20 @@ namespace QuaviNex
         public static void registerAge(bool isMinor, string birthdayText, Action success, Action<int, string> fail)
         {
             birthday = birthdayText ?? string.Empty;
+            DateTime born;
+            if (!isMinor)
+                ageGroup = GROUP_ADULT;
+            else if (!DateTime.TryParseExact(birthday, "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out born))
+                ageGroup = GROUP_UNKNOWN;
+            else
+                ageGroup = born.AddYears(ADULT_AGE) <= DateTime.Today ? GROUP_ADULT : GROUP_MINOR;
             success();
         }
 
         public static void verifyAge(Action<AgeVerification> success, Action<int, string> fail)
         {
             Hashtable age = new Hashtable();
-            age["group"] = 0;
+            age["group"] = ageGroup;
             age["birthday"] = birthday;
             age["limit"] = 0;
             success(new AgeVerification(MiniJSON.JsonEncode(age)));
@@ -170,17 +209,34 @@ namespace QuaviNex
 
         public static void verifyMigrationCode(string migrationCode, string password, Action<MigrationCodeVerifyResult> success, Action<int, string> fail)
         {
-            fail(ERROR_CODE, "migration is not available in the stand-in");
+            string code = Environment.GetEnvironmentVariable(MIGRATION_CODE_SETTING);
+            if (string.IsNullOrEmpty(code) || migrationCode != code
+                || password != Environment.GetEnvironmentVariable(MIGRATION_PASSWORD_SETTING))
+            {
+                fail(ERROR_CODE, "wrong migration code or password");
+                return;
+            }
+            Hashtable verified = new Hashtable();
+            verified["migration_token"] = MIGRATION_TOKEN;
+            verified["src_uuid"] = string.Empty;
+            verified["src_x_uid"] = Environment.GetEnvironmentVariable(MIGRATION_USER_ID_SETTING) ?? string.Empty;
+            success(new MigrationCodeVerifyResult(MiniJSON.JsonEncode(verified)));
         }
 
         public static void requestMigration(MigrationVerifyResult result, Action success, Action<int, string> fail)
         {
-            fail(ERROR_CODE, "migration is not available in the stand-in");
+            if (result == null || result.migrationToken != MIGRATION_TOKEN)
+            {
+                fail(ERROR_CODE, "no verified migration");
+                return;
+            }
+            migratedUserId = result.sourceXUID;
+            success();
         }
 
         private static string UserId()
         {
-            return Environment.GetEnvironmentVariable(USER_ID_SETTING);
+            return migratedUserId ?? Environment.GetEnvironmentVariable(USER_ID_SETTING);
         }
     }
 

@@ -290,25 +290,57 @@ namespace Welvavex.Tests
         }
 
         [Fact]
-        public void DataTransferShowsTheRefusalOfTheSignInService()
+        public void DataTransferRefusesAWrongCodeAndSignsInAsTheNamedAccount()
         {
-            Play(null, "INSERT INTO lang_info (id, jp) VALUES (901023, 'The transfer code or password is wrong.');", run =>
+            Environment.SetEnvironmentVariable(QuaviNex.Payment.MIGRATION_CODE_SETTING, "MIG-0001");
+            Environment.SetEnvironmentVariable(QuaviNex.Payment.MIGRATION_PASSWORD_SETTING, "secret-pass");
+            Environment.SetEnvironmentVariable(QuaviNex.Payment.MIGRATION_USER_ID_SETTING, "20002");
+            try
             {
-                ToStartScreen(run);
-                run.Host.Click("login_JP(Clone)/Btn_help", "eLoginJPHelp");
-                run.Host.Run(1);
-                run.Host.Click("login_help(Clone)/Btn_data", "eLoginHelpJPTranlateData");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eLoginDataTranslateJPFrame), 10));
-                run.Host.Run(1);
-                GameObject.Find("login_Data(Clone)/ID/input/Label").GetComponent<UILabel>().text = "MIG-0001";
-                GameObject.Find("login_Data(Clone)/PassWord/input/Label").GetComponent<UILabel>().text = "secret-pass";
-                run.Host.Click("login_Data(Clone)/Transferbtn", "eLoginTranslateDataJPOK");
-                run.Host.Run(1);
-                // the QuaviNex stand-in refuses the code: the game shows the tip and stays on the transfer frame
-                Assert.Equal("The transfer code or password is wrong.", run.Host.LabelText("ScreenTipsFrame(Clone)/ScreenTips(Clone)"));
-                Assert.True(run.Frames.IsActive((int)GUIFrameID.eLoginDataTranslateJPFrame));
-                Assert.DoesNotContain("backend.friendHandler.getFriendByID", run.Received);
-            });
+                Play(replies =>
+                {
+                    replies["backend.friendHandler.getFriendByID"] = JsonNode.Parse("{\"code\":200,\"friend\":{\"player_id\":\"20002\",\"player_name\":\"Mika\",\"self_status\":\"\","
+                        + "\"show_card_id\":0,\"level\":23,\"quality\":0,\"grade\":0,\"show_hero_id\":0,\"show_army_id\":0}}");
+                }, "INSERT INTO lang_info (id, jp) VALUES (901023, 'The transfer code or password is wrong.');", run =>
+                {
+                    ToStartScreen(run);
+                    run.Host.Click("login_JP(Clone)/Btn_help", "eLoginJPHelp");
+                    run.Host.Run(1);
+                    run.Host.Click("login_help(Clone)/Btn_data", "eLoginHelpJPTranlateData");
+                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eLoginDataTranslateJPFrame), 10));
+                    run.Host.Run(1);
+                    UILabel code = GameObject.Find("login_Data(Clone)/ID/input/Label").GetComponent<UILabel>();
+                    GameObject.Find("login_Data(Clone)/PassWord/input/Label").GetComponent<UILabel>().text = "secret-pass";
+                    code.text = "MIG-0002";
+                    run.Host.Click("login_Data(Clone)/Transferbtn", "eLoginTranslateDataJPOK");
+                    run.Host.Run(1);
+                    // the QuaviNex stand-in refuses another code: the game shows the tip and stays on the transfer frame
+                    Assert.Equal("The transfer code or password is wrong.", run.Host.LabelText("ScreenTipsFrame(Clone)/ScreenTips(Clone)"));
+                    Assert.True(run.Frames.IsActive((int)GUIFrameID.eLoginDataTranslateJPFrame));
+                    Assert.DoesNotContain("backend.friendHandler.getFriendByID", run.Received);
+
+                    // the named code: the target account is previewed, and taking it signs in as it
+                    code.text = "MIG-0001";
+                    run.Host.Click("login_Data(Clone)/Transferbtn", "eLoginTranslateDataJPOK");
+                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMigrationResultPreviewFrame), 10));
+                    run.Host.Run(1);
+                    Assert.Contains("backend.friendHandler.getFriendByID {\"userId\":\"20002\"}", run.Received);
+                    Assert.Equal("20002", run.Host.LabelText("LoginData1(Clone)/PlayerId/Number"));
+                    Assert.Equal("Mika", run.Host.LabelText("LoginData1(Clone)/PlayerUseName/Name"));
+                    Assert.Equal("23", run.Host.LabelText("LoginData1(Clone)/PlayerLv/Number1"));
+                    run.Host.Click("LoginData1(Clone)/OKbtn", "eMigrationOK");
+                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30));
+                    Assert.Contains("connector.loginHandler.loginAccount {", run.Received);
+                    Assert.Contains("\"account\":\"20002\"", run.Received);
+                    Assert.DoesNotContain("\"account\":\"777\"", run.Received);
+                }, null);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(QuaviNex.Payment.MIGRATION_CODE_SETTING, null);
+                Environment.SetEnvironmentVariable(QuaviNex.Payment.MIGRATION_PASSWORD_SETTING, null);
+                Environment.SetEnvironmentVariable(QuaviNex.Payment.MIGRATION_USER_ID_SETTING, null);
+            }
         }
     }
 }
