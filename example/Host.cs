@@ -49,7 +49,8 @@ namespace Welvavex.Example
             EngineHost.TemporaryCachePath = Path.Combine(runFolder, "Temp");
             EngineHost.ResourcesFolder = Path.Combine(repoRoot, "example", "Resources");
             // on Android DataBaseMgr looks for the database in persistentDataPath
-            BuildDatabase(Path.Combine(persistent, "static_client.bytes"), rowsSql);
+            string database = Path.Combine(persistent, "static_client.bytes");
+            BuildDatabase(database, rowsSql);
 
             EngineHost.RegisterScene("Boot", () => { NewMainCamera(); new GameObject("Main").AddComponent<Main>(); });
             foreach (string scene in new[] { "LoginScene", "Use4Shutdown" })
@@ -57,6 +58,30 @@ namespace Welvavex.Example
             // The scenes' art is missing: the objects their ResInterface names are blank placeholders.
             EngineHost.RegisterScene("Home", () => BlankScene("HomeRoot", "chapter_line", "chapter_lineElite",
                 "MainCamera_Home", "Home_LD", "Home_LD_Programing", "UICloud"));
+            foreach (string scene in BattleScenes(database))
+                EngineHost.RegisterScene(scene, () => BlankScene("BattleRoot"));
+        }
+
+        // The battle scenes in the build: those the code names (the arena's, world boss's and the
+        // first battle's) and those the stage rows name.
+        private static IEnumerable<string> BattleScenes(string database)
+        {
+            List<string> scenes = new List<string> { "Battle_Scene_02", "Battle_Scene_500" };
+            using (SqliteConnection con = new SqliteConnection("Data Source=" + database))
+            {
+                con.Open();
+                using (SqliteCommand cmd = con.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT s_map_file FROM stage_info UNION SELECT s_map_file FROM stage_activity_info"
+                        + " UNION SELECT s_map_file FROM tve_stage_info";
+                    using (SqliteDataReader reader = cmd.ExecuteReader())
+                        while (reader.Read())
+                            if (!string.IsNullOrEmpty(reader.GetString(0)) && !scenes.Contains(reader.GetString(0)))
+                                scenes.Add(reader.GetString(0));
+                }
+                con.Close();
+            }
+            return scenes;
         }
 
         private static void BlankScene(params string[] items)

@@ -91,22 +91,6 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
             return run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveStageInfoFrame), 5);
         }
 
-        /// <summary>The battle scene's objects (blank art), as the host registers the home scene's.</summary>
-        private static void BattleScene()
-        {
-            EngineHost.RegisterScene("Battle_Scene_500", () =>
-            {
-                GameObject cam = new GameObject("MainCamera");
-                cam.tag = "MainCamera";
-                cam.AddComponent<Camera>();
-                cam.AddComponent<LogicMonoHandler>();
-                ResInterface res = new GameObject("ResInterface").AddComponent<ResInterface>();
-                GameObject root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BattleRoot"));
-                root.name = "BattleRoot";
-                res.items.Add(root);
-            });
-        }
-
         /// <summary>From the stage's panel: fight, the first helper, start; true when the battle stage is up.</summary>
         private static bool StartBattle(HomeRun run, int pos)
         {
@@ -164,7 +148,8 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
             });
         }
 
-        // Job 15: a stage's panel (name, tries, cost) and a sweep with its result list.
+        // Job 15: a stage's panel (name, tries, cost) and a sweep with its result list; the
+        // reply's tries used count on the panel.
         [Fact]
         public void StagePanelShowsTheStageAndSweeps()
         {
@@ -172,7 +157,7 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
             {
                 r["connector.loginHandler.entry"]["player_pkg"]["props"] = JsonNode.Parse("[{\"id\":7001,\"num\":5}]");
                 r["backend.mapHandler.pass1Key"] = JsonNode.Parse(
-                    "{\"code\":200,\"times\":1,\"itemList\":[{\"index\":1,\"reward_gold\":120,\"reward_exp\":30,\"hero_exp\":5,\"items\":[]}]}");
+                    "{\"code\":200,\"times\":2,\"itemList\":[{\"index\":1,\"reward_gold\":120,\"reward_exp\":30,\"hero_exp\":5,\"items\":[]}]}");
             }, run =>
             {
                 Assert.True(OpenMap(run));
@@ -186,6 +171,7 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
                 Assert.Contains("backend.mapHandler.pass1Key {\"stageID\":101,\"times\":1,\"cost\":0}", run.Received);
                 Assert.Equal("Battle 1", run.Host.LabelText("QuickFight(Clone)/title"));
                 Assert.Equal("120", run.Host.LabelText("QuickFight(Clone)/Gold_Num"));
+                Assert.Equal("1 / 3", run.Host.LabelText("Award/FightTimeNum"));
             });
         }
 
@@ -326,7 +312,6 @@ INSERT INTO lang_info (id, jp) VALUES (9501, 'Halt! Who goes there?');
                     + "\"num\":5,\"pos_x\":0,\"pos_z\":6,\"quality\":1,\"show_type\":0,\"status\":1,\"suits\":2,\"wave\":1}]");
             }, run =>
             {
-                BattleScene();
                 Assert.True(OpenMap(run));
                 Assert.True(StartBattle(run, 3));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStoryBoardFrame), 10));
@@ -341,34 +326,67 @@ INSERT INTO lang_info (id, jp) VALUES (9501, 'Halt! Who goes there?');
             }, TeamRows + story);
         }
 
-        // Job 19: the battle of stage 101 (its enemy from the start's reply) runs out its clock;
-        // its end sends pveEnd from BattleData and the loss's result frame opens. The camera's
-        // intro of the enemy hero ends with the fade-out its missing sequence would send.
-        [Fact]
-        public void BattleEndSendsTheResultAndShowsIt()
-        {
-            const string battle = @"
-UPDATE stage_info SET goal = 1 WHERE id = 101;
-UPDATE role_info SET avatar_name = base_name, brain_type = 8, hp = 2000, ph_atk = 120, ph_def = 10, move_speed = 10,
-  attack_speed = 100, max_attack_scope = 3, search_scope = 50, space = 1, bullet_res = 'NULL' WHERE id IN (101, 102);
+        // The battle's roles: the team's hero 101, and the enemies of the start's reply, 103 weaker
+        // and 104 stronger, with no avatar (an enemy hero with one gets the boss intro, which ends
+        // on a signal inside its sequence art). Stage 101 is not cleared yet.
+        private const string BattleRows = @"
+UPDATE stage_info SET goal = 1, reward_exp = 30 WHERE id = 101;
+INSERT INTO skill_info (id, skill_effect_ratio) VALUES (1, 100);
+UPDATE role_info SET avatar_name = base_name, brain_type = 8, hp = 2000, ph_atk = 120, ph_def = 10, hit_rate = 100, common_atk_type = 1,
+  common_atk_ph_ratio = 100, move_speed = 10, attack_speed = 100, max_attack_scope = 3, search_scope = 50, space = 1, bullet_res = 'NULL',
+  skill_id1 = 1 WHERE id IN (101, 102);
+INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def, hit_rate, common_atk_type, common_atk_ph_ratio, move_speed,
+  attack_speed, max_attack_scope, search_scope, space, bullet_res, skill_id1) VALUES
+  (103, 'monster', 1, 8, 100, 5, 1, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1),
+  (104, 'ogre', 1, 8, 90000, 3000, 500, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1);
 ";
-            Play(r =>
+
+        private static void Battle(JsonNode r, int enemy)
+        {
+            Team(r);
+            r["connector.loginHandler.entry"]["pve_stage"] = JsonNode.Parse("[{\"id\":101,\"map_id\":1,\"stars\":0,\"times\":0}]");
+            r["backend.mapHandler.pveStart"]["forms"] = JsonNode.Parse("[{\"card_id\":2,\"grade\":1,\"hero_id\":" + enemy + ",\"level\":1,"
+                + "\"num\":5,\"pos_x\":0,\"pos_z\":6,\"quality\":1,\"show_type\":0,\"status\":1,\"suits\":2,\"wave\":1}]");
+            r["backend.mapHandler.pveEnd"] = JsonNode.Parse("{\"code\":200,\"pveStage\":{\"id\":101,\"map_id\":1,\"stars\":" + (enemy == 103 ? 3 : 0) + ",\"times\":1},"
+                + "\"gotGold\":250,\"gotExp\":30,\"gotCardExp\":5}");
+        }
+
+        // Jobs 18 and 19: the team beats the weaker enemy of stage 101; pveEnd is sent with the
+        // three stars won, the win frame shows them and leads back to the map with the stage's
+        // tries from the reply, and stage 102 opens.
+        [Fact]
+        public void WonBattleSendsItsStarsAndOpensTheNextStage()
+        {
+            Play(r => Battle(r, 103), run =>
             {
-                Team(r);
-                r["backend.mapHandler.pveStart"]["forms"] = JsonNode.Parse("[{\"card_id\":2,\"grade\":1,\"hero_id\":102,\"level\":1,"
-                    + "\"num\":5,\"pos_x\":0,\"pos_z\":6,\"quality\":1,\"show_type\":0,\"status\":1,\"suits\":2,\"wave\":1}]");
-                r["backend.mapHandler.pveEnd"] = JsonNode.Parse("{\"code\":200}");
-            }, run =>
-            {
-                BattleScene();
                 Assert.True(OpenMap(run));
                 Assert.True(StartBattle(run, 1));
-                run.Host.Run(3);
-                ZensaRix.Event.IEventFactory.GetInstance().SendEvent(new Welvavex.Logic.Util.Event_FateOut(string.Empty));
-                Assert.True(run.Host.RunUntil(() => Welvavex.Logic.Stage.StageBattleFactory.GetCurStageBattle().GetCurState() == Welvavex.Logic.Stage.StageBattleState.eStateBattle, 5));
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleLoseResultFrame), Welvavex.Logic.Stage.StageBattle.BattleTimeLimit + 10));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleWinResultFrame), 60));
+                Assert.Contains("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":101,\"stars\":3,", run.Received);
+                run.Host.Run(1);
+                Assert.NotNull(GameObject.Find("BattleResultWin(Clone)/background/box_up_effect/effect/root/box_up3/box_up3"));
+                Assert.True(run.Host.Click("BattleResultWin(Clone)/Button_back", "eBattleClear"));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveStageInfoFrame), 10));
+                Assert.Equal("2 / 3", run.Host.LabelText("Award/FightTimeNum"));
+                Assert.NotNull(LocalUserData.GetInstance().GetPveStageDataById(102).pveStageListData);
+            }, TeamRows + BattleRows);
+        }
+
+        // Job 19: the stronger enemy beats the team; pveEnd is sent without stars and the lose
+        // frame is left for the map.
+        [Fact]
+        public void LostBattleShowsTheLoseFrameWhichLeadsBack()
+        {
+            Play(r => Battle(r, 104), run =>
+            {
+                Assert.True(OpenMap(run));
+                Assert.True(StartBattle(run, 1));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleLoseResultFrame), 60));
                 Assert.Contains("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":101,\"stars\":0,", run.Received);
-            }, TeamRows + battle);
+                run.Host.Run(1);
+                Assert.True(run.Host.Click("BattleResultLose(Clone)/Button_back", "eBattleClear"));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSelectMapFrame), 10));
+            }, TeamRows + BattleRows);
         }
     }
 }

@@ -338,7 +338,8 @@ namespace Welvavex.Logic.Stage
 		}
 
 		/// <summary>
-		/// Side A from its form, side B from the stage's enemy form.
+		/// Side A from its form, side B from the enemy form the start's reply gave (kept under
+		/// BattleData.PveLevelID).
 		/// </summary>
 		protected virtual void LoadRole(EGroupState ourState, EGroupState enemyState, Vector3 ourPos, Vector3 enemyPos)
 		{
@@ -347,7 +348,7 @@ namespace Welvavex.Logic.Stage
 			battleTeam.SetPlayerFightState(EPlayerSide.ePlayerA, ourState);
 			battleTeam.SetPlayerFightState(EPlayerSide.ePlayerB, enemyState);
 			battleTeam.LoadFormInfo(EFormInfoType.ePlayer, EPlayerSide.ePlayerA, mCurFormId, BattleData.GetInstance().stageType);
-			battleTeam.LoadPlayerBInfo(BattleData.GetInstance().stageType, EPlayerSide.ePlayerB, BattleData.GetInstance().StageID);
+			battleTeam.LoadPlayerBInfo(BattleData.GetInstance().stageType, EPlayerSide.ePlayerB, BattleData.GetInstance().PveLevelID);
 		}
 
 		public Legion GetLegionById(EPlayerSide side, int legionId)

@@ -25,12 +25,18 @@ namespace Welvavex.Logic.UData
         }
 
         /// <summary>
-        /// Keeps the sweeps' rewards and tells the stage frame to open the settlement
-        /// (Event_SweepSettlenebtDataChanged with true; a failed sweep sends false).
+        /// Keeps the sweeps' rewards and the stage's tries used (the reply's times), and tells the
+        /// stage frame to open the settlement (Event_SweepSettlenebtDataChanged with true; a
+        /// failed sweep sends false).
         /// </summary>
         public void UpSweepInfo(List<sweepInfo> itemList, int times)
         {
             sweepList = itemList;
+            StageListData stage;
+            if (LocalUserData.GetInstance().myPveStages.TryGetValue(LocalUserData.GetInstance().currentStageid, out stage))
+            {
+                stage.pveStageListData.times = times;
+            }
             IEventFactory.GetInstance().SendEvent(new Event_SweepSettlenebtDataChanged(true));
         }
 

@@ -15,7 +15,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public BattleLoseResultFrame(int id) : base(id)
         {
-            SetID((int)GUIFrameID.eBattleLoseResultFrame);
+            m_ParentFrame = GUIFrameID.eBattleLoseResultFrame;
         }
 
         public override void OnInitOnce()

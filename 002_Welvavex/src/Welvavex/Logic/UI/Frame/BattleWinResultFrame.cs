@@ -22,9 +22,9 @@ namespace Welvavex.Logic.UI.Frame
         public BattleWinResultFrame(int id)
             : base(id)
         {
-            // Reuses the win frame ID, which PvpBattleWinResultFrame also assigns, so both frames
-            // report the same ID.
-            this.SetID((int)GUIFrameID.eBattleWinResultFrame);
+            // The result UI is looked up under the win frame's ID, which PvpBattleWinResultFrame
+            // also names.
+            this.m_ParentFrame = GUIFrameID.eBattleWinResultFrame;
         }
 
         public override void OnInitOnce()

@@ -23,8 +23,8 @@ namespace Welvavex.Logic.UI.Frame
         public PvpBattleWinResultFrame(int id)
             : base(id)
         {
-            // Uses its own frame ID, not BattleWinResultFrame's.
-            this.SetID((int)GUIFrameID.ePvpBattleWinResultFrame);
+            // Uses the same frame ID as BattleWinResultFrame.
+            this.m_ParentFrame = GUIFrameID.eBattleWinResultFrame;
         }
 
         public override void OnActive()
