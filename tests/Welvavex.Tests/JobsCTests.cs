@@ -332,6 +332,7 @@ INSERT INTO lang_info (id, jp) VALUES (9501, 'Halt! Who goes there?');
         private const string BattleRows = @"
 UPDATE stage_info SET goal = 1, reward_exp = 30 WHERE id = 101;
 INSERT INTO skill_info (id, skill_effect_ratio) VALUES (1, 100);
+INSERT INTO lang_info (id, jp) VALUES (910418, 'Three stars!');
 UPDATE role_info SET avatar_name = base_name, brain_type = 8, hp = 2000, ph_atk = 120, ph_def = 10, hit_rate = 100, common_atk_type = 1,
   common_atk_ph_ratio = 100, move_speed = 10, attack_speed = 100, max_attack_scope = 3, search_scope = 50, space = 1, bullet_res = 'NULL',
   skill_id1 = 1 WHERE id IN (101, 102);
@@ -352,7 +353,7 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
         }
 
         // Jobs 18 and 19: the team beats the weaker enemy of stage 101; pveEnd is sent with the
-        // three stars won, the win frame shows them and leads back to the map with the stage's
+        // three stars won, the win frame says so and leads back to the map with the stage's
         // tries from the reply, and stage 102 opens.
         [Fact]
         public void WonBattleSendsItsStarsAndOpensTheNextStage()
@@ -364,7 +365,7 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleWinResultFrame), 60));
                 Assert.Contains("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":101,\"stars\":3,", run.Received);
                 run.Host.Run(1);
-                Assert.NotNull(GameObject.Find("BattleResultWin(Clone)/background/box_up_effect/effect/root/box_up3/box_up3"));
+                Assert.Equal("Three stars!", run.Host.LabelText("BattleResultWin(Clone)/background/box_up_effect/effect/root/Label"));
                 Assert.True(run.Host.Click("BattleResultWin(Clone)/Button_back", "eBattleClear"));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveStageInfoFrame), 10));
                 Assert.Equal("2 / 3", run.Host.LabelText("Award/FightTimeNum"));
@@ -372,8 +373,8 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
             }, TeamRows + BattleRows);
         }
 
-        // Job 19: the stronger enemy beats the team; pveEnd is sent without stars and the lose
-        // frame is left for the map.
+        // Job 19: the stronger enemy beats the team; pveEnd is sent without stars, the lose frame
+        // shows no gold won and is left for the map.
         [Fact]
         public void LostBattleShowsTheLoseFrameWhichLeadsBack()
         {
@@ -384,6 +385,7 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleLoseResultFrame), 60));
                 Assert.Contains("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":101,\"stars\":0,", run.Received);
                 run.Host.Run(1);
+                Assert.Equal("0", run.Host.LabelText("BattleResultLose(Clone)/SourceGo/Gold_Num"));
                 Assert.True(run.Host.Click("BattleResultLose(Clone)/Button_back", "eBattleClear"));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSelectMapFrame), 10));
             }, TeamRows + BattleRows);
