@@ -23,7 +23,7 @@ namespace Welvavex.Logic.UI.Frame
         public PvpBattleWinResultFrame(int id)
             : base(id)
         {
-            // Uses the same frame ID as BattleWinResultFrame.
+            // The result UI is looked up under the win frame's ID, as BattleWinResultFrame does.
             this.m_ParentFrame = GUIFrameID.eBattleWinResultFrame;
         }
 
