@@ -69,6 +69,18 @@ namespace Welvavex.Example
             // one is missing, ends where its frame's code has no more tabs.
             foreach (string end in TabRowEnds)
                 EngineHost.ArtLacks(end);
+            foreach (string scene in BattleScenes(database))
+                EngineHost.RegisterScene(scene, () => BlankScene("BattleRoot"));
+        }
+
+        // The battle scenes in the build: those the code names (the arena's, world boss's and the
+        // first battle's) and those the stage rows name.
+        private static IEnumerable<string> BattleScenes(string database)
+        {
+            return new[] { "Battle_Scene_02", "Battle_Scene_500" }.Concat(Query(database,
+                "SELECT s_map_file FROM stage_info UNION SELECT s_map_file FROM stage_activity_info"
+                + " UNION SELECT s_map_file FROM tve_stage_info").Select(row => row[0]))
+                .Where(scene => !string.IsNullOrEmpty(scene)).Distinct();
         }
 
         /// <summary>Where the rows of tab buttons the host knows of end (EngineHost.ArtLacks).</summary>

@@ -23,8 +23,8 @@ namespace Welvavex.Logic.UI.Frame
         public PvpBattleWinResultFrame(int id)
             : base(id)
         {
-            // Uses its own frame ID, not BattleWinResultFrame's.
-            this.SetID((int)GUIFrameID.ePvpBattleWinResultFrame);
+            // The result UI is looked up under the win frame's ID, as BattleWinResultFrame does.
+            this.m_ParentFrame = GUIFrameID.eBattleWinResultFrame;
         }
 
         public override void OnActive()
