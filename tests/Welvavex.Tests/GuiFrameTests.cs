@@ -8,11 +8,65 @@ namespace Welvavex.Tests
     /// <summary>
     /// The frame manager with real frames on blank art: the check-in help as the bottom frame, the
     /// message box forwarded over it, the yes/no box shown modal, and the message box's OK click
-    /// going back to the frame below.
+    /// going back to the frame below. Each activation completes on the manager's next tick.
     /// </summary>
     [Collection("Engine")]
     public class GuiFrameTests
     {
+        /// <summary>
+        /// A page whose OnActive skips the base one (as SkillLevelupFrame's does) and, when told,
+        /// asks to close itself while activating (as home does when it opens the troops screen).
+        /// </summary>
+        public class PageFrame : GUIFrameDefaultImpl
+        {
+            public int actives, deactives;
+            public bool closeWhileActivating, closed;
+            public PageFrame(int id) : base(id) { }
+            public override void OnLoadAsset() { SetRoot(new GameObject("Page")); }
+            public override void OnActive()
+            {
+                actives++;
+                if (closeWhileActivating)
+                    closed = GUIFrameMgrFactory.GetInstance().Deactive(GetID());
+                GetRoot().name = "Page" + actives;
+            }
+            public override void OnDeactive() { deactives++; base.OnDeactive(); }
+        }
+
+        [Fact]
+        public void PagesActiveByTheManagersRecordsAndNotClosedWhileActivating()
+        {
+            GUIFrameMgr mgr = GUIFrameMgrFactory.GetInstance();
+            mgr.Start();
+            const int id = 100000;
+            try
+            {
+                PageFrame page = mgr.BuildFrame<PageFrame>(id);
+                page.closeWhileActivating = true;
+                mgr.Active(id);
+                Assert.Equal(0, page.actives);                  // completes after the call that asks for it
+                Assert.True(mgr.IsActive(id));
+                Assert.False(mgr.IsActive(id, true));
+                mgr.Update();
+                Assert.Equal(1, page.actives);
+                Assert.False(page.closed);                      // refused while it activates
+                Assert.NotNull(page.GetRoot());
+                Assert.True(mgr.IsActive(id, true));            // though the page itself never says so
+                Assert.False(page.IsActive());
+
+                mgr.Active(id);
+                mgr.Update();
+                Assert.Equal(1, page.actives);                  // not activated twice
+                Assert.True(mgr.Deactive(id));
+                Assert.Equal(1, page.deactives);
+                Assert.False(mgr.IsActive(id));
+            }
+            finally
+            {
+                mgr.DestroyFrame(id);
+            }
+        }
+
         [Fact]
         public void ForwardModalAndBackRestoreTheFrameBelow()
         {
@@ -28,6 +82,8 @@ namespace Welvavex.Tests
                 Assert.Null(help.GetRoot());                    // the prefab waits for Active
 
                 mgr.ForwardFrame(helpId);
+                Assert.False(help.IsActive());
+                mgr.Update();
                 Assert.True(help.IsActive());
                 Assert.NotNull(help.GetRoot().transform.parent.Find("GUIFrameCamera"));
                 Assert.Equal(helpId, mgr.GetTopFrame());
@@ -36,12 +92,14 @@ namespace Welvavex.Tests
                 msg.isUseForward = true;
                 msg.SetText("forwarded");
                 mgr.ForwardFrame(msgId);
+                mgr.Update();
                 Assert.True(msg.IsActive());
                 Assert.False(help.IsActive());
                 Assert.Equal(msgId, mgr.GetTopFrame());
 
                 DetermineFrame yesNo = mgr.BuildFrame<DetermineFrame>(yesNoId);
                 mgr.ShowModal(yesNoId);
+                mgr.Update();
                 Assert.True(yesNo.IsActive());
                 Assert.True(mgr.IsModalFrame(yesNoId));
                 Assert.Equal(msgId, mgr.GetTopFrame());        // a modal frame leaves the stack alone
@@ -58,6 +116,7 @@ namespace Welvavex.Tests
                 EngineHost.Tick(1.0f);                          // past the buttons' repeat interval
                 mgr.Update();
                 ok.SendMessage("OnClick");
+                mgr.Update();
 
                 Assert.False(msg.IsActive());
                 Assert.True(help.IsActive());                   // the frame below is back

@@ -83,6 +83,7 @@ namespace Welvavex.Tests
                 Assert.True(mgr.GetColliderDefaultState());
 
                 frames.Active(homeId);
+                frames.Update();                                // the activation completes on the manager's tick
                 timer.Update(0f, 0f);
                 // Home is open: every guide collider is closed, and the guide waits for the
                 // announcement check.

@@ -174,7 +174,7 @@ namespace Welvavex.Tests
                     replies["gate"] = JsonNode.Parse("{\"code\":200,\"gameServerIP\":\"127.0.0.1\",\"gameServerPort\":1,\"isClosed\":1,\"serverMsg\":\"\"}");
                 }, null, run =>
                 {
-                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eRefundFrame), 30));
+                    Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eRefundFrame, true), 30));
                     Assert.Equal("The service has ended.", run.Host.LabelText("RefundFrame(Clone)/Label_1"));
                     Assert.Contains("/refundCode?account=777&token=", string.Join("\n", refunds.Lines));
                     // with a code the OK button (the refund form, a web view the blank art lacks) shows

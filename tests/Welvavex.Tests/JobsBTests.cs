@@ -259,7 +259,7 @@ namespace Welvavex.Tests
                 + Lang(990901, "Daily") + Lang(990902, "Check in") + Lang(990903, "Sign in every day"), run =>
             {
                 Click(run, Home + "Anchor_LT/Strong", "eBeStronger");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame, true), 5));
                 Assert.Equal("Daily", run.Host.LabelText("Strengthen_themeleft(Clone)/GameObject/name"));
                 Assert.Equal("Check in", run.Host.LabelText("Strengthen_themeright(Clone)/GameObject/name"));
                 Assert.Equal("Sign in every day", run.Host.LabelText("Strengthen_themeright(Clone)/GameObject/content"));

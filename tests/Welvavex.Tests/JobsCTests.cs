@@ -182,7 +182,7 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
                 Assert.Equal("6", run.Host.LabelText("Vitality/Vitality_Num"));
                 Assert.Equal("250", run.Host.LabelText("Award/Gold_Num"));
                 run.Host.Click("PvE_GameLevelInfo(Clone)/Button/QuickFightX1Btn", "eQuickFight", "1");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSweepSettlenebtFrame), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSweepSettlenebtFrame, true), 5));
                 Assert.Contains("backend.mapHandler.pass1Key {\"stageID\":101,\"times\":1,\"cost\":0}", run.Received);
                 Assert.Equal("Battle 1", run.Host.LabelText("QuickFight(Clone)/title"));
                 Assert.Equal("120", run.Host.LabelText("QuickFight(Clone)/Gold_Num"));
@@ -225,7 +225,7 @@ INSERT INTO role_level_info (level, lvup_exp) VALUES (5, 100);
                 Assert.True(OpenMap(run));
                 Assert.True(OpenStage(run, 1));
                 run.Host.Click("PvE_GameLevelInfo(Clone)/Button/PlayBtn", "eSelectMapPlay");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveBattleBefore), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveBattleBefore, true), 5));
                 Assert.Contains("backend.friendHandler.listReinforcements {\"form_id\":1}", run.Received);
                 Assert.Equal("Ally", run.Host.LabelText("White_Prefab(Clone)/army_name"));
                 run.Host.Run(1);
@@ -254,7 +254,7 @@ INSERT INTO role_level_info (level, lvup_exp) VALUES (5, 100);
             }, run =>
             {
                 run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/FormationBtn", "eHome2Form");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eChangeFormArmy), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eChangeFormArmy, true), 5));
                 Assert.Equal("G", run.Host.LabelText("Form0/Grid1/CardBack/background/cardPos/White_Prefab(Clone)/suitnum/level_Num"));
                 Assert.Null(run.Host.LabelText("Form0/Grid2/CardBack/background/cardPos/White_Prefab(Clone)/suitnum/level_Num"));
                 run.Host.Click("EditBattleForm(Clone)/Form0/Grid2", "eFormFrameChangeTeam", "2");

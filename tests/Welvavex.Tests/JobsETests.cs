@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Welvavex.Logic.UData;
@@ -101,20 +100,8 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
                     foreach (int id in Enum.GetValues(typeof(GUIFrameID)).Cast<int>().Distinct())
                         if (run.Frames.IsActive(id, true))
                             run.Frames.Deactive(id);
-                    // A hero screen's tab pages never count as active, so their OnDeactive never
-                    // runs: what they hooked into the table is taken off here.
-                    for (int i = 0; i < GUIEventMgr.funcs.Length; i++)
-                        GUIEventMgr.funcs[i] = (GUIEventMgr.EventFunction)WithoutFrames(GUIEventMgr.funcs[i]);
-                    foreach (FieldInfo f in typeof(GUIEventMgr).GetFields(BindingFlags.Public | BindingFlags.Static))
-                        if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-                            f.SetValue(null, WithoutFrames((Delegate)f.GetValue(null)));
                 }
             }
-        }
-
-        private static Delegate WithoutFrames(Delegate d)
-        {
-            return d == null ? null : d.GetInvocationList().Where(h => !(h.Target is GUIFrame)).Aggregate((Delegate)null, Delegate.Combine);
         }
 
         /// <summary>Clicks the list item that shows the label text, as NGUI delivers a click.</summary>
@@ -203,38 +190,67 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
             });
         }
 
-        // Job 30 (skills): the skill tab lists Arthur's five skills; levelling the first costs 100
-        // gold and asks upgradeCardSkillLevel for slot 1; its level and next cost (200) follow.
+        // Job 30 (skills): Gawain (quality 1) is the second hero of the list and the third of the
+        // player's cards, behind Merlin's souls (quality 2); his skill tab lists his own skills.
+        // Levelling the first costs 100 gold and asks upgradeCardSkillLevel once for slot 1; its
+        // level and next cost (200) follow. The tab opened again (the server pushed no new level)
+        // does the same.
         [Fact]
         public void SkillLevelUpRaisesTheSkillAndSendsTheSlot()
         {
             const string skills = @"
-UPDATE role_info SET skill_id1 = 6001, skill_id2 = 6002, skill_id3 = 6003, skill_id4 = 6004, skill_id5 = 6005 WHERE id = 1001;
+INSERT INTO all_cards_info (id, card_id, card_type, suits, num, quality, level, star, hero_id, available) VALUES (3, 103, 1, 2, 3, 1, 1, 1, 1003, 1);
+INSERT INTO card_info (id, suits, number, soul_star1) VALUES (103, 2, 3, 10);
+INSERT INTO role_info (id, role_name, hp, ph_atk, avatar_name, icon_name, base_name, skill_id1, skill_id2, skill_id3, skill_id4, skill_id5)
+  VALUES (1003, 900004, 110, 11, 'CH_arthur_3D', 'gawain', 'gawain', 6001, 6002, 6003, 6004, 6005);
+UPDATE role_info SET skill_id1 = 6006, skill_id2 = 6006, skill_id3 = 6006, skill_id4 = 6006, skill_id5 = 6006 WHERE id IN (1001, 1002);
 INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6001, 900003, 0, 1);
 INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6002, 900003, 0, 1);
 INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6003, 900003, 0, 1);
 INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6004, 900003, 0, 1);
 INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6005, 900003, 0, 1);
+INSERT INTO skill_info (id, skill_name, level_limits, skill_type) VALUES (6006, 900005, 0, 1);
 INSERT INTO skill_expend_info (id, skill_main, skill_level, expend_num) VALUES (1, 1, 1, 100);
 INSERT INTO skill_expend_info (id, skill_main, skill_level, expend_num) VALUES (2, 1, 2, 200);
-INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900003, 'Excalibur', 'Excalibur', 'Excalibur', 'Excalibur');
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900003, 'Galatine', 'Galatine', 'Galatine', 'Galatine');
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900004, 'Gawain', 'Gawain', 'Gawain', 'Gawain');
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900005, 'Excalibur', 'Excalibur', 'Excalibur', 'Excalibur');
 INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1);
 ";
-            Play(r => r["backend.cardHandler.upgradeCardSkillLevel"] = JsonNode.Parse("{\"code\":200}"), run =>
+            const string route = "backend.cardHandler.upgradeCardSkillLevel {\"card_id\":5003,\"skillIndex\":1}";
+            Play(r =>
             {
-                OpenArthur(run);
-                run.Host.Click("CardEquipment(Clone)/Tab/BannerBtn3", "eOperateCard_Tab", "3");
+                JsonArray cards = r["connector.loginHandler.entry"]["card"].AsArray();
+                cards[0]["quality"] = 3;
+                cards[1]["quality"] = 2;
+                cards.Add(JsonNode.Parse(Card(5003, 103, 1003, 1, 0, 1)));
+                r["backend.cardHandler.upgradeCardSkillLevel"] = JsonNode.Parse("{\"code\":200}");
+            }, run =>
+            {
+                run.Host.Click(ArmyBtn, "eHome2Troops");
                 run.Host.Run(1);
+                ClickItem(run, "Gawain");
+                run.Host.Run(1);
+                Assert.Equal("Gawain", run.Host.LabelText("CardEquipment(Clone)/heroShow/NameJP/hero_name"));
                 const string skill1 = "skill_card(Clone)/Skill/skill1/";
-                Assert.Equal("Excalibur", run.Host.LabelText(skill1 + "skill_name"));
-                Assert.Equal("0", run.Host.LabelText(skill1 + "skill_lv_num"));
-                Assert.Equal("100", run.Host.LabelText(skill1 + "MoneyValue"));
+                for (int taps = 1; taps <= 2; taps++)
+                {
+                    run.Host.Click("CardEquipment(Clone)/Tab/BannerBtn3", "eOperateCard_Tab", "3");
+                    run.Host.Run(1);
+                    Assert.Equal("Galatine", run.Host.LabelText(skill1 + "skill_name"));
+                    Assert.Equal("0", run.Host.LabelText(skill1 + "skill_lv_num"));
+                    Assert.Equal("100", run.Host.LabelText(skill1 + "MoneyValue"));
 
-                run.Host.Click(skill1 + "LevelUpBtn", "eOnClickSkillLevelup", "1");
-                run.Host.Run(2);
-                Assert.Contains("backend.cardHandler.upgradeCardSkillLevel {\"card_id\":5001,\"skillIndex\":1}", run.Received);
-                Assert.Equal("1", run.Host.LabelText(skill1 + "skill_lv_num"));
-                Assert.Equal("200", run.Host.LabelText(skill1 + "MoneyValue"));
+                    run.Host.Click(skill1 + "LevelUpBtn", "eOnClickSkillLevelup", "1");
+                    run.Host.Run(2);
+                    Assert.Equal(taps, run.Received.Split('\n').Count(m => m.Contains(route)));
+                    Assert.Equal("1", run.Host.LabelText(skill1 + "skill_lv_num"));
+                    Assert.Equal("200", run.Host.LabelText(skill1 + "MoneyValue"));
+
+                    // the level-up tab, then the skill tab again
+                    run.Host.Click("CardEquipment(Clone)/Tab/BannerBtn1", "eOperateCard_Tab", "1");
+                    run.Host.Run(1);
+                }
             }, skills);
         }
 

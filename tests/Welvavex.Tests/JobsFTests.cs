@@ -49,7 +49,7 @@ namespace Welvavex.Tests
                 + Lang(990101, "60 gems") + Lang(990102, "120") + Lang(990103, " yen") + Lang(910744, "Purchase failed: "), run =>
             {
                 Click(run, Home + "Anchor_RT/BuyDmd", "ePayShop");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePayFrame), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePayFrame, true), 5));
                 const string item = "Pay_Frame(Clone)/ScrollView/Grid/ItemNode/Pay_Item(Clone)";
                 Assert.Equal("60 gems", run.Host.LabelText(item + "/fight/goods"));
                 Assert.Equal("120 yen", run.Host.LabelText(item + "/fight/money"));
@@ -107,7 +107,7 @@ namespace Welvavex.Tests
                 + "INSERT INTO feature_unlock_info (id) VALUES (12);\n", run =>
             {
                 Click(run, Home + "Anchor_RT/QuestBtn", "eHome2Quest");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eQuestFrame), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eQuestFrame, true), 5));
                 const string quest = "QuestFrame(Clone)/ScrollView/Grid/ItemNode/quest(Clone)";
                 Assert.Equal("1/1", run.Host.LabelText(quest + "/GameObject/progress"));
 
@@ -233,7 +233,7 @@ namespace Welvavex.Tests
                 Click(run, Home + "Anchor_LT/Strong", "eBeStronger");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame), 5));
                 Click(run, "StrengthenContent(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeright(Clone)/BannerBtn1", "eStrengGoto", "24");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCheckInFrame), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCheckInFrame, true), 5));
                 Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
                 Assert.Equal("5", run.Host.LabelText("Gift/Gift3/ActivityDailyGift(Clone)/SquareDiamond(Clone)/Label"));
 
@@ -263,7 +263,7 @@ namespace Welvavex.Tests
                 + Lang(990201, "Reach level #"), run =>
             {
                 Click(run, Home + "Anchor_RT/Welfare", "eHome2DailyGift");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAllWelfareFrame), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAllWelfareFrame, true), 5));
                 const string row = "ActivityRewardInfo(Clone)/ScrollViewBig/Grid/ItemNode/ActivityQuestFrame(Clone)";
                 Assert.Equal("Reach level 5", run.Host.LabelText(row + "/title/text"));
                 Assert.Equal("500", run.Host.LabelText(row + "/item/item1/SquareGold(Clone)/Label"));

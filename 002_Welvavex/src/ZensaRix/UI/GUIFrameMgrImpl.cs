@@ -9,7 +9,10 @@ namespace ZensaRix.UI
     /// also runs OnInitOnce), load their prefab on their first Active (OnLoadAsset) and are shown
     /// under a holder of their own, UIRoot/Anchor/Panel/FrameNode, beside the GUIFrameCamera that
     /// GUIFrameDefaultImpl looks for. ForwardFrame and BackFrame keep a stack, so Back restores the
-    /// frame below; ShowModal shows a frame above the stack without touching it.
+    /// frame below; ShowModal shows a frame above the stack without touching it. A frame's
+    /// activation completes on the next Update, after the call that asks for it, so the caller can
+    /// finish setting the frame up before its OnActive runs. Whether a frame is active is kept here
+    /// (activeFrames), not taken from the frame, whose OnActive may skip the base one.
     /// </summary>
     internal class GUIFrameMgrImpl : GUIFrameMgr
     {
@@ -27,7 +30,7 @@ namespace ZensaRix.UI
         List<int> modalFrames = new List<int>();
         // Active frames in the order they became active; the last one is in front.
         List<int> activeFrames = new List<int>();
-        // Frames asked to activate whose assets are not ready yet, with their callbacks.
+        // Frames asked to activate, with their callbacks, until their activation completes in Update.
         Dictionary<int, Void_Void> pendingActive = new Dictionary<int, Void_Void>();
         Dictionary<int, GameObject> lentLayers = new Dictionary<int, GameObject>();
 
@@ -66,13 +69,13 @@ namespace ZensaRix.UI
 
         public void Update()
         {
-            // Frames whose assets came in since the last tick finish their activation now.
+            // Frames asked for since the last tick whose assets are in finish their activation now.
             if (pendingActive.Count > 0)
             {
                 foreach (int id in new List<int>(pendingActive.Keys))
                 {
                     GUIFrame frame = GetFrame(id);
-                    if (null != frame && frame.OnIsReadyActive())
+                    if (null != frame && pendingActive.ContainsKey(id) && frame.OnIsReadyActive())
                     {
                         Void_Void cb = pendingActive[id];
                         pendingActive.Remove(id);
@@ -84,7 +87,7 @@ namespace ZensaRix.UI
             foreach (int id in activeFrames.ToArray())
             {
                 GUIFrame frame = GetFrame(id);
-                if (null != frame && frame.IsActive())
+                if (null != frame && activeFrames.Contains(id))
                 {
                     frame.OnUpdate();
                 }
@@ -173,7 +176,7 @@ namespace ZensaRix.UI
                 Logger.LogWarning("Active: no frame built for id " + id);
                 return false;
             }
-            if (frame.IsActive() || EFrameState.eActivating == frame.frameState)
+            if (activeFrames.Contains(id))
             {
                 if (null != cb)
                 {
@@ -193,12 +196,7 @@ namespace ZensaRix.UI
                 frame.frameState = EFrameState.eLoading;
                 frame.OnLoadAsset();
             }
-            if (!frame.OnIsReadyActive())
-            {
-                pendingActive[id] = cb;
-                return true;
-            }
-            FinishActive(frame, cb);
+            pendingActive[id] = cb;
             return true;
         }
 
@@ -214,9 +212,9 @@ namespace ZensaRix.UI
             {
                 frame.frameState = EFrameState.eDeactived;
             }
-            // Also refused while its OnDeactive runs, so a frame closing itself from there is
-            // not closed twice.
-            if (!frame.IsActive() || EFrameState.ePrepareClose == frame.frameState)
+            // Also refused while its OnActive or OnDeactive runs: a frame whose activation closes
+            // it again stays active, and a frame closing itself from OnDeactive is not closed twice.
+            if (!activeFrames.Contains(id) || EFrameState.eActivating == frame.frameState || EFrameState.ePrepareClose == frame.frameState)
             {
                 return false;
             }
@@ -289,8 +287,8 @@ namespace ZensaRix.UI
             {
                 return false;
             }
-            // A frame still loading counts unless the caller wants it loaded.
-            return frame.IsActive() || (!loaded && pendingActive.ContainsKey(id));
+            // A frame still loading or waiting for its activation counts unless the caller wants it loaded.
+            return activeFrames.Contains(id) || (!loaded && pendingActive.ContainsKey(id));
         }
 
         public void ShowModal(int id, Void_Void cb = null)
@@ -455,10 +453,10 @@ namespace ZensaRix.UI
             }
 
             frame.frameState = EFrameState.eActivating;
-            frame.OnActive();
-            frame.frameState = EFrameState.eReady;
             activeFrames.Remove(id);
             activeFrames.Add(id);
+            frame.OnActive();
+            frame.frameState = EFrameState.eReady;
             SetCameraDepth(id, nextDepth++);
             if (null != cb)
             {
