@@ -295,6 +295,45 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             });
         }
 
+        // Job 33: the props tab lists the two props the server pushed; quick-selling the first
+        // sends sellSelectedProps and tips that it sold; a tap on a prop opens its info.
+        [Fact]
+        public void BagPropsQuickSellWithATipAndOpenTheirInfo()
+        {
+            Play(r =>
+            {
+                r["backend.equipmentHandler.sellSelectedProps"] = JsonNode.Parse("{\"code\":200}");
+                r.Parent["pushes"]["backend.friendHandler.listEnergy"] = JsonNode.Parse(
+                    "[{\"route\":\"updateProp\",\"body\":{\"prop\":[{\"id\":3001,\"num\":4},{\"id\":3002,\"num\":2}]}}]");
+            }, run =>
+            {
+                const string prop = "EquipList(Clone)/ScrollView/Grid/ItemNode/ItemCard_White(Clone)";
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/BagBtn", "eHome2Bag");
+                run.Host.Run(1);
+                Assert.Contains("ItemCard_White(Clone)/name: Tonic", run.Host.Screen());
+
+                run.Host.Click("EquipList(Clone)/Widget/QuickSellBtn", "eQuickSellState", "true");
+                run.Host.Run(1);
+                run.Host.Click(prop);
+                run.Host.Run(1);
+                Assert.Equal("60", run.Host.LabelText("QuickSellState/Money/pkgCap"));
+                run.Host.Click("EquipList(Clone)/Widget/SellBtn", "eQuickSell");
+                run.Host.Run(1);
+                run.Host.Click("Determine(Clone)/Yes", "eMessageBoxYes");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Sold", 5));
+                Assert.Contains("backend.equipmentHandler.sellSelectedProps {\"props\":[3001]}", run.Received);
+
+                run.Host.Run(1);
+                run.Host.Click(prop);
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePropInfoConl), 5));
+                run.Host.Run(1);
+                Assert.Equal("Elixir", run.Host.LabelText("ItemControl/info/ItemName"));
+                Assert.Equal("4", run.Host.LabelText("ItemControl/info/num/pro"));
+            }, "INSERT INTO id_info (id_start, id_end, item_type) VALUES (3000, 3999, 7);\n"
+                + "INSERT INTO item_info (id, name, quality, sell_num) VALUES (3001, 900011, 1, 15), (3002, 900012, 1, 30);\n"
+                + "INSERT INTO lang_info (id, jp) VALUES (900011, 'Elixir'), (900012, 'Tonic'), (990058, 'Sold');\n");
+        }
+
         // Job 34: the summon button opens the gacha; the free gold draw counts down from the
         // recovery time the server gives (120 s), the prices come from gacha_info.
         [Fact]

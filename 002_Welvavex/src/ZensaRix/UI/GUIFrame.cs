@@ -727,7 +727,6 @@ namespace ZensaRix.UI
 		/// Button events the frames register that no entry above stands for. They take 1184 on,
 		/// inside the free run before the explicit 1280, so no other value moves.
 		/// </summary>
-		eClickPorpItem,						///< 装备列表点击道具
 		eClickSortBtn,						///< 卡牌列表排序按钮
 		eCommonTabSelected,					///< 通用页签切换
 		eGachaDrawBtn,						///< 连抽界面点击抽卡

@@ -162,7 +162,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[(int)GUIFrameEventID.eQuickSell] += OnQuickSell;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eQuickSellState] += OnQuickSellState;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickPorpItem] += ClickPorpItem;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePackProp] += ClickPorpItem;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickDrawingslItem] += ClickDrawingslItem;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickMaterialItem] += ClickMaterialItem;
             GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
@@ -224,7 +224,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
             GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
             EventSystem.Instance().UnregistEventListener("ShowQuickSellOkTips", ShowQuickSellOkTips);
-            GUIEventMgr.funcs[(int)GUIFrameEventID.eClickPorpItem] -= ClickPorpItem;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ePackProp] -= ClickPorpItem;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickMaterialItem] -= ClickMaterialItem;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eClickDrawingslItem] -= ClickDrawingslItem;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eCommonTabSelected] -= OnSelectedTab;
@@ -1289,6 +1289,7 @@ namespace Welvavex.Logic.UI.Frame
             ids.Add(9001);
             nums.Add(quickSellMoney);
             UICommonUtil.ForwardGetGiftFrame(ids, nums);
+            EventSystem.Instance().DispatchEvent("ShowQuickSellOkTips");
             // Leaving sell mode also clears the marks and the running total through
             // ClearQuickSell.
             OnQuickSellState(null, null, "false");

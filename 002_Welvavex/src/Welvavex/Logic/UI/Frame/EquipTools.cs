@@ -1,6 +1,7 @@
 using SimpleJson;
 using ZensaRix.Db;
 using ZensaRix.Event;
+using ZensaRix.MLan;
 using ZensaRix.NetWork;
 using ZensaRix.UI;
 using ZensaRix.Util;
@@ -112,12 +113,17 @@ namespace Welvavex.Logic.UI.Frame
 			GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eEquipPop, true, null);
 		}
 
+		// The lang_info id of the quick sale's tip is not known here, so a run's texts must use
+		// this number.
+		const int QuickSellOkText = 990058;
+
 		/// <summary>
-		/// The quick sale's gold is already shown by the gift frame when the sale succeeds, so
-		/// there is nothing more to show here.
+		/// Tells the player that the quick sale went through, in a screen tip as the other
+		/// equipment tips do.
 		/// </summary>
 		public void ShowQuickSellOkTips()
 		{
+			MessageBox.Show(MLangMgr.Inst().GetText(QuickSellOkText), EMsgBoxType.eTips);
 		}
 
 		RoleData GetEquipFrameRole()
