@@ -216,8 +216,8 @@ namespace Welvavex.Tests
                 + "\",\"plv\":5,\"pvip\":0,\"prole\":1}";
         }
 
-        // Job 38: check-in opened from the become-stronger guide shows the month's rewards;
-        // signing in sends signMonthly, shows the server's count and opens the reward frame.
+        // Job 38: the home's check-in button opens the month's rewards; signing in sends
+        // signMonthly, shows the server's count and opens the reward frame.
         [Fact]
         public void CheckInSignsTodayAndShowsTheNewCount()
         {
@@ -225,14 +225,9 @@ namespace Welvavex.Tests
             {
                 replies["connector.loginHandler.entry"]["sign"] = Json("{\"month\":12,\"cnt\":2,\"today\":0}");
                 replies["backend.homeHandler.signMonthly"] = Json("{\"code\":200,\"sign\":{\"month\":12,\"cnt\":3,\"today\":1}}");
-            }, "INSERT INTO strengthen (id, streng_tye, tye_name, function, function_name, function_explain) VALUES (1, 1, 0, 24, 0, 0);\n"
-                + "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (17, 1, 1);\n"
-                + "INSERT INTO checkin_info (id, unit, item, num) VALUES (1, 12, 9001, 100), (2, 12, 9001, 200), (3, 12, 9002, 5), (4, 12, 9001, 300);\n"
-                + Lang(910020, "Signed # days"), run =>
+            }, CheckInRows, run =>
             {
-                Click(run, Home + "Anchor_LT/Strong", "eBeStronger");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame), 5));
-                Click(run, "StrengthenContent(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeright(Clone)/BannerBtn1", "eStrengGoto", "24");
+                Click(run, Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCheckInFrame), 5));
                 Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
                 Assert.Equal("5", run.Host.LabelText("Gift/Gift3/ActivityDailyGift(Clone)/SquareDiamond(Clone)/Label"));
@@ -246,24 +241,58 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 37: the welfare hall lists a reached welfare quest as claimable; claiming it sends
-        // its id, opens the reward frame and marks the row claimed.
+        private const string CheckInRows =
+            "INSERT INTO checkin_info (id, unit, item, num) VALUES (1, 12, 9001, 100), (2, 12, 9001, 200), (3, 12, 9002, 5), (4, 12, 9001, 300);\n"
+            + "INSERT INTO lang_info (id, jp) VALUES (910020, 'Signed # days');\n";
+
+        // Job 41: the check-in guide (26) reports itself, points at the home's check-in button
+        // and, once the check-in frame is open, turns to its sign-in colliders.
+        [Fact]
+        public void CheckInGuideGoesOnWhenTheButtonOpensTheCheckIn()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                entry["meta"]["guide_id"] = 26;
+                entry["sign"] = Json("{\"month\":12,\"cnt\":2,\"today\":0}");
+                replies["backend.homeHandler.guideEnd"] = Json("{\"code\":200,\"nextStep\":35}");
+            }, CheckInRows + "INSERT INTO story_info (id, session_id, info_describe) VALUES (1, 20034, 990601), (2, 20035, 990602);\n"
+                + Lang(990601, "Check in here") + Lang(990602, "Sign for today"), run =>
+            {
+                Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.homeHandler.guideEnd {\"guideStep\":26}"), 5));
+                Assert.Equal(Welvavex.Logic.NewbieGuide.ENewbieColliderID.eHomeFrameCheckInBtn, Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId());
+                Click(run, Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
+                Assert.True(run.Host.RunUntil(() => Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId() == Welvavex.Logic.NewbieGuide.ENewbieColliderID.eCheckIn, 5));
+                Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
+            });
+        }
+
+        // Job 37: the reward hall lists its activities within their dates and opens on the
+        // welfare hall, whose reached quest is claimable; claiming it sends its id, opens the
+        // reward frame and marks the row claimed.
         [Fact]
         public void WelfareHallClaimsAReachedQuest()
         {
             Play(replies =>
             {
                 JsonNode entry = replies["connector.loginHandler.entry"];
-                entry["activitySettings"].AsArray().Add(Json("{\"type\":14,\"dones\":[{\"id\":3001,\"goal\":5,\"rewards\":[{\"id\":9001,\"num\":500}]}]}"));
+                // the hall is dated into the server's day (2025/12/13); the code tab's dates are past
+                entry["activitySettings"].AsArray().Add(Json("{\"type\":14,\"dateBegin\":\"2025/12/01/00/00\",\"dateEnd\":\"2025/12/31/23/59\","
+                    + "\"dones\":[{\"id\":3001,\"goal\":5,\"rewards\":[{\"id\":9001,\"num\":500}]}]}"));
+                entry["activitySettings"].AsArray().Add(Json("{\"type\":27,\"dateBegin\":\"2024/12/01/00/00\",\"dateEnd\":\"2024/12/31/23/59\",\"dones\":[{\"id\":4001,\"goal\":0}]}"));
                 entry["act_quest"].AsArray().Add(Json("{\"id\":3001,\"done\":7,\"sts\":0,\"times\":0}"));
+                entry["act_quest"].AsArray().Add(Json("{\"id\":4001,\"done\":0,\"sts\":0,\"times\":0}"));
                 replies["backend.homeHandler.refreshServerWelfareActiveNum"] = Json("{\"code\":200,\"activityNum\":12}");
                 replies["backend.homeHandler.getWelfareGift"] = Json("{\"code\":200,\"rewards\":[{\"id\":9001,\"num\":500}],"
                     + "\"updateMissions\":{\"id\":3001,\"done\":7,\"sts\":1,\"times\":1}}");
-            }, "INSERT INTO operation_activity_client_info (id, act_type, gift_name1) VALUES (3001, 14, 990201);\n"
+            }, "INSERT INTO operation_activity_client_info (id, act_type, gift_name1) VALUES (3001, 14, 990201), (4001, 27, 0);\n"
                 + Lang(990201, "Reach level #"), run =>
             {
-                Click(run, Home + "Anchor_RT/Welfare", "eHome2DailyGift");
+                // the home's activity button opens the reward hall on the tab with a reward to claim
+                Click(run, Home + "Anchor_RT/Oper", "eOperateActivity");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAllWelfareFrame), 5));
+                Assert.NotNull(run.Host.LabelText("BtnItem14/ActivityReward_Item(Clone)/item/ActivityReward_notice"));
+                Assert.Null(run.Host.LabelText("BtnItem27/ActivityReward_Item(Clone)/item/ActivityReward_notice"));
                 const string row = "ActivityRewardInfo(Clone)/ScrollViewBig/Grid/ItemNode/ActivityQuestFrame(Clone)";
                 Assert.Equal("Reach level 5", run.Host.LabelText(row + "/title/text"));
                 Assert.Equal("500", run.Host.LabelText(row + "/item/item1/SquareGold(Clone)/Label"));

@@ -28,11 +28,11 @@ namespace Welvavex.Logic.UData
     }
 
     /// <summary>
-    /// Positions in a "year/month/day/hour/minute/second" time text.
+    /// Positions, counted from 1, in a "year/month/day/hour/minute/second" time text.
     /// </summary>
     public enum ETimeFormatIndex
     {
-        eYear = 0,
+        eYear = 1,
         eMonth,
         eDay,
         eHour,

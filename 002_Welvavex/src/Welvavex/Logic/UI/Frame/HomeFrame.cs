@@ -1307,7 +1307,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 return;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eAllWelfareFrame);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCheckInFrame);
         }
 
         private void OnHome2Quest(GameObject go, UnityEngine.Object obj, string command)
