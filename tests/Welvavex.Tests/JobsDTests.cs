@@ -144,12 +144,14 @@ namespace Welvavex.Tests
                     "\"npcForms\":[" + NpcForm + "]}");
             }, Unlocked + BossRows, run =>
             {
-                GoFromDailyQuest(run, 25);
+                // the home's world boss building opens the boss's entry
+                Tap(run, new UnityEngine.GameObject("WorldBoss"));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eWorldBossEntryFrame), 5));
                 run.Host.Run(1);
                 run.Host.Click("WorldbossEntryFrame(Clone)/Btn_join", ((GUIFrameEventID)769).ToString());
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eWorldBossFrame), 5));
                 run.Host.Run(1);
+                Assert.Contains("backend.worldBossHandler.joinBossFight", run.Received);
                 Assert.Equal("600/1000", run.Host.LabelText("boss/Blood/num"));
                 Assert.Equal("Slayer", run.Host.LabelText("rank/player1/name"));
                 Assert.Equal("25%", run.Host.LabelText("rank/player1/damage"));
@@ -190,8 +192,10 @@ namespace Welvavex.Tests
         {
             Play(replies =>
             {
+                HeroInForms(replies);
                 replies["connector.loginHandler.entry"]["glory"] = JsonNode.Parse(
-                    "{\"cnt\":1,\"curStage\":101,\"maxCnt\":3,\"towerInfo\":{\"hp\":80,\"ph_atk\":11,\"ph_def\":12,\"mg_atk\":13,\"mg_def\":14}}");
+                    "{\"cnt\":1,\"curStage\":101,\"maxCnt\":3,\"towerInfo\":{\"hp\":80,\"ph_atk\":11,\"ph_def\":12,\"mg_atk\":13,\"mg_def\":14}," +
+                    "\"forms\":[{\"form_id\":6,\"card_id\":1,\"pos_x\":0,\"pos_z\":0,\"idx\":1}]}");
                 replies["backend.gloryHandler.getGloryRankList"] = JsonNode.Parse(
                     "{\"code\":200,\"ranks\":[{\"player_id\":\"9\",\"player_name\":\"Climber\",\"level\":20,\"rank\":1,\"arg1\":7,\"show_card_id\":1001}]}");
             }, Unlocked + CardRows + DottRows, run =>
@@ -209,6 +213,12 @@ namespace Welvavex.Tests
                 Assert.Contains("backend.gloryHandler.getGloryRankList", run.Received);
                 Assert.Equal("Climber", run.Host.LabelText("GuardRankingListInfo(Clone)/name"));
                 Assert.Equal("7", run.Host.LabelText("GuardRankingListInfo(Clone)/num"));
+
+                // the fight button opens the tower's formation with the hero of its form
+                run.Host.Click("GuardTowerUI(Clone)/Anchor_R/Btn_fight", "eOnDottFightClick");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eDottChangeForm), 5));
+                run.Host.Run(1);
+                Assert.Equal("10", run.Host.LabelText("GuardTowerEmbattle(Clone)/Grid/Grid1/CardBack/background/cardPos/White_Prefab(Clone)/title/level_Num"));
             });
         }
 

@@ -835,7 +835,7 @@ namespace Welvavex.Logic.Stage
 				if(isUnlock)
 				{
 					bUpdateFrameData = true;
-					GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eWorldBossFrame, false);
+					GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eWorldBossEntryFrame, false);
 				}
 			}
 			else if(hit.transform.gameObject.name.Equals(name = "NewMap"))

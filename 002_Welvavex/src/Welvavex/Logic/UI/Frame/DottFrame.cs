@@ -405,7 +405,7 @@ namespace Welvavex.Logic.UI.Frame
                     }
                     Logger.Assert(false," FIGHT!!! ");
                     LocalUserData.GetInstance().curFormationtype = FormationType.eDott;
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eFormationFrame, false, null);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDottChangeForm, false, null);
                 }
             }
             else if (eData.GetEnemyType() == EDottEnemyType.eProvision)
