@@ -187,18 +187,20 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 40: the home's mail button opens the mail screen; the entry's unread mail puts it
-        // on the mail tab, ahead of an unread battle report.
+        // Job 40: the home's mail button opens the mail screen; the entry's unread mails put it
+        // on the mail tab, ahead of an unread battle report. The list shows a row per mail and
+        // the first opens (readMail); its gift is got (getGift), and the mail the server pushes
+        // then joins the list; a tap on the second row opens and reads that one.
         [Fact]
-        public void MailButtonOpensTheMailTabForAnUnreadMail()
+        public void MailTabListsTheMailsReadsThemAndGetsTheGift()
         {
             Play(replies =>
             {
                 JsonNode entry = replies["connector.loginHandler.entry"];
-                // every key is sent: playerMail.Parse stops at the first one missing
-                entry["mail"] = Json("[{\"id\":7,\"type\":2,\"title\":\"Welcome\",\"sender\":\"GM\",\"contents\":\"Hi\",\"isread\":0,\"time\":1765600000,"
-                    + "\"id1\":9001,\"num1\":100,\"id2\":0,\"num2\":0,\"id3\":0,\"num3\":0,\"id4\":0,\"num4\":0,\"gets\":0}]");
+                entry["mail"] = Json("[" + Mail(7, "Welcome", "GM", "Hello", 9001) + "," + Mail(8, "Patch", "Team", "Notes", 0) + "]");
                 entry["pvp_history"] = Json("[{\"id\":3,\"isread\":0,\"opp_name\":\"Rival\"}]");
+                replies["backend.mailHandler.getGift"] = Json("{\"code\":200}");
+                replies.Parent["pushes"]["backend.mailHandler.getGift"] = Json("[{\"route\":\"pushNewMail\",\"body\":{\"newMail\":[" + Mail(9, "Later", "GM", "Third", 0) + "]}}]");
             }, null, run =>
             {
                 // the mail screen's tab row (mail, intelligence) ends at the second button
@@ -206,8 +208,36 @@ namespace Welvavex.Tests
                 Click(run, Home + "Anchor_RB/Pop/PanelH/GrpH/MailBtn", "eHome2Mail");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMailFrame), 5));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eIntelligenceFrame));
-                Assert.Equal(7, LocalUserData.GetInstance().mails.Single().mail.id);
+                const string frame = "MailFrame(Clone)/";
+                const string row = "Mail(Clone)/GameObject/name: ";
+                Assert.Contains(row + "Welcome", run.Host.Screen());
+                Assert.Contains(row + "Patch", run.Host.Screen());
+                Assert.Equal("1/2", run.Host.LabelText(frame + "left/num"));
+                Assert.Equal("Hello", run.Host.LabelText(frame + "right/background/content"));
+                Assert.Contains("backend.mailHandler.readMail {\"mailIndex\":0}", run.Received);
+
+                // the prefab gives the gift button its event; the code sets the mail's index
+                Click(run, frame + "right/GetGiftButton", "eMaillgetGift", "0");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
+                Assert.Contains("backend.mailHandler.getGift {\"mailIndex\":0}", run.Received);
+                Assert.True(LocalUserData.GetInstance().mails[0].got);
+                Assert.True(run.Host.RunUntil(() => run.Host.Screen().Contains(row + "Later"), 5));
+                Assert.Equal("2/3", run.Host.LabelText(frame + "left/num"));
+
+                // the second row: the host clicks the first of same-named rows, so the message
+                // names the second mail
+                Click(run, frame + "ScrollView/Grid/ItemNode/Mail(Clone)", "eMaillistSelect", "1");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText(frame + "right/background/content") == "Notes", 5));
+                Assert.Contains("backend.mailHandler.readMail {\"mailIndex\":1}", run.Received);
+                Assert.Equal("1/3", run.Host.LabelText(frame + "left/num"));
             });
+        }
+
+        private static string Mail(int id, string title, string sender, string contents, int gift)
+        {
+            // every key is sent: playerMail.Parse stops at the first one missing
+            return "{\"id\":" + id + ",\"type\":2,\"title\":\"" + title + "\",\"sender\":\"" + sender + "\",\"contents\":\"" + contents
+                + "\",\"isread\":0,\"time\":1765600000,\"id1\":" + gift + ",\"num1\":100,\"id2\":0,\"num2\":0,\"id3\":0,\"num3\":0,\"id4\":0,\"num4\":0,\"gets\":0}";
         }
 
         private static string Chat(int id, string name, string text)
