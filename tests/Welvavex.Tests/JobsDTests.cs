@@ -145,7 +145,7 @@ namespace Welvavex.Tests
             }, Unlocked + BossRows, run =>
             {
                 // the home's world boss building opens the boss's entry
-                Tap(run, new UnityEngine.GameObject("WorldBoss"));
+                Assert.True(run.Host.Tap("Home_LD/WorldBoss"));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eWorldBossEntryFrame), 5));
                 run.Host.Run(1);
                 run.Host.Click("WorldbossEntryFrame(Clone)/Btn_join", ((GUIFrameEventID)769).ToString());
