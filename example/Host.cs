@@ -63,7 +63,7 @@ namespace Welvavex.Example
             foreach (string scene in new[] { "LoginScene", "Use4Shutdown" })
                 EngineHost.RegisterScene(scene, () => NewMainCamera());
             // The scenes' art is missing: the objects their ResInterface names are blank placeholders.
-            EngineHost.RegisterScene("Home", () => Islands(BlankScene("HomeRoot", "chapter_line", "chapter_lineElite",
+            EngineHost.RegisterScene("Home", () => HomeArt(BlankScene("HomeRoot", "chapter_line", "chapter_lineElite",
                 "MainCamera_Home", "Home_LD", "Home_LD_Programing", "UICloud"), islands));
             // Blank art has every child the code looks for: a row of tab buttons, counted until
             // one is missing, ends where its frame's code has no more tabs.
@@ -79,22 +79,24 @@ namespace Welvavex.Example
         };
 
         /// <summary>
-        /// Each island (map res id, number) under HomeRoot's Levels_Group/mapN/guanqiaK, with the
-        /// level prefab it is cloned into: a blank "island" named "mapN_islandK", so that the
+        /// What the map code needs of the Home scene's art: the map camera under its rig's root,
+        /// and each island (map res id, number) under HomeRoot's Levels_Group/mapN/guanqiaK with
+        /// the level prefab it is cloned into, a blank "island" named "mapN_islandK", so that the
         /// clone a stage is tapped on is at "mapN_islandK/root/guanqiaK".
         /// </summary>
-        private static void Islands(GameObject homeRoot, List<string[]> islands)
+        private static void HomeArt(ResInterface scene, List<string[]> islands)
         {
+            new GameObject("Camera").AddComponent<Camera>().transform.parent = scene.GetGo("MainCamera_Home").transform;
             foreach (string[] island in islands)
             {
                 GameObject level = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("island"));
                 level.name = "map" + island[0] + "_island" + island[1];
-                homeRoot.transform.Find("Levels_Group/map" + island[0] + "/guanqia" + island[1]).GetComponent<UserDataForLevel>().prefab = level;
+                scene.GetGo("HomeRoot").transform.Find("Levels_Group/map" + island[0] + "/guanqia" + island[1]).GetComponent<UserDataForLevel>().prefab = level;
             }
         }
 
-        /// <summary>The scene's camera and its ResInterface with the items; returns the first item.</summary>
-        private static GameObject BlankScene(params string[] items)
+        /// <summary>The scene's camera and its ResInterface with the items, which it returns.</summary>
+        private static ResInterface BlankScene(params string[] items)
         {
             NewMainCamera();
             ResInterface resInterface = new GameObject("ResInterface").AddComponent<ResInterface>();
@@ -104,7 +106,7 @@ namespace Welvavex.Example
                 go.name = name;
                 resInterface.items.Add(go);
             }
-            return resInterface.items[0];
+            return resInterface;
         }
 
         private void BuildDatabase(string file, string rowsSql)
