@@ -257,12 +257,19 @@ namespace Welvavex.Example
             return true;
         }
 
+        /// <summary>
+        /// The active object at path (the N-th with "#N"), among those that are there; else, on
+        /// blank art, the one GameObject.Find or the active frame's root makes along the path.
+        /// </summary>
         private static GameObject Find(string path)
         {
-            int hash = path.LastIndexOf('#');
-            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int index))
-                return Tree().Where(t => ("/" + FullPath(t)).EndsWith("/" + path.Substring(0, hash))).ElementAtOrDefault(index - 1)?.gameObject;
-            GameObject go = GameObject.Find(path);
+            int hash = path.LastIndexOf('#'), index = 1;
+            bool nth = hash > 0 && int.TryParse(path.Substring(hash + 1), out index);
+            string at = nth ? path.Substring(0, hash) : path;
+            GameObject go = Tree().Where(t => ("/" + FullPath(t)).EndsWith("/" + at)).ElementAtOrDefault(nth ? index - 1 : 0)?.gameObject;
+            if (go != null || nth)
+                return go;
+            go = GameObject.Find(path);
             if (go != null)
                 return go;
             int cut = path.IndexOf('/');

@@ -9,10 +9,11 @@
 //   tap:PATH           tap the 3D object at PATH (a home building, a map's island, a mine): the
 //                      pointer over its collider, pressed and released
 //   type:PATH=TEXT     type TEXT into the NGUI input field at PATH and close the keyboard
-//   PATH ends with #N for the N-th of the active objects at that path (list rows); it is a full
-//   path or starts at a frame's root. On the blank Home scene the island of a stage is at
-//   mapM_islandK/root/guanqiaK (M the map's map_res_id, K the stage's pos_id, a mine's stage id).
 //   print              print the active frames and their labels' texts
+//   PATH is a full path or starts at a frame's root; it names the first active object there, or
+//   with #N at its end the N-th (list rows); where none is there, the blank art makes it. An
+//   object that is not active takes nothing. On the blank Home scene the island of a stage is at
+//   mapM_islandK/root/guanqiaK (M the map's map_res_id, K the stage's pos_id, a mine's stage id).
 // The game finds the gate through the setting WELVAVEX_GATE (host:port); see example/run.sh.
 using System;
 using System.IO;

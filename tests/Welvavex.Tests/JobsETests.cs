@@ -114,15 +114,7 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
             return d == null ? null : d.GetInvocationList().Where(h => !(h.Target is GUIFrame)).Aggregate((Delegate)null, Delegate.Combine);
         }
 
-        /// <summary>Clicks the list item that shows the label text, as NGUI delivers a click.</summary>
-        private static void ClickItem(HomeRun run, string labelText)
-        {
-            UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>().First(l => l.gameObject.activeInHierarchy && l.text == labelText);
-            Transform item = label.transform;
-            while (item.gameObject.GetComponents<BtnMonoHandler>().Length == 0)
-                item = item.parent;
-            item.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        }
+        private const string HeroRow = "CardList(Clone)/ScrollView/Grid/ItemNode/";
 
         private static string PushCard(string card)
         {
@@ -145,7 +137,7 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
                 Assert.Equal("Arthur", run.Host.LabelText("White_Prefab(Clone)/army_name"));
                 Assert.Equal("12 / 10", run.Host.LabelText("Soul_Prefab(Clone)/title/soul_num"));
 
-                ClickItem(run, "Merlin");
+                Assert.True(run.Host.Click(HeroRow + "Soul_Prefab(Clone)"));
                 run.Host.Run(2);
                 Assert.Contains("backend.cardHandler.unite {\"target_id\":5002}", run.Received);
                 Assert.True(run.Frames.IsActive((int)GUIFrameID.eNoviceTeachingCard));
@@ -361,7 +353,7 @@ INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (101367, '# + # x#', '# + # x#
         {
             run.Host.Click(ArmyBtn, "eHome2Troops");
             run.Host.Run(1);
-            ClickItem(run, "Arthur");
+            Assert.True(run.Host.Click(HeroRow + "White_Prefab(Clone)"));
             run.Host.Run(1);
             Assert.True(run.Frames.IsActive((int)GUIFrameID.eCardAttrWithEquip));
             Assert.Equal("Arthur", run.Host.LabelText("CardEquipment(Clone)/heroShow/NameJP/hero_name"));
