@@ -212,7 +212,8 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             Play(r => r["backend.cardHandler.upgradeCardSkillLevel"] = JsonNode.Parse("{\"code\":200}"), run =>
             {
                 OpenArthur(run);
-                run.Host.Click("CardEquipment(Clone)/Tab/BannerBtn3", "eOperateCard_Tab", "3");
+                // the tab button carries the event and tab number TabTagMgr gave it
+                run.Host.Click("CardEquipment(Clone)/Tab/BannerBtn3");
                 run.Host.Run(1);
                 const string skill1 = "skill_card(Clone)/Skill/skill1/";
                 Assert.Equal("Excalibur", run.Host.LabelText(skill1 + "skill_name"));
