@@ -308,7 +308,8 @@ INSERT INTO map_reward_info (id, map_id, difficulty, star_num, star_cop, star_si
         }
 
         // Job 20: the latest stage (103, its second part not yet seen) opens with its dialogue;
-        // the enemy comes in the start's reply and the battle scene is the host's blank one.
+        // the enemy comes in the start's reply and the battle scene is the host's blank one. A
+        // tap shows the second line once the first is typed out; a tap after the last closes it.
         [Fact]
         public void LatestStageOpensWithItsDialogue()
         {
@@ -317,7 +318,9 @@ UPDATE stage_info SET pve_form = 1, s_map_file = 'Battle_Scene_500', story_id1 =
 INSERT INTO pve_form_info (id, level_id) VALUES (4, 103);
 UPDATE role_info SET avatar_name = 'hero' WHERE id IN (101, 102);
 INSERT INTO story_info (id, session_id, avatar_position, info_describe) VALUES (1, 501, 11, 9501);
+INSERT INTO story_info (id, session_id, avatar_position, info_describe) VALUES (2, 501, 12, 9502);
 INSERT INTO lang_info (id, jp) VALUES (9501, 'Halt! Who goes there?');
+INSERT INTO lang_info (id, jp) VALUES (9502, 'A friend.');
 ";
             Play(r =>
             {
@@ -333,11 +336,11 @@ INSERT INTO lang_info (id, jp) VALUES (9501, 'Halt! Who goes there?');
                 Assert.Equal(Welvavex.Logic.Stage.StageBattleState.ePreStory, Welvavex.Logic.Stage.StageBattleFactory.GetCurStageBattle().GetCurState());
                 // The line is typed out on game time.
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("leftAnchor/common/leftLabel") == "Halt! Who goes there?", 5));
-                // Closed before the game quits: on blank art the tap that would end it only finishes
-                // the typing again (the blank label always has a TypewriterEffect), and a dialogue
-                // still open at the quit breaks off the game's shutdown for the next run.
-                run.Frames.Deactive((int)GUIFrameID.eStoryBoardFrame);
-                run.Host.Run(1);
+                run.Host.Click("storyboard(Clone)/leftAnchor/background/blackBG", "eNextEntence");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("leftAnchor/common/rightLabel") == "A friend.", 5));
+                run.Host.Run(1);  // a button takes no click within 0.5 s of the last one
+                run.Host.Click("storyboard(Clone)/leftAnchor/background/blackBG", "eNextEntence");
+                Assert.True(run.Host.RunUntil(() => !run.Frames.IsActive((int)GUIFrameID.eStoryBoardFrame), 2));
             }, TeamRows + story);
         }
 
