@@ -260,8 +260,49 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             });
         }
 
+        // Job 32: the unworn sword from the bag's equipment tab opens its control screen with its
+        // sell price; refine sends refineEquipment and the card shows the attack it gained
+        // (ph_atk_up); sell, after yes, sends sellEqpt, tips the gold and goes back to the bag.
+        [Fact]
+        public void EquipmentIsRefinedAndSold()
+        {
+            Play(r =>
+            {
+                r["backend.equipmentHandler.refineEquipment"] = JsonNode.Parse("{\"code\":200}");
+                r["backend.equipmentHandler.sellEqpt"] = JsonNode.Parse("{\"code\":200}");
+                r.Parent["pushes"]["backend.friendHandler.listEnergy"] = JsonNode.Parse(
+                    "[{\"route\":\"updateEquipment\",\"body\":{\"eqpt\":[{\"id\":7002,\"eid\":40001,\"cid\":0,\"team_index\":0,\"level\":1,\"ph_atk\":30}]}}]");
+            }, run =>
+            {
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/BagBtn", "eHome2Bag");
+                run.Host.Run(1);
+                run.Host.Click("EquipList(Clone)/Banner/BannerBtn2", "eCommonTabSelected", "2");
+                run.Host.Run(1);
+                run.Host.Click("EquipList(Clone)/ScrollView/Grid/ItemNode/EquipItem_Green(Clone)");
+                run.Host.Run(1);
+                Assert.Equal("80", run.Host.LabelText("EquipControl3(Clone)/main/Price/num"));
+                Assert.Equal("30", run.Host.LabelText("EquipControl3(Clone)/main/Pro0/Pro"));
+
+                run.Host.Click("EquipControl3(Clone)/main/btn2/Strengthen", "eEquipControlFrameClickStrengthen");
+                run.Host.Run(1);
+                run.Host.Click("EquipControl3(Clone)/update/Once", "eEquipStrengthenOnce");
+                run.Host.Run(2);
+                Assert.Contains("backend.equipmentHandler.refineEquipment {\"eqptID\":7002}", run.Received);
+                Assert.Equal("35", run.Host.LabelText("EquipControl3(Clone)/main/Pro0/Pro"));
+
+                run.Host.Click("EquipControl3(Clone)/main/btn2/Sell", "eEquipSell");
+                run.Host.Run(1);
+                run.Host.Click("Determine(Clone)/Yes", "eMessageBoxYes");
+                run.Host.Run(2);
+                Assert.Contains("backend.equipmentHandler.sellEqpt {\"eqpt_ids\":[7002],\"type\":1}", run.Received);
+                Assert.Equal("x80", run.Host.LabelText("ScreenTips(Clone)"));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eControlEquipFrame));
+            }, "UPDATE equipment_info SET Strong_max = 5, ph_atk_up = 5, sell_consume = 80 WHERE id = 40001;");
+        }
+
         // Job 33: the bag opens on the props tab; the equipment tab lists the unworn sword the
-        // server pushed; quick-sell mode, the sword, sell and yes send sellSelectedEqpts.
+        // server pushed, with its attack; quick-sell mode, the sword, sell and yes send
+        // sellSelectedEqpts.
         [Fact]
         public void BagListsEquipmentAndQuickSellsIt()
         {
@@ -269,7 +310,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             {
                 r["backend.equipmentHandler.sellSelectedEqpts"] = JsonNode.Parse("{\"code\":200}");
                 r.Parent["pushes"]["backend.friendHandler.listEnergy"] = JsonNode.Parse(
-                    "[{\"route\":\"updateEquipment\",\"body\":{\"eqpt\":[{\"id\":7002,\"eid\":40001,\"cid\":0,\"team_index\":0,\"level\":1}]}}]");
+                    "[{\"route\":\"updateEquipment\",\"body\":{\"eqpt\":[{\"id\":7002,\"eid\":40001,\"cid\":0,\"team_index\":0,\"level\":1,\"ph_atk\":30}]}}]");
             }, run =>
             {
                 run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/BagBtn", "eHome2Bag");
@@ -281,6 +322,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                 run.Host.Run(1);
                 Assert.Equal("1", run.Host.LabelText("EquipList(Clone)/Widget/Info/pkgWeight"));
                 Assert.Equal("50", run.Host.LabelText("EquipItem_Green(Clone)/strengConsump"));
+                Assert.Equal("30", run.Host.LabelText("EquipItem_Green(Clone)/proPro0/proPro"));
 
                 run.Host.Click("EquipList(Clone)/Widget/QuickSellBtn", "eQuickSellState", "true");
                 run.Host.Run(1);
