@@ -206,8 +206,8 @@ namespace Welvavex.Logic.UI.Frame
 
             UIDragCamera itemCheckBox = itemGo.GetComponent(typeof(UIDragCamera)) as UIDragCamera;
             Logger.Assert(null != itemCheckBox, GetType().ToString() + " item_drag is null!!!");
-            // Lets dragging on an item scroll the list camera.
-            itemCheckBox.draggableCamera = scrollRootCamera;
+            // Lets dragging on an item scroll the list camera; UIGridContent has taken it off the row.
+            if (null != itemCheckBox) itemCheckBox.draggableCamera = scrollRootCamera;
             UIToggle itemCheckBox2 = itemGo.GetComponent(typeof(UIToggle)) as UIToggle;
             Logger.Assert(null != itemCheckBox2, GetType().ToString() + " checkBox is null!!!");
             // Only the first item starts selected, matching the notice ActiveAnnounInfo shows
