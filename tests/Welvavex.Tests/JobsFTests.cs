@@ -67,6 +67,43 @@ namespace Welvavex.Tests
             });
         }
 
+        // Job 35: a birthday registered for the age check that makes the player a minor: QuaviNex
+        // answers the minor's age group and refuses the order at the minor's limit, and the next
+        // purchase goes to the limit screen without asking the age again.
+        [Fact]
+        public void MinorsBirthdayShowsTheLimitScreen()
+        {
+            Play(replies =>
+            {
+                replies["backend.orderHandler.applyNewOrderForSelf"] = Json("{\"code\":200,\"orderID\":\"ord-1\"}");
+            }, "INSERT INTO shop_info_ios (id, product_id, tab, name, num, money, currency) VALUES (101, 'jp.gem.60', 0, 990101, 60, 990102, 990103);\n", run =>
+            {
+                const string item = "Pay_Frame(Clone)/ScrollView/Grid/ItemNode/Pay_Item(Clone)";
+                Click(run, Home + "Anchor_RT/BuyDmd", "ePayShop");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePayFrame), 5));
+                Click(run, item, "eBuyProduct", "101");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame), 5));
+                // not 20 or over: the birthday picker; 2012, then March (the day follows the month: 31)
+                Click(run, "MessageBox_Age(Clone)/closeBtn", "eFrame_Close");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBirthdayJPFrame), 5));
+                const string picker = "MessageBox_AgeDay(Clone)/";
+                Click(run, picker + "Year/ScrollView/Grid/ItemNode/theme_Year(Clone)", "eClickDataYearItem", "2012");
+                Click(run, picker + "Month/Month", "eClickData", "M");
+                Click(run, picker + "Month/ScrollView/Grid/ItemNode/theme_Month(Clone)", "eClickDataMonthItem", "3");
+                Click(run, picker + "Guardian/OKbtn", "eBirthdayJPOk");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBuyLimitJPFrame), 5));
+                run.Host.Run(1);
+                Assert.True(((GUIFrameDefaultImpl)run.Frames.GetFrame((int)GUIFrameID.eBuyLimitJPFrame)).GetRoot().transform.Find("BuyLose").gameObject.activeSelf);
+                Assert.Equal("2012-03-31", ZensaRix.Plat.PaymentData.GetInstance().Birthday);
+
+                Click(run, "MessageBox_BuyLose(Clone)/closeBtn", "eFrame_Close");
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eBuyLimitJPFrame));
+                Click(run, item, "eBuyProduct", "101");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBuyLimitJPFrame), 5));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame));
+            });
+        }
+
         // Job 35: the VIP badge opens the privilege tab: the bar counts the diamonds bought
         // toward the next level, and the arrows step through the levels' perks.
         [Fact]
