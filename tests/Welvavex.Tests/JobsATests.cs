@@ -212,6 +212,36 @@ namespace Welvavex.Tests
             });
         }
 
+        [Theory]
+        [InlineData("Btn_enter", "eAccountEntryGame", "connector.loginHandler.loginAccount {")]
+        [InlineData("Btn_register", "eLoginRegister", "connector.loginHandler.login {")]
+        public void AccountFrameSignInReachesTheServerListAndEntry(string button, string eventId, string signIn)
+        {
+            Play(replies =>
+            {
+                // a registration signs in again with the token it was given
+                replies["connector.registerHandler.account"] = JsonNode.Parse("{\"code\":200,\"userid\":\"10001\",\"token\":\"new-token\",\"username\":\"player\"}");
+                replies["connector.loginHandler.login"] = JsonNode.Parse("{\"code\":200,\"servers\":[{\"server_id\":1,\"server_name\":\"Local\",\"status\":1}]}");
+            }, null, run =>
+            {
+                // a fresh install has no platform user: the account frame stands over the disclaimer
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAccountFrame), 30));
+                run.Host.Run(1);
+                GameObject.Find("Account(Clone)/account/LabelInput/Label").GetComponent<UILabel>().text = "player";
+                GameObject.Find("Account(Clone)/password/Label").GetComponent<UILabel>().text = "secret";
+                run.Host.Click("Account(Clone)/" + button, eventId);
+                // signed in: the server list's first server is shown, ready to enter
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageLoginFrame), 10));
+                run.Host.Run(1);
+                Assert.Contains("\"account\":\"player\",\"password\":\"secret\"", run.Received);
+                Assert.Contains(signIn, run.Received);
+                Assert.Equal("Local", run.Host.LabelText("login(Clone)/Btn_Server/Label"));
+                run.Host.Click("login(Clone)/Btn_enter", "eEntryGame");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30));
+                Assert.Contains("connector.loginHandler.entry {\"serverid\":1}", run.Received);
+            });
+        }
+
         [Fact]
         public void FirstEntryCreatesTheCharacterWithTheSuggestedName()
         {

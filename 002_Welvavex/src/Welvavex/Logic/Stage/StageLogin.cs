@@ -460,6 +460,24 @@ namespace Welvavex.Logic.Stage
                     Logger.LogMsg("===========LS_CREATE_NEW_PLAYER");
                     State_CreateNewPlayer();
                     break;
+                case EState.LS_PLATFORM_LOGIN:
+                    State_PlatformLogin();
+                    break;
+                case EState.LS_GET_LOCAL_USERINFO:
+                    State_GetLocalUserInfo();
+                    break;
+                case EState.LS_CREATE_NEW_ACCOUNT:
+                    State_CreateNewAccount();
+                    break;
+                case EState.LS_ALREADY_HAVE_ACCOUNT:
+                    State_AlreadyHaveAccount();
+                    break;
+                case EState.LS_GET_SERVERLIST:
+                    State_GetServerList();
+                    break;
+                case EState.LS_READY_LOGIN:
+                    State_ReadyLogin();
+                    break;
                 default:
                     Logger.Assert(false, "error! unknown state=" + next + "in StageLogin!");
                     break;
