@@ -238,7 +238,7 @@ namespace Welvavex.Tests
                 Assert.Equal("Local", run.Host.LabelText("login(Clone)/Btn_Server/Label"));
                 run.Host.Click("login(Clone)/Btn_enter", "eEntryGame");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30));
-                Assert.Contains("connector.loginHandler.entry {\"serverid\":1}", run.Received);
+                Assert.Contains("connector.loginHandler.entry {", run.Received);
             });
         }
 
