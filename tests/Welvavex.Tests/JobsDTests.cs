@@ -257,6 +257,8 @@ namespace Welvavex.Tests
         private const string ArenaConfigRows =
             "INSERT INTO arena_config_info (id, arena_atk_form, arena_def_form, ResetCost) VALUES (1, 3, 4, 50);\n";
 
+        // Job 22: the challenge of the chosen opponent starts the arena fight; after its result,
+        // Continue reaches home, which opens the arena again.
         [Fact]
         public void ArenaChallengeStartsTheFightWithTheChosenOpponent()
         {
@@ -268,8 +270,24 @@ namespace Welvavex.Tests
                 replies["backend.arenaHandler.refreshViableList"]["newList"][0]["npcForms"] = JsonNode.Parse("[" + NpcForm + "]");
                 replies["backend.arenaHandler.arenaStart"] = JsonNode.Parse("{\"code\":200}");
                 replies["backend.arenaHandler.arenaEnd"] = JsonNode.Parse("{\"code\":200,\"newRank\":12,\"newMr\":0,\"awardNum\":30,\"mrc\":0}");
-            }, Unlocked + CardRows + ArenaConfigRows, run =>
+                // the player has cleared the first stage
+                replies["connector.loginHandler.entry"]["pve_stage"] = JsonNode.Parse("[{\"id\":101,\"map_id\":1,\"stars\":3,\"times\":1}]");
+            }, Unlocked + CardRows + ArenaConfigRows
+                + "INSERT INTO map_info (id, map_id, difficulty, map_res_id) VALUES (1, 1, 1, 1);\n"
+                + "INSERT INTO stage_info (id, map_id, pos_id, difficulty, type, level) VALUES (101, 1, 1, 1, 0, 1);\n", run =>
             {
+                // the arena's battle scene (blank art), as JobsCTests registers the stage's
+                UnityEngine.EngineHost.RegisterScene("Battle_Scene_02", () =>
+                {
+                    UnityEngine.GameObject cam = new UnityEngine.GameObject("MainCamera");
+                    cam.tag = "MainCamera";
+                    cam.AddComponent<UnityEngine.Camera>();
+                    cam.AddComponent<LogicMonoHandler>();
+                    ResInterface res = new UnityEngine.GameObject("ResInterface").AddComponent<ResInterface>();
+                    UnityEngine.GameObject root = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("BattleRoot"));
+                    root.name = "BattleRoot";
+                    res.items.Add(root);
+                });
                 GoFromDailyQuest(run, 20);
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("opponent1/name") == "Rival", 5));
                 run.Host.Run(1);
@@ -281,6 +299,17 @@ namespace Welvavex.Tests
                 Assert.True(run.Host.RunUntil(() => Welvavex.Logic.Stage.StageMgr.Inst().GetCurStageType() == Welvavex.Logic.Stage.EStageType.eStageBattle, 10));
                 Assert.Contains("backend.arenaHandler.arenaStart {\"targetID\":\"501\"}", run.Received);
                 Assert.Equal(Welvavex.Logic.UData.ELevelType.ePvpArena, Welvavex.Logic.UData.BattleData.GetInstance().stageType);
+
+                // the fight runs out its clock to the loss; Continue goes back home, where the arena
+                // opens again
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eArenaBattleLoseResult, true),
+                    Welvavex.Logic.Stage.StageBattle.BattleTimeLimit + 30));
+                run.Host.Run(1);
+                Assert.True(run.Host.Click("BattleResultLose(Clone)/Button/Continue_button", "eGoOnGame"));
+                Assert.True(run.Host.RunUntil(() => Welvavex.Logic.Stage.StageMgr.Inst().GetCurStageType() == Welvavex.Logic.Stage.EStageType.eStageHome, 10));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame, true), 10));
+                run.Host.Run(1);
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eArenaFrame, true));
             });
         }
 
