@@ -361,6 +361,36 @@ namespace Welvavex.Tests
             });
         }
 
+        // Job 24: the mail button, with an unread battle report and no mail, opens the reports'
+        // tab; each report is titled by who attacked and who won, and by the mine.
+        [Fact]
+        public void PvpReportsAreTitledByTheirSideAndResult()
+        {
+            Play(replies =>
+            {
+                replies["connector.loginHandler.entry"]["pvp_history"] = JsonNode.Parse("[" +
+                    "{\"id\":3,\"type\":1,\"p_type\":0,\"result\":0,\"res\":500,\"got\":0,\"isread\":0,\"sid\":3001,\"card_id\":1001,\"force\":900,\"gapTime\":3600,\"opp_name\":\"Rival\"}," +
+                    "{\"id\":4,\"type\":2,\"p_type\":1,\"result\":1,\"res\":40,\"got\":1,\"isread\":1,\"sid\":3001,\"card_id\":1001,\"force\":700,\"gapTime\":7200,\"opp_name\":\"Raider\"}]");
+            }, CardRows + MineRows + "INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (990053, 'Defence lost', '', 'Defence lost', ''), (990050, 'Attack won', '', 'Attack won', ''), " +
+                "(990056, 'Gold mine raided', '', 'Gold mine raided', ''), (990055, 'Gem mine taken', '', 'Gem mine taken', '');\n", run =>
+            {
+                // the mail screen's tab row (mail, reports) ends at the second button
+                UnityEngine.EngineHost.ArtLacks("MailCommon(Clone)/Tab/BannerBtn3");
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/MailBtn", "eHome2Mail");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eIntelligenceFrame), 5));
+                run.Host.Run(1);
+                string screen = run.Host.Screen();
+                Assert.Contains("Intelligence(Clone)/GameObject/name: Defence lost", screen);
+                Assert.Contains("Intelligence(Clone)/GameObject/content: Gold mine raided", screen);
+                Assert.Contains("Intelligence(Clone)/GameObject/name: Attack won", screen);
+                Assert.Contains("Intelligence(Clone)/GameObject/content: Gem mine taken", screen);
+                // the unread report is opened and marked read
+                Assert.Equal("Defence lost", run.Host.LabelText("right/background/Intelligence_name"));
+                Assert.Equal("Rival", run.Host.LabelText("right/background/Enemy_Name"));
+                Assert.Contains("backend.mailHandler.readPvpHistory {\"id\":3}", run.Received);
+            });
+        }
+
         // With no tries left (1021) and purchases left today (2 of vip 0's 5 bought), the start
         // offers to buy a try; the purchase's OK sends buyArenaTimes and takes the new counts.
         [Fact]
