@@ -359,6 +359,55 @@ INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (101367, '# + # x#', '# + # x#
 ");
         }
 
+        // Job 34 (ten draws): the gold ten-draw, confirmed, opens the ten-draw screen, which sends
+        // gacha10 with the type the gacha hands it and shows each draw's item on its card.
+        [Fact]
+        public void GachaTenDrawSendsGacha10AndShowsTheDrawnItems()
+        {
+            Play(r =>
+            {
+                r["connector.loginHandler.entry"]["meta"]["gold"] = 20000;
+                r["backend.gachaHandler.gacha10"] = JsonNode.Parse(
+                    "{\"code\":200,\"items\":[{\"items\":[{\"item_id\":3002,\"num\":3}]},{\"items\":[{\"item_id\":3001,\"num\":1}]}]}");
+            }, run =>
+            {
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/SummonBtn", "eGachaFrame_Open");
+                run.Host.Run(3);
+                run.Host.Click("GachaFrame(Clone)/SubFrame1/SelectFrame/GachaCard1/CardBack/TenBtn", "eGachaTenTimes", "6");
+                run.Host.Run(1);
+                run.Host.Click("MessageBoxJP(Clone)/OK", "eMessageBoxJP");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("GachaCard2/CardItem/item_gacha_green(Clone)/title/equip_name") != null, 5));
+                Assert.True(run.Frames.IsActive((int)GUIFrameID.eGachaTenTimes));
+                Assert.Contains("backend.gachaHandler.gacha10 {\"gachaType\":6}", run.Received);
+                Assert.Equal("Potion", run.Host.LabelText("GachaTenTimes(Clone)/GachaCard1/CardItem/item_gacha_white(Clone)/title/equip_name"));
+                Assert.Equal("3", run.Host.LabelText("GachaTenTimes(Clone)/GachaCard1/CardItem/item_gacha_white(Clone)/title/Number/num"));
+                Assert.Equal("Faith", run.Host.LabelText("GachaTenTimes(Clone)/GachaCard2/CardItem/item_gacha_green(Clone)/title/equip_name"));
+            }, @"
+INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (16, 0, 0);
+INSERT INTO item_info (id, name, quality) VALUES (3001, 900011, 2);
+INSERT INTO item_info (id, name, quality) VALUES (3002, 900012, 1);
+INSERT INTO id_info (id_start, id_end, item_type) VALUES (3000, 3999, 7);
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900011, 'Faith', 'Faith', 'Faith', 'Faith');
+INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900012, 'Potion', 'Potion', 'Potion', 'Potion');
+");
+        }
+
+        // Job 34 (hero list): the gacha's hero info asks the server for the cards the gacha
+        // gives (gachaGotCardList) and the screen it opens shows those heroes.
+        [Fact]
+        public void GachaHeroInfoShowsTheHeroesTheServerLists()
+        {
+            Play(r => r["backend.gachaHandler.gachaGotCardList"] = JsonNode.Parse("{\"code\":200,\"cardIDs\":[102,101]}"), run =>
+            {
+                run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/SummonBtn", "eGachaFrame_Open");
+                run.Host.Run(3);
+                run.Host.Click("GachaFrame(Clone)/Panel/HeroInfo", "eGachaHeroInfoOpen");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("GachaHeroInfo(Clone)/HeroList/Grid/Hero1/name") == "Merlin", 5));
+                Assert.Contains("backend.gachaHandler.gachaGotCardList {}", run.Received);
+                Assert.Equal("Arthur", run.Host.LabelText("GachaHeroInfo(Clone)/HeroList/Grid/Hero2/name"));
+            });
+        }
+
         /// <summary>Home → hero list → Arthur's card: the hero screen on its level-up tab.</summary>
         private static void OpenArthur(HomeRun run)
         {
