@@ -20,12 +20,14 @@ namespace Welvavex.Tests
         public class PageFrame : GUIFrameDefaultImpl
         {
             public int actives, deactives;
-            public bool closeWhileActivating, closed;
+            public bool closeWhileActivating, closed, fail;
             public PageFrame(int id) : base(id) { }
             public override void OnLoadAsset() { SetRoot(new GameObject("Page")); }
             public override void OnActive()
             {
                 actives++;
+                if (fail)
+                    throw new System.InvalidOperationException("blank art");
                 if (closeWhileActivating)
                     closed = GUIFrameMgrFactory.GetInstance().Deactive(GetID());
                 GetRoot().name = "Page" + actives;
@@ -60,6 +62,13 @@ namespace Welvavex.Tests
                 Assert.True(mgr.Deactive(id));
                 Assert.Equal(1, page.deactives);
                 Assert.False(mgr.IsActive(id));
+
+                // a page whose OnActive failed is no longer activating: it can be closed
+                page.fail = true;
+                mgr.Active(id);
+                Assert.Throws<System.InvalidOperationException>(() => mgr.Update());
+                Assert.True(mgr.Deactive(id));
+                Assert.Equal(2, page.deactives);
             }
             finally
             {

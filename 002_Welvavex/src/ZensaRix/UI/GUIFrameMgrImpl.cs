@@ -455,8 +455,15 @@ namespace ZensaRix.UI
             frame.frameState = EFrameState.eActivating;
             activeFrames.Remove(id);
             activeFrames.Add(id);
-            frame.OnActive();
-            frame.frameState = EFrameState.eReady;
+            try
+            {
+                frame.OnActive();
+            }
+            finally
+            {
+                // Activating only while OnActive runs: a frame whose OnActive failed can still be closed.
+                frame.frameState = EFrameState.eReady;
+            }
             SetCameraDepth(id, nextDepth++);
             if (null != cb)
             {
