@@ -331,6 +331,35 @@ namespace Welvavex.Tests
             });
         }
 
+        // Job 36: the daily purchase gift, dated around the server's day, opens first in the
+        // reward hall with the day's purchases against its goal; claiming it sends
+        // getPurchaseDailyGift and shows the gift.
+        [Fact]
+        public void DailyPurchaseGiftIsClaimedWithinItsDates()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                entry["purchase"] = Json("{\"daily_purchase\":600}");
+                entry["activitySettings"].AsArray().Add(Json("{\"type\":1,\"dateBegin\":\"2025/12/10/00/00\",\"dateEnd\":\"2025/12/20/23/59\","
+                    + "\"dones\":[{\"id\":1001,\"goal\":500,\"rewards\":[{\"id\":9002,\"num\":50}]}]}"));
+                entry["act_quest"].AsArray().Add(Json("{\"id\":1001,\"done\":600,\"sts\":0,\"times\":0}"));
+                replies["backend.homeHandler.getPurchaseDailyGift"] = Json("{\"code\":200,\"rewardItem\":[{\"id\":9002,\"num\":50}],"
+                    + "\"newStatus\":{\"id\":1001,\"done\":600,\"sts\":1,\"times\":1}}");
+            }, "INSERT INTO operation_activity_client_info (id, act_type, explan, tips) VALUES (1001, 1, 990803, 990804);\n"
+                + Lang(990803, "From #/#/# #:# to #/#/# #:#") + Lang(990804, "Bought today: #"), run =>
+            {
+                Click(run, Home + "Anchor_RT/Oper", "eOperateActivity");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/text/lable5") == "Bought today: 600", 5));
+                Assert.Equal("500", run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/text/lable_num"));
+                Assert.Equal("From 2025/12/10 00:00 to 2025/12/20 23:59", run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/note/note_txt"));
+
+                Click(run, "ActivityRewardday(Clone)/awardinfo/RewardsBtn", "eRewardDayGetGifts");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
+                Assert.Contains("backend.homeHandler.getPurchaseDailyGift {}", run.Received);
+            });
+        }
+
         // Job 36: a new player's first-pay offer orders shop item 55; the server refusing a
         // second month card names the card and the three days.
         [Fact]
