@@ -245,8 +245,8 @@ namespace Welvavex.Tests
             "INSERT INTO checkin_info (id, unit, item, num) VALUES (1, 12, 9001, 100), (2, 12, 9001, 200), (3, 12, 9002, 5), (4, 12, 9001, 300);\n"
             + "INSERT INTO lang_info (id, jp) VALUES (910020, 'Signed # days');\n";
 
-        // Job 41: the check-in guide (26) reports itself, points at the home's check-in button
-        // and, once the check-in frame is open, turns to its sign-in colliders.
+        // Job 41: the check-in guide (26) reports itself and points at the home's check-in
+        // button; once the check-in frame is open it turns to signing in, with its own line.
         [Fact]
         public void CheckInGuideGoesOnWhenTheButtonOpensTheCheckIn()
         {
@@ -260,9 +260,10 @@ namespace Welvavex.Tests
                 + Lang(990601, "Check in here") + Lang(990602, "Sign for today"), run =>
             {
                 Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.homeHandler.guideEnd {\"guideStep\":26}"), 5));
-                Assert.Equal(Welvavex.Logic.NewbieGuide.ENewbieColliderID.eHomeFrameCheckInBtn, Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId());
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FX_UI_GuideEffect(Clone)/root/root/state") == "Check in here", 5));
                 Click(run, Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
-                Assert.True(run.Host.RunUntil(() => Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId() == Welvavex.Logic.NewbieGuide.ENewbieColliderID.eCheckIn, 5));
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FX_UI_GuideEffect(Clone)/root/root/state") == "Sign for today", 5));
+                Assert.Equal(Welvavex.Logic.NewbieGuide.ENewbieColliderID.eCheckIn, Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId());
                 Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
             });
         }
