@@ -310,8 +310,8 @@ namespace Welvavex.Tests
             "INSERT INTO checkin_info (id, unit, item, num) VALUES (1, 12, 9001, 100), (2, 12, 9001, 200), (3, 12, 9002, 5), (4, 12, 9001, 300);\n"
             + "INSERT INTO lang_info (id, jp) VALUES (910020, 'Signed # days');\n";
 
-        // Job 41: the check-in guide (26) reports itself, points at the home's check-in button
-        // and, once the check-in frame is open, turns to its sign-in colliders.
+        // Job 41: the check-in guide (26) reports itself and points at the home's check-in
+        // button; once the check-in frame is open it turns to signing in, with its own line.
         [Fact]
         public void CheckInGuideGoesOnWhenTheButtonOpensTheCheckIn()
         {
@@ -325,9 +325,10 @@ namespace Welvavex.Tests
                 + Lang(990601, "Check in here") + Lang(990602, "Sign for today"), run =>
             {
                 Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.homeHandler.guideEnd {\"guideStep\":26}"), 5));
-                Assert.Equal(Welvavex.Logic.NewbieGuide.ENewbieColliderID.eHomeFrameCheckInBtn, Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId());
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FX_UI_GuideEffect(Clone)/root/root/state") == "Check in here", 5));
                 Click(run, Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
-                Assert.True(run.Host.RunUntil(() => Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId() == Welvavex.Logic.NewbieGuide.ENewbieColliderID.eCheckIn, 5));
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FX_UI_GuideEffect(Clone)/root/root/state") == "Sign for today", 5));
+                Assert.Equal(Welvavex.Logic.NewbieGuide.ENewbieColliderID.eCheckIn, Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId());
                 Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
             });
         }
@@ -393,6 +394,35 @@ namespace Welvavex.Tests
                 Click(run, "ActivityGiftBag(Clone)/OK", "eSendExchangeCode");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Code accepted", 5));
                 Assert.Contains("backend.activationHandler.useSubscribersCode {\"subscribersCode\":\"123456\",\"type\":3}", run.Received);
+            });
+        }
+
+        // Job 36: the daily purchase gift, dated around the server's day, opens first in the
+        // reward hall with the day's purchases against its goal; claiming it sends
+        // getPurchaseDailyGift and shows the gift.
+        [Fact]
+        public void DailyPurchaseGiftIsClaimedWithinItsDates()
+        {
+            Play(replies =>
+            {
+                JsonNode entry = replies["connector.loginHandler.entry"];
+                entry["purchase"] = Json("{\"daily_purchase\":600}");
+                entry["activitySettings"].AsArray().Add(Json("{\"type\":1,\"dateBegin\":\"2025/12/10/00/00\",\"dateEnd\":\"2025/12/20/23/59\","
+                    + "\"dones\":[{\"id\":1001,\"goal\":500,\"rewards\":[{\"id\":9002,\"num\":50}]}]}"));
+                entry["act_quest"].AsArray().Add(Json("{\"id\":1001,\"done\":600,\"sts\":0,\"times\":0}"));
+                replies["backend.homeHandler.getPurchaseDailyGift"] = Json("{\"code\":200,\"rewardItem\":[{\"id\":9002,\"num\":50}],"
+                    + "\"newStatus\":{\"id\":1001,\"done\":600,\"sts\":1,\"times\":1}}");
+            }, "INSERT INTO operation_activity_client_info (id, act_type, explan, tips) VALUES (1001, 1, 990803, 990804);\n"
+                + Lang(990803, "From #/#/# #:# to #/#/# #:#") + Lang(990804, "Bought today: #"), run =>
+            {
+                Click(run, Home + "Anchor_RT/Oper", "eOperateActivity");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/text/lable5") == "Bought today: 600", 5));
+                Assert.Equal("500", run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/text/lable_num"));
+                Assert.Equal("From 2025/12/10 00:00 to 2025/12/20 23:59", run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/note/note_txt"));
+
+                Click(run, "ActivityRewardday(Clone)/awardinfo/RewardsBtn", "eRewardDayGetGifts");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
+                Assert.Contains("backend.homeHandler.getPurchaseDailyGift {}", run.Received);
             });
         }
 
