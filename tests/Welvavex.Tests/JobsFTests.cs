@@ -83,13 +83,14 @@ namespace Welvavex.Tests
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePayFrame), 5));
                 Click(run, item, "eBuyProduct", "101");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame), 5));
-                // not 20 or over: the birthday picker; 2012, then March (the day follows the month: 31)
+                // not 20 or over: the birthday picker; 2012 (the 18th row from 1995), then the month
+                // box (its mark s_m) and March (the day follows the month: 31)
                 Click(run, "MessageBox_Age(Clone)/closeBtn", "eFrame_Close");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBirthdayJPFrame), 5));
                 const string picker = "MessageBox_AgeDay(Clone)/";
-                Click(run, picker + "Year/ScrollView/Grid/ItemNode/theme_Year(Clone)", "eClickDataYearItem", "2012");
-                Click(run, picker + "Month/Month", "eClickData", "M");
-                Click(run, picker + "Month/ScrollView/Grid/ItemNode/theme_Month(Clone)", "eClickDataMonthItem", "3");
+                Click(run, picker + "Year/Grid/ItemNode/theme_Year(Clone)#18", "eClickDataYearItem");
+                Click(run, picker + "s_m", "eClickData", "M");
+                Click(run, picker + "Month/Grid/ItemNode/theme_Month(Clone)#3", "eClickDataMonthItem");
                 Click(run, picker + "Guardian/OKbtn", "eBirthdayJPOk");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBuyLimitJPFrame), 5));
                 run.Host.Run(1);
@@ -245,25 +246,24 @@ namespace Welvavex.Tests
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eIntelligenceFrame));
                 const string frame = "MailFrame(Clone)/";
                 const string row = "Mail(Clone)/GameObject/name: ";
-                Assert.Contains(row + "Welcome", run.Host.Screen());
+                Assert.True(run.Host.RunUntil(() => run.Host.Screen().Contains(row + "Welcome"), 5));
                 Assert.Contains(row + "Patch", run.Host.Screen());
                 Assert.Equal("1/2", run.Host.LabelText(frame + "left/num"));
                 Assert.Equal("Hello", run.Host.LabelText(frame + "right/background/content"));
                 Assert.Contains("backend.mailHandler.readMail {\"mailIndex\":0}", run.Received);
 
                 // the prefab gives the gift button its event; the code sets the mail's index
-                Click(run, frame + "right/GetGiftButton", "eMaillgetGift", "0");
+                Click(run, frame + "right/GetGiftButton", "eMaillgetGift");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
                 Assert.Contains("backend.mailHandler.getGift {\"mailIndex\":0}", run.Received);
                 Assert.True(LocalUserData.GetInstance().mails[0].got);
                 Assert.True(run.Host.RunUntil(() => run.Host.Screen().Contains(row + "Later"), 5));
                 Assert.Equal("2/3", run.Host.LabelText(frame + "left/num"));
 
-                // the second row: the host clicks the first of same-named rows, so the message
-                // names the second mail
-                Click(run, frame + "ScrollView/Grid/ItemNode/Mail(Clone)", "eMaillistSelect", "1");
+                // a tap on the second row
+                Click(run, frame + "ScrollView/Grid/ItemNode/Mail(Clone)#2");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText(frame + "right/background/content") == "Notes", 5));
-                Assert.Contains("backend.mailHandler.readMail {\"mailIndex\":1}", run.Received);
+                Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.mailHandler.readMail {\"mailIndex\":1}"), 5));
                 Assert.Equal("1/3", run.Host.LabelText(frame + "left/num"));
             });
         }
