@@ -218,7 +218,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             {
                 run.Host.Click(ArmyBtn, "eHome2Troops");
                 run.Host.Run(1);
-                Assert.True(run.Host.Click(HeroRow + "White_Prefab(Clone)"));
+                Assert.True(run.Host.Click(HeroRow + "White_Prefab(Clone)#2"));
                 run.Host.Run(1);
                 Assert.Equal("Gawain", run.Host.LabelText("CardEquipment(Clone)/heroShow/NameJP/hero_name"));
                 const string skill1 = "skill_card(Clone)/Skill/skill1/";
@@ -230,7 +230,8 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                     Assert.Equal("0", run.Host.LabelText(skill1 + "skill_lv_num"));
                     Assert.Equal("100", run.Host.LabelText(skill1 + "MoneyValue"));
 
-                    run.Host.Click(skill1 + "LevelUpBtn", "eOnClickSkillLevelup", "1");
+                    // the skill's button carries the slot its code set
+                    Assert.True(run.Host.Click(skill1 + "banner_btn", "eOnClickSkillLevelup"));
                     run.Host.Run(2);
                     Assert.Equal(taps, run.Received.Split('\n').Count(m => m.Contains(route)));
                     Assert.Equal("1", run.Host.LabelText(skill1 + "skill_lv_num"));
