@@ -227,8 +227,8 @@ namespace Welvavex.Tests
                 // a fresh install has no platform user: the account frame stands over the disclaimer
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAccountFrame), 30));
                 run.Host.Run(1);
-                GameObject.Find("Account(Clone)/account/LabelInput/Label").GetComponent<UILabel>().text = "player";
-                GameObject.Find("Account(Clone)/password/Label").GetComponent<UILabel>().text = "secret";
+                Assert.True(run.Host.Type("Account(Clone)/account/LabelInput", "player"));
+                Assert.True(run.Host.Type("Account(Clone)/password", "secret"));
                 run.Host.Click("Account(Clone)/" + button, eventId);
                 // signed in: the server list's first server is shown, ready to enter
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageLoginFrame), 10));
@@ -339,9 +339,8 @@ namespace Welvavex.Tests
                     run.Host.Click("login_help(Clone)/Btn_data", "eLoginHelpJPTranlateData");
                     Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eLoginDataTranslateJPFrame), 10));
                     run.Host.Run(1);
-                    UILabel code = GameObject.Find("login_Data(Clone)/ID/input/Label").GetComponent<UILabel>();
-                    GameObject.Find("login_Data(Clone)/PassWord/input/Label").GetComponent<UILabel>().text = "secret-pass";
-                    code.text = "MIG-0002";
+                    Assert.True(run.Host.Type("login_Data(Clone)/PassWord/input", "secret-pass"));
+                    Assert.True(run.Host.Type("login_Data(Clone)/ID/input", "MIG-0002"));
                     run.Host.Click("login_Data(Clone)/Transferbtn", "eLoginTranslateDataJPOK");
                     run.Host.Run(1);
                     // the QuaviNex stand-in refuses another code: the game shows the tip and stays on the transfer frame
@@ -350,7 +349,7 @@ namespace Welvavex.Tests
                     Assert.DoesNotContain("backend.friendHandler.getFriendByID", run.Received);
 
                     // the named code: the target account is previewed, and taking it signs in as it
-                    code.text = "MIG-0001";
+                    Assert.True(run.Host.Type("login_Data(Clone)/ID/input", "MIG-0001"));
                     run.Host.Click("login_Data(Clone)/Transferbtn", "eLoginTranslateDataJPOK");
                     Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMigrationResultPreviewFrame), 10));
                     run.Host.Run(1);

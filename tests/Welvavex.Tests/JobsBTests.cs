@@ -162,7 +162,7 @@ namespace Welvavex.Tests
 
                 Click(run, "PlayerInfo(Clone)/Window_Up/Player_Info/PlayerNote/ChangeBtn", "eChangeSignature");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ChangeSignature(Clone)/Input/Label") == "old note", 5));
-                GameObject.Find("ChangeSignature(Clone)/Input/Label").GetComponent<UILabel>().text = "new note";
+                Assert.True(run.Host.Type("ChangeSignature(Clone)/Input", "new note"));
                 Click(run, "ChangeSignature(Clone)/OkBtn", "eConfirmUpdateName");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Saved", 5));
                 Assert.Contains("backend.homeHandler.updateStatus {\"self_status\":\"new note\"}", run.Received);

@@ -390,7 +390,7 @@ namespace Welvavex.Tests
                 Click(run, Home + "Anchor_RT/Oper", "eOperateActivity", "27");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eExchangeCodeFrame), 5));
                 Click(run, "ActivityGiftBag(Clone)/Filter", "eCardList_FilterBtn", "0");
-                Type("ActivityGiftBag(Clone)", "input/Label", "123456");
+                Assert.True(run.Host.Type("ActivityGiftBag(Clone)/input", "123456"));
                 Click(run, "ActivityGiftBag(Clone)/OK", "eSendExchangeCode");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Code accepted", 5));
                 Assert.Contains("backend.activationHandler.useSubscribersCode {\"subscribersCode\":\"123456\",\"type\":3}", run.Received);
@@ -446,13 +446,6 @@ namespace Welvavex.Tests
                 Assert.Contains("backend.orderHandler.applyNewOrderForSelf {\"pf\":\"Google\",\"amount\":0,\"shopID\":\"jp.first.pay\"", run.Received);
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame));
             });
-        }
-
-        /// <summary>Types text into the label at path under the active frame root named frame.</summary>
-        private static void Type(string frame, string path, string text)
-        {
-            Transform root = UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == frame && t.gameObject.activeInHierarchy);
-            root.Find(path).GetComponent<UILabel>().text = text;
         }
     }
 }
