@@ -261,6 +261,7 @@ namespace ZensaRix.UI
             frameStack.Remove(id);
             modalFrames.Remove(id);
             pendingActive.Remove(id);
+            activeFrames.Remove(id);
 
             GameObject holder;
             if (holders.TryGetValue(id, out holder))
