@@ -83,11 +83,13 @@ namespace Welvavex.Example
                 .Where(scene => !string.IsNullOrEmpty(scene)).Distinct();
         }
 
-        /// <summary>Where the rows of tab buttons the host knows of end (EngineHost.ArtLacks).</summary>
+        /// <summary>Where the rows of tab buttons and of result missions the host knows of end (EngineHost.ArtLacks).</summary>
         public static readonly string[] TabRowEnds =
         {
             "CardEquipment(Clone)/Tab/BannerBtn6", "NewOperateCard(Clone)/Tab/BannerBtn6",
             "MailCommon(Clone)/Tab/BannerBtn3", "TowerInfo(Clone)/Tab/BannerBtn2",
+            // the battle result screens' rows of missions (BattleResultUILogic), BattleData.missionLen of them
+            "missionSuceed3", "missionFailed3", "missionsLabel3",
         };
 
         /// <summary>

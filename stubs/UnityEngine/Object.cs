@@ -175,8 +175,9 @@ namespace UnityEngine
         // A component of missing art, as its prefab would carry it: each reference it holds to an
         // object, a transform or a script (widgets included) is wired, before Awake, to a blank
         // child named by the field, as the art wires them in the editor. A script's empty array or
-        // list of them gets BlankEntries entries, entry i under its own blank child "<field>i"; one
-        // of assets (clips, textures) gets blank assets.
+        // list of them gets BlankEntries entries, entry i under its own blank child "<field>i", or
+        // fewer where the host says the art lacks "<field>i" (EngineHost.ArtLacks); one of assets
+        // (clips, textures) gets blank assets.
         const int BlankEntries = 4;     // enough for the fixed counts the screens index
         internal static void WireBlank(Component c)
         {
@@ -189,8 +190,10 @@ namespace UnityEngine
                 {
                     Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
                     if (!Wirable(et) && (!typeof(Object).IsAssignableFrom(et) || typeof(Component).IsAssignableFrom(et) || et.IsAbstract)) continue;
-                    if (t.IsArray) fi.SetValue(c, list = Array.CreateInstance(et, BlankEntries));
-                    for (int i = 0; i < BlankEntries; i++)
+                    int n = 0;
+                    while (n < BlankEntries && !Transform.Lacks(c.transform, fi.Name + n)) n++;
+                    if (t.IsArray) fi.SetValue(c, list = Array.CreateInstance(et, n));
+                    for (int i = 0; i < n; i++)
                     {
                         object e = Wirable(et) ? Blank(c.transform.Find(fi.Name + i + "/" + fi.Name).gameObject, et) : Resources.Placeholder(fi.Name + i, et);
                         if (t.IsArray) list[i] = e; else list.Add(e);

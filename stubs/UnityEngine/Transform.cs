@@ -114,7 +114,7 @@ namespace UnityEngine
 
         // Paths the host says the missing art has not (EngineHost.ArtLacks): no blank is made there.
         internal static readonly List<string> s_lacks = new List<string>();
-        static bool Lacks(Transform parent, string name)
+        internal static bool Lacks(Transform parent, string name)
         {
             if (s_lacks.Count == 0) return false;
             string path = name;

@@ -322,7 +322,7 @@ INSERT INTO lang_info (id, jp) VALUES (9502, 'A friend.');
 UPDATE stage_info SET goal = 1, reward_exp = 30 WHERE id = 101;
 INSERT INTO skill_info (id, skill_effect_ratio) VALUES (1, 100);
 INSERT INTO lang_info (id, jp) VALUES (910418, 'Three stars!');
-UPDATE role_info SET avatar_name = base_name, brain_type = 8, hp = 2000, ph_atk = 120, ph_def = 10, hit_rate = 100, common_atk_type = 1,
+UPDATE role_info SET avatar_name = 'CH_' || id || '_3D', brain_type = 8, hp = 2000, ph_atk = 120, ph_def = 10, hit_rate = 100, common_atk_type = 1,
   common_atk_ph_ratio = 100, move_speed = 10, attack_speed = 100, max_attack_scope = 3, search_scope = 50, space = 1, bullet_res = 'NULL',
   skill_id1 = 1 WHERE id IN (101, 102);
 INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def, hit_rate, common_atk_type, common_atk_ph_ratio, move_speed,
@@ -338,12 +338,12 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
             r["backend.mapHandler.pveStart"]["forms"] = JsonNode.Parse("[{\"card_id\":2,\"grade\":1,\"hero_id\":" + enemy + ",\"level\":1,"
                 + "\"num\":5,\"pos_x\":0,\"pos_z\":6,\"quality\":1,\"show_type\":0,\"status\":1,\"suits\":2,\"wave\":1}]");
             r["backend.mapHandler.pveEnd"] = JsonNode.Parse("{\"code\":200,\"pveStage\":{\"id\":101,\"map_id\":1,\"stars\":" + (enemy == 103 ? 3 : 0) + ",\"times\":1},"
-                + "\"gotGold\":250,\"gotExp\":30,\"gotCardExp\":5}");
+                + (enemy == 103 ? "\"gotGold\":240,\"gotExp\":28" : "\"gotGold\":0,\"gotExp\":0") + ",\"gotCardExp\":5}");
         }
 
         // Jobs 18 and 19: the team beats the weaker enemy of stage 101; pveEnd is sent with the
-        // three stars won, the win frame says so and leads back to the map with the stage's
-        // tries from the reply, and stage 102 opens.
+        // three stars won, the win frame says so, counts up the gold and EXP of the reply and
+        // leads back to the map with the stage's tries from the reply, and stage 102 opens.
         [Fact]
         public void WonBattleSendsItsStarsAndOpensTheNextStage()
         {
@@ -355,8 +355,11 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
                 Assert.Contains("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":101,\"stars\":3,", run.Received);
                 run.Host.Run(1);
                 Assert.Equal("Three stars!", run.Host.LabelText("BattleResultWin(Clone)/background/box_up_effect/effect/root/Label"));
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("BattleResultWin(Clone)/SourceGo/Gold_Num/numberLabel") == "240", 5));
+                Assert.Equal("28", run.Host.LabelText("BattleResultWin(Clone)/SourceGo/Exp_Num/numberLabel"));
                 Assert.True(run.Host.Click("BattleResultWin(Clone)/Button_back", "eBattleClear"));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePveStageInfoFrame), 10));
+                run.Host.Run(1);
                 Assert.Equal("2 / 3", run.Host.LabelText("Award/FightTimeNum"));
                 Assert.NotNull(LocalUserData.GetInstance().GetPveStageDataById(102).pveStageListData);
             }, TeamRows + BattleRows);

@@ -286,18 +286,6 @@ namespace Welvavex.Tests
                 + "INSERT INTO map_info (id, map_id, difficulty, map_res_id) VALUES (1, 1, 1, 1);\n"
                 + "INSERT INTO stage_info (id, map_id, pos_id, difficulty, type, level) VALUES (101, 1, 1, 1, 0, 1);\n", run =>
             {
-                // the arena's battle scene (blank art), as JobsCTests registers the stage's
-                UnityEngine.EngineHost.RegisterScene("Battle_Scene_02", () =>
-                {
-                    UnityEngine.GameObject cam = new UnityEngine.GameObject("MainCamera");
-                    cam.tag = "MainCamera";
-                    cam.AddComponent<UnityEngine.Camera>();
-                    cam.AddComponent<LogicMonoHandler>();
-                    ResInterface res = new UnityEngine.GameObject("ResInterface").AddComponent<ResInterface>();
-                    UnityEngine.GameObject root = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("BattleRoot"));
-                    root.name = "BattleRoot";
-                    res.items.Add(root);
-                });
                 GoFromDailyQuest(run, 20);
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("opponent1/name") == "Rival", 5));
                 run.Host.Run(1);
@@ -382,8 +370,6 @@ namespace Welvavex.Tests
             }, CardRows + MineRows + "INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (990053, 'Defence lost', '', 'Defence lost', ''), (990050, 'Attack won', '', 'Attack won', ''), " +
                 "(990056, 'Gold mine raided', '', 'Gold mine raided', ''), (990055, 'Gem mine taken', '', 'Gem mine taken', '');\n", run =>
             {
-                // the mail screen's tab row (mail, reports) ends at the second button
-                UnityEngine.EngineHost.ArtLacks("MailCommon(Clone)/Tab/BannerBtn3");
                 run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/MailBtn", "eHome2Mail");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eIntelligenceFrame), 5));
                 run.Host.Run(1);

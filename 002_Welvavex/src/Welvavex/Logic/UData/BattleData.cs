@@ -2910,6 +2910,8 @@ namespace Welvavex.Logic.UData {
 			Logger.LogWarning ("LevelType:" + stageType.ToString () + "  isV:" + isVictory.ToString ());
 			// Every end-of-battle request carries the player's displayed force as Validation.
 			int validation = LocalUserData.GetInstance ().GetPlayerShowForce (FormationType.eMax);
+			// the player's level before the reply, for the result frames' level-up
+			curLevel = LocalUserData.GetInstance ().userListData.level;
 			if ( this.IsPveLevel () ) {
 				// Hero exp and level are cached before the server reply updates them.
 				hero_cache_data.Clear ();
@@ -2954,6 +2956,7 @@ namespace Welvavex.Logic.UData {
 						pve_end_gold = stc.GotGold;
 						pve_end_exp = stc.GotExp;
 						pve_end_card_exp = stc.GotCardExp;
+						SetExpAndGold (pve_end_exp, pve_end_gold);
 						OnServerEndCbOk (false);
 						IEventFactory.GetInstance ().UnregisterEvent (EventID.EID_NewPveStageUnlock, OnNewPveUnlock);
 					}
