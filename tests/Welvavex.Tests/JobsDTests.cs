@@ -182,13 +182,14 @@ namespace Welvavex.Tests
             });
         }
 
-        // Floor 101 of the tower is an enemy (type 1) of wave 4, its form led by hero 1.
+        // Floor 101 of the tower is an enemy (type 1) of wave 4, its form led by hero 1, fought on
+        // the first battle's scene.
         private const string DottRows =
-            "INSERT INTO tve_stage_info (id, wave_id, type, enemy_power, form_id) VALUES (101, 4, 1, 500, 1001);\n" +
+            "INSERT INTO tve_stage_info (id, wave_id, type, enemy_power, form_id, s_map_file) VALUES (101, 4, 1, 500, 1001, 'Battle_Scene_500');\n" +
             "INSERT INTO tve_form_info (id, level_id, hero_id, card_id, quality, grade, show_type) VALUES (1, 1001, 1, 1001, 1, 1, 2);\n";
 
         [Fact]
-        public void DottShowsTheFloorTriesAndTheRankList()
+        public void DottShowsTheFloorTriesAndTheRankListThenFights()
         {
             Play(replies =>
             {
@@ -214,11 +215,16 @@ namespace Welvavex.Tests
                 Assert.Equal("Climber", run.Host.LabelText("GuardRankingListInfo(Clone)/name"));
                 Assert.Equal("7", run.Host.LabelText("GuardRankingListInfo(Clone)/num"));
 
-                // the fight button opens the tower's formation with the hero of its form
+                // the fight button opens the tower's formation with the hero of its form, whose
+                // fight starts the floor's battle
                 run.Host.Click("GuardTowerUI(Clone)/Anchor_R/Btn_fight", "eOnDottFightClick");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eDottChangeForm), 5));
                 run.Host.Run(1);
                 Assert.Equal("10", run.Host.LabelText("GuardTowerEmbattle(Clone)/Grid/Grid1/CardBack/background/cardPos/White_Prefab(Clone)/title/level_Num"));
+                run.Host.Click("GuardTowerEmbattle(Clone)/Btn_fight", "eDottFight");
+                Assert.True(run.Host.RunUntil(() => Welvavex.Logic.Stage.StageMgr.Inst().GetCurStageType() == Welvavex.Logic.Stage.EStageType.eStageBattle, 10));
+                Assert.Equal(Welvavex.Logic.UData.ELevelType.eDott, Welvavex.Logic.UData.BattleData.GetInstance().stageType);
+                Assert.Equal(101, Welvavex.Logic.UData.BattleData.GetInstance().StageID);
             });
         }
 

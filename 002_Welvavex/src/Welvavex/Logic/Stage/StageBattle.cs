@@ -57,6 +57,8 @@ namespace Welvavex.Logic.Stage
 			if (instance == null)
 			{
 				instance = new StageBattle(4);
+				// the current stage battle, until a scripted one (StageBattle_Perform) takes its place
+				StageBattleFactory.SetStageBattle(instance);
 			}
 			return instance;
 		}
