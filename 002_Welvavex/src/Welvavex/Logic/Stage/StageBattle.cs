@@ -126,6 +126,8 @@ namespace Welvavex.Logic.Stage
 				battleTeam.Destroy();
 			}
 			BattleData.GetInstance().Quit();
+			// the battle's legions, roles and handlers go; the stage stays for the way back
+			BattleData.GetInstance().ReFresh("Next");
 			state = StageBattleState.eNone;
 			GUIFrameMgrFactory.GetInstance().destroyFrameFinCB = finCB;
 			GUIFrameFact.Destroy_BattleUI();
