@@ -15,7 +15,6 @@ namespace Welvavex.Logic.UI.Frame
     public class MailFrame : ListFrameBase, TabContentFrameBase
     {
         public Dictionary<int, GameObject> mailGoDic = new Dictionary<int, GameObject>();
-        int mail_unread_count;
         int page;
         protected TabWidgets tabWidget = null;
 
@@ -114,7 +113,6 @@ namespace Welvavex.Logic.UI.Frame
         {
             ClearGrid();
             List<Mail> mails = LocalUserData.GetInstance().mails;
-            mail_unread_count = 0;
             mailGoDic.Clear();
             for (int i = 0; i < mails.Count; i++)
             {
@@ -122,7 +120,7 @@ namespace Welvavex.Logic.UI.Frame
                 mails[i].index = i;
                 AddItem("UI/Prefab/Layer_Background/Intelligence/Mail.prefab", mails[i], ReFreshMails, true);
             }
-            root.transform.FindChild("left/num").gameObject.GetComponent<UILabel>().text = mail_unread_count.ToString() + "/" + mails.Count.ToString();
+            UpdateCount();
             CenterListerCamera();
         }
 
@@ -132,15 +130,7 @@ namespace Welvavex.Logic.UI.Frame
             mailGoDic[mailData.index] = go_mail;
             go_mail.transform.FindChild("GameObject/name").gameObject.GetComponent<UILabel>().text = mailData.mail.title;
             go_mail.transform.FindChild("GameObject/content").gameObject.GetComponent<UILabel>().text = mailData.mail.sender;
-            if (mailData.mail.isread == 0)
-            {
-                mail_unread_count++;
-                UpdateNew(go_mail, true);
-            }
-            else
-            {
-                UpdateNew(go_mail, false);
-            }
+            UpdateNew(go_mail, mailData.mail.isread == 0);
             go_mail.GetComponent<BtnMonoHandler>().EventMsg = string.Empty + mailData.index;
             go_mail.GetComponent<BtnMonoHandler>().eventID = GUIFrameEventID.eMaillistSelect;
         }
@@ -181,7 +171,7 @@ namespace Welvavex.Logic.UI.Frame
 
         void UpdateCount()
         {
-            mail_unread_count = 0;
+            int mail_unread_count = 0;
             foreach (Mail data in LocalUserData.GetInstance().mails)
             {
                 if (data.mail.isread == 0)
