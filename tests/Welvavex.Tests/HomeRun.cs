@@ -73,6 +73,20 @@ namespace Welvavex.Tests
             return true;
         }
 
+        /// <summary>A click on a frame's button after the half second buttons wait, once no frame is opening.</summary>
+        public void Click(string path, string eventId = null, string message = null)
+        {
+            Host.Run(0.6f);
+            Xunit.Assert.True(Host.RunUntil(() => !Frames.IsBusyActiving(), 5));
+            Xunit.Assert.True(Host.Click(path, eventId, message));
+        }
+
+        /// <summary>A row of lang_info with the text the run shows for id.</summary>
+        public static string Lang(int id, string text)
+        {
+            return "INSERT INTO lang_info (id, jp) VALUES (" + id + ", '" + text + "');\n";
+        }
+
         /// <summary>What the server received, one line per message.</summary>
         public string Received
         {

@@ -35,22 +35,6 @@ namespace Welvavex.Tests
             root["pushes"][route] = new JsonArray(new JsonObject { ["route"] = push, ["body"] = body });
         }
 
-        /// <summary>
-        /// A click on a frame's button as a player makes it: after the half second the buttons
-        /// wait between clicks, once no frame is opening.
-        /// </summary>
-        private static void Click(HomeRun run, string path, string eventId, string message = null)
-        {
-            run.Host.Run(0.6f);
-            Assert.True(run.Host.RunUntil(() => !GUIFrameMgrFactory.GetInstance().IsBusyActiving(), 5));
-            Assert.True(run.Host.Click(path, eventId, message));
-        }
-
-        private static string Lang(int id, string text)
-        {
-            return "INSERT INTO lang_info (id, jp) VALUES (" + id + ", '" + text + "');\n";
-        }
-
         /// <summary>A tap on a 3D building of the home island, once no frame is opening.</summary>
         private static void TapBuilding(HomeRun run, string name)
         {
@@ -118,7 +102,7 @@ namespace Welvavex.Tests
                 JsonNode config = replies["connector.loginHandler.entry"]["gameConfig"].DeepClone();
                 config["module"] = new JsonArray(1, 1, 1, 2, 1, 1, 1, 1, 1, 1, 1, 1);   // 3: the arena, 2: closed
                 PushAfter(replies, "backend.friendHandler.listEnergy", "updateGameConfig", new JsonObject { ["gameConfig"] = config });
-            }, "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (10, 1, 5);\n" + Lang(70158, "Closed for now"), run =>
+            }, "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (10, 1, 5);\n" + HomeRun.Lang(70158, "Closed for now"), run =>
             {
                 run.Host.Run(1);
                 TapBuilding(run, "Arena");
@@ -144,9 +128,9 @@ namespace Welvavex.Tests
                 };
             }, "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (7, 1, 1);\n"
                 + "INSERT INTO user_level_info (lv, exp) VALUES (8, 500);\n"
-                + Lang(101121, "Sound on") + Lang(101122, "Sound off") + Lang(101175, "Saved"), run =>
+                + HomeRun.Lang(101121, "Sound on") + HomeRun.Lang(101122, "Sound off") + HomeRun.Lang(101175, "Saved"), run =>
             {
-                Click(run, Home + "Anchor_LT/PlayerAInfo/playerA_Icon", "eHome2PlayerInfo");
+                run.Click(Home + "Anchor_LT/PlayerAInfo/playerA_Icon", "eHome2PlayerInfo");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("Player_Info/PlayerName/Name") != null, 5));
                 Assert.Equal("Hero", run.Host.LabelText("Player_Info/PlayerName/Name"));
                 Assert.Equal("10001", run.Host.LabelText("Player_Info/PlayerId/Number"));
@@ -155,21 +139,21 @@ namespace Welvavex.Tests
                 Assert.Equal("old note", run.Host.LabelText("Player_Info/PlayerNote/Label"));
 
                 bool muted = Welvavex.Logic.Audio.Mgr.SoundMgr.CLOSE_SOUND;
-                Click(run, "PlayerInfo(Clone)/SoundBtn", "530");
+                run.Click("PlayerInfo(Clone)/SoundBtn", "530");
                 run.Host.Run(0.5f);
                 Assert.Equal(muted ? "Sound on" : "Sound off", run.Host.LabelText("PlayerInfo(Clone)/SoundBtn/sound_on"));
                 Assert.Equal(muted, LocalUserData.GetInstance().GetPlaySound());
 
-                Click(run, "PlayerInfo(Clone)/Window_Up/Player_Info/PlayerNote/ChangeBtn", "eChangeSignature");
+                run.Click("PlayerInfo(Clone)/Window_Up/Player_Info/PlayerNote/ChangeBtn", "eChangeSignature");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ChangeSignature(Clone)/Input/Label") == "old note", 5));
                 Assert.True(run.Host.Type("ChangeSignature(Clone)/Input", "new note"));
-                Click(run, "ChangeSignature(Clone)/OkBtn", "eConfirmUpdateName");
+                run.Click("ChangeSignature(Clone)/OkBtn", "eConfirmUpdateName");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Saved", 5));
                 Assert.Contains("backend.homeHandler.updateStatus {\"self_status\":\"new note\"}", run.Received);
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eChangeSignatureFrame));
                 Assert.Equal("new note", run.Host.LabelText("Player_Info/PlayerNote/Label"));
 
-                Click(run, "PlayerInfo(Clone)/requestBtn", "eGetCode");
+                run.Click("PlayerInfo(Clone)/requestBtn", "eGetCode");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("Invitation/label_code") == "K7Q2", 5));
             });
         }
@@ -192,14 +176,14 @@ namespace Welvavex.Tests
                     ["shop"] = new JsonObject { ["gold_price"] = 10, ["gold_quantity"] = 1000, ["gold_available"] = 2, ["gold_total"] = 5 }
                 };
                 PushAfter(replies, "backend.homeHandler.buyGold", "updateMeta", Meta(replies, m => m["gold"] = 2500));
-            }, Lang(101114, "Pay # gems for # gold"), run =>
+            }, HomeRun.Lang(101114, "Pay # gems for # gold"), run =>
             {
-                Click(run, Home + "Anchor_LT/gold/gold_icon", "eHomeBuyGold");
+                run.Click(Home + "Anchor_LT/gold/gold_icon", "eHomeBuyGold");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("BuyBox_JP(Clone)/Buy/Label_in") != null, 5));
                 Assert.Equal("Pay 10 gems for 1000 gold", run.Host.LabelText("BuyBox_JP(Clone)/Buy/Label_in"));
                 Assert.Equal("4", run.Host.LabelText("BuyBox_JP(Clone)/Buy/num1"));
 
-                Click(run, "BuyBox_JP(Clone)/Buy/OK", "eHomeBuyYes");
+                run.Click("BuyBox_JP(Clone)/Buy/OK", "eHomeBuyYes");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("gold/num") == "2500", 5));
                 Assert.Contains("backend.homeHandler.buyGold {}", run.Received);
                 Assert.Equal(2, LocalUserData.GetInstance().good.gold_current_times);
@@ -219,9 +203,9 @@ namespace Welvavex.Tests
                 replies["backend.homeHandler.buyEnergy"] = new JsonObject { ["code"] = 1043 };
             }, null, run =>
             {
-                Click(run, Home + "Anchor_LT/PlayerAInfo/vitality", "eHomeBuyPower");
+                run.Click(Home + "Anchor_LT/PlayerAInfo/vitality", "eHomeBuyPower");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("BuyBox_JP(Clone)/Buy/num1") != null, 5));
-                Click(run, "BuyBox_JP(Clone)/Buy/OK", "eHomeBuyYes");
+                run.Click("BuyBox_JP(Clone)/Buy/OK", "eHomeBuyYes");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("Determine(Clone)/Label_in") == "eBuyNoDiamond", 5));
                 Assert.Contains("backend.homeHandler.buyEnergy {}", run.Received);
             });
@@ -235,9 +219,9 @@ namespace Welvavex.Tests
             {
                 ["energy_price"] = 20, ["energy_quantity"] = 60, ["energy_available"] = 3, ["energy_total"] = 3
             }, "INSERT INTO vip_info (id, vip) VALUES (1, 0);\n"     // no VIP level above the player's to buy more with
-                + Lang(990001, "No more purchases today"), run =>
+                + HomeRun.Lang(990001, "No more purchases today"), run =>
             {
-                Click(run, Home + "Anchor_LT/PlayerAInfo/vitality", "eHomeBuyPower");
+                run.Click(Home + "Anchor_LT/PlayerAInfo/vitality", "eHomeBuyPower");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "No more purchases today", 2));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eConfirmPurchaseFrame));
                 Assert.DoesNotContain("buyEnergy", run.Received);
@@ -250,15 +234,15 @@ namespace Welvavex.Tests
         {
             Play(null, "INSERT INTO strengthen (id, streng_tye, tye_name, function, function_name, function_explain) VALUES (1, 1, 990901, 24, 990902, 990903);\n"
                 + "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (17, 1, 1);\n"
-                + Lang(990901, "Daily") + Lang(990902, "Check in") + Lang(990903, "Sign in every day"), run =>
+                + HomeRun.Lang(990901, "Daily") + HomeRun.Lang(990902, "Check in") + HomeRun.Lang(990903, "Sign in every day"), run =>
             {
-                Click(run, Home + "Anchor_LT/Strong", "eBeStronger");
+                run.Click(Home + "Anchor_LT/Strong", "eBeStronger");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame, true), 5));
                 Assert.Equal("Daily", run.Host.LabelText("Strengthen_themeleft(Clone)/GameObject/name"));
                 Assert.Equal("Check in", run.Host.LabelText("Strengthen_themeright(Clone)/GameObject/name"));
                 Assert.Equal("Sign in every day", run.Host.LabelText("Strengthen_themeright(Clone)/GameObject/content"));
 
-                Click(run, "StrengthenContent(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeright(Clone)/BannerBtn1", "eStrengGoto", "24");
+                run.Click("StrengthenContent(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeright(Clone)/BannerBtn1", "eStrengGoto", "24");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCheckInFrame), 5));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eStrongFrameId));
             });

@@ -19,19 +19,6 @@ namespace Welvavex.Tests
     {
         private const string Home = "StageHomeUInew(Clone)/";
 
-        /// <summary>A click on a frame's button after the half second buttons wait, once no frame is opening.</summary>
-        private static void Click(HomeRun run, string path, string eventId = null, string message = null)
-        {
-            run.Host.Run(0.6f);
-            Assert.True(run.Host.RunUntil(() => !GUIFrameMgrFactory.GetInstance().IsBusyActiving(), 5));
-            Assert.True(run.Host.Click(path, eventId, message));
-        }
-
-        private static string Lang(int id, string text)
-        {
-            return "INSERT INTO lang_info (id, jp) VALUES (" + id + ", '" + text + "');\n";
-        }
-
         private static JsonNode Json(string text)
         {
             return JsonNode.Parse(text);
@@ -46,21 +33,21 @@ namespace Welvavex.Tests
             {
                 replies["backend.orderHandler.applyNewOrderForSelf"] = Json("{\"code\":200,\"orderID\":\"ord-1\"}");
             }, "INSERT INTO shop_info_ios (id, product_id, tab, name, num, money, currency) VALUES (101, 'jp.gem.60', 0, 990101, 60, 990102, 990103);\n"
-                + Lang(990101, "60 gems") + Lang(990102, "120") + Lang(990103, " yen") + Lang(910744, "Purchase failed: "), run =>
+                + HomeRun.Lang(990101, "60 gems") + HomeRun.Lang(990102, "120") + HomeRun.Lang(990103, " yen") + HomeRun.Lang(910744, "Purchase failed: "), run =>
             {
-                Click(run, Home + "Anchor_RT/BuyDmd", "ePayShop");
+                run.Click(Home + "Anchor_RT/BuyDmd", "ePayShop");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePayFrame, true), 5));
                 const string item = "Pay_Frame(Clone)/ScrollView/Grid/ItemNode/Pay_Item(Clone)";
                 Assert.Equal("60 gems", run.Host.LabelText(item + "/fight/goods"));
                 Assert.Equal("120 yen", run.Host.LabelText(item + "/fight/money"));
 
                 // the item's prefab gives it eBuyProduct; the code sets the product id as its message
-                Click(run, item, "eBuyProduct", "101");
+                run.Click(item, "eBuyProduct", "101");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame), 5));
                 Assert.Contains("backend.orderHandler.applyNewOrderForSelf {\"pf\":\"Google\",\"amount\":0,\"shopID\":\"jp.gem.60\"", run.Received);
 
                 // the age given, QuaviNex is asked for the order: billing is unpaid, so it fails
-                Click(run, "MessageBox_Age(Clone)/SureAge/OK", "eAgeJPOK");
+                run.Click("MessageBox_Age(Clone)/SureAge/OK", "eAgeJPOK");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Purchase failed: -1Error : billing stand-in: not paid", 5));
                 Assert.False(run.Frames.IsWaitingBlock);
                 Assert.Equal(120, LocalUserData.GetInstance().userListData.diamond);
@@ -79,27 +66,27 @@ namespace Welvavex.Tests
             }, "INSERT INTO shop_info_ios (id, product_id, tab, name, num, money, currency) VALUES (101, 'jp.gem.60', 0, 990101, 60, 990102, 990103);\n", run =>
             {
                 const string item = "Pay_Frame(Clone)/ScrollView/Grid/ItemNode/Pay_Item(Clone)";
-                Click(run, Home + "Anchor_RT/BuyDmd", "ePayShop");
+                run.Click(Home + "Anchor_RT/BuyDmd", "ePayShop");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePayFrame), 5));
-                Click(run, item, "eBuyProduct", "101");
+                run.Click(item, "eBuyProduct", "101");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame), 5));
                 // not 20 or over: the birthday picker; 2012 (the 18th row from 1995), then the month
                 // box (its mark s_m) and March (the day follows the month: 31)
-                Click(run, "MessageBox_Age(Clone)/closeBtn", "eFrame_Close");
+                run.Click("MessageBox_Age(Clone)/closeBtn", "eFrame_Close");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBirthdayJPFrame), 5));
                 const string picker = "MessageBox_AgeDay(Clone)/";
-                Click(run, picker + "Year/Grid/ItemNode/theme_Year(Clone)#18", "eClickDataYearItem");
-                Click(run, picker + "s_m", "eClickData", "M");
-                Click(run, picker + "Month/Grid/ItemNode/theme_Month(Clone)#3", "eClickDataMonthItem");
-                Click(run, picker + "Guardian/OKbtn", "eBirthdayJPOk");
+                run.Click(picker + "Year/Grid/ItemNode/theme_Year(Clone)#18", "eClickDataYearItem");
+                run.Click(picker + "s_m", "eClickData", "M");
+                run.Click(picker + "Month/Grid/ItemNode/theme_Month(Clone)#3", "eClickDataMonthItem");
+                run.Click(picker + "Guardian/OKbtn", "eBirthdayJPOk");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBuyLimitJPFrame), 5));
                 run.Host.Run(1);
                 Assert.True(((GUIFrameDefaultImpl)run.Frames.GetFrame((int)GUIFrameID.eBuyLimitJPFrame)).GetRoot().transform.Find("BuyLose").gameObject.activeSelf);
                 Assert.Equal("2012-03-31", ZensaRix.Plat.PaymentData.GetInstance().Birthday);
 
-                Click(run, "MessageBox_BuyLose(Clone)/closeBtn", "eFrame_Close");
+                run.Click("MessageBox_BuyLose(Clone)/closeBtn", "eFrame_Close");
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eBuyLimitJPFrame));
-                Click(run, item, "eBuyProduct", "101");
+                run.Click(item, "eBuyProduct", "101");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBuyLimitJPFrame), 5));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame));
             });
@@ -116,16 +103,16 @@ namespace Welvavex.Tests
                 entry["meta"]["vip"] = 1;
                 entry["purchase"] = Json("{\"diamonds\":250}");
             }, "INSERT INTO vip_info (id, vip, gem_num, des) VALUES (1, 0, 0, 990401), (2, 1, 100, 990402), (3, 2, 500, 990403);\n"
-                + Lang(990401, "No perks") + Lang(990402, "Double check-in") + Lang(990403, "More stamina"), run =>
+                + HomeRun.Lang(990401, "No perks") + HomeRun.Lang(990402, "Double check-in") + HomeRun.Lang(990403, "More stamina"), run =>
             {
-                Click(run, Home + "Anchor_LT/PlayerAInfo/VIP", "eOnHomeVipFrame");
+                run.Click(Home + "Anchor_LT/PlayerAInfo/VIP", "eOnHomeVipFrame");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("VIP_info(Clone)/main/text") == "Double check-in", 5));
                 Assert.Equal("250", run.Host.LabelText("Pay_Frame(Clone)/Exp/num1"));
                 Assert.Equal("500", run.Host.LabelText("Pay_Frame(Clone)/Exp/num2"));
                 Assert.Equal(0.5f, ((GUIFrameDefaultImpl)run.Frames.GetFrame((int)GUIFrameID.ePayFrame)).GetRoot().transform.Find("Exp/Progress Bar").GetComponent<UISlider>().value);
 
                 // the right arrow's prefab gives it event 808
-                Click(run, "VIP_info(Clone)/Btn_two", ((GUIFrameEventID)808).ToString());
+                run.Click("VIP_info(Clone)/Btn_two", ((GUIFrameEventID)808).ToString());
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("VIP_info(Clone)/main/text") == "More stamina", 5));
                 Assert.Equal("2", run.Host.LabelText("VIP_info(Clone)/main/num"));
                 Assert.Null(run.Host.LabelText("VIP_info(Clone)/Btn_two/vip2"));
@@ -144,12 +131,12 @@ namespace Welvavex.Tests
             }, "INSERT INTO quest_info (id, sort_id, obj_length, id1, num1) VALUES (1, 1, 1, 1, 100);\n"
                 + "INSERT INTO feature_unlock_info (id) VALUES (12);\n", run =>
             {
-                Click(run, Home + "Anchor_RT/QuestBtn", "eHome2Quest");
+                run.Click(Home + "Anchor_RT/QuestBtn", "eHome2Quest");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eQuestFrame, true), 5));
                 const string quest = "QuestFrame(Clone)/ScrollView/Grid/ItemNode/quest(Clone)";
                 Assert.Equal("1/1", run.Host.LabelText(quest + "/GameObject/progress"));
 
-                Click(run, quest);
+                run.Click(quest);
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
                 Assert.Contains("backend.homeHandler.getMissionGift {\"missionID\":1}", run.Received);
                 Assert.Null(run.Host.LabelText(quest + "/GameObject/progress"));
@@ -166,11 +153,11 @@ namespace Welvavex.Tests
             }, "INSERT INTO quest_info (id, sort_id, obj_type, obj_length) VALUES (2, 1, 7, 5);\n"
                 + "INSERT INTO feature_unlock_info (id) VALUES (12);\n", run =>
             {
-                Click(run, Home + "Anchor_RT/QuestBtn", "eHome2Quest");
+                run.Click(Home + "Anchor_RT/QuestBtn", "eHome2Quest");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("quest(Clone)/GameObject/progress") == "1/5", 5));
 
                 // GoTo carries eQuestGoTo from its prefab; the code sets the quest id
-                Click(run, "QuestFrame(Clone)/ScrollView/Grid/ItemNode/quest(Clone)/GameObject/GoTo", "eQuestGoTo", "2");
+                run.Click("QuestFrame(Clone)/ScrollView/Grid/ItemNode/quest(Clone)/GameObject/GoTo", "eQuestGoTo", "2");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eGachaFrame), 5));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eQuestFrame));
             });
@@ -187,14 +174,14 @@ namespace Welvavex.Tests
                     + "\"player_name\":\"Alice\",\"self_status\":\"\",\"show_card_id\":1,\"level\":9,\"quality\":1,\"grade\":1,"
                     + "\"show_hero_id\":1,\"show_army_id\":1,\"gift\":0}]}");
                 replies["backend.friendHandler.giftEnergy"] = Json("{\"code\":200}");
-            }, "INSERT INTO role_info (id, icon_name) VALUES (1, 'hero1');\n" + Lang(910910, "Energy sent"), run =>
+            }, "INSERT INTO role_info (id, icon_name) VALUES (1, 'hero1');\n" + HomeRun.Lang(910910, "Energy sent"), run =>
             {
-                Click(run, Home + "Anchor_RB/Social", "eHome2Social");
+                run.Click(Home + "Anchor_RB/Social", "eHome2Social");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FriendList(Clone)/right/num") == "1/30", 5));
                 const string friend = "FriendList(Clone)/ScrollView/Grid/ItemNode/FriendScroll(Clone)";
                 Assert.Equal("Alice", run.Host.LabelText(friend + "/name"));
 
-                Click(run, friend + "/GiveButton");
+                run.Click(friend + "/GiveButton");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Energy sent", 5));
                 Assert.Contains("backend.friendHandler.giftEnergy {\"playerId\":\"p2\"}", run.Received);
             });
@@ -212,13 +199,13 @@ namespace Welvavex.Tests
                 replies.Parent["pushes"]["backend.chatHandler.sendChat"] = Json("[{\"route\":\"pushWorldChat\",\"body\":{\"chats\":[" + Chat(2, "Hero", "hi all") + "]}}]");
             }, null, run =>
             {
-                Click(run, Home + "Anchor_LB/Talk", "eShowStalkFrame");
+                run.Click(Home + "Anchor_LB/Talk", "eShowStalkFrame");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("TalkTheme(Clone)/Root/GameObject/content") == "hello", 5));
                 Assert.Equal("Bob", run.Host.LabelText("TalkTheme(Clone)/Root/GameObject/name"));
 
                 Transform root = UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == "TalkCommon(Clone)" && t.gameObject.activeInHierarchy);
                 Assert.True(run.Host.Type("TalkCommon(Clone)/Anchor/Frame/input/Text", "hi all"));
-                Click(run, "TalkCommon(Clone)/Anchor/Frame/Send", "eSendTalk");
+                run.Click("TalkCommon(Clone)/Anchor/Frame/Send", "eSendTalk");
                 Assert.True(run.Host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.text == "hi all" && l.name == "content"), 5));
                 Assert.Contains("backend.chatHandler.sendChat {\"channel\":1,\"message\":\"hi all\"}", run.Received);
                 Assert.Equal("", root.Find("Anchor/Frame/input/Text").GetComponent<UIInput>().value);
@@ -241,7 +228,7 @@ namespace Welvavex.Tests
                 replies.Parent["pushes"]["backend.mailHandler.getGift"] = Json("[{\"route\":\"pushNewMail\",\"body\":{\"newMail\":[" + Mail(9, "Later", "GM", "Third", 0) + "]}}]");
             }, null, run =>
             {
-                Click(run, Home + "Anchor_RB/Pop/PanelH/GrpH/MailBtn", "eHome2Mail");
+                run.Click(Home + "Anchor_RB/Pop/PanelH/GrpH/MailBtn", "eHome2Mail");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMailFrame), 5));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eIntelligenceFrame));
                 const string frame = "MailFrame(Clone)/";
@@ -253,7 +240,7 @@ namespace Welvavex.Tests
                 Assert.Contains("backend.mailHandler.readMail {\"mailIndex\":0}", run.Received);
 
                 // the prefab gives the gift button its event; the code sets the mail's index
-                Click(run, frame + "right/GetGiftButton", "eMaillgetGift");
+                run.Click(frame + "right/GetGiftButton", "eMaillgetGift");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
                 Assert.Contains("backend.mailHandler.getGift {\"mailIndex\":0}", run.Received);
                 Assert.True(LocalUserData.GetInstance().mails[0].got);
@@ -261,7 +248,7 @@ namespace Welvavex.Tests
                 Assert.Equal("2/3", run.Host.LabelText(frame + "left/num"));
 
                 // a tap on the second row
-                Click(run, frame + "ScrollView/Grid/ItemNode/Mail(Clone)#2");
+                run.Click(frame + "ScrollView/Grid/ItemNode/Mail(Clone)#2");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText(frame + "right/background/content") == "Notes", 5));
                 Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.mailHandler.readMail {\"mailIndex\":1}"), 5));
                 Assert.Equal("1/3", run.Host.LabelText(frame + "left/num"));
@@ -292,13 +279,13 @@ namespace Welvavex.Tests
                 replies["backend.homeHandler.signMonthly"] = Json("{\"code\":200,\"sign\":{\"month\":12,\"cnt\":3,\"today\":1}}");
             }, CheckInRows, run =>
             {
-                Click(run, Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
+                run.Click(Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCheckInFrame, true), 5));
                 Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
                 Assert.Equal("5", run.Host.LabelText("Gift/Gift3/ActivityDailyGift(Clone)/SquareDiamond(Clone)/Label"));
 
                 // today's gift is the third; its prefab gives it eCheckIn, the code its index
-                Click(run, "ActivityDailyGiftFrame(Clone)/Gift/Gift3/ActivityDailyGift(Clone)", "eCheckIn", "2");
+                run.Click("ActivityDailyGiftFrame(Clone)/Gift/Gift3/ActivityDailyGift(Clone)", "eCheckIn", "2");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
                 Assert.Contains("backend.homeHandler.signMonthly {}", run.Received);
                 Assert.Equal("Signed 3 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
@@ -322,11 +309,11 @@ namespace Welvavex.Tests
                 entry["sign"] = Json("{\"month\":12,\"cnt\":2,\"today\":0}");
                 replies["backend.homeHandler.guideEnd"] = Json("{\"code\":200,\"nextStep\":35}");
             }, CheckInRows + "INSERT INTO story_info (id, session_id, info_describe) VALUES (1, 20034, 990601), (2, 20035, 990602);\n"
-                + Lang(990601, "Check in here") + Lang(990602, "Sign for today"), run =>
+                + HomeRun.Lang(990601, "Check in here") + HomeRun.Lang(990602, "Sign for today"), run =>
             {
                 Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.homeHandler.guideEnd {\"guideStep\":26}"), 5));
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FX_UI_GuideEffect(Clone)/root/root/state") == "Check in here", 5));
-                Click(run, Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
+                run.Click(Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FX_UI_GuideEffect(Clone)/root/root/state") == "Sign for today", 5));
                 Assert.Equal(Welvavex.Logic.NewbieGuide.ENewbieColliderID.eCheckIn, Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId());
                 Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
@@ -352,10 +339,10 @@ namespace Welvavex.Tests
                 replies["backend.homeHandler.getWelfareGift"] = Json("{\"code\":200,\"rewards\":[{\"id\":9001,\"num\":500}],"
                     + "\"updateMissions\":{\"id\":3001,\"done\":7,\"sts\":1,\"times\":1}}");
             }, "INSERT INTO operation_activity_client_info (id, act_type, gift_name1) VALUES (3001, 14, 990201), (4001, 27, 0);\n"
-                + Lang(990201, "Reach level #"), run =>
+                + HomeRun.Lang(990201, "Reach level #"), run =>
             {
                 // the home's activity button opens the reward hall on the tab with a reward to claim
-                Click(run, Home + "Anchor_RT/Oper", "eOperateActivity");
+                run.Click(Home + "Anchor_RT/Oper", "eOperateActivity");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAllWelfareFrame, true), 5));
                 Assert.NotNull(run.Host.LabelText("BtnItem14/ActivityReward_Item(Clone)/item/ActivityReward_notice"));
                 Assert.Null(run.Host.LabelText("BtnItem27/ActivityReward_Item(Clone)/item/ActivityReward_notice"));
@@ -364,7 +351,7 @@ namespace Welvavex.Tests
                 Assert.Equal("500", run.Host.LabelText(row + "/item/item1/SquareGold(Clone)/Label"));
 
                 // the row's button carries eWelfareAward from its prefab; the code sets the quest id
-                Click(run, row + "/btn", "eWelfareAward", "3001");
+                run.Click(row + "/btn", "eWelfareAward", "3001");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
                 Assert.Contains("backend.homeHandler.refreshServerWelfareActiveNum {}", run.Received);
                 Assert.Contains("backend.homeHandler.getWelfareGift {\"questID\":3001}", run.Received);
@@ -384,14 +371,14 @@ namespace Welvavex.Tests
                 entry["act_quest"].AsArray().Add(Json("{\"id\":4001,\"done\":0,\"sts\":0,\"times\":0}"));
                 replies["backend.activationHandler.useSubscribersCode"] = Json("{\"code\":200}");
             }, "INSERT INTO operation_activity_client_info (id, act_type) VALUES (4001, 27);\n"
-                + "INSERT INTO cd_key_client (id, type, name) VALUES (1, 3, 990302);\n" + Lang(101169, "Code accepted"), run =>
+                + "INSERT INTO cd_key_client (id, type, name) VALUES (1, 3, 990302);\n" + HomeRun.Lang(101169, "Code accepted"), run =>
             {
                 // the home's activity button opens the reward hall on the tab its message names
-                Click(run, Home + "Anchor_RT/Oper", "eOperateActivity", "27");
+                run.Click(Home + "Anchor_RT/Oper", "eOperateActivity", "27");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eExchangeCodeFrame), 5));
-                Click(run, "ActivityGiftBag(Clone)/Filter", "eCardList_FilterBtn", "0");
+                run.Click("ActivityGiftBag(Clone)/Filter", "eCardList_FilterBtn", "0");
                 Assert.True(run.Host.Type("ActivityGiftBag(Clone)/input", "123456"));
-                Click(run, "ActivityGiftBag(Clone)/OK", "eSendExchangeCode");
+                run.Click("ActivityGiftBag(Clone)/OK", "eSendExchangeCode");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Code accepted", 5));
                 Assert.Contains("backend.activationHandler.useSubscribersCode {\"subscribersCode\":\"123456\",\"type\":3}", run.Received);
             });
@@ -413,14 +400,14 @@ namespace Welvavex.Tests
                 replies["backend.homeHandler.getPurchaseDailyGift"] = Json("{\"code\":200,\"rewardItem\":[{\"id\":9002,\"num\":50}],"
                     + "\"newStatus\":{\"id\":1001,\"done\":600,\"sts\":1,\"times\":1}}");
             }, "INSERT INTO operation_activity_client_info (id, act_type, explan, tips) VALUES (1001, 1, 990803, 990804);\n"
-                + Lang(990803, "From #/#/# #:# to #/#/# #:#") + Lang(990804, "Bought today: #"), run =>
+                + HomeRun.Lang(990803, "From #/#/# #:# to #/#/# #:#") + HomeRun.Lang(990804, "Bought today: #"), run =>
             {
-                Click(run, Home + "Anchor_RT/Oper", "eOperateActivity");
+                run.Click(Home + "Anchor_RT/Oper", "eOperateActivity");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/text/lable5") == "Bought today: 600", 5));
                 Assert.Equal("500", run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/text/lable_num"));
                 Assert.Equal("From 2025/12/10 00:00 to 2025/12/20 23:59", run.Host.LabelText("ActivityRewardday(Clone)/awardinfo/note/note_txt"));
 
-                Click(run, "ActivityRewardday(Clone)/awardinfo/RewardsBtn", "eRewardDayGetGifts");
+                run.Click("ActivityRewardday(Clone)/awardinfo/RewardsBtn", "eRewardDayGetGifts");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
                 Assert.Contains("backend.homeHandler.getPurchaseDailyGift {}", run.Received);
             });
@@ -437,11 +424,11 @@ namespace Welvavex.Tests
                 // a new player: the first-pay quest is not yet done, so the recharge button shows
                 replies["connector.loginHandler.entry"]["act_quest"][0]["done"] = 0;
             }, "INSERT INTO shop_info_ios (id, product_id, tab, price) VALUES (55, 'jp.first.pay', 1, 120);\n"
-                + Lang(91102, "Month card") + Lang(70235, "# again in # days"), run =>
+                + HomeRun.Lang(91102, "Month card") + HomeRun.Lang(70235, "# again in # days"), run =>
             {
-                Click(run, Home + "Anchor_RT/FirstPay", "eHomeFirstPay");
+                run.Click(Home + "Anchor_RT/FirstPay", "eHomeFirstPay");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eFirstPayFrame), 5));
-                Click(run, "FirstRechargeRewards(Clone)/RechargeBtn", "eFirstPay");
+                run.Click("FirstRechargeRewards(Clone)/RechargeBtn", "eFirstPay");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Month card again in 3 days", 5));
                 Assert.Contains("backend.orderHandler.applyNewOrderForSelf {\"pf\":\"Google\",\"amount\":0,\"shopID\":\"jp.first.pay\"", run.Received);
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eAgeJPFrame));
