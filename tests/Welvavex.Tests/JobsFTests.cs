@@ -164,17 +164,23 @@ namespace Welvavex.Tests
         }
 
         // Job 40: the friend list shows the server's friends; giving one energy names the friend
-        // and tells the player it was sent.
+        // and tells the player it was sent. A request to a recommended player and the stamina
+        // taken, then none left to take, are told in their own texts.
         [Fact]
         public void FriendListShowsFriendsAndGivesEnergy()
         {
+            const string alice = "{\"player_id\":\"p2\",\"player_name\":\"Alice\",\"self_status\":\"\",\"show_card_id\":1,\"level\":9,"
+                + "\"quality\":1,\"grade\":1,\"show_hero_id\":1,\"show_army_id\":1,\"gift\":0}";
             Play(replies =>
             {
-                replies["backend.friendHandler.listFriends"] = Json("{\"code\":200,\"maxFriend\":30,\"friends\":[{\"player_id\":\"p2\","
-                    + "\"player_name\":\"Alice\",\"self_status\":\"\",\"show_card_id\":1,\"level\":9,\"quality\":1,\"grade\":1,"
-                    + "\"show_hero_id\":1,\"show_army_id\":1,\"gift\":0}]}");
+                replies["backend.friendHandler.listFriends"] = Json("{\"code\":200,\"maxFriend\":30,\"friends\":[" + alice + "]}");
                 replies["backend.friendHandler.giftEnergy"] = Json("{\"code\":200}");
-            }, "INSERT INTO role_info (id, icon_name) VALUES (1, 'hero1');\n" + HomeRun.Lang(910910, "Energy sent"), run =>
+                replies["backend.friendHandler.recommendFriends"] = Json("{\"code\":200,\"friends\":[" + alice.Replace("p2", "p3").Replace("Alice", "Bob") + "]}");
+                replies["backend.friendHandler.apply4Friend"] = Json("{\"code\":200}");
+                replies["backend.friendHandler.listEnergy"] = Json("{\"code\":200,\"recieve_count\":1,\"send_count\":1,\"friends\":[" + alice + "]}");
+                replies["backend.friendHandler.acceptEnergyAndGiveBack"] = Json("{\"code\":200}");
+            }, "INSERT INTO role_info (id, icon_name) VALUES (1, 'hero1');\n" + HomeRun.Lang(910910, "Energy sent")
+                + HomeRun.Lang(990059, "Stamina taken") + HomeRun.Lang(990060, "No stamina left to take") + HomeRun.Lang(990061, "Request sent"), run =>
             {
                 run.Click(Home + "Anchor_RB/Social", "eHome2Social");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FriendList(Clone)/right/num") == "1/30", 5));
@@ -184,6 +190,19 @@ namespace Welvavex.Tests
                 run.Click(friend + "/GiveButton");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Energy sent", 5));
                 Assert.Contains("backend.friendHandler.giftEnergy {\"playerId\":\"p2\"}", run.Received);
+
+                run.Click("SocialCommon(Clone)/Tab/BannerBtn2", "eCommonTabSelected", "2");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FindFriend(Clone)/name") == "Bob", 5));
+                run.Click("AddFriend(Clone)/ScrollView/Grid/ItemNode/FindFriend(Clone)/Button");
+                Assert.True(run.Host.RunUntil(() => run.Host.Screen().Contains("ScreenTips(Clone): Request sent"), 5));
+                Assert.Contains("backend.friendHandler.apply4Friend {\"playerId\":\"p3\"}", run.Received);
+
+                run.Click("SocialCommon(Clone)/Tab/BannerBtn4", "eCommonTabSelected", "4");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FindFriendpower(Clone)/name") == "Alice", 5));
+                run.Click("socialprower(Clone)/ScrollView/Grid/ItemNode/FindFriendpower(Clone)/GiveButton");
+                Assert.True(run.Host.RunUntil(() => run.Host.Screen().Contains("ScreenTips(Clone): Stamina taken"), 5));
+                run.Click("socialprower(Clone)/right/Button");
+                Assert.True(run.Host.RunUntil(() => run.Host.Screen().Contains("ScreenTips(Clone): No stamina left to take"), 5));
             });
         }
 

@@ -151,8 +151,7 @@ namespace Welvavex.Logic.UData
         /// value.
         /// </summary>
         eMaxCount = 910738,     //最大计数
-        // Shown by the friend frames; their text ids are not known, so the text shown is the name.
-        ECode_succeedToaceepteney,
+        ECode_succeedToaceepteney = 990059,
         ECode_aceepteneyMaxLimit,
         eFriendApplySuccess,
     }
