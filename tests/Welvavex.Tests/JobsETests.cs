@@ -429,6 +429,8 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                 run.Host.Click("GachaFrame(Clone)/SubFrame2/GachaCard1/GachaCard_ForeFrame/CardBack/Button", "eLuckyDraw", "1");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 4));
                 Assert.True(run.Host.RunUntil(() => !run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
+                // no meta raised the level since the entry's: no level-up popup follows the gift
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.ePlayerLevelUpFrame));
                 Assert.Contains("backend.gachaHandler.gacha {\"clickIndex\":1,\"gachaType\":1}", run.Received);
                 Assert.Equal("Potion", run.Host.LabelText("GachaCard1/GachaCard/CardFore/CardItem/item_gacha_white(Clone)/title/equip_name"));
                 Assert.Equal("3", run.Host.LabelText("GachaCard1/GachaCard/CardFore/CardItem/item_gacha_white(Clone)/title/Number/num"));

@@ -120,7 +120,8 @@ namespace Welvavex.Tests
         }
 
         // Job 39: a done quest is listed; claiming it sends its id, opens the reward frame and
-        // takes the quest off the list.
+        // takes the quest off the list. The server's meta then raises the level from the entry's
+        // 7 to 8, which the level-up popup shows once the reward frame closes.
         [Fact]
         public void QuestFrameClaimsADoneQuest()
         {
@@ -128,6 +129,9 @@ namespace Welvavex.Tests
             {
                 replies["connector.loginHandler.entry"]["mission"] = Json("[{\"id\":1,\"done\":1}]");
                 replies["backend.homeHandler.getMissionGift"] = Json("{\"code\":200,\"mission\":[]}");
+                JsonNode meta = replies["connector.loginHandler.entry"]["meta"].DeepClone();
+                meta["level"] = 8;
+                replies.Parent["pushes"]["backend.homeHandler.getMissionGift"] = new JsonArray(new JsonObject { ["route"] = "updateMeta", ["body"] = new JsonObject { ["meta"] = meta } });
             }, "INSERT INTO quest_info (id, sort_id, obj_length, id1, num1) VALUES (1, 1, 1, 1, 100);\n"
                 + "INSERT INTO feature_unlock_info (id) VALUES (12);\n", run =>
             {
@@ -140,6 +144,9 @@ namespace Welvavex.Tests
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame), 5));
                 Assert.Contains("backend.homeHandler.getMissionGift {\"missionID\":1}", run.Received);
                 Assert.Null(run.Host.LabelText(quest + "/GameObject/progress"));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.ePlayerLevelUpFrame, true), 5));
+                Assert.Equal("7", run.Host.LabelText("armygrp_lv_pre"));
+                Assert.Equal("8", run.Host.LabelText("armygrp_lv_after"));
             });
         }
 

@@ -89,7 +89,7 @@ namespace Welvavex.Logic.NetWork
             LocalUserData.GetInstance().ClearDynamicData();    // 有DIc的都循环clear掉
 
             LocalUserData.GetInstance().NetUpdate_PlayerInfo(stc.Info);
-            LocalUserData.GetInstance().NetUpdata_Meta(stc.Meta);
+            LocalUserData.GetInstance().NetUpdata_Meta(stc.Meta, false);
             LocalUserData.GetInstance().AddPveStage(stc.Pve_stage);
             // GenNewPveStage comes after AddPveStage so it works from the stages just loaded.
             LocalUserData.GetInstance().GenNewPveStage();
@@ -186,7 +186,7 @@ namespace Welvavex.Logic.NetWork
                         LocalUserData.GetInstance().EntrySucceed();
                         LocalUserData.GetInstance().ClearDynamicData();    // 有DIc的都循环clear掉
 						LocalUserData.GetInstance().NetUpdate_PlayerInfo(stcData.Info);
-                        LocalUserData.GetInstance().NetUpdata_Meta(stcData.Meta);
+                        LocalUserData.GetInstance().NetUpdata_Meta(stcData.Meta, false);
                         LocalUserData.GetInstance().AddPveStage(stcData.Pve_stage);
                         LocalUserData.GetInstance().GenNewPveStage();
                         LocalUserData.GetInstance().NetPvpstage(stcData.Pvp_stage);

@@ -1334,9 +1334,9 @@ namespace Welvavex.Logic.UData
             {
                 hasLevelUp = false;
                 userListData.hero_exp = meta.hero_exp;
-                // A level-up counts only when the old level is non-zero, so the first meta after
-                // login never fires level-up events. cur_level keeps the old level for the feature
-                // loop below.
+                // A level-up counts only when the old level is non-zero and levelup_event is set;
+                // the entry's meta passes false, so the first meta after login never fires
+                // level-up events. cur_level keeps the old level for the feature loop below.
                 if (meta.level > userListData.level && userListData.level != 0 && levelup_event)
                 {
                     hasLevelUp = true;
