@@ -53,11 +53,10 @@ namespace Welvavex.Logic.NewbieGuide
 
             stepMgr.AppendStep(new Step_EnableColliders { _colliderID = ENewbieColliderID.eCheckInClose });
             Step_ShowAssistantNHand s11 = new Step_ShowAssistantNHand();                                  // 教学最后关闭签到界面
-            // With sessionId 0, this close-frame pointer is meant to pass automatically rather
-            // than wait for the guide.
+            // With sessionId 0 there is no line; the hand waits for the close button's event.
             s11.sessionId = 0;                                                                          // 当有序列时，序列号相同的时候被引导器所激活，当值为0的时候新手引导自动跳过,当序列号设为-1时，表示该教学会自动通过，不会去激活引导
             s11.mClickToDeactive = false;
-            s11.frameEventId = ZensaRix.UI.GUIFrameEventID.eFrame_Close;
+            s11.frameEventId = ZensaRix.UI.GUIFrameEventID.eCloseCheckIn;
             s11._frameID = ZensaRix.UI.GUIFrameID.eCheckInFrame;
             s11.hand_root = "close_btn";
             stepMgr.AppendStep(s11);
