@@ -96,11 +96,13 @@ namespace Welvavex.Example
         /// What the map code needs of the Home scene's art: the map camera under its rig's root,
         /// and each island (map res id, number) under HomeRoot's Levels_Group/mapN/guanqiaK with
         /// the level prefab it is cloned into, a blank "island" named "mapN_islandK", so that the
-        /// clone a stage is tapped on is at "mapN_islandK/root/guanqiaK".
+        /// clone a stage is tapped on is at "mapN_islandK/root/guanqiaK". The home's camera
+        /// (StageHome.homeCam) carries RPG_Camera.
         /// </summary>
         private static void HomeArt(ResInterface scene, List<string[]> islands)
         {
             new GameObject("Camera").AddComponent<Camera>().transform.parent = scene.GetGo("MainCamera_Home").transform;
+            scene.GetGo("Home_LD_Programing").transform.Find("CameraAnimRoot/WatchBuildingAnim/SubAnim/MainCamera").gameObject.AddComponent<RPG_Camera>();
             foreach (string[] island in islands)
             {
                 GameObject level = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("island"));
