@@ -297,26 +297,40 @@ namespace Welvavex.Tests
             "INSERT INTO checkin_info (id, unit, item, num) VALUES (1, 12, 9001, 100), (2, 12, 9001, 200), (3, 12, 9002, 5), (4, 12, 9001, 300);\n"
             + "INSERT INTO lang_info (id, jp) VALUES (910020, 'Signed # days');\n";
 
-        // Job 41: the check-in guide (26) reports itself and points at the home's check-in
-        // button; once the check-in frame is open it turns to signing in, with its own line.
+        // Job 41: a first entry at guide 3 waits for the home camera's first update, reports
+        // itself and shows the first hero; the server names the check-in guide (26) next, which
+        // reports itself once home is back and points at the home's check-in button; once the
+        // check-in frame is open it turns to signing in, with its own line, and the frame's
+        // close button ends it.
         [Fact]
-        public void CheckInGuideGoesOnWhenTheButtonOpensTheCheckIn()
+        public void GuidesGoOnFromTheFirstHeroToTheCheckInsEnd()
         {
             Play(replies =>
             {
                 JsonNode entry = replies["connector.loginHandler.entry"];
-                entry["meta"]["guide_id"] = 26;
+                entry["meta"]["guide_id"] = 3;
+                entry["card"] = Json("[{\"id\":1,\"card_id\":1001,\"quality\":1,\"grade\":1,\"hero_id\":1,\"used_by\":0,\"level\":10,\"exp\":0,"
+                    + "\"ph_atk\":50,\"mg_atk\":50,\"ph_def\":20,\"mg_def\":20,\"hp\":300,\"force\":400,\"soul_num\":0,\"has_card\":1}]");
                 entry["sign"] = Json("{\"month\":12,\"cnt\":2,\"today\":0}");
-                replies["backend.homeHandler.guideEnd"] = Json("{\"code\":200,\"nextStep\":35}");
+                replies["backend.homeHandler.guideEnd"] = Json("[{\"code\":200,\"nextStep\":26},{\"code\":200,\"nextStep\":35}]");
+                replies["backend.homeHandler.signMonthly"] = Json("{\"code\":200,\"sign\":{\"month\":12,\"cnt\":3,\"today\":1}}");
             }, CheckInRows + "INSERT INTO story_info (id, session_id, info_describe) VALUES (1, 20034, 990601), (2, 20035, 990602);\n"
+                + "INSERT INTO all_cards_info (id, card_id, hero_id) VALUES (1001, 1001, 1);\nINSERT INTO role_info (id, avatar_name) VALUES (1, 'CH_1_3D');\n"
+                + "INSERT INTO card_info (id, suits, number) VALUES (1001, 1, 1);\nINSERT INTO card_grade_info (id) VALUES (1);\n"
                 + HomeRun.Lang(990601, "Check in here") + HomeRun.Lang(990602, "Sign for today"), run =>
             {
+                Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.homeHandler.guideEnd {\"guideStep\":3}"), 5));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eNoviceTeachingCard, true), 5));
+                run.Click("noviceTeachingCard03(Clone)", "eSkipTeachingGetCard");
                 Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.homeHandler.guideEnd {\"guideStep\":26}"), 5));
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FX_UI_GuideEffect(Clone)/root/root/state") == "Check in here", 5));
                 run.Click(Home + "Anchor_LT/checkInBtn", "eHome2DailyGift");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("FX_UI_GuideEffect(Clone)/root/root/state") == "Sign for today", 5));
                 Assert.Equal(Welvavex.Logic.NewbieGuide.ENewbieColliderID.eCheckIn, Welvavex.Logic.NewbieGuide.NewbieGuideStepMgr.GetInstance().GetSpecColliderId());
                 Assert.Equal("Signed 2 days", run.Host.LabelText("ActivityDailyGiftFrame(Clone)/CheckIn/Label"));
+                run.Click("ActivityDailyGiftFrame(Clone)/Gift/Gift3/ActivityDailyGift(Clone)", "eCheckIn", "2");
+                run.Click("ActivityDailyGiftFrame(Clone)/close_btn", "eCloseCheckIn");
+                Assert.True(run.Host.RunUntil(() => !run.Frames.IsActive((int)GUIFrameID.eHandsFrame) && !run.Frames.IsActive((int)GUIFrameID.eCheckInFrame), 5));
             });
         }
 
