@@ -132,6 +132,14 @@ namespace Welvavex.Tests
                 Assert.NotNull(help.GetRoot());
                 Assert.Equal(helpId, mgr.GetTopFrame());
                 Assert.Equal(EFrameState.eReady, help.frameState);
+
+                // closed rather than sent back, a forwarded frame brings back the frame below too
+                mgr.ForwardFrame(msgId);
+                mgr.Update();
+                Assert.True(mgr.Deactive(msgId));
+                mgr.Update();
+                Assert.True(help.IsActive());
+                Assert.Equal(helpId, mgr.GetTopFrame());
             }
             finally
             {

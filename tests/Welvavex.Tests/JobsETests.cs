@@ -344,13 +344,15 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
         }
 
         // Job 33: the props tab lists the two props the server pushed; quick-selling the first
-        // sends sellSelectedProps and tips that it sold; a tap on a prop opens its info.
+        // sends sellSelectedProps and tips that it sold; a tap on a prop opens its info; "use"
+        // there sends useProps, shows the reward and brings the bag back.
         [Fact]
         public void BagPropsQuickSellWithATipAndOpenTheirInfo()
         {
             Play(r =>
             {
                 r["backend.equipmentHandler.sellSelectedProps"] = JsonNode.Parse("{\"code\":200}");
+                r["backend.equipmentHandler.useProps"] = JsonNode.Parse("{\"code\":200,\"rewards\":[{\"item_id\":9001,\"num\":100}]}");
                 r.Parent["pushes"]["backend.friendHandler.listEnergy"] = JsonNode.Parse(
                     "[{\"route\":\"updateProp\",\"body\":{\"prop\":[{\"id\":3001,\"num\":4},{\"id\":3002,\"num\":2}]}}]");
             }, run =>
@@ -377,8 +379,14 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                 run.Host.Run(1);
                 Assert.Equal("Elixir", run.Host.LabelText("ItemControl/info/ItemName"));
                 Assert.Equal("4", run.Host.LabelText("ItemControl/info/num/pro"));
+
+                Assert.True(run.Host.Click("EquipControl3(Clone)/ItemControl/PropControl/btn4", "ePropConlUse"));
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "x100", 5));
+                Assert.Contains("backend.equipmentHandler.useProps {\"id\":3001,\"num\":1}", run.Received);
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eEquipListFrame, true), 5));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.ePropInfoConl));
             }, "INSERT INTO id_info (id_start, id_end, item_type) VALUES (3000, 3999, 7);\n"
-                + "INSERT INTO item_info (id, name, quality, sell_num) VALUES (3001, 900011, 1, 15), (3002, 900012, 1, 30);\n"
+                + "INSERT INTO item_info (id, name, quality, sell_num, type) VALUES (3001, 900011, 1, 15, 1), (3002, 900012, 1, 30, 0);\n"
                 + "INSERT INTO lang_info (id, jp) VALUES (900011, 'Elixir'), (900012, 'Tonic'), (990058, 'Sold');\n");
         }
 

@@ -127,12 +127,13 @@ namespace ZensaRix.UI
             int cur = GetTopFrame();
             if (cur != id)
             {
+                // Pushed first: the frame it closes stays on the stack below it.
+                frameStack.Remove(id);
+                frameStack.Add(id);
                 if (cur >= 0 && aCloseCurrentFrame)
                 {
                     Deactive(cur);
                 }
-                frameStack.Remove(id);
-                frameStack.Add(id);
             }
             Active(id, cb);
         }
@@ -223,6 +224,15 @@ namespace ZensaRix.UI
             frame.OnDeactive();
             frame.frameState = EFrameState.eDeactived;
             activeFrames.Remove(id);
+            // A forwarded frame closed while on top brings back the frame below, as BackFrame does.
+            if (GetTopFrame() == id)
+            {
+                frameStack.RemoveAt(frameStack.Count - 1);
+                if (frameStack.Count > 0)
+                {
+                    Active(frameStack[frameStack.Count - 1]);
+                }
+            }
 
             GameObject root = frame.GetRoot();
             if (null != root)
@@ -250,6 +260,8 @@ namespace ZensaRix.UI
             {
                 return;
             }
+            // Off the stack first: a destroyed frame brings back nothing.
+            frameStack.Remove(id);
             Deactive(id, true);
             if (null != frame.GetRoot())
             {
@@ -258,7 +270,6 @@ namespace ZensaRix.UI
             frame.OnDestroy();
             frame.frameState = EFrameState.eNone;
             frames.Remove(id);
-            frameStack.Remove(id);
             modalFrames.Remove(id);
             pendingActive.Remove(id);
             activeFrames.Remove(id);
