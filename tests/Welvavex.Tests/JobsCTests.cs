@@ -1,6 +1,7 @@
 using System;
 using System.Text.Json.Nodes;
 using UnityEngine;
+using Welvavex.Logic.CoDef;
 using Welvavex.Logic.UData;
 using Welvavex.Logic.UI.Frame;
 using Xunit;
@@ -317,17 +318,20 @@ INSERT INTO lang_info (id, jp) VALUES (9502, 'A friend.');
 
         // The battle's roles: the team's hero 101, and the enemies of the start's reply, 103 weaker
         // and 104 stronger, with no avatar (an enemy hero with one gets the boss intro, which ends
-        // on a signal inside its sequence art). Stage 101 is not cleared yet.
+        // on a signal inside its sequence art). The heroes' skill 2 takes 100 energy; the helper
+        // comes in at the default legion position (ini_form_info level 0). Stage 101 is not cleared yet.
         private const string BattleRows = @"
 UPDATE stage_info SET goal = 1, reward_exp = 30 WHERE id = 101;
 INSERT INTO skill_info (id, skill_effect_ratio) VALUES (1, 100);
 INSERT INTO lang_info (id, jp) VALUES (910418, 'Three stars!');
 UPDATE role_info SET avatar_name = 'CH_' || id || '_3D', brain_type = 8, hp = 2000, ph_atk = 120, ph_def = 10, hit_rate = 100, common_atk_type = 1,
   common_atk_ph_ratio = 100, move_speed = 10, attack_speed = 100, max_attack_scope = 3, search_scope = 50, space = 1, bullet_res = 'NULL',
-  skill_id1 = 1 WHERE id IN (101, 102);
+  skill_id1 = 1, skill_id2 = 2, atk_anger = 50, hit_anger = 500 WHERE id IN (101, 102);
+INSERT INTO skill_info (id, skill_point) VALUES (2, 100);
+INSERT INTO ini_form_info (id, level_id, team_type) VALUES (1, 0, 2);
 INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def, hit_rate, common_atk_type, common_atk_ph_ratio, move_speed,
   attack_speed, max_attack_scope, search_scope, space, bullet_res, skill_id1) VALUES
-  (103, 'monster', 1, 8, 100, 5, 1, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1),
+  (103, 'monster', 1, 8, 1000, 5, 1, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1),
   (104, 'ogre', 1, 8, 90000, 3000, 500, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1);
 ";
 
@@ -341,8 +345,8 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
                 + (enemy == 103 ? "\"gotGold\":240,\"gotExp\":28" : "\"gotGold\":0,\"gotExp\":0") + ",\"gotCardExp\":5}");
         }
 
-        // Jobs 18 and 19: the team beats the weaker enemy of stage 101; pveEnd is sent with the
-        // three stars won, the win frame says so, counts up the gold and EXP of the reply and
+        // Jobs 18 and 19: the team and the helper beat the weaker enemy of stage 101 on the battle
+        // frame, which closes at the end; pveEnd is sent with the three stars won, the win frame says so, counts up the gold and EXP of the reply and
         // leads back to the map with the stage's tries from the reply, and stage 102 opens.
         [Fact]
         public void WonBattleSendsItsStarsAndOpensTheNextStage()
@@ -351,8 +355,18 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
             {
                 Assert.True(OpenMap(run));
                 Assert.True(StartBattle(run, 1));
+                // the battle frame, with the helper's button on its legion, and its clock counting down
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageBattleFrame, true), 10));
+                Assert.NotNull(BattleData.GetInstance().mLegionDataDic[6].BtnGO);
+                string second = run.Host.LabelText("Top/Layer1/Time/second");
+                // attacks and hits fill the hero's energy; its button then uses the skill, which spends it
+                Assert.True(run.Host.RunUntil(() => BattleData.GetInstance().EnergyDotEnough(EPlayerSide.ePlayerA, 1, 100), 20));
+                Assert.NotEqual(second, run.Host.LabelText("Top/Layer1/Time/second"));
+                run.Click("BattleMainUINew(Clone)/Bottom/Layer1/GroupSelectSoldierBtn/Button1", "eBattleHero1", "1");
+                Assert.False(BattleData.GetInstance().EnergyDotEnough(EPlayerSide.ePlayerA, 1, 100));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleWinResultFrame), 60));
                 Assert.Contains("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":101,\"stars\":3,", run.Received);
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eStageBattleFrame));
                 run.Host.Run(1);
                 Assert.Equal("Three stars!", run.Host.LabelText("BattleResultWin(Clone)/background/box_up_effect/effect/root/Label"));
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("BattleResultWin(Clone)/SourceGo/Gold_Num/numberLabel") == "240", 5));
@@ -365,15 +379,20 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
             }, TeamRows + BattleRows);
         }
 
-        // Job 19: the stronger enemy beats the team; pveEnd is sent without stars, the lose frame
-        // shows no gold won and is left for the map.
+        // Job 19: the stronger enemy beats the team, with no helper (job 18: the battle frame is up);
+        // pveEnd is sent without stars, the lose frame shows no gold won and is left for the map.
         [Fact]
         public void LostBattleShowsTheLoseFrameWhichLeadsBack()
         {
-            Play(r => Battle(r, 104), run =>
+            Play(r =>
+            {
+                Battle(r, 104);
+                r["backend.friendHandler.listReinforcements"]["reinforcements"] = new JsonArray();
+            }, run =>
             {
                 Assert.True(OpenMap(run));
                 Assert.True(StartBattle(run, 1));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageBattleFrame, true), 10));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleLoseResultFrame), 60));
                 Assert.Contains("backend.mapHandler.pveEnd {\"mapID\":1,\"stageID\":101,\"stars\":0,", run.Received);
                 run.Host.Run(1);

@@ -219,6 +219,12 @@ namespace Welvavex.Logic.Stage
 			DestroySelectedEffect();
 			EndPrepareSoldier();
 			SaveCurForm(EPlayerSide.ePlayerA, false);
+			// the helper picked before the battle comes in; the battle frame reads its legion
+			if (BattleData.GetInstance().reliefTroop)
+			{
+				BattleData.GetInstance().ShowReliefTroopGo(BattleDataConst.FRIEND_TEAM_GROUP_ID);
+			}
+			ReFreshBattleFrame(true);
 			OnBattleStartEventEnd();
 		}
 
@@ -323,8 +329,9 @@ namespace Welvavex.Logic.Stage
 		#region data and roles
 		protected virtual void InitData()
 		{
-			BattleData.GetInstance().InitData();
+			// the roles fill the starting-energy tables that InitData makes the battle's own
 			InitRole();
+			BattleData.GetInstance().InitData();
 		}
 
 		protected virtual void InitRole()
