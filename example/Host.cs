@@ -83,13 +83,15 @@ namespace Welvavex.Example
                 .Where(scene => !string.IsNullOrEmpty(scene)).Distinct();
         }
 
-        /// <summary>Where the rows of tab buttons and of result missions the host knows of end (EngineHost.ArtLacks).</summary>
+        /// <summary>Where the rows of tab buttons, result missions and tower enemies the host knows of end (EngineHost.ArtLacks).</summary>
         public static readonly string[] TabRowEnds =
         {
             "CardEquipment(Clone)/Tab/BannerBtn6", "NewOperateCard(Clone)/Tab/BannerBtn6",
             "MailCommon(Clone)/Tab/BannerBtn3", "TowerInfo(Clone)/Tab/BannerBtn2",
             // the battle result screens' rows of missions (BattleResultUILogic), BattleData.missionLen of them
             "missionSuceed3", "missionFailed3", "missionsLabel3",
+            // the tower's enemy slots on its floor detail and result screens (DottEnemyDetailMono.enemys), its maxIndex of them: five
+            "enemys5",
         };
 
         /// <summary>

@@ -176,9 +176,10 @@ namespace UnityEngine
         // object, a transform or a script (widgets included) is wired, before Awake, to a blank
         // child named by the field, as the art wires them in the editor. A script's empty array or
         // list of them gets BlankEntries entries, entry i under its own blank child "<field>i", or
-        // fewer where the host says the art lacks "<field>i" (EngineHost.ArtLacks); one of assets
-        // (clips, textures) gets blank assets.
+        // as many as the host says the art has where it names "<field>i" as lacking
+        // (EngineHost.ArtLacks, up to MaxEntries); one of assets (clips, textures) gets blank assets.
         const int BlankEntries = 4;     // enough for the fixed counts the screens index
+        const int MaxEntries = 8;
         internal static void WireBlank(Component c)
         {
             foreach (var fi in FieldsOf(c.GetType()))
@@ -191,7 +192,8 @@ namespace UnityEngine
                     Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
                     if (!Wirable(et) && (!typeof(Object).IsAssignableFrom(et) || typeof(Component).IsAssignableFrom(et) || et.IsAbstract)) continue;
                     int n = 0;
-                    while (n < BlankEntries && !Transform.Lacks(c.transform, fi.Name + n)) n++;
+                    while (n < MaxEntries && !Transform.Lacks(c.transform, fi.Name + n)) n++;
+                    if (n == MaxEntries) n = BlankEntries;
                     if (t.IsArray) fi.SetValue(c, list = Array.CreateInstance(et, n));
                     for (int i = 0; i < n; i++)
                     {

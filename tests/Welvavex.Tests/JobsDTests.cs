@@ -182,11 +182,18 @@ namespace Welvavex.Tests
             });
         }
 
-        // Floor 101 of the tower is an enemy (type 1) of wave 4, its form led by hero 1, fought on
-        // the first battle's scene.
+        // Floor 101 of the tower is an enemy (type 1) of wave 4 with 300 gold, its form led by the
+        // weak hero 2 of level 3, fought on the first battle's scene against the player's hero 1.
         private const string DottRows =
-            "INSERT INTO tve_stage_info (id, wave_id, type, enemy_power, form_id, s_map_file) VALUES (101, 4, 1, 500, 1001, 'Battle_Scene_500');\n" +
-            "INSERT INTO tve_form_info (id, level_id, hero_id, card_id, quality, grade, show_type) VALUES (1, 1001, 1, 1001, 1, 1, 2);\n";
+            "INSERT INTO tve_stage_info (id, wave_id, type, enemy_power, form_id, s_map_file, reward_gold) VALUES (101, 4, 1, 500, 1001, 'Battle_Scene_500', 300);\n" +
+            "INSERT INTO tve_form_info (id, level_id, hero_id, card_id, quality, grade, show_type, level) VALUES (1, 1001, 2, 1002, 1, 1, 1, 3);\n" +
+            "INSERT INTO all_cards_info (id, card_id, hero_id) VALUES (1002, 1002, 2);\n" +
+            "INSERT INTO card_info (id, suits, number) VALUES (1002, 2, 2);\n" +
+            "INSERT INTO skill_info (id, skill_effect_ratio) VALUES (1, 100);\n" +
+            "UPDATE role_info SET brain_type = 8, hp = 2000, ph_atk = 120, ph_def = 10, hit_rate = 100, common_atk_type = 1, common_atk_ph_ratio = 100, " +
+            "move_speed = 10, attack_speed = 100, max_attack_scope = 3, search_scope = 50, space = 1, bullet_res = 'NULL', skill_id1 = 1 WHERE id = 1;\n" +
+            "INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def, hit_rate, common_atk_type, common_atk_ph_ratio, move_speed, " +
+            "attack_speed, max_attack_scope, search_scope, space, bullet_res, skill_id1) VALUES (2, 'imp', 1, 8, 600, 5, 1, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1);\n";
 
         [Fact]
         public void DottShowsTheFloorTriesAndTheRankListThenFights()
@@ -196,7 +203,8 @@ namespace Welvavex.Tests
                 HeroInForms(replies);
                 replies["connector.loginHandler.entry"]["glory"] = JsonNode.Parse(
                     "{\"cnt\":1,\"curStage\":101,\"maxCnt\":3,\"towerInfo\":{\"hp\":80,\"ph_atk\":11,\"ph_def\":12,\"mg_atk\":13,\"mg_def\":14}," +
-                    "\"forms\":[{\"form_id\":6,\"card_id\":1,\"pos_x\":0,\"pos_z\":0,\"idx\":1}]}");
+                    "\"forms\":[{\"form_id\":6,\"card_id\":1,\"pos_x\":0,\"pos_z\":0,\"idx\":1}],\"cards\":[{\"id\":1,\"hp\":100,\"energy\":50}]}");
+                replies["backend.gloryHandler.gloryEnd"] = JsonNode.Parse("{\"code\":200,\"rewardGold\":300,\"rewardGlory\":7}");
                 replies["backend.gloryHandler.getGloryRankList"] = JsonNode.Parse(
                     "{\"code\":200,\"ranks\":[{\"player_id\":\"9\",\"player_name\":\"Climber\",\"level\":20,\"rank\":1,\"arg1\":7,\"show_card_id\":1001}]}");
             }, Unlocked + CardRows + DottRows, run =>
@@ -215,9 +223,17 @@ namespace Welvavex.Tests
                 Assert.Equal("Climber", run.Host.LabelText("GuardRankingListInfo(Clone)/name"));
                 Assert.Equal("7", run.Host.LabelText("GuardRankingListInfo(Clone)/num"));
 
+                // the floor's card shows its enemy and reward in the detail
+                run.Click("GuardTowerUI(Clone)/Anchor_R/Unit/Unit1", "eOnClickDottItem");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eDottEnemyDetailFrame, true), 5));
+                Assert.Equal("3", run.Host.LabelText("TowerEnemyInfo(Clone)/Enemy/enemy_army/army1/SquareCard(Clone)/LV_num"));
+                Assert.Equal("300", run.Host.LabelText("TowerEnemyInfo(Clone)/Reward/Reward1/SquareGold(Clone)/Label"));
+                run.Click("TowerEnemyInfo(Clone)/CloseBtn", "eCloseDottEnemyDetail");
+
                 // the fight button opens the tower's formation with the hero of its form, whose
-                // fight starts the floor's battle
-                run.Host.Click("GuardTowerUI(Clone)/Anchor_R/Btn_fight", "eOnDottFightClick");
+                // fight starts the floor's battle, fought to its end: gloryEnd is sent and the
+                // tower's win screen shows the reply's glory
+                run.Click("GuardTowerUI(Clone)/Anchor_R/Btn_fight", "eOnDottFightClick");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eDottChangeForm), 5));
                 run.Host.Run(1);
                 Assert.Equal("10", run.Host.LabelText("GuardTowerEmbattle(Clone)/Grid/Grid1/CardBack/background/cardPos/White_Prefab(Clone)/title/level_Num"));
@@ -225,6 +241,9 @@ namespace Welvavex.Tests
                 Assert.True(run.Host.RunUntil(() => Welvavex.Logic.Stage.StageMgr.Inst().GetCurStageType() == Welvavex.Logic.Stage.EStageType.eStageBattle, 10));
                 Assert.Equal(Welvavex.Logic.UData.ELevelType.eDott, Welvavex.Logic.UData.BattleData.GetInstance().stageType);
                 Assert.Equal(101, Welvavex.Logic.UData.BattleData.GetInstance().StageID);
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleWinDott, true), 60));
+                Assert.Contains("backend.gloryHandler.gloryEnd {\"gloryStageID\":101,\"result\":1,", run.Received);
+                Assert.Equal("7", run.Host.LabelText("TVEBattleResultWin(Clone)/Item/Item1/SquareHonourMoney(Clone)/Label"));
             });
         }
 
