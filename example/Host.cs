@@ -70,7 +70,7 @@ namespace Welvavex.Example
             foreach (string end in TabRowEnds)
                 EngineHost.ArtLacks(end);
             foreach (string scene in BattleScenes(database))
-                EngineHost.RegisterScene(scene, () => BlankScene("BattleRoot"));
+                EngineHost.RegisterScene(scene, () => BattleArt(BlankScene("BattleRoot", "MainCamera_Battle")));
         }
 
         // The battle scenes in the build: those the code names (the arena's, world boss's and the
@@ -108,6 +108,28 @@ namespace Welvavex.Example
                 scene.GetGo("HomeRoot").transform.Find("Levels_Group/map" + island[0] + "/guanqia" + island[1]).GetComponent<UserDataForLevel>().prefab = level;
             }
         }
+
+        /// <summary>
+        /// What the battle code needs of a battle scene's art: the camera rig's camera, looking
+        /// down on the field, and under BattleRoot the field's ground on the "Walkable" layer, at
+        /// the height the battle code stands its legions on (10.73), where a touch's ray lands.
+        /// </summary>
+        private void BattleArt(ResInterface scene)
+        {
+            battleCamera = new GameObject("Camera").AddComponent<Camera>();
+            battleCamera.transform.parent = scene.GetGo("MainCamera_Battle").transform;
+            battleCamera.transform.localPosition = new Vector3(0, 200, -200);
+            battleCamera.transform.localRotation = Quaternion.Euler(45, 0, 0);
+            GameObject ground = new GameObject("Ground");
+            ground.layer = LayerMask.NameToLayer("Walkable");
+            ground.transform.parent = scene.GetGo("BattleRoot").transform;
+            ground.transform.position = new Vector3(0, 10.73f, 0);
+            battleGround = ground.AddComponent<BoxCollider>();
+            battleGround.size = new Vector3(1000, 0, 1000);
+        }
+
+        private Camera battleCamera;
+        private BoxCollider battleGround;
 
         /// <summary>The scene's camera and its ResInterface with the items, which it returns.</summary>
         private static ResInterface BlankScene(params string[] items)
@@ -248,6 +270,28 @@ namespace Welvavex.Example
                 return false;
             go.layer = LayerMask.NameToLayer("selectable");
             EngineHost.PointAt(go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
+            EngineHost.MouseButtonDown(0);
+            Run(FrameTime);
+            EngineHost.MouseButtonUp(0);
+            Run(FrameTime);
+            EngineHost.PointAt(null);
+            return true;
+        }
+
+        /// <summary>
+        /// A touch on the battle's ground at a point ("x,y,z") or at the object at path (a role):
+        /// the pointer where the battle camera shows it, over the ground, pressed for a frame and
+        /// released, so that the game's ray from its camera lands on the ground there.
+        /// </summary>
+        public bool Touch(string at)
+        {
+            string[] xyz = at.Split(',');
+            GameObject go = xyz.Length == 3 ? null : Find(at);
+            if (battleGround == null || (go == null && xyz.Length != 3))
+                return false;
+            Vector3 point = go != null ? go.transform.position : new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]));
+            EngineHost.MousePosition = battleCamera.WorldToScreenPoint(point);
+            EngineHost.PointAt(battleGround);
             EngineHost.MouseButtonDown(0);
             Run(FrameTime);
             EngineHost.MouseButtonUp(0);

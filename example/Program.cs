@@ -8,6 +8,8 @@
 //                      left out, they stay as the frame's code set them
 //   tap:PATH           tap the 3D object at PATH (a home building, a map's island, a mine): the
 //                      pointer over its collider, pressed and released
+//   touch:PATH|X,Y,Z   touch the battle's ground at the object at PATH (a role) or at the point:
+//                      the pointer where the battle camera shows it, pressed and released
 //   type:PATH=TEXT     type TEXT into the NGUI input field at PATH and close the keyboard
 //   print              print the active frames and their labels' texts
 //   PATH is a full path or starts at a frame's root; it names the first active object there, or
@@ -61,6 +63,10 @@ namespace Welvavex.Example
                         break;
                     case "tap":
                         if (!host.Tap(cmd[1]))
+                            Console.WriteLine("# no active object at " + cmd[1]);
+                        break;
+                    case "touch":
+                        if (!host.Touch(cmd[1]))
                             Console.WriteLine("# no active object at " + cmd[1]);
                         break;
                     case "type":

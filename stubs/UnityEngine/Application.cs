@@ -166,23 +166,48 @@ namespace UnityEngine
     }
 
     // No physics: a ray hits only the collider the host says is under the pointer
-    // (EngineHost.PointAt), when it is active and its layer is in the mask; else nothing.
+    // (EngineHost.PointAt), when it is active and its layer is in the mask; else nothing. It hits
+    // where the ray enters the collider's box (a BoxCollider's center and size), or, passing
+    // beside the box, at the collider's position.
     public static class Physics
     {
         internal static Collider s_pointed;
-        static bool Hit(int layerMask, out RaycastHit hitInfo)
+        static bool Hit(Ray ray, int layerMask, out RaycastHit hitInfo)
         {
             hitInfo = default(RaycastHit);
             Collider c = s_pointed;
             if (c == null || c.gameObject == null || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0) return false;
-            hitInfo = new RaycastHit { collider = c, point = c.transform.position };
+            float t;
+            hitInfo = c is BoxCollider box && Enters(box, ray, out t)
+                ? new RaycastHit { collider = c, point = ray.origin + ray.direction * t, distance = t }
+                : new RaycastHit { collider = c, point = c.transform.position };
             return true;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Hit(~0, out hitInfo); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Hit(~0, out hitInfo); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Hit(layerMask, out hitInfo); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Hit(layerMask, out hitInfo); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Hit(layerMask, out h); }
+        // The slab test in the box's own space, where the ray keeps its parameter t.
+        static bool Enters(BoxCollider box, Ray ray, out float t)
+        {
+            Vector3 o = box.transform.InverseTransformPoint(ray.origin), d = box.transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+            Vector3 lo = box.center - box.size * 0.5f, hi = box.center + box.size * 0.5f;
+            float near = 0f, far = float.MaxValue;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(d[i]) < 1e-6f)
+                {
+                    if (o[i] < lo[i] || o[i] > hi[i]) { t = 0f; return false; }
+                    continue;
+                }
+                float a = (lo[i] - o[i]) / d[i], b = (hi[i] - o[i]) / d[i];
+                near = Math.Max(near, Math.Min(a, b));
+                far = Math.Min(far, Math.Max(a, b));
+            }
+            t = near;
+            return near <= far;
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Hit(ray, ~0, out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Hit(ray, ~0, out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Hit(ray, layerMask, out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Hit(new Ray(origin, direction), layerMask, out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Hit(new Ray(origin, direction), layerMask, out h); }
     }
 
     public struct LayerMask

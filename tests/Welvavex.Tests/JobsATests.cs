@@ -242,28 +242,78 @@ namespace Welvavex.Tests
             });
         }
 
+        // The scripted first battle: stage 1 on its scene, our side (ini_form_info level 2, legions
+        // 1-5) and the enemy (level 1) with the lessons' cards 350 and 433, Gao Shun the weakest;
+        // the lessons' lines and the refusal of an empty name.
+        private const string FirstBattleRows = @"
+INSERT INTO stage_info (id, s_map_file) VALUES (1, 'Battle_Scene_500');
+INSERT INTO ini_form_info (id, level_id, hero_id, card_id, suits, num, level, quality, grade, wave, pos_x, pos_z) VALUES
+  (1, 2, 101, 1, 1, 1, 1, 1, 1, 1, -20, 0), (2, 2, 102, 2, 2, 1, 1, 1, 1, 1, -10, 0), (3, 2, 103, 3, 3, 1, 1, 1, 1, 1, 0, 0),
+  (4, 2, 104, 4, 4, 1, 1, 1, 1, 1, 10, 0), (5, 2, 105, 5, 1, 1, 1, 1, 1, 1, 20, 0),
+  (11, 1, 201, 350, 1, 1, 1, 1, 1, 1, -10, 30), (12, 1, 202, 433, 2, 1, 1, 1, 1, 1, 0, 30), (13, 1, 203, 6, 3, 1, 1, 1, 1, 1, 10, 30);
+INSERT INTO all_cards_info (id, card_id, hero_id) VALUES (350, 350, 201), (433, 433, 202);
+INSERT INTO card_info (id, suits, number) VALUES (1, 1, 1), (2, 2, 2), (3, 3, 3), (4, 4, 4), (5, 1, 5), (6, 3, 6), (350, 1, 7), (433, 2, 8);
+INSERT INTO card_grade_info (id, base_up11) VALUES (1, 100);
+INSERT INTO skill_info (id, skill_effect_ratio, skill_point) VALUES (1, 100, 0), (2, 0, 100), (200101, 0, 100);
+INSERT INTO role_info (id, base_name, role_type, avatar_name, brain_type, hp, ph_atk, ph_def, hit_rate, common_atk_type, common_atk_ph_ratio,
+  move_speed, attack_speed, max_attack_scope, search_scope, space, bullet_res, skill_id1, skill_id2) VALUES
+  (101, 'hero', 1, 'CH_101_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
+  (102, 'hero', 1, 'CH_102_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
+  (103, 'hero', 1, 'CH_103_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
+  (104, 'hero', 1, 'CH_104_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
+  (105, 'hero', 1, 'CH_105_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
+  (201, 'gaoshun', 1, 'CH_201_3D', 8, 800, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
+  (202, 'jiaxu', 1, 'CH_202_3D', 8, 3000, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
+  (203, 'monster', 1, 'CH_203_3D', 8, 3000, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2);
+INSERT INTO story_info (id, session_id, info_describe) VALUES (1, 19990, 9901), (2, 19991, 9902);
+INSERT INTO lang_info (id, jp) VALUES (9901, 'Tap Gao Shun!'), (9902, 'Now Jia Xu!'), (910780, 'Enter a name.');
+";
+
+        // Job 7 from a first entry (1051): the new player's guide fights the scripted battle; each
+        // lesson to pick an enemy is a touch on it; from the end of the story after the battle
+        // (the sequence's own signal) the character is named, and home follows.
         [Fact]
-        public void FirstEntryCreatesTheCharacterWithTheSuggestedName()
+        public void FirstEntryFightsTheScriptedBattleThenCreatesTheCharacter()
         {
             Play(replies =>
             {
                 JsonNode created = replies["connector.loginHandler.entry"].DeepClone();
-                created["info"]["player_name"] = "Kaito";
+                created["info"]["player_name"] = "Ren";
                 replies["connector.loginHandler.newEntry"] = created;
-                replies["connector.loginHandler.entry"] = JsonNode.Parse("{\"code\":1052}");
+                replies["connector.loginHandler.entry"] = JsonNode.Parse("{\"code\":1051}");
                 replies["connector.loginHandler.getNames"] = JsonNode.Parse("{\"code\":200,\"names\":[\"Kaito\",\"Ren\"]}");
-            }, null, run =>
+                replies["backend.homeHandler.guideEnd"] = JsonNode.Parse("{\"code\":200,\"nextStep\":35}");
+            }, FirstBattleRows, run =>
             {
                 ToStartScreen(run);
                 run.Host.Click("login_JP(Clone)/Btn_enter", "eLoginJPEntryGame");
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame), 30));
+                const string lesson = "FX_UI_GuideEffect(Clone)/root/root/state";
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText(lesson) == "Tap Gao Shun!", 60));
+                Assert.Equal(0f, Time.timeScale);
+                Assert.True(run.Host.Touch("CH_201_3D_enemy(Clone)"));
+                Assert.Equal(1f, Time.timeScale);
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText(lesson) == "Now Jia Xu!", 30));
+                Assert.True(run.Host.Touch("CH_202_3D_enemy(Clone)"));
+                Assert.Equal(1f, Time.timeScale);
+                // fought to its end; the story after it ends on its sequence's signal
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStoryFrame), 90));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame));
+                ZensaRix.Event.IEventFactory.GetInstance().SendEvent(new Welvavex.Logic.Util.Event_FateOut(string.Empty));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame), 10));
                 run.Host.Run(1);
                 Assert.Equal("Kaito", run.Host.LabelText("createPlayer(Clone)/Input/Label"));
-                run.Host.Click("createPlayer(Clone)/OKbtn", "eCreatePlayerEntry");
+                Assert.True(run.Host.Type("createPlayer(Clone)/Input", ""));
+                run.Click("createPlayer(Clone)/OKbtn", "eCreatePlayerEntry");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("MessageBox(Clone)/Label_in") == "Enter a name.", 5));
+                Assert.DoesNotContain("newEntry", run.Received);
+                run.Click("MessageBox(Clone)/OKbtn", "eMessageBoxOk");
+                Assert.True(run.Host.Type("createPlayer(Clone)/Input", "Ren"));
+                run.Click("createPlayer(Clone)/OKbtn", "eCreatePlayerEntry");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 30));
                 run.Host.Run(1);
-                Assert.Contains("\"playerName\":\"Kaito\",\"status\":\"Kaito\"}", run.Received);
-                Assert.Equal("Kaito", run.Host.LabelText("PlayerName/PlayerAid"));
+                Assert.Contains("\"playerName\":\"Ren\",\"status\":\"Ren\"}", run.Received);
+                Assert.Contains("backend.homeHandler.guideEnd {\"guideStep\":2}", run.Received);
+                Assert.Equal("Ren", run.Host.LabelText("PlayerName/PlayerAid"));
             });
         }
 

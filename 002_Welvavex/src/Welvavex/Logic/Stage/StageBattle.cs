@@ -196,8 +196,16 @@ namespace Welvavex.Logic.Stage
 			ChangeState(StageBattleState.eStatePrepare);
 		}
 
+		/// <summary>
+		/// The story after the battle has ended: the scripted first battle's end
+		/// (StageBattle_Perform names the player then).
+		/// </summary>
 		protected virtual void OnStoryEndAftBtl()
 		{
+			if (this == StageBattle_Perform.GetInstace())
+			{
+				IEventFactory.GetInstance().SendEvent(new Event_StageBattlePerformEnd());
+			}
 		}
 
 		/// <summary>
@@ -612,6 +620,23 @@ namespace Welvavex.Logic.Stage
 		#endregion
 
 		#region camera and input
+		/// <summary>
+		/// A tap on the ground: besides what NeedForRole does with it, the enemy legion there is
+		/// picked, as the selected legion's target.
+		/// </summary>
+		protected override void OnOnePointClick(Vector2 pos)
+		{
+			base.OnOnePointClick(pos);
+			Vector3 groundPos;
+			float distance;
+			int legionId = -1;
+			if (null != battleTeam && ScreenPos2GroundPos(pos, out groundPos, out distance)
+				&& battleTeam.GetOneLegion(ref groundPos, ref legionId, EPlayerSide.ePlayerB, EPlayerSide.ePlayerA))
+			{
+				battleTeam.SetPrepareTarget(legionId);
+			}
+		}
+
 		public virtual void ChangeCameraControl(bool flag)
 		{
 			EnableCameraControl(flag);

@@ -580,6 +580,7 @@ namespace Welvavex.Logic.Stage
 			// The battle team is destroyed before UI input is re-enabled and the stage changes to
 			// home.
 			battleTeam.Destroy();
+			battleTeam = null;
 			GUIFrameMgrFactory.GetInstance().EnableUIInput(true, EUIRootType.eUIRoot);
 			NextStage(EStageType.eStageHome);
 		}
