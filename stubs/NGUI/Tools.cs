@@ -160,7 +160,8 @@ public class BetterList<T>
     }
 }
 
-// Types the text of the UILabel on its object, charsPerSecond on game time, then runs onFinished.
+// Types the text of the UILabel on its object, charsPerSecond on real time (as NGUI's does, so a
+// paused game still types), then runs onFinished.
 public class TypewriterEffect : MonoBehaviour
 {
     // The effect whose onFinished is running.
@@ -174,13 +175,15 @@ public class TypewriterEffect : MonoBehaviour
     int mShown;
     int mTyped;
     float mTime;
+    float mLast = -1f;
     bool mFinished;
 
     // The first run takes the label's text as the text to type.
     void Update()
     {
         if (mFinished || !Begin()) return;
-        mTime += Time.deltaTime;
+        if (mLast >= 0f) mTime += Time.realtimeSinceStartup - mLast;
+        mLast = Time.realtimeSinceStartup;
         int target = (int)(mTime * charsPerSecond);
         while (mTyped < target && mShown < mFullText.Length)
         {

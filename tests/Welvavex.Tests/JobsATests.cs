@@ -5,6 +5,8 @@ using System.Text;
 using System.Text.Json.Nodes;
 using GameServer;
 using UnityEngine;
+using Welvavex.Logic.CoDef;
+using Welvavex.Logic.UData;
 using Xunit;
 using Xunit.Abstractions;
 using ZensaRix.Res;
@@ -244,34 +246,38 @@ namespace Welvavex.Tests
 
         // The scripted first battle: stage 1 on its scene, our side (ini_form_info level 2, legions
         // 1-5) and the enemy (level 1) with the lessons' cards 350 and 433, Gao Shun the weakest;
+        // attacks fill heroes 1 and 3 and the enemy's third, whose skill its skill machine uses;
         // the lessons' lines and the refusal of an empty name.
         private const string FirstBattleRows = @"
 INSERT INTO stage_info (id, s_map_file) VALUES (1, 'Battle_Scene_500');
-INSERT INTO ini_form_info (id, level_id, hero_id, card_id, suits, num, level, quality, grade, wave, pos_x, pos_z) VALUES
-  (1, 2, 101, 1, 1, 1, 1, 1, 1, 1, -20, 0), (2, 2, 102, 2, 2, 1, 1, 1, 1, 1, -10, 0), (3, 2, 103, 3, 3, 1, 1, 1, 1, 1, 0, 0),
-  (4, 2, 104, 4, 4, 1, 1, 1, 1, 1, 10, 0), (5, 2, 105, 5, 1, 1, 1, 1, 1, 1, 20, 0),
-  (11, 1, 201, 350, 1, 1, 1, 1, 1, 1, -10, 30), (12, 1, 202, 433, 2, 1, 1, 1, 1, 1, 0, 30), (13, 1, 203, 6, 3, 1, 1, 1, 1, 1, 10, 30);
+INSERT INTO ini_form_info (id, level_id, hero_id, card_id, suits, num, level, quality, grade, wave, pos_x, pos_z, skill_order) VALUES
+  (1, 2, 101, 1, 1, 1, 1, 1, 1, 1, -20, 0, 0), (2, 2, 102, 2, 2, 1, 1, 1, 1, 1, -10, 0, 0), (3, 2, 103, 3, 3, 1, 1, 1, 1, 1, 0, 0, 0),
+  (4, 2, 104, 4, 4, 1, 1, 1, 1, 1, 10, 0, 0), (5, 2, 105, 5, 1, 1, 1, 1, 1, 1, 20, 0, 0),
+  (11, 1, 201, 350, 1, 1, 1, 1, 1, 1, -10, 30, 0), (12, 1, 202, 433, 2, 1, 1, 1, 1, 1, 0, 30, 0), (13, 1, 203, 6, 3, 1, 1, 1, 1, 1, 10, 30, 1);
 INSERT INTO all_cards_info (id, card_id, hero_id) VALUES (350, 350, 201), (433, 433, 202);
 INSERT INTO card_info (id, suits, number) VALUES (1, 1, 1), (2, 2, 2), (3, 3, 3), (4, 4, 4), (5, 1, 5), (6, 3, 6), (350, 1, 7), (433, 2, 8);
 INSERT INTO card_grade_info (id, base_up11) VALUES (1, 100);
 INSERT INTO skill_info (id, skill_effect_ratio, skill_point) VALUES (1, 100, 0), (2, 0, 100), (200101, 0, 100);
 INSERT INTO role_info (id, base_name, role_type, avatar_name, brain_type, hp, ph_atk, ph_def, hit_rate, common_atk_type, common_atk_ph_ratio,
-  move_speed, attack_speed, max_attack_scope, search_scope, space, bullet_res, skill_id1, skill_id2) VALUES
-  (101, 'hero', 1, 'CH_101_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
-  (102, 'hero', 1, 'CH_102_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
-  (103, 'hero', 1, 'CH_103_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
-  (104, 'hero', 1, 'CH_104_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
-  (105, 'hero', 1, 'CH_105_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
-  (201, 'gaoshun', 1, 'CH_201_3D', 8, 800, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
-  (202, 'jiaxu', 1, 'CH_202_3D', 8, 3000, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2),
-  (203, 'monster', 1, 'CH_203_3D', 8, 3000, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2);
-INSERT INTO story_info (id, session_id, info_describe) VALUES (1, 19990, 9901), (2, 19991, 9902);
-INSERT INTO lang_info (id, jp) VALUES (9901, 'Tap Gao Shun!'), (9902, 'Now Jia Xu!'), (910780, 'Enter a name.');
+  move_speed, attack_speed, max_attack_scope, search_scope, space, bullet_res, skill_id1, skill_id2, atk_anger) VALUES
+  (101, 'hero', 1, 'CH_101_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2, 50),
+  (102, 'hero', 1, 'CH_102_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2, 0),
+  (103, 'hero', 1, 'CH_103_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2, 100),
+  (104, 'hero', 1, 'CH_104_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2, 0),
+  (105, 'hero', 1, 'CH_105_3D', 8, 2000, 120, 10, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2, 0),
+  (201, 'gaoshun', 1, 'CH_201_3D', 8, 800, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2, 0),
+  (202, 'jiaxu', 1, 'CH_202_3D', 8, 12000, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2, 0),
+  (203, 'monster', 1, 'CH_203_3D', 8, 12000, 50, 5, 100, 1, 100, 10, 100, 3, 50, 1, 'NULL', 1, 2, 30);
+INSERT INTO story_info (id, session_id, info_describe, avatar_position) VALUES (1, 19990, 9901, 0), (2, 19991, 9902, 0), (3, 20000, 9903, 0),
+  (4, 4, 9904, 11), (5, 20001, 9905, 0), (6, 20002, 9906, 0);
+INSERT INTO lang_info (id, jp) VALUES (9901, 'Tap Gao Shun!'), (9902, 'Now Jia Xu!'), (9903, 'Use your skill!'), (9904, 'The enemy struck back.'),
+  (9905, 'Another skill!'), (9906, 'Now the team skill!'), (910780, 'Enter a name.');
 ";
 
         // Job 7 from a first entry (1051): the new player's guide fights the scripted battle; each
-        // lesson to pick an enemy is a touch on it; from the end of the story after the battle
-        // (the sequence's own signal) the character is named, and home follows.
+        // lesson to pick an enemy is a touch on it, each skill lesson a hero's or the team skill's
+        // button; from the end of the story after the battle (the sequence's own signal) the
+        // character is named, and home follows.
         [Fact]
         public void FirstEntryFightsTheScriptedBattleThenCreatesTheCharacter()
         {
@@ -295,8 +301,26 @@ INSERT INTO lang_info (id, jp) VALUES (9901, 'Tap Gao Shun!'), (9902, 'Now Jia X
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText(lesson) == "Now Jia Xu!", 30));
                 Assert.True(run.Host.Touch("CH_202_3D_enemy(Clone)"));
                 Assert.Equal(1f, Time.timeScale);
-                // fought to its end; the story after it ends on its sequence's signal
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStoryFrame), 90));
+                // hero 1 filled: the assistant is closed, then its button uses the skill (the buttons'
+                // click wait runs on game time, which the lesson pauses)
+                const string hero = "BattleMainUI_Tutorial(Clone)/Bottom/Layer1/GroupSelectSoldierBtn/Button";
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText(lesson) == "Use your skill!", 30));
+                Assert.Equal(0f, Time.timeScale);
+                run.Click("FX_UI_GuideEffect(Clone)", "eCloseAssistant");
+                run.Click(hero + "1", "eBattleHero1", "1");
+                Assert.False(BattleData.GetInstance().EnergyDotEnough(EPlayerSide.ePlayerA, 1, 1800));
+                // the enemy's skill ends: the storyboard, typed while the battle waits
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("leftAnchor/common/leftLabel") == "The enemy struck back.", 60));
+                Assert.Equal(0f, Time.timeScale);
+                run.Click("storyboard(Clone)/leftAnchor/background/blackBG", "eNextEntence");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText(lesson) == "Another skill!", 30));
+                run.Click("FX_UI_GuideEffect(Clone)", "eCloseAssistant");
+                run.Click(hero + "3", "eBattleHero1", "3");
+                Assert.False(BattleData.GetInstance().EnergyDotEnough(EPlayerSide.ePlayerA, 3, 1800));
+                // 9 s on, the team skill ends the fight; the story after it ends on its sequence's signal
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText(lesson) == "Now the team skill!", 15));
+                run.Click("BattleMainUI_Tutorial(Clone)/BottomLeft/Layer1/btnSkill", "eBattleTeamSkill");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStoryFrame), 10));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame));
                 ZensaRix.Event.IEventFactory.GetInstance().SendEvent(new Welvavex.Logic.Util.Event_FateOut(string.Empty));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame), 10));

@@ -306,7 +306,7 @@ INSERT INTO lang_info (id, jp) VALUES (9502, 'A friend.');
                 Assert.True(StartBattle(run, 3));
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStoryBoardFrame), 10));
                 Assert.Equal(Welvavex.Logic.Stage.StageBattleState.ePreStory, Welvavex.Logic.Stage.StageBattleFactory.GetCurStageBattle().GetCurState());
-                // The line is typed out on game time.
+                // The line is typed out over time.
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("leftAnchor/common/leftLabel") == "Halt! Who goes there?", 5));
                 run.Host.Click("storyboard(Clone)/leftAnchor/background/blackBG", "eNextEntence");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("leftAnchor/common/rightLabel") == "A friend.", 5));

@@ -273,7 +273,10 @@ namespace Welvavex.Logic.BattleTeam
                     EventDataBase msg = new Event_AutoUseSkillOk(legionId, (int)playerSide);
                     IEventFactory.GetInstance().SendEvent(msg);
 
+					// the stage hears that the machine's skill plays and has run (Start_2_0 runs it)
+					OnSkillStateChange(null, ESkillState.eRunning);
 					SkillFactory.GetInstance().Start_2_0(id);
+					OnSkillStateChange(null, ESkillState.eNone);
 
                     // The on-screen skill effect plays only for player A.
                     if (playerSide == EPlayerSide.ePlayerA)

@@ -610,7 +610,9 @@ namespace Welvavex.Logic.Stage
 			SkillCommonData data = BattleData.GetInstance().GetTeamSkillCommonData(side);
 			if (null != data)
 			{
+				OnPlaySkill(true);
 				SkillFactory.GetInstance().Start_2_0(data.id);
+				OnSkillEndCb(true);
 			}
 			BattleData.GetInstance().UseTeamSKill(side);
 		}
@@ -620,9 +622,15 @@ namespace Welvavex.Logic.Stage
 			enableUseSkill = false;
 		}
 
+		/// <summary>
+		/// A skill has run: the team skill's end (TeamSkillEndCB) or that of a skill the skill
+		/// machine used, the enemy's (eEnemySkillEnd); the scripted battle and its guide wait
+		/// for them.
+		/// </summary>
 		public void OnSkillEndCb(bool isTeamSkill)
 		{
 			enableUseSkill = StageBattleState.eStateBattle == state;
+			IEventFactory.GetInstance().SendEvent(isTeamSkill ? (EventDataBase)new Event_TeamSkillEnd() : new Event_EnemySkillEnd());
 		}
 		#endregion
 
