@@ -273,13 +273,19 @@ namespace Welvavex.Example
             if (go == null)
                 return false;
             go.layer = LayerMask.NameToLayer("selectable");
-            EngineHost.PointAt(go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
+            Press(go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
+            return true;
+        }
+
+        /// <summary>The pointer over the collider, pressed for a frame and released.</summary>
+        private void Press(Collider collider)
+        {
+            EngineHost.PointAt(collider);
             EngineHost.MouseButtonDown(0);
             Run(FrameTime);
             EngineHost.MouseButtonUp(0);
             Run(FrameTime);
             EngineHost.PointAt(null);
-            return true;
         }
 
         /// <summary>
@@ -295,12 +301,7 @@ namespace Welvavex.Example
                 return false;
             Vector3 point = go != null ? go.transform.position : new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]));
             EngineHost.MousePosition = battleCamera.WorldToScreenPoint(point);
-            EngineHost.PointAt(battleGround);
-            EngineHost.MouseButtonDown(0);
-            Run(FrameTime);
-            EngineHost.MouseButtonUp(0);
-            Run(FrameTime);
-            EngineHost.PointAt(null);
+            Press(battleGround);
             return true;
         }
 
