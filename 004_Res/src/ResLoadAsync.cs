@@ -99,7 +99,7 @@ public class ResLoadAsync : MonoBehaviour
 	private System.Collections.IEnumerator ExecFindUntil(int id, string name, float secLimit)
 	{
 		GameObject go = null;
-		bool needLimit = secLimit < float.Epsilon;
+		bool needLimit = secLimit > float.Epsilon;
 		if (!needLimit)
 		{
 			secLimit = 1.0f;

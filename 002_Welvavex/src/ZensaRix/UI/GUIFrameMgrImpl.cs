@@ -212,6 +212,11 @@ namespace ZensaRix.UI
             if (pendingActive.Remove(id))
             {
                 frame.frameState = EFrameState.eDeactived;
+                // A pending frame gives up the root it loaded, as an active one does below.
+                if (unloadAsset && frame.IsReleaseAfterDeactive() && null != frame.GetRoot())
+                {
+                    frame.OnRelease();
+                }
             }
             // Also refused while its OnActive or OnDeactive runs: a frame whose activation closes
             // it again stays active, and a frame closing itself from OnDeactive is not closed twice.

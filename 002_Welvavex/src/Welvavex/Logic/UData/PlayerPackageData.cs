@@ -108,12 +108,17 @@ namespace Welvavex.Logic.UData
         {
             if (null == prop)
                 return;
+            // The bag's own entry stays and takes the new cell, so a frame showing it sees the count.
+            PropData old;
+            if (proppackage.TryGetValue(prop.id, out old))
+                old.cellMapNet = prop;
             if (0 >= prop.num)
             {
                 proppackage.Remove(prop.id);
                 return;
             }
-            proppackage[prop.id] = new PropData(prop, EIndenti.eEquipListId);
+            if (null == old)
+                proppackage[prop.id] = new PropData(prop, EIndenti.eEquipListId);
         }
 
         public void UpPlerFragItem(cellMap frag)

@@ -222,9 +222,9 @@ namespace Welvavex.Logic.UI.Frame
                     UICommonUtil.MakeGold(BattleData.GetInstance().newGold, itemGo);
                     hasAddGold = true;
                 }
-                else if (0 < BattleData.GetInstance().exp && !hasAddExp)
+                else if (0 < BattleData.GetInstance().newExp && !hasAddExp)
                 {
-                    UICommonUtil.MakeExp(BattleData.GetInstance().exp, itemGo);
+                    UICommonUtil.MakeExp(BattleData.GetInstance().newExp, itemGo);
                     hasAddExp = true;
                 }
                 else
