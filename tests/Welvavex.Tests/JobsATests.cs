@@ -244,12 +244,12 @@ namespace Welvavex.Tests
             });
         }
 
-        // The scripted first battle: stage 1 on its scene, our side (ini_form_info level 2, legions
-        // 1-5) and the enemy (level 1) with the lessons' cards 350 and 433, Gao Shun the weakest;
-        // attacks fill heroes 1 and 3 and the enemy's third, whose skill its skill machine uses;
-        // the lessons' lines and the refusal of an empty name.
+        // The scripted first battle: stage 1 on its scene with its after-battle story (anim2), our
+        // side (ini_form_info level 2, legions 1-5) and the enemy (level 1) with the lessons' cards
+        // 350 and 433, Gao Shun the weakest; attacks fill heroes 1 and 3 and the enemy's third,
+        // whose skill its skill machine uses; the lessons' lines and the refusal of an empty name.
         private const string FirstBattleRows = @"
-INSERT INTO stage_info (id, s_map_file) VALUES (1, 'Battle_Scene_500');
+INSERT INTO stage_info (id, s_map_file, anim2) VALUES (1, 'Battle_Scene_500', 'story_anim102');
 INSERT INTO ini_form_info (id, level_id, hero_id, card_id, suits, num, level, quality, grade, wave, pos_x, pos_z, skill_order) VALUES
   (1, 2, 101, 1, 1, 1, 1, 1, 1, 1, -20, 0, 0), (2, 2, 102, 2, 2, 1, 1, 1, 1, 1, -10, 0, 0), (3, 2, 103, 3, 3, 1, 1, 1, 1, 1, 0, 0, 0),
   (4, 2, 104, 4, 4, 1, 1, 1, 1, 1, 10, 0, 0), (5, 2, 105, 5, 1, 1, 1, 1, 1, 1, 20, 0, 0),
@@ -276,8 +276,8 @@ INSERT INTO lang_info (id, jp) VALUES (9901, 'Tap Gao Shun!'), (9902, 'Now Jia X
 
         // Job 7 from a first entry (1051): the new player's guide fights the scripted battle; each
         // lesson to pick an enemy is a touch on it, each skill lesson a hero's or the team skill's
-        // button; from the end of the story after the battle (the sequence's own signal) the
-        // character is named, and home follows.
+        // button; the story after the battle is skipped with its button, the character is named,
+        // and home follows.
         [Fact]
         public void FirstEntryFightsTheScriptedBattleThenCreatesTheCharacter()
         {
@@ -317,12 +317,12 @@ INSERT INTO lang_info (id, jp) VALUES (9901, 'Tap Gao Shun!'), (9902, 'Now Jia X
                 run.Click("FX_UI_GuideEffect(Clone)", "eCloseAssistant");
                 run.Click(hero + "3", "eBattleHero1", "3");
                 Assert.False(BattleData.GetInstance().EnergyDotEnough(EPlayerSide.ePlayerA, 3, 1800));
-                // 9 s on, the team skill ends the fight; the story after it ends on its sequence's signal
+                // 9 s on, the team skill ends the fight; the story after it waits for the player's skip
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText(lesson) == "Now the team skill!", 15));
                 run.Click("BattleMainUI_Tutorial(Clone)/BottomLeft/Layer1/btnSkill", "eBattleTeamSkill");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStoryFrame), 10));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame));
-                ZensaRix.Event.IEventFactory.GetInstance().SendEvent(new Welvavex.Logic.Util.Event_FateOut(string.Empty));
+                run.Click("StoryFrame(Clone)/SkipBtn", "eStorySkipAnim");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCreatePlayerFrame), 10));
                 run.Host.Run(1);
                 Assert.Equal("Kaito", run.Host.LabelText("createPlayer(Clone)/Input/Label"));
