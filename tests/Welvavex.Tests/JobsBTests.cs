@@ -229,12 +229,20 @@ namespace Welvavex.Tests
         }
 
         // Job 12: the guide lists its ways to get stronger; "go" on the check-in way opens check-in.
+        // "Go" on the daily tasks of the second category opens them; a done task is claimed, and
+        // home, back after they close, shows the gold the updateMeta push brought.
         [Fact]
         public void BecomeStrongerListsTheWaysAndGoOpensCheckIn()
         {
-            Play(null, "INSERT INTO strengthen (id, streng_tye, tye_name, function, function_name, function_explain) VALUES (1, 1, 990901, 24, 990902, 990903);\n"
-                + "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (17, 1, 1);\n"
-                + HomeRun.Lang(990901, "Daily") + HomeRun.Lang(990902, "Check in") + HomeRun.Lang(990903, "Sign in every day"), run =>
+            Play(replies =>
+            {
+                replies["connector.loginHandler.entry"]["daily"] = JsonNode.Parse("[{\"id\":1,\"done\":1}]");
+                replies["backend.homeHandler.getDailyGift"] = new JsonObject { ["code"] = 200, ["daily"] = new JsonArray() };
+                PushAfter(replies, "backend.homeHandler.getDailyGift", "updateMeta", Meta(replies, m => m["gold"] = 1600));
+            }, "INSERT INTO strengthen (id, streng_tye, tye_name, function, function_name, function_explain) VALUES (1, 1, 990901, 24, 990902, 990903), (2, 2, 990901, 17, 990904, 990903);\n"
+                + "INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (17, 1, 1), (26, 1, 1);\n"
+                + "INSERT INTO daily_reward_info (id, obj_num, id1, num1) VALUES (1, 1, 1, 100);\n"
+                + HomeRun.Lang(990901, "Daily") + HomeRun.Lang(990902, "Check in") + HomeRun.Lang(990903, "Sign in every day") + HomeRun.Lang(990904, "Daily tasks"), run =>
             {
                 run.Click(Home + "Anchor_LT/Strong", "eBeStronger");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame, true), 5));
@@ -245,6 +253,20 @@ namespace Welvavex.Tests
                 run.Click("StrengthenContent(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeright(Clone)/BannerBtn1", "eStrengGoto", "24");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCheckInFrame), 5));
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.eStrongFrameId));
+
+                run.Click("ActivityDailyGiftFrame(Clone)/close_btn", "eCloseCheckIn");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 5));
+                run.Click(Home + "Anchor_LT/Strong", "eBeStronger");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStrongContentFrame, true), 5));
+                run.Click("Strengthen(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeleft(Clone)#2", "eStrengFirstMenu", "2");
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("Strengthen_themeright(Clone)/GameObject/name") == "Daily tasks", 5));
+                run.Click("StrengthenContent(Clone)/ScrollView/Grid/ItemNode/Strengthen_themeright(Clone)/BannerBtn1", "eStrengGoto", "17");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eDailyQuestFrame), 5));
+                run.Click("DailyQuestFrame(Clone)/ScrollView/Grid/ItemNode/DailyQuest(Clone)");
+                Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.homeHandler.getDailyGift {\"dailyID\":1}"), 5));
+                run.Click("DailyQuestFrame(Clone)/Btn_back", "eCloseDailyQuest");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageHomeFrame), 5));
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText(Home + "Anchor_LT/gold/num") == "1600", 2));
             });
         }
     }
