@@ -15,6 +15,7 @@
 //     },
 //     "pushes": {
 //       "<route>": [ {"route": "<push route>", "body": { ... }} ]   sent after each message on route
+//       "<route>": [ [ {...} ], [ {...} ] ]     the n-th message on route sends the n-th list; the last one again after that
 //     }
 //   }
 // An HTTP GET /<name>?... is answered like route <name>; a reply that is a JSON string is sent as
@@ -255,6 +256,13 @@ namespace GameServer
 
             if (pushes[route] is JsonArray list)
             {
+                if (list.Count > 0 && list[0] is JsonArray)
+                    lock (answered)
+                    {
+                        answered.TryGetValue("push " + route, out int n);
+                        answered["push " + route] = n + 1;
+                        list = (JsonArray)list[Math.Min(n, list.Count - 1)];
+                    }
                 foreach (JsonNode push in list)
                 {
                     MemoryStream ms = new MemoryStream();

@@ -345,7 +345,8 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
 
         // Job 33: the props tab lists the two props the server pushed; quick-selling the first
         // sends sellSelectedProps and tips that it sold; a tap on a prop opens its info; "use"
-        // there sends useProps, shows the reward and brings the bag back.
+        // there opens the batch-use dialog: using 3 of 4 sends useProps, shows the reward and the
+        // info counts the 1 the server pushes; using the last one brings the bag back.
         [Fact]
         public void BagPropsQuickSellWithATipAndOpenTheirInfo()
         {
@@ -355,9 +356,12 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                 r["backend.equipmentHandler.useProps"] = JsonNode.Parse("{\"code\":200,\"rewards\":[{\"item_id\":9001,\"num\":100}]}");
                 r.Parent["pushes"]["backend.friendHandler.listEnergy"] = JsonNode.Parse(
                     "[{\"route\":\"updateProp\",\"body\":{\"prop\":[{\"id\":3001,\"num\":4},{\"id\":3002,\"num\":2}]}}]");
+                r.Parent["pushes"]["backend.equipmentHandler.useProps"] = JsonNode.Parse(
+                    "[[{\"route\":\"updateProp\",\"body\":{\"prop\":[{\"id\":3001,\"num\":1}]}}],[{\"route\":\"updateProp\",\"body\":{\"prop\":[{\"id\":3001,\"num\":0}]}}]]");
             }, run =>
             {
                 const string prop = "EquipList(Clone)/ScrollView/Grid/ItemNode/ItemCard_White(Clone)";
+                const string batch = "ItemBatchUse(Clone)/Down/";
                 run.Host.Click("StageHomeUInew(Clone)/Anchor_RB/Pop/PanelH/GrpH/BagBtn", "eHome2Bag");
                 run.Host.Run(1);
                 Assert.Contains("ItemCard_White(Clone)/name: Tonic", run.Host.Screen());
@@ -381,12 +385,20 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                 Assert.Equal("4", run.Host.LabelText("ItemControl/info/num/pro"));
 
                 Assert.True(run.Host.Click("EquipControl3(Clone)/ItemControl/PropControl/btn4", "ePropConlUse"));
+                run.Click(batch + "ControlBtn/FromList/plus", "eBatchUsePlusAndMinus");
+                run.Click(batch + "ControlBtn/FromList/plus", "eBatchUsePlusAndMinus");
+                run.Click(batch + "UseBtn", "eBatchUseProp");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "x100", 5));
-                Assert.Contains("backend.equipmentHandler.useProps {\"id\":3001,\"num\":1}", run.Received);
+                Assert.Contains("backend.equipmentHandler.useProps {\"id\":3001,\"num\":3}", run.Received);
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ItemControl/info/num/pro") == "1", 5));
+
+                run.Click("EquipControl3(Clone)/ItemControl/PropControl/btn4", "ePropConlUse");
+                run.Click(batch + "UseBtn", "eBatchUseProp");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eEquipListFrame, true), 5));
+                Assert.Contains("backend.equipmentHandler.useProps {\"id\":3001,\"num\":1}", run.Received);
                 Assert.False(run.Frames.IsActive((int)GUIFrameID.ePropInfoConl));
             }, "INSERT INTO id_info (id_start, id_end, item_type) VALUES (3000, 3999, 7);\n"
-                + "INSERT INTO item_info (id, name, quality, sell_num, type) VALUES (3001, 900011, 1, 15, 1), (3002, 900012, 1, 30, 0);\n"
+                + "INSERT INTO item_info (id, name, quality, sell_num, type, batch) VALUES (3001, 900011, 1, 15, 1, 1), (3002, 900012, 1, 30, 0, 0);\n"
                 + "INSERT INTO lang_info (id, jp) VALUES (900011, 'Elixir'), (900012, 'Tonic'), (990058, 'Sold');\n");
         }
 
