@@ -204,7 +204,7 @@ namespace Welvavex.Tests
                 replies["connector.loginHandler.entry"]["glory"] = JsonNode.Parse(
                     "{\"cnt\":1,\"curStage\":101,\"maxCnt\":3,\"towerInfo\":{\"hp\":80,\"ph_atk\":11,\"ph_def\":12,\"mg_atk\":13,\"mg_def\":14}," +
                     "\"forms\":[{\"form_id\":6,\"card_id\":1,\"pos_x\":0,\"pos_z\":0,\"idx\":1}],\"cards\":[{\"id\":1,\"hp\":100,\"energy\":50}]}");
-                replies["backend.gloryHandler.gloryEnd"] = JsonNode.Parse("{\"code\":200,\"rewardGold\":300,\"rewardGlory\":7}");
+                replies["backend.gloryHandler.gloryEnd"] = JsonNode.Parse("{\"code\":200,\"rewardGold\":300,\"rewardGlory\":7,\"rewardExp\":45}");
                 replies["backend.gloryHandler.getGloryRankList"] = JsonNode.Parse(
                     "{\"code\":200,\"ranks\":[{\"player_id\":\"9\",\"player_name\":\"Climber\",\"level\":20,\"rank\":1,\"arg1\":7,\"show_card_id\":1001}]}");
             }, Unlocked + CardRows + DottRows, run =>
@@ -232,7 +232,7 @@ namespace Welvavex.Tests
 
                 // the fight button opens the tower's formation with the hero of its form, whose
                 // fight starts the floor's battle, fought to its end: gloryEnd is sent and the
-                // tower's win screen shows the reply's glory
+                // tower's win screen shows the reply's glory and exp
                 run.Click("GuardTowerUI(Clone)/Anchor_R/Btn_fight", "eOnDottFightClick");
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eDottChangeForm), 5));
                 run.Host.Run(1);
@@ -244,6 +244,7 @@ namespace Welvavex.Tests
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eBattleWinDott, true), 60));
                 Assert.Contains("backend.gloryHandler.gloryEnd {\"gloryStageID\":101,\"result\":1,", run.Received);
                 Assert.Equal("7", run.Host.LabelText("TVEBattleResultWin(Clone)/Item/Item1/SquareHonourMoney(Clone)/Label"));
+                Assert.Equal("45", run.Host.LabelText("TVEBattleResultWin(Clone)/Item/Item3/SquareExp(Clone)/Label"));
             });
         }
 
