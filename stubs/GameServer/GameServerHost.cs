@@ -148,15 +148,21 @@ namespace GameServer
             if (reply is JsonArray list)
             {
                 if (list.Count == 0) return null;
-                int n;
-                lock (answered)
-                {
-                    answered.TryGetValue(route, out n);
-                    answered[route] = n + 1;
-                }
-                reply = list[Math.Min(n, list.Count - 1)];
+                reply = InTurn(route, list);
             }
             return reply;
+        }
+
+        /// <summary>The n-th entry of list at the n-th call for key; the last one again after that.</summary>
+        private JsonNode InTurn(string key, JsonArray list)
+        {
+            int n;
+            lock (answered)
+            {
+                answered.TryGetValue(key, out n);
+                answered[key] = n + 1;
+            }
+            return list[Math.Min(n, list.Count - 1)];
         }
 
         // ---- Pomelo ----
@@ -257,12 +263,7 @@ namespace GameServer
             if (pushes[route] is JsonArray list)
             {
                 if (list.Count > 0 && list[0] is JsonArray)
-                    lock (answered)
-                    {
-                        answered.TryGetValue("push " + route, out int n);
-                        answered["push " + route] = n + 1;
-                        list = (JsonArray)list[Math.Min(n, list.Count - 1)];
-                    }
+                    list = (JsonArray)InTurn("push " + route, list);
                 foreach (JsonNode push in list)
                 {
                     MemoryStream ms = new MemoryStream();
