@@ -87,6 +87,23 @@ namespace Welvavex.Tests
             return "INSERT INTO lang_info (id, jp) VALUES (" + id + ", '" + text + "');\n";
         }
 
+        /// <summary>The entry's meta with the given changes, as an updateMeta push carries it.</summary>
+        public static JsonNode Meta(JsonNode replies, Action<JsonNode> change)
+        {
+            JsonNode meta = replies["connector.loginHandler.entry"]["meta"].DeepClone();
+            change(meta);
+            return new JsonObject { ["meta"] = meta };
+        }
+
+        /// <summary>Sends push route with body after each message the client sends on route.</summary>
+        public static void PushAfter(JsonNode replies, string route, string push, JsonNode body)
+        {
+            JsonNode root = replies.Parent;
+            if (root["pushes"] == null)
+                root["pushes"] = new JsonObject();
+            root["pushes"][route] = new JsonArray(new JsonObject { ["route"] = push, ["body"] = body });
+        }
+
         /// <summary>What the server received, one line per message.</summary>
         public string Received
         {

@@ -1,4 +1,3 @@
-using System;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Welvavex.Logic.Stage;
@@ -17,23 +16,6 @@ namespace Welvavex.Tests
     public class JobsBTests
     {
         private const string Home = "StageHomeUInew(Clone)/";
-
-        /// <summary>The entry's meta with the given changes, as an updateMeta push carries it.</summary>
-        private static JsonNode Meta(JsonNode replies, Action<JsonNode> change)
-        {
-            JsonNode meta = replies["connector.loginHandler.entry"]["meta"].DeepClone();
-            change(meta);
-            return new JsonObject { ["meta"] = meta };
-        }
-
-        /// <summary>Sends push route with body after each message the client sends on route.</summary>
-        private static void PushAfter(JsonNode replies, string route, string push, JsonNode body)
-        {
-            JsonNode root = replies.Parent;
-            if (root["pushes"] == null)
-                root["pushes"] = new JsonObject();
-            root["pushes"][route] = new JsonArray(new JsonObject { ["route"] = push, ["body"] = body });
-        }
 
         /// <summary>A tap on a 3D building of the home island, once no frame is opening.</summary>
         private static void TapBuilding(HomeRun run, string name)

@@ -129,9 +129,7 @@ namespace Welvavex.Tests
             {
                 replies["connector.loginHandler.entry"]["mission"] = Json("[{\"id\":1,\"done\":1}]");
                 replies["backend.homeHandler.getMissionGift"] = Json("{\"code\":200,\"mission\":[]}");
-                JsonNode meta = replies["connector.loginHandler.entry"]["meta"].DeepClone();
-                meta["level"] = 8;
-                replies.Parent["pushes"]["backend.homeHandler.getMissionGift"] = new JsonArray(new JsonObject { ["route"] = "updateMeta", ["body"] = new JsonObject { ["meta"] = meta } });
+                PushAfter(replies, "backend.homeHandler.getMissionGift", "updateMeta", Meta(replies, m => m["level"] = 8));
             }, "INSERT INTO quest_info (id, sort_id, obj_length, id1, num1) VALUES (1, 1, 1, 1, 100);\n"
                 + "INSERT INTO feature_unlock_info (id) VALUES (12);\n", run =>
             {
