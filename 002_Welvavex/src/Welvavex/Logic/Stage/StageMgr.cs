@@ -13,6 +13,7 @@ namespace Welvavex.Logic.Stage
         private StageBase currentStage;
         private StageBase lastStage;
         private bool isLoading;
+        private int hideLoadingTimerId;
         public ZensaRix.Res.IPreloadMgr preloadMgr = ZensaRix.Res.LoadMgrFact.Inst();
         /// <summary>
         /// Keyed by the int value of EStageType; GetCurStageType casts a stage's ID back to
@@ -127,6 +128,8 @@ namespace Welvavex.Logic.Stage
                     loadingFrame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().BuildFrame<Welvavex.Logic.UI.Frame.LoadingUIFrame>((int)ZensaRix.UI.GUIFrameID.eLoadingFrame, ZensaRix.UI.GUIAssetType.EResoType.EGAT_AUTO_SCALE);
                 }
                 loadingFrame.assetName = assetName;
+                // A hide still pending from the last switch would drop this switch's overlay.
+                ZensaRix.Time.TimerFactory.GetInstance().Remove(hideLoadingTimerId);
                 // The teardown waits until the modal overlay has been shown, so the old stage is
                 // never destroyed while it is still on screen.
                 ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ShowModal((int)ZensaRix.UI.GUIFrameID.eLoadingFrame, () =>
@@ -262,13 +265,12 @@ namespace Welvavex.Logic.Stage
         private void OnStageStartFin()
         {
             isLoading = false;
-            int timerId;
             ZensaRix.Time.TimerFactory.GetInstance().Create(300, () =>
             {
                 ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eLoadingFrame, true, null);
                 isLoading = false;
-            }, out timerId, false, false, false);
-            ZensaRix.Time.TimerFactory.GetInstance().Start(timerId);
+            }, out hideLoadingTimerId, false, false, false);
+            ZensaRix.Time.TimerFactory.GetInstance().Start(hideLoadingTimerId);
         }
     }
 
