@@ -129,9 +129,8 @@ namespace QuaviNex
 			// Prices go through readAsDouble, while the gem amounts are kept as the raw strings
 			// and converted only when a getter is called.
 			mPrice = readAsDouble(KEY_PRICE); 
-			// The tier is always 0 for a product built from JSON; it is not taken from the
-			// payload.
-			mTier = 0;
+			// The tier is read from the payload as an int.
+			mTier = readAsInt(KEY_TIER);
 			mDescription = mJsonData [KEY_DESCRIPTION]as string;
 			mThumbnail = mJsonData [KEY_THUMBNAIL]as string;
 			mDefaultProductId = mJsonData [KEY_DEFAULT_PRODUCTID]as string;
