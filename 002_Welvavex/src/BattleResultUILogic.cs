@@ -49,7 +49,7 @@ public class BattleResultUILogic : MonoBehaviour
     /// <param name="x"></param>
     public void SetStar(int x)
     {
-        this.starCount = x;
+        this.starCount = Math.Min(x, this.stars.Length);
         if (x > this.stars.Length)
         {//不可能有超过Max星
             x = this.stars.Length;
