@@ -21,6 +21,6 @@ public class CameraPlayAnimSpy : CameraAnimTrigger
             animState.normalizedTime = 1.0f;
             animState.speed = -1;
         }
-        animation.Play();
+        animation.Play( animName );
     }
 }
