@@ -177,14 +177,15 @@ public class CardAttrAttachPicMono : MonoBehaviour
 		if (foreSpr!=null) {
 			foreSpr.isAsyncLoad =false;
 			// Indexed by quality itself, not quality-1. Entry 0 is empty.
-			foreSpr.textureFileName = foreName_jp[quality];
+			foreSpr.textureFileName = quality < foreName_jp.Length ? foreName_jp[quality] : string.Empty;
 		}
 		
 		
 		if(transform.Find("Icon_add")!=null){
-            transform.Find("Icon_add/star0").GetComponent<UISprite>().spriteName = starName_jp[quality];
-            transform.Find("Icon_add/star1").GetComponent<UISprite>().spriteName = starName_jp[quality];
-            transform.Find("Icon_add/star2").GetComponent<UISprite>().spriteName = starName_jp[quality];
+            string starName = quality < starName_jp.Length ? starName_jp[quality] : string.Empty;
+            transform.Find("Icon_add/star0").GetComponent<UISprite>().spriteName = starName;
+            transform.Find("Icon_add/star1").GetComponent<UISprite>().spriteName = starName;
+            transform.Find("Icon_add/star2").GetComponent<UISprite>().spriteName = starName;
 
 			// Only the first grade stars are shown: grade 0 hides all three, and grade 3 or more
 			// shows all three.
