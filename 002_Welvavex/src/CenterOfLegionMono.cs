@@ -214,6 +214,9 @@ public class CenterOfLegionMono : MonoBehaviour
             }
         }
 
+        if (pEnableCount <= 0)
+            return;
+
         Vector3 newPos = new Vector3();
         newPos.y = transform.position.y;
 
