@@ -234,7 +234,10 @@ public class ChangePropertyMono : MonoBehaviour {
 	void End()
 	{
 		isShowTime = false;
-		propertyName = null;
+		if (EPropertyType.eManual != ePType)
+		{
+			propertyName = null;
+		}
 		loopIndex = 0;
 		propertyValue.Clear ();
 		loopList.Clear ();
