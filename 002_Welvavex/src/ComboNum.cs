@@ -170,6 +170,7 @@ public class ComboNum:MonoBehaviour
             
 
         targetGo.SetActive(true);
+        numRoot.SetActive(true);
         //清空闪烁容器
         for (int i = 0, max = numSprites.Length; i < max; i++)
         {
