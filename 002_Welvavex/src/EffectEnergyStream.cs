@@ -53,7 +53,10 @@ public class EffectEnergyStream : EffectBase
     /// </summary>
     void Start()
     {
-        straight = new StraightLineMove();
+        if (null == straight)
+        {
+            straight = new StraightLineMove();
+        }
 
         if (null == streamRef)
         {
@@ -63,7 +66,10 @@ public class EffectEnergyStream : EffectBase
             streamGo.transform.localPosition = Vector3.zero;
         }
         subStreamTrans = streamGo.transform;
-        gameObject.SetActive(false);
+        if (!running)
+        {
+            gameObject.SetActive(false);
+        }
     }
 
     void Update()
@@ -272,12 +278,20 @@ public class EffectEnergyStream : EffectBase
         tempTime = 0f;
         // aroundSpeed is in turns per second; 10 gives 3600 degrees per second.
         degreeSpeed = aroundSpeed * 360f;
+        if (null == straight)
+        {
+            straight = new StraightLineMove();
+        }
         straight.srcPos = srcPos;
         straight.desPos = targetGo.transform.position;
         straight.duration = steamDuration;
         straight.OnReachedEvent = new CalculateMove.OnCalculateOver(OnMoveReached);
         straight.OnStepEvent = new CalculateMove.OnCalculate(OnStep);
 
+        if (null == streamRef)
+        {
+            streamRef = IResFact.Inst().LoadAssetImmediately(mask_14_path, true);
+        }
         if (null == streamGo)
         {
             streamGo = Instantiate(streamRef.Asset, Vector3.zero, Quaternion.identity) as GameObject;
