@@ -364,6 +364,7 @@ public class EquipCardMono : MonoBehaviour
                 {
                     equipFlag.SetActive(true);
                 }
+                userName.gameObject.SetActive(true);
                 UILabel label = userName.GetComponentInChildren(typeof(UILabel)) as UILabel;
                 if (null != label)
                 {
@@ -429,13 +430,25 @@ public class EquipCardMono : MonoBehaviour
                 percentage = string.Empty;
             }
 			
-            proLabel[i].gameObject.SetActive(true);
-            proPro[i].gameObject.SetActive(true);
+            if (proLabel != null && i < proLabel.Length)
+            {
+                proLabel[i].gameObject.SetActive(true);
+            }
+            if (proPro != null && i < proPro.Length)
+            {
+                proPro[i].gameObject.SetActive(true);
+            }
 			
-            proLabel[i].text = str;
+            if (proLabel != null && i < proLabel.Length)
+            {
+                proLabel[i].text = str;
+            }
             // protValues[i] + percentage is already a string, so the value is printed as the
             // float's default text followed by the suffix.
-            proPro[i].text = (protValues[i] + percentage).ToString();
+            if (proPro != null && i < proPro.Length)
+            {
+                proPro[i].text = (protValues[i] + percentage).ToString();
+            }
             if(sign_Tos!=null && 0<sign_Tos.Length&&i<sign_Tos.Length)
             {
                 sign_Tos[i].SetActive(true);
