@@ -13,6 +13,15 @@ public class FakeBg : MonoBehaviour
         }
 	}
 
+    void OnDestroy()
+    {
+        if (bgRT != null)
+        {
+            RenderTexture.ReleaseTemporary(bgRT);
+            bgRT = null;
+        }
+    }
+
 	public void CreateBg(){
         Camera mainCamera = Welvavex.Logic.Stage.StageMgr.Inst().GetMainCamera();
         gameObject.SetActive(true);
