@@ -425,8 +425,12 @@ public class FollowTargetCamera : OperableCamera {
 
 	public void ShowTime(GameObject aTargetGo, OnCloseUpEnd aOnCloseUpEnd, string aEndKey, float duration, bool forward = false, float radius = 20, float firstAngle = 0, float angleLength = 90)
 	{
-		// Reuses the last start point; firstAngle is ignored.
-		ShowTime(aTargetGo, aOnCloseUpEnd, aEndKey, duration, firstPos, forward, radius, angleLength);
+		// Reuses the last start direction, or the camera's current one on the first orbit;
+		// firstAngle is ignored.
+		Vector3 dir = (firstPos - showTimeCenterPos).normalized;
+		if (Vector3.zero == dir)
+			dir = (gameObject.transform.position - aTargetGo.transform.position).normalized;
+		ShowTime(aTargetGo, aOnCloseUpEnd, aEndKey, duration, dir, forward, radius, angleLength);
 	}
 	
 	public void OnShowTimeOver(Vector3 v3)
@@ -537,12 +541,12 @@ public class FollowTargetCamera : OperableCamera {
 	public void CloseUpBack(float duration = 1f, OnCloseUpEnd aoOnCloseBackEnd = null, string backKey = "", bool interuptNow = false) {
 		// Returns to the saved pose only when no queued close-up remains; otherwise the next
 		// close-up plays instead.
-		if (Vector3.up != _tempCameraGo.transform.position && !NextCloseUp()) {
-			LookAtOtherAndMoveGO(_tempCameraGo, null, false, false, interuptNow, duration, CloseUpBackOver);
-			if (aoOnCloseBackEnd != null) {
+		if (Vector3.up != _tempCameraGo.transform.position) {
+			if (aoOnCloseBackEnd != null)
 				onCloseBackEnd = aoOnCloseBackEnd;
-				return;
-			}
+			if (!NextCloseUp())
+				LookAtOtherAndMoveGO(_tempCameraGo, null, false, false, interuptNow, duration, CloseUpBackOver);
+			return;
 		}
 
 		Logger.Assert(false, " CloseUpBack false!!!!! Need Return! ");
