@@ -28,6 +28,8 @@ public class FragCardMono : MonoBehaviour
     //数据
     //碎片掉落信息
     List<ZensaRix.Db.stage_info.stage_info_data> cardDropList = null;
+    //掉落信息对应的碎片id
+    int cardDropId = 0;
     //绑定项
     public UILabel equipName = null;
     public UISprite equipIcon;                              //装备图标
@@ -158,8 +160,11 @@ public class FragCardMono : MonoBehaviour
         {
             if (null != fragNum)
             {
-                // This branch reads btn without a null check, unlike the full branch above.
-                btn.SetActive(false);
+                // The use button is optional, as in the full branch above.
+                if (null != btn)
+                {
+                    btn.SetActive(false);
+                }
                 fragNum.gameObject.SetActive(true);
                 fragNum.text = (data.fragNet.num + ("/" + data.frag_Info.synthetic));
                 if (null != base.gameObject.transform.FindChild("progress_bar"))
@@ -174,9 +179,11 @@ public class FragCardMono : MonoBehaviour
             showNum.gameObject.SetActive(true);
             UILabel ll = showNum.GetComponent<UILabel>();
             string s = data.fragNet.num + "/" + data.frag_Info.synthetic;
-            // fragNum is written here without a null check, so a bound showNum needs fragNum bound
-            // as well.
-            fragNum.text = s;
+            // fragNum is optional here as well and is written only when bound.
+            if (null != fragNum)
+            {
+                fragNum.text = s;
+            }
             ll.text = s;
         }
         //无论碎片满不满  都显示装备属性 获取途径
@@ -205,13 +212,14 @@ public class FragCardMono : MonoBehaviour
     /// <returns></returns>
     private bool DropEnable(int cardId)
     {
-        // The drop list is looked up once and kept for the card's lifetime. A later FreshCard with
-        // a different id still sees the first result.
-        if (null == cardDropList)
+        // The drop list is looked up once per fragment id and kept until a different id is asked
+        // for.
+        if ((null == cardDropList) || (cardDropId != cardId))
         {
             Dictionary<string, string> dic = new Dictionary<string, string>();
             dic.Add("id", "int");
             cardDropList = Formula_cs.GetStageDropItemInfo(cardId, dic);
+            cardDropId = cardId;
         }
         if ((null == cardDropList) || (0 >= cardDropList.Count))
         {
