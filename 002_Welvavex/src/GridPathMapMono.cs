@@ -192,7 +192,7 @@ public class GridPathMapMono: MonoBehaviour
         // nodeUserList even if it still holds other cells.
         AddNodeUser(userId);
         // remove preNode use
-        if (node.usedBy != GridPathNode.FREEID)
+        if (node.usedBy != GridPathNode.FREEID && node.usedBy != userId)
         {
             RemoveNodeUser(node.usedBy);
         }
@@ -290,12 +290,11 @@ public class GridPathMapMono: MonoBehaviour
     
      public int DisStep_Weight(GridPathNode srcGrid, GridPathNode targetGrid, int xW, int yW)
     {
-        // Each axis is multiplied by its weight here and again on the next line, so the result
-        // grows with the square of the weight. With xW=2 and a gap of 3 cells, Xdis is 6 and its
-        // term is 12.
+        // Each axis is multiplied by its weight once, so the result grows linearly with the
+        // weight. With xW=2 and a gap of 3 cells, Xdis is 6 and its term is 6.
         int Xdis = Mathf.Abs(srcGrid.x - targetGrid.x) * xW;
         int Ydis = Mathf.Abs(srcGrid.y - targetGrid.y) * yW;
-        int allDis = Xdis * xW + Ydis * yW;
+        int allDis = Xdis + Ydis;
         return allDis;
     }
     #endregion 
