@@ -35,6 +35,7 @@ public class ItemHomeUINewFrame : GUIFrameDefaultImpl
     /// </summary>
     private int curIndex = -1;
     private int timeid = -1;
+    private bool closeScheduled = false;
     private Vector3 heroPos = new Vector3();
     private Vector3 packPos = new Vector3();
     private Vector3 cardPos = new Vector3();
@@ -63,6 +64,7 @@ public class ItemHomeUINewFrame : GUIFrameDefaultImpl
 
         // Reset here because the frame can be activated again with a new list.
         curIndex = -1;
+        closeScheduled = false;
         // The count is cached because RunTime clears itemList once the last item has been played.
         listCount = itemList.Count;
         PlayEffects();
@@ -299,10 +301,11 @@ public class ItemHomeUINewFrame : GUIFrameDefaultImpl
             bombList.RemoveAt(0);
         }
         if (null == GetRoot() || null == bombList) return;
-        // Only the burst after the last item is started sees curIndex at or past listCount. That
+        // Only the first burst to end after the last item is started goes on here. That
         // burst plays the closing animations and schedules the frame to close.
-        if (curIndex >= listCount)
+        if (curIndex >= listCount && !closeScheduled)
         {
+            closeScheduled = true;
             PlayAnimation("itemhomeuinew01", "Anchor_LT/PlayerAInfo", true);
             PlayAnimation("itemhomeuinew01", "Anchor_RB/GrpH/BagBtn/root", true);
             PlayAnimation("itemhomeuinew01", "Anchor_RB/GrpH/ArmyBtn/root", true);
