@@ -147,6 +147,16 @@ public abstract class OperableCamera : MonoBehaviour
 		this.EnableOperation(false);
 	}
 
+	private void OnDestroy()
+	{
+		// Only the input listener is released here; subclasses' Destroy and EnableOperation do
+		// more than that and are left to their callers.
+		if (this.inputListener != null)
+		{
+			InputMgr.GetInstance().ActionMgr.UnRegisterListener(this.inputListener);
+		}
+	}
+
 	public virtual void EnableOperation(bool flag)
 	{
 		// Subclasses that clear isCallBackEvent poll input themselves; for them this only toggles
