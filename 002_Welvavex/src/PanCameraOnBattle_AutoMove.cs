@@ -108,6 +108,7 @@ public class PanCameraOnBattle_AutoMove : PanCamera
             inertialPos.y = 0;
             Vector3 newPos = targetCameraRootGo.transform.localPosition + inertialPos;
             ClampPos(ref newPos);
+            targetCameraRootGo.transform.localPosition = newPos;
         }
     }
 
