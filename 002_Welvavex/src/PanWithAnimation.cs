@@ -143,6 +143,7 @@ public class PanWithAnimation : PanCamera
                         // A drag to the left moves to the next position and a drag to the right to
                         // the previous one.
                         OnPageScroll(backDir.x < 0);
+                        firstTouchPos = aScreenPos;
                 }
         }
         private bool OnPageScroll(bool next)
