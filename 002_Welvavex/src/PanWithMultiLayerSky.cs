@@ -121,14 +121,16 @@ public class PanWithMultiLayerSky : PanCamera
                 beginTran = beginTrans[pageIndex];
                 endTran = endTrans[pageIndex];
                 initTransform = initTrans[pageIndex];
-                // With a duration of zero the camera is restarted and placed at once. This path
-                // needs followCam to be set.
+                // With a duration of zero the camera is restarted and placed at once.
                 if (centerCameraDuration <= float.Epsilon)
                 {
                         ReStart();
-                        cameraMoveing = true;
-                        followCam.transform.position = initTransform.position;
-                        moveCb();
+                        if (null != followCam)
+                        {
+                                cameraMoveing = true;
+                                followCam.transform.position = initTransform.position;
+                                moveCb();
+                        }
                         return true;
                 }
 
