@@ -24,7 +24,7 @@ public class RoleAnimationMonoHandler : MonoBehaviour
 			string t = anims[index];
 			if(anim[t] != null)
 			{
-                anim[t].wrapMode = WrapMode.Loop;
+                anim[t].wrapMode = WrapMode.Once;
 				anim.Play(t);
 			}
 
@@ -42,7 +42,7 @@ public class RoleAnimationMonoHandler : MonoBehaviour
 				string t = anims[index];
                 if (anim[t] != null)
 				{
-                    anim[t].wrapMode = WrapMode.Loop;
+                    anim[t].wrapMode = WrapMode.Once;
 					anim.Play(t);
 				}
 
