@@ -32,7 +32,7 @@ public class RoleCasualAnimationMonoHandler : MonoBehaviour
 				string t = anims[index];
 				if(anim[t] != null)
 				{
-					anim[t].wrapMode = WrapMode.Loop;
+					anim[t].wrapMode = WrapMode.Once;
 					anim.Play(t);
 				}
 				
