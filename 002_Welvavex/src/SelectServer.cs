@@ -121,10 +121,9 @@ public class SelectServer : GUIFrameDefaultImpl
 		}
 
 		for (int i = 1; i < 9; i++) {
-			// Each page moves on by 10 entries but shows only 8 cells. For example, on page 1,
-			// cell 1 shows servers[10] and cell 8 shows servers[17], so servers[8] and [9] never
-			// appear in the cells.
-			int index = i +  page * 10;
+			// Each page moves on by 8 entries and shows 8 cells. For example, on page 1,
+			// cell 1 shows servers[8] and cell 8 shows servers[15].
+			int index = i +  page * 8;
 			GameObject btn = serverBtn[i -1];
 			// Cells past the end of the list are hidden. Cells that hold an entry are turned back
 			// on.
@@ -185,10 +184,10 @@ public class SelectServer : GUIFrameDefaultImpl
 				page = 0;
 			}
 			
-			// This is the last page index at 10 entries per page. For example, 25 servers gives
-			// (25-1)/10 = 2, and 0 servers gives (0-1)/10 = 0 because integer division truncates
+			// This is the last page index at 8 entries per page. For example, 25 servers gives
+			// (25-1)/8 = 3, and 0 servers gives (0-1)/8 = 0 because integer division truncates
 			// toward zero.
-			int ss = (ServerData.GetInstance().GetServerCount() - 1)/10;
+			int ss = (ServerData.GetInstance().GetServerCount() - 1)/8;
 			
 			if (page > ss) {
 				page = ss;

@@ -244,6 +244,37 @@ namespace Welvavex.Tests
             });
         }
 
+        [Fact]
+        public void ServerPickerNextPageShowsTheNinthServer()
+        {
+            StringBuilder servers = new StringBuilder();
+            for (int i = 1; i <= 10; i++)
+                servers.Append(i > 1 ? "," : "").Append("{\"server_id\":" + i + ",\"server_name\":\"S" + i + "\",\"status\":1}");
+            Play(replies =>
+            {
+                replies["connector.registerHandler.account"] = JsonNode.Parse("{\"code\":200,\"userid\":\"10001\",\"token\":\"new-token\",\"username\":\"player\"}");
+                replies["connector.loginHandler.login"] = JsonNode.Parse("{\"code\":200,\"servers\":[" + servers + "]}");
+            }, null, run =>
+            {
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eAccountFrame), 30));
+                run.Host.Run(1);
+                Assert.True(run.Host.Type("Account(Clone)/account/LabelInput", "player"));
+                Assert.True(run.Host.Type("Account(Clone)/password", "secret"));
+                run.Host.Click("Account(Clone)/Btn_register", "eLoginRegister");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageLoginFrame), 10));
+                run.Host.Run(1);
+                run.Host.Click("login(Clone)/Btn_Server", "eLoginSelectServer");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eSelectServer), 10));
+                run.Host.Run(1);
+                Assert.Equal("S1", run.Host.LabelText("servers/Btn_serverCell1/Label"));
+                // eight cells a page: the next page starts at the ninth server
+                run.Host.Click("selectServer(Clone)/Btn_next");
+                run.Host.Run(1);
+                Assert.Equal("S9", run.Host.LabelText("servers/Btn_serverCell1/Label"));
+                Assert.Equal("S10", run.Host.LabelText("servers/Btn_serverCell2/Label"));
+            });
+        }
+
         // The scripted first battle: stage 1 on its scene with its after-battle story (anim2), our
         // side (ini_form_info level 2, legions 1-5) and the enemy (level 1) with the lessons' cards
         // 350 and 433, Gao Shun the weakest; attacks fill heroes 1 and 3 and the enemy's third,
