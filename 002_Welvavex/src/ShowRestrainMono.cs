@@ -139,7 +139,8 @@ public class ShowRestrainMono : MonoBehaviour {
                 return;
             case 4:
                 ShutDown();
-                break;
+                start = false;
+                return;
         }
         effectGoList.Add(effect);
         curTime = 0;
