@@ -105,9 +105,12 @@ public class SixWayAnimCenter : MonoBehaviour
 
             string dstAnimName = MakeAnimName(CharName, ActName, dir);
 
+            curWrapMode = curClip.wrapMode;
+
             // The current clip time and fps are passed along, so the new direction's clip can
             // continue from the same point instead of restarting.
-            UpdateItems(new SixWayAnimParam(curWrapMode, srcDir, dstAnimName, (float)animator.ClipTimeSeconds, this.mCurClipFPS, string.Empty));
+            // The new direction is passed as the target, so every item mirrors its sprite for it.
+            UpdateItems(new SixWayAnimParam(curWrapMode, dir, dstAnimName, (float)animator.ClipTimeSeconds, this.mCurClipFPS, string.Empty));
 
             // 更新朝向
             curDir = dir;
@@ -183,8 +186,10 @@ public class SixWayAnimCenter : MonoBehaviour
         E8Dir DstDir = E8Dir.eNone;
         ParseAnimName(param.animName, out CharName, out ActName, out DstDir);
 
-        // targetCamera can still be null here if no main camera existed at Awake.
-        E8Dir dir = Get8DirIdx(targetCamera.transform, Root.transform);
+        // If no main camera existed at Awake, the lookup is retried here; without one the requested direction is kept.
+        if (null == targetCamera)
+            targetCamera = (Camera)Camera.main;
+        E8Dir dir = null != targetCamera ? Get8DirIdx(targetCamera.transform, Root.transform) : DstDir;
 
         // 没做第一次动画加载的判断,相反,会让sixway的动画先播放一次
         string dstAnimName = MakeAnimName(CharName, ActName, dir);
