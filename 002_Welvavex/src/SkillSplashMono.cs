@@ -125,9 +125,9 @@ public class SkillSplashMono : MonoBehaviour
             else
             {//播放消失动画
                 
-                // curIndex can be -1 here when End runs with no splash playing, and that throws on
-                // the list access.
-                if (curIndex < iconAnims.Count)
+                // curIndex can be -1 here when End runs with no splash playing, and then no icon
+                // end animation is played.
+                if (curIndex >= 0 && curIndex < iconAnims.Count)
                 {
                     Animation tgtAnim = iconAnims[curIndex];
                     if (null != tgtAnim )
