@@ -306,7 +306,7 @@ public class SplineController : MonoBehaviour
             temp_wps[0] = _beginGo.transform;
             // tempLen was raised by one to leave room, but only wps.Length entries are copied from
             // index 1.
-            for (int ii = 1; ii < tempLen; ii++)
+            for (int ii = 1; ii <= wps.Length; ii++)
             {
                 temp_wps[ii] = wps[ii - 1];
             }
@@ -573,9 +573,9 @@ public class SplineController : MonoBehaviour
         if (this.running)
             this.running = false;
 
-        // Only a path that was not temporary marks eEnd. Temporary paths set eBegin and never
-        // reach eEnd, so the follow handover in Update never happens for them.
-        if (this.tempLocusState == TempLocusState.eNone)
+        // A temporary path set eBegin and now marks eEnd, so the follow handover in Update can
+        // happen for it.
+        if (this.tempLocusState == TempLocusState.eBegin)
             this.tempLocusState = TempLocusState.eEnd;
 
         if (onLocusEnd != null)
@@ -603,15 +603,14 @@ public class SplineController : MonoBehaviour
     /// </summary>
     private void StartNextRotateAndMoveLocus()
     {
-        // Takes the first non-null entry. Its position in the enumeration decides which queued
-        // path plays next.
+        // Takes the non-null entry with the lowest key, so queued paths play in the order they
+        // were queued.
         TempLocusData currLocusData = null;
         foreach (KeyValuePair<int, TempLocusData> kv in rotateAndMoveDataDic)
         {
-            if (kv.Value != null)
+            if (kv.Value != null && (currLocusData == null || kv.Key < currLocusData.id))
             {
                 currLocusData = kv.Value;
-                break;
             }
         }
         rotateAndMoveDataDic.Remove(currLocusData.id);

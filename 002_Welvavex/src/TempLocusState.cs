@@ -1,6 +1,6 @@
 /// <summary>
 /// State of a SplineController's path: none, a temporary path begun (TempFollowSpline), or a
-/// normal path ended, which hands the camera over to following its target.
+/// temporary path ended, which hands the camera over to following its target.
 /// </summary>
 public enum TempLocusState
 {
