@@ -53,9 +53,11 @@ public class TabGroupMono : MonoBehaviour
             {
                 continue;
             }
-            // Other tabs get the opposite state: selecting clears them, and deselecting this one
-            // marks them all selected.
-            SelectedTab(!selected, i);
+            // Selecting this tab clears the others; deselecting this one leaves them as they are.
+            if (selected)
+            {
+                SelectedTab(false, i);
+            }
         }
     }
 
