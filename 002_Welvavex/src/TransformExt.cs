@@ -54,6 +54,7 @@ public class TransformExt : MonoBehaviour
 		            tempScale.y = originScale.y * offsetScale.y;
 		            tempScale.z = originScale.z * offsetScale.z;
 		            transform.localScale = tempScale;
+		            lastOffsetScale = offsetScale;
 			}
     }
 }
