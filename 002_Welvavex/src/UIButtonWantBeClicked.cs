@@ -32,6 +32,11 @@ public class UIButtonWantBeClicked : MonoBehaviour
         asset.AddRef();
     }
 
+    private void OnDestroy()
+    {
+        Destroy();
+    }
+
     //画面销毁 防止星星出现下一次
     private void Destroy()
     {
