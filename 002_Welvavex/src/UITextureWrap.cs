@@ -20,6 +20,7 @@ public class UITextureWrap : MonoBehaviour
         {
             // The raw value is stored before the early return, so null or empty clears the name
             // without loading anything.
+            string prevFileName = texFileName;
             texFileName = value;
 			if(value == string.Empty
 			   || value == null
@@ -46,6 +47,8 @@ public class UITextureWrap : MonoBehaviour
                 texFileName = Path.GetFileName(texFileName);
                 if (extension != string.Empty)
                     texFileName = texFileName.Remove(texFileName.LastIndexOf(extension));
+                if (isNeedUnload && !string.IsNullOrEmpty(prevFileName) && prevFileName != texFileName)
+                    DownloadManager.Instance.UnloadBundle(Path.GetFileNameWithoutExtension(prevFileName));
                 DownloadManager.Instance.LoadBundle(texFileName, texFileName, OnLoadOverLocalTexture);
                 return;
             }
