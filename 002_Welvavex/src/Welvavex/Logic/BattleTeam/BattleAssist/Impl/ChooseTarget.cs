@@ -447,6 +447,11 @@ namespace Welvavex.Logic.BattleTeam.BattleAssist.Impl
                     Logger.LogWarning("ShowChooseAssist key not found! ");
                     continue;
                 }
+				if (null == teamBaseDic[data.Key].GetCenterFlag())
+				{
+					Logger.LogWarning("teamBase data.value.GetCenterFlag is Null!");
+					continue;
+				}
 				// The arrow runs from the flag's target position to the enemy squad's position.
 				srcErrorPos = teamBaseDic[data.Key].GetCenterFlag().GetTargetPosition(true);
 				srcPos = srcErrorPos;
