@@ -237,8 +237,8 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
         public void SetEnemyFlagInfo(List<Team> teamList, List<Team> buildingTeamList, List<Legion> legionList)
         {
-            SetTargetBuildingTeamList(teamList);
-            SetTargetTeamList(buildingTeamList);
+            SetTargetTeamList(teamList);
+            SetTargetBuildingTeamList(buildingTeamList);
             SetTargetLegionList(legionList);
         }
 
