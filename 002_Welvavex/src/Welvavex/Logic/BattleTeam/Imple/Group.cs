@@ -698,6 +698,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 foreach (var item in LegionList)
                     item.Destroy();
                 LegionList.Clear();
+                LegionDic.Clear();
             }
 
             GroupData gd = IFormationFactory.GetFormationInstance().LoadFormInfo(infoType, side, id, stageType);
@@ -1044,6 +1045,8 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
             if (RoleTeamList != null)
                 RoleTeamList.Clear();
+            if (RoleTeamDic != null)
+                RoleTeamDic.Clear();
             if (TeamList != null)
             {
                 if (!HasBuilding)
@@ -1658,7 +1661,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
         /// <summary>
         /// Sends every live legion into offence. Targets come from the assist chooser using side A
-        /// ids. An unknown target legion stops the loop for the rest of the legions.
+        /// ids. An unknown target legion is skipped and the loop goes on with the rest.
         /// </summary>
         public void Offense(Group targetGroup)
         {
@@ -1681,7 +1684,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                     continue;
                 ge = targetGroup.GetLegionById(legionId);
                 if (ge == null)
-                    return;
+                    continue;
                 legion.ReSetLegionTarget(ge);
             }
         }
