@@ -104,12 +104,12 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 if (teamToGenerate.GetKind() == (int)ETeamType.eTowerDef)
                 {
                     teamToGenerate.SetRadius();
+                    prepareSoliderCounter++;
                 }
                 else
                 {
                     teamToGenerate.SetRadius();
-                    // The counter moves on only in this branch, so the slot is reused on the next
-                    // tick otherwise.
+                    // The counter moves on to the next slot for every team kind.
                     prepareSoliderCounter++;
                 }
             }
