@@ -668,9 +668,9 @@ namespace Welvavex.Logic.BattleTeam
             {
                 foreach (object distobj in sortList.GetKeyList())
                 {
-                    // SortedList hands keys back as boxed floats; they are parsed back to float to
+                    // SortedList hands keys back as boxed floats; they are unboxed back to float to
                     // look up the legion.
-                    float dist = null == distobj ? 9999 : float.Parse(distobj.ToString());
+                    float dist = null == distobj ? 9999 : (float)distobj;
                     Legion tempLe = sortList[dist] as Legion;
                     // Keys come in rising order, so the first legion at or beyond scope2 ends the
                     // search for all later ones too.
@@ -681,17 +681,17 @@ namespace Welvavex.Logic.BattleTeam
                         return result;
                     foreach (Team team in teams)
                     {
-                        // A dead or null team or soldier ends the whole search rather than being
-                        // skipped, so actors after it are never returned.
+                        // A dead or null team or soldier is skipped, so actors after it are still
+                        // returned.
                         if (null == team || !team.IsAlive())
-                            return result;
+                            continue;
                         List<Soldier> soldierList = team.GetMemberList();
                         if (null != soldierList && 0 < soldierList.Count)
                         {
                             foreach (Soldier soldier in soldierList)
                             {
                                 if (null == soldier || !soldier.IsAlive())
-                                    return result;
+                                    continue;
                                 Vector3 pos = soldier.GetPosition();
                                 // Soldiers of a legion in range can still stand outside the radius
                                 // themselves and are skipped one by one.
@@ -1327,6 +1327,8 @@ namespace Welvavex.Logic.BattleTeam
                     case "Ready":
                         foreach (Team team in Teams)
                         {
+                            if (null == team)
+                                continue;
                             foreach (TeamMember member in team.GetMemberList())
                             {
                                 if (null != member && member.IsAlive())
@@ -2636,8 +2638,8 @@ namespace Welvavex.Logic.BattleTeam
             {
                 return false;
             }
-            // heroTeam must not be null here.
-            return heroTeam.GetCenterFlag().IsStateMatch(state);
+            // A legion without a hero team matches no state.
+            return null != heroTeam && heroTeam.GetCenterFlag().IsStateMatch(state);
         }
 
 
