@@ -587,6 +587,7 @@ namespace Welvavex.Logic.BattleTeam.Mgr
             // 清理掉战斗结束的回调
             // 保证战斗不会因为掉线导致的killAll走结束流程
             this.ClearOnBattleEndCb();
+            IEventFactory.GetInstance().UnregisterEvent((int)EGameEventId.eEVENT_CHANGE_LEGION_SIDE, OnChangeNeutralSide);
             // Group teardown and the shared factory shutdowns run only when the list exists. The
             // counter reset and clearing the singleton always happen.
             if ( groupList != null )
