@@ -109,13 +109,16 @@ namespace Welvavex.Logic.BattleTeam
         }
 
 		/// <summary>
-		/// Never returns 0, even for equal orders, so equal entries compare as less-than both ways.
+		/// Ascending by skill_order; equal orders compare as 0.
 		/// </summary>
 		public static int SortByOrder(SkillInfo so1, SkillInfo so2) {
 			if (so1.skill_order > so2.skill_order) {
 				return 1;
 			}
-			return -1;
+			if (so1.skill_order < so2.skill_order) {
+				return -1;
+			}
+			return 0;
 		}
 
         /// <summary>
