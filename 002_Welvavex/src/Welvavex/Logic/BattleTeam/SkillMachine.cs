@@ -46,9 +46,11 @@ namespace Welvavex.Logic.BattleTeam
 			mCloseSkill = false;
         }
 
+		private ESkillMachineState mState;
+
 		public ESkillMachineState state
 		{
-            get { return state; }
+            get { return mState; }
 		}
 
         public void InitNewBeiGuide()
