@@ -558,6 +558,8 @@ namespace Welvavex.Logic.Formation.Mgr
 				}
 				formID = pair.Key;
 				preData = pair.Value;
+				outList.Clear();
+				preCardIdData.Clear();
 				foreach(FormListData fl_data in preData.Values)
 				{
 					if(null == fl_data || fl_data.formListData.team_type == 3)
