@@ -78,6 +78,7 @@ namespace Welvavex.Logic.Formation.Mgr
 		{
 			this.formId = form_id;
 			this.grpId = grpId;
+			this.radius = radius;
 			this.RelaInGroup = RelaInGroup;
 			this.flagBirthPos = flagBirthPos;
 			this.member_num = member_num;
@@ -86,6 +87,7 @@ namespace Welvavex.Logic.Formation.Mgr
 			this.teamRoleColor = teamRoleColor;
 			this.card_id = card_id;
 			this.Team_id = team_id;
+			this.team_id = team_id;
 			this.team_shape = team_shape;
 			this.quality = quality;
 			this.grade = grade;
@@ -132,8 +134,8 @@ namespace Welvavex.Logic.Formation.Mgr
 			}
 			set {
 				legionId = value;
-				// Built from the team_id field, which the constructor does not assign; it assigns
-				// the Team_id property instead.
+				// Built from the team_id field, which the constructor assigns along with the
+				// Team_id property.
 				teamSign = legionId + "_" + team_id;
 			}
 		}
