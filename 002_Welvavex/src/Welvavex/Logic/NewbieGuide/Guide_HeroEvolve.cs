@@ -186,6 +186,7 @@ namespace Welvavex.Logic.NewbieGuide
 //--------------fork Begin----------------
 			int curIdx = -1;
 			int endIdx = -1;
+			Step_Goto gotoStep = new Step_Goto();
 			//B组
 			{
 				Step_FrameOpenListener step = new Step_FrameOpenListener(GUIFrameID.eSoulDroppedNewFrame);
@@ -235,8 +236,7 @@ namespace Welvavex.Logic.NewbieGuide
 			}
 			
 			{
-				Step_Goto step = new Step_Goto();
-				step.stepIdx = curIdx;
+				Step_Goto step = gotoStep;
 				this.stepMgr.AppendStep(step);
 			}
 //--------------else-------------
@@ -252,6 +252,7 @@ namespace Welvavex.Logic.NewbieGuide
 			{
                 Step_EnableColliders step = new Step_EnableColliders(EColliderState.eAllClose);
                 curIdx = this.stepMgr.AppendStep(step);
+                gotoStep.stepIdx = curIdx;
 			}
 //--------------fork End-------------
 			abTestStep.AppendStepIn(new Step_FrameOpenListener(GUIFrameID.eBattleWinResultFrame), endIdx);
