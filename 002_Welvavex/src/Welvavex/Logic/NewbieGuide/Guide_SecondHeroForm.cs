@@ -163,8 +163,8 @@ namespace Welvavex.Logic.NewbieGuide
             stepMgr.AppendStep(powerTips2, -1);
 
             // Undoes the changes made during the guide. List drag and Form0 colliders come back
-            // on, and camera drag goes off again. The card list path here has no "Battle" suffix,
-            // unlike the one that was turned off.
+            // on, and camera drag goes off again. The card list path here is the same as the one
+            // that was turned off.
             Step_EnableListDrag endDrag2 = new Step_EnableListDrag();
             endDrag2.name = "UIRoot/Anchor/Panel/FrameNode/CardList(Clone)Battle/ScrollView";
             endDrag2.b = true;
@@ -181,7 +181,7 @@ namespace Welvavex.Logic.NewbieGuide
             
             Step_EnableGoAllCollider endAll = new Step_EnableGoAllCollider();
             endAll._b = true;
-            endAll._name = "UIRoot/Anchor/Panel/FrameNode/CardList(Clone)";
+            endAll._name = "UIRoot/Anchor/Panel/FrameNode/CardList(Clone)Battle";
             stepMgr.AppendStep(endAll, -1);
 
             Step_SyncGuideID syncId = new Step_SyncGuideID(GUIDE_ID);
