@@ -55,16 +55,27 @@ namespace Welvavex.Logic.PlayerPackage
 				return;
 			}
 
-			// A non-zero cid marks equipment worn by a card; it replaces the first item found in
-			// the same slot.
+			// A non-zero cid marks equipment worn by a card; it replaces the item worn by the same
+			// card in the same slot.
 			if (eData.equipNet.cid != 0)
 			{
 				int type = eData.equip_Info.pos;
 				List<IPackageItem> samePosEuip = GetSamePosEquip ((EequipType)type);
 				//! 相应位置上还有装备，可以替换
-				if (null != samePosEuip && 0 < samePosEuip.Count)
+				IPackageItem packItem = null;
+				if (null != samePosEuip)
 				{
-					IPackageItem packItem = samePosEuip [0];
+					foreach (var sameItem in samePosEuip)
+					{
+						if (((EquipData)sameItem.GetData ()).equipNet.cid == eData.equipNet.cid)
+						{
+							packItem = sameItem;
+							break;
+						}
+					}
+				}
+				if (null != packItem)
+				{
 					RemoveItem (packItem);
 					AddItem (equipItem);
 					return;
