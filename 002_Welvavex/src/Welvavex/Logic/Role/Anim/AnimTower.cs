@@ -102,9 +102,12 @@ namespace Welvavex.Logic.Role.Anim
         {
             curAnimType = EPlayAnimType.eStartAttack;
 
-            // The sprite is assigned before the null check on effect below.
-            effect.sprite = RolePrefabFactory.GetWeaponPrefab_effect(afc, true);
-            RemoveOtherComp(effect.sprite);
+            // The sprite is assigned only when effect exists.
+            if (null != effect)
+            {
+                effect.sprite = RolePrefabFactory.GetWeaponPrefab_effect(afc, true);
+                RemoveOtherComp(effect.sprite);
+            }
             if (null != effect && null != effect.sprite)
             {
 
