@@ -939,7 +939,7 @@ namespace Welvavex.Logic.Role.Brain
                 assignProperty(cParam);
             }
 
-            if( roleCommonParam.playerSide == EPlayerSide.ePlayerA && BattleData.GetInstance().stageType == ELevelType.eDott  )
+            if( roleCommonObj.thisActor.IsFlag() != EFlagType.eSoldier && roleCommonParam.playerSide == EPlayerSide.ePlayerA && BattleData.GetInstance().stageType == ELevelType.eDott  )
             {
                 ApplyDottSupply();
             }
