@@ -96,9 +96,8 @@ namespace Welvavex.Logic.Role.Brain
             for (int i = 0, count = sorted.Count; i < count; i ++)
             {
                 tagObj = sorted[i] as object[];
-                // Matches by reference, so equal but distinct keys such as boxed numbers are not
-                // found.
-                if (_data == tagObj[0])
+                // Matches by equality, the same way the dictionary compares its keys.
+                if (object.Equals(_data, tagObj[0]))
                 {
                     sorted.Remove(tagObj);
                     break;
