@@ -583,8 +583,7 @@ namespace Welvavex.Logic.Role.Brain
             if (ourTeam != null && ourTeam.GetMemberList() != null)
             {
                 Vector3 result = new Vector3(0, 0, 0);
-                // With no living members, count stays 0 and the result is scaled by infinity
-                // rather than coming back as zero.
+                // With no living members, count stays 0 and the result comes back as zero.
                 float count = 0;
                 foreach (Actor role in ourTeam.GetMemberList())
                 {
@@ -597,7 +596,10 @@ namespace Welvavex.Logic.Role.Brain
                         }
                     }
                 }
-                result *= 1.0f / count;
+                if (count > 0)
+                {
+                    result *= 1.0f / count;
+                }
 
                 // Both branches store the same value; Vector3.up only marks that no centre has
                 // been found yet.
@@ -633,9 +635,9 @@ namespace Welvavex.Logic.Role.Brain
         public ITargetFlag GetAssistTargetTeam(ITargetFlag flag)
         {
             ITargetFlag target = flag.GetTargetFlag();
-            // Returns the assisted squad's target only when that target is not alive, and takes on
+            // Returns the assisted squad's target only when that target is alive, and takes on
             // that squad's target team.
-            if (target != null && !target.IsAlive())
+            if (target != null && target.IsAlive())
             {
                 SetTargetTeam(flag.GetTargetTeam());
                 return target;
