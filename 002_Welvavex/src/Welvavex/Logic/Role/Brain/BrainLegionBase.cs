@@ -642,7 +642,7 @@ namespace Welvavex.Logic.Role.Brain
             {
                 foreach (Legion le in TargetLegionlist)
                 {
-                    if (le.teamType == ETeamType.eBuilding)
+                    if (le.teamType == ETeamType.eBuilding && le.IsAlive())
                     {
                         aTargetLegionFlag = le.GetCenterFlag();
                         isFindBuilding = true;
@@ -994,9 +994,8 @@ namespace Welvavex.Logic.Role.Brain
                                       
                 Vector3 D = (A_C.magnitude > A)? _dir: A_C;
                 D = D + _target.GetPosition();
-                // C is the magnitude of D after the target position has been added, so it is
-                // measured from the world origin rather than from our actor.
-                float C = D.magnitude;  // D向量的幅值
+                // C is the distance from our actor to D after the target position has been added.
+                float C = Vector3.Distance(D, roleCommonObj.thisActor.GetPosition());  // D向量的幅值
                 if (C <= roleCommonParam.property.max_attack_scope)
                 {
                     return true;
