@@ -767,9 +767,8 @@ namespace Welvavex.Logic.Role.Brain
             // has no occupied neighbours and every quadrant count is zero.
             int maxCount = -1;
             int maxId = 0;
-            // The four counters are declared outside the loop and never reset, so each legion's
-            // counts add onto those of the legions checked before it; the best cluster is judged
-            // on these running totals.
+            // The four counters are declared outside the loop and reset for each legion, so the
+            // best cluster is judged on each legion's own counts.
             int count1 = 0;
             int count2 = 0;
             int count3 = 0;
@@ -805,6 +804,10 @@ namespace Welvavex.Logic.Role.Brain
                 // chosen centre legion, and RequireDefenseTargetLegion makes that legion the main
                 // target.
                 tempList.Add(targetNode.ID);
+                count1 = 0;
+                count2 = 0;
+                count3 = 0;
+                count4 = 0;
                 for (int j = 0; j < points.Length; j++)
                 {
                     // Node lookup uses the centre's grid x and y plus the offset; the returned
