@@ -133,7 +133,10 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 								roleCommonParam.targetPos = targetActor.GetPosition();
 								SetTargetPos(roleCommonParam.targetPos);
 							}
-							LookAtTargetPos(roleCommonObj.targetActor.GetGameObject().transform);
+							if (null != targetActor.GetGameObject())
+							{
+								LookAtTargetPos(targetActor.GetGameObject().transform);
+							}
 						}
 
 						CheckReFresh();
@@ -335,13 +338,14 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
 		void OnReceiveHitPointMsg(object data)
 		{
-			TriggerAttack();
-
 			// Disabled actions drop their HitPoint handler on the first event that arrives.
 			if (!IsEnabled())
 			{
 				UnRegiesterNervousEvent("HitPoint", OnReceiveHitPointMsg);
+				return;
 			}
+
+			TriggerAttack();
 		}
 
 		float Attack()
@@ -398,15 +402,10 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 			}
 
 			// Flattens the target's height to this unit's height before LookAt so the unit only
-			// turns around the vertical axis. This moves the target's transform.
-			if (targetTran.position.y != roleCommonObj.go.transform.position.y)
-			{
-				Vector3 posT = targetTran.position;
+			// turns around the vertical axis. The target's transform is left untouched.
+			Vector3 posT = targetTran.position;
 
-				targetTran.position = new Vector3(posT.x, roleCommonObj.go.transform.position.y, posT.z);
-			}
-
-			roleCommonObj.go.transform.LookAt(targetTran);
+			roleCommonObj.go.transform.LookAt(new Vector3(posT.x, roleCommonObj.go.transform.position.y, posT.z));
 		}
 	}
 }
