@@ -52,9 +52,9 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 					break;
 
 				case EActionState.eRunning:
-					// Arrival needs exactly zero remaining distance; a partial path ends the
-					// action without turning toward the target.
-					if (roleCommonObj.navAgent.pathStatus == NavMeshPathStatus.PathComplete && roleCommonObj.navAgent.remainingDistance == 0)
+					// Arrival needs the remaining distance within the agent's stopping distance plus
+					// 0.1; a partial path ends the action without turning toward the target.
+					if (roleCommonObj.navAgent.pathStatus == NavMeshPathStatus.PathComplete && roleCommonObj.navAgent.remainingDistance <= roleCommonObj.navAgent.stoppingDistance + 0.1f)
 					{
 						roleCommonObj.thisActor.GetGameObject().transform.LookAt(targetPos);
 						state = EActionState.eDone;
