@@ -21,6 +21,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 			if (flag)
 			{
 				state = EActionState.eReady;
+				lastTargetPos = Vector3.zero;
 			}
 			else
 			{
