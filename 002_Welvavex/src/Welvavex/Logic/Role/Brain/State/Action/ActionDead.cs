@@ -55,14 +55,14 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 			case EActionState.eDone:
 			case EActionState.eFail:
 			case EActionState.eStop:
-				if (roleCommonObj.thisActor != null) {
+				if (roleCommonObj != null && roleCommonObj.thisActor != null) {
 					roleCommonObj.thisActor.Destroy();
 				} else {
 					ZensaRix.Util.Logger.LogMsg("GameObject null---");
 				}
 				// In replay the unit is killed directly and detaches its own update instead of
 				// invoking the completion handler.
-				if (is_replay) {
+				if (is_replay && roleCommonObj != null) {
 					//在回放时，重写了ActionBase的update,使之无法响应ActionDead与DestroySelf的逻辑及机制，需单独实现逻辑
 					roleCommonObj.thisActor.Die();
 					roleCommonObj.roleMonoHandler.DetachUpdate(this.Update);
