@@ -129,6 +129,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                                 lastTargetPos = targetFlag.GetPosition();
 
                             roleCommonObj.thisActor.SetTurnAround(targetPos - roleCommonObj.go.transform.position);
+                            SetTargetPos(targetPos);
 
                             if (param.moveType != ActionFlagMoveParam.EType.eFlagOnly)
                             {
