@@ -253,8 +253,11 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                 roleCommonObj.SetGridDestination(targetPos, this.roleCommonParam.property.max_attack_scope_grid);
             }
 
-            // Runs even when the agent is disabled, and assumes navAgent is not null.
-            roleCommonObj.navAgent.stoppingDistance = 0;
+            // Runs even when the agent is disabled, and is skipped when navAgent is null.
+            if (null != roleCommonObj.navAgent)
+            {
+                roleCommonObj.navAgent.stoppingDistance = 0;
+            }
             if (!this.isMoving)
             {
                 this.isMoving = true;
