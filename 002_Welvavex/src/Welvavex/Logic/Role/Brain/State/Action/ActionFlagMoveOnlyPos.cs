@@ -174,7 +174,10 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                 this.roleCommonObj.SetGridDestination(targetPos, 0);
                 SetUpdateFreq(5);
             }
-            this.roleCommonObj.navAgent.stoppingDistance = 0;
+            if (null != this.roleCommonObj.navAgent)
+            {
+                this.roleCommonObj.navAgent.stoppingDistance = 0;
+            }
             // Updated on every resend, keeping the eRunning change check aligned with what was
             // last sent.
             this.lastTargetPos = targetPos;
