@@ -102,6 +102,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                             if (this.isMoving)
                             {
                                 this.isMoving = false;
+                                SendMessage(EPlayAnimType.eIdle);
                             }
 
                             roleCommonObj.thisActor.StopNavMeshAgent();
@@ -116,8 +117,8 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
                             pos = this.roleCommonParam.targetPos;
 
-                            // The destination is resent only when the target position has changed.
-                            if (lastTargetPos != pos)
+                            // The destination is resent when the target position has changed or movement restarts.
+                            if (lastTargetPos != pos || !this.isMoving)
                             {
                                 this.lastTargetPos = pos;
                                 this.SetTargetPos(pos);
