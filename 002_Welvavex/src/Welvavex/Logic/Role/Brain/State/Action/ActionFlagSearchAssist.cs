@@ -91,8 +91,9 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
                 #region eFail
 
-                // eFail reports nothing, so the action stays in this state until disabled.
+                // eFail reports completion so the brain can move on.
                 case EActionState.eFail:
+                    InvokeActionCompleteHandler();
                     break;
 
                 #endregion eFail
