@@ -320,6 +320,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         {
             bool flag = false;
             BrainLegionBase brain = (BrainLegionBase) base.roleCommonObj.brain;
+            legionBrain = brain;
             ITargetFlag outFlag = null;
             if (brain != null)
             {
@@ -362,10 +363,14 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     Vector3 pos = MathUtil.Vector3zero;
                     if (legionBrain.BackToDefensePos(ref pos))
                     {
-                        this.SetTargetPos(pos);
-                        legionBrain.DispatchCmd("FollowLegionOnlyPos", null, false);
-                        isOnTheWay = true;
-                        SendPlayerFightStateChange(EFightState.eOffense);
+                        if (!this.isOnTheWay)
+                        {
+                            this.SetTargetPos(pos);
+                            legionBrain.DispatchCmd("FollowLegionOnlyPos", null, false);
+                            isOnTheWay = true;
+                            this.isDefense = false;
+                            SendPlayerFightStateChange(EFightState.eOffense);
+                        }
                     }
                     else
                     {
