@@ -56,7 +56,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
                     {
                         roleCommonObj.targetActor = a;
                         roleCommonObj.targetFlag = f;
-                        if (f.GetTargetTeam() != roleCommonObj.thisActor.GetCenterFlag().GetTargetTeam())
+                        if (f != null && f.GetTargetTeam() != roleCommonObj.thisActor.GetCenterFlag().GetTargetTeam())
                         {
                             BrainCmdParameter param = new BrainCmdParameter();
                             param.TargetParamTeam = f.GetTargetTeam();
