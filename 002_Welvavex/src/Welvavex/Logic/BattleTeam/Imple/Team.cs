@@ -1671,8 +1671,8 @@ namespace Welvavex.Logic.BattleTeam.Imple
         {
             if (centerFlag != null)
             {
-                // -1 with the reset flag returns the speed to normal.
-                centerFlag.SpeedUp(-1, true);
+                // 1 with the reset flag returns the speed to normal.
+                centerFlag.SpeedUp(1, true);
             }
 
             if(memberList != null)
@@ -1681,7 +1681,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 {
                     if(member.IsAlive())
                     {
-                        member.SpeedUp( -1, true);
+                        member.SpeedUp( 1, true);
                     }
                 }
             }

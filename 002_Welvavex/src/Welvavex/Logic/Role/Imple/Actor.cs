@@ -182,7 +182,7 @@ namespace Welvavex.Logic.Role.Imple
         }
         public void initParam()
         {
-            SpeedUp(-1f,true);          
+            SpeedUp(1f,true);          
         }
         public void SpeedUp(float multiple, bool useLess = false)
         {
@@ -191,7 +191,7 @@ namespace Welvavex.Logic.Role.Imple
 			if(roleCommonObj == null || null == roleCommonObj.navAgent)
 				return;
             // Speed is always reset from the default before multiplying, so repeated calls do not
-            // compound. initParam passes -1, which makes the speed negative.
+            // compound. initParam passes 1, which restores the default speed.
             roleCommonParam.property.moveSpeed = roleCommonParam.property.defaultMoveSpeed;
             roleCommonParam.property.moveSpeed *= multiple;
 
@@ -2276,8 +2276,8 @@ namespace Welvavex.Logic.Role.Imple
                 return;
             }
 
-            // The same affect is refused a second time unless overlay is allowed. Adding a
-            // duplicate key that already exists would throw at realAffectList.Add.
+            // The same affect is refused a second time unless overlay is allowed. An overlaid
+            // affect that is already held restarts its duration count.
             if (realAffectList.ContainsKey(data) && !data.enableOverlay)
             {
                 return;
@@ -2304,7 +2304,7 @@ namespace Welvavex.Logic.Role.Imple
 
             if (0 < data.Duration)
             {
-                realAffectList.Add(data, 0);
+                realAffectList[data] = 0;
             }
             this.FreshProperty();
         }
