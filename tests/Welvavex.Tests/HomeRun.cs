@@ -121,10 +121,11 @@ namespace Welvavex.Tests
             // ResMgr keeps the async loaders it put on this run's "Main", which the reset destroys
             object res = ZensaRix.Res.Imple.ResMgr.GetInstance();
             res.GetType().GetField("loadAsync", field).SetValue(res, null);
-            // a 3D tap's lockout, whose timer dies with the run; a lost fight's way back home; the helper picked for a fight
+            // a 3D tap's lockout, whose timer dies with the run; a lost fight's way back home; the last
+            // fight's data (the helper picked, the side's goal and stance), which a new start makes anew
             typeof(Welvavex.Logic.Stage.StageHome).GetField("clickFlag", field).SetValue(Welvavex.Logic.Stage.StageHome.GetInstance(), false);
             Welvavex.Logic.UI.Frame.UICommonUtil.LOSE_HOME = Welvavex.Logic.UI.Frame.UICommonUtil.ELose2Home.eNone;
-            Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData = null;
+            typeof(Welvavex.Logic.UData.BattleData).GetField("dataInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             UnityEngine.EngineHost.Reset();
             server.Dispose();
             Directory.Delete(runFolder, true);

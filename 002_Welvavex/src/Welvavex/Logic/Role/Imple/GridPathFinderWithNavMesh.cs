@@ -185,19 +185,19 @@ namespace Welvavex.Logic.Role.Imple
             else
             {
                 // The offset from the target runs toward the source. Each axis is clamped to
-                // +minDis when its magnitude exceeds minDis, so the sign is lost. Example: minDis
-                // 2 with deltaX -5 gives 2, not -2.
+                // minDis in magnitude when it exceeds minDis, keeping its sign. Example: minDis
+                // 2 with deltaX -5 gives -2.
                 int deltaX = startNode.x - targetNode.x;
                 int deltaY = startNode.y - targetNode.y;
 
                 if (Mathf.Abs(deltaX) > minDis)
                 {
-                    deltaX = minDis;
+                    deltaX = deltaX > 0 ? minDis : -minDis;
                 }
 
                 if (Mathf.Abs(deltaY) > minDis)
                 {
-                    deltaY = minDis;
+                    deltaY = deltaY > 0 ? minDis : -minDis;
                 }
                 GridPathNode tmpNode = FindClosestUnsedNode(deltaX, deltaY, startNode, targetNode, minDis);
                 result = GridPathMapMono.GetInstance().GetVector3ByNode(tmpNode, targetPos.y);
