@@ -275,11 +275,10 @@ namespace Welvavex.Logic.Role
                     }
                     else
                     {
-                        // The magic branch multiplies the floored value by scale a second time,
-                        // unlike the physical branch.
+                        // The magic branch applies scale once, like the physical branch.
                         damage = UnityEngine.Mathf.Max(
                             (UnityEngine.Mathf.Max(teamAvgAtk * scale - dp.mMgDef, teamAvgAtk * 0.1f)
-                                                    * scale + data.skill_add) * ratio / PercentScale, 0);
+                                                    + data.skill_add) * ratio / PercentScale, 0);
                     }
                     break;
                 default:
