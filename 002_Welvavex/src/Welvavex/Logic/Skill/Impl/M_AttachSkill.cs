@@ -29,7 +29,10 @@ namespace Welvavex.Logic.Skill.Impl
             // Targets come from the status_* fields, not the skill_* fields used by M_NormalSkill.
             var filterTargets = Filter();
             if (filterTargets == null || 0 >= filterTargets.Count)
+            {
+                End();
                 return;
+            }
 
             commonData.curModelTargetList = filterTargets;
 
@@ -40,7 +43,10 @@ namespace Welvavex.Logic.Skill.Impl
 
             var statusAffectData = AffectTools.CreateSkillAffect(commonData, commonData.data.status_effect, filterTargets);
             if (statusAffectData == null)
+            {
+                End();
                 return;
+            }
             curAffects.Add(statusAffectData);
             // Marked as a status affect, in contrast to M_NormalSkill's false.
             statusAffectData.IsState = true;
