@@ -30,7 +30,10 @@ namespace Welvavex.Logic.Skill.Impl
 
             List<object> filterSearchObject = Filter(commonData);
             if (filterSearchObject == null || 0 >= filterSearchObject.Count)
+            {
+                End();
                 return;
+            }
 
             commonData.curModelTargetList = filterSearchObject;
             // firstTargetList is kept so a later M_AttachSkill with the eSkilled status condition
