@@ -193,7 +193,7 @@ namespace Welvavex.Logic.Skill.Impl
                 string eff = commonData.data.eff_res_execute;
                 // The enemy side (side 1) uses a variant prefab with "_E" inserted before
                 // ".prefab". Paths without ".prefab" are used as they are.
-                int idx = eff.IndexOf(".prefab");
+                int idx = string.IsNullOrEmpty(eff) ? -1 : eff.IndexOf(".prefab");
                 if (!string.IsNullOrEmpty(eff) && idx != -1)
                 {
                     eff = eff.Substring(0, idx);
@@ -401,7 +401,7 @@ namespace Welvavex.Logic.Skill.Impl
                         // The damage callback goes to the bullet only when no execute effect
                         // already carries it, so damage is tied to the bullet's arrival in that
                         // case.
-                        hasEffect |= PlayBulletEffect(commonData.data.eff_res_bullet, origin, defendHero.GetFlagGameObject(), hasEffect ? null : createDamageCb);
+                        hasEffect |= PlayBulletEffect(commonData.data.eff_res_bullet, origin, defendHero.GetFlagGameObject(), hasEffect ? null : (Void_GameObject)((go) => { if (createDamageCb != null) { createDamageCb(go); } }));
                     }
 
                     // Reached for each target that has neither effect; createDamageCb is already
