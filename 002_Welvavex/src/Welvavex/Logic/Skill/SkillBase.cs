@@ -366,7 +366,7 @@ namespace Welvavex.Logic.Skill
                     if (null != btnGo)
                     {
                         go.transform.parent = btnGo.transform;
-                        go.transform.position = Vector3.zero;
+                        go.transform.localPosition = Vector3.zero;
                         go.transform.localScale = Vector3.one;
                     }
                 });
@@ -736,13 +736,13 @@ namespace Welvavex.Logic.Skill
             {
                 delayTime = float.Parse(shakeList.GetByIndex(i).ToString());
                 // cur_delayTime starts at -1, so the first delay is always scheduled. Each timer
-                // fires after delayTime plus the previous delay, e.g. delays 0 and 800 give timers
-                // at -1 and 800.
-                if (cur_delayTime != 0 && ((delayTime - cur_delayTime) < per_checkTime))
+                // fires after its own delay, e.g. delays 0 and 800 give timers
+                // at 0 and 800.
+                if (cur_delayTime != -1 && ((delayTime - cur_delayTime) < per_checkTime))
                 {
                     continue;
                 }
-                TimerFactory.GetInstance().CreateAndStart((int)(delayTime + cur_delayTime), ProcessSkillAttackAnim, out timerId, false, true, true);
+                TimerFactory.GetInstance().CreateAndStart((int)delayTime, ProcessSkillAttackAnim, out timerId, false, true, true);
                 cur_delayTime = delayTime;
             }
         }
