@@ -297,9 +297,9 @@ namespace Welvavex.Logic.Stage
                     curRoleDic.Add(pos, role);
                 }
 
-                // role is declared outside the loop and only set in the branch above. When that
-                // branch is skipped, the role from an earlier slot, or null on the first slot, is
-                // passed on.
+                // role is read back from the dictionary for this slot, so a slot without an
+                // entry passes on null.
+                curRoleDic.TryGetValue(pos, out role);
                 BattleData.GetInstance().AddPlayerLegion(pos,  role);
             }
         }
