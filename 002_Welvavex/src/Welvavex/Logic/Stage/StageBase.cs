@@ -102,6 +102,7 @@ namespace Welvavex.Logic.Stage
 			}
 			else
 			{
+				return;
 			}
 			
 			mainCamera = aGo.GetComponentInChildren(typeof( Camera )) as Camera;
