@@ -134,9 +134,8 @@ namespace Welvavex.Logic.Stage
 			Logger.LogMsg("ChangeState" + aState.ToString());
 			switch (state)
 			{
-				// The opening story is played first, and its finish callback re-enters this same
-				// state; each pass starts the eFirstEntryAnim story again and never reaches
-				// base.ChangeState for ePreStory.
+				// The opening story is played first, and its finish callback hands ePreStory on
+				// to base.ChangeState.
 				case StageBattleState.ePreStory:
 					{
 						//开场后才显示选人界面
@@ -157,9 +156,8 @@ namespace Welvavex.Logic.Stage
 
 		void OnFirstStoryFinCB()
 		{
-			// Calls ChangeState with ePreStory again, which routes back to OnFirstStory rather
-			// than to the base pre-story handling.
-			ChangeState(StageBattleState.ePreStory);
+			// Passes ePreStory to the base pre-story handling.
+			base.ChangeState(StageBattleState.ePreStory);
 		}
 
 		private void StageBattlePerformEnd(EventDataBase data)
