@@ -943,6 +943,7 @@ namespace Welvavex.Logic.Stage
             catch(Exception e)
             {
                Logger.LogWarning("StageBoot secondThreadResLoad LoadError:" + e.Message + "[Stack]:" + e.StackTrace);
+               EventSystem.Instance().DispatchEvent("DownThreadError", null);
             }
 
             
