@@ -118,6 +118,7 @@ namespace Welvavex.Logic.Story.Impl
                 GameObject resGo = Nest.GetInstance().SpawnImmediate(layerName, true, true,true, 1) as GameObject;
                 GameObject tempobj = (GameObject)GameObject.Instantiate(resGo, NeedForRole.playerBGroupPos, Quaternion.identity);
                 goes.Add(tempobj);
+                bossGo = tempobj;
                 Nest.GetInstance().Despawn(resGo);
             }
             else
