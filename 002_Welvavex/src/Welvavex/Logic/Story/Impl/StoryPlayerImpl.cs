@@ -111,11 +111,11 @@ namespace Welvavex.Logic.Story.Impl
             }
             else
             {
-                if ( null != playFinCB )
+                Void_Void finCB = playFinCB;
+                playFinCB = null;
+                if ( null != finCB )
                 {
-                    playFinCB();
-                    
-                    playFinCB = null;
+                    finCB();
                 }
             }
         }
@@ -128,29 +128,30 @@ namespace Welvavex.Logic.Story.Impl
                 // The sequencer is stopped 300 later by timer, while the finish callback and state
                 // reset below run at once.
                 int timerId = 0;
+                USSequencer player = curPlayer;
                 ZensaRix.Time.TimerFactory.GetInstance().CreateAndStart( 300, delegate() 
                 {
-                    // The player is re-read when the timer fires, so a Clear in between leaves
-                    // nothing to stop.
-                    if ( curPlayer != null )
+                    // The player is captured when the timer is created, so a Clear in between
+                    // leaves nothing to stop.
+                    if ( player != null )
                     {
-                        curPlayer.Stop();
+                        player.Stop();
                     }
                 }, out timerId, false, false, true );
             }
 
-            // The callback is cleared after it runs so a later Stop or Resume cannot fire it
-            // twice.
-            if ( null != playFinCB )
-            {
-                playFinCB();
-                
-                playFinCB = null;
-            }
-            
+            // The callback is cleared before it runs so a later Stop or Resume cannot fire it
+            // twice, and the state is reset first so the callback may start another story.
+            Void_Void finCB = playFinCB;
+            playFinCB = null;
             curPlayStoryRes = string.Empty;
 
             isPlaying = false;
+
+            if ( null != finCB )
+            {
+                finCB();
+            }
         }
 
         private void OnLoadResFin( string storyRes, object res )
@@ -160,7 +161,15 @@ namespace Welvavex.Logic.Story.Impl
             // unchanged.
             if ( null == go )
                 return;
-            curPlayer = GetStoryPlayer( go );
+            USSequencer nextPlayer = GetStoryPlayer( go );
+            if ( null != curPlayer && curPlayer != nextPlayer )
+            {
+                curPlayer.PlaybackFinished = null;
+                curPlayer.PlaybackStopped  = null;
+                curPlayer.Stop();
+                Clear();
+            }
+            curPlayer = nextPlayer;
             // Stopping and finishing both end in OnPlayFin, so either one destroys the story
             // objects.
             curPlayer.PlaybackFinished = OnPlayFin;
@@ -180,9 +189,10 @@ namespace Welvavex.Logic.Story.Impl
             if ( null != curPlayer )
             {
                 StoryMonoHandler handler = curPlayer.GetComponent(typeof(StoryMonoHandler)) as StoryMonoHandler;
-                // Assumes the sequencer object carries a StoryMonoHandler; the role tree is
+                // When the sequencer object carries a StoryMonoHandler, the role tree is
                 // destroyed as well as the sequencer object.
-                MonoBehaviour.Destroy(handler.roleTree);
+                if ( null != handler )
+                    MonoBehaviour.Destroy(handler.roleTree);
                 MonoBehaviour.Destroy(curPlayer.gameObject);
                 curPlayer = null;
             }
