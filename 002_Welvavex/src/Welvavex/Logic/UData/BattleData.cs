@@ -1390,6 +1390,7 @@ namespace Welvavex.Logic.UData {
 			ClearBattleTime ();
 			curEnemyWave = 0;
 			mLegionDataDic.Clear ();
+			mEnemyLegionDataDic.Clear ();
 			playerRoleDic.Clear ();
 			enemyRoleDic.Clear ();
 			sideAPassiveSkill.Clear ();
@@ -2326,7 +2327,7 @@ namespace Welvavex.Logic.UData {
 						cState = LocalUserData.GetInstance ().GameActInstance.GetEnemyFormStatus_ByFormId (legionId);
 					}
 					if ( cState == null ) {
-						return;
+						continue;
 					}
 					// Restores the carried-over energy percent: energy 50 with skill_point 200
 					// gives 100. The write needs EnergyDotDic[side] to be non-null.
