@@ -31,6 +31,7 @@ namespace Welvavex.Logic.UData
         cardListData.card_id = card_id;
         cardListData.level = level;
         cardListData.quality = quality;
+        cardListData.star = stars;
         cardListData.hero_id = hero_id;
         cardListData.army_id = army_id;
         cardListData.ph_atk = roleHeroData.ph_atk;
@@ -73,6 +74,7 @@ namespace Welvavex.Logic.UData
         cardListData.level = level;
         cardListData.quality = quality;
         cardListData.grade = grade;
+        cardListData.star = star;
         cardListData.hero_id = hero_id;
         cardListData.army_id = army_id;
         cardListData.ph_atk = roleHeroData.ph_atk;
@@ -766,7 +768,7 @@ namespace Welvavex.Logic.UData
     public static int GetPlayerRoleDataForce(RoleData rd, bool equip = true, bool ringSkill = true, bool passiveSkill = false)
     {
         card_list.card_list_data result = GetPlayerPropertyResult(rd, equip, ringSkill, passiveSkill);
-        int value = GetCombatPower(result, rd);
+        int value = rd == null ? 0 : GetCombatPower(result, rd);
         return value;
     }
 
