@@ -257,15 +257,23 @@ namespace Welvavex.Logic.UData
             int suits1 = a.cardInfoData.suits;
             int suits2 = b.cardInfoData.suits;
 
-            // Higher suit value sorts first. When suits1 is not greater, the id comparison
+            // Higher suit value sorts first. When the suits are equal, the id comparison
             // decides, so two cards with the same suit are ordered by id.
             if (suits1 > suits2)
             {
                 return -1;
             }
+            else if (suits1 < suits2)
+            {
+                return 1;
+            }
             else if (a.cardListData.id < b.cardListData.id)
             {
                 return 1;
+            }
+            else if (a.cardListData.id > b.cardListData.id)
+            {
+                return -1;
             }
             else
             {
