@@ -791,15 +791,14 @@ namespace Welvavex.Logic.UData
             S /= 255;
             V /= 255;
 
-            // S and V are divided by 255 first, so an S of 0 is the grey case. The R, G and B
-            // values here are never assigned from temp and stay 0, because only H, S and V are
-            // overwritten.
+            // S and V are divided by 255 first, so an S of 0 is the grey case. R, G and B all
+            // take the scaled V, as the sector formulas below would give for S = 0.
             if (S == 0)
             {
                 float temp = Mathf.Round( 255f * V / 100f ) ;
-                V = temp;
-                S = temp;
-                H = temp;
+                R = V;
+                G = V;
+                B = V;
             }
             else
             {
