@@ -19,6 +19,8 @@ namespace Welvavex.Logic.UData
 		//卡牌信息 
         public static all_cards_info.all_cards_info_data GetAllCardsInfoById(int card_id)
 		{
+			if(!LocalUserData.GetInstance().cardGet_CardId.ContainsKey(card_id))
+				return null;
 			return LocalUserData.GetInstance().cardGet_CardId[card_id];
 		}
         public static all_cards_info.all_cards_info_data GetAllCardsInfoByIdFromDB(int card_id)
@@ -134,11 +136,11 @@ namespace Welvavex.Logic.UData
 			switch(pType)
 			{
 				case EPlayerPackageType.eEquipment :
-					// If the key is missing, the assert runs first and the dictionary indexer
-					// below then throws.
+					// If the key is missing, the assert runs first and null is returned.
 					if( !LocalUserData.GetInstance().mPlayerPackageData.mEquipPackage.ContainsKey(idx) )
 					{
 						Logger.Assert(false, "PalyerEquipmentPackage not found id :" + idx);
+						return null;
 					}
 					return LocalUserData.GetInstance().mPlayerPackageData.mEquipPackage[idx];
 				default :
@@ -207,7 +209,7 @@ namespace Welvavex.Logic.UData
 
 			// If the incoming card already sits in another slot, that slot is removed first, so
 			// one card never takes two slots.
-			if(caData  != null)
+			if(caData  != null && tempKey != index)
 			{
 				caData = null;
 				formDic.Remove(tempKey);
@@ -515,9 +517,8 @@ namespace Welvavex.Logic.UData
 					}
 					if(! UnityEngine.Mathf.Approximately(0, setInfo.mg_atk_enhance) )
 					{
-						// The magic-attack percent reads and writes am_mg_atk, not the mg_atk
-						// total built above, so it only scales what am_mg_atk already holds.
-						totalRaise.am_mg_atk += (int)(totalRaise.am_mg_atk * (setInfo.mg_atk_enhance / 100.0f));
+						// The magic-attack percent scales the mg_atk total built above.
+						totalRaise.mg_atk += (int)(totalRaise.mg_atk * (setInfo.mg_atk_enhance / 100.0f));
 					}
 					if(! UnityEngine.Mathf.Approximately(0, setInfo.ph_def_enhance) )
 					{
