@@ -83,8 +83,8 @@ namespace Welvavex.Logic.UData
         //通过数据的类型和星级的到数据的Extend（消耗的魂值等信息）
         public static ZensaRix.Db.skill_active_info_data_Extend GetSkillActiveInfoData_Extend(RoleData rd, ZensaRix.Db.skill_info.skill_info_data aSkillData)
         {
-            // Despite the name, this uses the card's level as the star passed to the lookup.
-            int star = rd.cardListData.level;
+            // Uses the card's star for the lookup.
+            int star = rd.cardListData.star;
 
             ZensaRix.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
             return t;
