@@ -563,7 +563,7 @@ namespace Welvavex.Logic.UData
                 case 201900:
                     return 5007;
                 case 202000:
-                    return 508;
+                    return 5008;
 
             }
             return 5000;
