@@ -322,9 +322,9 @@ namespace Welvavex.Logic.UData.GActData
         }
         public bool EnableFightDott()
         {
-            // GetDottEnemy returns null for an unknown stage id, and the first check then
-            // dereferences it, so this is evaluated before the other checks.
-            bool tResult = GetDottEnemy(GetCurDottStageId()).GetEnemyType() == EDottEnemyType.eEnemy && EnableOpenDott() && !AllClear() && !Failed();
+            // GetDottEnemy returns null for an unknown stage id, so the stage checks run before
+            // the enemy lookup is dereferenced.
+            bool tResult = EnableOpenDott() && !AllClear() && !Failed() && GetDottEnemy(GetCurDottStageId()).GetEnemyType() == EDottEnemyType.eEnemy;
             return tResult;
         }
         /// <summary>
@@ -394,9 +394,11 @@ namespace Welvavex.Logic.UData.GActData
                 }
                 else
                 {
-                    // The existing slot is replaced by the RoleData itself, so values in this list
-                    // are not always FormListData; TakeDownDeadLegion casts them to FormListData.
-                    dottForms[index] = rd;
+                    // The existing slot keeps its FormListData and takes the new card, since
+                    // TakeDownDeadLegion casts the values to FormListData.
+                    FormListData tExisting = (FormListData)dottForms[index];
+                    tExisting.cardListData = rd.cardListData;
+                    tExisting.formListData.card_id = rd.cardListData.id;
                 }
             }
             else
@@ -406,8 +408,8 @@ namespace Welvavex.Logic.UData.GActData
                     Logger.Assert(false, " roleData is null to add for player glory form! ");
                     return;
                 }
-                // New slots get fixed placeholder form values: id, form_id and idx are all 1 and
-                // positions sit at 10/0/10.
+                // New slots get fixed placeholder form values: id and form_id are 1, idx is the
+                // squad index and positions sit at 10/0/10.
                 FormListData tData = new FormListData();
                 tData.cardListData = rd.cardListData;
                 tData.formListData = new form_list.form_list_data();
@@ -423,7 +425,7 @@ namespace Welvavex.Logic.UData.GActData
                 tData.formListData.hero_pos_y = 00.0F;
                 tData.formListData.hero_pos_z = 10.0F;
                 tData.formListData.status = 1;
-                tData.formListData.idx = 1;
+                tData.formListData.idx = index;
                 dottForms.Add(index, tData);
             }
         }
