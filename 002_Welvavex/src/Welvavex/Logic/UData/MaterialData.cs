@@ -46,9 +46,8 @@ namespace Welvavex.Logic.UData
             else
                 ZensaRix.Util.Logger.Assert(false, "error desEquipdata1 debris1 is 0" + GetEquipInfo1.equip_Info.id);
 
-            // Tests GetEquipInfo1.debris2 but builds from GetEquipInfo2.debris1 and logs
-            // GetEquipInfo2's id.
-            if (GetEquipInfo1.equip_Info.debris2 > 0)
+            // Built from the second whole equipment's debris1.
+            if (GetEquipInfo2.equip_Info.debris1 > 0)
                 desEquipdata2 = new EquipData(Formula_cs.GetEquipListByEquipInfo(equipment_info.GetDataById(GetEquipInfo2.equip_Info.debris1)),2);
             else
                 ZensaRix.Util.Logger.Assert(false, "error desEquipdata1 debris2 is 0" + GetEquipInfo2.equip_Info.id);
