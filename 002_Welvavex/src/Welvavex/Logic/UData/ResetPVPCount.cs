@@ -138,8 +138,14 @@ namespace Welvavex.Logic.UData
 			}
 			
 			// Increments the shared count and keeps the local copy equal to it.
+			int period = duration;
 			pvpCountNow = ++LocalUserData.GetInstance().pvpRemainCount.count;
 			duration = pvpCountSeconds;
+			if (period != duration)
+			{
+				StopTime();
+				Start();
+			}
 			
 			Logger.LogMsg("TimeCb pvpCountNow : " + pvpCountNow.ToString());
 			Logger.LogMsg("TimeCb Durtion : " + duration.ToString());
