@@ -187,10 +187,11 @@ namespace Welvavex.Logic.UData
                 cell = new VipBoxData();
                 cell.BoxData = info;
                 // giftStateList needs one entry per gift box, in the same order; if there are too
-                // few, null is returned, and the partly built VipBoxList stays cached.
-                if (giftStateList.Count <= index)
+                // few, null is returned, and the partly built VipBoxList is dropped.
+                if (giftStateList == null || giftStateList.Count <= index)
                 {
                     Logger.Assert(false, "Error: giftStateList data count error");
+                    VipBoxList = null;
                     return null;
                 }
 
