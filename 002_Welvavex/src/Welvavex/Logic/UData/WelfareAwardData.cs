@@ -110,16 +110,20 @@ namespace Welvavex.Logic.UData
         ///是不是新玩家
         public bool IsNewPlayer() 
         {
-            // Throws if activity type 20 has not been added yet, or if its dones list is empty.
+            // Returns false if activity type 20 has not been added yet, or if its dones list is empty.
             // The null check on the first done runs only after that lookup has succeeded.
-            var tempActicity = Inst().dataDic[20];
+            WelfAcvitityData tempActicity;
+            if (!Inst().dataDic.TryGetValue(20, out tempActicity) || tempActicity.activityData.dones == null || tempActicity.activityData.dones.Count <= 0) {
+                return false;
+            }
             var activityDone = tempActicity.activityData.dones [0];
             if (activityDone == null) {
                 return false;
             }
-            // The indexer throws when the quest id has no entry, so the null test on the next line
-            // only covers a null value that was stored.
-            ActivityQuestData quest = ActivityQuestsDic[activityDone.id];
+            // A quest id with no entry leaves quest null, so the null test on the next line
+            // covers both a missing entry and a null value that was stored.
+            ActivityQuestData quest;
+            ActivityQuestsDic.TryGetValue(activityDone.id, out quest);
             // A player counts as new while the first type-20 quest still has zero progress.
             if ( quest != null && quest.serverData.done == 0 ) {
                 return true;
@@ -181,9 +185,8 @@ namespace Welvavex.Logic.UData
                     if (data == null)
                     {
                         Logger.LogWarning("Error:operation_activity_client_info.operation_activity_client_info_data not fount id=:" + datas.id);
-                        // This returns instead of continuing, so every id after the first unknown
-                        // one in the list is left unapplied.
-                        return;
+                        // The unknown id is skipped and the rest of the list is still applied.
+                        continue;
                     }
                     activityData.serverData = datas;
                     activityData.localData = data;
@@ -365,9 +368,9 @@ namespace Welvavex.Logic.UData
             {
                 for (int i = 0; i < info.activityData.dones.Count; i++)
                 {
-                    // Unlike the loop below, this indexer throws when a done id has no quest
-                    // entry.
-                    if (ActivityQuestsDic[info.activityData.dones[i].id].serverData.sts == 1)
+                    // Like the loop below, a done id with no quest entry is skipped.
+                    if (ActivityQuestsDic.ContainsKey(info.activityData.dones[i].id)
+                        && ActivityQuestsDic[info.activityData.dones[i].id].serverData.sts == 1)
                     {
                         return false;
                     }
