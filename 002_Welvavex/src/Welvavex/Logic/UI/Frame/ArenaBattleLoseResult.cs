@@ -18,7 +18,13 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            // These are added on every activation but removed only in OnDestroy.
+            // Any earlier subscription is removed first, so each handler is added once; they are released in OnDestroy.
+            GUIEventMgr.funcs[816] -= LoseHeroUpdate;
+            GUIEventMgr.funcs[817] -= LoseHeroEvolve;
+            GUIEventMgr.funcs[818] -= LoseHeroGrowStar;
+            GUIEventMgr.funcs[819] -= LoseHeroAddSoldier;
+            GUIEventMgr.funcs[820] -= LoseHeroReforce;
+            GUIEventMgr.funcs[1076] -= GoToStrong;
             GUIEventMgr.funcs[816] += LoseHeroUpdate;
             GUIEventMgr.funcs[817] += LoseHeroEvolve;
             GUIEventMgr.funcs[818] += LoseHeroGrowStar;
