@@ -167,11 +167,12 @@ namespace Welvavex.Logic.UI.Frame
         public void SetSessionID(int id)
         {
             ClearList();
-            // May leave saylist null; ClearList handles that case, but FreshText and
-            // OnCloseAssistant read saylist.Count and would throw.
+            // A missing story list is replaced by an empty one, since FreshText and
+            // OnCloseAssistant read saylist.Count.
             saylist = Formula_cs.GetStoryListByStoryId(id);
             if (saylist == null)
             {
+                saylist = new List<story_info.story_info_data>();
                 return;
             }
             Debug.LogWarning("Say List : " + saylist);
