@@ -82,7 +82,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                res_name = BIG_RES;
+                res_name = SMALL_RES;
             }
         }
 
