@@ -98,6 +98,7 @@ namespace Welvavex.Logic.UI.Frame
             var go = GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
             // The reference is kept for as long as the instance exists.
             asset.AddRef();
+            go_victory_effectAsset = asset;
             SetRoot(go);
 
             if (null != go)
