@@ -196,8 +196,6 @@ namespace Welvavex.Logic.UI.Frame
                 stcPveStart.Parse(jd);
                 if (ErrorCode.OK == stcPveStart.code)
                 {
-                    // The wait block is cleared only on the OK branch. On error only "nethint" is
-                    // dispatched with the code.
                     UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
                     LocalUserData.GetInstance().UpDataFormData(stcPveStart.Forms);
                     // Rewards may be absent from the reply, so pre-battle drops are set only when
@@ -211,6 +209,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 else
                 {
+                    UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
                     EventSystem.Instance().DispatchEvent("nethint", stcPveStart.code);
                 }
             });

@@ -193,6 +193,7 @@ namespace Welvavex.Logic.UI.Frame
                     }
                     else
                     {
+                        UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
                         EventSystem.Instance().DispatchEvent("nethint", start.code);
                     }
                 });
