@@ -276,11 +276,14 @@ namespace Welvavex.Logic.UI.Frame
 
         /// <summary>
         /// Appends the stage looked up for cardId, then reports whether the list is non-empty. A
-        /// null lookup result is still added and still counts.
+        /// null lookup result is not added.
         /// </summary>
         private bool DropEnable( int cardId ) {
             
-            cardDropList.Add (Formula_cs.GetPVEStoryById (cardId));
+            var stage = Formula_cs.GetPVEStoryById (cardId);
+            if (null != stage) {
+                cardDropList.Add (stage);
+            }
             
             if ( null == cardDropList || 0 >= cardDropList.Count ) {
                 return false;
