@@ -84,7 +84,6 @@ namespace Welvavex.Logic.UI.Frame
             // "army1".
             for (int i = 0, count = Mathf.Min(MaxEnemyCount, pveList.Count); i < count; i++)
             {
-                UICommonUtil.MakeSoldierSquareIcon(pveList[i], GetRoot().transform.FindChild(string.Format(enemyIconLocPath, i + 1)).gameObject);
                 // hero_id 0 marks a soldier square, anything else a hero card.
                 if (pveList[i].hero_id == 0)
                 {
@@ -143,10 +142,9 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 else if (curStageCompare == -1)
                 {
-                    // The lookup checks key count - i but reads key i + 1; with five enemies and i
-                    // = 0 it checks 5 and reads 1.
+                    // The lookup checks and reads key i + 1; with i = 0 it checks and reads 1.
                     if (null != LocalUserData.GetInstance().GameActInstance.GetEnemyFormStatus() 
-                        && LocalUserData.GetInstance().GameActInstance.GetEnemyFormStatus().ContainsKey(count - i))
+                        && LocalUserData.GetInstance().GameActInstance.GetEnemyFormStatus().ContainsKey(i + 1))
                     {
                         // Stored values are percentages; energy 40 becomes 0.4 on the bar.
                         enengyPercent = LocalUserData.GetInstance().GameActInstance
