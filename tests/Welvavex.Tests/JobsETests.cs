@@ -376,6 +376,8 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                 run.Host.Click("Determine(Clone)/Yes", "eMessageBoxYes");
                 Assert.True(run.Host.RunUntil(() => run.Host.LabelText("ScreenTips(Clone)") == "Sold", 5));
                 Assert.Contains("backend.equipmentHandler.sellSelectedProps {\"props\":[3001]}", run.Received);
+                // the reply lifts the wait block the sale put up
+                Assert.False(run.Frames.IsWaitingBlock);
 
                 run.Host.Run(1);
                 run.Host.Click(prop);

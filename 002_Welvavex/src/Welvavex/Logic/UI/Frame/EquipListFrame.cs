@@ -322,7 +322,7 @@ namespace Welvavex.Logic.UI.Frame
                                 // sits before them in that order, every slot after it moves up by
                                 // one. Example: keys [7001, 12, 30] put 30 in slot 1.
                                 index = LocalUserData.GetInstance().mPlayerPackageData.proppackage.IndexOfKey(reItem.id);
-                                if (LocalUserData.GetInstance().mPlayerPackageData.proppackage.ContainsKey(7001) && index != 0)
+                                if (LocalUserData.GetInstance().mPlayerPackageData.proppackage.ContainsKey(7001) && LocalUserData.GetInstance().mPlayerPackageData.proppackage.IndexOfKey(7001) < index)
                                     --index;
                             }
                             RemoveItemByIndex(index);
@@ -403,7 +403,7 @@ namespace Welvavex.Logic.UI.Frame
                         else
                         {
                             index = LocalUserData.GetInstance().mPlayerPackageData.proppackage.IndexOfKey(uditem.id);
-                            if (LocalUserData.GetInstance().mPlayerPackageData.proppackage.ContainsKey(7001) && index != 0)
+                            if (LocalUserData.GetInstance().mPlayerPackageData.proppackage.ContainsKey(7001) && LocalUserData.GetInstance().mPlayerPackageData.proppackage.IndexOfKey(7001) < index)
                                 --index; 
                         }
                         ItemCardMono itemtarget = GetItemByIndex(index).GetChild(0).GetComponent(typeof(ItemCardMono)) as ItemCardMono;
@@ -1221,6 +1221,7 @@ namespace Welvavex.Logic.UI.Frame
             msg.Mids = ids;
             SocketClient.ShareInstance().SendMsg(msg, (jd) =>
             {
+                UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
                 STCsellSelectedMaterials sc = new STCsellSelectedMaterials();
                 sc.Parse(jd);
                 if (sc.code != ErrorCode.OK)
@@ -1244,6 +1245,7 @@ namespace Welvavex.Logic.UI.Frame
             msg.Props = ids;
             SocketClient.ShareInstance().SendMsg(msg, (jd) =>
             {
+                UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
                 STCsellSelectedProps sc = new STCsellSelectedProps();
                 sc.Parse(jd);
                 if (sc.code != ErrorCode.OK)
@@ -1266,6 +1268,7 @@ namespace Welvavex.Logic.UI.Frame
             msg.Sids = ids;
             SocketClient.ShareInstance().SendMsg(msg, (jd) =>
             {
+                UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
                 STCsellSelectedScrolls sc = new STCsellSelectedScrolls();
                 sc.Parse(jd);
                 if (sc.code != ErrorCode.OK)
