@@ -102,10 +102,19 @@ namespace Welvavex.Logic.UI.Frame
        
         private void OnClickFilterBtn(GameObject go, UnityEngine.Object obj, string command)
         {
-            // The command is an index into cd_key_client.dataList, so list order and table order
-            // must match for the right type to be picked.
-            this.filterType = cd_key_client.dataList[int.Parse(command)].type;
-            this.GetRoot().transform.Find("Filter").GetComponent<UIPopupList>().Close();
+            // The command is an index into the popup items; the type is taken from the first
+            // table row with that name.
+            UIPopupList list = this.GetRoot().transform.Find("Filter").GetComponent<UIPopupList>();
+            string itemName = list.items[int.Parse(command)];
+            for (int i = 0; i < cd_key_client.dataList.Count; i++)
+            {
+                if (cd_key_client.dataList[i].name.ToString() == itemName)
+                {
+                    this.filterType = cd_key_client.dataList[i].type;
+                    break;
+                }
+            }
+            list.Close();
         }
 
         private void OnSendExchangeCode(GameObject go, UnityEngine.Object obj, string command)
