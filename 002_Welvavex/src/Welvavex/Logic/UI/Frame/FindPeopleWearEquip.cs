@@ -84,6 +84,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
+                EquipStateManager.Inst().GetRoot().transform.FindChild("hero_list/background/text").gameObject.SetActive(false);
                 Refresh(up, true);
             }
         }
@@ -171,6 +172,10 @@ namespace Welvavex.Logic.UI.Frame
             // Rows are built 100 ms later on a timer. The callback uses assetR and btnAssetR, so
             // End must not release them before it runs.
             TimerFactory.GetInstance().CreateAndStart(100, ()=> {
+                if (null == assetR || null == btnAssetR)
+                {
+                    return;
+                }
                 Transform grid = EquipStateManager.Inst().GetRoot().transform.FindChild("hero_list/HeroList/Grid");
                 for (int i = 0, length = heroEquip.Count; i < length; ++i)
                 {

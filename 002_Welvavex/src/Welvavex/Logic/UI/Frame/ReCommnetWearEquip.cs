@@ -77,6 +77,7 @@ namespace Welvavex.Logic.UI.Frame
 			if(0>= up.Count && 0 >= down.Count){
 				EquipStateManager.Inst().GetRoot().transform.FindChild("hero_list/background/text").gameObject.SetActive(true);
 			}else{
+				EquipStateManager.Inst().GetRoot().transform.FindChild("hero_list/background/text").gameObject.SetActive(false);
 			Refresh(up,true);
 			}
 		}
@@ -155,6 +156,10 @@ namespace Welvavex.Logic.UI.Frame
 				int id=0;
 			TimerFactory.GetInstance().CreateAndStart(100,new Void_Void(()=>
 			{
+				if(null == assetR || null == btnAssetR)
+				{
+					return;
+				}
 				Transform transRoot= EquipStateManager.Inst().GetRoot().transform.FindChild("hero_list/HeroList/Grid");
 				for(int i=0 ,count=RecommentData.Count; i<count; ++i)
 				{
