@@ -710,9 +710,9 @@ namespace Welvavex.Logic.UI.Frame
         /// <param name="command"></param>
         private void OnClickBackFrame(GameObject go, UnityEngine.Object obj, string command)
         {
-            // stateObj must not be null here. The handler is registered only while active, and
-            // OnActive always tries to start a state.
-            if (stateObj.state == EGachaFrameState.eDrawCardFrame)
+            // stateObj can be null here when the jump in OnActive did not start a state, and
+            // back then closes the frame.
+            if (stateObj != null && stateObj.state == EGachaFrameState.eDrawCardFrame)
             {
                 ChangeState(EGachaFrameState.eSelectTypeFrame);
                 // Backing out of the draw state returns to selection. Any other state closes the
