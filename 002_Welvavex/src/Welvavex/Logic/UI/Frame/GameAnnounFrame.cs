@@ -145,6 +145,7 @@ namespace Welvavex.Logic.UI.Frame
 
             List<GameAnnounItemData> tempList = listData;
             GameAnnounItemData iData = tempList[0];
+            curNoticeIndex = 0;
             string timeStr = iData.GetServerTime();
             // The parsed time is not used afterwards.
             long time = 1;
