@@ -67,6 +67,10 @@ namespace Welvavex.Logic.UI.Frame
             // Stored in the field that MakeGift uses as the parent for every gift item. It must be
             // set before the MakeGift calls.
             go = GetRoot().transform.FindChild("main/GiftPanel/DailyGift").gameObject;
+            for (int i = go.transform.childCount - 1; i >= 0; --i)
+            {
+                Object.Destroy(go.transform.GetChild(i).gameObject);
+            }
             activationAward award = LocalUserData.GetInstance().actAward;
             MakeGift(award.awardID1, award.num1);
             MakeGift(award.awardID2, award.num2);
