@@ -20,8 +20,8 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public override void OnRelease()
         {
-            // Destroys only the latest scroll; earlier ones from previous activations are not
-            // tracked.
+            // Destroys the latest scroll; earlier ones from previous activations are destroyed
+            // when replaced.
             UnityEngine.GameObject.Destroy(scroll);
             base.OnRelease();
         }
@@ -73,6 +73,8 @@ namespace Welvavex.Logic.UI.Frame
         private void RefreshRewards()
         {
             ZensaRix.Res.AssetRef asset = ZensaRix.Res.IResFact.Inst().LoadAssetImmediately("UI/Prefab/Layer_Background/Guild/GuildListScroll.prefab");
+            if (scroll != null)
+                UnityEngine.GameObject.Destroy(scroll);
             scroll = UnityEngine.GameObject.Instantiate(asset.Asset, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
             UnityEngine.GameObject anchorGo = scroll.transform.FindChild("Anchor").gameObject;
             UIAnchor anchore = anchorGo.GetComponent<UIAnchor>();
