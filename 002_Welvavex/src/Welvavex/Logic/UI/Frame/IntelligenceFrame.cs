@@ -71,8 +71,10 @@ namespace Welvavex.Logic.UI.Frame
         void NewIntelligenceReFreshUI ()
         {
             updateIntelligenceList ();
-            // Assumes page still names a report whose row was rebuilt by updateIntelligenceList;
-            // the indexer throws KeyNotFoundException if that report is gone from the list.
+            // Nothing more is done unless page still names a report whose row was rebuilt by
+            // updateIntelligenceList.
+            if (!intelligenceGoDic.ContainsKey (page))
+                return;
             UIToggle uiItemWrap = intelligenceGoDic[page].transform.GetComponent (typeof(UIToggle)) as UIToggle;
             uiItemWrap.value = true;
             List<IntelligenceData> intelligenceLists = LocalUserData.GetInstance ().intelligenceLists;
