@@ -33,7 +33,10 @@ namespace Welvavex.Logic.UI.Frame
 				this.InitListerGo();
 			}
 			this.ReSetListerGoPos();
-			this.CenterListerCamera();
+			if (null != gridGo)
+			{
+				this.CenterListerCamera();
+			}
 
 		}
 		
