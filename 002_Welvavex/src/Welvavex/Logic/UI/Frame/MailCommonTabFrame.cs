@@ -169,6 +169,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.EventRefreshUIAfterBuyCB -= this.RefreshRes;
             // Also removed here because the frame may be deactivated while the mail tab is open.
             GUIEventMgr.EventRefreshUICB -= RefreshRemind;
+            contentType = -1;
             base.OnDeactive();
         }
 
