@@ -304,6 +304,10 @@ namespace Welvavex.Logic.UI.Frame
             // released.
             goRef = IResFact.Inst().LoadAssetImmediately(itemPath);
             GameObject parent = GetRoot().transform.FindChild("main/GiftPanel/DailyGift").gameObject;
+            for (int c = parent.transform.childCount - 1; c >= 0; c--)
+            {
+                UnityEngine.Object.Destroy(parent.transform.GetChild(c).gameObject);
+            }
             int num = itemList.Count;
             for (int i = 0; i < num; i++)
             {
