@@ -26,6 +26,8 @@ namespace Welvavex.Logic.UI.Frame
         UILabel page;
         UILabel charge_label;
         UILabel free_label;
+        string charge_text;
+        string free_text;
         public PayRecordsFrame(int id) : base(id)
         {
         }
@@ -52,6 +54,10 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             charge_label = root.transform.Find("Hold/Hold_Buynum").gameObject.GetComponent<UILabel>();
             free_label = root.transform.Find("Hold/Hold_Givenum").gameObject.GetComponent<UILabel>();
+            if (null == charge_text)
+                charge_text = charge_label.text;
+            if (null == free_text)
+                free_text = free_label.text;
 
             charge_label.enabled = false;
             free_label.enabled = false;
@@ -69,10 +75,9 @@ namespace Welvavex.Logic.UI.Frame
             Event_BalanceData ebdata = (Event_BalanceData)data;
             string oldstr1 = charge_label.text;
             string oldstr2 = free_label.text;
-            // "#" in the label text is replaced once. A second balance reply would find no "#"
-            // left to replace.
-            charge_label.text = MLangMgr.StringReplace(charge_label.text, "#", ebdata.charge.ToString());
-            free_label.text = MLangMgr.StringReplace(free_label.text, "#", ebdata.free.ToString());
+            // "#" in the saved original label text is replaced, so every balance reply finds it.
+            charge_label.text = MLangMgr.StringReplace(charge_text, "#", ebdata.charge.ToString());
+            free_label.text = MLangMgr.StringReplace(free_text, "#", ebdata.free.ToString());
         }
 
         public override void OnDeactive()
