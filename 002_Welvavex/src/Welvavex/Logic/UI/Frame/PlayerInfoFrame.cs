@@ -402,8 +402,7 @@ public class PlayerInfoFrame : GUIFrameDefaultImpl
     private void SignatureSync(string sig)
     {
 
-        // Screen block for the request. It is released only in the success branch, and on failure
-        // it stays on the screen.
+        // Screen block for the request. It is released when the reply arrives, in either branch.
         UIUtil.BlockScreenForWaiting(true, EEvent_WaitingBlockState.eDelayCard);
 
         //set param
@@ -433,6 +432,7 @@ public class PlayerInfoFrame : GUIFrameDefaultImpl
                                                  }
                                                  else
                                                  {
+                                                     UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
                                                      EventSystem.Instance().DispatchEvent("nethint", ret.code);
 
                                                      if (null != signature)
