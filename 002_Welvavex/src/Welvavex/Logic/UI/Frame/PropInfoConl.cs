@@ -163,20 +163,18 @@ namespace Welvavex.Logic.UI.Frame
             }
             // Items with no sell price hide btn3, and items whose type is 0 or less hide btn4.
             // Missing buttons are skipped.
-            if (pdata.itemInfo.sell_num <= 0)
             {
                 Transform trans = GetRoot().transform.FindChild("ItemControl/PropControl/btn3");
                 if (null != trans)
                 {
-                    trans.gameObject.SetActive(false);
+                    trans.gameObject.SetActive(pdata.itemInfo.sell_num > 0);
                 }
             }
-            if (pdata.itemInfo.type <= 0)
             {
                 Transform trans = GetRoot().transform.FindChild("ItemControl/PropControl/btn4");
                 if (null != trans)
                 {
-                    trans.gameObject.SetActive(false);
+                    trans.gameObject.SetActive(pdata.itemInfo.type > 0);
                 }
             }
             GetRoot().transform.FindChild("ItemControl/info/ItemName").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(pdata.itemInfo.name);
