@@ -279,6 +279,11 @@ namespace Welvavex.Logic.UI.Frame
                     {
                         case EPvpOccupyStatus.eOurOccupied:
                         {
+                            if (this.type == 2)
+                            {
+                                this.OnFrame_Close(null, null, string.Empty);
+                                return;
+                            }
                             Transform transform = root.transform.FindChild("PlayerInfo");
                             if (null != transform)
                             {
