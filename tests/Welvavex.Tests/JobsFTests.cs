@@ -148,6 +148,29 @@ namespace Welvavex.Tests
             });
         }
 
+        // Job 39: a claim the server refuses leaves the quest listed and the screen free again.
+        [Fact]
+        public void QuestClaimRefusedByTheServerFreesTheScreen()
+        {
+            Play(replies =>
+            {
+                replies["connector.loginHandler.entry"]["mission"] = Json("[{\"id\":1,\"done\":1}]");
+                replies["backend.homeHandler.getMissionGift"] = Json("{\"code\":1043}");
+            }, "INSERT INTO quest_info (id, sort_id, obj_length, id1, num1) VALUES (1, 1, 1, 1, 100);\n"
+                + "INSERT INTO feature_unlock_info (id) VALUES (12);\n", run =>
+            {
+                run.Click(Home + "Anchor_RT/QuestBtn", "eHome2Quest");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eQuestFrame, true), 5));
+                const string quest = "QuestFrame(Clone)/ScrollView/Grid/ItemNode/quest(Clone)";
+
+                run.Click(quest);
+                Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.homeHandler.getMissionGift {\"missionID\":1}"), 5));
+                run.Host.Run(1);
+                Assert.False(run.Frames.IsWaitingBlock);
+                Assert.Equal("1/1", run.Host.LabelText(quest + "/GameObject/progress"));
+            });
+        }
+
         // Job 39: "go" on an unfinished gacha quest closes the list and opens the gacha.
         [Fact]
         public void QuestGoToOpensTheGachaForAGachaQuest()

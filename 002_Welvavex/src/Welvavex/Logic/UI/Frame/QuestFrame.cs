@@ -184,8 +184,8 @@ namespace Welvavex.Logic.UI.Frame
 
 		private void OnClickDone(GameObject go, UnityEngine.Object obj, string command)
 		{
-			// The block is lifted only on the OK path. On an error code, or when the id is unknown
-			// and nothing is sent, the screen stays blocked.
+			// The block is lifted on the OK path, on an error code, and when the id is unknown
+			// and nothing is sent.
 			UIUtil.BlockScreenForWaiting(true, EEvent_WaitingBlockState.eNotCard);
 			int _index = int.Parse(command);
 			MissionData _mission = null;
@@ -246,9 +246,14 @@ namespace Welvavex.Logic.UI.Frame
 					}
 					else
 					{
+						UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
 						EventSystem.Instance().DispatchEvent("nethint", sTCgetMissionGift.code);
 					}
 				});
+			}
+			else
+			{
+				UIUtil.BlockScreenForWaiting(false, EEvent_WaitingBlockState.eDelayCard);
 			}
 		}
 
