@@ -29,7 +29,7 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			// These handlers are never removed in OnDeactive.
+			// These handlers are removed again in OnDeactive.
 			GUIEventMgr.funcs[1377] += new GUIEventMgr.EventFunction(this.OnClick);
 			GUIEventMgr.funcs[88] += new GUIEventMgr.EventFunction(this.OnClose);
 			this.Init();
@@ -37,6 +37,8 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive()
 		{
+			GUIEventMgr.funcs[1377] -= new GUIEventMgr.EventFunction(this.OnClick);
+			GUIEventMgr.funcs[88] -= new GUIEventMgr.EventFunction(this.OnClose);
 			base.OnDeactive();
 		}
 
