@@ -694,7 +694,7 @@ namespace Welvavex.Logic.UI.Frame
                     if (i <= star)
                     {
                         UILabel skillNameLabel = null;
-                        if (null != skillGoRoot.transform.FindChild(go_skillLabel + "/Skill_Icon"))
+                        if (null != skillGoRoot.transform.FindChild(go_skillLabel + "/Skill_Icon") && null != skillData)
                         {
                             skillGoRoot.transform.FindChild(go_skillLabel + "/Skill_Icon").gameObject.GetComponent<UITextureWrap>().textureFileName = "UI/Textures/SkillIcon/" + skillData.skill_icon;
                         }
@@ -724,10 +724,9 @@ namespace Welvavex.Logic.UI.Frame
                     }
                     else
                     {
-                        if (null != skillGoRoot.transform.FindChild(go_skillLabel + "/Skill_Icon"))
+                        if (null != skillGoRoot.transform.FindChild(go_skillLabel + "/Skill_Icon") && null != skillData)
                         {
-                            // skillData is used here without a null check, unlike the name lookup
-                            // above.
+                            // skillData is checked for null here, like the name lookup above.
                             skillGoRoot.transform.FindChild(go_skillLabel + "/Skill_Icon").gameObject.GetComponent<UITextureWrap>().textureFileName = "UI/Textures/SkillIcon/" + skillData.skill_icon;
                         }
                         for (int j = 1; j <= 5; j++)
