@@ -700,11 +700,11 @@ namespace Welvavex.Logic.UI.Frame
             UIGridContent _grid = go.transform.parent.GetComponent("UIGridContent") as UIGridContent;
 
             // Capacity check applies only when a new item is being selected and a maximum is set.
-            // Since mNumOfSelected + 1 >= max is refused, at most max - 1 items can be picked.
-            // Example: max 5 stops at 4.
+            // A new pick is refused once max items are selected, so at most max items can be picked.
+            // Example: max 5 stops at 5.
             if (!_grid.userData.selected && mMaxNumOfSelected > 0)
             {
-                if (mNumOfSelected + 1 >= mMaxNumOfSelected)
+                if (mNumOfSelected >= mMaxNumOfSelected)
                 {
                     if (onOverMaxNumSelectedCB != null)
                     {
@@ -880,7 +880,8 @@ namespace Welvavex.Logic.UI.Frame
             RoleData rd = canCallList[idx].cardSoulData;
             int needSoul = Formula_cs.SoulNeedForCall(rd);
             // The fragment count and ownership are changed locally before the server reply. If the
-            // reply is not OK, the change stays and the waiting block is not lifted here.
+            // reply is not OK, the change is undone.
+            var prevHasCard = rd.cardListData.has_card;
             rd.cardListData.soul_num -= needSoul;
             rd.cardListData.has_card = 1;
             CTSunite _CTSObj = new CTSunite();
@@ -904,8 +905,13 @@ namespace Welvavex.Logic.UI.Frame
 
 
                     ReFresh();
-                    UIUtil.BlockScreenForWaiting(false, Welvavex.Logic.Util.EEvent_WaitingBlockState.eDelayCard);
                 }
+                else
+                {
+                    rd.cardListData.soul_num += needSoul;
+                    rd.cardListData.has_card = prevHasCard;
+                }
+                UIUtil.BlockScreenForWaiting(false, Welvavex.Logic.Util.EEvent_WaitingBlockState.eDelayCard);
             }
             );
         }
@@ -1370,9 +1376,9 @@ namespace Welvavex.Logic.UI.Frame
 	        {
                 if (!_grid.userData.selected && mMaxNumOfSelected > 0)
                 {
-                    // The same capacity rule as in MultiSelect: a new pick is refused once count +
-                    // 1 reaches the maximum.
-                    if (mNumOfSelected + 1 >= mMaxNumOfSelected)
+                    // The same capacity rule as in MultiSelect: a new pick is refused once count
+                    // reaches the maximum.
+                    if (mNumOfSelected >= mMaxNumOfSelected)
                     {
                         if (onOverMaxNumSelectedCB != null)
                         {
