@@ -105,8 +105,8 @@ namespace Welvavex.Logic.UI.Frame
 			
 			RefreshRes ();
 			// CurTabIndex is 0 here, so the duplicate check never skips the first selection; the
-			// "1" command always opens the friend list whatever button is highlighted.
-			ChangeBtnSelected (btns [ContentType - 1], "1");
+			// command always matches the tab of the highlighted button.
+			ChangeBtnSelected (btns [ContentType - 1], ContentType.ToString ());
             // Passes null because InitSocialTabRemind ignores its event data.
             InitSocialTabRemind(null);
 		}
