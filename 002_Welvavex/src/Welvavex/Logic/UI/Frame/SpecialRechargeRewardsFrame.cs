@@ -110,6 +110,12 @@ namespace Welvavex.Logic.UI.Frame
 				}
 			}
 			
+			if(index >= data.activityData.dones.Count)
+			{
+				Logger.LogWarning("Error: no done entry for special_rewards_id=" + special_rewards_id);
+				return;
+			}
+
 			List<cellMap> lis = data.activityData.dones[index].rewards;
 
 			// Throws KeyNotFoundException if the id has no quest entry.
