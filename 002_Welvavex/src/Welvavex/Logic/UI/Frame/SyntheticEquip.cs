@@ -400,6 +400,7 @@ namespace Welvavex.Logic.UI.Frame
 		/// </summary>
 		private bool DropEnable(int cardId)
 		{
+			cardDropList = null;
 			if(null == cardDropList)
 			{
 				System.Collections.Generic.Dictionary<string,string> args = new System.Collections.Generic.Dictionary<string,string>();
