@@ -204,7 +204,7 @@ namespace Welvavex.Logic.UI.Frame
 				id=chartlist[chartlist.Count-1].id;
 			}
 			// Stops paging once 50 messages are stored for this channel.
-			if (chartlist.Count >= 50) {
+			if (chartlist != null && chartlist.Count >= 50) {
 				return;
 			}
 			// Stops when the data layer reports no more history for the channel.
