@@ -186,6 +186,9 @@ namespace Welvavex.Logic.UI.Frame
         private void OnRight(UnityEngine.GameObject go, UnityEngine.Object obj, string command)
         {
             index++;
+            if (index > begin) {
+				go_left.SetActive(true);
+			}
             ChangeTeachContent (index);
 		}
 
