@@ -582,12 +582,14 @@ namespace Welvavex.Logic.UI.Frame
             // has already returned.
             GameObject bloodFore = btnRootTran.FindChild("Blood/Foreground").gameObject;
             TeamBlood.GetInstance().SetTeamBloodGo(EPlayerSide.ePlayerA, legionId, roleId, bloodFore);
-            // The HP lookup runs before the ContainsKey checks below. If legionId or roleId is
-            // missing, this line throws before those checks are reached. The checks only guard the
-            // BtnGO assignment.
-            TeamBlood.GetInstance().ScaleBlood(EPlayerSide.ePlayerA, legionId, roleId,
+            // The HP lookup runs only when legionId and roleId are both present.
+            if (BattleData.GetInstance().mLegionDataDic.ContainsKey(legionId) &&
+                BattleData.GetInstance().mLegionDataDic[ legionId].mTeamsDic.ContainsKey(roleId))
+            {
+                TeamBlood.GetInstance().ScaleBlood(EPlayerSide.ePlayerA, legionId, roleId,
                                                                                 BattleData.GetInstance().mLegionDataDic[ legionId].mTeamsDic[roleId].CurHp,
                 BattleData.GetInstance().mLegionDataDic[ legionId].mTeamsDic[roleId].TotalHp);
+            }
 
             if (BattleData.GetInstance().mLegionDataDic.ContainsKey(legionId))
             {
