@@ -83,8 +83,8 @@ namespace Welvavex.Logic.UI.Frame
                 if( !GUIFrameMgrFactory.GetInstance().IsActive( (int)GUIFrameID.eWaitingBlockFrame, false ) )
                     GUIFrameMgrFactory.GetInstance().ShowModal( (int)GUIFrameID.eWaitingBlockFrame, ()=>{
                     if( GetRoot() == null)return;
-                    GetRoot().transform.parent.FindChild("GUIFrameCamera").GetComponent<Camera>().enabled = false;
-                    GetRoot().transform.GetComponent<BoxCollider>().enabled = false;
+                    GetRoot().transform.parent.FindChild("GUIFrameCamera").GetComponent<Camera>().enabled = true;
+                    GetRoot().transform.GetComponent<BoxCollider>().enabled = true;
                     GetRoot().transform.FindChild("background/card/card").GetComponent<UITexture>().enabled = false;
                         switch(evt.showCard)
                         {
