@@ -1249,7 +1249,7 @@ namespace Welvavex.Logic.UI.Frame
             itemInfo struct_item = new itemInfo();
             struct_item.item_id = id;
             struct_item.num = num;
-            if (btnPressHandler != null)
+            if (btnPressHandler != null && idata != null)
             {
                 PressItem para = new PressItem();
                 para._data = idata;
