@@ -138,10 +138,10 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
             activity.gameObject.SetActive(isShow);
-            // Moves the bubble to the slot at index activityRewardCount + giftCount - 1. With
-            // giftCount 3 and 2 activity rewards, that is root4, the last slot AddActivityReward
+            // Moves the bubble to the slot at index activityRewardCount + giftCount. With
+            // giftCount 3 and 2 activity rewards, that is root5, the last slot AddActivityReward
             // filled.
-            activity.localPosition = GetRoot().transform.FindChild(string.Format(giftRoot, activityRewardCount + giftCount - 1)).localPosition;
+            activity.localPosition = GetRoot().transform.FindChild(string.Format(giftRoot, activityRewardCount + giftCount)).localPosition;
         }
         private void AddActivityReward()
         {
@@ -153,9 +153,9 @@ namespace Welvavex.Logic.UI.Frame
             activityRewardCount = rewards.Count;
             for (int i = 0; i < rewards.Count; i++)
             {
-                // Activity rewards take slots root{giftCount} onward, after the base reward slots
+                // Activity rewards take slots root{giftCount + 1} onward, after the base reward slots
                 // that ShowAwardItem set up.
-                GameObject iconRootGo = GetRoot().transform.FindChild(string.Format(giftRoot, i + giftCount)).gameObject;
+                GameObject iconRootGo = GetRoot().transform.FindChild(string.Format(giftRoot, i + giftCount + 1)).gameObject;
 
                 // One callback per item category. The helper calls the one that matches the id.
                 // Each built card has its "Label" child hidden to keep the icons unlabelled.
