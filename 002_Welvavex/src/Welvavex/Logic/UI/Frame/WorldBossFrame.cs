@@ -218,9 +218,8 @@ namespace Welvavex.Logic.UI.Frame
             RefreshBossHp();
 
             List<formInfo> formInfos = mData.NpcForms;
-            // NpcForms must hold at least one entry. An empty list throws
-            // ArgumentOutOfRangeException here.
-            formInfo npcForm = formInfos[0];
+            // An empty or missing NpcForms list leaves npcForm null.
+            formInfo npcForm = (null != formInfos && 0 < formInfos.Count) ? formInfos[0] : null;
             ShowHero();
 
             RefreshPlayerRank(mData.DamageRank);
