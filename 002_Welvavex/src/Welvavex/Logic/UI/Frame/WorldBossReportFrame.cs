@@ -18,6 +18,7 @@ public class WorldBossReportFrame : GUIFrameDefaultImpl
     private Welvavex.Logic.UData.GActData.GameActData mData;
     private string prefabPath = "UI/Prefab/Layer_Background/WorldBossReport.prefab";
     private const int MaxPlayerNum = 10;
+    private Vector3 rankOriginPos;
 
     public WorldBossReportFrame(int id) : base(id) { }
 	
@@ -66,6 +67,8 @@ public class WorldBossReportFrame : GUIFrameDefaultImpl
         noReport.gameObject.SetActive(false);
         UILabel time = GetRoot().transform.FindChild("bk/time").GetComponent<UILabel>();
         time.text = mData.GetTime(data.Duration);
+        time.gameObject.SetActive(true);
+        GetRoot().transform.FindChild("right/ContentPanel").gameObject.SetActive(true);
 
 	    // No ranking means no fight: the content and duration are hidden and only the NoReport
 	    // notice shows.
@@ -95,6 +98,8 @@ public class WorldBossReportFrame : GUIFrameDefaultImpl
 
 	    if(data.Killer != null)
 	    {
+            GetRoot().transform.FindChild("right/ContentPanel/Text/damage_rank").localPosition = rankOriginPos;
+            GetRoot().transform.FindChild("right/ContentPanel/Text/last_attack").gameObject.SetActive(true);
             GetRoot().transform.FindChild("right/ContentPanel/Text/last_attack/damage").GetComponent<UILabel>().text = data.Killer.damage.ToString();
             GetRoot().transform.FindChild("right/ContentPanel/Text/last_attack/name").GetComponent<UILabel>().text = data.Killer.playerName;
 	    }
@@ -167,6 +172,7 @@ public class WorldBossReportFrame : GUIFrameDefaultImpl
         frameAsset.AddRef();
         GameObject frackObj = InstantiateFrame(asset.Asset);       
         SetRoot(frackObj);
+        rankOriginPos = frackObj.transform.FindChild("right/ContentPanel/Text/damage_rank").localPosition;
     }
 
     public override void OnRelease()
