@@ -152,7 +152,7 @@ namespace ZensaRix.NetWork.Impl
 
         public void SendMsg(CTSObject cts, Action<JsonObject> cb)
         {
-            if (cts == null || cb == null)
+            if (cts == null || cb == null || pc == null)
             {
                 return;
             }
@@ -193,6 +193,7 @@ namespace ZensaRix.NetWork.Impl
             }
             catch (Exception e)
             {
+                registedCallbacks.Remove(cts.route);
                 MessageBox.Show("Net protocol not match! " + e.Message, EMsgBoxType.eOkBtn, null, null);
             }
         }
@@ -325,6 +326,17 @@ namespace ZensaRix.NetWork.Impl
             if (thread == null)
             {
                 return;
+            }
+            if (thread.IsAlive)
+            {
+                try
+                {
+                    thread.Abort();
+                }
+                catch (PlatformNotSupportedException)
+                {
+                    // Only Mono can abort a thread; on .NET the old one runs out by itself.
+                }
             }
             thread = null;
         }
