@@ -68,11 +68,10 @@ namespace ZensaRix.Db
                 int coefficient = reader.GetInt32(coefficientCol);
                 highest_rank_reward_info_data temp = new highest_rank_reward_info_data(id, rank_upper, rank_lower, coefficient);
                 // readData can run while rows are already cached, so it checks for duplicates
-                // before adding. dataList.Contains uses reference equality, and a freshly built
-                // object is never already in the list, so the check always passes and rows that
-                // are already cached get added again.
+                // before adding. dataList.Contains uses reference equality, so the check looks
+                // for the object cached under this id rather than the freshly built one.
                 if (!dataMap.ContainsKey(id)) dataMap.Add(id, temp);
-                if (!dataList.Contains(temp)) dataList.Add(temp);
+                if (!dataList.Contains(dataMap[id])) dataList.Add(dataMap[id]);
                 ret.Add(temp);
             }
             // The shared connection is closed after every read, so each later query must reopen
@@ -409,10 +408,10 @@ namespace ZensaRix.Db
                 string table_name = reader.GetString(table_nameCol);
                 string filed_name = reader.GetString(filed_nameCol);
                 id_info_data temp = new id_info_data(id_start, id_end, item_type, table_name, filed_name);
-                // As in the other table, the dataList.Contains check always passes for a newly
-                // built object, so rows read again are appended again.
+                // As in the other table, the dataList.Contains check looks for the object cached
+                // under this id_start, so rows read again are not appended again.
                 if (!dataMap.ContainsKey(id_start)) dataMap.Add(id_start, temp);
-                if (!dataList.Contains(temp)) dataList.Add(temp);
+                if (!dataList.Contains(dataMap[id_start])) dataList.Add(dataMap[id_start]);
                 ret.Add(temp);
             }
             DataBaseMgr.GetInstance().staticDBA.Close();

@@ -170,9 +170,9 @@ namespace ZensaRix.Db
 				{
 					dataMap.Add(_id, data);
 				}
-				if(false == dataList.Contains(data))
+				if(false == dataList.Contains(dataMap[_id]))
 				{
-					dataList.Add(data);
+					dataList.Add(dataMap[_id]);
 				}
 				// The returned list holds every row the query produced, including ones whose id
 				// was already cached.

@@ -103,11 +103,11 @@ namespace ZensaRix.Db
 				{
 					dataMap.Add(army_num, data);
 				}
-				// Contains compares with the data class's default equality. Rows that have just
-				// been built here are added to dataList as new entries.
-				if(!dataList.Contains(data))
+				// Contains compares with the data class's default equality (references), so the
+				// check uses the object cached under this army_num, not the one just built.
+				if(!dataList.Contains(dataMap[army_num]))
 				{
-					dataList.Add(data);
+					dataList.Add(dataMap[army_num]);
 				}
 				queryResult.Add(data);
 			}

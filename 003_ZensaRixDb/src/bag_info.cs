@@ -97,9 +97,9 @@ namespace ZensaRix.Db
 				{
 					dataMap.Add(id, data);
 				}
-				if(!dataList.Contains(data))
+				if(!dataList.Contains(dataMap[id]))
 				{
-					dataList.Add(data);
+					dataList.Add(dataMap[id]);
 				}
 				queryResult.Add(data);
 			}

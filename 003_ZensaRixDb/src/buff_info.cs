@@ -122,10 +122,10 @@ namespace ZensaRix.Db {
                 
                 // Rows read through a query are merged into the shared cache. A row whose id is
                 // already in dataMap is not added again. dataList.Contains compares references,
-                // and every row is a new object, so that check always passes. The returned list
-                // still holds every row read.
+                // so it checks the object cached under this id. The returned list still holds
+                // every row read.
                 if (!dataMap.ContainsKey(id)) dataMap.Add(id , tmpBaseData);
-                if (!dataList.Contains(tmpBaseData)) dataList.Add(tmpBaseData);
+                if (!dataList.Contains(dataMap[id])) dataList.Add(dataMap[id]);
                 tmpList.Add(tmpBaseData);
             }
             // This closes the shared connection after each read, so the next query through

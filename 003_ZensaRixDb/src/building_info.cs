@@ -168,13 +168,13 @@ public class building_info  {
 					,soldiers_career,role_name,role_describe,avatar_name,scale_factor_battle,bullet_res);
 			// The ContainsKey and Contains guards keep the shared caches free of duplicate ids
 			// when SQL-sorted reads run after LoadAllData or after each other. dataList.Contains
-			// compares references, and every row is a new object, so it never finds one. A re-read
-			// id therefore still gets appended to dataList while dataMap keeps the first copy.
+			// compares references, so it checks the object cached in dataMap under this id, and a
+			// re-read id is not appended again.
 			if(!dataMap.ContainsKey(id)){
 				dataMap.Add(id,data);
 			}
-			if(!dataList.Contains(data)){
-				dataList.Add(data);
+			if(!dataList.Contains(dataMap[id])){
+				dataList.Add(dataMap[id]);
 			}
 			// retList keeps every row in SQL order, duplicates included. The cache updates above
 			// never change what this method returns.

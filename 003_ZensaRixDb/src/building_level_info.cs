@@ -90,8 +90,8 @@ namespace ZensaRix.Db {
         /// <summary>
         /// Reads rows from a query result and merges them into the cache as well as returning them.
         /// A row whose id is already cached is returned in the list but does not replace the cached
-        /// object. Because Contains compares references and each row is a new object, every row
-        /// read here is appended to dataList, so repeated queries grow it.
+        /// object. Because Contains compares references, dataList is checked for the cached
+        /// object, so repeated queries do not grow it.
         /// </summary>
         private static List<building_level_info_data> readData(SqliteDataReader reader) {
             List<building_level_info_data> list = new List<building_level_info_data>();
@@ -120,8 +120,8 @@ namespace ZensaRix.Db {
                         if(!dataMap.ContainsKey(tempid)) {
                             dataMap.Add(tempid, data);
                         }
-                        if(!dataList.Contains(data)) {
-                            dataList.Add(data);
+                        if(!dataList.Contains(dataMap[tempid])) {
+                            dataList.Add(dataMap[tempid]);
                         }
                         list.Add(data);
                     }

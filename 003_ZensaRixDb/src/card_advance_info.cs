@@ -96,9 +96,8 @@ namespace ZensaRix.Db {
 
         /// <summary>
         /// Turns query rows into objects, merges them into the cache and returns them. A cached id
-        /// keeps its existing object in dataMap. dataList.Contains compares references, and each
-        /// row is a newly built object, so these rows are always appended and repeated SQL-side
-        /// queries keep enlarging dataList.
+        /// keeps its existing object in dataMap. dataList.Contains compares references, so it is
+        /// given that cached object, and repeated SQL-side queries do not enlarge dataList.
         /// </summary>
         private static List<card_advance_info_data> readData(SqliteDataReader reader) {
             List<card_advance_info_data> list = new List<card_advance_info_data>();
@@ -137,8 +136,8 @@ namespace ZensaRix.Db {
                         if(!dataMap.ContainsKey(tempid)) {
                             dataMap.Add(tempid, data);
                         }
-                        if(!dataList.Contains(data)) {
-                            dataList.Add(data);
+                        if(!dataList.Contains(dataMap[tempid])) {
+                            dataList.Add(dataMap[tempid]);
                         }
                         list.Add(data);
                     }

@@ -106,9 +106,9 @@ namespace ZensaRix.Db
              dataMap.Add(tvar_id, data);
          }
 
-         if (!dataList.Contains(data))
+         if (!dataList.Contains(dataMap[tvar_id]))
          {
-             dataList.Add(data);
+             dataList.Add(dataMap[tvar_id]);
          }
 
          ll.Add(data);

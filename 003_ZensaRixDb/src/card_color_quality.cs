@@ -86,9 +86,9 @@ namespace ZensaRix.Db
              dataMap.Add(tvar_id, data);
          }
 
-         if (!dataList.Contains(data))
+         if (!dataList.Contains(dataMap[tvar_id]))
          {
-             dataList.Add(data);
+             dataList.Add(dataMap[tvar_id]);
          }
 
          ll.Add(data);

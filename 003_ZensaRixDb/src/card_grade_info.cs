@@ -288,8 +288,8 @@ namespace ZensaRix.Db
 			}
 
 			// Duplicate check for the ordered list, kept separate from the map check above.
-			if (!dataList.Contains (data)) {
-				dataList.Add (data);
+			if (!dataList.Contains (dataMap[id])) {
+				dataList.Add (dataMap[id]);
 			}
 			retList.Add (data);
 		}

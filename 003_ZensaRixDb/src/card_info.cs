@@ -346,8 +346,8 @@ namespace ZensaRix.Db{
 					if(!dataMap.ContainsKey(id))
 						dataMap.Add(id,data);
 					//判断重复
-					if(!dataList.Contains(data))
-						dataList.Add(data);
+					if(!dataList.Contains(dataMap[id]))
+						dataList.Add(dataMap[id]);
 					// Every row read goes into the returned list, whether or not its id was
 					// already cached, so the caller gets the full SQL result in SQL order.
 					resultlist.Add(data);

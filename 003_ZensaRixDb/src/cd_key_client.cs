@@ -87,9 +87,9 @@ public class cd_key_client {
 			{
 				dataMap.Add (id, data);
 			}
-			if (!dataList.Contains (data)) 
+			if (!dataList.Contains (dataMap[id])) 
 			{
-				dataList.Add (data);
+				dataList.Add (dataMap[id]);
 			}
 			list.Add (data);
 		}

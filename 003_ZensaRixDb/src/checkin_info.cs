@@ -132,9 +132,9 @@ public class checkin_info {
 			{
 				dataMap.Add (id, data);
 			}
-			if (!dataList.Contains (data)) 
+			if (!dataList.Contains (dataMap[id])) 
 			{
-				dataList.Add (data);
+				dataList.Add (dataMap[id]);
 			}
 			list.Add (data);
 		}

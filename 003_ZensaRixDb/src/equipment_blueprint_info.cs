@@ -99,8 +99,8 @@ namespace ZensaRix.Db {
 				if(!dataMap.ContainsKey(_id)) {
 					dataMap.Add(_id,temp);
 				}
-				if(!dataList.Contains(temp)) {
-					dataList.Add(temp);
+				if(!dataList.Contains(dataMap[_id])) {
+					dataList.Add(dataMap[_id]);
 				}
 				result.Add(temp);
 			}

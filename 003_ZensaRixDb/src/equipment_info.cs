@@ -209,12 +209,12 @@ namespace ZensaRix.Db
 					dataMap.Add(idTmp, _data);
 				}
 
-				// Contains compares references, and _data is always a new object, so this never
-				// finds a match. A row whose id is already cached is therefore added to dataList
-				// again on every query that returns it.
-				if (!dataList.Contains(_data))
+				// Contains compares references, and _data is always a new object, so the check
+				// uses the object cached under idTmp. A row whose id is already cached is not
+				// added to dataList again.
+				if (!dataList.Contains(dataMap[idTmp]))
 				{
-					dataList.Add(_data);
+					dataList.Add(dataMap[idTmp]);
 				}
 
 				// findList keeps the database's order and includes every row returned, whether or

@@ -94,7 +94,7 @@ namespace ZensaRix.Db
   /// <summary>
   /// Merges rows from an ad hoc query into the cache and returns them in the database's order. An
   /// id already in dataMap keeps its earlier object. Because dataList.Contains compares references,
-  /// every freshly built item is appended to dataList.
+  /// it is given that cached object, so a re-read id is not appended to dataList again.
   /// </summary>
   private static List<equipment_lv_info_data> readData(SqliteDataReader reader)
   {
@@ -119,9 +119,9 @@ namespace ZensaRix.Db
       {
           dataMap.Add(id, item);
       }
-      if (!dataList.Contains(item))
+      if (!dataList.Contains(dataMap[id]))
       {
-          dataList.Add(item);
+          dataList.Add(dataMap[id]);
       }
       temp.Add(item);
    }

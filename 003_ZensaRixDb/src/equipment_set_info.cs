@@ -113,8 +113,8 @@ namespace ZensaRix.Db
   }
   /// <summary>
   /// Merges rows from a database query into the cache and returns them in the database's order. A
-  /// cached id keeps its existing object in dataMap. dataList.Contains compares references, so each
-  /// new item is added to the list.
+  /// cached id keeps its existing object in dataMap. dataList.Contains compares references, so it
+  /// is given that cached object, and a re-read id is not added to the list again.
   /// </summary>
   private static List<equipment_set_info_data> readData(SqliteDataReader reader)
   {
@@ -163,9 +163,9 @@ namespace ZensaRix.Db
       {
           dataMap.Add(id, item);
       }
-      if (!dataList.Contains(item))
+      if (!dataList.Contains(dataMap[id]))
       {
-          dataList.Add(item);
+          dataList.Add(dataMap[id]);
       }
       temp.Add(item);
    }

@@ -184,10 +184,10 @@ namespace ZensaRix.Db
 					dataMap.Add(id_value, data);
 				}
 				// Contains compares references here, and data was just created, so this check
-				// never finds a match. A row read twice therefore lands in dataList twice.
-				if (!dataList.Contains(data))
+				// uses the object cached under this id. A row read twice lands in dataList once.
+				if (!dataList.Contains(dataMap[id_value]))
 				{
-					dataList.Add(data);
+					dataList.Add(dataMap[id_value]);
 				}
 				list.Add(data);
 			}

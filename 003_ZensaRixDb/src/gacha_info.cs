@@ -161,11 +161,11 @@ namespace ZensaRix.Db
 				{
 					dataMap.Add(id_value, data);
 				}
-				// This is a reference check on a newly created object, so it always passes, and a
-				// row read again is appended to dataList a second time.
-				if (!dataList.Contains(data))
+				// This is a reference check, so it uses the object cached under this id rather
+				// than the newly created one, and a row read again is not appended a second time.
+				if (!dataList.Contains(dataMap[id_value]))
 				{
-					dataList.Add(data);
+					dataList.Add(dataMap[id_value]);
 				}
 				list.Add(data);
 			}

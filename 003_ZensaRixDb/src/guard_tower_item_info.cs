@@ -134,9 +134,9 @@ namespace ZensaRix.Db
 		        	dataMap.Add(_id, data);
 		        }
 
-		        if(false == dataList.Contains(data)) 
+		        if(false == dataList.Contains(dataMap[_id])) 
 		        {
-		       	 	dataList.Add(data);
+		       	 	dataList.Add(dataMap[_id]);
 		        }
 		        
 		        list.Add(data);

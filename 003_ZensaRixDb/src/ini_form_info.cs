@@ -124,17 +124,17 @@ public class ini_form_info_data
 		int pos_z = reader.GetInt32(pos_zIndex);
 		int team_type = reader.GetInt32(team_typeIndex);
 			ini_form_info_data obj = new ini_form_info_data(id, level_id, hero_id, card_id, suits, num, level, quality, grade, star, show_type, status, wave, skill_order, pos_x, pos_z, team_type);
-			// A row whose id is already cached keeps the earlier object in dataMap, yet the new
-			// object still goes into dataList and into the returned list.
+			// A row whose id is already cached keeps the earlier object in dataMap and dataList;
+			// the new object still goes into the returned list.
 			if(!dataMap.ContainsKey(id))
 			{
 				dataMap.Add(id, obj);
 			}
-			// Contains compares references, so a newly built object is never found and this check
-			// always adds.
-			if(!dataList.Contains(obj))
+			// Contains compares references, so the check uses the object cached under this id,
+			// not the newly built one.
+			if(!dataList.Contains(dataMap[id]))
 			{
-				dataList.Add(obj);
+				dataList.Add(dataMap[id]);
 			}
 			list.Add(obj);
 		}

@@ -256,11 +256,11 @@ namespace ZensaRix.Db
 				{
 				    dataMap.Add(id, instance);
 				}
-				// The instance was created just above and the class does not override Equals, so
-				// this compares references.
-				if(!dataList.Contains(instance))
+				// The class does not override Equals, so this compares references; it checks the
+				// instance cached under this id, not the one created just above.
+				if(!dataList.Contains(dataMap[id]))
 				{
-				    dataList.Add(instance);
+				    dataList.Add(dataMap[id]);
 				}
 				vs.Add(instance);
 			}

@@ -93,8 +93,8 @@ namespace ZensaRix.Db
 
 		/// <summary>
 		/// Reads rows from a query into a new list and also merges them into the cache. An id
-		/// already in dataMap keeps its old entry, and because each row is a new object, Contains
-		/// on dataList never finds it, so repeated queries keep appending to dataList.
+		/// already in dataMap keeps its old entry, and Contains on dataList is given that cached
+		/// entry, so repeated queries do not keep appending to dataList.
 		/// </summary>
 		private static List<lang_info_data> readData(SqliteDataReader reader){
 			List<lang_info_data> list = new List<lang_info_data>();
@@ -115,8 +115,8 @@ namespace ZensaRix.Db
 				if(!dataMap.ContainsKey(id)){
 					dataMap.Add(id,data);
 				}
-				if(!dataList.Contains(data)){
-					dataList.Add(data);
+				if(!dataList.Contains(dataMap[id])){
+					dataList.Add(dataMap[id]);
 				}
 				list.Add(data);
 			}

@@ -65,8 +65,8 @@ namespace ZensaRix.Db
 		}
 
 		/// <summary>
-		/// Rows already in the cache by code stay as they were in dataMap. Each row is a new
-		/// object, so dataList.Contains does not find it and repeated queries append duplicates.
+		/// Rows already in the cache by code stay as they were in dataMap. dataList.Contains is
+		/// given the cached object, so repeated queries do not append duplicates.
 		/// </summary>
 		private static List<lang_server_code_info_data> readData(SqliteDataReader reader){
 			List<lang_server_code_info_data> list = new List<lang_server_code_info_data>();
@@ -79,8 +79,8 @@ namespace ZensaRix.Db
 				if(!dataMap.ContainsKey(serverErrorCode)){
 					dataMap.Add(serverErrorCode,data);
 				}
-				if(!dataList.Contains(data)){
-					dataList.Add(data);
+				if(!dataList.Contains(dataMap[serverErrorCode])){
+					dataList.Add(dataMap[serverErrorCode]);
 				}
 				list.Add(data);
 			}

@@ -117,9 +117,9 @@ namespace ZensaRix.Db
 				{
 					dataMap.Add(valueId, data);
 				}
-				if (!dataList.Contains(data))
+				if (!dataList.Contains(dataMap[valueId]))
 				{
-					dataList.Add(data);
+					dataList.Add(dataMap[valueId]);
 				}
 				list.Add(data);
 			}

@@ -191,10 +191,10 @@ namespace ZensaRix.Db
 				}
 
 				// Contains compares references, and data is always a new object, so this check
-				// never rejects a row. Each call can therefore append duplicates of rows already
-				// cached.
-				if (!dataList.Contains(data)) {
-					dataList.Add(data);
+				// uses the object cached under this id. A call does not append duplicates of rows
+				// already cached.
+				if (!dataList.Contains(dataMap[id])) {
+					dataList.Add(dataMap[id]);
 				}
 
 				query_map_list.Add(data);

@@ -99,11 +99,11 @@ namespace ZensaRix.Db
 					dataMap.Add(id , value);
 				}
 				
-				// Contains compares by reference, and each row is a new object. So this only skips
-				// the exact same instance, not a duplicate row.
-				if(!dataList.Contains(value))
+				// Contains compares by reference, and each row is a new object. So this checks the
+				// instance cached under this id, which also skips a duplicate row.
+				if(!dataList.Contains(dataMap[id]))
 				{
-					dataList.Add(value);
+					dataList.Add(dataMap[id]);
 				}
 				list.Add(value);
 			}

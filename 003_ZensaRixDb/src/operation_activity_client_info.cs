@@ -192,9 +192,9 @@ namespace ZensaRix.Db
                 {
                     dataMap.Add(_id, data);
                 }
-                if (!dataList.Contains(data))
+                if (!dataList.Contains(dataMap[_id]))
                 {
-                    dataList.Add(data);
+                    dataList.Add(dataMap[_id]);
                 }
                 result.Add(data);
             }

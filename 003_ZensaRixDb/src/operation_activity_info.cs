@@ -140,9 +140,9 @@ namespace ZensaRix.Db
                 {
                     dataMap.Add(id_, data);
                 }
-                if(!dataList.Contains(data))
+                if(!dataList.Contains(dataMap[id_]))
                 {
-                    dataList.Add(data);
+                    dataList.Add(dataMap[id_]);
                 }
                 rtnList.Add(data);
             }

@@ -150,10 +150,10 @@ namespace ZensaRix.Db
 		
 		        if (!dataMap.ContainsKey(id_tmp))
 		            dataMap.Add(id_tmp, item);
-		        // Contains compares references and each item here is new, so this check never
-		        // skips a row; dataList can gain rows whose id is already cached.
-		        if (!dataList.Contains(item))
-		            dataList.Add(item);
+		        // Contains compares references and each item here is new, so this check uses the
+		        // cached item; dataList does not gain rows whose id is already cached.
+		        if (!dataList.Contains(dataMap[id_tmp]))
+		            dataList.Add(dataMap[id_tmp]);
 		
 		        valueList.Add(item);
 		    }

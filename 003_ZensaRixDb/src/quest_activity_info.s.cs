@@ -197,8 +197,8 @@ namespace ZensaRix.Db{
 				if(!dataMap.ContainsKey(quest_activity_info_id)){
 					dataMap.Add(quest_activity_info_id, data);
 				}
-				if(!dataList.Contains(data)){
-					dataList.Add(data);
+				if(!dataList.Contains(dataMap[quest_activity_info_id])){
+					dataList.Add(dataMap[quest_activity_info_id]);
 				}
 				retlist.Add(data);
 			}

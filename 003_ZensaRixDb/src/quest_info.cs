@@ -123,11 +123,11 @@ namespace ZensaRix.Db
                     dataMap.Add(_id, tmpData);
                 }
                 // Contains compares references, and tmpData is always a new object, so this check
-                // never skips anything. Rows read again after LoadAllData are therefore appended
-                // to dataList a second time, while dataMap keeps the first object for each id.
-                if(!dataList.Contains(tmpData))
+                // uses the object dataMap keeps for this id. Rows read again after LoadAllData are
+                // therefore not appended to dataList a second time.
+                if(!dataList.Contains(dataMap[_id]))
                 {
-                    dataList.Add(tmpData);
+                    dataList.Add(dataMap[_id]);
                 }
                 result.Add(tmpData);
             }

@@ -77,10 +77,10 @@ public class rank_list_info{
 			if (!dataMap.ContainsKey(id)) {
 				dataMap.Add (id, data);
 			}
-			// Contains compares references, so a freshly built row is always added here even when
-			// its id is already cached.
-			if (!dataList.Contains (data)) {
-				dataList.Add (data);
+			// Contains compares references, so the check uses the row cached under this id, and a
+			// freshly built row is not added here when its id is already cached.
+			if (!dataList.Contains (dataMap[id])) {
+				dataList.Add (dataMap[id]);
 			}
 			list.Add (data);
 		}

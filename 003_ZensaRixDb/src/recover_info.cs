@@ -64,10 +64,10 @@ public class recover_info{
 			if (!dataMap.ContainsKey(id)) {
 				dataMap.Add (id, data);
 			}
-			// Contains compares references, so a newly built row is always appended even when its
-			// id is already cached.
-			if (!dataList.Contains (data)) {
-				dataList.Add (data);
+			// Contains compares references, so the check uses the row cached under this id, and a
+			// newly built row is not appended when its id is already cached.
+			if (!dataList.Contains (dataMap[id])) {
+				dataList.Add (dataMap[id]);
 			}
 			list.Add (data);
 		}

@@ -278,10 +278,10 @@ namespace ZensaRix.Db
                 if(!dataMap.ContainsKey(id))
                     dataMap.Add(id,data);
                 // Contains uses reference equality on role_info_data, and every row here is a new
-                // object. This check therefore does not stop a second copy of an already cached id
-                // from entering dataList.
-                if(!dataList.Contains(data))
-                    dataList.Add(data);
+                // object. This check therefore uses the cached object, so a second copy of an
+                // already cached id does not enter dataList.
+                if(!dataList.Contains(dataMap[id]))
+                    dataList.Add(dataMap[id]);
                 resultList.Add(data);
             }
 

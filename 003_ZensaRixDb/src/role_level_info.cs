@@ -65,9 +65,9 @@ namespace ZensaRix.Db
 				{
 					dataMap.Add(@int, role_level_info_data);
 				}
-				if (!dataList.Contains(role_level_info_data))
+				if (!dataList.Contains(dataMap[@int]))
 				{
-					dataList.Add(role_level_info_data);
+					dataList.Add(dataMap[@int]);
 				}
 				list.Add(role_level_info_data);
 			}

@@ -89,9 +89,9 @@ namespace ZensaRix.Db
 				{
 					rune_info.dataMap.Add(@int, rune_info_data);
 				}
-				if (!rune_info.dataList.Contains(rune_info_data))
+				if (!rune_info.dataList.Contains(rune_info.dataMap[@int]))
 				{
-					rune_info.dataList.Add(rune_info_data);
+					rune_info.dataList.Add(rune_info.dataMap[@int]);
 				}
 				list.Add(rune_info_data);
 			}

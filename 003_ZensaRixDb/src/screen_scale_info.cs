@@ -75,9 +75,9 @@ namespace ZensaRix.Db
 				{
 					screen_scale_info.dataMap.Add(@int, screen_scale_info_data);
 				}
-				if (!screen_scale_info.dataList.Contains(screen_scale_info_data))
+				if (!screen_scale_info.dataList.Contains(screen_scale_info.dataMap[@int]))
 				{
-					screen_scale_info.dataList.Add(screen_scale_info_data);
+					screen_scale_info.dataList.Add(screen_scale_info.dataMap[@int]);
 				}
 				list.Add(screen_scale_info_data);
 			}

@@ -244,10 +244,10 @@ namespace ZensaRix.Db
 						        if(!dataMap.ContainsKey(id))
 							        dataMap.Add(id,data);
 						        // Contains compares by reference because the class does not
-						        // override Equals. A freshly built row is therefore never found,
-						        // and this check always adds it.
-						        if(!dataList.Contains(data))
-							        dataList.Add(data);
+						        // override Equals, so this check uses the object cached under
+						        // this id rather than the freshly built row.
+						        if(!dataList.Contains(dataMap[id]))
+							        dataList.Add(dataMap[id]);
 						        // The returned list holds every row read, including rows whose id
 						        // was already cached.
 						        list.Add (data);

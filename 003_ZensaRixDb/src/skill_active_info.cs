@@ -184,8 +184,8 @@ namespace ZensaRix.Db
 				    dataMap.Add(_idResult,resultData);
 				// List.Contains uses the element type's Equals. skill_active_info_data shows no
 				// override of Equals, so this check compares references.
-				if (!dataList.Contains(resultData))
-				    dataList.Add(resultData);
+				if (!dataList.Contains(dataMap[_idResult]))
+				    dataList.Add(dataMap[_idResult]);
 				list.Add(resultData);
 			}
 			// readData closes the shared staticDBA connection once the reader is used up, so

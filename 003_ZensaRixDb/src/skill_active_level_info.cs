@@ -114,9 +114,9 @@ public class skill_active_level_info{
 			{
 			  dataMap.Add(id,data);
 			}
-			if (!dataList.Contains(data))
+			if (!dataList.Contains(dataMap[id]))
 			{
-			   dataList.Add(data);
+			   dataList.Add(dataMap[id]);
 			}
 			list.Add(data);
 

@@ -139,9 +139,9 @@ public class skill_config_info{
 			{
 			  dataMap.Add(id,data);
 			}
-			if (!dataList.Contains(data))
+			if (!dataList.Contains(dataMap[id]))
 			{
-			   dataList.Add(data);
+			   dataList.Add(dataMap[id]);
 			}
 			list.Add(data);
 

@@ -66,11 +66,11 @@ namespace ZensaRix.Db
                     skill_expend_info.dataMap.Add(id_71528, readData_skill_expend_info_data_);
                 }
                 // Contains compares by reference because the data class does not override Equals,
-                // so every freshly built row is appended. Repeated queries can therefore grow
-                // dataList with copies of the same id.
-                if (!skill_expend_info.dataList.Contains(readData_skill_expend_info_data_))
+                // so the check uses the row cached under this id. Repeated queries therefore do
+                // not grow dataList with copies of the same id.
+                if (!skill_expend_info.dataList.Contains(skill_expend_info.dataMap[id_71528]))
                 {
-                    skill_expend_info.dataList.Add(readData_skill_expend_info_data_);
+                    skill_expend_info.dataList.Add(skill_expend_info.dataMap[id_71528]);
                 }
                 list.Add(readData_skill_expend_info_data_);
             }

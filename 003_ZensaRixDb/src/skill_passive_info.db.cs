@@ -112,9 +112,9 @@ public class skill_passive_info {
                 dataMap.Add(id, data);
             }
             // Contains compares references, and each row here is a new object. So this check
-            // passes even when an equal row is already cached.
-            if (!dataList.Contains(data)) {
-                dataList.Add(data);
+            // uses the cached object and skips a row whose id is already cached.
+            if (!dataList.Contains(dataMap[id])) {
+                dataList.Add(dataMap[id]);
             }
             list.Add(data);
         }

@@ -78,9 +78,9 @@ public class skill_passive_level_info {
             if (!dataMap.ContainsKey(id)) {
                 dataMap.Add(id, data);
             }
-            // Reference comparison: a newly built row is never found here.
-            if (!dataList.Contains(data)) {
-                dataList.Add(data);
+            // Reference comparison: the cached row is looked for, not the newly built one.
+            if (!dataList.Contains(dataMap[id])) {
+                dataList.Add(dataMap[id]);
             }
             list.Add(data);
         }

@@ -102,9 +102,9 @@ namespace ZensaRix.Db
 				{
 					dataMap.Add(temid, temdata);
 				}
-				if (!dataList.Contains(temdata))
+				if (!dataList.Contains(dataMap[temid]))
 				{
-					dataList.Add(temdata);
+					dataList.Add(dataMap[temid]);
 				}
 				temdataList.Add(temdata);
 			}

@@ -364,7 +364,7 @@ namespace ZensaRix.Db
                 {
                     dataMap.Add(value_id, data);
                 }
-                if (false == dataList.Contains(data)) dataList.Add(data);
+                if (false == dataList.Contains(dataMap[value_id])) dataList.Add(dataMap[value_id]);
                 result.Add(data);
            }
            DataBaseMgr.GetInstance().staticDBA.Close();

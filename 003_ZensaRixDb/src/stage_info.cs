@@ -329,9 +329,9 @@ namespace ZensaRix.Db
 				{
 					dataMap.Add(id, ret_data);
 				}
-				if (!dataList.Contains(ret_data))
+				if (!dataList.Contains(dataMap[id]))
 				{
-					dataList.Add(ret_data);
+					dataList.Add(dataMap[id]);
 				}
 				ret.Add(ret_data);
 			}

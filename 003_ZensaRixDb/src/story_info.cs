@@ -63,8 +63,8 @@ namespace ZensaRix.Db
         
         /// <summary>
         /// Reads rows from a query result and merges them into the cache without replacing entries;
-        /// a row whose id is already in dataMap keeps the old object in the map but may still be
-        /// added to dataList as a new instance, since Contains compares references.
+        /// a row whose id is already in dataMap keeps the old object in the map and is not added
+        /// to dataList as a new instance, since Contains is given the cached object.
         /// </summary>
         private static List<story_info_data> readData(SqliteDataReader reader)
         {
@@ -96,9 +96,9 @@ namespace ZensaRix.Db
                 {
                    dataMap.Add(id, one);
                 }
-                if (!dataList.Contains(one))
+                if (!dataList.Contains(dataMap[id]))
                 {
-                    dataList.Add(one);
+                    dataList.Add(dataMap[id]);
                 }
                 result.Add(one);
             }

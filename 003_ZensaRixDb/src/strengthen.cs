@@ -59,8 +59,8 @@ namespace ZensaRix.Db
         
         /// <summary>
         /// Merges the rows it reads into the cache; an id already in dataMap keeps its old map
-        /// entry, while dataList may still gain a new instance because Contains compares
-        /// references.
+        /// entry, and dataList does not gain a new instance because Contains is given the cached
+        /// object.
         /// </summary>
         private static List<strengthen_data> readData(SqliteDataReader reader)
         {
@@ -90,9 +90,9 @@ namespace ZensaRix.Db
                 {
                    dataMap.Add(id, one);
                 }
-                if (!dataList.Contains(one))
+                if (!dataList.Contains(dataMap[id]))
                 {
-                    dataList.Add(one);
+                    dataList.Add(dataMap[id]);
                 }
                 result.Add(one);
             }

@@ -100,10 +100,10 @@ namespace ZensaRix.Db{
 				if (!dataMap.ContainsKey(tempsuits)) {
 					dataMap.Add(tempsuits, resultdata);
 				}
-				// Contains compares references, and each row is a new instance, so this check does
-				// not stop a row with equal values from being added again.
-				if (!dataList.Contains(resultdata)) {
-					dataList.Add(resultdata);
+				// Contains compares references, and each row is a new instance, so this check uses
+				// the row cached under this suits value and stops it from being added again.
+				if (!dataList.Contains(dataMap[tempsuits])) {
+					dataList.Add(dataMap[tempsuits]);
 				}
 				returnList.Add(resultdata);
 			}

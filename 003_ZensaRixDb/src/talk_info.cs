@@ -71,7 +71,7 @@ namespace ZensaRix.Db{
 
 		/// <summary>
 		/// Merges the rows of a database query into the cache: an id already in dataMap keeps its
-		/// old row, and dataList gets every new instance, since Contains compares references.
+		/// old row, and dataList gets only that cached row, since Contains compares references.
 		/// Closes the shared staticDBA connection afterwards.
 		/// </summary>
 		private static List<talk_info_data> readData(SqliteDataReader reader) {
@@ -98,8 +98,8 @@ namespace ZensaRix.Db{
 				if (!dataMap.ContainsKey(tempid)) {
 					dataMap.Add(tempid, resultdata);
 				}
-				if (!dataList.Contains(resultdata)) {
-					dataList.Add(resultdata);
+				if (!dataList.Contains(dataMap[tempid])) {
+					dataList.Add(dataMap[tempid]);
 				}
 				returnList.Add(resultdata);
 			}

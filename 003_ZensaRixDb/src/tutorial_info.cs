@@ -95,11 +95,11 @@ namespace ZensaRix.Db
 				if (!dataMap.ContainsKey(_id)) {
 					dataMap.Add(_id, data);
 				}
-				// Contains compares references, and each row here is a new object, so a re-read
-				// row whose id is already cached is still appended. dataList can then hold more
-				// entries than dataMap.
-				if (!dataList.Contains(data)) {
-					dataList.Add(data);
+				// Contains compares references, and each row here is a new object, so the check
+				// uses the object cached under this id, and a re-read row whose id is already
+				// cached is not appended again.
+				if (!dataList.Contains(dataMap[_id])) {
+					dataList.Add(dataMap[_id]);
 				}
 				datas.Add(data);
 			}

@@ -189,11 +189,11 @@ namespace ZensaRix.Db
 				if (!dataMap.ContainsKey(_id)) {
 					dataMap.Add(_id, data);
 				}
-				// Contains compares references, and each row is newly built, so rows re-read from
-				// the database are always appended. Repeated sorted queries make dataList grow and
-				// repeat ids, which later scans will return more than once.
-				if (!dataList.Contains(data)) {
-					dataList.Add(data);
+				// Contains compares references, and each row is newly built, so the check uses the
+				// row cached under this id. Rows re-read by repeated sorted queries are not
+				// appended again.
+				if (!dataList.Contains(dataMap[_id])) {
+					dataList.Add(dataMap[_id]);
 				}
 				datas.Add(data);
 			}

@@ -137,15 +137,15 @@ namespace ZensaRix.Db
 				ZensaRix.Db.tve_stage_info.tve_stage_info_data data = new ZensaRix.Db.tve_stage_info.tve_stage_info_data(id, waveId, enemyPower, type, goal, mapFile, weather, formId, rewardMoney, rewardGold, rewardExp, rewardMax, rewardItem1, rewardNum1, rewardRatio1, rewardItem2, rewardNum2, rewardRatio2, rewardItem3, rewardNum3, rewardRatio3, rewardItem4, rewardNum4, rewardRatio4, rewardItem5, rewardNum5, rewardRatio5, rewardItem6, rewardNum6, rewardRatio6, rewardItem7, rewardNum7, rewardRatio7, rewardItem8, rewardNum8, rewardRatio8, rewardItem9, rewardNum9, rewardRatio9, rewardItem10, rewardNum10, rewardRatio10, direction);
 				// Both caches are filled only if they do not already hold this entry. The map
 				// keeps the first row seen for each id. dataList.Contains uses reference equality,
-				// and data is always a new object, so this check never skips a row. The returned
-				// list holds every row read, including duplicates.
+				// and data is always a new object, so this check uses the row in the map. The
+				// returned list holds every row read, including duplicates.
 				if (!ZensaRix.Db.tve_stage_info.dataMap.ContainsKey(id))
 				{
 					ZensaRix.Db.tve_stage_info.dataMap.Add(id, data);
 				}
-				if (!ZensaRix.Db.tve_stage_info.dataList.Contains(data))
+				if (!ZensaRix.Db.tve_stage_info.dataList.Contains(ZensaRix.Db.tve_stage_info.dataMap[id]))
 				{
-					ZensaRix.Db.tve_stage_info.dataList.Add(data);
+					ZensaRix.Db.tve_stage_info.dataList.Add(ZensaRix.Db.tve_stage_info.dataMap[id]);
 				}
 				result.Add(data);
 			}

@@ -112,11 +112,11 @@ namespace ZensaRix.Db
                       dataMap.Add (lv, data); 
                   } 
                   
-                  // Contains compares references and each row here is a new object, so a row
-                  // already cached by LoadAllData is appended again. Repeated SQL-ordered queries
-                  // grow dataList.
-                  if (!dataList.Contains (data)) { 
-                      dataList.Add (data); 
+                  // Contains compares references and each row here is a new object, so the check
+                  // uses the row cached for this lv, and a row already cached by LoadAllData is not
+                  // appended again.
+                  if (!dataList.Contains (dataMap[lv])) { 
+                      dataList.Add (dataMap[lv]); 
                   } 
                   
                   list.Add (data);

@@ -73,10 +73,10 @@ namespace ZensaRix.Db
                       dataMap.Add (ver, data); 
                   } 
                   
-                  // Reference comparison on a freshly built row, so rows already cached are
-                  // appended again.
-                  if (!dataList.Contains (data)) { 
-                      dataList.Add (data); 
+                  // Reference comparison, so the row cached for this version is checked rather
+                  // than the freshly built one, and rows already cached are not appended again.
+                  if (!dataList.Contains (dataMap[ver])) { 
+                      dataList.Add (dataMap[ver]); 
                   } 
                   
                   list.Add (data);

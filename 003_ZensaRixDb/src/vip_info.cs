@@ -512,11 +512,11 @@ namespace ZensaRix.Db
 					dataMap.Add(id, data);
 				}
 
-				// The row object is created just above, so this check compares object references,
-				// not column values.
-				if(!dataList.Contains(data))
+				// This check compares object references, not column values, so it uses the row
+				// cached under this id rather than the one created just above.
+				if(!dataList.Contains(dataMap[id]))
 				{
-					dataList.Add(data);
+					dataList.Add(dataMap[id]);
 				}
 				// rowList holds every row this query returned, in reader order, whether or not the
 				// row was already cached in dataMap.

@@ -139,9 +139,9 @@ namespace ZensaRix.Db
                 {
                     dataMap.Add(id, subData);
                 }
-                if (!dataList.Contains(subData))
+                if (!dataList.Contains(dataMap[id]))
                 {
-                    dataList.Add(subData);
+                    dataList.Add(dataMap[id]);
                 }
                 ls.Add(subData);
             }
@@ -693,9 +693,9 @@ namespace ZensaRix.Db
                 {
                     dataMap.Add(id, subData);
                 }
-                if (!dataList.Contains(subData))
+                if (!dataList.Contains(dataMap[id]))
                 {
-                    dataList.Add(subData);
+                    dataList.Add(dataMap[id]);
                 }
                 ls.Add(subData);
             }
