@@ -64,8 +64,8 @@ namespace ZensaRix.Db
 				if(!dataMap.ContainsKey(id)){
 					dataMap.Add(id,_tmpdata);
 				}
-				if(!dataList.Contains(_tmpdata)){
-					dataList.Add(_tmpdata);
+				if(!dataList.Contains(dataMap[id])){
+					dataList.Add(dataMap[id]);
 				}
 				list.Add(_tmpdata);
 			}
