@@ -160,7 +160,7 @@ namespace ZensaRix.Db
 				if(!dataMap.ContainsKey(id)){
 					dataMap.Add(id,_tmpdata);
 				}
-				if(!dataList.Contains(_tmpdata)){
+				if(!dataList.Contains(dataMap[id])){
 					dataList.Add(_tmpdata);
 				}
 				list.Add(_tmpdata);
