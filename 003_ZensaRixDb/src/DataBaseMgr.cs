@@ -157,7 +157,7 @@ namespace ZensaRix.Db
 
         private void ExtractBundleToDb()
         {
-            string localPath = GetLocalDbPath();
+            string localPath = GetLocalBundlePath();
             AssetRef ar = IResFact.Inst().LoadAssetImmediately(localPath, false);
 
             try
