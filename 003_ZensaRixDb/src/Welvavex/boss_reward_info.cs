@@ -113,7 +113,7 @@ namespace ZensaRix
 						{
 							dataMap.Add(id,data);
 						}
-						if(!dataList.Contains(data))
+						if(!dataList.Contains(dataMap[id]))
 						{
 							dataList.Add(data);
 						}
