@@ -125,7 +125,7 @@ namespace ZensaRix
 						{
 							dataMap.Add(id,data);
 						}
-						if(!dataList.Contains(data))
+						if(dataMap[id] == data)
 						{
 							dataList.Add(data);
 						}
