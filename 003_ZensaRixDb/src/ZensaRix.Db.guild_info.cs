@@ -285,6 +285,10 @@ namespace ZensaRix.Db
                 {
                     dataMap.Add(guild_lv, t);
                 }
+                else
+                {
+                    t = dataMap[guild_lv];
+                }
                 // List.Contains uses the type's equality, and guild_info_data defines none of its
                 // own, so this compares object references.
                 if(!dataList.Contains(t))
