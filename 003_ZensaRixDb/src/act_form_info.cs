@@ -139,14 +139,14 @@ namespace ZensaRix.Db
 
 				act_form_info_data d = new act_form_info_data (id,level_id,hero_id,card_id,suits,num,level,quality,grade,star,show_type,status,wave,skill_order,pos_x,pos_z);
 				// Rows fetched by a query may already be cached from LoadAllData or an earlier
-				// query. The checks keep one entry per id in dataMap and avoid adding the same
-				// object to dataList twice. The returned list still holds every row the reader
+				// query. The checks keep one entry per id in dataMap and avoid adding a row with the
+				// same id to dataList twice. The returned list still holds every row the reader
 				// produced.
 				if (!dataMap.ContainsKey(id))
 				{
 					dataMap.Add(id , d);
 				}
-				if (!dataList.Contains(d))
+				if (!dataList.Contains(dataMap[id]))
 				{
 					dataList.Add (d);
 				}
