@@ -84,10 +84,9 @@ namespace ZensaRix.Db
     			{
                     dataMap.Add(id,data);
     			}
-                // Contains uses reference equality because activity_info_data does not override
-                // Equals. Every freshly built row is therefore appended, so dataList can hold more
-                // than one entry per id after repeated queries.
-                if (!dataList.Contains(data))
+                // Only a row whose object was just added to dataMap is appended, so dataList keeps
+                // one entry per id after repeated queries.
+                if (ReferenceEquals(dataMap[id], data))
                 {
                     dataList.Add(data);
     			}
