@@ -241,9 +241,9 @@ namespace ZensaRix.Db {
 					dataMap.Add(temp_id,data);
 				}
 
-				// Contains compares references and each row is a new object, so this check never
-				// skips a row; an id already in dataMap still gets a second entry in dataList.
-				if(dataList.Contains(data) == false){
+				// Only a row newly added to dataMap is appended, so an id already cached does not
+				// get a second entry in dataList.
+				if(dataMap[temp_id] == data){
 					dataList.Add(data);
 				}
 
