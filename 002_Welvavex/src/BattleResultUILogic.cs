@@ -49,11 +49,11 @@ public class BattleResultUILogic : MonoBehaviour
     /// <param name="x"></param>
     public void SetStar(int x)
     {
-        this.starCount = Math.Min(x, this.stars.Length);
         if (x > this.stars.Length)
         {//不可能有超过Max星
             x = this.stars.Length;
         }
+        this.starCount = x;
 
 
         // Every star is hidden so that Step_ShowStar can light the first starCount of them one at

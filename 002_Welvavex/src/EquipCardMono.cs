@@ -433,20 +433,13 @@ public class EquipCardMono : MonoBehaviour
             if (proLabel != null && i < proLabel.Length)
             {
                 proLabel[i].gameObject.SetActive(true);
-            }
-            if (proPro != null && i < proPro.Length)
-            {
-                proPro[i].gameObject.SetActive(true);
-            }
-			
-            if (proLabel != null && i < proLabel.Length)
-            {
                 proLabel[i].text = str;
             }
             // protValues[i] + percentage is already a string, so the value is printed as the
             // float's default text followed by the suffix.
             if (proPro != null && i < proPro.Length)
             {
+                proPro[i].gameObject.SetActive(true);
                 proPro[i].text = (protValues[i] + percentage).ToString();
             }
             if(sign_Tos!=null && 0<sign_Tos.Length&&i<sign_Tos.Length)

@@ -795,7 +795,6 @@ namespace Welvavex.Logic.UData
             // take the scaled V, as the sector formulas below would give for S = 0.
             if (S == 0)
             {
-                float temp = Mathf.Round( 255f * V / 100f ) ;
                 R = V;
                 G = V;
                 B = V;

@@ -101,17 +101,9 @@ namespace Welvavex.Logic.BattleTeam.Imple
                 soldier.SpeedUp(3f, true);
                 soldier.Enter();
                 BattleResult.totalA++;
-                if (teamToGenerate.GetKind() == (int)ETeamType.eTowerDef)
-                {
-                    teamToGenerate.SetRadius();
-                    prepareSoliderCounter++;
-                }
-                else
-                {
-                    teamToGenerate.SetRadius();
-                    // The counter moves on to the next slot for every team kind.
-                    prepareSoliderCounter++;
-                }
+                teamToGenerate.SetRadius();
+                // The counter moves on to the next slot for every team kind.
+                prepareSoliderCounter++;
             }
 
             if (prepareSoliderCounter == roleNum)

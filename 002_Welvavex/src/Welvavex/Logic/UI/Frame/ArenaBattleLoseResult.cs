@@ -19,12 +19,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             // Any earlier subscription is removed first, so each handler is added once; they are released in OnDestroy.
-            GUIEventMgr.funcs[816] -= LoseHeroUpdate;
-            GUIEventMgr.funcs[817] -= LoseHeroEvolve;
-            GUIEventMgr.funcs[818] -= LoseHeroGrowStar;
-            GUIEventMgr.funcs[819] -= LoseHeroAddSoldier;
-            GUIEventMgr.funcs[820] -= LoseHeroReforce;
-            GUIEventMgr.funcs[1076] -= GoToStrong;
+            RemoveHandlers();
             GUIEventMgr.funcs[816] += LoseHeroUpdate;
             GUIEventMgr.funcs[817] += LoseHeroEvolve;
             GUIEventMgr.funcs[818] += LoseHeroGrowStar;
@@ -40,6 +35,11 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDestroy()
         {
             base.OnDestroy();
+            RemoveHandlers();
+        }
+
+        private void RemoveHandlers()
+        {
             GUIEventMgr.funcs[816] -= LoseHeroUpdate;
             GUIEventMgr.funcs[817] -= LoseHeroEvolve;
             GUIEventMgr.funcs[818] -= LoseHeroGrowStar;

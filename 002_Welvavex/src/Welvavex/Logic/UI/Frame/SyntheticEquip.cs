@@ -24,6 +24,8 @@ namespace Welvavex.Logic.UI.Frame
 		GameObject root;
 		SyntheticEquipMono syntheticMono;
 		System.Collections.Generic.List<stage_info.stage_info_data> cardDropList;
+		//掉落信息对应的碎片id
+		int cardDropId = 0;
 		EquipData curData;
 		EquipData nextData;
 		private EIDType id_type;
@@ -400,12 +402,12 @@ namespace Welvavex.Logic.UI.Frame
 		/// </summary>
 		private bool DropEnable(int cardId)
 		{
-			cardDropList = null;
-			if(null == cardDropList)
+			if(null == cardDropList || cardDropId != cardId)
 			{
 				System.Collections.Generic.Dictionary<string,string> args = new System.Collections.Generic.Dictionary<string,string>();
 				args.Add("id" , "int");
 				cardDropList = Formula_cs.GetStageDropItemInfo(cardId, args);
+				cardDropId = cardId;
 			}
 			
 			if(null == cardDropList || 0 >= cardDropList.Count){
