@@ -167,9 +167,10 @@ namespace ZensaRix.Db
                 SqliteDataReader temp = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[] {"*"}, col, op, value, orderItem, orderOp);
                 return readData(temp);
             }
-            // Single-key path: GetDataByQuery returns null when nothing is loaded, so Sort on the
-            // next lines throws in that case.
+            // Single-key path: GetDataByQuery returns null when nothing is loaded, and that null is
+            // returned unsorted.
             List<highest_rank_reward_info_data> result = GetDataByQuery(col, op, value);
+            if (null == result) return null;
             string orderitem = orderItem[0];
             string orderop = orderOp[0];
             // The sort key is held in a static field that AscSort and DescSort read, so two sorts
@@ -499,6 +500,7 @@ namespace ZensaRix.Db
                 return readData(temp);
             }
             List<id_info_data> result = GetDataByQuery(col, op, value);
+            if (null == result) return null;
             string orderitem = orderItem[0];
             string orderop = orderOp[0];
             // The static sortField is shared with AscSort and DescSort. If the name is not a

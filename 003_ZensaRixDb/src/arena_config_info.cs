@@ -412,6 +412,7 @@ namespace ZensaRix.Db
 			else
 			{
 				List<arena_config_info_data> list = GetDataByQuery(col, op, value);
+				if (null == list) return null;
 				string orderItemStr = orderItem[0];
 				string orderOpStr = orderOp[0];
 				// sortField is static and shared by both comparers. A name that is not a public

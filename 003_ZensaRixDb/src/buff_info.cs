@@ -302,6 +302,7 @@ namespace ZensaRix.Db {
                 return readData(reader);
             } else {
                 List<buff_info_data> tmpList = GetDataByQuery(col , op , value);
+                if (null == tmpList) return null;
                 String order = orderItem[0];
                 String upOrDown = orderOp[0];
                 // sortField is static and read by AscSort and DescSort, so it must be assigned
@@ -309,7 +310,6 @@ namespace ZensaRix.Db {
                 // returns null, and the comparers then return 1 for every pair.
                 sortField = typeof(buff_info_data).GetField(order);
                 // Any orderOp other than "ASC", in any letter case, sorts in descending order.
-                // tmpList is null when nothing is cached, so Sort would then throw.
                 if("ASC" == upOrDown.ToUpper()) tmpList.Sort(AscSort);
                 else tmpList.Sort(DescSort);
                 return tmpList;

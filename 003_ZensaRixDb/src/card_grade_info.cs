@@ -586,6 +586,7 @@ namespace ZensaRix.Db
 		}
 
 		List<card_grade_info_data> list = GetDataByQuery (col, op, value);
+		if (null == list) return null;
 		string colName = orderItem [0];
 		string sort = orderOp [0];
 		// The sort column is looked up by reflection on the public fields of card_grade_info_data.

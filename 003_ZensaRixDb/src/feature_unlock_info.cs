@@ -393,6 +393,10 @@ namespace ZensaRix.Db
 			}
 			
 			List<feature_unlock_info_data> temp = GetDataByQuery(col, op, value);
+			if (null == temp)
+			{
+				return null;
+			}
 			String item = orderItem[0];
 			String oper = orderOp[0];
 			// A name that matches no public field leaves sortField null. The comparers then return

@@ -358,6 +358,7 @@ namespace ZensaRix.Db
 			}
 			
 			List<gacha_info_data> temp = GetDataByQuery(col, op, value);
+			if (null == temp) return null;
 			String item = orderItem[0];
 			String oper = orderOp[0];
 			// A field name that is not found leaves sortField null, and the sort order is then not

@@ -300,6 +300,7 @@ namespace ZensaRix.Db
 			}
 			
 			List<guard_tower_item_info_data> result = GetDataByQuery(col, op, value);
+			if (null == result) return null;
 
 			String orderby = orderItem[0];
 			String orderType = orderOp[0];

@@ -220,6 +220,7 @@ namespace ZensaRix.Db
 			}
 			
 			List<guide_info_data> result = GetDataByQuery(col, op, value);
+			if (null == result) return null;
 
 			String orderby = orderItem[0];
 			String orderType = orderOp[0];

@@ -247,8 +247,9 @@ namespace ZensaRix.Db
 				return readData(reader);
 			}
 
-			// If the cache is empty, list is null and the Sort call below throws.
+			// If the cache is empty, list is null and is returned unsorted.
 			List<lang_info_data> list = GetDataByQuery(col,op,value);
+			if(null == list) return null;
 			string item = orderItem[0];
 			string orderby = orderOp[0];
 

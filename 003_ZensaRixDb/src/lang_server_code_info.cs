@@ -169,7 +169,7 @@ namespace ZensaRix.Db
 
 		/// <summary>
 		/// More than one order column sends the query to SQLite; a single column sorts the cached
-		/// matches in memory. An empty cache gives a null list, and Sort then throws.
+		/// matches in memory. An empty cache gives a null list.
 		/// </summary>
 		public static List<lang_server_code_info_data> GetDataByQuery(string[] col , string[] op , string[] value , string[] orderItem , string[] orderOp){
 			if(1 < orderItem.Length){
@@ -179,6 +179,9 @@ namespace ZensaRix.Db
 			}
 
 			List<lang_server_code_info_data> list = GetDataByQuery(col,op,value);
+			if(null == list){
+				return null;
+			}
 			string item = orderItem[0];
 			string orderby = orderOp[0];
 

@@ -327,6 +327,10 @@ namespace ZensaRix.Db
 				return dataList;
 			}
 			List<mine_config_info_data> list = GetDataByQuery (col, op, value);
+			if (null == list)
+			{
+				return null;
+			}
 			// Only the first order column and direction are used on the in-memory path.
 			string sortTitle = orderItem[0];
 			string sortOp = orderOp[0];

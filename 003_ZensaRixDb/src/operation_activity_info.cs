@@ -499,9 +499,10 @@ namespace ZensaRix.Db
 				SqliteDataReader reader = (SqliteDataReader)DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, col, op, value, orderItem, orderOp);
 				return readData(reader);
 			}
-			// The in-memory path needs at least one entry in orderItem and orderOp. It also needs
-			// a non-null list, which means the cache must be loaded.
+			// The in-memory path needs at least one entry in orderItem and orderOp. An empty cache
+			// gives a null list, which is returned unsorted.
 			List<operation_activity_info_data> list = GetDataByQuery(col, op, value);
+			if(null == list) return null;
 			string item = orderItem[0];
 			string type = orderOp[0];
 			// sortField is one shared static that AscSort and DescSort read. It must be set before

@@ -461,9 +461,9 @@ namespace ZensaRix.Db
             }
             else
             {
-                // This returns null when the cache is empty, and the Sort call below then throws,
-                // so LoadAllData must have run first.
+                // This returns null when the cache is empty, and that null is returned unsorted.
                 List<quest_info_data> list = GetDataByQuery(col, op, value);
+                if (null == list) return null;
                 string orderItemStr = orderItem[0];
                 string orderOpStr = orderOp[0];
                 // sortField is a static shared by AscSort and DescSort, so two sorts running at

@@ -179,6 +179,7 @@ public class rank_list_info{
 			return readData(reader);
 		}else{
 			List<rank_list_info_data> list=GetDataByQuery(col, op, value);
+			if (null == list) return null;
 			string orderString = orderItem[0];
 			string sortString = orderOp[0];
 			// sortField is static and read by AscSort and DescSort, so it has to be set before

@@ -160,6 +160,7 @@ public class recover_info{
 			return readData(reader);
 		}else{
 			List<recover_info_data> list=GetDataByQuery(col, op, value);
+			if (null == list) return null;
 			string orderString = orderItem[0];
 			string sortString = orderOp[0];
 			// Sets the static field that the comparers read, so this must run before Sort. An

@@ -969,8 +969,10 @@ namespace ZensaRix.Db
                 return readData(reader);
             }
 
-            // This can be null when the cache is empty, and the Sort call below would then throw.
+            // This can be null when the cache is empty, and null is then returned without sorting.
             List<role_info_data> list = GetDataByQuery(col, op, value);
+            if (list == null)
+                return null;
             string itemName = orderItem[0];
             string orderName = orderOp[0];
 

@@ -457,6 +457,10 @@ namespace ZensaRix.Db
             else
             {
                 List<roulette_config_info_data> rets = GetDataByQuery(col, op, value);
+                if (null == rets)
+                {
+                    return null;
+                }
                 string item = orderItem[0];
                 string itemOp = orderOp[0];
                 // sortField is static state shared by AscSort and DescSort, so it must be set

@@ -926,6 +926,7 @@ namespace ZensaRix.Db
            else
            {
               List<stage_activity_info_data> data = GetDataByQuery(col, op, value);
+              if (null == data) return null;
               string fieldName = orderItem[0];
               string orderMethod = orderOp[0];
               sortField = typeof(stage_activity_info_data).GetField(fieldName);

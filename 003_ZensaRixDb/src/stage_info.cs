@@ -903,6 +903,7 @@ namespace ZensaRix.Db
 			// With exactly one order field, the cached rows are filtered and then sorted in
 			// memory.
 			var list = GetDataByQuery(col, op, value);
+			if (null == list) return null;
 			var itemName = orderItem[0];
 			var itemOp = orderOp[0];
 			// The field is found by exact, case-sensitive name through reflection and stored in a

@@ -233,6 +233,9 @@ namespace ZensaRix.Db{
 				return readData(reader);
 			}
 			List<suit_info_data> tempList = GetDataByQuery(col, op, value);
+			if (null == tempList) {
+				return null;
+			}
 			string tempItem = orderItem[0];
 			string tempOp = orderOp[0];
 

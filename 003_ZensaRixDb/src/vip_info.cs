@@ -1057,9 +1057,9 @@ namespace ZensaRix.Db
 			else
 			{
 				// This path sorts the list returned by the plain query. That query returns null
-				// when nothing is loaded, so the table must be loaded before a sorted query is
-				// used.
+				// when nothing is loaded, and that null is returned unsorted.
 				List<vip_info_data> result = GetDataByQuery(col, op, value);
+				if(null == result) return null;
 
 				string orderField = orderItem[0];
 				string orderType = orderOp[0];
