@@ -173,6 +173,7 @@ namespace ZensaRix.Res.Imple
 				if (Path.GetFileName(filepath) == string.Empty)
 				{
 					filepath = data.resFilePath + Path.GetFileName(data.uri);
+					data.resFilePath = filepath;
 				}
 				if (File.Exists(filepath + ".flag"))
 				{
@@ -303,8 +304,8 @@ namespace ZensaRix.Res.Imple
 
 		/// <summary>
 		/// Compares a lowercase hex digest with the trimmed, lowercased contents of the sidecar
-		/// file. When isNeedMD5Hash is false, md5Hash must already be set; any exception counts as
-		/// a mismatch.
+		/// file. When isNeedMD5Hash is false, a preset md5Hash is used, else the digest is computed;
+		/// any exception counts as a mismatch.
 		/// </summary>
 		private bool CheckMd5OneFile(DownLoadData data)
 		{
@@ -312,7 +313,7 @@ namespace ZensaRix.Res.Imple
 			{
 				MD5 md5 = MD5.Create();
 				byte[] by = File.ReadAllBytes(data.resFilePath);
-                if (data.isNeedMD5Hash)
+                if (data.isNeedMD5Hash || data.md5Hash == null)
                 {
                     byte[] hash = md5.ComputeHash(by);
                     data.md5Hash = BitConverter.ToString(hash);
