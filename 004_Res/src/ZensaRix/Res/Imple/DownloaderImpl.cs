@@ -15,6 +15,8 @@ namespace ZensaRix.Res.Imple
     {
         private IDownloader impl;
 
+        private bool stopped;
+
         public string url
         {
             get;set;
@@ -49,6 +51,7 @@ namespace ZensaRix.Res.Imple
         {
             // The downloader copies url, callbacks and userData from this object. Its timeoutCB is
             // then pointed at OnTimeout.
+            stopped = false;
             impl = CreateDownloader();
             impl.timeoutCB = OnTimeout;
             impl.Start(offset);
@@ -56,6 +59,7 @@ namespace ZensaRix.Res.Imple
 
         public void Shutdown()
         {
+            stopped = true;
             impl.Shutdown();
         }
 
@@ -66,6 +70,7 @@ namespace ZensaRix.Res.Imple
 
         public void Destroy()
         {
+            stopped = true;
             impl.Destroy();
         }
 
@@ -87,7 +92,7 @@ namespace ZensaRix.Res.Imple
             SysUtil.DumpLastTimeInterval("WWWDown start waiting5: " + Path.GetFileName(url));
             int id;
             // Restarts after 2000 ms from the byte count already received.
-            TimerFactory.GetInstance().CreateAndStart(2000, () => { newLoader.Start(newLoader.downLoadedLength); }, out id, false, false, true);
+            TimerFactory.GetInstance().CreateAndStart(2000, () => { if (!stopped && impl == newLoader) newLoader.Start(newLoader.downLoadedLength); }, out id, false, false, true);
             // Swapped now so Shutdown and Destroy reach the pending downloader.
             impl = newLoader;
         }
