@@ -316,6 +316,10 @@ namespace ZensaRix.Res.Imple
 			}
 
 			string path = InternalFilePath( fileName );
+			if (!File.Exists( path ))
+			{
+				return null;
+			}
 			if (Application.platform == RuntimePlatform.Android)
 			{
 				return path;
@@ -353,7 +357,7 @@ namespace ZensaRix.Res.Imple
 		/// <summary>
 		/// 获取资源当前可用的最新的下载url
 		/// 由于文件换存时会进行校验，和远程比较以确保缓存是最新的，本地文件一定是最新的
-		/// 因此加载时优先加载内部文件，无内部文件再加载本地文件，没有本地文件或本地文件已过期则从远程加载
+		/// 因此加载时优先加载本地文件，没有本地文件或本地文件已过期再加载内部文件，无内部文件则从远程加载
 		/// </summary>
 		/// <param name="name"></param>
 		/// <returns></returns>
@@ -363,16 +367,16 @@ namespace ZensaRix.Res.Imple
 			{
 				return RemoteFileUrl( name );
 			}
-			string internalPath = GetInternalPath( name );
-			if (internalPath != null)
-			{
-				return internalPath;
-			}
 			string localPath = LocalFilePath( name );
 			Logger.LogMsg( "File Exists " + localPath + ", " + File.Exists( localPath ) );
 			if (File.Exists( localPath ) && !IsChecksumExpire( name ))
 			{
 				return LocalFileUrl( name );
+			}
+			string internalPath = GetInternalPath( name );
+			if (internalPath != null)
+			{
+				return internalPath;
 			}
 			string url = RemoteFileUrl( name );
 			if (url.EndsWith( ".bundle" ) || url.EndsWith( ".unity3d" ))
