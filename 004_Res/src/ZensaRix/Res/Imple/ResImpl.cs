@@ -240,7 +240,10 @@ namespace ZensaRix.Res.Imple
 		    // match it.
 		    if(cpyFileCB.ContainsKey(name))
 		    {
-			    cpyFileCB[name](name);
+			    if(null != cpyFileCB[name])
+			    {
+				    cpyFileCB[name](name);
+			    }
 			    cpyFileCB.Remove(name);
 		    }
         }
