@@ -128,7 +128,7 @@ namespace ZensaRix.Res.Imple
         {
             if (finCB != null)
             {
-                finCB(succ, userData, www.error);
+                finCB(succ, userData, www != null ? www.error : null);
             }
         }
 
