@@ -58,7 +58,7 @@ namespace ZensaRix.Res.Imple
         }
 
         /// <summary>
-        /// Loads only the first path. When the WWW completes, the listeners in funcMap under that
+        /// Loads only the first path. When the WWW completes, the listeners registered under that
         /// path are invoked.
         /// </summary>
         private IEnumerator LoadWWWCrt(List<string> path)
@@ -71,20 +71,7 @@ namespace ZensaRix.Res.Imple
 
             yield return www;
 
-            if (funcMap.ContainsKey(fpath))
-            {
-                var lsn = funcMap[fpath];
-
-                var i = 0;
-                // Count is read once, so listeners added during these calls are not invoked in
-                // this pass.
-                var max = lsn.Count;
-                while (i < max)
-                {
-                    lsn[i].Invoke(fpath, www); //交由这些对象的方法来处理读取回来的www
-                    i++;
-                }
-            }
+            OnLoadFinish(fpath, www); //交由这些对象的方法来处理读取回来的www
         }
 
         private void AddWWWTask(string name, WWWLoadListener listener, Dictionary<string, List<WWWLoadListener>> map,
@@ -125,12 +112,12 @@ namespace ZensaRix.Res.Imple
         {
             if (funcMap.ContainsKey(name) && funcMap[name].Count > 0)
             {
-                foreach (var listener in funcMap[name])
+                var lsn = funcMap[name];
+                funcMap.Remove(name);
+                foreach (var listener in lsn)
                 {
                     listener.Invoke(name, www);
                 }
-
-                funcMap.Remove(name);
             }
 
             // Remote listeners fire only when the decoded url is remote. Otherwise they stay
@@ -138,12 +125,12 @@ namespace ZensaRix.Res.Imple
             if (rtFuncMap.ContainsKey(name) && rtFuncMap[name].Count > 0 &&
                 owner.CacheMgr.IsUrlRemote(owner.CacheMgr.DecodeUrl(www.url)))
             {
-                foreach (var listener in rtFuncMap[name])
+                var rtLsn = rtFuncMap[name];
+                rtFuncMap.Remove(name);
+                foreach (var listener in rtLsn)
                 {
                     listener.Invoke(name, www);
                 }
-
-                rtFuncMap.Remove(name);
             }
         }
     }
