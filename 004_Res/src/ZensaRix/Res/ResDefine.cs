@@ -79,7 +79,7 @@ namespace ZensaRix.Res
                 basePath = "file://" + basePath;
 
                 localPath = basePath;
-                remotePath = Path.Combine(Path.Combine("http://", RES_SERVER_URL), "res/iphone");
+                remotePath = Path.Combine(RES_SERVER_URL, "res/iphone");
             }
             else if (RuntimePlatform.Android == Application.platform)
             {
@@ -91,7 +91,7 @@ namespace ZensaRix.Res
                 basePath = "file://" + basePath;
 
                 localPath = basePath;
-                remotePath = Path.Combine(Path.Combine("http://", RES_SERVER_URL), "res/android");
+                remotePath = Path.Combine(RES_SERVER_URL, "res/android");
             }
             else
             {
@@ -103,6 +103,7 @@ namespace ZensaRix.Res
             }
 
             RES_LOCAL_PATH = localPath;
+            RES_REMOTE_PATH = remotePath;
 
          
         }
