@@ -66,9 +66,9 @@ namespace ZensaRix.Res.Imple
             {
                 foreach(SceneLoadListener lis in scnListenerMap[sceneName])
                 {
-                    // Completion listeners get one argument, the scene name. The start
-                    // notification in DoLoadLevel passes two.
-                    lis.Invoke(new object[] { sceneName });
+                    // Completion passes the scene name with no AsyncOperation, as ResLoadAsync
+                    // does; the start notification in DoLoadLevel passes the AsyncOperation.
+                    lis.Invoke(new object[] { sceneName, null });
                 }
 
                 scnListenerMap.Remove(sceneName);
@@ -94,7 +94,7 @@ namespace ZensaRix.Res.Imple
             // and clears them.
             if (name == loadedSceneName && isSceneLoaded)
             {
-                listener.Invoke(new object[] { name });
+                listener.Invoke(new object[] { name, null });
                 return;
             }
 
