@@ -105,14 +105,10 @@ namespace Welvavex.Logic.UI.Frame
             // The command is an index into the popup items; the type is taken from the first
             // table row with that name.
             UIPopupList list = this.GetRoot().transform.Find("Filter").GetComponent<UIPopupList>();
-            string itemName = list.items[int.Parse(command)];
-            for (int i = 0; i < cd_key_client.dataList.Count; i++)
+            cd_key_client.cd_key_client_data data = cd_key_client.GetFirstDataByQuery(new string[] { "name" }, new string[] { "=" }, new string[] { list.items[int.Parse(command)] });
+            if (null != data)
             {
-                if (cd_key_client.dataList[i].name.ToString() == itemName)
-                {
-                    this.filterType = cd_key_client.dataList[i].type;
-                    break;
-                }
+                this.filterType = data.type;
             }
             list.Close();
         }
