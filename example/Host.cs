@@ -156,7 +156,7 @@ namespace Welvavex.Example
             using (SqliteConnection con = new SqliteConnection("Data Source=" + file))
             {
                 con.Open();
-                foreach (string sql in new[] { File.ReadAllText(Path.Combine(repoRoot, "003_ZensaRixDb", "schema.sql")), rowsSql })
+                foreach (string sql in new[] { File.ReadAllText(Path.Combine(repoRoot, "src", "ZensaRix", "Db", "schema.sql")), rowsSql })
                 {
                     if (string.IsNullOrEmpty(sql))
                         continue;

@@ -1,7 +1,7 @@
-// Stand-in for GGLVendor.MiniJSON (the JSON helper of the vendor plug-in that 001_QuaviNex's data
-// classes parse with), written from 001's calls: JsonDecode and JsonEncode.
+// Stand-in for GGLVendor.MiniJSON (the JSON helper of the vendor plug-in that src/QuaviNex's data
+// classes parse with), written from their calls: JsonDecode and JsonEncode.
 // JsonDecode gives Hashtable for an object, ArrayList for an array, string, double for every
-// number, bool, or null; text that is not JSON gives null (001's callers then see a null table).
+// number, bool, or null; text that is not JSON gives null (QuaviNex's callers then see a null table).
 using System;
 using System.Collections;
 using System.Globalization;

@@ -1,6 +1,6 @@
 // Stand-in for PluginObjectBase, the base of the vendor plug-in's data objects that
-// 001_QuaviNex's classes (Order, Product, Ticket, ...) derive from; written from 001's calls.
-// It is declared in namespace QuaviNex because 001's Ask.cs names it there without
+// src/QuaviNex's classes (Order, Product, Ticket, ...) derive from; written from their calls.
+// It is declared in namespace QuaviNex because QuaviNex's Ask.cs names it there without
 // "using GGLVendor". It holds the decoded JSON table (mJsonData) and reads typed values from it.
 // Numbers in the table are doubles (MiniJSON) or whatever a subclass stored; numeric strings are
 // read too.

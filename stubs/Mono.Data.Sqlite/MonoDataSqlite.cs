@@ -1,6 +1,6 @@
 // Stand-in for Mono.Data.Sqlite (the SQLite ADO.NET provider shipped with Unity's Mono): a thin
 // layer over the Microsoft.Data.Sqlite package with the names the project uses.
-// SqliteDataReader keeps the two Mono behaviours the table readers of 003 meet:
+// SqliteDataReader keeps the two Mono behaviours the table readers of ZensaRix.Db meet:
 //  - GetOrdinal gives -1 for a column that is not there (the following Get* then throws);
 //  - the typed getters check the value stored in the current row: GetInt32/GetInt64 want INTEGER,
 //    GetFloat/GetDouble take INTEGER or REAL, GetString wants TEXT, and NULL throws

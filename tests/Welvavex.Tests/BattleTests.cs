@@ -294,7 +294,7 @@ namespace Welvavex.Tests
 
             static string SchemaFile([CallerFilePath] string thisFile = "")
             {
-                return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "003_ZensaRixDb", "schema.sql"));
+                return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "src", "ZensaRix", "Db", "schema.sql"));
             }
         }
     }

@@ -4,7 +4,7 @@ using Xunit;
 namespace Welvavex.Tests
 {
     /// <summary>
-    /// A purchase result read through 001_QuaviNex's own parsing (Order over the GGLVendor
+    /// A purchase result read through src/QuaviNex's own parsing (Order over the GGLVendor
     /// stand-in's MiniJSON and PluginObjectBase).
     /// </summary>
     public class QuaviNexPurchaseTests

@@ -16,7 +16,7 @@ using ZensaRix.Res.Imple;
 namespace Welvavex.Tests
 {
     /// <summary>
-    /// The database built from 003_ZensaRixDb/schema.sql, the bundle index and dependency files,
+    /// The database built from src/ZensaRix/Db/schema.sql, the bundle index and dependency files,
     /// the checksum file, and the unpacking of update archives.
     /// </summary>
     [Collection("Engine")]
@@ -34,7 +34,7 @@ namespace Welvavex.Tests
         /// </summary>
         static string SchemaFile([CallerFilePath] string thisFile = "")
         {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "003_ZensaRixDb", "schema.sql"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "src", "ZensaRix", "Db", "schema.sql"));
         }
 
         [Fact]

@@ -1,4 +1,4 @@
--- static_client.bytes: the sqlite database the tables of 003_ZensaRixDb read (DataBaseMgr opens
+-- static_client.bytes: the sqlite database the table classes of ZensaRix.Db read (DataBaseMgr opens
 -- IResFact.Inst().GetResPath(EResPathType.CC_EDITOR) + "/static_client.bytes").
 -- Every table class reads its columns by name with GetInt32 (INTEGER), GetString (TEXT) or
 -- GetFloat (REAL, or INTEGER) and never checks for NULL, so every column is typed and NOT NULL
