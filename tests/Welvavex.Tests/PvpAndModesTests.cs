@@ -7,12 +7,12 @@ using static Welvavex.Tests.HomeRun;
 namespace Welvavex.Tests
 {
     /// <summary>
-    /// Jobs of group D (PvP and special modes), each driven from the home frame: the arena ladder,
+    /// PvP and special modes, each driven from the home frame: the arena ladder,
     /// its battle and shop, the PvP resource map, the Dott tower, time-limited activity stages and
     /// the world boss.
     /// </summary>
     [Collection("Engine")]
-    public class JobsDTests
+    public class PvpAndModesTests
     {
         // Home → daily quests → a quest's "go" button, which carries the EDailyQuest2OtherFrame
         // value of the screen it leads to.
@@ -293,7 +293,7 @@ namespace Welvavex.Tests
         private const string ArenaConfigRows =
             "INSERT INTO arena_config_info (id, arena_atk_form, arena_def_form, ResetCost) VALUES (1, 3, 4, 50);\n";
 
-        // Job 22: the challenge of the chosen opponent starts the arena fight; after its result,
+        // The challenge of the chosen opponent starts the arena fight; after its result,
         // Continue reaches home, which opens the arena again.
         [Fact]
         public void ArenaChallengeStartsTheFightWithTheChosenOpponent()
@@ -383,7 +383,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 24: the mail button, with an unread battle report and no mail, opens the reports'
+        // The mail button, with an unread battle report and no mail, opens the reports'
         // tab; each report is titled by who attacked and who won, and by the mine.
         [Fact]
         public void PvpReportsAreTitledByTheirSideAndResult()

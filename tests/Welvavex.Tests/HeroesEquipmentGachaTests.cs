@@ -10,12 +10,12 @@ using ZensaRix.UI;
 namespace Welvavex.Tests
 {
     /// <summary>
-    /// Jobs E (heroes, equipment, gacha), each driven from the home frame as a player would.
+    /// Heroes, equipment and gacha, each driven from the home frame as a player would.
     /// The player owns the hero Arthur (card 101, in the formation) and holds 12 of the 10 souls
     /// that summon Merlin (card 102).
     /// </summary>
     [Collection("Engine")]
-    public class JobsETests
+    public class HeroesEquipmentGachaTests
     {
         private const string Rows = @"
 INSERT INTO all_cards_info (id, card_id, card_type, suits, num, quality, level, star, hero_id, available) VALUES (1, 101, 1, 4, 1, 1, 1, 1, 1001, 1);
@@ -108,7 +108,7 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
             return "[{\"route\":\"updateCard\",\"body\":{\"card\":[" + card + "]}}]";
         }
 
-        // Job 28: the army button opens the hero list; Merlin's souls (12 of 10) summon him.
+        // The army button opens the hero list; Merlin's souls (12 of 10) summon him.
         [Fact]
         public void HeroListSummonsAHeroFromItsSouls()
         {
@@ -134,7 +134,7 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
             });
         }
 
-        // Job 29: from the hero list to Arthur's level-up tab; one level costs 100 of the 500 EXP.
+        // From the hero list to Arthur's level-up tab; one level costs 100 of the 500 EXP.
         [Fact]
         public void HeroLevelUpSpendsPoolExpAndSendsUpgrade()
         {
@@ -157,7 +157,7 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
             });
         }
 
-        // Job 30: Arthur evolves from quality 1 to 2 for 300 gold; the evolve popup compares before
+        // Arthur evolves from quality 1 to 2 for 300 gold; the evolve popup compares before
         // and after, and the next step's cost (500) is shown.
         [Fact]
         public void HeroEvolvePaysGoldAndRaisesQuality()
@@ -179,7 +179,7 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
             });
         }
 
-        // Job 30 (skills): Gawain (quality 1) is the second hero of the list and the third of the
+        // Gawain (quality 1) is the second hero of the list and the third of the
         // player's cards, behind Merlin's souls (quality 2); his skill tab lists his own skills.
         // Levelling the first costs 100 gold and asks upgradeCardSkillLevel once for slot 1; its
         // level and next cost (200) follow. The tab opened again (the server pushed no new level)
@@ -244,7 +244,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             }, skills);
         }
 
-        // Job 31: quick-equip on Arthur's hero screen goes out through EquipTools; the server's
+        // Quick-equip on Arthur's hero screen goes out through EquipTools; the server's
         // updateEquipment puts the sword (use level 5) into slot 1.
         [Fact]
         public void QuickEquipSendsEquip1KeyAndFillsTheSlot()
@@ -266,7 +266,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             });
         }
 
-        // Job 32: the unworn sword from the bag's equipment tab opens its control screen with its
+        // The unworn sword from the bag's equipment tab opens its control screen with its
         // sell price; refine sends refineEquipment and the card shows the attack it gained
         // (ph_atk_up); sell, after yes, sends sellEqpt, tips the gold and goes back to the bag.
         [Fact]
@@ -306,7 +306,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             }, "UPDATE equipment_info SET Strong_max = 5, ph_atk_up = 5, sell_consume = 80 WHERE id = 40001;");
         }
 
-        // Job 33: the bag opens on the props tab; the equipment tab lists the unworn sword the
+        // The bag opens on the props tab; the equipment tab lists the unworn sword the
         // server pushed, with its attack; quick-sell mode, the sword, sell and yes send
         // sellSelectedEqpts.
         [Fact]
@@ -343,7 +343,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             });
         }
 
-        // Job 33: the props tab lists the two props the server pushed; quick-selling the first
+        // The props tab lists the two props the server pushed; quick-selling the first
         // sends sellSelectedProps and tips that it sold; a tap on a prop opens its info; "use"
         // there opens the batch-use dialog: using 3 of 4 sends useProps, shows the reward and the
         // info counts the 1 the server pushes; using the last one brings the bag back.
@@ -404,7 +404,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
                 + "INSERT INTO lang_info (id, jp) VALUES (900011, 'Elixir'), (900012, 'Tonic'), (990058, 'Sold');\n");
         }
 
-        // Job 34: the summon button opens the gacha; the free gold draw counts down from the
+        // The summon button opens the gacha; the free gold draw counts down from the
         // recovery time the server gives (120 s), the prices come from gacha_info.
         [Fact]
         public void GachaShowsPricesAndCountsDownTheFreeDraw()
@@ -428,7 +428,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (22, 1, 1
             });
         }
 
-        // Job 34 (draw): the free gold draw (ready, no countdown) on the first card sends gacha
+        // The free gold draw (ready, no countdown) on the first card sends gacha
         // with the slot and type; the potions the reply gives are revealed on that card, the
         // label names them with the faith bonus (gacha_item), the gift popup opens and closes,
         // and the free draw counts down again from the reply's 600 s.
@@ -470,7 +470,7 @@ INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (101367, '# + # x#', '# + # x#
 ");
         }
 
-        // Job 34 (ten draws): the gold ten-draw, confirmed, opens the ten-draw screen, which sends
+        // The gold ten-draw, confirmed, opens the ten-draw screen, which sends
         // gacha10 with the type the gacha hands it and shows each draw's item on its card.
         [Fact]
         public void GachaTenDrawSendsGacha10AndShowsTheDrawnItems()
@@ -503,7 +503,7 @@ INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900012, 'Potion', 'Potion', '
 ");
         }
 
-        // Job 34 (hero list): the gacha's hero info asks the server for the cards the gacha
+        // The gacha's hero info asks the server for the cards the gacha
         // gives (gachaGotCardList) and the screen it opens shows those heroes.
         [Fact]
         public void GachaHeroInfoShowsTheHeroesTheServerLists()

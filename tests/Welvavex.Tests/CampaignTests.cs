@@ -17,7 +17,7 @@ namespace Welvavex.Tests
     /// scene.
     /// </summary>
     [Collection("Engine")]
-    public class JobsCTests
+    public class CampaignTests
     {
         // Map 1 (normal) with three stages: 101 cleared with 3 stars, 102 with 1; the client opens
         // 103, the next one, itself.
@@ -86,7 +86,7 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
             return run.Host.RunUntil(() => Welvavex.Logic.Stage.StageMgr.Inst().GetCurStageType() == Welvavex.Logic.Stage.EStageType.eStageBattle, 10);
         }
 
-        // Job 13: the map opens from the home's building with its name and the stars earned.
+        // The map opens from the home's building with its name and the stars earned.
         [Fact]
         public void MapBuildingOpensTheWorldMapWithItsStars()
         {
@@ -99,7 +99,7 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
             });
         }
 
-        // Job 14: the copper chest (3 stars, 4 earned) is claimed and counts as opened.
+        // The copper chest (3 stars, 4 earned) is claimed and counts as opened.
         [Fact]
         public void StarChestIsClaimed()
         {
@@ -132,7 +132,7 @@ INSERT INTO lang_info (id, jp) VALUES (101128, 'Battle #');
             });
         }
 
-        // Job 15: a stage's panel (name, tries, cost) and a sweep with its result list; the
+        // A stage's panel (name, tries, cost) and a sweep with its result list; the
         // reply's tries used count on the panel.
         [Fact]
         public void StagePanelShowsTheStageAndSweeps()
@@ -185,7 +185,7 @@ INSERT INTO role_level_info (level, lvup_exp) VALUES (5, 100);
             r["backend.mapHandler.pveStart"] = JsonNode.Parse("{\"code\":200,\"forms\":[],\"items\":[]}");
         }
 
-        // Job 16: "fight" lists the helpers, the first one is picked, the start sends it and the
+        // "fight" lists the helpers, the first one is picked, the start sends it and the
         // battle stage loads.
         [Fact]
         public void HelperIsPickedAndTheBattleStarts()
@@ -205,7 +205,7 @@ INSERT INTO role_level_info (level, lvup_exp) VALUES (5, 100);
             }, TeamRows);
         }
 
-        // Job 17: from home's formation button, an empty slot is filled from the card list; the
+        // From home's formation button, an empty slot is filled from the card list; the
         // exchange is sent and the slot shows the card.
         [Fact]
         public void FormationSlotIsFilledFromTheCardList()
@@ -238,7 +238,7 @@ INSERT INTO role_level_info (level, lvup_exp) VALUES (5, 100);
             }, TeamRows);
         }
 
-        // Job 15: on the elite (hard) map a stage with no tries left is reset through the
+        // On the elite (hard) map a stage with no tries left is reset through the
         // purchase confirmation; the reply's tries are shown.
         [Fact]
         public void EliteStageIsResetWhenItsTriesAreUsedUp()
@@ -280,7 +280,7 @@ INSERT INTO feature_unlock_info (id, unlock_type, unlock_level) VALUES (9, 0, 0)
             }, elite);
         }
 
-        // Job 20: the latest stage (103, its second part not yet seen) opens with its dialogue;
+        // The latest stage (103, its second part not yet seen) opens with its dialogue;
         // the enemy comes in the start's reply and the battle scene is the host's blank one. A
         // tap shows the second line once the first is typed out; a tap after the last closes it.
         [Fact]
@@ -345,7 +345,7 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
                 + (enemy == 103 ? "\"gotGold\":240,\"gotExp\":28" : "\"gotGold\":0,\"gotExp\":0") + ",\"gotCardExp\":5}");
         }
 
-        // Jobs 18 and 19: the team and the helper beat the weaker enemy of stage 101 on the battle
+        // The team and the helper beat the weaker enemy of stage 101 on the battle
         // frame, which closes at the end; pveEnd is sent with the three stars won, the win frame says so, counts up the gold and EXP of the reply and
         // leads back to the map with the stage's tries from the reply, and stage 102 opens.
         [Fact]
@@ -379,7 +379,7 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
             }, TeamRows + BattleRows);
         }
 
-        // Job 19: the stronger enemy beats the team, with no helper (job 18: the battle frame is up);
+        // The stronger enemy beats the team, with no helper (the battle frame is up);
         // pveEnd is sent without stars, the lose frame shows no gold won and is left for the map.
         [Fact]
         public void LostBattleShowsTheLoseFrameWhichLeadsBack()

@@ -15,16 +15,16 @@ using ZensaRix.UI;
 namespace Welvavex.Tests
 {
     /// <summary>
-    /// Group A, before home: the version check and resource update, the refund page of a closed
+    /// Before home: the version check and resource update, the refund page of a closed
     /// service, the server list, creating a character and the data transfer. The start screen is
     /// driven by hand from the boot.
     /// </summary>
     [Collection("Engine")]
-    public class JobsATests
+    public class BeforeHomeTests
     {
         private readonly ITestOutputHelper output;
 
-        public JobsATests(ITestOutputHelper output)
+        public BeforeHomeTests(ITestOutputHelper output)
         {
             this.output = output;
         }
@@ -305,7 +305,7 @@ INSERT INTO lang_info (id, jp) VALUES (9901, 'Tap Gao Shun!'), (9902, 'Now Jia X
   (9905, 'Another skill!'), (9906, 'Now the team skill!'), (910780, 'Enter a name.');
 ";
 
-        // Job 7 from a first entry (1051): the new player's guide fights the scripted battle; each
+        // From a first entry (1051), the new player's guide fights the scripted battle; each
         // lesson to pick an enemy is a touch on it, each skill lesson a hero's or the team skill's
         // button; the story after the battle is skipped with its button, the character is named,
         // and home follows.

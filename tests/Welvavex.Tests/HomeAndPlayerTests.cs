@@ -9,11 +9,11 @@ using static Welvavex.Tests.HomeRun;
 namespace Welvavex.Tests
 {
     /// <summary>
-    /// Group B, the home city and the player: the home HUD and its 3D buildings, the player's
+    /// The home city and the player: the home HUD and its 3D buildings, the player's
     /// profile and settings, buying gold and energy, and the become-stronger guide.
     /// </summary>
     [Collection("Engine")]
-    public class JobsBTests
+    public class HomeAndPlayerTests
     {
         private const string Home = "StageHomeUInew(Clone)/";
 
@@ -24,7 +24,7 @@ namespace Welvavex.Tests
             Assert.True(run.Host.Tap("Home_LD/" + name));
         }
 
-        // Job 9: the HUD shows the updateMeta push; the arena, unlocked and not yet used, is
+        // The HUD shows the updateMeta push; the arena, unlocked and not yet used, is
         // reported with featureOpen, and a tap on its building opens the arena.
         [Fact]
         public void HomeHudFollowsUpdateMetaAndArenaBuildingOpensTheArena()
@@ -62,7 +62,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 9: a locked building tells at which level it opens.
+        // A locked building tells at which level it opens.
         [Fact]
         public void LockedWorldBossBuildingShowsTheUnlockLevel()
         {
@@ -75,7 +75,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 9: a feature the server closes (updateGameConfig push) refuses its building's tap.
+        // A feature the server closes (updateGameConfig push) refuses its building's tap.
         [Fact]
         public void ArenaClosedByUpdateGameConfigRefusesTheTap()
         {
@@ -93,7 +93,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 10: the profile shows the player; the sound toggle is saved; a new signature is sent
+        // The profile shows the player; the sound toggle is saved; a new signature is sent
         // with updateStatus and shows on the profile; the invitation code comes from the server.
         [Fact]
         public void PlayerProfileSendsSignatureSavesSoundAndShowsInvitationCode()
@@ -140,7 +140,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 11: the confirm frame shows the price and the purchases left; OK sends buyGold and
+        // The confirm frame shows the price and the purchases left; OK sends buyGold and
         // the gold the updateMeta push brings shows on the HUD.
         [Fact]
         public void BuyGoldConfirmsSendsBuyGoldAndHudShowsTheNewGold()
@@ -172,7 +172,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 11: energy bought without enough diamonds asks to go to the pay frame.
+        // Energy bought without enough diamonds asks to go to the pay frame.
         [Fact]
         public void BuyEnergyWithoutDiamondsShowsTheNoDiamondMessage()
         {
@@ -193,7 +193,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 11: with every purchase of the day used, no confirm frame opens and nothing is sent.
+        // With every purchase of the day used, no confirm frame opens and nothing is sent.
         [Fact]
         public void BuyEnergyWithNoPurchaseLeftOnlyTellsSo()
         {
@@ -210,7 +210,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 12: the guide lists its ways to get stronger; "go" on the check-in way opens check-in.
+        // The guide lists its ways to get stronger; "go" on the check-in way opens check-in.
         // "Go" on the daily tasks of the second category opens them; a done task is claimed, and
         // home, back after they close, shows the gold the updateMeta push brought.
         [Fact]

@@ -11,11 +11,11 @@ using static Welvavex.Tests.HomeRun;
 namespace Welvavex.Tests
 {
     /// <summary>
-    /// Group F, economy, social and rewards: pay and the JP purchase checks, quests, check-in,
+    /// Economy, social and rewards: pay and the JP purchase checks, quests, check-in,
     /// welfare and friends, each driven from the home frame.
     /// </summary>
     [Collection("Engine")]
-    public class JobsFTests
+    public class EconomySocialRewardsTests
     {
         private const string Home = "StageHomeUInew(Clone)/";
 
@@ -24,7 +24,7 @@ namespace Welvavex.Tests
             return JsonNode.Parse(text);
         }
 
-        // Job 35: the shop lists the product from shop_info_ios; buying it asks the server for an
+        // The shop lists the product from shop_info_ios; buying it asks the server for an
         // order, then the player's age, then QuaviNex, whose unpaid answer ends the purchase.
         [Fact]
         public void PayFrameListsTheProductAndAnUnpaidPurchaseFails()
@@ -54,7 +54,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 35: a birthday registered for the age check that makes the player a minor: QuaviNex
+        // A birthday registered for the age check that makes the player a minor: QuaviNex
         // answers the minor's age group and refuses the order at the minor's limit, and the next
         // purchase goes to the limit screen without asking the age again.
         [Fact]
@@ -92,7 +92,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 35: the VIP badge opens the privilege tab: the bar counts the diamonds bought
+        // The VIP badge opens the privilege tab: the bar counts the diamonds bought
         // toward the next level, and the arrows step through the levels' perks.
         [Fact]
         public void VipTabShowsTheProgressAndStepsThroughThePerks()
@@ -119,7 +119,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 39: a done quest is listed; claiming it sends its id, opens the reward frame and
+        // A done quest is listed; claiming it sends its id, opens the reward frame and
         // takes the quest off the list. The server's meta then raises the level from the entry's
         // 7 to 8, which the level-up popup shows once the reward frame closes.
         [Fact]
@@ -148,7 +148,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 39: a claim the server refuses leaves the quest listed and the screen free again.
+        // A claim the server refuses leaves the quest listed and the screen free again.
         [Fact]
         public void QuestClaimRefusedByTheServerFreesTheScreen()
         {
@@ -171,7 +171,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 39: "go" on an unfinished gacha quest closes the list and opens the gacha.
+        // "go" on an unfinished gacha quest closes the list and opens the gacha.
         [Fact]
         public void QuestGoToOpensTheGachaForAGachaQuest()
         {
@@ -191,7 +191,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 40: the friend list shows the server's friends; giving one energy names the friend
+        // The friend list shows the server's friends; giving one energy names the friend
         // and tells the player it was sent. A request to a recommended player and the stamina
         // taken, then none left to take, are told in their own texts.
         [Fact]
@@ -234,7 +234,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 40: world chat shows the server's lines; a line sent goes out on the world channel
+        // World chat shows the server's lines; a line sent goes out on the world channel
         // and comes back in the server's push.
         [Fact]
         public void WorldChatShowsLinesAndSendsOne()
@@ -259,7 +259,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 40: the home's mail button opens the mail screen; the entry's unread mails put it
+        // The home's mail button opens the mail screen; the entry's unread mails put it
         // on the mail tab, ahead of an unread battle report. The list shows a row per mail and
         // the first opens (readMail); its gift is got (getGift), and the mail the server pushes
         // then joins the list; a tap on the second row opens and reads that one.
@@ -315,7 +315,7 @@ namespace Welvavex.Tests
                 + "\",\"plv\":5,\"pvip\":0,\"prole\":1}";
         }
 
-        // Job 38: the home's check-in button opens the month's rewards; signing in sends
+        // The home's check-in button opens the month's rewards; signing in sends
         // signMonthly, shows the server's count and opens the reward frame.
         [Fact]
         public void CheckInSignsTodayAndShowsTheNewCount()
@@ -344,7 +344,7 @@ namespace Welvavex.Tests
             "INSERT INTO checkin_info (id, unit, item, num) VALUES (1, 12, 9001, 100), (2, 12, 9001, 200), (3, 12, 9002, 5), (4, 12, 9001, 300);\n"
             + "INSERT INTO lang_info (id, jp) VALUES (910020, 'Signed # days');\n";
 
-        // Job 41: a first entry at guide 3 waits for the home camera's first update, reports
+        // A first entry at guide 3 waits for the home camera's first update, reports
         // itself and shows the first hero; the server names the check-in guide (26) next, which
         // reports itself once home is back and points at the home's check-in button; once the
         // check-in frame is open it turns to signing in, with its own line, and the frame's
@@ -381,7 +381,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 37: the reward hall lists its activities within their dates and opens on the
+        // The reward hall lists its activities within their dates and opens on the
         // welfare hall, whose reached quest is claimable; claiming it sends its id, opens the
         // reward frame and marks the row claimed.
         [Fact]
@@ -420,7 +420,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 37: a gift code typed on the code tab goes out with its category; a code the
+        // A gift code typed on the code tab goes out with its category; a code the
         // server takes without an award says so.
         [Fact]
         public void ExchangeCodeSendsTheCodeWithItsCategory()
@@ -445,7 +445,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 36: the daily purchase gift, dated around the server's day, opens first in the
+        // The daily purchase gift, dated around the server's day, opens first in the
         // reward hall with the day's purchases against its goal; claiming it sends
         // getPurchaseDailyGift and shows the gift.
         [Fact]
@@ -474,7 +474,7 @@ namespace Welvavex.Tests
             });
         }
 
-        // Job 36: a new player's first-pay offer orders shop item 55; the server refusing a
+        // A new player's first-pay offer orders shop item 55; the server refusing a
         // second month card names the card and the three days.
         [Fact]
         public void FirstPayOrdersItsProductAndShowsTheServersRefusal()
