@@ -13,8 +13,7 @@ namespace ZensaRix.NetWork
 		
 		public override JsonObject DeserializeObject()
 		{
-			JsonObject temp = new JsonObject();
-			return temp;
+			return new JsonObject();
 		}
 	}
 }

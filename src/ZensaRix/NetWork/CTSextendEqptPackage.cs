@@ -13,8 +13,7 @@ public CTSextendEqptPackage() : base("backend.equipmentHandler.extendEqptPackage
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgacha4() : base("backend.gachaHandler.gacha4")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgachaGotCardList() : base("backend.gachaHandler.gachaGotCardList")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgetChangeNameList() : base("backend.homeHandler.getChangeNameList")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

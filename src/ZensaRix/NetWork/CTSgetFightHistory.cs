@@ -13,8 +13,7 @@ public CTSgetFightHistory() : base("backend.arenaHandler.getFightHistory")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

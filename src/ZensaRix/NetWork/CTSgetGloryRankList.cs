@@ -13,8 +13,7 @@ public CTSgetGloryRankList() : base("backend.gloryHandler.getGloryRankList")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgetGuildList() : base("backend.guildHandler.getGuildList")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgetMail() : base("backend.mailHandler.getMail")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

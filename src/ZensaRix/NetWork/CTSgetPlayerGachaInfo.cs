@@ -13,8 +13,7 @@ public CTSgetPlayerGachaInfo() : base("backend.gachaHandler.getPlayerGachaInfo")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgetPlayerGloryInfo() : base("backend.gloryHandler.getPlayerGloryInfo")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgetRankList() : base("backend.arenaHandler.getRankList")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

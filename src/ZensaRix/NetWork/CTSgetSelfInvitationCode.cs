@@ -13,8 +13,7 @@ public CTSgetSelfInvitationCode() : base("backend.invitationHandler.getSelfInvit
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgetSelfReinforcementID() : base("backend.friendHandler.getSelfReinforc
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

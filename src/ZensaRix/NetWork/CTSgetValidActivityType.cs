@@ -13,8 +13,7 @@ public CTSgetValidActivityType() : base("backend.mapHandler.getValidActivityType
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

@@ -13,8 +13,7 @@ public CTSgetVipGiftStatus() : base("backend.shopHandler.getVipGiftStatus")
 
 public override JsonObject DeserializeObject()
 {
-    JsonObject _jobject = new JsonObject();
-    return _jobject;
+    return new JsonObject();
 }
 } //class
 } // namespace

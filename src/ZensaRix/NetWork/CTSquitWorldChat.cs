@@ -11,8 +11,7 @@ namespace ZensaRix.NetWork
 
         public override SimpleJson.JsonObject DeserializeObject()
         {
-            SimpleJson.JsonObject body = new SimpleJson.JsonObject();
-            return body;
+            return new SimpleJson.JsonObject();
         }
 
 

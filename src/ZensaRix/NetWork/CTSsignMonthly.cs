@@ -16,8 +16,7 @@ namespace ZensaRix.NetWork {
 		}
 
         override public JsonObject DeserializeObject() {
-            JsonObject jo = new JsonObject();
-            return jo;
+            return new JsonObject();
         }
         
 	}

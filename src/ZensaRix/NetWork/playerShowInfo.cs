@@ -9,8 +9,7 @@ namespace ZensaRix.NetWork
 	{
 		public static playerShowInfo Parse(JsonObject jo)
 		{
-			playerShowInfo o = new playerShowInfo();
-			return o;
+			return new playerShowInfo();
 		}
 	}
 }

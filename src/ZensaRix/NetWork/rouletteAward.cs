@@ -9,8 +9,7 @@ namespace ZensaRix.NetWork
 	{
 		public static rouletteAward Parse(JsonObject jo)
 		{
-			rouletteAward o = new rouletteAward();
-			return o;
+			return new rouletteAward();
 		}
 	}
 }

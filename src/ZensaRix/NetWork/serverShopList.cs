@@ -9,8 +9,7 @@ namespace ZensaRix.NetWork
 	{
 		public static serverShopList Parse(JsonObject jo)
 		{
-			serverShopList o = new serverShopList();
-			return o;
+			return new serverShopList();
 		}
 	}
 }

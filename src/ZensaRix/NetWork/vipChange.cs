@@ -9,8 +9,7 @@ namespace ZensaRix.NetWork
 	{
 		public static vipChange Parse(JsonObject jo)
 		{
-			vipChange o = new vipChange();
-			return o;
+			return new vipChange();
 		}
 	}
 }

@@ -83,8 +83,7 @@ namespace ZensaRix.NetWork.Impl
         public List<object> GetCachedMsgCpy()
         {
             // A copy, so callers can walk it while the cache changes.
-            List<object> newCopy = new List<object>(cacheMsg);
-            return newCopy;
+            return new List<object>(cacheMsg);
         }
 
         public void ClearCachedMsg()
