@@ -238,8 +238,7 @@ public class CenterOfLegionMono : MonoBehaviour
     {
         if (mag < MIN_VIEW_RANG)
             return vec;
-        Vector3 newnv = vec.normalized * (vec.magnitude * a + b);
-        return newnv;
+        return vec.normalized * (vec.magnitude * a + b);
     }
 
     public GameObject GetCurCenter()

@@ -342,8 +342,7 @@ public class EquipLevelUpMono : MonoBehaviour
 			iteration++;
 		}
 		UtilForFrame.AddParent(go, mTran);
-		NcAutoDestruct autoDe = go.GetComponent(typeof(NcAutoDestruct)) as NcAutoDestruct;
-		return autoDe;
+		return go.GetComponent(typeof(NcAutoDestruct)) as NcAutoDestruct;
 	}
 
 	void ReleaseNormalRef(NcAutoDestruct nc)

@@ -178,8 +178,7 @@ public class GridPathMapMono: MonoBehaviour
     	if (height <= indexZ) {
     			indexZ = height - 1;
     	}
-    	GridPathNode n = Map[indexX, indexZ];
-    	return n;
+    	return Map[indexX, indexZ];
     }
     
     public void UseNode(GridPathNode node, int userId)
@@ -252,8 +251,7 @@ public class GridPathMapMono: MonoBehaviour
             Logger.LogWarning(" GetVector3ByNode node is Null! ");
             return Vector3.up;
         }
-        Vector3 v3 = new Vector3(node.v3x, y, node.v3z);
-        return v3;
+        return new Vector3(node.v3x, y, node.v3z);
     }
 
     #region calc Dis
@@ -294,8 +292,7 @@ public class GridPathMapMono: MonoBehaviour
         // weight. With xW=2 and a gap of 3 cells, Xdis is 6 and its term is 6.
         int Xdis = Mathf.Abs(srcGrid.x - targetGrid.x) * xW;
         int Ydis = Mathf.Abs(srcGrid.y - targetGrid.y) * yW;
-        int allDis = Xdis + Ydis;
-        return allDis;
+        return Xdis + Ydis;
     }
     #endregion 
     public static bool IsReachGridNode(Vector3 pos)
@@ -350,8 +347,7 @@ public class GridPathMapMono: MonoBehaviour
         {
             int startY = (int)MapStartPosition.y;
             int endY = (int)MapEndPosition.y;
-            int h = (startY - endY) / Tilesize;
-            return h;
+            return (startY - endY) / Tilesize;
         }
     }
     

@@ -183,8 +183,7 @@ public class ScaleCamera : OperableCamera
         // point, so that point stays under the fingers while zooming.
         Vector3 ctr2Grd = newGrdCenter - targetCameraRootGo.transform.position;
         Vector3 ctr2GrdScl = ctr2Grd * touchChangeRate;
-        Vector3 totalOffset = grdOffsetInv - ctr2GrdScl;
-        return totalOffset;
+        return grdOffsetInv - ctr2GrdScl;
     }
 
     #region 交互接口

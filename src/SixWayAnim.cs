@@ -447,8 +447,7 @@ public class SixWayAnim : MonoBehaviour, IAnimator
             E8Dir dirIdx = Get8DirIdx(targetCamera.transform/*摄像机的方向*/, Root.transform/*目标的方向*/);
             string aniName = MakeAnimName(tempCharName, tempActName, dirIdx);
 
-            tk2dSpriteAnimationClip tempClip = animator.GetClipByName(aniName);
-            return tempClip;
+            return animator.GetClipByName(aniName);
         }
         return null;
     }

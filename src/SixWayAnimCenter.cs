@@ -465,8 +465,7 @@ public class SixWayAnimCenter : MonoBehaviour
             ParseAnimName(animName, out CharName, out ActName, out DstDir);
             E8Dir dirIndex = Get8DirIdx(targetCamera.transform, Root.transform);
             string dstAnimName = MakeAnimName(CharName, ActName, dirIndex);
-            tk2dSpriteAnimationClip curClip = animator.GetClipByName(dstAnimName);
-            return curClip;
+            return animator.GetClipByName(dstAnimName);
         }
         return null;
     }

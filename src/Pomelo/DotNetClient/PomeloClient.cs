@@ -231,9 +231,7 @@ namespace Pomelo.DotNetClient
         {
             // Socket.Connected reflects the outcome of the last socket operation, not a live
             // probe.
-            bool result = this.socket != null && socket.Connected;
-
-            return result;
+            return this.socket != null && socket.Connected;
         }
 
         /// <summary>

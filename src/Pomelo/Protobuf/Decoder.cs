@@ -36,8 +36,7 @@ namespace Pomelo.Protobuf
 			// This is zigzag decoding: odd values map to negatives. For example, n=3 gives
 			// -(3+1)/2 = -2, n=4 gives 4/2 = 2, and n=1 gives -1.
 			int flag = ((n % 2) == 1) ? -1 : 1;
-			int result = Convert.ToInt32((n % 2 + n) / 2 * flag);
-		    return result;
+		    return Convert.ToInt32((n % 2 + n) / 2 * flag);
 		}
 	}
 }

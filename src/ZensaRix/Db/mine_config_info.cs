@@ -323,8 +323,7 @@ namespace ZensaRix.Db
 				SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere( tableName, new string[]{"*"}, col,op,value, orderItem, orderOp );
 				// readData also merges these rows into the static dataMap and dataList, and it
 				// closes the shared connection when it finishes.
-				List<mine_config_info_data> dataList = readData(reader);
-				return dataList;
+				return readData(reader);
 			}
 			List<mine_config_info_data> list = GetDataByQuery (col, op, value);
 			if (null == list)

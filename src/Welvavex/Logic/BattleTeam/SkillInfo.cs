@@ -95,8 +95,7 @@ namespace Welvavex.Logic.BattleTeam
             {
                 return null;
             }
-            RoleData data = BattleData.GetInstance().GetBattleRoleDic(playerSide)[legionId];
-            return data;
+            return BattleData.GetInstance().GetBattleRoleDic(playerSide)[legionId];
         }
 
         public Legion GetLegion()

@@ -38,8 +38,7 @@ namespace Welvavex.Logic.Role
             }
             // The result is always clamped to the area between RoleUtil.leftTop and
             // RoleUtil.rightBottom, including for tracked targets.
-            Vector3 targetPos = ClampPos(worldTargetPos);
-            return targetPos;
+            return ClampPos(worldTargetPos);
         }
 
         /// <summary>

@@ -855,8 +855,7 @@ namespace Welvavex.Logic.Skill
 			GameObject go = flagGo.transform.FindChild(cameraCloseUpLoc).gameObject;
 			Logger.Assert(null != go, "Hero's CameraRoot is Missed!");	
 
-			int aniId = CameraAnimMgr.GetInstance().Play(go, cameraCloseUpAnimName);
-			return aniId;
+			return CameraAnimMgr.GetInstance().Play(go, cameraCloseUpAnimName);
 		}
 
         /// <summary>
@@ -1012,51 +1011,37 @@ namespace Welvavex.Logic.Skill
             }
 
 
-            Welvavex.Logic.Role.AffectData affectData = new AffectData(data.heroLegion, pp, data.data, (int)EAffectType.eAttack, false);
-
-            return affectData;
+            return new AffectData(data.heroLegion, pp, data.data, (int)EAffectType.eAttack, false);
         }
 
         public static AffectData MyBuff(SkillCommonData data, List<object> receivers)
         {
-            Welvavex.Logic.Role.AffectData affectData = new AffectData(data.heroLegion, null, data.data, (int)EAffectType.ePropertyUp, false);
-
-            return affectData;
+            return new AffectData(data.heroLegion, null, data.data, (int)EAffectType.ePropertyUp, false);
         }
 
         public static AffectData Debuff(SkillCommonData data)
         {
-            Welvavex.Logic.Role.AffectData affectData = new AffectData(data.heroLegion, null, data.data, (int)EAffectType.ePropertyDown, false);
-
-            return affectData;
+            return new AffectData(data.heroLegion, null, data.data, (int)EAffectType.ePropertyDown, false);
         }
 
         public static AffectData MinusEnergy(SkillCommonData data)
         {
-            Welvavex.Logic.Role.AffectData affectData = new AffectData(data.heroLegion, null, data.data, (int)EAffectType.eMinusEnergy, false);
-
-            return affectData;
+            return new AffectData(data.heroLegion, null, data.data, (int)EAffectType.eMinusEnergy, false);
         }
 
         public static AffectData PlusEnergy(SkillCommonData data)
         {
-            Welvavex.Logic.Role.AffectData affectData = new AffectData(data.heroLegion, null, data.data, (int)EAffectType.ePlusEnergy, false);
-
-            return affectData;
+            return new AffectData(data.heroLegion, null, data.data, (int)EAffectType.ePlusEnergy, false);
         }
 
         public static AffectData Sleep(SkillCommonData data)
         {
-            Welvavex.Logic.Role.AffectData affectData = new AffectData(data.heroLegion, null, data.data, (int)EAffectType.eSleep, false);
-
-            return affectData;
+            return new AffectData(data.heroLegion, null, data.data, (int)EAffectType.eSleep, false);
         }
 
         public static AffectData Shield(SkillCommonData data)
         {
-            Welvavex.Logic.Role.AffectData affectData = new AffectData(data.heroLegion, null, data.data, (int)EAffectType.eShield, false);
-
-            return affectData;
+            return new AffectData(data.heroLegion, null, data.data, (int)EAffectType.eShield, false);
         }
         /// <summary>
         /// 获取直接治疗
@@ -1087,9 +1072,7 @@ namespace Welvavex.Logic.Skill
                 pp = army.GetHeroRealProperty();
             }
 
-            Welvavex.Logic.Role.AffectData affectData = new AffectData(data.heroLegion, pp, data.data, (int)EAffectType.eHeal, false);
-
-            return affectData;
+            return new AffectData(data.heroLegion, pp, data.data, (int)EAffectType.eHeal, false);
         }
         #endregion
     }

@@ -1018,8 +1018,7 @@ namespace Welvavex.Logic.UData {
 			ILegion showTimeLegion = null;
 			if ( (showTimeLegion = GetShowTimeLegion ()) == null )
 				return null;
-			GameObject centerGo = showTimeLegion.GetHeroActor () == null ? null : showTimeLegion.GetHeroActor ().GetGameObject ();
-			return centerGo;
+			return showTimeLegion.GetHeroActor () == null ? null : showTimeLegion.GetHeroActor ().GetGameObject ();
 		}
 
 		/// <summary>
@@ -3918,8 +3917,7 @@ namespace Welvavex.Logic.UData {
 
 		public FollowTargetCamera GetStageBattleMainCamera_FollowTargetCamera () {
 			if ( null != StageBattleFactory.GetCurStageBattle ().GetMainCameraRootGo () ) {
-				FollowTargetCamera taCamera = StageBattleFactory.GetCurStageBattle().GetMainCameraRootGo().GetComponent (typeof(FollowTargetCamera)) as FollowTargetCamera;
-				return taCamera;
+				return StageBattleFactory.GetCurStageBattle().GetMainCameraRootGo().GetComponent (typeof(FollowTargetCamera)) as FollowTargetCamera;
 			}
 			return null;
 		}

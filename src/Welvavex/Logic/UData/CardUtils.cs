@@ -71,8 +71,7 @@ namespace Welvavex.Logic.UData
         {
             // Only the remainder is kept, e.g. 13 % 6 = 1 and 12 % 6 = 0, so a multiple of six
             // gives 0, and a negative level gives a negative result.
-            int result = srcLevel % 6;
-            return result;
+            return srcLevel % 6;
         }
         /// <summary>
         /// 虚拟颜色转真实转换（注意：网页的色值 除 255 能得到百分比fUI）
@@ -99,8 +98,7 @@ namespace Welvavex.Logic.UData
         public static int ComplexATK(int health, int attack, int defense)
         {
             // A plain sum with no weighting; very large inputs can overflow int silently.
-            int nResult = health + attack + defense;
-            return nResult;
+            return health + attack + defense;
         }
     }
 }

@@ -740,8 +740,7 @@ namespace Welvavex.Logic.UData
 		/// <param name="map_id">Map identifier.</param>
 		public static List<stage_info.stage_info_data> GetStageInfoByMapId(int map_id, Dictionary<string, string> rowName)
 		{
-			List<stage_info.stage_info_data> sData = stage_info.GetDataByQuery(new string[]{"map_id"}, new string[]{"="}, new string[]{map_id.ToString()}, rowName);
-			return sData;
+			return stage_info.GetDataByQuery(new string[]{"map_id"}, new string[]{"="}, new string[]{map_id.ToString()}, rowName);
 		}
 
 		/// <summary>
@@ -971,8 +970,7 @@ namespace Welvavex.Logic.UData
 			List<map_info.map_info_data> map_list  = map_info.GetDataByQuery(new string[]{"map_id","difficulty"},new string[]{"=","="},new string[]{map_id.ToString(),difficulty.ToString()});
 			if(map_list == null || map_list.Count <= 0)
 				return null;
-			map_info.map_info_data data = map_list[0];
-			return data;
+			return map_list[0];
 		}
 
 		/// <summary>

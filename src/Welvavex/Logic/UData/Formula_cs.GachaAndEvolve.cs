@@ -1340,9 +1340,7 @@ namespace Welvavex.Logic.UData
                 return 0;
             }
 
-            int rune_belong = GetRuneCount( runeId );
-
-            return rune_belong;
+            return GetRuneCount( runeId );
         }
 
         public static int GetRuneCount(int runeId)

@@ -54,14 +54,12 @@ namespace Welvavex.Logic.UData
             {
                 return null;
             }
-            rune_info.rune_info_data data = rune_info.GetDataById(runeId);
-            return data;
+            return rune_info.GetDataById(runeId);
         }
 
         public static rune_info.rune_info_data GetRuneInfo(int rune_id)
         {
-            rune_info.rune_info_data data = rune_info.GetDataById(rune_id);
-            return data;
+            return rune_info.GetDataById(rune_id);
         }
 
         /// <summary>
@@ -543,8 +541,7 @@ namespace Welvavex.Logic.UData
         public static List<checkin_info.checkin_info_data> GetCheckInInfoList(int unit)
         {
             // Returns every check-in row whose unit matches, in the order the query gives them.
-            List<checkin_info.checkin_info_data> infoList = checkin_info.GetDataByQuery(new string[] { "unit" }, new string[] { "=" }, new string[] { unit.ToString() });
-            return infoList;
+            return checkin_info.GetDataByQuery(new string[] { "unit" }, new string[] { "=" }, new string[] { unit.ToString() });
         }
 
         /// <summary>

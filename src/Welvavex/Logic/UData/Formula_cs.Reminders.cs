@@ -109,8 +109,7 @@ namespace Welvavex.Logic.UData
         public static List<boss_reward_info.boss_reward_info_data> GetRewardByDay(int day)
         {
             // Returns every reward row for the day. The list may be empty.
-            List<boss_reward_info.boss_reward_info_data> data = boss_reward_info.GetDataByQuery(new string[] { "day" }, new string[] { "=" }, new string[] { day.ToString() });
-            return data;
+            return boss_reward_info.GetDataByQuery(new string[] { "day" }, new string[] { "=" }, new string[] { day.ToString() });
         }
 
         public static int GetReReLiveByType()
@@ -588,8 +587,7 @@ namespace Welvavex.Logic.UData
         {
             // The skill type and level must match a row; otherwise datas[0] throws.
             List<skill_expend_info.skill_expend_info_data> datas = skill_expend_info.GetDataByQuery(new string[] { "skill_main", "skill_level" }, new string[] { "=", "=" }, new string[] { string.Format("{0}", type), string.Format("{0}", level) });
-            skill_expend_info.skill_expend_info_data skillExpend = datas[0];
-            return skillExpend;
+            return datas[0];
         }
         public enum RoleSortType
         {
@@ -747,8 +745,7 @@ namespace Welvavex.Logic.UData
         public static List<feature_unlock_info.feature_unlock_info_data> GetNewFeatureByLevel(int level)
         {
             // unlock_type 1 marks level unlocks, and unlock_level holds the player level.
-            List<feature_unlock_info.feature_unlock_info_data> infoList = feature_unlock_info.GetDataByQuery(new string[] { "unlock_type", "unlock_level" }, new string[] { "=", "=" }, new string[] { 1.ToString(), level.ToString() });
-            return infoList;
+            return feature_unlock_info.GetDataByQuery(new string[] { "unlock_type", "unlock_level" }, new string[] { "=", "=" }, new string[] { 1.ToString(), level.ToString() });
         }
 
         /// <summary>
@@ -757,8 +754,7 @@ namespace Welvavex.Logic.UData
         public static List<feature_unlock_info.feature_unlock_info_data> GetNewFeatureByStage(int stageID)
         {
             // unlock_type 2 rows store a stage id in unlock_level.
-            List<feature_unlock_info.feature_unlock_info_data> infoList = feature_unlock_info.GetDataByQuery(new string[] { "unlock_type", "unlock_level" }, new string[] { "=", "=" }, new string[] { 2.ToString(), stageID.ToString() });
-            return infoList;
+            return feature_unlock_info.GetDataByQuery(new string[] { "unlock_type", "unlock_level" }, new string[] { "=", "=" }, new string[] { 2.ToString(), stageID.ToString() });
         }
 
         public static feature_unlock_info.feature_unlock_info_data GetUnlockInfoByGuideID(int guide_id)

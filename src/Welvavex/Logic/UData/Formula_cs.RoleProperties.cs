@@ -422,8 +422,7 @@ namespace Welvavex.Logic.UData
 
         stage_info.stage_info_data resultData = GetPveStageInfoDataByID(stage_id);
         // An unknown stage id reads map_id from an empty record rather than failing.
-        int resultValue = resultData.map_id;
-        return resultValue;
+        return resultData.map_id;
     }
 
     public static stage_info.stage_info_data GetPveStageInfoDataByID(int stage_id)
@@ -540,9 +539,7 @@ namespace Welvavex.Logic.UData
             cData.skill5_level = Mathf.Max(0, level - 40);
         }
 
-        RoleData rData = GetRoleData(cData);
-
-        return rData;
+        return GetRoleData(cData);
     }
 
     public static int[,] GetRolePropertyResultByServer(int card_id, int formIndex, int role_id)
@@ -768,8 +765,7 @@ namespace Welvavex.Logic.UData
     public static int GetPlayerRoleDataForce(RoleData rd, bool equip = true, bool ringSkill = true, bool passiveSkill = false)
     {
         card_list.card_list_data result = GetPlayerPropertyResult(rd, equip, ringSkill, passiveSkill);
-        int value = rd == null ? 0 : GetCombatPower(result, rd);
-        return value;
+        return rd == null ? 0 : GetCombatPower(result, rd);
     }
 
     public static int GetCombatPower(card_list.card_list_data cardListData, RoleData rd)

@@ -86,8 +86,7 @@ namespace Welvavex.Logic.UData
             // Uses the card's star for the lookup.
             int star = rd.cardListData.star;
 
-            ZensaRix.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
-            return t;
+            return GetActiveSkillByDataAndStar(aSkillData, star);
         }
 
         //通过数据的类型和星级的到数据的Extend（消耗的魂值等信息）
@@ -96,8 +95,7 @@ namespace Welvavex.Logic.UData
             // Team skills always use the star-1 row.
             int star = 1;
 
-            ZensaRix.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
-            return t;
+            return GetActiveSkillByDataAndStar(aSkillData, star);
         }
 
         //通过数据的类型和星级的到数据的Extend（消耗的魂值等信息）
@@ -117,9 +115,7 @@ namespace Welvavex.Logic.UData
             // Restores the original star; the returned skill data still uses the raised star.
             rd.cardListData.star = star - 1;
 
-            ZensaRix.Db.skill_active_info_data_Extend t = GetActiveSkillByDataAndStar(aSkillData, star);
-
-            return t;
+            return GetActiveSkillByDataAndStar(aSkillData, star);
         }
 
         /// <summary>
@@ -596,8 +592,7 @@ namespace Welvavex.Logic.UData
             {
                 return null;
             }
-            map_reward_info.map_reward_info_data srcData = list[0];
-            return srcData;
+            return list[0];
         }
 
         /// <summary>
@@ -624,8 +619,7 @@ namespace Welvavex.Logic.UData
             object valTa = GetSpeColValue(srcData, "star_" + GetMapRewardBoxTypePrefix(eBoxType));
             // A missing row or column yields UnReachableStarNum, so IsBoxOpenEnable reports the
             // box as disabled.
-            int starNum = valTa == null ? UnReachableStarNum : (int)valTa;
-            return starNum;
+            return valTa == null ? UnReachableStarNum : (int)valTa;
         }
 
         public static int GetMapTotalStar(int mapId, EStageDifficulty diff)
@@ -711,14 +705,12 @@ namespace Welvavex.Logic.UData
 
         public static List<item_info.item_info_data> GetItemListByDetailType(int detail_type)
         {
-            var t = item_info.GetDataByQuery(new string[] { "detail_type" }, new string[] { "=" }, new string[] { detail_type.ToString() });
-            return t;
+            return item_info.GetDataByQuery(new string[] { "detail_type" }, new string[] { "=" }, new string[] { detail_type.ToString() });
         }
 
         public static guard_tower_item_info.guard_tower_item_info_data GetGuardSupplyItem(int index)
         {
-            var t = guard_tower_item_info.GetDataById(index);
-            return t;
+            return guard_tower_item_info.GetDataById(index);
         }
 
         public static ZensaRix.Db.stage_activity_info.stage_activity_info_data GetStageActivityInfo_Static(int id)
@@ -888,8 +880,7 @@ namespace Welvavex.Logic.UData
             {
                 return null;
             }
-            vip_info.vip_info_data data = vipData[0];
-            return data;
+            return vipData[0];
         }
 
 

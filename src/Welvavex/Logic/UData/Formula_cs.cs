@@ -643,8 +643,7 @@ namespace Welvavex.Logic.UData
             cards.Sort(SortCards);
             // This calls the overload on Formula, not the one in this class, so it does not
             // recurse.
-            EShowHand sh = Formula.CalculateShowHand(cards); 
-            return sh;
+            return Formula.CalculateShowHand(cards);
         }
 
 		/// <summary>

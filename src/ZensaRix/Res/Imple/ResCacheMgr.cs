@@ -124,8 +124,7 @@ namespace ZensaRix.Res.Imple
 		/// <returns></returns>
 		public string LocalFilePath( string file )
 		{
-			string path = System.IO.Path.Combine(LocalResAbsPath, file);
-			return path;
+			return System.IO.Path.Combine(LocalResAbsPath, file);
 		}
 
 		public string GetFilePath( string path, string bundleName )
@@ -172,8 +171,7 @@ namespace ZensaRix.Res.Imple
 		/// <returns></returns>
 		public string LocalFileUrl( string file )
 		{
-			string url = Path.Combine( LocalResFolder, file );
-			return url;
+			return Path.Combine( LocalResFolder, file );
 		}
 
 		/// <summary>
@@ -183,8 +181,7 @@ namespace ZensaRix.Res.Imple
 		/// <returns></returns>
 		public string RemoteFileUrl( string file )
 		{
-			string url = file;
-			return url;
+			return file;
 		}
 
 		/// <summary>

@@ -254,8 +254,7 @@ namespace ZensaRix.Res.Imple
 
               obj = LoadDefaultPrefab(extName);
             }
-            AssetRef aRef = new AssetRefForNoneBundle(obj, name);
-            return aRef;
+            return new AssetRefForNoneBundle(obj, name);
         }
 
         /// <summary>

@@ -72,8 +72,7 @@ namespace ZensaRix.Res.Imple
         //复制一个WWWDown
         public IDownloader Clone()
         {
-            var twd = new WWWDown(this);
-            return twd;
+            return new WWWDown(this);
         }
 
         private IEnumerator WWWDownFunc()

@@ -20,8 +20,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
         public static Soldier CreateInstance(Team aOurTeam,
                                                   int aRoleType)
         {
-            Soldier l_instance = new Soldier(aOurTeam, aRoleType);
-            return l_instance;
+            return new Soldier(aOurTeam, aRoleType);
         }
     }
 }

@@ -78,8 +78,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
         public static Team CreateInstance(EPlayerSide side)
         {
-            Team team = new Team(side);
-            return team;
+            return new Team(side);
         }
 
         ~Team()

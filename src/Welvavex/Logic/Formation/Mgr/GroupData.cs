@@ -605,8 +605,7 @@ namespace Welvavex.Logic.Formation.Mgr
 		
 		public List<TeamData> LoadPlayerBuilding(int formId)
 		{
-			List<TeamData> bList = new List<TeamData>();
-			return bList;
+			return new List<TeamData>();
 		}
 
 		/// <summary>

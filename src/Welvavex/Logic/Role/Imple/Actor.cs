@@ -2087,8 +2087,7 @@ namespace Welvavex.Logic.Role.Imple
 
         private BuffData OnSkillBuffAndDeBuff(int id, EAttrProType type, float value, EBuffAddType buffAddType)
         {
-            BuffData info = new BuffData(id,type, value, buffAddType);
-            return info;
+            return new BuffData(id,type, value, buffAddType);
         }
 
         private Dictionary<int, BuffData> buffDic = new Dictionary<int, BuffData>();

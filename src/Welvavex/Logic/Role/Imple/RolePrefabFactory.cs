@@ -178,8 +178,7 @@ namespace Welvavex.Logic.Role.Imple
         {
             string strPrefab = LOC_EFFECT_PREFAB + name + (suffix ? ".prefab" : String.Empty);
             // The trailing argument here is 5, while the role and building spawns pass 1.
-            GameObject prefab = ZensaRix.Res.Nest.GetInstance().SpawnImmediate(strPrefab, true, true, true, 5) as GameObject;
-            return prefab;
+            return ZensaRix.Res.Nest.GetInstance().SpawnImmediate(strPrefab, true, true, true, 5) as GameObject;
 
         }
     }

@@ -34,8 +34,7 @@ namespace Welvavex.Logic.Scene.Impl
                 // give "315", hashed as 315. Distinct keys can share a hash, and Equals still
                 // separates them.
                 string Str = pMapId.ToString() + pCurDiff.ToString() + pType.ToString();
-                int ret = int.Parse(Str);
-                return ret;
+                return int.Parse(Str);
             }
         }
         EMapType curMapType = EMapType.eNone;                   //当前地图类型
@@ -540,8 +539,7 @@ namespace Welvavex.Logic.Scene.Impl
         private bool IsMapAllClear(int mapId, Welvavex.Logic.UData.EStageDifficulty diff)
         {
             int id = GetLastPveStageInMap(mapId, diff);
-            bool ret = IsPveStageActived(id);
-            return ret;
+            return IsPveStageActived(id);
         }
     }
 }

@@ -324,8 +324,7 @@ namespace Welvavex.Logic.UData.GActData
         {
             // GetDottEnemy returns null for an unknown stage id, so the stage checks run before
             // the enemy lookup is dereferenced.
-            bool tResult = EnableOpenDott() && !AllClear() && !Failed() && GetDottEnemy(GetCurDottStageId()).GetEnemyType() == EDottEnemyType.eEnemy;
-            return tResult;
+            return EnableOpenDott() && !AllClear() && !Failed() && GetDottEnemy(GetCurDottStageId()).GetEnemyType() == EDottEnemyType.eEnemy;
         }
         /// <summary>
         /// 获得Dott途检次数  当日途检时间剩余 按次数算
@@ -446,8 +445,7 @@ namespace Welvavex.Logic.UData.GActData
                 Logger.LogWarning("tve_stage_info.tve_stage_info_data not found data by stageId:" + stageId.ToString());
                 return null;
             }
-            DottEnemyData tDData = new DottEnemyData(tResult);
-            return tDData;
+            return new DottEnemyData(tResult);
         }
         /// <summary>
         /// 获取最真实的卡牌战斗状态 使用真实数据(来自playerGlory.cards) 

@@ -68,8 +68,7 @@ namespace Welvavex.Logic.UI.Frame
                 Logger.LogWarning("ArenaBattleWinResult GetPath()  GetRoot() is Null!");
                 return null;
             }
-            var value = GetRoot().transform.FindChild(path);
-            return value;
+            return GetRoot().transform.FindChild(path);
         }
 
         #endregion

@@ -504,8 +504,7 @@ namespace Welvavex.Logic.UI.Frame
             UtilForFrame.AddCards(rdDic);
             // Also kept in texasPoker so subclasses can read the last hand worked out.
             texasPoker = Formula_cs.CalculateShowHand(rdDic, null);
-            int texasId = Formula_cs.CalculateShowHand(texasPoker);
-            return texasId;
+            return Formula_cs.CalculateShowHand(texasPoker);
         }
         protected EShowHand GetShowHandID()
         {
@@ -518,8 +517,7 @@ namespace Welvavex.Logic.UI.Frame
             }
 
             UtilForFrame.AddCards(rdDic);
-            EShowHand texasPoker = Formula_cs.CalculateShowHand(rdDic, null);
-            return texasPoker;
+            return Formula_cs.CalculateShowHand(rdDic, null);
         }
 
 

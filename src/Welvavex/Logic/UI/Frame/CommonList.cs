@@ -205,9 +205,7 @@ namespace Welvavex.Logic.UI.Frame
 				return null;
 			}
 
-			UIDraggableCamera cameraComp = tran.GetComponent(typeof(UIDraggableCamera)) as UIDraggableCamera;
-
-			return cameraComp;
+			return tran.GetComponent(typeof(UIDraggableCamera)) as UIDraggableCamera;
 		}
 
 		public GameObject GetScrollListRoot()

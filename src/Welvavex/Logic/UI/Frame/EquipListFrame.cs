@@ -540,16 +540,12 @@ namespace Welvavex.Logic.UI.Frame
 
         bool IsEquipSelected(EquipCardData desData)
         {
-            bool selecting = false;
-
-            return selecting;
+            return false;
         }
 
         bool IsFragmentSelected(FragmentData fragData)
         {
-            bool selecting = false;
-
-            return selecting;
+            return false;
         }
 
         /// <summary>

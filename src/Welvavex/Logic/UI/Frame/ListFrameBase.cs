@@ -188,8 +188,7 @@ public class ListFrameBase : GUIFrameDefaultImpl
     }
 	protected Transform GetItemByIndex(int index)
 	{
-        Transform child = gridGo.GetChild(index);
-		return child;
+		return gridGo.GetChild(index);
 	}
 	
 	protected virtual GUIAssetType.EAdaptType OnGetListContentAdapt()

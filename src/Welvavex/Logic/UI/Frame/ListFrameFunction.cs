@@ -112,8 +112,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public Transform GetItemByIndex(int index)
         {
-            Transform gridItem = gridGo.GetChild(index);
-            return gridItem;
+            return gridGo.GetChild(index);
        }
 
 

@@ -116,8 +116,7 @@ namespace Welvavex.Logic.Role.Brain.State.Action
 
         private Vector3 GetTargetPos()
         {
-            Vector3 vector = this.centerFlag.GetPosition() + this.offset;
-            return vector;
+            return this.centerFlag.GetPosition() + this.offset;
         }
 
         /// <summary>
