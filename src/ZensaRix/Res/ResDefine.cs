@@ -39,7 +39,6 @@ namespace ZensaRix.Res
         {
             string localPath = string.Empty;
             string remotePath = string.Empty;
-            string cdnPath = string.Empty;
 
             if (RuntimePlatform.WindowsEditor == Application.platform
                 || RuntimePlatform.OSXEditor == Application.platform)

@@ -1694,8 +1694,6 @@ namespace Welvavex.Logic.BattleTeam.Imple
             GroupFightState = EFightState.eOffense;
             if (LegionList == null)
                 return;
-            int legionId = -1;
-            Legion ge = null;
             foreach (var legion in LegionList)
             {
                 if (legion == null)

@@ -1422,10 +1422,6 @@ namespace Welvavex.Logic.Role.Brain
         private Legion SearchTargetPassive(float searchDis)
         {
             Legion nearstLegion = null;
-            Legion foundLegion = null;
-            float nearst = 999;
-            float nearAssist = 999;
-            float squareSearDis = 8f;
             Vector3 cPos = roleCommonObj.thisActor.GetPosition();
 
             // 优先找下攻击列表，列表里面的仇恨值是累积的屠龙

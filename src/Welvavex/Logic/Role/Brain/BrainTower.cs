@@ -766,7 +766,6 @@ namespace Welvavex.Logic.Role.Brain
             // maxCount starts at -1 so the first attackable legion always sets ret, even when it
             // has no occupied neighbours and every quadrant count is zero.
             int maxCount = -1;
-            int maxId = 0;
             // The four counters are declared outside the loop and reset for each legion, so the
             // best cluster is judged on each legion's own counts.
             int count1 = 0;

@@ -152,7 +152,6 @@ namespace Welvavex.Logic.UI.Frame
 			ClearGrid();
 			int count = GetActivityDataListCount();
 			ActivityInfo info = null;
-			UnityEngine.GameObject go = null;
 			listGameobj.Clear();
 			for (int i = 0; i < count; i++)
 			{

@@ -595,7 +595,6 @@ namespace Welvavex.Logic.UI.Frame
             cardIcon _icon = (cardIcon)itemGo.GetComponent(typeof(cardIcon));
             string names = MLangMgr.Inst().GetText(role.roleHeroInfo.role_name);
             int level = role.cardListData.grade;
-            string levelStr = level > 0 ? level.ToString() : string.Empty;
             string grade = " + ";
             if (0 >= level)
             {

@@ -183,7 +183,6 @@ namespace Welvavex.Logic.UI.Frame
         public void CloneAndHangFlag2Island(Transform parent, bool showFrag)
         {
             string flagPoint = @"uiPoint/flagPoint";
-            string bossPoint = @"uiPoint/bossPoint";
 
             Transform newIsland = null;
             UserDataForLevel met = parent.GetComponent(typeof(UserDataForLevel)) as UserDataForLevel;

@@ -114,8 +114,6 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			List<StageActivityInfo> stageList = LocalUserData.GetInstance().GameActInstance.GetActListById(ActivityId);
 
-			UnityEngine.GameObject go = null;
-
 			ClearGrid();
 			StageActivityInfo info;
 			for (int i = 0, count = stageList.Count; i < count; i++)

@@ -1199,7 +1199,6 @@ namespace Welvavex.Logic.UI.Frame
             peopCard.transform.localPosition = new Vector3(0, 0, -7);
             peopCard.transform.localScale = new Vector3(1, 1, 1);
 
-           string path = "UI/Textures/ItemIcon/";
             item_info.item_info_data idata = item_info.GetDataById(id);
             (peopCard.transform.FindChild("Icon").GetComponent<UISprite>()).spriteName = idata.icon;
             
