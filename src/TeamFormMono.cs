@@ -67,8 +67,7 @@ public class TeamFormMono : MonoBehaviour
     /// </summary>
     private void InitMemRootTran(int roleType)
     {
-        var tempRoleId = roleType;
-        var roleCfg = Formula_cs.GetRoleInfo(tempRoleId);
+        var roleCfg = Formula_cs.GetRoleInfo(roleType);
         var tempBrainType = (EBrainType)roleCfg.brain_type;
         curBrainType = tempBrainType;
         Transform memBrainTypeTran = null;

@@ -42,14 +42,13 @@ namespace Welvavex.Logic.UData
         cardListData.soul_num = soul_num;
         cardListData.has_card = has_card;
 
-        role_info.role_info_data roleInfoData = roleHeroData;
         // Every card built here starts from level-table row 1, which is the lookup for level 0,
         // whatever level was passed. ReFreshRoleData is what works the passed level into the data.
         role_level_info.role_level_info_data roleHeroLvData = GetRoleLevelInfo(0);
 
         RoleData roleData = new RoleData();
         roleData.cardInfoData = cardInfo;
-        roleData.roleHeroInfo = roleInfoData;
+        roleData.roleHeroInfo = roleHeroData;
         roleData.roleHeroLvData = roleHeroLvData;
         roleData.cardListData = cardListData;
 
@@ -90,14 +89,12 @@ namespace Welvavex.Logic.UData
         cardListData.skill4_level = sl4;
         cardListData.skill5_level = sl5;
 
-        role_info.role_info_data roleInfoData = roleHeroData;
-
         //角色等级属性
         role_level_info.role_level_info_data roleHeroLvData = GetRoleLevelInfo(0);
 
         RoleData roleData = new RoleData();
         roleData.cardInfoData = cardInfo;
-        roleData.roleHeroInfo = roleInfoData;
+        roleData.roleHeroInfo = roleHeroData;
         roleData.roleHeroLvData = roleHeroLvData;
         roleData.cardListData = cardListData;
 
@@ -140,18 +137,12 @@ namespace Welvavex.Logic.UData
         cardListData.skill4_level = pcard.sl4;
         cardListData.skill5_level = pcard.sl5;
 
-        role_info.role_info_data TheRole = heroRoleData;
-
         //角色等级属性
         role_level_info.role_level_info_data roleHeroLvData = GetRoleLevelInfo(0);
 
-        //卡片数据，和角色数据
-        card_info.card_info_data cardData = cardInfo;
-        ZensaRix.Db.role_info.role_info_data data2 = TheRole;
-
         RoleData roleData = new RoleData();
-        roleData.cardInfoData = cardData;
-        roleData.roleHeroInfo = data2;
+        roleData.cardInfoData = cardInfo;
+        roleData.roleHeroInfo = heroRoleData;
         roleData.roleHeroLvData = roleHeroLvData;
         roleData.cardListData = cardListData;
 
@@ -689,13 +680,12 @@ namespace Welvavex.Logic.UData
     public static PvpFormListData GetFormListDataByPvpFormList(pvp_form_list.pvp_form_list_data data)
     {
         PvpFormListData resultData = new PvpFormListData();
-        var data2 = data;
         // The card lookup is skipped when data is null, and a missing pvp card also gives null.
         var data3 = data == null ? null : GetPvpCardListById(data.card_id);
         if (data == null || data3 == null)
             return null;
 
-        resultData.formListData = data2;
+        resultData.formListData = data;
         resultData.cardListData = data3;
 
         return resultData;

@@ -3641,9 +3641,8 @@ namespace Welvavex.Logic.UI.Frame
 				if(isShowGet)
 					giftframe.CloseCallBack = ForwardGetGiftFrame;
 			}
-			string t = title;
 			// propGift is always passed as false here, whatever the caller gave.
-			ShowGetGiftFrame(itemIds,itemNums,false,t);
+			ShowGetGiftFrame(itemIds,itemNums,false,title);
 		}
 
 		public static void SetSliderValue(UISlider slider, float value)
