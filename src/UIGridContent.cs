@@ -71,8 +71,7 @@ public class UIGridContent : MonoBehaviour
 		// This is the synchronous path. It instantiates at this cell's pose and then runs the same
 		// setup as the load callback, with an empty name.
 		AssetRef ar = ZensaRix.Res.IResFact.Inst().LoadAssetImmediately(realPrefabFile);
-        var o = Instantiate(ar.Asset, transform.position, transform.rotation) as GameObject;
-		OnLoadFinished(string.Empty,o);
+		OnLoadFinished(string.Empty,Instantiate(ar.Asset, transform.position, transform.rotation) as GameObject);
     }
 
 	public void OnLoadFinished(string name,GameObject go)

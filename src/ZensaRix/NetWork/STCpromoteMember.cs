@@ -28,8 +28,7 @@ namespace ZensaRix.NetWork
                     // Without a "guild" key Guild stays null, even when the code is OK.
                     if (jo.ContainsKey("guild"))
                     {
-                        var joPlayerGuild = jo["guild"] as JsonObject;
-                        guild = playerGuild.Parse(joPlayerGuild);
+                        guild = playerGuild.Parse(jo["guild"] as JsonObject);
                     }
                 }
             }

@@ -28,8 +28,7 @@ namespace ZensaRix.NetWork
                     if (jo.ContainsKey("reinforceCard"))
                     {
                         // A value that is not a JSON object reaches playerCard.Parse as null.
-                        var joReinforceCard = jo["reinforceCard"] as JsonObject;
-                        reinforceCard = playerCard.Parse(joReinforceCard);
+                        reinforceCard = playerCard.Parse(jo["reinforceCard"] as JsonObject);
                     }
                 }
             }

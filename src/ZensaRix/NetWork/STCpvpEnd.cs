@@ -30,13 +30,11 @@ namespace ZensaRix.NetWork
                     // or 0 for the integers, so 0 cannot be told apart from a missing reward.
                     if (jo.ContainsKey("pvpCount"))
                     {
-                        var joPvpCount = jo["pvpCount"] as JsonObject;
-                        pvpCount = playerPvpCount.Parse(joPvpCount);
+                        pvpCount = playerPvpCount.Parse(jo["pvpCount"] as JsonObject);
                     }
                     if (jo.ContainsKey("pvpStage"))
                     {
-                        var joPvpStage = jo["pvpStage"] as JsonObject;
-                        pvpStage = playerPvpStage.Parse(joPvpStage);
+                        pvpStage = playerPvpStage.Parse(jo["pvpStage"] as JsonObject);
                     }
                     if (jo.ContainsKey("resourceType"))
                     {

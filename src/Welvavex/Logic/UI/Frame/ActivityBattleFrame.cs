@@ -285,8 +285,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
             }
 
-            var btnGobj = GetRoot().transform.FindChild("okBtn").gameObject;
-            UtilForFrame.EnabelBtn(btnGobj, enable);
+            UtilForFrame.EnabelBtn(GetRoot().transform.FindChild("okBtn").gameObject, enable);
 
             ShowAwardItem();
         }
@@ -518,8 +517,7 @@ namespace Welvavex.Logic.UI.Frame
             lable = GetRoot().transform.FindChild(openLimitLabelPath).GetComponent(typeof(UILabel)) as UILabel;
             lable.gameObject.SetActive(false);
             GetRoot().transform.FindChild("okBtn/text").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(101221);
-            var btnGobj = GetRoot().transform.FindChild("okBtn").gameObject;
-            UtilForFrame.EnabelBtn(btnGobj, enable);
+            UtilForFrame.EnabelBtn(GetRoot().transform.FindChild("okBtn").gameObject, enable);
 
             // If lable/title_time is missing, Ref returns before ShowAwardItem, so no rewards are
             // drawn.

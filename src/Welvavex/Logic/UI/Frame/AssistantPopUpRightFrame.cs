@@ -95,8 +95,7 @@ namespace Welvavex.Logic.UI.Frame
         void OnLoadFinished(string name, AssetRef asset)
         {
             asset.AddRef();
-            var go = GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            SetRoot(go);
+            SetRoot(GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject);
         }
 
 

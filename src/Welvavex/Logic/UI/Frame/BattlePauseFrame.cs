@@ -85,8 +85,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             frameAsset = asset;
             frameAsset.AddRef();
-            var go = GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            SetRoot(go);
+            SetRoot(GameObject.Instantiate(asset.Asset, Vector3.zero, Quaternion.identity) as GameObject);
         }
 
         /// <summary>

@@ -84,8 +84,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         public void OnLoadFinished(string name, AssetRef ass)
         {
-            var go = GameObject.Instantiate(ass.Asset, Vector3.zero, Quaternion.identity) as GameObject;
-            SetRoot(go);
+            SetRoot(GameObject.Instantiate(ass.Asset, Vector3.zero, Quaternion.identity) as GameObject);
         }
 
     }

@@ -79,8 +79,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		void OnLoadFinished (string name, AssetRef asset)
 		{
-			var frameGo = InstantiateFrame (asset.Asset);
-			SetRoot (frameGo);
+			SetRoot (InstantiateFrame (asset.Asset));
 		}
 
 		public override void OnRelease ()

@@ -45,8 +45,7 @@ namespace Welvavex.Logic.UI.Frame
             // AddRef is called before instantiating so the loaded asset stays held while this
             // frame uses it.
             asset.AddRef();
-            var uiGo = InstantiateFrame(asset.Asset);
-            SetRoot(uiGo);
+            SetRoot(InstantiateFrame(asset.Asset));
 
         }
     }

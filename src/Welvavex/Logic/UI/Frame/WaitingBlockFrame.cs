@@ -54,8 +54,7 @@ namespace Welvavex.Logic.UI.Frame
             // Loaded synchronously so the root exists before the first block event needs it.
             var asset = IResFact.Inst().LoadAssetImmediately("Default/WaitingFrame.prefab", true);
             asset.AddRef();
-            var go = (GameObject)InstantiateFrame(asset.Asset);
-            SetRoot(go);
+            SetRoot((GameObject)InstantiateFrame(asset.Asset));
         }
 
         /// <summary>
