@@ -30,9 +30,9 @@ namespace Welvavex.Logic.NewbieGuide
 
 			//打开选择地图界面
 			Step_FrameOpenListener _onHomefFrameOpenListenerStep = new Step_FrameOpenListener();
-			// Frame id given as a number rather than a GUIFrameID member. The step matches it
+			// Frame id given as a GUIFrameID member cast to int. The step matches it
 			// against the id of the frame that opens.
-			_onHomefFrameOpenListenerStep.destFrameId = 15;
+			_onHomefFrameOpenListenerStep.destFrameId = (int)GUIFrameID.eSelectMapFrame;
 			_onHomefFrameOpenListenerStep.onDestFrameAfterActived = null;
             stepMgr.AppendStep(_onHomefFrameOpenListenerStep);
 

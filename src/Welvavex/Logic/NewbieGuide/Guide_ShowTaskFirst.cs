@@ -93,7 +93,7 @@ namespace Welvavex.Logic.NewbieGuide
             // destFrameId 0 here is used together with onDestFrameAfterActived. StageBattleActived
             // turns off battle camera control once that frame is active.
             frame = new Step_FrameOpenListener();
-            frame.destFrameId = 0;
+            frame.destFrameId = (int)GUIFrameID.eStageBattleFrame;
             frame.onDestFrameAfterActived = StageBattleActived;
             stepMgr.AppendStep(frame, -1);
 
