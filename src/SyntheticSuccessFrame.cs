@@ -61,7 +61,7 @@ public class SyntheticSuccessFrame : ZensaRix.UI.GUIFrameDefaultImpl
     public void CloseSyntheticEquip(GameObject btnGo, UnityEngine.Object obj, string command)
     {
         // Closes this popup by its frame id.
-        ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive(240, true);
+        ZensaRix.UI.GUIFrameMgrFactory.GetInstance().Deactive((int)ZensaRix.UI.GUIFrameID.eSyntheticSuccessFrame, true);
     }
 
     /// <summary>

@@ -68,7 +68,7 @@ public class WelfareUIUtil
 
         // Frame 175 is closed before navigating, so it does not stay stacked under the destination
         // screen.
-        GUIFrameMgrFactory.GetInstance().Deactive(175, true);
+        GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStrongContentFrame, true);
 
 
         switch (type)
@@ -94,7 +94,7 @@ public class WelfareUIUtil
                 break;
             case EChanStrong.eArmy:
                 GameActivityFrame gameActivityFrame = GUIFrameMgrFactory.GetInstance()
-                    .GetFrame(114) as GameActivityFrame;
+                    .GetFrame((int)GUIFrameID.eGameActivityFrame) as GameActivityFrame;
 
                 if (gameActivityFrame == null)
                 {
@@ -104,7 +104,7 @@ public class WelfareUIUtil
                 // The index must be set before ForwardFrame so the activity frame opens on that
                 // tab when it activates.
                 gameActivityFrame.firstIndex = 2;
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(114, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGameActivityFrame, false);
                 break;
             case EChanStrong.eRune:
                 GameActivityFrame frame = GUIFrameMgrFactory.GetInstance()
@@ -135,14 +135,14 @@ public class WelfareUIUtil
         {
             case EChanStrong.eFragment:
                 EquipListFrame frame = GUIFrameMgrFactory.GetInstance()
-                    .GetFrame(76) as EquipListFrame;
+                    .GetFrame((int)GUIFrameID.eEquipListFrame) as EquipListFrame;
                 if (frame != null)
                     frame.treaTab = 3;
 
                 break;
             case EChanStrong.eEquip:
                 EquipListFrame frame1 = GUIFrameMgrFactory.GetInstance()
-                  .GetFrame(76) as EquipListFrame;
+                  .GetFrame((int)GUIFrameID.eEquipListFrame) as EquipListFrame;
 
                 if (frame1 != null)
                     frame1.treaTab = 2;

@@ -64,7 +64,7 @@ namespace Welvavex.EffectNumber
             // comboNum stays null and Combo only asserts.
             if (null == _go)
             {
-                GameObject tempgo = GUIFrameMgrFactory.GetInstance().GetFrame(0).GetRoot();
+                GameObject tempgo = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageBattleFrame).GetRoot();
                 if (null != tempgo)
                 {
                     Transform fatherTran = tempgo.transform.FindChild(locPath);

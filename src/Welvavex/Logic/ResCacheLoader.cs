@@ -122,7 +122,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // This deactivates frame 130 rather than looking up the frame's own id, so it only
                 // closes itself if it was created with id 130.
-                GUIFrameMgrFactory.GetInstance().Deactive(130, true); 
+                GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eUIEffectFrame, true); 
             }
         }
     }

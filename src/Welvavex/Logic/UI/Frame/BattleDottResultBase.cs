@@ -254,7 +254,7 @@ namespace Welvavex.Logic.UI.Frame
                 Logger.Assert(false, "BattleWinResultFrame Root is Null!");
                 return;
             }
-            var frame = GUIFrameMgrFactory.GetInstance().GetFrame(58) as PlayerLevelUpFrame;
+            var frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePlayerLevelUpFrame) as PlayerLevelUpFrame;
             if (null == frame)
                 return;
 
@@ -264,7 +264,7 @@ namespace Welvavex.Logic.UI.Frame
             frame.nextUserLv = LocalUserData.GetInstance().userListData.level;
             // The OK button is shown only once the level-up frame is about to appear.
             GetRoot().transform.FindChild("Button/OK_button").gameObject.SetActive(true);
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(58);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePlayerLevelUpFrame);
         }
 
         #endregion

@@ -106,14 +106,14 @@ namespace Welvavex.Logic.UI.Frame
         {
             IEventFactory.GetInstance().SendEvent(new Event_BattlePause(false));
             // Sends the unpause event first, then deactivates frame 182.
-            GUIFrameMgrFactory.GetInstance().Deactive(182, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eBattlePause, true);
             ZensaRix.Util.Logger.LogWarning(" ---------BattleResumes-------- ");
         }
 
         public virtual void BattleQuit(GameObject btnGo, Object obj, string command)
         {
             // 关闭教学关close按钮界面
-            var tif = GUIFrameMgrFactory.GetInstance().GetFrame(116) as TeachMoveFrame;
+            var tif = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTeachMoveFrame) as TeachMoveFrame;
             // The teaching frame is closed before the quit event goes out.
             if (null != tif && tif.IsActive())
             {

@@ -105,7 +105,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             // The list frame was given this frame as its listener in OnActive, so the listener is
             // cleared on leaving.
-            RoleListForBattle frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x3d) as RoleListForBattle;
+            RoleListForBattle frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRoleListForBattle) as RoleListForBattle;
             if (frame != null)
             {
                 frame.freshListener = null;
@@ -240,8 +240,8 @@ namespace Welvavex.Logic.UI.Frame
                     }
                     else
                     {
-                        GUIFrameMgrFactory.GetInstance().ForwardFrame(0x4a, false, () => {
-                            ConfirmPurchaseFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x4a) as ConfirmPurchaseFrame;
+                        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eConfirmPurchaseFrame, false, () => {
+                            ConfirmPurchaseFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eConfirmPurchaseFrame) as ConfirmPurchaseFrame;
                             int outchangeValue = 1;
                             // The remaining purchases are shown as total minus bought. For
                             // example, with a total of 5 and 2 bought, it shows 3 of 5. Each
@@ -262,7 +262,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void EntryWorldBoss()
         {
-            WorldBossFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(170) as WorldBossFrame;
+            WorldBossFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eWorldBossFrame) as WorldBossFrame;
             frame.GoFight();
         }
 
@@ -763,7 +763,7 @@ namespace Welvavex.Logic.UI.Frame
             this.InitMainForm();
             this.ShowHidenText();
             this.ShowHidenFightBtn();
-            RoleListForBattle frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x3d) as RoleListForBattle;
+            RoleListForBattle frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eRoleListForBattle) as RoleListForBattle;
             if (frame != null)
             {
                 frame.freshListener = this;
@@ -843,7 +843,7 @@ namespace Welvavex.Logic.UI.Frame
 
         private void AgainAskReinForce()
         {
-            PveBattleBeforeFrame beforeframe = GUIFrameMgrFactory.GetInstance().GetFrame(0xc9) as PveBattleBeforeFrame;
+            PveBattleBeforeFrame beforeframe = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePveBattleBefore) as PveBattleBeforeFrame;
             UIUtil.BlockScreenForWaiting(true, EEvent_WaitingBlockState.eDelayCard);
             CTSlistReinforcements cs = new CTSlistReinforcements();
             cs.Form_id = (int) UData.LocalUserData.GetInstance().curFormationtype;
@@ -1007,7 +1007,7 @@ namespace Welvavex.Logic.UI.Frame
                         new Step_EnableColliders { type = 1 }.Enter();
                         this.ClearHint();
                     }
-                    TabCardEquipAttr frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x4f) as TabCardEquipAttr;
+                    TabCardEquipAttr frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip) as TabCardEquipAttr;
                     // Commands are 1-based slot numbers and pages are 0-based, so command "1"
                     // opens page 0.
                     frame.Page = result - 1;
@@ -1015,16 +1015,16 @@ namespace Welvavex.Logic.UI.Frame
                     frame.cardEquipment.page = result - 1;
                     frame.cardEquipment.curformationType = UData.LocalUserData.GetInstance().curFormationtype;
                     frame.FrameType = 1;
-                    GUIFrameMgrFactory.GetInstance().ForwardFrame(0x4f, false, null);
+                    GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eCardAttrWithEquip, false, null);
                 }
             }
         }
 
         private void ShowPokerDescribe(GameObject btnGo, UnityEngine.Object obj, string command)
         {
-            CommonFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x52) as CommonFrame;
+            CommonFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePokerHelper) as CommonFrame;
             frame.prefabPath = "UI/Prefab/Layer_Background/CardSkillFrame.prefab";
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(0x52, false, null);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePokerHelper, false, null);
         }
 
         public override void OnDestroy()

@@ -64,7 +64,7 @@ namespace Welvavex.Logic.UI.Frame
         void OnTimeUp()
         {
             // Frame 38 is closed when the timer expires.
-            GUIFrameMgrFactory.GetInstance().Deactive(38, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eCloudEffectFrame, true);
         }
     }
 }

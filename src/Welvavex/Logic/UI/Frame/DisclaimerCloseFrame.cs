@@ -53,7 +53,7 @@ namespace Welvavex.Logic.UI.Frame
             // comes next.
             CloseWebView();
             // 222 is this frame's own id and is hardcoded rather than taken from GetID().
-            GUIFrameMgrFactory.GetInstance().Deactive(222, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDisclaimerCloseFrame, true);
         }
 
         public override void OnLoadAsset()
@@ -109,7 +109,7 @@ namespace Welvavex.Logic.UI.Frame
         void OnAgreeDisclaimer(GameObject go, Object obj, string command)
         {
             // Agreeing only closes frame 221; nothing is stored here.
-            GUIFrameMgrFactory.GetInstance().Deactive(221, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDisclaimerFrame, true);
   
         }
         void OnShowDisclaimer(GameObject go, Object obj, string command)

@@ -55,7 +55,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[811] += Fight;
             // Frame 227 is opened together with this frame and closed in OnDeactive, so the two
             // share a lifetime.
-            GUIFrameMgrFactory.GetInstance().Active(227, null);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eDottEnemyListOnChangeFormFrame, null);
         }
 
         public override void OnDeactive()
@@ -64,7 +64,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[810] -= FormBack;
             GUIEventMgr.funcs[811] -= Fight;
             // To close the frame.
-            GUIFrameMgrFactory.GetInstance().Deactive(227, true, null);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottEnemyListOnChangeFormFrame, true, null);
         }
 
         public override void OnLoadAsset()
@@ -294,7 +294,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // command carries the stage id as text; int.Parse throws if it is not a number.
             int stageId = int.Parse(command);
-            IDottDetailBaseFrame baseFrame = GUIFrameMgrFactory.GetInstance().GetFrame(117) as IDottDetailBaseFrame;
+            IDottDetailBaseFrame baseFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eDottEnemyDetailFrame) as IDottDetailBaseFrame;
             if (null == baseFrame)
             {
                 Logger.Assert(false, " detail is Null! ");
@@ -304,7 +304,7 @@ namespace Welvavex.Logic.UI.Frame
             // activates.
             baseFrame.SetdottStageId(stageId);
 
-            GUIFrameMgrFactory.GetInstance().ShowModal(117, null);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eDottEnemyDetailFrame, null);
         }
 
         //闯塔开始战斗

@@ -26,7 +26,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public virtual void FormBack(GameObject btnGo, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(117, true, null);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottEnemyDetailFrame, true, null);
         }
 
         public virtual void BackBottom(GameObject btnGo, UnityEngine.Object obj, string command)

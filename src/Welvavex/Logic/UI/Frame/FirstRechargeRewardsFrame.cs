@@ -294,7 +294,7 @@ namespace Welvavex.Logic.UI.Frame
         }
 
         private void CloseHomeFirstPay(GameObject go, UnityEngine.Object obj, string command) {
-            GUIFrameMgrFactory.GetInstance().Deactive(152, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eFirstPayFrame, true);
         }
         #endregion 方法
 

@@ -385,7 +385,7 @@ namespace Welvavex.Logic.UI.Frame
 			base.CloseByAndroidBackBtn();
 			// Frame 40 must be a SocialCommonTabFrame, or this cast throws. Closing it also closes
 			// the tab container that hosts this list.
-			SocialCommonTabFrame socialCommonTabFrame = (SocialCommonTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame(40);
+			SocialCommonTabFrame socialCommonTabFrame = (SocialCommonTabFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSocialCommonFrame);
 			socialCommonTabFrame.CloseByAndroidBackBtn();
 		}
 	}

@@ -89,7 +89,7 @@ namespace Welvavex.Logic.UI.Frame
                             //发奖处理
                             ForwardGetGiftFrame();
                             //刷新界面
-                            SelectMapFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(15) as SelectMapFrame;
+                            SelectMapFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eSelectMapFrame) as SelectMapFrame;
                             // Frame 15 is assumed to be loaded here; a null result would throw.
                             frame.UpdateMapBoxState();
                         }

@@ -116,11 +116,11 @@ public class PlayerInfoFrame : GUIFrameDefaultImpl
 
             if (ret.code == ErrorCode.OK)
             {
-                GetCodeFrame getCodeFrame = (GetCodeFrame)GUIFrameMgrFactory.GetInstance().GetFrame(224);
+                GetCodeFrame getCodeFrame = (GetCodeFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eGetCodeFrame);
                 getCodeFrame.code = ret.InvitationCode;
                 getCodeFrame.SelfUsed = ret.SelfUsed;
                 getCodeFrame.InvitationNum = ret.InvitationNum;
-                GUIFrameMgrFactory.GetInstance().ForwardFrame(224, false);
+                GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGetCodeFrame, false);
             }
             else
             {
@@ -302,7 +302,7 @@ public class PlayerInfoFrame : GUIFrameDefaultImpl
 
     private void OnPlayerSettingJP(GameObject go, Object obj, string command)
     {
-        GUIFrameMgrFactory.GetInstance().Active(225);
+        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePlayerSettingFrame);
     }
 
     private void OnOpenOrCloseMusic(GameObject go, Object obj, string command)
@@ -371,28 +371,28 @@ public class PlayerInfoFrame : GUIFrameDefaultImpl
     {
         // The flag is only set if the frame already exists, so a frame created by Active(24) does
         // not get it.
-        CreatePlayerFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(24) as CreatePlayerFrame;
+        CreatePlayerFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCreatePlayerFrame) as CreatePlayerFrame;
         if (null != frame)
         {
             frame.isUpdateName = true;
         }
 
-        GUIFrameMgrFactory.GetInstance().Active(24);
+        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eCreatePlayerFrame);
     }
 
     private void OnChangeSignature(GameObject go, Object obj, string command)
     {
-        GUIFrameMgrFactory.GetInstance().Active(243);
+        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eChangeSignatureFrame);
     }
 
     private void OnChangePotrait(GameObject go, Object obj, string command)
     {
-        GUIFrameMgrFactory.GetInstance().Active(208);
+        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eChangePotrait);
     }
 
     private void OnGM(GameObject go, Object obj, string command)
     {
-        GUIFrameMgrFactory.GetInstance().ForwardFrame(85, false);
+        GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eGMFrame, false);
     }
 
     /// <summary>

@@ -74,7 +74,7 @@ public class PlayerSettingFrame : GUIFrameDefaultImpl{
 
     private void OnShowDisclaimer(GameObject go, Object obj, string command)
     {
-        GUIFrameMgrFactory.GetInstance().Active(236);
+        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eProtocolJPFrame);
     }
 
     private int GetPerfLvString(EPerfLv lv)
@@ -137,7 +137,7 @@ public class PlayerSettingFrame : GUIFrameDefaultImpl{
 
     private void OnGetCode(GameObject go, Object obj, string command)
     {
-        GUIFrameMgrFactory.GetInstance().Active(224);
+        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eGetCodeFrame);
     }
 
     private void OnLogout(GameObject go, Object obj, string command)
@@ -154,15 +154,15 @@ public class PlayerSettingFrame : GUIFrameDefaultImpl{
     private void OnOK()
     {
         // Frames 225, 20 and 2 are closed before the platform logout runs.
-        GUIFrameMgrFactory.GetInstance().Deactive(225);
-        GUIFrameMgrFactory.GetInstance().Deactive(20);
-        GUIFrameMgrFactory.GetInstance().Deactive(2);
+        GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePlayerSettingFrame);
+        GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePlayerInfoFrame);
+        GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eStageHomeFrame);
         PlatformFactory.GetInstance().Logout();
     }
 
     private void OnTranlateData(GameObject go, Object obj, string command)
     {
-        GUIFrameMgrFactory.GetInstance().Active(220);
+        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eLoginDataTranslateSetJPFrame);
     }
 
     private void OnGMJP(GameObject go, Object obj, string command)
@@ -172,7 +172,7 @@ public class PlayerSettingFrame : GUIFrameDefaultImpl{
 
     private void OnClosePlayerSettingFrame(GameObject go, Object obj, string command)
     {
-        GUIFrameMgrFactory.GetInstance().Deactive(225);
+        GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePlayerSettingFrame);
     }
 
     public override void OnLoadAsset()

@@ -93,12 +93,12 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnChangeFormation(UnityEngine.GameObject go, UnityEngine.Object obj, string command)
         {
-            Welvavex.Logic.UI.Frame.ChangeFormFrame frame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame(73) as Welvavex.Logic.UI.Frame.ChangeFormFrame;
+            Welvavex.Logic.UI.Frame.ChangeFormFrame frame = ZensaRix.UI.GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.eChangeFormArmy) as Welvavex.Logic.UI.Frame.ChangeFormFrame;
             if (frame != null)
             {
                 frame.isNeedShowAttrBtn = false;
             }
-            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame(73, true, null);
+            ZensaRix.UI.GUIFrameMgrFactory.GetInstance().ForwardFrame((int)ZensaRix.UI.GUIFrameID.eChangeFormArmy, true, null);
         }
 
         private void LoadCardList()

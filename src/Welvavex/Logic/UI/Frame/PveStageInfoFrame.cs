@@ -274,7 +274,7 @@ namespace Welvavex.Logic.UI.Frame
 
                     MessageBox.Show(hintStr, EMsgBoxType.eOkAndCancelBtn, () =>
                     {
-                        GUIFrameMgrFactory.GetInstance().Active(121);
+                        GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame);
                     }, null, okStr, cancelstr);
                     return;
                 }
@@ -313,7 +313,7 @@ namespace Welvavex.Logic.UI.Frame
                 //vip数量不足,提示
                 string hintStr = MLangMgr.Inst().GetText(101176);
                 MessageBox.Show(hintStr, EMsgBoxType.eOkAndCancelBtn,
-                    () => GUIFrameMgrFactory.GetInstance().Active(121));
+                    () => GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame));
             }
         }
 

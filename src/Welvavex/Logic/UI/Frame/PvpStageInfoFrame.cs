@@ -248,7 +248,7 @@ namespace Welvavex.Logic.UI.Frame
                     else
                     {
                         MessageBox.Show(MLangMgr.Inst().GetText(0x112b8), EMsgBoxType.eOkAndCancelBtn, delegate {
-                            GUIFrameMgrFactory.GetInstance().ForwardFrame(0x79, true, null);
+                            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.ePayFrame, true, null);
                         }, null, string.Empty, string.Empty, false);
                     }
                     return;
@@ -380,12 +380,12 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         private void ShowChangeFormation()
         {
-            ChangeFormFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame(0x49) as ChangeFormFrame;
+            ChangeFormFrame frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
             if (frame != null)
             {
                 frame.stageListData = this.stageListData;
             }
-            GUIFrameMgrFactory.GetInstance().ForwardFrame(0x49, true, null);
+            GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eChangeFormArmy, true, null);
         }
 
         private void ShowStageProductInfo(StageListData stageListData, UISlider curCapSlider, UILabel capacity, UISprite iconGold, UISprite iconDiamond, UILabel unit)

@@ -197,9 +197,9 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			// Closing frame 127 before activating frame 121 assumes frame 127 exists. If it
 			// doesn't, the cast yields null and this throws.
-			ActitRewdConl actitRewdConl = GUIFrameMgrFactory.GetInstance().GetFrame(127) as ActitRewdConl;
+			ActitRewdConl actitRewdConl = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eActivReward) as ActitRewdConl;
 			actitRewdConl.CloseFrame(null, null, string.Empty);
-			GUIFrameMgrFactory.GetInstance().Active(121, null);
+			GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame, null);
 		}
 
 		private void OnRewardDayGetGifts(GameObject go, UnityEngine.Object obj, string command)
@@ -226,7 +226,7 @@ namespace Welvavex.Logic.UI.Frame
 						UICommonUtil.ForwardGetGiftFrame(sTCgetPurchaseDailyGift.RewardItem);
 						this.GetRoot().transform.Find("awardinfo/text/lableGotGift").gameObject.SetActive(true);
 						this.GetRoot().transform.Find("awardinfo/RewardsBtn").gameObject.SetActive(false);
-						HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame(2) as HomeFrame;
+						HomeFrame homeFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
 						if (homeFrame != null && null != homeFrame.GetRoot())
 						{
 							homeFrame.OnEventRefreshOprationUICB();
@@ -242,7 +242,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void CloseByAndroidBackBtn()
 		{
-			ActitRewdConl actitRewdConl = GUIFrameMgrFactory.GetInstance().GetFrame(127) as ActitRewdConl;
+			ActitRewdConl actitRewdConl = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eActivReward) as ActitRewdConl;
 			actitRewdConl.CloseByAndroidBackBtn();
 		}
 	}

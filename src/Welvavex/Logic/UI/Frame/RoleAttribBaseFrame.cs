@@ -139,7 +139,7 @@ namespace Welvavex.Logic.UI.Frame
 		public TabFrameBaseImpl GetTabBaseFrame()
 		{
 			// Falls back to frame 18 when the stored tab frame is missing or has no root.
-			return (this.tabBaseImpl != null && null != this.tabBaseImpl.GetRoot()) ? this.tabBaseImpl : (GUIFrameMgrFactory.GetInstance().GetFrame(18) as TabFrameBaseImpl);
+			return (this.tabBaseImpl != null && null != this.tabBaseImpl.GetRoot()) ? this.tabBaseImpl : (GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTabFrameBaseImple) as TabFrameBaseImpl);
 		}
 
 		public void SetDataSrc(object diffCardList)

@@ -60,7 +60,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public void OpenShop(EventBase eb)
         {
-            GUIFrameMgrFactory.GetInstance().Active(0x79, null);
+            GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.ePayFrame, null);
         }
 
         public override void OnActive()

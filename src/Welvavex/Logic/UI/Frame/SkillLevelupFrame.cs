@@ -38,13 +38,13 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.CloseByAndroidBackBtn();
             // Frame 0x4f hosts this tab, so the back button closes it as well.
-            TabCardEquipAttr frame = (TabCardEquipAttr) GUIFrameMgrFactory.GetInstance().GetFrame(0x4f);
+            TabCardEquipAttr frame = (TabCardEquipAttr) GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip);
             frame.CloseByAndroidBackBtn();
         }
 
         public void CloseSkillInfo(PressBase para = null)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(0xcb, true, null);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eShowSkillLevelupFrame, true, null);
         }
 
         public override int GetOccupiedDepth()
@@ -163,10 +163,10 @@ namespace Welvavex.Logic.UI.Frame
                 {
                     // Same slot mapping as OnClickSkillLevelup. rd and hs are set before ShowModal
                     // because the popup reads them when it becomes active.
-                    ShowSkillLevelupFrame frame = (ShowSkillLevelupFrame) GUIFrameMgrFactory.GetInstance().GetFrame(0xcb);
+                    ShowSkillLevelupFrame frame = (ShowSkillLevelupFrame) GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eShowSkillLevelupFrame);
                     frame.rd = roleListRoleData;
                     frame.hs = this.content_list[num - 1];
-                    GUIFrameMgrFactory.GetInstance().ShowModal(0xcb, null);
+                    GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eShowSkillLevelupFrame, null);
                 }
             }
         }
@@ -184,7 +184,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             // The detail popup is closed first, so it cannot outlive this frame.
-            GUIFrameMgrFactory.GetInstance().Deactive(0xcb, true, null);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eShowSkillLevelupFrame, true, null);
             GUIEventMgr.funcs[0x468] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x468], new GUIEventMgr.EventFunction(this.OnClickSkillLevelup));
             GUIEventMgr.funcs[0x469] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x469], new GUIEventMgr.EventFunction(this.OnSkillLevelupInfo));
             GUIEventMgr.EventRefreshUICB = (GUIEventMgr.EventRefreshUI) Delegate.Remove(GUIEventMgr.EventRefreshUICB, new GUIEventMgr.EventRefreshUI(this.OnEventRefreshUICB));
@@ -261,7 +261,7 @@ namespace Welvavex.Logic.UI.Frame
                 RoleData roleListRoleData = base.GetRoleListRoleData(this.Page);
                 heroSkill skill = (heroSkill) userData;
                 skill_info.skill_info_data skillInfoByID = Formula_cs.GetSkillInfoByID(skill.skill_id);
-                TabCardEquipAttr frame = (TabCardEquipAttr) GUIFrameMgrFactory.GetInstance().GetFrame(0x4f);
+                TabCardEquipAttr frame = (TabCardEquipAttr) GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eCardAttrWithEquip);
                 // In frame types 2 and 3 the level is forced to 1 and the upgrade button is hidden
                 // further down.
                 if ((frame.FrameType == 2) || (frame.FrameType == 3))
@@ -336,10 +336,10 @@ namespace Welvavex.Logic.UI.Frame
             RoleData roleListRoleData = base.GetRoleListRoleData(this.Page);
             if (roleListRoleData != null)
             {
-                ShowSkillLevelupFrame frame = (ShowSkillLevelupFrame) GUIFrameMgrFactory.GetInstance().GetFrame(0xcb);
+                ShowSkillLevelupFrame frame = (ShowSkillLevelupFrame) GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eShowSkillLevelupFrame);
                 frame.rd = roleListRoleData;
                 frame.hs = skill.hs;
-                GUIFrameMgrFactory.GetInstance().ShowModal(0xcb, null);
+                GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.eShowSkillLevelupFrame, null);
             }
         }
         public void updataUIbySucceed(EventBase eb)

@@ -289,13 +289,13 @@ namespace Welvavex.Logic.UI.Frame
             GUIFrameMgrFactory.GetInstance().BackFrame();
 			if(HomeFrame.SHOW_DAILY_QUESTS)
 			{
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(71, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDailyQuestFrame, false, null);
 				HomeFrame.SHOW_DAILY_QUESTS = false;
 			}
 			//Frame实例持久时，需要改重置上层frame
-			if(GUIFrameMgrFactory.GetInstance().IsActive(73,false))
+			if(GUIFrameMgrFactory.GetInstance().IsActive((int)GUIFrameID.eChangeFormArmy,false))
 			{
-				ChangeFormFrame changeFormFrame = GUIFrameMgrFactory.GetInstance().GetFrame(73) as ChangeFormFrame;
+				ChangeFormFrame changeFormFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eChangeFormArmy) as ChangeFormFrame;
 				if(null == changeFormFrame)
 				{
 					Logger.LogWarning("ChangeFormFrame is Null");
@@ -316,7 +316,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIFrameMgrFactory.GetInstance().Bottom4FrameStack(false);
 			if(HomeFrame.SHOW_DAILY_QUESTS)
 			{
-				GUIFrameMgrFactory.GetInstance().ForwardFrame(71, false, null);
+				GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eDailyQuestFrame, false, null);
 				HomeFrame.SHOW_DAILY_QUESTS = false;
 			}
         }
@@ -515,13 +515,13 @@ namespace Welvavex.Logic.UI.Frame
 
 		public static void ShowSkillInfo(PressParaBase para)
 		{
-			PopUpSkillFrame skillFrame = (PopUpSkillFrame)GUIFrameMgrFactory.GetInstance().GetFrame(149);
+			PopUpSkillFrame skillFrame = (PopUpSkillFrame)GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePopUpSkillFrame);
 			skillFrame.para = para;
-            GUIFrameMgrFactory.GetInstance().ShowModal(149, null);
+            GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePopUpSkillFrame, null);
 		}
 		public static void CloseSkillInfoWin(PressParaBase para = null)
 		{
-			GUIFrameMgrFactory.GetInstance().Deactive(149, true, null);
+			GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePopUpSkillFrame, true, null);
 		}
        
         //武将属性属于单个武将的属性，空值检验参考底层和框架

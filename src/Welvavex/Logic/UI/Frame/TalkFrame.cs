@@ -267,9 +267,9 @@ namespace Welvavex.Logic.UI.Frame
 			// TalkPlayerFrame.OnActive reads it at once.
 			frame.playerid = command;
 		
-			GUIFrameMgrFactory.GetInstance ().ShowModal(186,() => {
+			GUIFrameMgrFactory.GetInstance ().ShowModal((int)GUIFrameID.eTalkDetail,() => {
 				
-				var tempFrame = GUIFrameMgrFactory.GetInstance().GetFrame(186) as TalkPlayerFrame;
+				var tempFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eTalkDetail) as TalkPlayerFrame;
 				if (tempFrame == null|| null == tempFrame.GetRoot()) {
 					Logger.LogWarning ("Error:TalkPlayerFrame is null");
 					return;
@@ -279,7 +279,7 @@ namespace Welvavex.Logic.UI.Frame
 
 		public void HidenFrame(GameObject go, UnityEngine.Object obj, string command)
 		{
-			var frame = GUIFrameMgrFactory.GetInstance().GetFrame(2) as HomeFrame;
+			var frame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStageHomeFrame) as HomeFrame;
 			if (frame == null || null == frame.GetRoot())
 			{
 				Logger.LogWarning ("Error:HomeFrame is null");

@@ -69,7 +69,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 
 		        // The popup closes after any reply, success or failure.
-		        GUIFrameMgrFactory.GetInstance().Deactive(186, true);
+		        GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eTalkDetail, true);
             });
 		}
         private void FindFriend()

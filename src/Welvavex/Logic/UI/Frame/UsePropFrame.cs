@@ -65,7 +65,7 @@ namespace Welvavex.Logic.UI.Frame
         /// <param name="command"></param>
         public void BackFrame(GameObject btnGo, UnityEngine.Object obj, string command)
         {
-            GUIFrameMgrFactory.GetInstance().Deactive(119, true);
+            GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.ePropFrame, true);
         }
 
         public override void OnLoadAsset()
