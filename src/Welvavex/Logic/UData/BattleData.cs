@@ -1145,7 +1145,7 @@ namespace Welvavex.Logic.UData {
 		private void StartPassiveSkill (Dictionary<int, BattleLegionData> dataDic, EPlayerSide side) {
 			if ( dataDic == null )
 				return;
-			Dictionary<int, int[]> skillDic = (int)side == 0 ? sideAPassiveSkill : sideBPassiveSkill;
+			Dictionary<int, int[]> skillDic = (int)side == (int)EPlayerSide.ePlayerA ? sideAPassiveSkill : sideBPassiveSkill;
 			if ( skillDic != null ) {
 				skillDic.Clear ();
 			}
@@ -3401,7 +3401,7 @@ namespace Welvavex.Logic.UData {
 					return;
 				}
 				if ( ea.legionId > 0 ) {
-					WriteRecord ((int)ea.playerSide == 0 ? ERecordType.eLastAtk_PlayerA : ERecordType.eLastAtk_PlayerB, new BattleRecordNode (ea.playerSide, ea.legionId));
+					WriteRecord ((int)ea.playerSide == (int)EPlayerSide.ePlayerA ? ERecordType.eLastAtk_PlayerA : ERecordType.eLastAtk_PlayerB, new BattleRecordNode (ea.playerSide, ea.legionId));
 				}
 			}
 		}
@@ -3603,7 +3603,7 @@ namespace Welvavex.Logic.UData {
 		public void ChangeEnergy (EPlayerSide side, int legionId, float v_ratio, float value) {
 			if (! IsEnalbeUpdateEnergy(side, legionId))
 				return;
-			float max = (int)side == 0 ? mLegionDataDic[legionId].skillData.skill_point : mEnemyLegionDataDic[legionId].skillData.skill_point;
+			float max = (int)side == (int)EPlayerSide.ePlayerA ? mLegionDataDic[legionId].skillData.skill_point : mEnemyLegionDataDic[legionId].skillData.skill_point;
 			float oldV = EnergyDotDic [side] [legionId];
 			float newV = oldV + value;
 			newV = Mathf.Max (0, newV);
@@ -3646,7 +3646,7 @@ namespace Welvavex.Logic.UData {
 			}
 			// Side A auto-casts only in arena, in rob, or in auto mode (see
 			// EnablePlayerAutoUseSkill).
-			if ( EnablePlayerAutoUseSkill () && (int)side == 0 && newV == max ) {
+			if ( EnablePlayerAutoUseSkill () && (int)side == (int)EPlayerSide.ePlayerA && newV == max ) {
 				IEventFactory.GetInstance ().SendEvent (new Event_PrepareAutoUseSkill ((int)side, legionId));
 				AutoUseSkill (EPlayerSide.ePlayerA);
 			}

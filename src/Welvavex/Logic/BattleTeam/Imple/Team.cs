@@ -1708,7 +1708,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
             // Retreat line plays only for the player's own squads on side 0 whose legion has hero
             // data.
-            if (GetKind() == (int)ETeamType.eHero && (int)playerSide == 0)
+            if (GetKind() == (int)ETeamType.eHero && (int)playerSide == (int)EPlayerSide.ePlayerA)
             {
                 if (BattleData.GetInstance().playerRoleDic.ContainsKey(LegionId))
                 {

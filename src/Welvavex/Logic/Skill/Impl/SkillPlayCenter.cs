@@ -170,7 +170,7 @@ namespace Welvavex.Logic.Skill.Impl
                 // The side of the first target chooses the screen offset. Side 0 gives -0.2, so
                 // the point sits at 40% of width and height. ePlayerB gives +0.2, which is 60%.
                 // Unknown gives 1, the screen's top-right corner.
-                scalex = (playerside == EPlayerSide.ePlayerCount) ? 1 : ((int)playerside == 0) ? (-1) * scalex : ((playerside == EPlayerSide.ePlayerB) ? scalex : 1);
+                scalex = (playerside == EPlayerSide.ePlayerCount) ? 1 : ((int)playerside == (int)EPlayerSide.ePlayerA) ? (-1) * scalex : ((playerside == EPlayerSide.ePlayerB) ? scalex : 1);
                 Vector3 guPos = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f) + new Vector3(scalex * Screen.width * 0.5f, scalex * Screen.height * 0.5f, 0);
 
                 MathUtil.ScreenPos2GroundPos(guPos, out screenPos);
@@ -179,7 +179,7 @@ namespace Welvavex.Logic.Skill.Impl
                 screenPos.y = 10.73f; // 所在屏幕位置 剧中靠近底部标准高度;
 
                 Quaternion rota = Quaternion.identity;
-                if ((int)playerside == 0)
+                if ((int)playerside == (int)EPlayerSide.ePlayerA)
                 {
                     Vector3 angle = new Vector3(0.0f, 180f, 0.0f);
                     rota.eulerAngles = angle;
@@ -197,7 +197,7 @@ namespace Welvavex.Logic.Skill.Impl
                 if (!string.IsNullOrEmpty(eff) && idx != -1)
                 {
                     eff = eff.Substring(0, idx);
-                    if (commonData.side == 1)
+                    if (commonData.side == (int)EPlayerSide.ePlayerB)
                     {
                         eff += "_E";
                     }
@@ -280,7 +280,7 @@ namespace Welvavex.Logic.Skill.Impl
                         string skillEff = "Effect/FX_BATTLE_ting.prefab";
                         // The enemy side uses its own start-up effect, which is destroyed one
                         // second after it loads.
-                        if (commonData.side == 1)
+                        if (commonData.side == (int)EPlayerSide.ePlayerB)
                         {
                             skillEff = "Effect/FX_BATTLE_ting_enemy.prefab";
                         }
