@@ -1966,7 +1966,7 @@ namespace Welvavex.Logic.UData
             // stored, so the stored entry sees the change.
             if (pveFormInfoData.heroInfo != null && pveFormInfoData.heroInfo.role_type == 2)
             {
-                data.team_type = 3;
+                data.team_type = (int)ETeamType.eBuilding;
             }
         }
         /// <summary>

@@ -301,7 +301,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
             Legion legion = null;
             Vector3 relaInLegion = Vector3.zero;    //这个英雄在军团里相对军团中心的偏移，英雄探到军团前边，兵探到军团后面
-            if (team.GetKind() == 3) //建筑团
+            if (team.GetKind() == (int)ETeamType.eBuilding) //建筑团
             {
                 legion = new Legion(team, team.GetKind());
                 legion.AddTeam(team, team.GetKind());
@@ -320,7 +320,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
                     // Kind 2 teams, the heroes, are biased outward from the battle centre and
                     // other members inward, so heroes stand in front of their soldiers. These are
                     // unit vectors: birth (0,0,-40) with centre at origin gives hero (0,0,-1).
-                    relaInLegion = team.GetKind() == 2 ? heroPosInLegion : soldierPosInLegion;
+                    relaInLegion = team.GetKind() == (int)ETeamType.eHero ? heroPosInLegion : soldierPosInLegion;
                     if (LegionDic.ContainsKey(team.LegionId))
                     {
                         LegionDic[team.LegionId].AddTeam(team, team.GetKind());
