@@ -319,7 +319,7 @@ namespace Welvavex.Logic.UData
             foreach (RoleData roleData in LocalUserData.GetInstance().roleDatas)
             {
                 // Only cards with has_card equal to 1 are counted as owned heroes.
-                if(roleData.cardListData.has_card == 1)
+                if(roleData.cardListData.has_card == (int)EHaveCard.eHaveCard)
                 {
                     num++;
                 }

@@ -180,7 +180,7 @@ namespace Welvavex.Logic.UData
         // Formation type values of 23 and above are rejected before any lookup, as are a missing
         // skill record, a missing dictionary and an absent formation key. In each of these cases
         // sData.atk is left as it was.
-        if (sData == null || (int)fType >= 23)
+        if (sData == null || (int)fType >= (int)FormationType.eMax)
             return;
 
         if (LocalUserData.GetInstance().formDatasDic == null || !LocalUserData.GetInstance().formDatasDic.ContainsKey((int)fType))
@@ -317,7 +317,7 @@ namespace Welvavex.Logic.UData
 
     public static string GetCardUsedByText(int type)
     {
-        if (type == 0)
+        if (type == (int)ECardUserBy.eNone)
             return string.Empty;
 
         if (type == (int)ECardUserBy.eByFormation)

@@ -43,7 +43,7 @@ namespace Welvavex.Logic.Skill.Impl
             else    // 如果满足创建条件
             {
                 // 如果条件为触发， 则关注SkillTrigger事件，等待外部触发
-                if (commonData.data.event_target_condition != 0)
+                if (commonData.data.event_target_condition != (int)ESkillTargetCondition.eSKILL_TARGET_NONE)
                 {
                     // Event-driven condition: completion is deferred to OnTrigger, so End is not
                     // reached from this path.

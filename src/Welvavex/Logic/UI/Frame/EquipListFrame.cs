@@ -202,7 +202,7 @@ namespace Welvavex.Logic.UI.Frame
 				return;
 			}
 			// The shard hint is hidden while tab 3 is the current tab.
-			shardHint.gameObject.SetActive(Welvavex.Logic.UData.Formula_cs.FragIsComposition() && !( GetTabNum() == 3) );
+			shardHint.gameObject.SetActive(Welvavex.Logic.UData.Formula_cs.FragIsComposition() && !( GetTabNum() == (int)EPlayerPackageType.eEquipFragment) );
 
 			var soulRunetHint = GetRoot().transform.Find("Banner/BannerBtn1/Remind");
 			if (null == soulRunetHint)
@@ -1338,7 +1338,7 @@ namespace Welvavex.Logic.UI.Frame
                 ControlEqiupFrame controlequip = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eControlEquipFrame) as ControlEqiupFrame;
                 // Tab index 4 opens the detail frame in treasure mode. Every other tab opens it in
                 // equipment mode.
-                if (4 == tab.mCurTabIndex)
+                if ((int)EPlayerPackageType.eTreasure == tab.mCurTabIndex)
                 {
                     controlequip.packType = EPlayerPackageType.eTreasure;
                 }
