@@ -102,8 +102,8 @@ public class UITime : MonoBehaviour {
         Begin = false;
         TimeOverCb = null;
         // Restores 3:00, the same as INIT_MINUTE and INIT_SECOND.
-        int_minute = 3;
-        int_second = 0;
+        int_minute = INIT_MINUTE;
+        int_second = INIT_SECOND;
         reFreshMinute();
         reFreshSecond();
     }

@@ -15,7 +15,7 @@ namespace Welvavex.Logic.Util
         public const int EVENT_ID = 600;
 
         public Event_NormalAttacked()
-            : base(600)
+            : base(EVENT_ID)
         {
         }
 

@@ -1323,7 +1323,7 @@ namespace Welvavex.Logic.UI.Frame
         public void DeactiveCardBtnLabel(bool enable)
         {
             // The loop bound 4 is the same as GACHA_CARD_NUM.
-            for (int i = 1; i <= 4; i++)
+            for (int i = 1; i <= GACHA_CARD_NUM; i++)
             {
                 GetRoot().transform.Find("SubFrame2/GachaCard" + i + "/GachaCard_ForeFrame/CardBack/Button").gameObject.SetActive(enable);
             }
