@@ -94,12 +94,12 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Registration and removal are paired in OnActive and OnDeactive, so the handler only
             // receives event 522 while the frame is active.
-            ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(522, OnEvtLifeOver);
+            ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(Event_EffectEvent.EVENT_ID, OnEvtLifeOver);
         }
 
         public override void OnDeactive()
         {
-            ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(522, OnEvtLifeOver);
+            ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(Event_EffectEvent.EVENT_ID, OnEvtLifeOver);
             base.OnDeactive();
         }
 

@@ -27,7 +27,7 @@ namespace Welvavex.Logic.BattleTeam
             // The same event ids and handler methods must be passed to UnregisterEvent in Destroy,
             // so keep both pairs in step.
             IEventFactory.GetInstance().RegisterEvent(504, LegionKonck);
-            IEventFactory.GetInstance().RegisterEvent(645, ShowLegionRestain);
+            IEventFactory.GetInstance().RegisterEvent(Event_ShowLegionRestrain.EVENT_ID, ShowLegionRestain);
         }
         /// <summary>
         /// 销毁方法
@@ -35,7 +35,7 @@ namespace Welvavex.Logic.BattleTeam
         public void Destroy()
         {
             IEventFactory.GetInstance().UnregisterEvent(504, LegionKonck);
-            IEventFactory.GetInstance().UnregisterEvent(645, ShowLegionRestain);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ShowLegionRestrain.EVENT_ID, ShowLegionRestain);
         }
         #region Event
 

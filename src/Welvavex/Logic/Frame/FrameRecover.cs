@@ -49,7 +49,7 @@ namespace Welvavex.Logic.Frame
             id_data.Add((int)GUIFrameID.eStageHomeFrame, homeData);
             // The recovery chain is driven by GUI notices: each time a frame becomes active, the
             // frame cached after it is reopened.
-            ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(523, ShowFrameRecoverNext);
+            ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(Welvavex.Logic.Util.Event_GuiNotice.EVENT_ID, ShowFrameRecoverNext);
         }
 
         public void ShutDown()
@@ -57,7 +57,7 @@ namespace Welvavex.Logic.Frame
             id_cb.Clear();
             id_data.Clear();
             frameStack.Clear();
-            ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(523, ShowFrameRecoverNext);
+            ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(Welvavex.Logic.Util.Event_GuiNotice.EVENT_ID, ShowFrameRecoverNext);
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Welvavex.Logic.Skill.Impl
             commonData.firstTargetList = filterSearchObject;
             // The damage listener is registered before the effect plays, so a damage event raised
             // during playback is not missed.
-            IEventFactory.GetInstance().RegisterEvent(670, OnEventCreateDamage);
+            IEventFactory.GetInstance().RegisterEvent(Event_SkillCreateDamage.EVENT_ID, OnEventCreateDamage);
             if (playCenter != null)
             {
                 playCenter.ExcuteMsg("SimplePlayEffect");
@@ -125,7 +125,7 @@ namespace Welvavex.Logic.Skill.Impl
 
             // Unregistering here means effects are applied once per cast, even if more matching
             // events follow.
-            IEventFactory.GetInstance().UnregisterEvent(670, OnEventCreateDamage);
+            IEventFactory.GetInstance().UnregisterEvent(Event_SkillCreateDamage.EVENT_ID, OnEventCreateDamage);
 
             var tmpTargetList = commonData.curModelTargetList;
 

@@ -64,7 +64,7 @@ namespace Welvavex.Logic.UI.Frame
             ZensaRix.UI.GUIFrameMgrFactory.GetInstance().EnableUIInput(false);
             base.OnActive();
 
-            ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(631, OnProgress);
+            ZensaRix.Event.IEventFactory.GetInstance().RegisterEvent(Welvavex.Logic.Util.Event_LoadProgress.EVENT_ID, OnProgress);
 			GameObject rootGo = GetRoot();
 			if(null==(progressHandler=rootGo.GetComponent(typeof(LoadingHandler)) as LoadingHandler))
 			{
@@ -78,7 +78,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         public override void OnDeactive()
         {
-            ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(631, OnProgress);
+            ZensaRix.Event.IEventFactory.GetInstance().UnregisterEvent(Welvavex.Logic.Util.Event_LoadProgress.EVENT_ID, OnProgress);
             InputMgr.GetInstance().SetInputSwitch(true);
             ZensaRix.UI.GUIFrameMgrFactory.GetInstance().EnableUIInput(true);
             base.OnDeactive();

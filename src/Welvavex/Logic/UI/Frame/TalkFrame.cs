@@ -64,7 +64,7 @@ namespace Welvavex.Logic.UI.Frame
 			GetChart (0);
 
             //刷新整个聊天内容
-			IEventFactory.GetInstance().RegisterEvent(642, RefreshChatRecord);
+			IEventFactory.GetInstance().RegisterEvent(Event_RefreshChatRecord.EVENT_ID, RefreshChatRecord);
 
 			// Dragging past the top of the list triggers a request for the next older page.
 			scrollView.onDragFinished = GetMoreChat;
@@ -82,7 +82,7 @@ namespace Welvavex.Logic.UI.Frame
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eHidenTalkFrame] -= HidenFrame;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eShowTalkDetail] -= ShowDetailFrame;
 			GUIEventMgr.funcs[(int)GUIFrameEventID.eTalkGuild] -= OnClickTalkGuild;
-			IEventFactory.GetInstance ().UnregisterEvent(642,RefreshChatRecord);
+			IEventFactory.GetInstance ().UnregisterEvent(Event_RefreshChatRecord.EVENT_ID,RefreshChatRecord);
 			talk_show = false;
             base.OnDeactive();
 		}

@@ -45,8 +45,8 @@ namespace Welvavex.Logic.BattleTeam.BattleAssist.Impl
         {
             // These event IDs and handlers must match the UnregisterEvent calls in ShutDown
             // exactly.
-            IEventFactory.GetInstance().RegisterEvent(635, ShowChooseAssist);
-            IEventFactory.GetInstance().RegisterEvent(636, SetTarget_Event);
+            IEventFactory.GetInstance().RegisterEvent(Event_ShowChooseTarget.EVENT_ID, ShowChooseAssist);
+            IEventFactory.GetInstance().RegisterEvent(Event_ChooseTarget.EVENT_ID, SetTarget_Event);
         }
 
         /// <summary>
@@ -74,8 +74,8 @@ namespace Welvavex.Logic.BattleTeam.BattleAssist.Impl
 
         public void ShutDown()
         {
-            IEventFactory.GetInstance().UnregisterEvent(635, ShowChooseAssist);
-            IEventFactory.GetInstance().UnregisterEvent(636, SetTarget_Event);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ShowChooseTarget.EVENT_ID, ShowChooseAssist);
+            IEventFactory.GetInstance().UnregisterEvent(Event_ChooseTarget.EVENT_ID, SetTarget_Event);
 
             // Destroys the arrow instances. targetArrowDic itself is emptied but kept.
             ClearChooseAssist();
