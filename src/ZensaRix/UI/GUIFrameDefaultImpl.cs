@@ -168,7 +168,7 @@ namespace ZensaRix.UI
                 GUIEventMgr.funcs[31](root, null, "");
 
             // Frame id 45 is the one exception that keeps the last-click time.
-            if (id != 45)
+            if (id != (int)GUIFrameID.eWaitingBlockFrame)
                 BtnMonoHandler.ClearLastClickTime();
         }
 
