@@ -532,7 +532,7 @@ namespace Welvavex.Logic.UI.Frame
             }
 
             //难度翻转抖动驱动
-            if (id == 2 && LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eMapDiffHard))
+            if (id == (int)EStageDifficulty.eHard && LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eMapDiffHard))
             {
                 Step_EnableColliders step =
                   new Step_EnableColliders() { type = (int)EColliderState.eAllOpen };
