@@ -79,7 +79,7 @@ public class ActivityShowPicFrame : GUIFrameDefaultImpl, IWelfareFrame
         base.OnActive();
         // Subscribed on every activation and removed in OnDeactive; the two must stay paired or
         // the handler fires more than once per click.
-        GUIEventMgr.funcs[1127] += OnClickAction;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eOperateAction] += OnClickAction;
         Refresh();
     }
 
@@ -170,7 +170,7 @@ public class ActivityShowPicFrame : GUIFrameDefaultImpl, IWelfareFrame
 
     public override void OnDeactive()
     {
-        GUIEventMgr.funcs[1127] -= OnClickAction;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eOperateAction] -= OnClickAction;
         // Fields are reset so the next SetData starts from hidden text, no button and no picture.
         isShowDes = 0;
         isShowGotoBtn = 0;

@@ -36,7 +36,7 @@ public class SelectServer : GUIFrameDefaultImpl
 	{			
 	    base.OnActive();
 
-		GUIEventMgr.funcs[119]  += new GUIEventMgr.EventFunction(OnClose);
+		GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginSelectServerClose]  += new GUIEventMgr.EventFunction(OnClose);
 
 	}
 
@@ -44,7 +44,7 @@ public class SelectServer : GUIFrameDefaultImpl
 	{		
 		base.OnDeactive();
 
-		GUIEventMgr.funcs[119]  -= new GUIEventMgr.EventFunction(OnClose);
+		GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginSelectServerClose]  -= new GUIEventMgr.EventFunction(OnClose);
 		ZensaRix.Event.EventSystem.Instance().UnregistEventListener("updataSelectServer", new EventSystem.EventCallback(updataServer));
 	}
 	

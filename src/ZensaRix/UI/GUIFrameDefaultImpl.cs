@@ -151,8 +151,8 @@ namespace ZensaRix.UI
             Transform cameraTrans = root.transform.parent.FindChild("GUIFrameCamera");
             cameraTrans.gameObject.SetActive(true);
             active = true;
-            if (GUIEventMgr.funcs[30] != null)
-                GUIEventMgr.funcs[30](root, null, "");
+            if (GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameActived] != null)
+                GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameActived](root, null, "");
         }
 
         /// <summary>
@@ -164,8 +164,8 @@ namespace ZensaRix.UI
             {
             }
             active = false;
-            if (GUIEventMgr.funcs[31] != null)
-                GUIEventMgr.funcs[31](root, null, "");
+            if (GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameDeactived] != null)
+                GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameDeactived](root, null, "");
 
             // Frame id 45 is the one exception that keeps the last-click time.
             if (id != (int)GUIFrameID.eWaitingBlockFrame)

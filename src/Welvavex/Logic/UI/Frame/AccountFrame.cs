@@ -30,18 +30,18 @@ namespace Welvavex.Logic.UI.Frame
 			
 			// Handlers are added on activate and removed on deactivate, so the buttons only
 			// respond while this frame is active.
-			GUIEventMgr.funcs[133] += new GUIEventMgr.EventFunction(OnEntryGame);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eAccountEntryGame] += new GUIEventMgr.EventFunction(OnEntryGame);
 			GUIEventMgr.funcs[128] += new GUIEventMgr.EventFunction(OnLoginfirst);
-			GUIEventMgr.funcs[131] += new GUIEventMgr.EventFunction(OnRegisterAccount);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginRegister] += new GUIEventMgr.EventFunction(OnRegisterAccount);
 		}
 		
 		public override void OnDeactive ()
 		{			
 		    base.OnDeactive();
 			
-			GUIEventMgr.funcs[133] -= new GUIEventMgr.EventFunction(OnEntryGame);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eAccountEntryGame] -= new GUIEventMgr.EventFunction(OnEntryGame);
 			GUIEventMgr.funcs[128] -= new GUIEventMgr.EventFunction(OnLoginfirst);
-			GUIEventMgr.funcs[131] -= new GUIEventMgr.EventFunction(OnRegisterAccount);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginRegister] -= new GUIEventMgr.EventFunction(OnRegisterAccount);
 		}
 		
 		///常override.OnLoadAsset实现加载资源。

@@ -56,10 +56,10 @@ namespace Welvavex.Logic.UI.Frame
             // Every handler added here is removed in OnDeactive. Both lists must stay matched, or
             // a handler is called on a closed frame or added twice on the next activation.
             GUIEventMgr.EventRefreshUICB += InitRemind;
-            GUIEventMgr.funcs[88] += CloseFrame;
-            GUIEventMgr.funcs[34] += OnSelectedTab;
-            GUIEventMgr.funcs[1123] += OnActivityRule;
-            GUIEventMgr.funcs[1124] += OnGetActivityAward;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += CloseFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList_Tab] += OnSelectedTab;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eActivityRule] += OnActivityRule;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eActivityGetAward] += OnGetActivityAward;
 
             // Order matters here. The default tab is chosen first, then the panel's data is set,
             // then the panel is opened or refreshed, and last the badges are drawn for the chosen
@@ -695,10 +695,10 @@ namespace Welvavex.Logic.UI.Frame
             RemindJudge.GetInstance().UnRegisterRemindJudge_Wellfare();
 
             GUIEventMgr.EventRefreshUICB -= InitRemind;
-            GUIEventMgr.funcs[88] -= CloseFrame;
-            GUIEventMgr.funcs[34] -= OnSelectedTab;
-            GUIEventMgr.funcs[1123] -= OnActivityRule;
-            GUIEventMgr.funcs[1124] -= OnGetActivityAward;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= CloseFrame;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCardList_Tab] -= OnSelectedTab;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eActivityRule] -= OnActivityRule;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eActivityGetAward] -= OnGetActivityAward;
  
             // The detail panel is hidden while cur_tab still names it. After the reset, dicFrame
             // would not locate it.

@@ -20,12 +20,12 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Any earlier subscription is removed first, so each handler is added once; they are released in OnDestroy.
             RemoveHandlers();
-            GUIEventMgr.funcs[816] += LoseHeroUpdate;
-            GUIEventMgr.funcs[817] += LoseHeroEvolve;
-            GUIEventMgr.funcs[818] += LoseHeroGrowStar;
-            GUIEventMgr.funcs[819] += LoseHeroAddSoldier;
-            GUIEventMgr.funcs[820] += LoseHeroReforce;
-            GUIEventMgr.funcs[1076] += GoToStrong;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroUpdate] += LoseHeroUpdate;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroEvolve] += LoseHeroEvolve;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroGrowStar] += LoseHeroGrowStar;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroAddSoldier] += LoseHeroAddSoldier;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroReforce] += LoseHeroReforce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMyChangeStrong] += GoToStrong;
             ShowButton();
         }
 
@@ -40,12 +40,12 @@ namespace Welvavex.Logic.UI.Frame
 
         private void RemoveHandlers()
         {
-            GUIEventMgr.funcs[816] -= LoseHeroUpdate;
-            GUIEventMgr.funcs[817] -= LoseHeroEvolve;
-            GUIEventMgr.funcs[818] -= LoseHeroGrowStar;
-            GUIEventMgr.funcs[819] -= LoseHeroAddSoldier;
-            GUIEventMgr.funcs[820] -= LoseHeroReforce;
-            GUIEventMgr.funcs[1076] -= GoToStrong;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroUpdate] -= LoseHeroUpdate;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroEvolve] -= LoseHeroEvolve;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroGrowStar] -= LoseHeroGrowStar;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroAddSoldier] -= LoseHeroAddSoldier;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroReforce] -= LoseHeroReforce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMyChangeStrong] -= GoToStrong;
         }
 
         public override void OnLoadAsset()

@@ -58,7 +58,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Subscribed on every activation and removed in OnDeactive, so handlers do not stack
             // across showings.
-            GUIEventMgr.funcs[540] += OnCloseAssistant;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseAssistant] += OnCloseAssistant;
             // Shows the current line immediately, so SetSessionID should be called before
             // activation.
             FreshText();
@@ -69,7 +69,7 @@ namespace Welvavex.Logic.UI.Frame
             IEventFactory.GetInstance().SendEvent(new Event_AssistantFrameDeactive());
             // The next showing uses the big effect unless SetRes is called again.
             res_name = BIG_RES;
-            GUIEventMgr.funcs[540] -= OnCloseAssistant;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseAssistant] -= OnCloseAssistant;
             clickToDeactive = false;
             base.OnDeactive();
         }

@@ -46,7 +46,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[328] += BackToHome;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGoOnGame] += BackToHome;
             // The sound is only played when a subclass named one. Background music is stopped
             // first so the two do not overlap.
             if (!string.IsNullOrEmpty(activeSoundName))
@@ -73,7 +73,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[328] -= BackToHome;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eGoOnGame] -= BackToHome;
             // Released at deactivation, and set to null so a second deactivation does nothing.
             if (null != go_victory_effectAsset)
             {

@@ -34,12 +34,12 @@ namespace Welvavex.Logic.UI.Frame
 
             // Runs before the handlers are subscribed.
             InitResultUI();
-            GUIEventMgr.funcs[816] += LoseHeroUpdate;
-            GUIEventMgr.funcs[817] += LoseHeroEvolve;
-            GUIEventMgr.funcs[818] += LoseHeroGrowStar;
-            GUIEventMgr.funcs[819] += LoseHeroAddSoldier;
-            GUIEventMgr.funcs[820] += LoseHeroReforce;
-            GUIEventMgr.funcs[1076] += GoToStrong;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroUpdate] += LoseHeroUpdate;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroEvolve] += LoseHeroEvolve;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroGrowStar] += LoseHeroGrowStar;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroAddSoldier] += LoseHeroAddSoldier;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroReforce] += LoseHeroReforce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMyChangeStrong] += GoToStrong;
 
             // Music is stopped so the loss sound plays on its own.
             AudioMgr.GetInstance().Stop();
@@ -65,12 +65,12 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             // Removed before base.OnDeactive so no handler survives into the next showing.
-            GUIEventMgr.funcs[816] -= LoseHeroUpdate;
-            GUIEventMgr.funcs[817] -= LoseHeroEvolve;
-            GUIEventMgr.funcs[818] -= LoseHeroGrowStar;
-            GUIEventMgr.funcs[819] -= LoseHeroAddSoldier;
-            GUIEventMgr.funcs[820] -= LoseHeroReforce;
-            GUIEventMgr.funcs[1076] -= GoToStrong;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroUpdate] -= LoseHeroUpdate;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroEvolve] -= LoseHeroEvolve;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroGrowStar] -= LoseHeroGrowStar;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroAddSoldier] -= LoseHeroAddSoldier;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eLoseHeroReforce] -= LoseHeroReforce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eMyChangeStrong] -= GoToStrong;
 
             base.OnDeactive();
         }

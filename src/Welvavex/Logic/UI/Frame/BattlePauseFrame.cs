@@ -37,8 +37,8 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             // "弹出暂停界面"
-            GUIEventMgr.funcs[1074] += BattleResumes;
-            GUIEventMgr.funcs[1075] += BattleQuit;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleResumes] += BattleResumes;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleQuit] += BattleQuit;
 
             ShowButton();
         }
@@ -46,8 +46,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[1074] -= BattleResumes;
-            GUIEventMgr.funcs[1075] -= BattleQuit;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleResumes] -= BattleResumes;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleQuit] -= BattleQuit;
         }
 
         /// <summary>

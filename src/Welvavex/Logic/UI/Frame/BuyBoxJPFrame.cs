@@ -29,21 +29,21 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             // Events 387 and 88 both close the dialog.
-            ZensaRix.UI.GUIEventMgr.funcs[387] += OnClose;
-            ZensaRix.UI.GUIEventMgr.funcs[88] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eHomeBuyNo] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFrame_Close] += OnClose;
             //点击免责条款
-            ZensaRix.UI.GUIEventMgr.funcs[1288] += OnShowDisclaimer;
-            ZensaRix.UI.GUIEventMgr.funcs[1321] += OnOK;//确定
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eShowDisclaimer] += OnShowDisclaimer;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eBuyBoxJPOK] += OnOK;//确定
 
             ShowInfo();
         }
 
         public override void OnDeactive()
         {
-            ZensaRix.UI.GUIEventMgr.funcs[387] -= OnClose;
-            ZensaRix.UI.GUIEventMgr.funcs[88] -= OnClose;
-            ZensaRix.UI.GUIEventMgr.funcs[1288] -= OnShowDisclaimer;
-            ZensaRix.UI.GUIEventMgr.funcs[1321] -= OnOK;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eHomeBuyNo] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFrame_Close] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eShowDisclaimer] -= OnShowDisclaimer;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eBuyBoxJPOK] -= OnOK;
 
             base.OnDeactive();
         }

@@ -21,7 +21,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
 
-            ZensaRix.UI.GUIEventMgr.funcs[88] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFrame_Close] += OnClose;
 
             if(ui_type==0)
             {
@@ -37,7 +37,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            ZensaRix.UI.GUIEventMgr.funcs[88] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFrame_Close] -= OnClose;
 
             base.OnDeactive();
         }

@@ -65,9 +65,9 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive ();
 			// Handlers are added on every activation and removed in OnDeactive. Each OnActive
 			// needs a matching OnDeactive, or a handler stays attached twice and fires twice.
-			GUIEventMgr.funcs[343] += GoToGetCard;
-			GUIEventMgr.funcs[535] += DropInfoStageLockTips;
-			GUIEventMgr.funcs[344] += CloseDropInfo;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGoToGetCard] += GoToGetCard;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eDropInfoStageLock] += DropInfoStageLockTips;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDropInfo] += CloseDropInfo;
 			
 			// These lookups need the root from OnLoadFinished. If the asset has not finished
 			// loading, GetRoot() is null and these lines throw before InitDropInfo can run its own
@@ -86,9 +86,9 @@ namespace Welvavex.Logic.UI.Frame
 	    public override void OnDeactive()
 	    {
 	        base.OnDeactive();
-			GUIEventMgr.funcs[343] -= GoToGetCard;
-			GUIEventMgr.funcs[535] -= DropInfoStageLockTips;
-			GUIEventMgr.funcs[344] -= CloseDropInfo;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGoToGetCard] -= GoToGetCard;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eDropInfoStageLock] -= DropInfoStageLockTips;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDropInfo] -= CloseDropInfo;
 	    }
 	    
 		public override void OnLoadAsset () {

@@ -58,8 +58,8 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnActive ();
 			// Only two events are subscribed here. CloseDropInfo is never attached in this class.
-			GUIEventMgr.funcs[343] += GoToGetCard;
-			GUIEventMgr.funcs[535] += DropInfoStageLockTips;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGoToGetCard] += GoToGetCard;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eDropInfoStageLock] += DropInfoStageLockTips;
 
 			// Needs the root to exist. OnLoadAsset loads synchronously, so it is set before
 			// activation.
@@ -72,8 +72,8 @@ namespace Welvavex.Logic.UI.Frame
 	    public override void OnDeactive()
 	    {
 			// Handlers are removed before the base deactivation runs, the reverse of OnActive.
-			GUIEventMgr.funcs[343] -= GoToGetCard;
-			GUIEventMgr.funcs[535] -= DropInfoStageLockTips;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGoToGetCard] -= GoToGetCard;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eDropInfoStageLock] -= DropInfoStageLockTips;
 	        base.OnDeactive();
 	    }
 		

@@ -739,18 +739,18 @@ namespace Welvavex.Logic.UI.Frame
             // line is added here without its twin there, the handler stays attached after the
             // frame is deactivated. Event 0x46b is subscribed twice, so OnFormation and
             // OnClosePickPre both run when it fires.
-            GUIEventMgr.funcs[0x404] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x404], new GUIEventMgr.EventFunction(this.BuyNumOK));
-            GUIEventMgr.funcs[0x202] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x202], new GUIEventMgr.EventFunction(this.BackBottom));
-            GUIEventMgr.funcs[0x191] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x191], new GUIEventMgr.EventFunction(this.ChangeLegion));
-            GUIEventMgr.funcs[0x192] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x192], new GUIEventMgr.EventFunction(this.ShowPokerDescribe));
-            GUIEventMgr.funcs[0x46a] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x46a], new GUIEventMgr.EventFunction(this.OnUsePre));
-            GUIEventMgr.funcs[0x46b] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x46b], new GUIEventMgr.EventFunction(this.OnFormation));
-            GUIEventMgr.funcs[0x46c] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x46c], new GUIEventMgr.EventFunction(this.OnPickPre));
-            GUIEventMgr.funcs[0x46b] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x46b], new GUIEventMgr.EventFunction(this.OnClosePickPre));
-            GUIEventMgr.funcs[0x461] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x461], new GUIEventMgr.EventFunction(this.OnStarFight));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ebuyArenaTimes] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.ebuyArenaTimes], new GUIEventMgr.EventFunction(this.BuyNumOK));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeFormBottom] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeFormBottom], new GUIEventMgr.EventFunction(this.BackBottom));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameChangeTeam] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameChangeTeam], new GUIEventMgr.EventFunction(this.ChangeLegion));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowPokerHelper] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowPokerHelper], new GUIEventMgr.EventFunction(this.ShowPokerDescribe));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo], new GUIEventMgr.EventFunction(this.OnUsePre));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePickPre] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePickPre], new GUIEventMgr.EventFunction(this.OnFormation));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePveBattleBefore] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePveBattleBefore], new GUIEventMgr.EventFunction(this.OnPickPre));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePickPre] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePickPre], new GUIEventMgr.EventFunction(this.OnClosePickPre));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eRewardDayGetGifts] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eRewardDayGetGifts], new GUIEventMgr.EventFunction(this.OnStarFight));
             GUIEventMgr.funcs[0x47f] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x47f], new GUIEventMgr.EventFunction(this.OnSwitchEditForm));
-            GUIEventMgr.funcs[0x194] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x194], new GUIEventMgr.EventFunction(this.ShowCardAttrWithEquip));
-            GUIEventMgr.funcs[0x180] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x180], new GUIEventMgr.EventFunction(UICommonUtil.OnBuyGold));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowCardAttr] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowCardAttr], new GUIEventMgr.EventFunction(this.ShowCardAttrWithEquip));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold], new GUIEventMgr.EventFunction(UICommonUtil.OnBuyGold));
             GUIEventMgr.EventRefreshUIAfterBuyCB = (GUIEventMgr.EventRefreshUIAfterBuy) Delegate.Combine(GUIEventMgr.EventRefreshUIAfterBuyCB, new GUIEventMgr.EventRefreshUIAfterBuy(this.RefreshRes));
             // Battle time is paused while the line-up is edited during a battle stage.
             if (StageMgr.Inst().GetCurStageType() == EStageType.eStageBattle)
@@ -775,18 +775,18 @@ namespace Welvavex.Logic.UI.Frame
             base.OnDeactive();
             // This list must mirror the subscriptions in OnActive one for one. Both 0x46b handlers
             // are removed separately, in the same way they were added.
-            GUIEventMgr.funcs[0x404] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x404], new GUIEventMgr.EventFunction(this.BuyNumOK));
-            GUIEventMgr.funcs[0x202] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x202], new GUIEventMgr.EventFunction(this.BackBottom));
-            GUIEventMgr.funcs[0x191] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x191], new GUIEventMgr.EventFunction(this.ChangeLegion));
-            GUIEventMgr.funcs[0x192] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x192], new GUIEventMgr.EventFunction(this.ShowPokerDescribe));
-            GUIEventMgr.funcs[0x46a] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x46a], new GUIEventMgr.EventFunction(this.OnUsePre));
-            GUIEventMgr.funcs[0x46b] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x46b], new GUIEventMgr.EventFunction(this.OnFormation));
-            GUIEventMgr.funcs[0x46c] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x46c], new GUIEventMgr.EventFunction(this.OnPickPre));
-            GUIEventMgr.funcs[0x46b] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x46b], new GUIEventMgr.EventFunction(this.OnClosePickPre));
-            GUIEventMgr.funcs[0x461] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x461], new GUIEventMgr.EventFunction(this.OnStarFight));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.ebuyArenaTimes] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.ebuyArenaTimes], new GUIEventMgr.EventFunction(this.BuyNumOK));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeFormBottom] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeFormBottom], new GUIEventMgr.EventFunction(this.BackBottom));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameChangeTeam] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameChangeTeam], new GUIEventMgr.EventFunction(this.ChangeLegion));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowPokerHelper] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowPokerHelper], new GUIEventMgr.EventFunction(this.ShowPokerDescribe));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo], new GUIEventMgr.EventFunction(this.OnUsePre));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePickPre] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePickPre], new GUIEventMgr.EventFunction(this.OnFormation));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePveBattleBefore] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePveBattleBefore], new GUIEventMgr.EventFunction(this.OnPickPre));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePickPre] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePickPre], new GUIEventMgr.EventFunction(this.OnClosePickPre));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eRewardDayGetGifts] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eRewardDayGetGifts], new GUIEventMgr.EventFunction(this.OnStarFight));
             GUIEventMgr.funcs[0x47f] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x47f], new GUIEventMgr.EventFunction(this.OnSwitchEditForm));
-            GUIEventMgr.funcs[0x194] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x194], new GUIEventMgr.EventFunction(this.ShowCardAttrWithEquip));
-            GUIEventMgr.funcs[0x180] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x180], new GUIEventMgr.EventFunction(UICommonUtil.OnBuyGold));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowCardAttr] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowCardAttr], new GUIEventMgr.EventFunction(this.ShowCardAttrWithEquip));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold], new GUIEventMgr.EventFunction(UICommonUtil.OnBuyGold));
             GUIEventMgr.EventRefreshUIAfterBuyCB = (GUIEventMgr.EventRefreshUIAfterBuy) Delegate.Remove(GUIEventMgr.EventRefreshUIAfterBuyCB, new GUIEventMgr.EventRefreshUIAfterBuy(this.RefreshRes));
             UICommonUtil.UpdateHomeInfo();
             // Edit mode and the attribute-button flag are reset on every deactivate. Callers must

@@ -44,15 +44,15 @@ namespace Welvavex.Logic.UI.Frame
 
             // Back handlers are bound only while the screen is active; OnDeactive removes the same
             // handlers so they never stack up.
-            GUIEventMgr.funcs[88] += new GUIEventMgr.EventFunction(FormBack);
-            GUIEventMgr.funcs[377] += new GUIEventMgr.EventFunction(BackBottom);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += new GUIEventMgr.EventFunction(FormBack);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameBottom] += new GUIEventMgr.EventFunction(BackBottom);
         }
         public override void OnDeactive()
         {
             base.OnDeactive();
 
-            GUIEventMgr.funcs[88] -= new GUIEventMgr.EventFunction(FormBack);
-            GUIEventMgr.funcs[377] -= new GUIEventMgr.EventFunction(BackBottom);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= new GUIEventMgr.EventFunction(FormBack);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrameBottom] -= new GUIEventMgr.EventFunction(BackBottom);
         }
 
         public override void OnLoadAsset()

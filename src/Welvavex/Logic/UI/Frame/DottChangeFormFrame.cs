@@ -51,8 +51,8 @@ namespace Welvavex.Logic.UI.Frame
 
             // Handlers are added here and removed in OnDeactive with the same delegates, so each
             // activation must be paired with a deactivation or Fight runs twice per click.
-            GUIEventMgr.funcs[810] += FormBack;
-            GUIEventMgr.funcs[811] += Fight;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDottChangeForm] += FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eDottFight] += Fight;
             // Frame 227 is opened together with this frame and closed in OnDeactive, so the two
             // share a lifetime.
             GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eDottEnemyListOnChangeFormFrame, null);
@@ -61,8 +61,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[810] -= FormBack;
-            GUIEventMgr.funcs[811] -= Fight;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDottChangeForm] -= FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eDottFight] -= Fight;
             // To close the frame.
             GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eDottEnemyListOnChangeFormFrame, true, null);
         }

@@ -40,12 +40,12 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Added on activation and removed on deactivation, so the back button works only while
             // the frame is shown.
-            GUIEventMgr.funcs[775] += FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDottEnemyDetail] += FormBack;
         }
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[775] -= FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDottEnemyDetail] -= FormBack;
         }
         public override void OnLoadAsset()
         {

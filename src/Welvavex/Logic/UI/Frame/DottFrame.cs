@@ -56,13 +56,13 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[23] += FormBack;
-            GUIEventMgr.funcs[774] += OnClickEnemyItem;
-            GUIEventMgr.funcs[809] += Fight;
-            GUIEventMgr.funcs[812] += OpenDottRank;
-            GUIEventMgr.funcs[814] += OpenGloryShop;
-            GUIEventMgr.funcs[832] += ReSetDott;
-            GUIEventMgr.funcs[1122] += ShowDottHelp;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBack] += FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickDottItem] += OnClickEnemyItem;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnDottFightClick] += Fight;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenDottRank] += OpenDottRank;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenGloryShop] += OpenGloryShop;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eDottReset] += ReSetDott;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowottHelpFrame] += ShowDottHelp;
             GUIEventMgr.EventRefreshUICB += ReFresh;
             // Refresh runs right away, but it returns early until the prefab has loaded and
             // frameMono is set.
@@ -72,13 +72,13 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[23] -= FormBack;
-            GUIEventMgr.funcs[774] -= OnClickEnemyItem;
-            GUIEventMgr.funcs[809] -= Fight;
-            GUIEventMgr.funcs[812] -= OpenDottRank;
-            GUIEventMgr.funcs[814] -= OpenGloryShop;
-            GUIEventMgr.funcs[832] -= ReSetDott;
-            GUIEventMgr.funcs[1122] -= ShowDottHelp;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBack] -= FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickDottItem] -= OnClickEnemyItem;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnDottFightClick] -= Fight;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenDottRank] -= OpenDottRank;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenGloryShop] -= OpenGloryShop;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eDottReset] -= ReSetDott;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShowottHelpFrame] -= ShowDottHelp;
             GUIEventMgr.EventRefreshUICB -= ReFresh;
         }
 

@@ -387,16 +387,16 @@ namespace Welvavex.Logic.UI.Frame
 
             // Handlers 775 and 815 are added on activation and removed on deactivation, keeping
             // exactly one subscription while shown.
-            GUIEventMgr.funcs[775] = GUIEventMgr.funcs[775] + new GUIEventMgr.EventFunction(FormBack);
-            GUIEventMgr.funcs[815] = GUIEventMgr.funcs[815] + new GUIEventMgr.EventFunction(ChooseOneGoods);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDottEnemyDetail] = GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDottEnemyDetail] + new GUIEventMgr.EventFunction(FormBack);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChooseOnGoods] = GUIEventMgr.funcs[(int)GUIFrameEventID.eChooseOnGoods] + new GUIEventMgr.EventFunction(ChooseOneGoods);
         }
 
         public override void OnDeactive()
         {
             base.OnDeactive();
 
-            GUIEventMgr.funcs[775] = GUIEventMgr.funcs[775] - new GUIEventMgr.EventFunction(FormBack);
-            GUIEventMgr.funcs[815] = GUIEventMgr.funcs[815] - new GUIEventMgr.EventFunction(ChooseOneGoods);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDottEnemyDetail] = GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseDottEnemyDetail] - new GUIEventMgr.EventFunction(FormBack);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChooseOnGoods] = GUIEventMgr.funcs[(int)GUIFrameEventID.eChooseOnGoods] - new GUIEventMgr.EventFunction(ChooseOneGoods);
         }
 
         //////////////IDottDetailFrame////////////////////

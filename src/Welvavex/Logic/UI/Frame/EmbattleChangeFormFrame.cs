@@ -127,14 +127,14 @@ namespace Welvavex.Logic.UI.Frame
 
             // Each handler added here is removed in OnDeactive. Both lists have to stay in step,
             // or handlers build up across activations.
-            GUIEventMgr.funcs[515] += this.FormBack;
-            GUIEventMgr.funcs[514] += this.BackBottom;
-            GUIEventMgr.funcs[401] += this.ChangeLegion;
-            GUIEventMgr.funcs[402] += this.ShowPokerDescribe;
-            GUIEventMgr.funcs[1097] += this.EmbattleForm2Reinforce;
-            GUIEventMgr.funcs[1104] += this.ChangeTeamSkill;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeFormBack] += this.FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeFormBottom] += this.BackBottom;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameChangeTeam] += this.ChangeLegion;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowPokerHelper] += this.ShowPokerDescribe;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEmbattleForm2Reinforce] += this.EmbattleForm2Reinforce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeTeamSkill] += this.ChangeTeamSkill;
 
-            GUIEventMgr.funcs[384] += UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] += UICommonUtil.OnBuyGold;
             GUIEventMgr.EventRefreshUIAfterBuyCB += RefreshRes;
 
             LoadFormCard();
@@ -172,13 +172,13 @@ namespace Welvavex.Logic.UI.Frame
             // This unregisters the hero-position reminders set up by InitRemind.
             RemindJudge.GetInstance().UnRegisterHeroPos();
 
-            GUIEventMgr.funcs[515] -= this.FormBack;
-            GUIEventMgr.funcs[514] -= this.BackBottom;
-            GUIEventMgr.funcs[401] -= this.ChangeLegion;
-            GUIEventMgr.funcs[402] -= this.ShowPokerDescribe;
-            GUIEventMgr.funcs[1097] -= this.EmbattleForm2Reinforce;
-            GUIEventMgr.funcs[1104] -= this.ChangeTeamSkill;
-            GUIEventMgr.funcs[384] -= UICommonUtil.OnBuyGold;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeFormBack] -= this.FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeFormBottom] -= this.BackBottom;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameChangeTeam] -= this.ChangeLegion;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFormFrameShowPokerHelper] -= this.ShowPokerDescribe;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eEmbattleForm2Reinforce] -= this.EmbattleForm2Reinforce;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeTeamSkill] -= this.ChangeTeamSkill;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eHomeBuyGold] -= UICommonUtil.OnBuyGold;
             GUIEventMgr.EventRefreshUIAfterBuyCB -= RefreshRes;
 
             UICommonUtil.UpdateHomeInfo();

@@ -46,9 +46,9 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive();
 			// Every handler registered here is removed in OnDeactive. An unmatched handler would
 			// fire again each time the frame is reactivated.
-			GUIEventMgr.funcs[313] += new GUIEventMgr.EventFunction(OnFriendlistSelect);
-			GUIEventMgr.funcs[320] += new GUIEventMgr.EventFunction(OnGivePowerToFriend);
-			GUIEventMgr.funcs[804] += new GUIEventMgr.EventFunction(OnDeleteFriend);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFriendSelect] += new GUIEventMgr.EventFunction(OnFriendlistSelect);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGivePowerToFriend] += new GUIEventMgr.EventFunction(OnGivePowerToFriend);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eDeleteFriend] += new GUIEventMgr.EventFunction(OnDeleteFriend);
 			IEventFactory.GetInstance().RegisterEvent(587, new Void_EventDataBase(CallbackReFresh));
 			GUIEventMgr.EventRefreshUICB += new GUIEventMgr.EventRefreshUI(ReFresh);
 			this.InItSetting();
@@ -59,9 +59,9 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[313] -= new GUIEventMgr.EventFunction(OnFriendlistSelect);
-			GUIEventMgr.funcs[320] -= new GUIEventMgr.EventFunction(OnGivePowerToFriend);
-			GUIEventMgr.funcs[804] -= new GUIEventMgr.EventFunction(OnDeleteFriend);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFriendSelect] -= new GUIEventMgr.EventFunction(OnFriendlistSelect);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGivePowerToFriend] -= new GUIEventMgr.EventFunction(OnGivePowerToFriend);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eDeleteFriend] -= new GUIEventMgr.EventFunction(OnDeleteFriend);
 			IEventFactory.GetInstance().UnregisterEvent(587, new Void_EventDataBase(CallbackReFresh));
 			GUIEventMgr.EventRefreshUICB -= new GUIEventMgr.EventRefreshUI(ReFresh);
 			// The hero bundle is unloaded and the model destroyed when the frame is hidden, so no
@@ -414,15 +414,15 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[534] += new GUIEventMgr.EventFunction(OnSendGM);
-			GUIEventMgr.funcs[543] += new GUIEventMgr.EventFunction(OnCloseFrame);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSendGM] += new GUIEventMgr.EventFunction(OnSendGM);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBackGM] += new GUIEventMgr.EventFunction(OnCloseFrame);
 		}
 
 		public override void OnDeactive()
 		{
 			base.OnDeactive();
-			GUIEventMgr.funcs[534] -= new GUIEventMgr.EventFunction(OnSendGM);
-			GUIEventMgr.funcs[543] -= new GUIEventMgr.EventFunction(OnCloseFrame);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSendGM] -= new GUIEventMgr.EventFunction(OnSendGM);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFormBackGM] -= new GUIEventMgr.EventFunction(OnCloseFrame);
 		}
 
 		private void OnCloseFrame(UnityEngine.GameObject go, UnityEngine.Object obj, string command)

@@ -27,7 +27,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Each subscription must be undone in OnDeactive, otherwise a reactivated frame would
             // fire its handler twice.
-            ZensaRix.UI.GUIEventMgr.funcs[885] += OnCloseGuildApply4ListFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildApply4ListFrame] += OnCloseGuildApply4ListFrame;
 
         }
 
@@ -35,7 +35,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Unsubscribe before base.OnDeactive so no event reaches a frame that is being
             // deactivated.
-            ZensaRix.UI.GUIEventMgr.funcs[885] -= OnCloseGuildApply4ListFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildApply4ListFrame] -= OnCloseGuildApply4ListFrame;
             base.OnDeactive();
         }
         private void OnCloseGuildApply4ListFrame(UnityEngine.GameObject go, UnityEngine.Object obj, string command)

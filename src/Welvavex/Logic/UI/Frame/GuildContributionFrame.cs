@@ -24,17 +24,17 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Events 902 to 904 are added here and removed in OnDeactive; the two lists must stay
             // matched.
-            ZensaRix.UI.GUIEventMgr.funcs[902] += OnCloseGuildContributionFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[903] += OnChangeContributionType;
-            ZensaRix.UI.GUIEventMgr.funcs[904] += OnChangeContributionTypeOK;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildContributionFrame] += OnCloseGuildContributionFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickContributionType] += OnChangeContributionType;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeContributionTypeOK] += OnChangeContributionTypeOK;
 
         }
 
         public override void OnDeactive()
         {
-            ZensaRix.UI.GUIEventMgr.funcs[902] -= OnCloseGuildContributionFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[903] -= OnChangeContributionType;
-            ZensaRix.UI.GUIEventMgr.funcs[904] -= OnChangeContributionTypeOK;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildContributionFrame] -= OnCloseGuildContributionFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickContributionType] -= OnChangeContributionType;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeContributionTypeOK] -= OnChangeContributionTypeOK;
             base.OnDeactive();
         }
         private void OnCloseGuildContributionFrame(UnityEngine.GameObject go, UnityEngine.Object obj, string command)

@@ -30,26 +30,26 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Events 868 to 873, 880 and 881 are added here and removed in OnDeactive in the same
             // order; any new event id must be added to both.
-            ZensaRix.UI.GUIEventMgr.funcs[868] += OnCloseGuildFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[869] += OnChangeGuildDeclaration;
-            ZensaRix.UI.GUIEventMgr.funcs[870] += OnGuildContribution;
-            ZensaRix.UI.GUIEventMgr.funcs[871] += OnGuildSetting;
-            ZensaRix.UI.GUIEventMgr.funcs[872] += OnGuildShop;
-            ZensaRix.UI.GUIEventMgr.funcs[873] += OnGuildBoss;
-            ZensaRix.UI.GUIEventMgr.funcs[880] += OnGuildApply4List;
-            ZensaRix.UI.GUIEventMgr.funcs[881] += OnQuitGuild;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildFrame] += OnCloseGuildFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeGuildDeclaration] += OnChangeGuildDeclaration;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildContribution] += OnGuildContribution;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildSetting] += OnGuildSetting;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildShop] += OnGuildShop;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildBoss] += OnGuildBoss;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildApply4List] += OnGuildApply4List;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eQuitGuild] += OnQuitGuild;
         }
 
         public override void OnDeactive()
         {
-            ZensaRix.UI.GUIEventMgr.funcs[868] -= OnCloseGuildFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[869] -= OnChangeGuildDeclaration;
-            ZensaRix.UI.GUIEventMgr.funcs[870] -= OnGuildContribution;
-            ZensaRix.UI.GUIEventMgr.funcs[871] -= OnGuildSetting;
-            ZensaRix.UI.GUIEventMgr.funcs[872] -= OnGuildShop;
-            ZensaRix.UI.GUIEventMgr.funcs[873] -= OnGuildBoss;
-            ZensaRix.UI.GUIEventMgr.funcs[880] -= OnGuildApply4List;
-            ZensaRix.UI.GUIEventMgr.funcs[881] -= OnQuitGuild;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildFrame] -= OnCloseGuildFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeGuildDeclaration] -= OnChangeGuildDeclaration;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildContribution] -= OnGuildContribution;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildSetting] -= OnGuildSetting;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildShop] -= OnGuildShop;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildBoss] -= OnGuildBoss;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildApply4List] -= OnGuildApply4List;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eQuitGuild] -= OnQuitGuild;
             base.OnDeactive();
         }
         private void OnCloseGuildFrame(UnityEngine.GameObject go, UnityEngine.Object obj, string command)

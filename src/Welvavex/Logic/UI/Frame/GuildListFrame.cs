@@ -29,8 +29,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            ZensaRix.UI.GUIEventMgr.funcs[857] += OnGuildListApplyForGuild;
-            ZensaRix.UI.GUIEventMgr.funcs[864] += OnGuildListWaitForAgree;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildListApplyForGuild] += OnGuildListApplyForGuild;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildListWaitForAgree] += OnGuildListWaitForAgree;
             // Runs on every activation, creating a new scroll instance and replacing the field's
             // reference each time.
             RefreshRewards();
@@ -38,8 +38,8 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            ZensaRix.UI.GUIEventMgr.funcs[857] -= OnGuildListApplyForGuild;
-            ZensaRix.UI.GUIEventMgr.funcs[864] -= OnGuildListWaitForAgree;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildListApplyForGuild] -= OnGuildListApplyForGuild;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGuildListWaitForAgree] -= OnGuildListWaitForAgree;
             base.OnDeactive();
         }
         private void OnGuildListApplyForGuild(UnityEngine.GameObject go, UnityEngine.Object obj, string command)

@@ -25,21 +25,21 @@ namespace Welvavex.Logic.UI.Frame
         {
             base.OnActive();
             // Event ids jump from 889 to 896; OnDeactive must remove exactly these same five.
-            ZensaRix.UI.GUIEventMgr.funcs[888] += OnCloseGuildMemSettingFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[889] += OnFireJob;
-            ZensaRix.UI.GUIEventMgr.funcs[896] += OnMakeOverChairman;
-            ZensaRix.UI.GUIEventMgr.funcs[897] += OnAssignAsViceChairman;
-            ZensaRix.UI.GUIEventMgr.funcs[898] += OnKickOutOfGuild;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildMemSettingFrame] += OnCloseGuildMemSettingFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFireJob] += OnFireJob;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eMakeOverChairman] += OnMakeOverChairman;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eAssignAsViceChairman] += OnAssignAsViceChairman;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eKickOutOfGuild] += OnKickOutOfGuild;
         }
 
         public override void OnDeactive()
         {
             // Removal mirrors OnActive so no handler stays attached after deactivation.
-            ZensaRix.UI.GUIEventMgr.funcs[888] -= OnCloseGuildMemSettingFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[889] -= OnFireJob;
-            ZensaRix.UI.GUIEventMgr.funcs[896] -= OnMakeOverChairman;
-            ZensaRix.UI.GUIEventMgr.funcs[897] -= OnAssignAsViceChairman;
-            ZensaRix.UI.GUIEventMgr.funcs[898] -= OnKickOutOfGuild;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildMemSettingFrame] -= OnCloseGuildMemSettingFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFireJob] -= OnFireJob;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eMakeOverChairman] -= OnMakeOverChairman;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eAssignAsViceChairman] -= OnAssignAsViceChairman;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eKickOutOfGuild] -= OnKickOutOfGuild;
             base.OnDeactive();
         }
         private void OnCloseGuildMemSettingFrame(UnityEngine.GameObject go, UnityEngine.Object obj, string command)

@@ -27,16 +27,16 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Added on activation and removed in OnDeactive, so the handlers are live only while
             // the frame is active.
-            ZensaRix.UI.GUIEventMgr.funcs[899] += OnCloseGuildSettingFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[900] += OnChangeGuildSettingIcon;
-            ZensaRix.UI.GUIEventMgr.funcs[901] += OnChangeGuildSetting;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildSettingFrame] += OnCloseGuildSettingFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeGuildSettingIcon] += OnChangeGuildSettingIcon;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeGuildSetting] += OnChangeGuildSetting;
         }
 
         public override void OnDeactive()
         {
-            ZensaRix.UI.GUIEventMgr.funcs[899] -= OnCloseGuildSettingFrame;
-            ZensaRix.UI.GUIEventMgr.funcs[900] -= OnChangeGuildSettingIcon;
-            ZensaRix.UI.GUIEventMgr.funcs[901] -= OnChangeGuildSetting;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseGuildSettingFrame] -= OnCloseGuildSettingFrame;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeGuildSettingIcon] -= OnChangeGuildSettingIcon;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeGuildSetting] -= OnChangeGuildSetting;
             base.OnDeactive();
         }
         private void OnCloseGuildSettingFrame(UnityEngine.GameObject go, UnityEngine.Object obj, string command)

@@ -36,7 +36,7 @@ public class LevelUpFrame : RoleAttribBaseFrame
 	
 		// Handler 85 is added here and removed with an equal delegate in OnDeactive; skipping
 		// either side leaves a stale or doubled handler on the shared table.
-		ZensaRix.UI.GUIEventMgr.funcs[85] += new ZensaRix.UI.GUIEventMgr.EventFunction(OnClickOk_levelUp);
+		ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eLevelUpConfirm] += new ZensaRix.UI.GUIEventMgr.EventFunction(OnClickOk_levelUp);
 
         ZensaRix.UI.GUIEventMgr.EventLvUpRefreshUI += OnEventRefreshUICB;
 
@@ -49,7 +49,7 @@ public class LevelUpFrame : RoleAttribBaseFrame
     {
         base.OnDeactive();
 		
-		ZensaRix.UI.GUIEventMgr.funcs[85] -= new ZensaRix.UI.GUIEventMgr.EventFunction(OnClickOk_levelUp);
+		ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eLevelUpConfirm] -= new ZensaRix.UI.GUIEventMgr.EventFunction(OnClickOk_levelUp);
 
         ZensaRix.UI.GUIEventMgr.EventLvUpRefreshUI -= OnEventRefreshUICB;
 

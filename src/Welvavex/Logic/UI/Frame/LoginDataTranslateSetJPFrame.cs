@@ -38,16 +38,16 @@ namespace Welvavex.Logic.UI.Frame
 			
 			// These handlers are added on activate and removed in OnDeactive. Without the removal,
 			// each later activation would add one more copy and the click would run once per copy.
-			GUIEventMgr.funcs[1284]   += new GUIEventMgr.EventFunction(OnLoginTranslateDataSetHelpJP);
-			GUIEventMgr.funcs[1282]   += new GUIEventMgr.EventFunction(OnLoginTranslateDataSetJPOK);
-			GUIEventMgr.funcs[1283]   += new GUIEventMgr.EventFunction(OnLoginTranslateDataSetJPQuit);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataSetHelpJP]   += new GUIEventMgr.EventFunction(OnLoginTranslateDataSetHelpJP);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataSetJPOK]   += new GUIEventMgr.EventFunction(OnLoginTranslateDataSetJPOK);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataSetJPQuit]   += new GUIEventMgr.EventFunction(OnLoginTranslateDataSetJPQuit);
 		}
 		
 		public override void OnDeactive ()
 		{
-			GUIEventMgr.funcs[1284]   -= new GUIEventMgr.EventFunction(OnLoginTranslateDataSetHelpJP);
-			GUIEventMgr.funcs[1282]   -= new GUIEventMgr.EventFunction(OnLoginTranslateDataSetJPOK);
-			GUIEventMgr.funcs[1283]   -= new GUIEventMgr.EventFunction(OnLoginTranslateDataSetJPQuit);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataSetHelpJP]   -= new GUIEventMgr.EventFunction(OnLoginTranslateDataSetHelpJP);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataSetJPOK]   -= new GUIEventMgr.EventFunction(OnLoginTranslateDataSetJPOK);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginTranslateDataSetJPQuit]   -= new GUIEventMgr.EventFunction(OnLoginTranslateDataSetJPQuit);
 			
 			base.OnDeactive ();
 		}

@@ -144,8 +144,8 @@ namespace Welvavex.Logic.UI.Frame
             itemNumList = null;
             // Handlers are added on activation and removed in OnDeactive; both sides must stay
             // matched or each activation adds a duplicate subscription.
-            GUIEventMgr.funcs[368] += new GUIEventMgr.EventFunction(FormBack);
-            GUIEventMgr.funcs[660] += new GUIEventMgr.EventFunction(OpenBox);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseGetGift] += new GUIEventMgr.EventFunction(FormBack);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenBox] += new GUIEventMgr.EventFunction(OpenBox);
 
             ReFreshUI();
             //检测第一次开启第一张地图的开箱按钮
@@ -173,8 +173,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[368] -= new GUIEventMgr.EventFunction(FormBack);
-            GUIEventMgr.funcs[660] -= new GUIEventMgr.EventFunction(OpenBox);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseGetGift] -= new GUIEventMgr.EventFunction(FormBack);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenBox] -= new GUIEventMgr.EventFunction(OpenBox);
         }
 
         /// <summary>

@@ -61,16 +61,16 @@ public class PlayerInfoFrame : GUIFrameDefaultImpl
 
         // Every += here must have a matching -= in OnDeactive. Otherwise each reactivation adds
         // another handler, and one click runs the action several times.
-        GUIEventMgr.funcs[91] += OnOK;
-        GUIEventMgr.funcs[530] += OnOpenOrCloseMusic;
-        GUIEventMgr.funcs[552] += OnGraphicQuality;
-        GUIEventMgr.funcs[531] += OnGM;
-        GUIEventMgr.funcs[88] += OnCloseFrame;
-        GUIEventMgr.funcs[1145] += OnChangeName;
-        GUIEventMgr.funcs[1367] += OnChangeSignature;
-        GUIEventMgr.funcs[1146] += OnChangePotrait;
-        GUIEventMgr.funcs[1300] += OnPlayerSettingJP;
-        GUIEventMgr.funcs[1293] += OnGetCode;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.ePlayerInfo_OK] += OnOK;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenOrCloseMusic] += OnOpenOrCloseMusic;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGraphicQuality] += OnGraphicQuality;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGM] += OnGM;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += OnCloseFrame;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeName] += OnChangeName;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeSignature] += OnChangeSignature;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eChangePortrait] += OnChangePotrait;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.ePlayerSettingJP] += OnPlayerSettingJP;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGetCode] += OnGetCode;
 
         IEventFactory.GetInstance().RegisterEvent(669, RefreshNameAndIcon);
 
@@ -87,16 +87,16 @@ public class PlayerInfoFrame : GUIFrameDefaultImpl
     {
         base.OnDeactive();
 
-        GUIEventMgr.funcs[91]   -= OnOK;
-        GUIEventMgr.funcs[530]  -= OnOpenOrCloseMusic;
-        GUIEventMgr.funcs[552]  -= OnGraphicQuality;
-        GUIEventMgr.funcs[531]  -= OnGM;
-        GUIEventMgr.funcs[88]   -= OnCloseFrame;
-        GUIEventMgr.funcs[1145] -= OnChangeName;
-        GUIEventMgr.funcs[1367] -= OnChangeSignature;
-        GUIEventMgr.funcs[1146] -= OnChangePotrait;
-        GUIEventMgr.funcs[1300] -= OnPlayerSettingJP;
-        GUIEventMgr.funcs[1293] -= OnGetCode;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.ePlayerInfo_OK]   -= OnOK;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eOpenOrCloseMusic]  -= OnOpenOrCloseMusic;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGraphicQuality]  -= OnGraphicQuality;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGM]  -= OnGM;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close]   -= OnCloseFrame;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeName] -= OnChangeName;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eChangeSignature] -= OnChangeSignature;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eChangePortrait] -= OnChangePotrait;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.ePlayerSettingJP] -= OnPlayerSettingJP;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGetCode] -= OnGetCode;
 
         IEventFactory.GetInstance().UnregisterEvent(669, RefreshNameAndIcon);
 

@@ -30,13 +30,13 @@ public class PlayerSettingFrame : GUIFrameDefaultImpl{
     {
         base.OnActive();
 
-        GUIEventMgr.funcs[1291] += OnGraphicsSetting;
-        GUIEventMgr.funcs[1292] += OnMusicSetting;
-        GUIEventMgr.funcs[1288] += OnShowDisclaimer;
-        GUIEventMgr.funcs[1294] += OnLogout;
-        GUIEventMgr.funcs[1295] += OnTranlateData;
-        GUIEventMgr.funcs[1296] += OnGMJP;
-        GUIEventMgr.funcs[1297] += OnClosePlayerSettingFrame;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGraphicsSetting] += OnGraphicsSetting;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eMusicSetting] += OnMusicSetting;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eShowDisclaimer] += OnShowDisclaimer;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eLogout] += OnLogout;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eTranlateData] += OnTranlateData;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGMJP] += OnGMJP;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePlayerSettingFrame] += OnClosePlayerSettingFrame;
 
         int tID = 0;
         // Reads the saved preference, not SoundMgr.CLOSE_SOUND, so the label can disagree with the
@@ -61,13 +61,13 @@ public class PlayerSettingFrame : GUIFrameDefaultImpl{
 
         // Handlers are unhooked before base.OnDeactive. This is the reverse of OnActive, where
         // base runs first.
-        GUIEventMgr.funcs[1291] -= OnGraphicsSetting;
-        GUIEventMgr.funcs[1292] -= OnMusicSetting;
-        GUIEventMgr.funcs[1288] -= OnShowDisclaimer;
-        GUIEventMgr.funcs[1294] -= OnLogout;
-        GUIEventMgr.funcs[1295] -= OnTranlateData;
-        GUIEventMgr.funcs[1296] -= OnGMJP;
-        GUIEventMgr.funcs[1297] -= OnClosePlayerSettingFrame;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGraphicsSetting] -= OnGraphicsSetting;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eMusicSetting] -= OnMusicSetting;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eShowDisclaimer] -= OnShowDisclaimer;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eLogout] -= OnLogout;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eTranlateData] -= OnTranlateData;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eGMJP] -= OnGMJP;
+        GUIEventMgr.funcs[(int)GUIFrameEventID.eClosePlayerSettingFrame] -= OnClosePlayerSettingFrame;
 
         base.OnDeactive();
     }

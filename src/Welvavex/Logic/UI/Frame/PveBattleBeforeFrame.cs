@@ -50,14 +50,14 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Every handler added here is removed in OnDeactive, so repeated activation does not
             // register twice.
-            ZensaRix.UI.GUIEventMgr.funcs[1132] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnCloseFrame);
-            ZensaRix.UI.GUIEventMgr.funcs[1133] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnChangeFormation);
-            ZensaRix.UI.GUIEventMgr.funcs[356] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnSelectReinforceOK);
-			ZensaRix.UI.GUIEventMgr.funcs[1104]+=ChangeTeamSkill;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClosePveBattleBefore] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnCloseFrame);
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeFormation] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnChangeFormation);
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eReinforceOk] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnSelectReinforceOK);
+			ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeTeamSkill]+=ChangeTeamSkill;
            
-            ZensaRix.UI.GUIEventMgr.funcs[1134] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnPveStartFight);
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.ePveStartFight] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnPveStartFight);
 
-            ZensaRix.UI.GUIEventMgr.funcs[1136] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnPveSelfFight);
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.ePveSelfFight] += new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnPveSelfFight);
             if (this.stageListData == null)
             {
                 Logger.LogWarning("Error: stageListData is null");
@@ -767,14 +767,14 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-			ZensaRix.UI.GUIEventMgr.funcs[1132] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnCloseFrame);
-			ZensaRix.UI.GUIEventMgr.funcs[1133] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnChangeFormation);
-			ZensaRix.UI.GUIEventMgr.funcs[356] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnSelectReinforceOK);
-			ZensaRix.UI.GUIEventMgr.funcs[1104]-=ChangeTeamSkill;
-			ZensaRix.UI.GUIEventMgr.funcs[1134] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnPveStartFight);
+			ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClosePveBattleBefore] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnCloseFrame);
+			ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeFormation] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnChangeFormation);
+			ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eReinforceOk] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnSelectReinforceOK);
+			ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eChangeTeamSkill]-=ChangeTeamSkill;
+			ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.ePveStartFight] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnPveStartFight);
 
 
-			ZensaRix.UI.GUIEventMgr.funcs[1136] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnPveSelfFight);
+			ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.ePveSelfFight] -= new ZensaRix.UI.GUIEventMgr.EventFunction(this.OnPveSelfFight);
             base.OnDeactive();
         }
 

@@ -100,11 +100,11 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[0x122] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x122], new GUIEventMgr.EventFunction(this.OnSelectMapPlay));
-            GUIEventMgr.funcs[0x123] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x123], new GUIEventMgr.EventFunction(this.OnClickBtn_SelectMap2home));
-            GUIEventMgr.funcs[0x11d] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x11d], new GUIEventMgr.EventFunction(this.OnClickBtn_RefreshPvpStage));
-            GUIEventMgr.funcs[0x124] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x124], new GUIEventMgr.EventFunction(this.OnFrame_Close));
-            GUIEventMgr.funcs[0x48e] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x48e], new GUIEventMgr.EventFunction(this.OnQuitOccupy));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapPlay] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapPlay], new GUIEventMgr.EventFunction(this.OnSelectMapPlay));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMap2home] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMap2home], new GUIEventMgr.EventFunction(this.OnClickBtn_SelectMap2home));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eRefreshPvpStage] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eRefreshPvpStage], new GUIEventMgr.EventFunction(this.OnClickBtn_RefreshPvpStage));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapInfoPanelClose] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapInfoPanelClose], new GUIEventMgr.EventFunction(this.OnFrame_Close));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eQuitOccupy] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eQuitOccupy], new GUIEventMgr.EventFunction(this.OnQuitOccupy));
             // Event 0x220 redraws the screen whenever the stage data changes, for example after a
             // refresh or a collect.
             IEventFactory.GetInstance().RegisterEvent(0x220, new Void_EventDataBase(this.OnPvpStageDataChanged));
@@ -118,11 +118,11 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[0x122] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x122], new GUIEventMgr.EventFunction(this.OnSelectMapPlay));
-            GUIEventMgr.funcs[0x123] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x123], new GUIEventMgr.EventFunction(this.OnClickBtn_SelectMap2home));
-            GUIEventMgr.funcs[0x11d] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x11d], new GUIEventMgr.EventFunction(this.OnClickBtn_RefreshPvpStage));
-            GUIEventMgr.funcs[0x124] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x124], new GUIEventMgr.EventFunction(this.OnFrame_Close));
-            GUIEventMgr.funcs[0x48e] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x48e], new GUIEventMgr.EventFunction(this.OnQuitOccupy));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapPlay] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapPlay], new GUIEventMgr.EventFunction(this.OnSelectMapPlay));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMap2home] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMap2home], new GUIEventMgr.EventFunction(this.OnClickBtn_SelectMap2home));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eRefreshPvpStage] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eRefreshPvpStage], new GUIEventMgr.EventFunction(this.OnClickBtn_RefreshPvpStage));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapInfoPanelClose] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eSelectMapInfoPanelClose], new GUIEventMgr.EventFunction(this.OnFrame_Close));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eQuitOccupy] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eQuitOccupy], new GUIEventMgr.EventFunction(this.OnQuitOccupy));
             IEventFactory.GetInstance().UnregisterEvent(0x220, new Void_EventDataBase(this.OnPvpStageDataChanged));
         }
 

@@ -46,19 +46,19 @@ namespace Welvavex.Logic.UI.Frame
 			base.OnActive();
 			// Every handler added here is removed again in OnDeactive. If one is left attached, a
 			// later activation adds it twice.
-			GUIEventMgr.funcs[521] += new GUIEventMgr.EventFunction(this.OnClickDone);
-			GUIEventMgr.funcs[520] += new GUIEventMgr.EventFunction(this.OnClickUndone);
-			GUIEventMgr.funcs[372] += new GUIEventMgr.EventFunction(this.OnClose);
-			GUIEventMgr.funcs[791] += new GUIEventMgr.EventFunction(this.OnQuestGoTo);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickQuestDone] += new GUIEventMgr.EventFunction(this.OnClickDone);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickQuestUndone] += new GUIEventMgr.EventFunction(this.OnClickUndone);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseQuest] += new GUIEventMgr.EventFunction(this.OnClose);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eQuestGoTo] += new GUIEventMgr.EventFunction(this.OnQuestGoTo);
 			this.UpdateQuestList();
 		}
 
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[521] -= new GUIEventMgr.EventFunction(this.OnClickDone);
-			GUIEventMgr.funcs[520] -= new GUIEventMgr.EventFunction(this.OnClickUndone);
-			GUIEventMgr.funcs[372] -= new GUIEventMgr.EventFunction(this.OnClose);
-			GUIEventMgr.funcs[791] -= new GUIEventMgr.EventFunction(this.OnQuestGoTo);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickQuestDone] -= new GUIEventMgr.EventFunction(this.OnClickDone);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eClickQuestUndone] -= new GUIEventMgr.EventFunction(this.OnClickUndone);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseQuest] -= new GUIEventMgr.EventFunction(this.OnClose);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eQuestGoTo] -= new GUIEventMgr.EventFunction(this.OnQuestGoTo);
 			base.OnDeactive();
 		}
 

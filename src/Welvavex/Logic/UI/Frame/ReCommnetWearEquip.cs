@@ -68,10 +68,10 @@ namespace Welvavex.Logic.UI.Frame
 			EquipStateManager.Inst().PlayAnim(curAni , 1);
 			// Every handler added here is removed in End. Keep the two sets matched, or each
 			// re-entry would stack another subscription on the shared event slot.
-			GUIEventMgr.funcs[1150] +=ReplaceEquip;
-			GUIEventMgr.funcs[1154] +=EquipSynthetic;
-			GUIEventMgr.funcs[1152] +=OtherEquip;
-			GUIEventMgr.funcs[343] +=GoToGetCard;//前往掉落
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipReplaceEquip] +=ReplaceEquip;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSyntheticBtn] +=EquipSynthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOtherEquip] +=OtherEquip;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGoToGetCard] +=GoToGetCard;//前往掉落
 			// When both lists are empty, only the placeholder text is shown and no rows or toggle
 			// button are built.
 			if(0>= up.Count && 0 >= down.Count){
@@ -94,10 +94,10 @@ namespace Welvavex.Logic.UI.Frame
 				EquipStateManager.Inst().PlayAnim(curAni, -1);
 			}
 			curAni = null;
-			GUIEventMgr.funcs[1154] -=EquipSynthetic;
-			GUIEventMgr.funcs[1150] -=ReplaceEquip;
-			GUIEventMgr.funcs[1152] -=OtherEquip;
-			GUIEventMgr.funcs[343] -=GoToGetCard;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSyntheticBtn] -=EquipSynthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipReplaceEquip] -=ReplaceEquip;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOtherEquip] -=OtherEquip;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGoToGetCard] -=GoToGetCard;
 			// Rows are destroyed and the grid offset reset before the asset refs are released, so
 			// instances never outlive their prefab refs.
 			if(0<goList.Count){

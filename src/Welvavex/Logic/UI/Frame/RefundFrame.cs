@@ -30,15 +30,15 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			base.OnActive();
 			// These handlers are removed again in OnDeactive.
-			GUIEventMgr.funcs[1377] += new GUIEventMgr.EventFunction(this.OnClick);
-			GUIEventMgr.funcs[88] += new GUIEventMgr.EventFunction(this.OnClose);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRefundClick] += new GUIEventMgr.EventFunction(this.OnClick);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += new GUIEventMgr.EventFunction(this.OnClose);
 			this.Init();
 		}
 
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[1377] -= new GUIEventMgr.EventFunction(this.OnClick);
-			GUIEventMgr.funcs[88] -= new GUIEventMgr.EventFunction(this.OnClose);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRefundClick] -= new GUIEventMgr.EventFunction(this.OnClick);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= new GUIEventMgr.EventFunction(this.OnClose);
 			base.OnDeactive();
 		}
 

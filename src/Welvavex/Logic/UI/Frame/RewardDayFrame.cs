@@ -52,9 +52,9 @@ namespace Welvavex.Logic.UI.Frame
 		public override void OnActive()
 		{
 			base.OnActive();
-			GUIEventMgr.funcs[1120] += new GUIEventMgr.EventFunction(this.OnRewardDayPay);
-			GUIEventMgr.funcs[1121] += new GUIEventMgr.EventFunction(this.OnRewardDayGetGifts);
-			GUIEventMgr.funcs[1127] += new GUIEventMgr.EventFunction(WelfareUIUtil.Inst().OnClickAction);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRewardDayPay] += new GUIEventMgr.EventFunction(this.OnRewardDayPay);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRewardDayGetGifts] += new GUIEventMgr.EventFunction(this.OnRewardDayGetGifts);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOperateAction] += new GUIEventMgr.EventFunction(WelfareUIUtil.Inst().OnClickAction);
 			this.Refresh();
 		}
 
@@ -172,9 +172,9 @@ namespace Welvavex.Logic.UI.Frame
 
 		public override void OnDeactive()
 		{
-			GUIEventMgr.funcs[1120] -= new GUIEventMgr.EventFunction(this.OnRewardDayPay);
-			GUIEventMgr.funcs[1121] -= new GUIEventMgr.EventFunction(this.OnRewardDayGetGifts);
-			GUIEventMgr.funcs[1127] -= new GUIEventMgr.EventFunction(WelfareUIUtil.Inst().OnClickAction);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRewardDayPay] -= new GUIEventMgr.EventFunction(this.OnRewardDayPay);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eRewardDayGetGifts] -= new GUIEventMgr.EventFunction(this.OnRewardDayGetGifts);
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eOperateAction] -= new GUIEventMgr.EventFunction(WelfareUIUtil.Inst().OnClickAction);
 			base.OnDeactive();
 		}
 

@@ -69,9 +69,9 @@ namespace Welvavex.Logic.UI.Frame
             this.Init();
             // Handlers are added on every activation and removed in OnDeactive. Both calls must
             // stay paired, or events fire twice or reach a closed frame.
-            GUIEventMgr.funcs[0x131] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x131], new GUIEventMgr.EventFunction(this.On2Home));
-            GUIEventMgr.funcs[0x132] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x132], new GUIEventMgr.EventFunction(this.OnShopBack));
-            GUIEventMgr.funcs[0x133] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x133], new GUIEventMgr.EventFunction(this.OnShopCategory));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShop2Home] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eShop2Home], new GUIEventMgr.EventFunction(this.On2Home));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShopBack] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eShopBack], new GUIEventMgr.EventFunction(this.OnShopBack));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShopCategory] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eShopCategory], new GUIEventMgr.EventFunction(this.OnShopCategory));
             EventSystem.Instance().RegistEventListener("updataShop", new EventSystem.EventCallback(this.updataMeta));
         }
 
@@ -80,9 +80,9 @@ namespace Welvavex.Logic.UI.Frame
             base.OnDeactive();
             // Delegate.Remove matches by target and method, so a new delegate instance removes the
             // one added in OnActive.
-            GUIEventMgr.funcs[0x131] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x131], new GUIEventMgr.EventFunction(this.On2Home));
-            GUIEventMgr.funcs[0x132] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x132], new GUIEventMgr.EventFunction(this.OnShopBack));
-            GUIEventMgr.funcs[0x133] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x133], new GUIEventMgr.EventFunction(this.OnShopCategory));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShop2Home] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eShop2Home], new GUIEventMgr.EventFunction(this.On2Home));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShopBack] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eShopBack], new GUIEventMgr.EventFunction(this.OnShopBack));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eShopCategory] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eShopCategory], new GUIEventMgr.EventFunction(this.OnShopCategory));
             EventSystem.Instance().UnregistEventListener("updataShop", new EventSystem.EventCallback(this.updataMeta));
         }
 

@@ -36,7 +36,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Shown as a modal. The root collider is disabled, so it does not catch touches meant
             // for the frame underneath.
-            GUIEventMgr.funcs[0x46a] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x46a], new GUIEventMgr.EventFunction(this.OnCloseSkillLevelupInfo));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo], new GUIEventMgr.EventFunction(this.OnCloseSkillLevelupInfo));
             ((Collider) this.GetRoot().gameObject.GetComponent<BoxCollider>()).enabled = false;
             this.UpdataUI();
         }
@@ -44,7 +44,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             // The handler is removed before base.OnDeactive, mirroring the order used in OnActive.
-            GUIEventMgr.funcs[0x46a] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x46a], new GUIEventMgr.EventFunction(this.OnCloseSkillLevelupInfo));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo], new GUIEventMgr.EventFunction(this.OnCloseSkillLevelupInfo));
             base.OnDeactive();
         }
 

@@ -174,8 +174,8 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             this.listFrameComp.OnActive();
-            GUIEventMgr.funcs[0x468] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x468], new GUIEventMgr.EventFunction(this.OnClickSkillLevelup));
-            GUIEventMgr.funcs[0x469] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[0x469], new GUIEventMgr.EventFunction(this.OnSkillLevelupInfo));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickSkillLevelup] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickSkillLevelup], new GUIEventMgr.EventFunction(this.OnClickSkillLevelup));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSkillLevelupInfo] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eSkillLevelupInfo], new GUIEventMgr.EventFunction(this.OnSkillLevelupInfo));
             GUIEventMgr.EventRefreshUICB = (GUIEventMgr.EventRefreshUI) Delegate.Combine(GUIEventMgr.EventRefreshUICB, new GUIEventMgr.EventRefreshUI(this.OnEventRefreshUICB));
             this.uii = this.root.GetComponent<UII_SkillLevelUpFrame>();
             this.RefreshUI();
@@ -185,8 +185,8 @@ namespace Welvavex.Logic.UI.Frame
         {
             // The detail popup is closed first, so it cannot outlive this frame.
             GUIFrameMgrFactory.GetInstance().Deactive((int)GUIFrameID.eShowSkillLevelupFrame, true, null);
-            GUIEventMgr.funcs[0x468] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x468], new GUIEventMgr.EventFunction(this.OnClickSkillLevelup));
-            GUIEventMgr.funcs[0x469] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[0x469], new GUIEventMgr.EventFunction(this.OnSkillLevelupInfo));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickSkillLevelup] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eOnClickSkillLevelup], new GUIEventMgr.EventFunction(this.OnClickSkillLevelup));
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eSkillLevelupInfo] = (GUIEventMgr.EventFunction) Delegate.Remove(GUIEventMgr.funcs[(int)GUIFrameEventID.eSkillLevelupInfo], new GUIEventMgr.EventFunction(this.OnSkillLevelupInfo));
             GUIEventMgr.EventRefreshUICB = (GUIEventMgr.EventRefreshUI) Delegate.Remove(GUIEventMgr.EventRefreshUICB, new GUIEventMgr.EventRefreshUI(this.OnEventRefreshUICB));
             base.OnDeactive();
         }

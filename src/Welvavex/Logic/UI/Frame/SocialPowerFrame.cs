@@ -50,7 +50,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             //get data
             base.OnActive();
-            ZensaRix.UI.GUIEventMgr.funcs[320] += OnGivePowerToFriend;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGivePowerToFriend] += OnGivePowerToFriend;
             // updata is asynchronous, so the list, counts and rows are filled later in its
             // callback. ReFresh below only sets the id and friend count, which need no server
             // data.
@@ -61,7 +61,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnDeactive()
         {
             base.OnDeactive();
-            ZensaRix.UI.GUIEventMgr.funcs[320] -= OnGivePowerToFriend;
+            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eGivePowerToFriend] -= OnGivePowerToFriend;
         }
 
 		public override void OnRelease ()

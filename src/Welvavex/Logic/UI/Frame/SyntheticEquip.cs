@@ -113,11 +113,11 @@ namespace Welvavex.Logic.UI.Frame
 			}
 			EquipStateManager.Inst().PlayAnim(curAni , 1);
 			Refresh();
-			GUIEventMgr.funcs[1154] +=EquipSyntheticBtn;
-			GUIEventMgr.funcs[1155] +=EquipReturnSynthetic;
-			GUIEventMgr.funcs[1156] +=EquipSynthetic;
-			GUIEventMgr.funcs[343] += GoToGetCard;
-			GUIEventMgr.funcs[1172] +=BackState;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSyntheticBtn] +=EquipSyntheticBtn;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipReturnSynthetic] +=EquipReturnSynthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSyntheticNewEquip] +=EquipSynthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGoToGetCard] += GoToGetCard;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSyntheticEquipReturn] +=BackState;
 		}
 		public override void End(){
 			isShowUI = false;
@@ -130,11 +130,11 @@ namespace Welvavex.Logic.UI.Frame
 			}
 			curAni = null;
 			id_type = EIDType.eNone;
-			GUIEventMgr.funcs[1154] -=EquipSyntheticBtn;
-			GUIEventMgr.funcs[1155] -=EquipReturnSynthetic;
-			GUIEventMgr.funcs[1156] -=EquipSynthetic;
-			GUIEventMgr.funcs[343] -= GoToGetCard;
-			GUIEventMgr.funcs[1172] -=BackState;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipSyntheticBtn] -=EquipSyntheticBtn;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eEquipReturnSynthetic] -=EquipReturnSynthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSyntheticNewEquip] -=EquipSynthetic;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eGoToGetCard] -= GoToGetCard;
+			GUIEventMgr.funcs[(int)GUIFrameEventID.eSyntheticEquipReturn] -=BackState;
 		}
 		public void CallAnim(){
 			root.gameObject.SetActive(isShowUI);

@@ -54,14 +54,14 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Subscribes FormBack to event 633 on every activation; OnDeactive removes it so
             // repeated opens do not stack handlers.
-            GUIEventMgr.funcs[633] = GUIEventMgr.funcs[633] + new GUIEventMgr.EventFunction(FormBack);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eArenaDetailedClose] = GUIEventMgr.funcs[(int)GUIFrameEventID.eArenaDetailedClose] + new GUIEventMgr.EventFunction(FormBack);
             RefreshTeam();
         }
 
         public override void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[633] = GUIEventMgr.funcs[633] - new GUIEventMgr.EventFunction(FormBack);
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eArenaDetailedClose] = GUIEventMgr.funcs[(int)GUIFrameEventID.eArenaDetailedClose] - new GUIEventMgr.EventFunction(FormBack);
         }
 
         public void FormBack(GameObject go, UnityEngine.Object obj, string command)

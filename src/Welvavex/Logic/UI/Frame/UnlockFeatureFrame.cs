@@ -39,7 +39,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Event 1164 closes the frame; OnDeactive unhooks it, so each activation registers the
             // handler exactly once.
-            GUIEventMgr.funcs[1164] += OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseFlagUnlockFreatureFrame] += OnClose;
             if (GetRoot() == null)
             {
                 return;
@@ -154,7 +154,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[1164] -= OnClose;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseFlagUnlockFreatureFrame] -= OnClose;
             base.OnDeactive();
         }
 

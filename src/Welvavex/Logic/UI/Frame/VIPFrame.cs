@@ -53,8 +53,8 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers are added on every activation and removed in OnDeactive, so each activation
             // must be paired with a deactivation or clicks fire twice.
-            GUIEventMgr.funcs[807] += OnVIPLeft;
-            GUIEventMgr.funcs[808] += OnVIPRight;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eVIPLeft] += OnVIPLeft;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eVIPRight] += OnVIPRight;
 
             // InitVIP must run first: it looks up the labels and buttons under the root and sets
             // len, which ShowVIP reads.
@@ -64,8 +64,8 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[807] -= OnVIPLeft;
-            GUIEventMgr.funcs[808] -= OnVIPRight;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eVIPLeft] -= OnVIPLeft;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eVIPRight] -= OnVIPRight;
             base.OnDeactive();
         }
 

@@ -88,9 +88,9 @@ namespace Welvavex.Logic.UI.Frame
         public override void OnActive()
         {
             base.OnActive();
-            GUIEventMgr.funcs[849] += OnClickWelfareAward;
-            GUIEventMgr.funcs[850] += OnClickWelfareAwardUndone;
-            GUIEventMgr.funcs[1127] += OnClickAction;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWelfareAward] += OnClickWelfareAward;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWelfareAwardUndone] += OnClickWelfareAwardUndone;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOperateAction] += OnClickAction;
             SetFrameText(done, data);
             // The bottom note decides which scroll view is used: the small one when the note is
             // shown, so the list does not cover it.
@@ -99,9 +99,9 @@ namespace Welvavex.Logic.UI.Frame
         }
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[849] -= OnClickWelfareAward;
-            GUIEventMgr.funcs[850] -= OnClickWelfareAwardUndone;
-            GUIEventMgr.funcs[1127] -= OnClickAction;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWelfareAward] -= OnClickWelfareAward;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWelfareAwardUndone] -= OnClickWelfareAwardUndone;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eOperateAction] -= OnClickAction;
             base.OnDeactive();
         }
         protected virtual void OnClickAction(GameObject go, object obj, string command)

@@ -49,9 +49,9 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Button events are subscribed here and removed in OnDeactive. Both lists must stay in
             // step, or handlers pile up on each activation.
-            GUIEventMgr.funcs[88] += FormBack;
-            GUIEventMgr.funcs[1044] += Report;
-            GUIEventMgr.funcs[769] += Join;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] += FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossReport] += Report;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eJoinActivity] += Join;
             InitFrame();
             // Registers the frame to be restored later. FormBack removes this entry, so a
             // deliberate exit is not restored.
@@ -60,9 +60,9 @@ namespace Welvavex.Logic.UI.Frame
         override public void OnDeactive()
         {
             base.OnDeactive();
-            GUIEventMgr.funcs[88] -= FormBack;
-            GUIEventMgr.funcs[1044] -= Report;
-            GUIEventMgr.funcs[769] -= Join;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eFrame_Close] -= FormBack;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eWorldBossReport] -= Report;
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eJoinActivity] -= Join;
             if (timer != null)
             {
                 timer.Stop(timerID);
