@@ -399,14 +399,14 @@ namespace Welvavex.Logic.UI.Frame
 			rd_lists.Clear ();
 			Welvavex.Logic.UData.EShowHand showHand;
 			int rd_index1 = 0;
-			Dictionary<int,RoleData> fD1  = new Dictionary<int, RoleData>();
-			Dictionary<int,RoleData> fD2  = new Dictionary<int, RoleData>();
+			Dictionary<int,RoleData> numberedCards  = new Dictionary<int, RoleData>();
+			Dictionary<int,RoleData> cardsByPage  = new Dictionary<int, RoleData>();
 			foreach( var rd in formDic )
 			{
-				// fD1 renumbers the cards 1..n so the leave-one-out loop below can skip each card
-				// by key; fD2 keeps the team page as key, with 6 standing for the reinforcement.
-				fD1.Add (++rd_index1,rd.Value);
-				fD2.Add(rd.Key,rd.Value);
+				// numberedCards renumbers the cards 1..n so the leave-one-out loop below can skip each card
+				// by key; cardsByPage keeps the team page as key, with 6 standing for the reinforcement.
+				numberedCards.Add (++rd_index1,rd.Value);
+				cardsByPage.Add(rd.Key,rd.Value);
 			}
 
 			if(Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData!=null)
@@ -425,17 +425,17 @@ namespace Welvavex.Logic.UI.Frame
 				}
                 if( teamHas )
 				{
-					// Reinforcement key in fD1 follows the team cards when the team is short, so a
+					// Reinforcement key in numberedCards follows the team cards when the team is short, so a
 					// four-card team yields keys 1..5; with a full team it takes key 6, which
-					// pushes fD1 past five and into the leave-one-out branch.
-					if(fD1.Count < 5)
+					// pushes numberedCards past five and into the leave-one-out branch.
+					if(numberedCards.Count < 5)
 					{
-						fD1.Add (++rd_index1,Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData);
-						fD2.Add (6,Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData);
+						numberedCards.Add (++rd_index1,Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData);
+						cardsByPage.Add (6,Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData);
 					}
 					else
 					{
-						fD1.Add (6,Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData);
+						numberedCards.Add (6,Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData);
 
 
 					}
@@ -445,14 +445,14 @@ namespace Welvavex.Logic.UI.Frame
 					Welvavex.Logic.UData.BattleData.GetInstance().ClearReinforceData();
 				}
 			}
-			if(fD1.Count <= 5)
+			if(numberedCards.Count <= 5)
 			{
-				UtilForFrame.AddCards(fD1);
-				showHand = Formula_cs.CalculateShowHand( fD1, null);
+				UtilForFrame.AddCards(numberedCards);
+				showHand = Formula_cs.CalculateShowHand( numberedCards, null);
 				lists.Add ((int)showHand);
 				Dictionary<int,RoleData> value = new Dictionary<int, RoleData>();
 				value.Clear ();
-				foreach(var rd in fD2)
+				foreach(var rd in cardsByPage)
 				{
 					value.Add (rd.Key,rd.Value);
 				}
@@ -465,10 +465,10 @@ namespace Welvavex.Logic.UI.Frame
 				// one key and scores the remaining five, so six cards give up to six hands. Only
 				// the first combination for each distinct hand is kept, so team_skill_ids and
 				// team_skill_rds stay index-aligned and hold no duplicate hands.
-				for(int i = fD1.Count; i >= 1;i--)
+				for(int i = numberedCards.Count; i >= 1;i--)
 				{
 					fD.Clear ();
-					foreach(var rd in fD1)
+					foreach(var rd in numberedCards)
 					{
 						if(rd.Key!=i)
 						{
