@@ -415,15 +415,15 @@ namespace Welvavex.Logic.UI.Frame
 				int number = Welvavex.Logic.UData.BattleData.GetInstance().friendArmyRoleData.cardInfoData.number;
                 // True here means the reinforcement's suit and number are not already in the team;
                 // a duplicate card clears the stored reinforcement instead of joining the hand.
-                bool teamHas = true;
+                bool notInTeam = true;
 				foreach( var rd in formDic )
 				{
                     if( rd.Value.cardInfoData.suits == suits && rd.Value.cardInfoData.number == number ){
-                        teamHas = false;
+                        notInTeam = false;
                         break;
                     }
 				}
-                if( teamHas )
+                if( notInTeam )
 				{
 					// Reinforcement key in numberedCards follows the team cards when the team is short, so a
 					// four-card team yields keys 1..5; with a full team it takes key 6, which
