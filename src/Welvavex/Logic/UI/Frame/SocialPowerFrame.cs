@@ -89,9 +89,9 @@ namespace Welvavex.Logic.UI.Frame
 
 			foreach (var item in recommendFriend) 
 			{
-                PowerData wsb = new PowerData();
-				wsb.friend = item;
-                AddItem(Friend_Prefab, wsb,OnReFresh, true);
+                PowerData powerData = new PowerData();
+				powerData.friend = item;
+                AddItem(Friend_Prefab, powerData,OnReFresh, true);
 			}
 	
 		    CenterListerCamera();
@@ -104,31 +104,31 @@ namespace Welvavex.Logic.UI.Frame
         public void OnReFresh(GridContentUserData userData, GameObject card)
         {
 
-            PowerData hadSoc = (PowerData)userData;
+            PowerData powerData = (PowerData)userData;
 
-            card.transform.FindChild("level").gameObject.GetComponent<UILabel>().text = "Lv." + hadSoc.friend.level.ToString();
+            card.transform.FindChild("level").gameObject.GetComponent<UILabel>().text = "Lv." + powerData.friend.level.ToString();
 
-            card.transform.FindChild("name").gameObject.GetComponent<UILabel>().text = hadSoc.friend.player_name;
-            card.transform.FindChild("content").gameObject.GetComponent<UILabel>().text = hadSoc.friend.self_status;
+            card.transform.FindChild("name").gameObject.GetComponent<UILabel>().text = powerData.friend.player_name;
+            card.transform.FindChild("content").gameObject.GetComponent<UILabel>().text = powerData.friend.self_status;
 
             	//头像
             	var icon = card.transform.Find("Friend_Icon/Army_Icon").GetComponent("UITextureWrap") as UITextureWrap;
-				string icon_heroe =Formula_cs.GetRoleInfo (hadSoc.friend.show_hero_id).icon_name;
+				string icon_heroe =Formula_cs.GetRoleInfo (powerData.friend.show_hero_id).icon_name;
             	icon.textureFileName = UtilForFrame.GetRoleHeadIconByBasicAvatar (icon_heroe, UtilForFrame.EHeadIconSize.eLarge);
 
 
                 card.transform.FindChild("gotit").gameObject.GetComponent<UILabel>().enabled = false;
 
-            BtnMonoHandler conet = card.transform.FindChild("GiveButton").GetComponent<BtnMonoHandler>();
-            conet.eventID = GUIFrameEventID.eGivePowerToFriend;
-            conet.EventMsg = hadSoc.friend.player_id;
+            BtnMonoHandler giveBtnHandler = card.transform.FindChild("GiveButton").GetComponent<BtnMonoHandler>();
+            giveBtnHandler.eventID = GUIFrameEventID.eGivePowerToFriend;
+            giveBtnHandler.EventMsg = powerData.friend.player_id;
             // A friend whose gift is 0 gets a different button text from one who has already been
             // given stamina.
-            card.transform.FindChild("GiveButton/rns").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(hadSoc.friend.gift == 0 ? 910105 : 910351);
+            card.transform.FindChild("GiveButton/rns").GetComponent<UILabel>().text = MLangMgr.Inst().GetText(powerData.friend.gift == 0 ? 910105 : 910351);
             // If two rows share a player_id, the first card stays the one that gets updated.
-            if (!gameObjectsDic.ContainsKey(hadSoc.friend.player_id))
+            if (!gameObjectsDic.ContainsKey(powerData.friend.player_id))
             {
-                gameObjectsDic.Add(hadSoc.friend.player_id, card);
+                gameObjectsDic.Add(powerData.friend.player_id, card);
             }
            
         }
@@ -229,14 +229,14 @@ namespace Welvavex.Logic.UI.Frame
 
         private void buindBtnHandle(GameObject btn, Welvavex.Logic.UI.MonoHandler.EventDelegate cb, string EventMsg = "")
         {
-            BtnMonoHandler wsbtg = null;
-            if (null == (wsbtg = btn.GetComponent(typeof(BtnMonoHandler)) as BtnMonoHandler))
+            BtnMonoHandler btnHandler = null;
+            if (null == (btnHandler = btn.GetComponent(typeof(BtnMonoHandler)) as BtnMonoHandler))
             {
-                wsbtg = btn.AddComponent(typeof(BtnMonoHandler)) as BtnMonoHandler;
+                btnHandler = btn.AddComponent(typeof(BtnMonoHandler)) as BtnMonoHandler;
             }
 
-            wsbtg.EventMsg = EventMsg;
-            wsbtg.Attach(cb);
+            btnHandler.EventMsg = EventMsg;
+            btnHandler.Attach(cb);
         }
 
         /// <summary>
