@@ -226,8 +226,8 @@ namespace Welvavex.Logic.UData
             gacha_box.day_hot1 = gb.day_hot1;
             gacha_box.day_hot2 = gb.day_hot2;
             gacha_box.day_hot3 = gb.day_hot3;
-            Logic.Util.Event_UpdateGachaBox guie = new Logic.Util.Event_UpdateGachaBox();
-            IBuferfEventFactory.GetInstance().SendEvent_WithFilter(guie);
+            Logic.Util.Event_UpdateGachaBox updateGachaBox = new Logic.Util.Event_UpdateGachaBox();
+            IBuferfEventFactory.GetInstance().SendEvent_WithFilter(updateGachaBox);
         }
 
         public List<ZensaRix.NetWork.itemInfo> items = new List<ZensaRix.NetWork.itemInfo>();
@@ -1214,8 +1214,8 @@ namespace Welvavex.Logic.UData
 
             pvpRemainCount = ppc;
 
-            Logic.Util.Event_PvpStageDataChanged gpsdc = new Logic.Util.Event_PvpStageDataChanged();
-            ZensaRix.Event.IEventFactory.GetInstance().SendEvent(gpsdc);
+            Logic.Util.Event_PvpStageDataChanged pvpStageDataChanged = new Logic.Util.Event_PvpStageDataChanged();
+            ZensaRix.Event.IEventFactory.GetInstance().SendEvent(pvpStageDataChanged);
         }
 
         public void NetPvpstage(List<ZensaRix.NetWork.playerPvpStage> srcDatas)
