@@ -144,9 +144,9 @@ namespace Welvavex.Logic.UI.Frame
 				go_left.SetActive(false);
 			}
             ChangeTeachContent(index);
-			UITextureWrap tttt = GetRoot ().transform.Find ("background/bg_girl").GetComponent<UITextureWrap> ();
-			if (tttt != null) {
-				tttt.textureFileName = "CH_00_L";
+			UITextureWrap girlTexture = GetRoot ().transform.Find ("background/bg_girl").GetComponent<UITextureWrap> ();
+			if (girlTexture != null) {
+				girlTexture.textureFileName = "CH_00_L";
 			}
 
 		//隐藏装饰物
