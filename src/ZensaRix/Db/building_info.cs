@@ -677,15 +677,15 @@ public class building_info  {
 		if(null == sortField){
 			return 1;
 		}
-		object gg = sortField.GetValue(one);
+		object oneValue = sortField.GetValue(one);
 		if(sortField.FieldType == typeof(string)){
-			string str = gg.ToString();
+			string str = oneValue.ToString();
 			return str.CompareTo(sortField.GetValue(two));}
 		else if(sortField.FieldType == typeof(float)){
-			float ff = Convert.ToSingle(gg);
+			float ff = Convert.ToSingle(oneValue);
 			return ff.CompareTo(sortField.GetValue(two));}
 		else if(sortField.FieldType == typeof(int)){
-			int ii = Convert.ToInt32(gg);
+			int ii = Convert.ToInt32(oneValue);
 			return ii.CompareTo(sortField.GetValue(two));}
 // This is reached only for field types other than string, float and int. Returning 1 for every
 // pair gives an inconsistent comparer.
@@ -697,15 +697,15 @@ return 1;}
 			return 1;
 		}
 		int result = 0;
-		object gg = sortField.GetValue(one);
+		object oneValue = sortField.GetValue(one);
 		if(sortField.FieldType == typeof(string)){
-			string str = gg.ToString();
+			string str = oneValue.ToString();
 			result = str.CompareTo(sortField.GetValue(two));
 		}else if(sortField.FieldType == typeof(float)){
-			float ff = Convert.ToSingle(gg);
+			float ff = Convert.ToSingle(oneValue);
 			result = ff.CompareTo(sortField.GetValue(two));
 		}else if(sortField.FieldType == typeof(int)){
-			int ii = Convert.ToInt32(gg);
+			int ii = Convert.ToInt32(oneValue);
 			result = ii.CompareTo(sortField.GetValue(two));
 		}
 		// The ascending result is inverted rather than negated, which keeps the result in -1..1

@@ -372,26 +372,26 @@ namespace ZensaRix.Db
       	{
       		if(null == sortField) return 1;
 
-      		int rnt = 0;
+      		int result = 0;
       		Object oneValue = sortField.GetValue(one);
       		//string
       		if(sortField.FieldType == typeof(string))
       		{
-      			rnt = oneValue.ToString().CompareTo(sortField.GetValue(two));
+      			result = oneValue.ToString().CompareTo(sortField.GetValue(two));
       		}
       		//float
       		else if(sortField.FieldType == typeof(float))
       		{
-      			rnt = Convert.ToSingle(oneValue).CompareTo(sortField.GetValue(two));
+      			result = Convert.ToSingle(oneValue).CompareTo(sortField.GetValue(two));
       		}
       		//int
       		else if(sortField.FieldType == typeof(int))
       		{
-      			rnt = Convert.ToInt32(oneValue).CompareTo(sortField.GetValue(two));
+      			result = Convert.ToInt32(oneValue).CompareTo(sortField.GetValue(two));
       		}
 
-			if(rnt > 0) return -1;
-			else if(rnt < 0) return 1;
+			if(result > 0) return -1;
+			else if(result < 0) return 1;
 			return 0;
       	}
 		
