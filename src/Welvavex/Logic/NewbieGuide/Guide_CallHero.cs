@@ -109,9 +109,9 @@ namespace Welvavex.Logic.NewbieGuide
         /// </summary>
         void AssistantShow()
         {
-            Step_EnableColliders s666 = new Step_EnableColliders();
-            s666._colliderID = ENewbieColliderID.eHomeFrameArmy;
-            s666.Enter();
+            Step_EnableColliders enableColliders = new Step_EnableColliders();
+            enableColliders._colliderID = ENewbieColliderID.eHomeFrameArmy;
+            enableColliders.Enter();
         }
     }
 }
