@@ -808,9 +808,9 @@ namespace Welvavex.Logic.UI.Frame
 
         private void OnClickSortBtn(GameObject go, UnityEngine.Object obj, string command)
         {
-            int akt = int.Parse(command);
+            int popupIndex = int.Parse(command);
             // The popup sends a 0-based index, while sortType is 1-based.
-            int idx = akt + 1;
+            int idx = popupIndex + 1;
             ResetTab(idx);
 			GetRoot().transform.Find("Banner/Sort").GetComponent<UIPopupList>().Close();
         }
@@ -1185,11 +1185,11 @@ namespace Welvavex.Logic.UI.Frame
             int nowNumber = _cSUD.cardSoulData.cardListData.soul_num;
             int needNumber = Formula_cs.SoulNeedForCall(_cSUD.cardSoulData.cardListData.card_id);
             itemGo.transform.FindChild("title/soul_num").gameObject.GetComponent<UILabel>().text = nowNumber.ToString() + " / " + needNumber.ToString();
-            UISlider _sj = itemGo.transform.FindChild("progress_bar").gameObject.GetComponent<UISlider>();
+            UISlider _progressBar = itemGo.transform.FindChild("progress_bar").gameObject.GetComponent<UISlider>();
 
             // needNumber is assumed non-zero; if it were zero, the float division would give
             // infinity or NaN rather than throw.
-            _sj.value = (float)nowNumber / needNumber;
+            _progressBar.value = (float)nowNumber / needNumber;
 
 
             itemGo.transform.FindChild("card_under").gameObject.SetActive(false);
