@@ -3267,24 +3267,24 @@ namespace Welvavex.Logic.UI.Frame
             // The frame's current index decides which field keeps the new instance: 7
             // go_click_target, 9 go_teaching_move2 (which also gets its texture set), 10
             // go_teaching_move3, 3 go_sneak_attack. Other indexes only parent it.
-            int xn = f.index;
+            int pageIndex = f.index;
 
-            if (7 == xn)
+            if (7 == pageIndex)
             {
                 f.go_click_target = go;
             }
-            if (9 == xn)
+            if (9 == pageIndex)
             {
                 f.go_teaching_move2 = go;
                 UITextureWrap tex = f.go_teaching_move2.transform.Find("FX_Teaching_move_attack002/GameObject/Texture").GetComponent<UITextureWrap>();
                 if (null == tex) return;
                 tex.textureFileName = "CH_00_L";
             }
-            if (10 == xn)
+            if (10 == pageIndex)
             {
                 f.go_teaching_move3 = go;
             }
-            if (3 == xn)
+            if (3 == pageIndex)
             {
                 f.go_sneak_attack = go;
             }
