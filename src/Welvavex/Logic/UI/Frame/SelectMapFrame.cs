@@ -419,9 +419,9 @@ namespace Welvavex.Logic.UI.Frame
         {
             // TryParse writes 0 when parsing fails, so a bad command gets through this check as
             // box type 0. Only an explicit "-1" is rejected.
-            int unti = -1;
-            Int32.TryParse(command, out unti);
-            if(-1 == unti)
+            int boxType = -1;
+            Int32.TryParse(command, out boxType);
+            if(-1 == boxType)
             {
                 Logger.Assert(false, " command is invalid! ");
                 return;
@@ -429,7 +429,7 @@ namespace Welvavex.Logic.UI.Frame
 
             // Tapping the copper box during the map-1 tutorial ends the box guide: colliders open
             // again, stage touches come back, and any open assistant dialogue closes.
-            if(EBoxType.eCopBox == (EBoxType)unti &&
+            if(EBoxType.eCopBox == (EBoxType)boxType &&
                 1 == IGameMapFactory.GetInstance().GetCurMap() &&
                 EStageDifficulty.eNormal == IGameMapFactory.GetInstance().GetCurMapDifficulty() &&
                 LocalUserData.GetInstance().IsFirstClickFeature(EHomeFeature.eBox1))
@@ -454,7 +454,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             // Data is pushed into the info frame before it is forwarded, so the frame can read it
             // when it becomes active.
-            frame.SetActiveNecessaryData(curMapid, curDiff, (EBoxType)unti);
+            frame.SetActiveNecessaryData(curMapid, curDiff, (EBoxType)boxType);
             GUIFrameMgrFactory.GetInstance().ForwardFrame((int)GUIFrameID.eMapBoxFrame);
         }
 
