@@ -182,12 +182,12 @@ namespace Welvavex.Logic.UI.Frame
 
         private int GetDays(int year,int month)
         {
-            int isv=0;
+            int leapDay=0;
             // Gregorian leap year rule: 2000 and 2012 are leap years, 1900 is not, so February has
             // 29 days in 2000 and 28 in 1900.
             if( year%4==0 && year%100!=0 || year%400==0 )
             {   
-                isv = 1;
+                leapDay = 1;
             }
 
             switch (month)
@@ -206,7 +206,7 @@ namespace Welvavex.Logic.UI.Frame
                 case 11:
                     return 30;
                 case 2:
-                    return 28+isv;
+                    return 28+leapDay;
             }
             // Any month outside 1 to 12 gets 0 days.
             return 0;
