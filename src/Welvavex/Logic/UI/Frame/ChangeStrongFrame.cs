@@ -63,10 +63,10 @@ namespace Welvavex.Logic.UI.Frame
 			// repeated category id.
 			firstListdic.Clear ();  
 			foreach (strengthen_data data in list) {		
-				StrengthenDada mde = new StrengthenDada ();   		 
-				mde.tye_name = data.tye_name;	               
-				mde.streng_tye = data.streng_tye;	               
-				this.AddItem ("UI/Prefab/Layer_Background/Strengthen/Strengthen_themeleft.prefab", mde, this.ReFreshStrengLeft, true);          
+				StrengthenDada strengthenData = new StrengthenDada ();   		 
+				strengthenData.tye_name = data.tye_name;	               
+				strengthenData.streng_tye = data.streng_tye;	               
+				this.AddItem ("UI/Prefab/Layer_Background/Strengthen/Strengthen_themeleft.prefab", strengthenData, this.ReFreshStrengLeft, true);          
 			}		     
 			this.CenterListerCamera ();
 			// The default category opens at once, so the content frame is never empty on first
@@ -76,13 +76,13 @@ namespace Welvavex.Logic.UI.Frame
 
 		private void ReFreshStrengLeft (GridContentUserData userData, UnityEngine.GameObject card)
 		{		
-			StrengthenDada cfriendbb = (StrengthenDada)userData;		
+			StrengthenDada strengthenData = (StrengthenDada)userData;		
 			UILabel lb = (UILabel)card.transform.FindChild ("GameObject/name").gameObject.GetComponent<UILabel> ();			
-			lb.text = MLangMgr.Inst().GetText (cfriendbb.tye_name);
-			card.GetComponent<BtnMonoHandler> ().EventMsg = cfriendbb.streng_tye.ToString ();		
+			lb.text = MLangMgr.Inst().GetText (strengthenData.tye_name);
+			card.GetComponent<BtnMonoHandler> ().EventMsg = strengthenData.streng_tye.ToString ();		
 			// Each category id must be unique and its item must be built before the Active
 			// callback looks it up by id.
-			firstListdic.Add (cfriendbb.streng_tye, card);
+			firstListdic.Add (strengthenData.streng_tye, card);
 			(card.transform.parent.parent.GetComponent (typeof(UIGrid)) as UIGrid).Reposition ();
 		}
 
