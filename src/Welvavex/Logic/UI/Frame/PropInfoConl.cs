@@ -124,7 +124,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
 
-            UsePropFrame okqFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePropFrame) as UsePropFrame;
+            UsePropFrame usePropFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.ePropFrame) as UsePropFrame;
             UseAndSellData useData;
             useData = new UseAndSellData();
             useData.icon = pdata.itemInfo.icon;
@@ -134,7 +134,7 @@ namespace Welvavex.Logic.UI.Frame
             useData.quality = pdata.itemInfo.quality;
             useData.sellNum = pdata.itemInfo.sell_num;
             useData.type = SellType.eProp;
-            okqFrame.useData = useData;
+            usePropFrame.useData = useData;
             GUIFrameMgrFactory.GetInstance().ShowModal((int)GUIFrameID.ePropFrame);
         }
 
