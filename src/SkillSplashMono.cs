@@ -138,9 +138,9 @@ public class SkillSplashMono : MonoBehaviour
                 //停止技能讲解
                 curIndex = -1;
 
-                int tember;
+                int timerId;
                 endAnim.Play();
-                TimerFactory.GetInstance().CreateAndStart((int)(totalLen * 1000), endCallBack, out tember, false, false, true);
+                TimerFactory.GetInstance().CreateAndStart((int)(totalLen * 1000), endCallBack, out timerId, false, false, true);
             }
         }
 
