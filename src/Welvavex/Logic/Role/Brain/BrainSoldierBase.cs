@@ -13,7 +13,7 @@ namespace Welvavex.Logic.Role.Brain
 	public class BrainSoldierBase : BrainBase
 	{
 		/// <summary>
-		/// Commands not listed here go to BrainBase. Despite its name, isErrorCmd is true when this
+		/// Commands not listed here go to BrainBase. isKnownCmd is true when this
 		/// class recognises the command.
 		/// </summary>
 		public override void ExecCmd_Real(string cmd, BrainCmdParameter param)
@@ -21,7 +21,7 @@ namespace Welvavex.Logic.Role.Brain
 			List<ActionBase> actionList = null;
 			bool needLoop = false;
 
-			bool isErrorCmd = true;
+			bool isKnownCmd = true;
 			switch (cmd)
 			{
 				case "FollowFlagOnlyPos":
@@ -74,11 +74,11 @@ namespace Welvavex.Logic.Role.Brain
 					ChangeTargetTeam(param);
 					break;
 				default:
-					isErrorCmd = false;
+					isKnownCmd = false;
 					break;
 
 			}
-			if (isErrorCmd)
+			if (isKnownCmd)
 			{
 				// Handled commands that produce no list, such as "NewTargetTeam", skip
 				// StartActionChain.
