@@ -307,9 +307,9 @@ namespace Welvavex.Logic.Role.Brain
             SetTargetLegion(null);
             targetFlag = null;
 
-            // The name says squared, but the value is a plain distance from Vector3.Distance; the
+            // The value is a plain distance from Vector3.Distance; the
             // 9999 start means any legion closer than 9999 units can be picked.
-            float minDistanceSqr = 9999f;
+            float minDistance = 9999f;
             Vector3 thisPos = roleCommonObj.thisActor.GetPosition();
             SetTargetLegion(null);
             Legion minTargetLegion = null;
@@ -321,9 +321,9 @@ namespace Welvavex.Logic.Role.Brain
                 {
                     Vector3 targetPos = targetLegion.GetPosition();
                     float distance = Vector3.Distance(thisPos, targetPos);
-                    if (distance < minDistanceSqr)
+                    if (distance < minDistance)
                     {
-                        minDistanceSqr = distance;
+                        minDistance = distance;
                         minTargetLegion = targetLegion;
                     }
                 }
@@ -335,9 +335,9 @@ namespace Welvavex.Logic.Role.Brain
                 return;
             }
 
-            float attackSquareRadius = 9999f ;
+            float attackRadius = 9999f ;
 
-            if (minDistanceSqr <= attackSquareRadius)
+            if (minDistance <= attackRadius)
             {
                 SetTargetLegion(minTargetLegion);
                 targetFlag = minTargetLegion.GetCenterFlag();
