@@ -397,11 +397,11 @@ namespace Welvavex.Logic.Role.Brain
                         continue;
                     }
                     Vector3 le_pos = le.GetPosition();
-                    float sqrM = Vector3.Distance(cPos, le_pos);
+                    float distance = Vector3.Distance(cPos, le_pos);
 
-                    if (sqrM < nearst)
+                    if (distance < nearst)
                     {
-                        nearst = sqrM;
+                        nearst = distance;
                         getNearstLegion = le;
                     }
                 }
@@ -443,11 +443,11 @@ namespace Welvavex.Logic.Role.Brain
                     continue;
                 }
                 Vector3 le_pos = le.GetPosition();
-                float sqrM = Vector3.Distance(cPos, le_pos);
+                float distance = Vector3.Distance(cPos, le_pos);
 
-                if (sqrM < nearst)
+                if (distance < nearst)
                 {
-                    nearst = sqrM;
+                    nearst = distance;
                     getNearstLegion = le;
                 }
 
@@ -461,7 +461,7 @@ namespace Welvavex.Logic.Role.Brain
                     // The priority table is consulted only when our soldierCarceer is non-zero.
                     // With zero, the choice falls through to the nearest unengaged enemy, and
                     // after that to the nearest enemy of any kind.
-                    if (sqrM <= searchScopeAttach && roleCommonParam.soldierCarceer != 0)
+                    if (distance <= searchScopeAttach && roleCommonParam.soldierCarceer != 0)
                     {
                         ESoldierCarceer _j     =   le.GetSoldierCarceer();
                         if (0==_j)
@@ -488,9 +488,9 @@ namespace Welvavex.Logic.Role.Brain
                             }
                         }
                     }
-                    if (sqrM < nearst_inRadius)
+                    if (distance < nearst_inRadius)
                     {
-                        nearst_inRadius = sqrM;
+                        nearst_inRadius = distance;
                         getNearstLegion_inRadius = le;
                     }
                 }
@@ -550,11 +550,11 @@ namespace Welvavex.Logic.Role.Brain
                     continue;
                 }
                 Vector3 le_pos = le.GetPosition();
-                float sqrM = Vector3.Distance(cPos, le_pos);
+                float distance = Vector3.Distance(cPos, le_pos);
 
-                if (sqrM < nearst)
+                if (distance < nearst)
                 {
-                    nearst = sqrM;
+                    nearst = distance;
                     aTargetFlag = le.GetCenterFlag();
                 }
             }
@@ -590,10 +590,10 @@ namespace Welvavex.Logic.Role.Brain
                 // This is the gap between the edges of the two circles rather than the distance
                 // between centers, so it is negative when they overlap. nearst starts at 9999, so
                 // enemies that are farther away are never picked.
-                float sqrM = Vector3.Distance(cPos, le_pos) - des_radius - radius;
-                if (sqrM < nearst)
+                float distance = Vector3.Distance(cPos, le_pos) - des_radius - radius;
+                if (distance < nearst)
                 {
-                    nearst = sqrM;
+                    nearst = distance;
                     findOneTarget = le;
                 }
             }
