@@ -159,13 +159,13 @@ namespace Welvavex.Logic.UI.Frame
             GameObject root = GetRoot();
             string content = iData.GetContent();
             string contentUrl = iData.GetContentUrl();
-            // Despite its name, haveUrl is true when there is NO picture URL, and then the text
+            // noPictureUrl is true when there is no picture URL, and then the text
             // panel is shown.
-            bool haveUrl = string.IsNullOrEmpty(contentUrl);
+            bool noPictureUrl = string.IsNullOrEmpty(contentUrl);
 
-            root.transform.FindChild("right/ContentPanel").gameObject.SetActive(haveUrl);
-            root.transform.FindChild("right/picture").gameObject.SetActive(!haveUrl);
-            if (!haveUrl)
+            root.transform.FindChild("right/ContentPanel").gameObject.SetActive(noPictureUrl);
+            root.transform.FindChild("right/picture").gameObject.SetActive(!noPictureUrl);
+            if (!noPictureUrl)
             {
                 UITextureWrap noticeText = root.transform.FindChild("right/picture").GetComponent(typeof(UITextureWrap)) as UITextureWrap;
                 if(noticeText != null)
