@@ -376,14 +376,14 @@ namespace Welvavex.Logic.UI.Frame
                 beforeframe.stageListData = stageListData;
             }
 
-            bool reinforcementLock = true; //援防应该是否需要开启
+            bool reinforcementUnlocked = true; //援防应该是否需要开启
             // IsFeatureUnlock writes its result to the out variable, so the initial value of true
             // is always overwritten.
-            Formula_cs.IsFeatureUnlock(EHomeFeature.eReinforcements, out reinforcementLock);
+            Formula_cs.IsFeatureUnlock(EHomeFeature.eReinforcements, out reinforcementUnlocked);
 
             // When the out value is false, the pre-battle frame opens directly with no
             // reinforcement request.
-            if (beforeframe != null && !reinforcementLock)
+            if (beforeframe != null && !reinforcementUnlocked)
             {
                 FormationType formtype = (FormationType)stageListData.stageInfoData.pve_form;
                 LocalUserData.GetInstance().curFormationtype = formtype;
