@@ -496,7 +496,7 @@ namespace ZensaRix.Db
             // memory on the filtered cache.
             if(orderItem.Length > 1)
 			{
-				SqliteDataReader reader = (SqliteDataReader)DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, col, op, value, orderItem, orderOp);
+				SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.SelectWhere(tableName, new string[]{"*"}, col, op, value, orderItem, orderOp);
 				return readData(reader);
 			}
 			// The in-memory path needs at least one entry in orderItem and orderOp. An empty cache
@@ -565,7 +565,7 @@ namespace ZensaRix.Db
             // Clearing first keeps a second load from duplicating rows in dataList or throwing on
             // existing ids in dataMap.
             UnLoadAllData();
-            SqliteDataReader reader = (SqliteDataReader)DataBaseMgr.GetInstance().staticDBA.ReadFullTable(tableName);
+            SqliteDataReader reader = DataBaseMgr.GetInstance().staticDBA.ReadFullTable(tableName);
             int id_index = reader.GetOrdinal("id");
             int sort_id_index = reader.GetOrdinal("sort_id");
             int name_index = reader.GetOrdinal("name");

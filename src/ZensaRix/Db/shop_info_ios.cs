@@ -208,34 +208,34 @@ namespace ZensaRix.Db
 	
 	                    while (reader.Read())
 	                    {
-	                                    int id = (int)reader.GetInt32(id_Index);
-	                                    int type = (int)reader.GetInt32(type_Index);
+	                                    int id = reader.GetInt32(id_Index);
+	                                    int type = reader.GetInt32(type_Index);
 	                                    // GetString and GetInt32 on a NULL cell fail, so every
 	                                    // column is expected to be non-null.
 	                                    string product_id = reader.GetString(product_id_Index);
-	                                    int app_id = (int)reader.GetInt32(app_id_Index);
+	                                    int app_id = reader.GetInt32(app_id_Index);
 	                                    string app_goods_version = reader.GetString(app_goods_version_Index);
-	                                    int tab = (int)reader.GetInt32(tab_Index);
-	                                    int name = (int)reader.GetInt32(name_Index);
+	                                    int tab = reader.GetInt32(tab_Index);
+	                                    int name = reader.GetInt32(name_Index);
 	                                    string s_icon = reader.GetString(s_icon_Index);
-	                                    int description = (int)reader.GetInt32(description_Index);
-	                                    int num = (int)reader.GetInt32(num_Index);
-	                                    int price = (int)reader.GetInt32(price_Index);
-	                                    int money = (int)reader.GetInt32(money_Index);
-	                                    int currency = (int)reader.GetInt32(currency_Index);
-	                                    int give_num = (int)reader.GetInt32(give_num_Index);
-	                                    int first_num = (int)reader.GetInt32(first_num_Index);
-	                                    int first_description = (int)reader.GetInt32(first_description_Index);
-	                                    int purchased = (int)reader.GetInt32(purchased_Index);
-	                                    int available = (int)reader.GetInt32(available_Index);
-										int gold = (int)reader.GetInt32 (gold_Index);
-										int diamond = (int)reader.GetInt32 (diamond_Index);
-										int goods_id = (int)reader.GetInt32 (goods_id_Index);
-	                                    int gametag_pay = (int)reader.GetInt32(gametag_pay_Index);
-										int gametag_firstfree = (int)reader.GetInt32 (gametag_firstfree_Index);
-	                                    int gametag_free = (int)reader.GetInt32(gametag_free_Index);
-	                                    int activity_id = (int)reader.GetInt32(activity_id_Index);
-	                                    int get_num = (int)reader.GetInt32(get_num_Index);
+	                                    int description = reader.GetInt32(description_Index);
+	                                    int num = reader.GetInt32(num_Index);
+	                                    int price = reader.GetInt32(price_Index);
+	                                    int money = reader.GetInt32(money_Index);
+	                                    int currency = reader.GetInt32(currency_Index);
+	                                    int give_num = reader.GetInt32(give_num_Index);
+	                                    int first_num = reader.GetInt32(first_num_Index);
+	                                    int first_description = reader.GetInt32(first_description_Index);
+	                                    int purchased = reader.GetInt32(purchased_Index);
+	                                    int available = reader.GetInt32(available_Index);
+										int gold = reader.GetInt32 (gold_Index);
+										int diamond = reader.GetInt32 (diamond_Index);
+										int goods_id = reader.GetInt32 (goods_id_Index);
+	                                    int gametag_pay = reader.GetInt32(gametag_pay_Index);
+										int gametag_firstfree = reader.GetInt32 (gametag_firstfree_Index);
+	                                    int gametag_free = reader.GetInt32(gametag_free_Index);
+	                                    int activity_id = reader.GetInt32(activity_id_Index);
+	                                    int get_num = reader.GetInt32(get_num_Index);
 
 						        shop_info_ios_data data = new shop_info_ios_data(id,type,product_id,app_id,app_goods_version,tab,name,s_icon,description,num,price,money,currency,give_num,first_num,first_description,purchased,available,gold,diamond,goods_id,gametag_pay,gametag_firstfree,gametag_free,activity_id,get_num);
 						        // The guard keeps SortedList.Add from throwing on an id that is
@@ -724,32 +724,32 @@ namespace ZensaRix.Db
 	
 	                    while (reader.Read())
 	                    {
-	                                    int id = (int)reader.GetInt32(id_Index);
-	                                    int type = (int)reader.GetInt32(type_Index);
+	                                    int id = reader.GetInt32(id_Index);
+	                                    int type = reader.GetInt32(type_Index);
 	                                    string product_id = reader.GetString(product_id_Index);
-	                                    int app_id = (int)reader.GetInt32(app_id_Index);
+	                                    int app_id = reader.GetInt32(app_id_Index);
 	                                    string app_goods_version = reader.GetString(app_goods_version_Index);
-	                                    int tab = (int)reader.GetInt32(tab_Index);
-	                                    int name = (int)reader.GetInt32(name_Index);
+	                                    int tab = reader.GetInt32(tab_Index);
+	                                    int name = reader.GetInt32(name_Index);
 	                                    string s_icon = reader.GetString(s_icon_Index);
-	                                    int description = (int)reader.GetInt32(description_Index);
-	                                    int num = (int)reader.GetInt32(num_Index);
-	                                    int price = (int)reader.GetInt32(price_Index);
-	                                    int money = (int)reader.GetInt32(money_Index);
-	                                    int currency = (int)reader.GetInt32(currency_Index);
-	                                    int give_num = (int)reader.GetInt32(give_num_Index);
-	                                    int first_num = (int)reader.GetInt32(first_num_Index);
-	                                    int first_description = (int)reader.GetInt32(first_description_Index);
-	                                    int purchased = (int)reader.GetInt32(purchased_Index);
-	                                    int available = (int)reader.GetInt32(available_Index);
-										int gold = (int)reader.GetInt32 (gold_Index);
-										int diamond = (int)reader.GetInt32 (diamond_Index);
-										int goods_id = (int)reader.GetInt32 (goods_id_Index);
-	                                    int gametag_pay = (int)reader.GetInt32(gametag_pay_Index);
-										int gametag_firstfree = (int)reader.GetInt32 (gametag_firstfree_Index);
-	                                    int gametag_free = (int)reader.GetInt32(gametag_free_Index);
-	                                    int activity_id = (int)reader.GetInt32(activity_id_Index);
-	                                    int get_num = (int)reader.GetInt32(get_num_Index);
+	                                    int description = reader.GetInt32(description_Index);
+	                                    int num = reader.GetInt32(num_Index);
+	                                    int price = reader.GetInt32(price_Index);
+	                                    int money = reader.GetInt32(money_Index);
+	                                    int currency = reader.GetInt32(currency_Index);
+	                                    int give_num = reader.GetInt32(give_num_Index);
+	                                    int first_num = reader.GetInt32(first_num_Index);
+	                                    int first_description = reader.GetInt32(first_description_Index);
+	                                    int purchased = reader.GetInt32(purchased_Index);
+	                                    int available = reader.GetInt32(available_Index);
+										int gold = reader.GetInt32 (gold_Index);
+										int diamond = reader.GetInt32 (diamond_Index);
+										int goods_id = reader.GetInt32 (goods_id_Index);
+	                                    int gametag_pay = reader.GetInt32(gametag_pay_Index);
+										int gametag_firstfree = reader.GetInt32 (gametag_firstfree_Index);
+	                                    int gametag_free = reader.GetInt32(gametag_free_Index);
+	                                    int activity_id = reader.GetInt32(activity_id_Index);
+	                                    int get_num = reader.GetInt32(get_num_Index);
 
 						        shop_info_ios_data data = new shop_info_ios_data(id,type,product_id,app_id,app_goods_version,tab,name,s_icon,description,num,price,money,currency,give_num,first_num,first_description,purchased,available,gold,diamond,goods_id,gametag_pay,gametag_firstfree,gametag_free,activity_id,get_num);
 						        // Unlike readData, Add is unguarded here. Two rows in the table

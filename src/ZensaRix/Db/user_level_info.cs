@@ -76,7 +76,7 @@ namespace ZensaRix.Db
               if (!dataMap.ContainsKey(id)) 
                   return null; 
               
-              return dataMap [id] as user_level_info_data; 
+              return dataMap [id]; 
           } 
 
           private static List<user_level_info_data> readData(Mono.Data.Sqlite.SqliteDataReader reader)

@@ -54,7 +54,7 @@ namespace ZensaRix.Db
               if (!dataMap.ContainsKey(id)) 
                   return null; 
               
-              return dataMap [id] as version_info_data; 
+              return dataMap [id]; 
           } 
 
           private static List<version_info_data> readData(Mono.Data.Sqlite.SqliteDataReader reader)
