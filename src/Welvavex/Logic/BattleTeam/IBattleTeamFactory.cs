@@ -22,7 +22,7 @@ namespace Welvavex.Logic.BattleTeam
         /// </summary>
         public static IBattleTeam GetInstance()
         {
-            return BattleTeamMgr.GetInstance() as IBattleTeam;
+            return BattleTeamMgr.GetInstance();
         }
     }
 }

@@ -164,7 +164,7 @@ namespace Welvavex.Logic.NewbieGuide
         private bool EnergyUpdate1(EventDataBase data)
         {
             Event_EnergyUpdate ev = (Event_EnergyUpdate)data;
-            if ((int)ev.playerSide == 0 && ev.legionId == 1)
+            if (ev.playerSide == 0 && ev.legionId == 1)
             {
                 return true;
             }

@@ -44,8 +44,8 @@ namespace Welvavex.Logic.Role
                                 // Health as a percentage. For example, 30 of 120 gives 25, which
                                 // passes eHpbelow with ratio 30 and fails eHpabove. The checks are
                                 // strict, so a value equal to the ratio fails both.
-                                per = ppt.mHealth / (float)ppt.maxHp * 100f;
-                                if (per <= (float)commonData.data.event_trigger_ratio)
+                                per = ppt.mHealth / ppt.maxHp * 100f;
+                                if (per <= commonData.data.event_trigger_ratio)
                                 {
                                     return false;
                                 }
@@ -59,8 +59,8 @@ namespace Welvavex.Logic.Role
                                 {
                                     return false;
                                 }
-                                per = ppt.mHealth / (float)ppt.maxHp * 100f;
-                                if (per >= (float)commonData.data.event_trigger_ratio)
+                                per = ppt.mHealth / ppt.maxHp * 100f;
+                                if (per >= commonData.data.event_trigger_ratio)
                                 {
                                     return false;
                                 }

@@ -840,14 +840,14 @@ namespace Welvavex.Logic.UData {
 
 		public void SetMaxCombatRoleId (EPlayerSide side, int combat, int heroId) {
 			int oldCombat = SuperHeroCombat [(int)side];
-			if ( combat > (int)oldCombat ) {
+			if ( combat > oldCombat ) {
 				SuperHeroCombat [(int)side] = combat;
 				SuperHeroId [(int)side] = heroId;
 			}
 		}
 
 		public Dictionary<int, RoleData> GetBattleRoleDic (EPlayerSide side) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				return playerRoleDic;
 			}
 			return enemyRoleDic;
@@ -1145,7 +1145,7 @@ namespace Welvavex.Logic.UData {
 		private void StartPassiveSkill (Dictionary<int, BattleLegionData> dataDic, EPlayerSide side) {
 			if ( dataDic == null )
 				return;
-			Dictionary<int, int[]> skillDic = (int)side == (int)EPlayerSide.ePlayerA ? sideAPassiveSkill : sideBPassiveSkill;
+			Dictionary<int, int[]> skillDic = side == EPlayerSide.ePlayerA ? sideAPassiveSkill : sideBPassiveSkill;
 			if ( skillDic != null ) {
 				skillDic.Clear ();
 			}
@@ -1217,7 +1217,7 @@ namespace Welvavex.Logic.UData {
 					}
 					// Side A passives with status_target 2 and status_duration 999 are kept so
 					// CurRoleAllDead can restart them after each new enemy wave.
-					if ( (int)side == (int)EPlayerSide.ePlayerA && skill_tmc.data.status_target == 2 && 999 == skill_tmc.data.status_duration ) {
+					if ( side == EPlayerSide.ePlayerA && skill_tmc.data.status_target == 2 && 999 == skill_tmc.data.status_duration ) {
 						if ( this.sideAPsvSkillForBList == null ) {
 							this.sideAPsvSkillForBList = new List<SkillCommonData>();
 						}
@@ -1303,7 +1303,7 @@ namespace Welvavex.Logic.UData {
 		/// dropped so the next GetSkillMachine builds a new one. Side B is left alone.
 		/// </summary>
 		public void ClearAllTeam (EPlayerSide side, bool clearBuilding = false) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				RoleData rd = playerRoleDic.ContainsKey (BattleDataConst.BUILD_TEAMGROUP_ID) ? playerRoleDic [BattleDataConst.BUILD_TEAMGROUP_ID] : null;
 				BattleLegionData legionRecord = mLegionDataDic.ContainsKey (BattleDataConst.BUILD_TEAMGROUP_ID) ? mLegionDataDic [BattleDataConst.BUILD_TEAMGROUP_ID] : null;
 				playerRoleDic.Clear ();
@@ -1537,7 +1537,7 @@ namespace Welvavex.Logic.UData {
 					// that line.
 					if ( 0.8f >= perHpOfHero ) {
 						IEventFactory.GetInstance ().SendEvent (
-							new Event_TeamSkillWait (side, (int)EventID.EID_TeamSkillAbleForWarn)
+							new Event_TeamSkillWait (side, EventID.EID_TeamSkillAbleForWarn)
 						);
 					}
 				}
@@ -1567,7 +1567,7 @@ namespace Welvavex.Logic.UData {
 		}
 
 		public Dictionary<int, RoleData> GetRoleDataList (EPlayerSide side, int maxSize = -1) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				return GetPlayerRoleDataDic (maxSize);
 			} else {
 				return GetEnemyRoleDataDic (maxSize); 
@@ -1747,7 +1747,7 @@ namespace Welvavex.Logic.UData {
 		/// TotalHp 10. The memberCount parameter hides the field.
 		/// </summary>
 		public void SetTeamForce (EPlayerSide side, BattleTeam.Imple.Team team, int memberCount) {
-			Dictionary<int, BattleLegionData> legionDataDic = (int)side == (int)EPlayerSide.ePlayerA ? mLegionDataDic : mEnemyLegionDataDic;
+			Dictionary<int, BattleLegionData> legionDataDic = side == EPlayerSide.ePlayerA ? mLegionDataDic : mEnemyLegionDataDic;
 			BattleLegionData legion = null;
 			if ( legionDataDic.ContainsKey (team.LegionId) ) {
 				legion = legionDataDic [team.LegionId];
@@ -1979,7 +1979,7 @@ namespace Welvavex.Logic.UData {
 		/// building legion also sets towerDie.
 		/// </summary>
 		private void LegionDie (int legionId, EPlayerSide side) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA && legionId >= (int)BattleDataConst.FRIEND_TEAM_GROUP_START_ID ) {
+			if ( side == EPlayerSide.ePlayerA && legionId >= BattleDataConst.FRIEND_TEAM_GROUP_START_ID ) {
 				if ( legionId != BattleDataConst.FRIEND_TEAM_GROUP_ID ) {
 					++deadLegionCount;
 					if ( legionId == BattleDataConst.FRIEND_TEAM_GROUP_BUILD_ID ) {
@@ -2054,7 +2054,7 @@ namespace Welvavex.Logic.UData {
 		/// position. A player death marks every team in the legion dead.
 		/// </summary>
 		private void OnDead (EFlagType teamType, int legionId, int teamRoleType, EPlayerSide side) {
-			Dictionary<int, BattleLegionData> legionDataDic = (int)side == (int)EPlayerSide.ePlayerA ? mLegionDataDic : mEnemyLegionDataDic;
+			Dictionary<int, BattleLegionData> legionDataDic = side == EPlayerSide.ePlayerA ? mLegionDataDic : mEnemyLegionDataDic;
 			switch ( teamType ) {
 			case EFlagType.eLegion:
 				if ( !legionDataDic.ContainsKey (legionId) ) {
@@ -2275,7 +2275,7 @@ namespace Welvavex.Logic.UData {
 			switch ( stageType ) {
 			case ELevelType.eDott:
 				CardBattleStatus cardStatus = null;
-				if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+				if ( side == EPlayerSide.ePlayerA ) {
 					cardStatus = LocalUserData.GetInstance ().GameActInstance.GetCardDottStatusByCardId (cardListId);
 				} else if ( side == EPlayerSide.ePlayerB ) {
 					cardStatus = LocalUserData.GetInstance ().GameActInstance.GetEnemyFormStatus_ByFormId (legionId);
@@ -2320,7 +2320,7 @@ namespace Welvavex.Logic.UData {
 				switch ( stageType ) {
 				case ELevelType.eDott:
 					CardBattleStatus cState = null;
-					if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+					if ( side == EPlayerSide.ePlayerA ) {
 						cState = LocalUserData.GetInstance ().GameActInstance.GetCardDottStatusByCardId (cardListId);
 					} else if ( side == EPlayerSide.ePlayerB ) {
 						cState = LocalUserData.GetInstance ().GameActInstance.GetEnemyFormStatus_ByFormId (legionId);
@@ -2409,7 +2409,7 @@ namespace Welvavex.Logic.UData {
 				                                 );
 				IEventFactory.GetInstance ().SendEvent (ebm);
 			}
-			Dictionary<int, int[]> skillDic = (int)side == (int)EPlayerSide.ePlayerA ? sideAPassiveSkill : sideBPassiveSkill;
+			Dictionary<int, int[]> skillDic = side == EPlayerSide.ePlayerA ? sideAPassiveSkill : sideBPassiveSkill;
 			if ( skillDic == null || 0 >= skillDic.Count || !skillDic.ContainsKey (legionId) )
 				return;
 			int[] pssSkills = skillDic [legionId];
@@ -3218,7 +3218,7 @@ namespace Welvavex.Logic.UData {
 					gForm.energy = (int)(EnergyDotDic [side] [kv.Key] / kv.Value.skillData.skill_point * 100f);
 				}
 				cState.gForm = gForm;
-				if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+				if ( side == EPlayerSide.ePlayerA ) {
 					LocalUserData.GetInstance ().GameActInstance.UpdatePlayerBattleInfo_ByCardState (cardListId, cState);
 				} else {
 					enemyStates.Add (cState);
@@ -3401,7 +3401,7 @@ namespace Welvavex.Logic.UData {
 					return;
 				}
 				if ( ea.legionId > 0 ) {
-					WriteRecord ((int)ea.playerSide == (int)EPlayerSide.ePlayerA ? ERecordType.eLastAtk_PlayerA : ERecordType.eLastAtk_PlayerB, new BattleRecordNode (ea.playerSide, ea.legionId));
+					WriteRecord (ea.playerSide == EPlayerSide.ePlayerA ? ERecordType.eLastAtk_PlayerA : ERecordType.eLastAtk_PlayerB, new BattleRecordNode (ea.playerSide, ea.legionId));
 				}
 			}
 		}
@@ -3603,7 +3603,7 @@ namespace Welvavex.Logic.UData {
 		public void ChangeEnergy (EPlayerSide side, int legionId, float v_ratio, float value) {
 			if (! IsEnalbeUpdateEnergy(side, legionId))
 				return;
-			float max = (int)side == (int)EPlayerSide.ePlayerA ? mLegionDataDic[legionId].skillData.skill_point : mEnemyLegionDataDic[legionId].skillData.skill_point;
+			float max = side == EPlayerSide.ePlayerA ? mLegionDataDic[legionId].skillData.skill_point : mEnemyLegionDataDic[legionId].skillData.skill_point;
 			float oldV = EnergyDotDic [side] [legionId];
 			float newV = oldV + value;
 			newV = Mathf.Max (0, newV);
@@ -3646,7 +3646,7 @@ namespace Welvavex.Logic.UData {
 			}
 			// Side A auto-casts only in arena, in rob, or in auto mode (see
 			// EnablePlayerAutoUseSkill).
-			if ( EnablePlayerAutoUseSkill () && (int)side == (int)EPlayerSide.ePlayerA && newV == max ) {
+			if ( EnablePlayerAutoUseSkill () && side == EPlayerSide.ePlayerA && newV == max ) {
 				IEventFactory.GetInstance ().SendEvent (new Event_PrepareAutoUseSkill ((int)side, legionId));
 				AutoUseSkill (EPlayerSide.ePlayerA);
 			}
@@ -3691,7 +3691,7 @@ namespace Welvavex.Logic.UData {
 				skillEx = Formula_cs.GetActiveSkillByIDAndStar (aSkillId, star);
 			}
 			float energyAdd = 0;
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				if ( null == PlayerAInitEnergy ) {
 					PlayerAInitEnergy = new Dictionary<int, float>();
 				}
@@ -3718,7 +3718,7 @@ namespace Welvavex.Logic.UData {
 		/// Created lazily; ClearAllTeam and DestroyData drop them.
 		/// </summary>
 		public SkillMachine GetSkillMachine (EPlayerSide side) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				if ( null == playerASkillMachine ) {
 					playerASkillMachine = SkillMachineFactory.CreateNewSKillMachine (side);
 				}
@@ -3732,7 +3732,7 @@ namespace Welvavex.Logic.UData {
 		}
 
 		public TeamSkillMachine GetTeamSkillMachine (EPlayerSide side) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				return this.playerTSkill;
 			} else if ( side == EPlayerSide.ePlayerB ) {
 				return this.enemyTSkill;
@@ -3744,7 +3744,7 @@ namespace Welvavex.Logic.UData {
 		/// Built once with star 1 and cached, so later ID changes do not rebuild it.
 		/// </summary>
 		public SkillCommonData GetTeamSkillCommonData (EPlayerSide side) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				if ( playerTSkillCommonData == null ) {
 					playerTSkillCommonData = CreateTeamSkillCommonData (side, PlayerTeamSkillID);
 				}
@@ -3932,7 +3932,7 @@ namespace Welvavex.Logic.UData {
 			}
 			string ourUrl = "Effect/Text_Our_Debuff_yuanjun.prefab";
 			string enemyUrl = "Effect/Text_enemy_Debuff_yuanjun.prefab";
-			string url = (int)side == (int)EPlayerSide.ePlayerA ? ourUrl : enemyUrl;
+			string url = side == EPlayerSide.ePlayerA ? ourUrl : enemyUrl;
 			EffectPlayCenter.GetInstance ().PlaySceneEffect (url, gameObj.transform.position, 0f, null);
 		}
 
@@ -4023,7 +4023,7 @@ namespace Welvavex.Logic.UData {
 		}
 
 		public void UseTeamSKill (EPlayerSide side) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				IsTeamSkillDone = true;
 			} else if ( side == EPlayerSide.ePlayerB ) {
 				IsEnemyTeamSkillDone = true;
@@ -4031,7 +4031,7 @@ namespace Welvavex.Logic.UData {
 		}
 
 		public int GetTeamSkillId (EPlayerSide side) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				return BattleData.GetInstance ().PlayerTeamSkillID;
 			} else if ( side == EPlayerSide.ePlayerB ) {
 				return BattleData.GetInstance ().EnemyTeamSkillID;
@@ -4040,7 +4040,7 @@ namespace Welvavex.Logic.UData {
 		}
 
 		public bool EnableUseTeamSkill (EPlayerSide side) {
-			if ( (int)side == (int)EPlayerSide.ePlayerA ) {
+			if ( side == EPlayerSide.ePlayerA ) {
 				return !IsTeamSkillDone;
 			} else if ( side == EPlayerSide.ePlayerB ) {
 				return !IsEnemyTeamSkillDone;

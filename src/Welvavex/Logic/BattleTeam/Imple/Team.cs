@@ -1708,11 +1708,11 @@ namespace Welvavex.Logic.BattleTeam.Imple
 
             // Retreat line plays only for the player's own squads on side 0 whose legion has hero
             // data.
-            if (GetKind() == (int)ETeamType.eHero && (int)playerSide == (int)EPlayerSide.ePlayerA)
+            if (GetKind() == (int)ETeamType.eHero && playerSide == EPlayerSide.ePlayerA)
             {
                 if (BattleData.GetInstance().playerRoleDic.ContainsKey(LegionId))
                 {
-                    var roleData = BattleData.GetInstance().playerRoleDic[(int)LegionId];
+                    var roleData = BattleData.GetInstance().playerRoleDic[LegionId];
                     SoundMgr.GetInstance().Play(roleData.roleHeroInfo.line_retreat, .8f, false, true);
                 }
             }
@@ -1874,7 +1874,7 @@ namespace Welvavex.Logic.BattleTeam.Imple
             }
             List<Soldier> soldierList = new List<Soldier>();
 
-            switch ((ERoleFilter)filter)
+            switch (filter)
             {
                 case ERoleFilter.eBoss:
                     {

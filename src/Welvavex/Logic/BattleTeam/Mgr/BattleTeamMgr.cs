@@ -571,7 +571,7 @@ namespace Welvavex.Logic.BattleTeam.Mgr
             {
                 return;
             }
-            EPlayerSide oppsiteSide = (EPlayerSide)(((int)side == (int)EPlayerSide.ePlayerA) ? 1 : 0);
+            EPlayerSide oppsiteSide = (EPlayerSide)((side == EPlayerSide.ePlayerA) ? 1 : 0);
             Group oppsite = groupList[(int)oppsiteSide];
             Group oneSide = groupList[(int)side];
             

@@ -354,10 +354,10 @@ namespace Welvavex.Logic.Role.Brain
                     if (null != temp.GetCenterFlag().GetEngageList() && temp.GetCenterFlag().GetEngageList().Count <= 0)
                     {
 
-                        if (TempDis <= roleCommonParam.property.search_scope && (int)ESoldierCarceer.eNone != (int)roleCommonParam.soldierCarceer)
+                        if (TempDis <= roleCommonParam.property.search_scope && ESoldierCarceer.eNone != roleCommonParam.soldierCarceer)
                         {
                             ESoldierCarceer soldiercarceer = temp.soldierCarceer;
-                            if ((int)ESoldierCarceer.eNone == (int)soldiercarceer)
+                            if (ESoldierCarceer.eNone == soldiercarceer)
                             {
                                 // A target with career 0 is stored under key -1, which sorts
                                 // before every table priority; only the first squad per key is

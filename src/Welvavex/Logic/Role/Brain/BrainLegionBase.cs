@@ -481,7 +481,7 @@ namespace Welvavex.Logic.Role.Brain
                             // value wins when GetByIndex(0) is read below. Two enemies with the
                             // same priority collide on the key, and only the first one met in
                             // targetLegionList is kept.
-                            int k = (int)CAttackPriority.priority[roleCommonParam.soldierCarceer][_j];
+                            int k = CAttackPriority.priority[roleCommonParam.soldierCarceer][_j];
                             if (!sortLss.ContainsKey(k))
                             {
                                 sortLss.Add(k, le);

@@ -715,7 +715,7 @@ namespace Welvavex.Logic.Role.Imple
             for (int i = 0; i < 1; i++)
             {
                 float a = UnityEngine.Random.Range(1, 5);
-                time = (int)(i * 200) + 800;
+                time = (i * 200) + 800;
 
                 thisVector = actorPos - goEffectCenter;
                 lookAderness = thisVector.normalized;
@@ -1197,7 +1197,7 @@ namespace Welvavex.Logic.Role.Imple
                     IEventFactory.GetInstance().SendEvent(passiveEvent);
                 }
                 Dictionary<int, BattleLegionData> battleDic =
-                            BattleData.GetInstance().GetLegionDataDic((EPlayerSide)this.roleCommonParam.playerSide);
+                            BattleData.GetInstance().GetLegionDataDic(this.roleCommonParam.playerSide);
                 // centerFlag.GetLegionId() is evaluated here before any null check on centerFlag.
                 // A null center flag throws and ends in the catch, which returns -1.
                 if (null == battleDic || !battleDic.ContainsKey(roleCommonObj.centerFlag.GetLegionId()))
@@ -1869,7 +1869,7 @@ namespace Welvavex.Logic.Role.Imple
             {
                 brain.Run();
 
-                if ((int)roleCommonObj.thisActor.GetPlayerSide() == (int)EPlayerSide.ePlayerA)
+                if (roleCommonObj.thisActor.GetPlayerSide() == EPlayerSide.ePlayerA)
                 {
                     brain.ExecCmd("OnlyIdle",null,false);
                 }

@@ -83,7 +83,7 @@ namespace Welvavex.Logic.Role.Imple
             {
                 // scale_factor_battle is a percentage. Example: 120 gives a scale of 1.2 on every
                 // axis.
-                float scale = ((float)data.scale_factor_battle) * 0.01f;
+                float scale = data.scale_factor_battle * 0.01f;
                 prefab.transform.localScale = new Vector3(scale, scale, scale);
             }
 			return prefab ;
@@ -139,7 +139,7 @@ namespace Welvavex.Logic.Role.Imple
 
             if (eFlagType == EFlagType.eSoldier)
             {
-                float scale = ((float)data.scale_factor_battle) * 0.01f;
+                float scale = data.scale_factor_battle * 0.01f;
                 prefab.transform.localScale = new Vector3(scale, scale, scale);
             }
 

@@ -156,7 +156,7 @@ namespace Welvavex.Logic.Skill.Impl
             }
 
             //主角技能效果
-            if (commonData.data.skill_type == (int)ESkillType.eSkillTypeHero)
+            if (commonData.data.skill_type == ESkillType.eSkillTypeHero)
             {
 
                 Vector3 screenPos = Vector3.zero;
@@ -170,7 +170,7 @@ namespace Welvavex.Logic.Skill.Impl
                 // The side of the first target chooses the screen offset. Side 0 gives -0.2, so
                 // the point sits at 40% of width and height. ePlayerB gives +0.2, which is 60%.
                 // Unknown gives 1, the screen's top-right corner.
-                scalex = (playerside == EPlayerSide.ePlayerCount) ? 1 : ((int)playerside == (int)EPlayerSide.ePlayerA) ? (-1) * scalex : ((playerside == EPlayerSide.ePlayerB) ? scalex : 1);
+                scalex = (playerside == EPlayerSide.ePlayerCount) ? 1 : (playerside == EPlayerSide.ePlayerA) ? (-1) * scalex : ((playerside == EPlayerSide.ePlayerB) ? scalex : 1);
                 Vector3 guPos = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f) + new Vector3(scalex * Screen.width * 0.5f, scalex * Screen.height * 0.5f, 0);
 
                 MathUtil.ScreenPos2GroundPos(guPos, out screenPos);
@@ -179,7 +179,7 @@ namespace Welvavex.Logic.Skill.Impl
                 screenPos.y = 10.73f; // 所在屏幕位置 剧中靠近底部标准高度;
 
                 Quaternion rota = Quaternion.identity;
-                if ((int)playerside == (int)EPlayerSide.ePlayerA)
+                if (playerside == EPlayerSide.ePlayerA)
                 {
                     Vector3 angle = new Vector3(0.0f, 180f, 0.0f);
                     rota.eulerAngles = angle;
