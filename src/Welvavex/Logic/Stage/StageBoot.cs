@@ -532,9 +532,9 @@ namespace Welvavex.Logic.Stage
             if (name == "decompress")
             {
                 text.text = MLangMgr.Inst().GetInterErrStr(InterErrStrId.DECOMPRESS_LOADING) + downingNum[name].ToString() + "/" + ((float)max/2).ToString();
-                slider.value = downingNum[name] / ((float)max/2.0f);
+                slider.value = downingNum[name] / (max/2.0f);
                 frame.GetRoot().transform.FindChild(@"Slider/LabelSpeed").gameObject.SetActive(false);
-                if((float)downingNum[name] == (float)max)
+                if(downingNum[name] == (float)max)
                 {
                     frame.GetRoot().transform.FindChild(@"Slider").gameObject.SetActive(false);
                 }
@@ -542,7 +542,7 @@ namespace Welvavex.Logic.Stage
             else if (name == "down")
             {
                 text.text = MLangMgr.Inst().GetInterErrStr(InterErrStrId.DOWN_LOADING) + downingNum[name].ToString() + "/" + max.ToString();
-                slider.value = (float)downingNum[name] / ((float)max);
+                slider.value = downingNum[name] / ((float)max);
             }
             if(downingNum[name] == max)
             {

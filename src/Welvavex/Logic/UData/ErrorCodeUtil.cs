@@ -16,7 +16,7 @@ namespace Welvavex.Logic.UData
         {
             // eMaxCount is the "no mapping" sentinel; any code the switch leaves untouched keeps
             // it and falls through to the raw-name branch below.
-            var err = (ELogicErrorCode)ELogicErrorCode.eMaxCount;
+            var err = ELogicErrorCode.eMaxCount;
             switch (code)
             {
                 // Several server codes share one message, so a many-to-one mapping here is
@@ -113,7 +113,7 @@ namespace Welvavex.Logic.UData
 
             // The sentinel check must come after the switch; mapping a code to eMaxCount itself
             // would also land here instead of reaching the lookup.
-            if (err == (ELogicErrorCode)ELogicErrorCode.eMaxCount)
+            if (err == ELogicErrorCode.eMaxCount)
             {
                 // A full equipment bag yields null so callers show nothing; callers must handle a
                 // null return.

@@ -1076,7 +1076,7 @@ namespace Welvavex.Logic.UData
             gacha_info_data tempGacha = gacha_info.GetDataById(4);
             if (tempGacha.gacha_price > 0)
             {
-                float num = (float)LocalUserData.GetInstance().userListData.gacha_credit
+                float num = LocalUserData.GetInstance().userListData.gacha_credit
                     / (float)tempGacha.gacha_price;
 
                 return num >= 1 ? 1 : num;

@@ -274,7 +274,7 @@ namespace Welvavex.Logic.UData
             // Raidable share is a percentage of the current outcome, truncated. Example: outcome
             // 250, gold_get_ratio 30 gives 75. Types other than gold and diamond keep ratio 0, so
             // nothing can be raided.
-            int newOutcome = (int)((float)outcome * (float)outcomeRatio / 100.0f);
+            int newOutcome = (int)(outcome * (float)outcomeRatio / 100.0f);
             amount = newOutcome;
             return ELogicErrorCode.eSucceed;
         }
@@ -471,15 +471,15 @@ namespace Welvavex.Logic.UData
                 // already holds.
                 if (skillData.status_effect == 23)//被动
                 {
-                    pro.ph_atk += (int)((card.ph_atk * ((float)skillInfo.ph_atk_enhance / f)) + skillInfo.ph_atk_add) * num;
-                    pro.ph_def += (int)((card.ph_def * ((float)skillInfo.ph_def_enhance / f)) + skillInfo.ph_def_add) * num;
-                    pro.mg_atk += (int)((card.mg_atk * ((float)skillInfo.mg_atk_enhance / f)) + skillInfo.mg_atk_add) * num;
-                    pro.mg_def += (int)((card.mg_def * ((float)skillInfo.mg_def_enhance / f)) + skillInfo.mg_def_add) * num;
-                    pro.hit_rate += (int)((card.hit_rate * ((float)skillInfo.hit_rate_enhance / f)) + skillInfo.hit_rate_add) * num;
-                    pro.crit += (int)((card.crit * ((float)skillInfo.crit_enhance / f)) + skillInfo.crit_add) * num;
-                    pro.dodge += (int)((card.dodge * ((float)skillInfo.dodge_enhance / f)) + skillInfo.dodge_add) * num;
-                    pro.anti_crit += (int)((card.anti_crit * ((float)skillInfo.anti_crit_enhance / f)) + skillInfo.anti_crit_add) * num;
-                    pro.hp += (int)((card.hp * ((float)skillInfo.hp_enhance / f)) + skillInfo.hp_add) * num;
+                    pro.ph_atk += (int)((card.ph_atk * (skillInfo.ph_atk_enhance / f)) + skillInfo.ph_atk_add) * num;
+                    pro.ph_def += (int)((card.ph_def * (skillInfo.ph_def_enhance / f)) + skillInfo.ph_def_add) * num;
+                    pro.mg_atk += (int)((card.mg_atk * (skillInfo.mg_atk_enhance / f)) + skillInfo.mg_atk_add) * num;
+                    pro.mg_def += (int)((card.mg_def * (skillInfo.mg_def_enhance / f)) + skillInfo.mg_def_add) * num;
+                    pro.hit_rate += (int)((card.hit_rate * (skillInfo.hit_rate_enhance / f)) + skillInfo.hit_rate_add) * num;
+                    pro.crit += (int)((card.crit * (skillInfo.crit_enhance / f)) + skillInfo.crit_add) * num;
+                    pro.dodge += (int)((card.dodge * (skillInfo.dodge_enhance / f)) + skillInfo.dodge_add) * num;
+                    pro.anti_crit += (int)((card.anti_crit * (skillInfo.anti_crit_enhance / f)) + skillInfo.anti_crit_add) * num;
+                    pro.hp += (int)((card.hp * (skillInfo.hp_enhance / f)) + skillInfo.hp_add) * num;
                 }
             }
 

@@ -438,7 +438,7 @@ namespace Welvavex.Logic.UData
             // percentages, so a stored 120 gives a factor of 1.2.
             int buffValue = LocalUserData.GetInstance().SuitInfoArray[ourIntCareer - 1, targetIntCareer - 1];
 
-            return (float)buffValue * 0.01f;
+            return buffValue * 0.01f;
         }
 
         public static ESoldierCarceer GetCounterCareer(ESoldierCarceer ourCareer)

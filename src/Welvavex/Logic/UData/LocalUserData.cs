@@ -683,7 +683,7 @@ namespace Welvavex.Logic.UData
             // limit.
             if (StageBattleFactory.GetCurStageBattle() == Welvavex.Logic.Stage.StageBattle_Perform.GetInstace())
             {
-                avatar_name = GetRoleNames_Perform(999, (int)side == (int)EPlayerSide.ePlayerA? 2: 1);
+                avatar_name = GetRoleNames_Perform(999, side == EPlayerSide.ePlayerA? 2: 1);
                 return;
             }
             
@@ -2405,8 +2405,8 @@ namespace Welvavex.Logic.UData
                 // lists, so the hero and soldier lists stay the same length and order.
                 if (data.level_id == 0 && data.team_type != (int) ETeamType.eSoldier)
                 {
-                    FormationCommonDef.defaultLegion_HeroPos.Add(new Vector3((float)data.pos_x, 0f, (float)data.pos_z));
-                    FormationCommonDef.defaultLegion_SoldierPos.Add(new Vector3((float)data.pos_x, 0f, (float)data.pos_z));
+                    FormationCommonDef.defaultLegion_HeroPos.Add(new Vector3(data.pos_x, 0f, data.pos_z));
+                    FormationCommonDef.defaultLegion_SoldierPos.Add(new Vector3(data.pos_x, 0f, data.pos_z));
                 }
             }
         }

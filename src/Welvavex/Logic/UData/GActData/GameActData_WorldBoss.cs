@@ -200,7 +200,7 @@ namespace Welvavex.Logic.UData.GActData
             // Rounded to one decimal place, and a rounded 0 is shown as 0.1. Example: 5 of 10000
             // gives 0.05, which rounds to 0.0 and is shown as 0.1%. hpMax of 0 yields infinity or
             // NaN.
-            float tPercent = (float)damage / (float)hpMax * 100f;
+            float tPercent = damage / (float)hpMax * 100f;
             float tResult = float.Parse(tPercent.ToString("0.0"));
             if (tResult == 0f)
             {
