@@ -192,7 +192,7 @@ namespace ZensaRix.UI
             {
                 case EAutoScaleType.eEqualRatioScale:
                     {
-                        float currentRatio = ((float)Screen.width / (float)Screen.height);
+                        float currentRatio = (Screen.width / (float)Screen.height);
                         float stdSrcRatio = srcReso.x / srcReso.y;
                         // Short-edge mode fits by height when the screen is wider than the
                         // reference, otherwise by width; long-edge mode swaps the two. With a
@@ -200,11 +200,11 @@ namespace ZensaRix.UI
                         // 1080/640 = 1.6875 on both axes.
                         if (mEAdaptType == EAdaptType.EAT_SHORT_EDGE ? currentRatio >= stdSrcRatio : currentRatio < stdSrcRatio)
                         {
-                            xScale = yScale = ((float)Screen.height / srcReso.y) * scaleAbs;
+                            xScale = yScale = (Screen.height / srcReso.y) * scaleAbs;
                         }
                         else
                         {
-                            xScale = yScale = ((float)Screen.width / srcReso.x) * scaleAbs;
+                            xScale = yScale = (Screen.width / srcReso.x) * scaleAbs;
                         }
                     }
                     break;
@@ -212,8 +212,8 @@ namespace ZensaRix.UI
                     {
                         // Axes scale independently, so the aspect ratio can stretch: 1920x1080
                         // over 960x640 gives 2.0 by 1.6875.
-                        xScale = ((float)Screen.width / srcReso.x) * scaleAbs;
-                        yScale = ((float)Screen.height / srcReso.y) * scaleAbs;
+                        xScale = (Screen.width / srcReso.x) * scaleAbs;
+                        yScale = (Screen.height / srcReso.y) * scaleAbs;
                     }
                     break;
             }

@@ -78,8 +78,8 @@ namespace Welvavex.Logic.UI.Frame
             {
                 // Only dones[0] is read, so this method expects the tab's activity to have at
                 // least one entry. The quest for that entry must also exist in ActivityQuestsDic.
-                WelfAcvitityData acviyData = WelfareAwardData.Inst().dataDic[cur_tab] as WelfAcvitityData;
-                ActivityQuestData actQuest = WelfareAwardData.Inst().ActivityQuestsDic[acviyData.activityData.dones[0].id] as ActivityQuestData;
+                WelfAcvitityData acviyData = WelfareAwardData.Inst().dataDic[cur_tab];
+                ActivityQuestData actQuest = WelfareAwardData.Inst().ActivityQuestsDic[acviyData.activityData.dones[0].id];
                 // A tab without a mapped panel returns silently, with no warning.
                 if (!WelfareAwardData.Inst().dicFrame.ContainsKey((TabType)cur_tab))
                 {
@@ -131,12 +131,12 @@ namespace Welvavex.Logic.UI.Frame
 
             if (WelfareAwardData.Inst().dataDic.ContainsKey(cur_tab))
             {
-                WelfAcvitityData acviyData = WelfareAwardData.Inst().dataDic[cur_tab] as WelfAcvitityData;
+                WelfAcvitityData acviyData = WelfareAwardData.Inst().dataDic[cur_tab];
                 // The panel name and rule flag are updated only when the tab has at least one done
                 // entry. Otherwise hasRuleBtn keeps the value from the previous tab.
                 if (acviyData != null && acviyData.activityData.dones != null && 0 < acviyData.activityData.dones.Count)
                 {
-                    ActivityQuestData actQuest = WelfareAwardData.Inst().ActivityQuestsDic[acviyData.activityData.dones[0].id] as ActivityQuestData;
+                    ActivityQuestData actQuest = WelfareAwardData.Inst().ActivityQuestsDic[acviyData.activityData.dones[0].id];
                     GetRoot().transform.FindChild("Window/name").GetComponent<UILabel>().text = MLangMgr.Inst().GetText (actQuest.localData.name);
                     // A des of 0 means the quest has no rule text, so no rule button is offered.
                     hasRuleBtn = (0 == actQuest.localData.des ? false : true); 
@@ -328,8 +328,8 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         private void ControlActPicToggle()
         {
-            WelfAcvitityData acviyData = WelfareAwardData.Inst().dataDic[cur_tab] as WelfAcvitityData;
-            ActivityQuestData actQuest = WelfareAwardData.Inst().ActivityQuestsDic[acviyData.activityData.dones[0].id] as ActivityQuestData;
+            WelfAcvitityData acviyData = WelfareAwardData.Inst().dataDic[cur_tab];
+            ActivityQuestData actQuest = WelfareAwardData.Inst().ActivityQuestsDic[acviyData.activityData.dones[0].id];
             // A pic of "0" counts as no picture. With a picture, the reward side and rule button
             // show; without one, the text shows.
             ActPicBtnToggle(!string.IsNullOrEmpty(actQuest.localData.pic) && actQuest.localData.pic != "0");
@@ -342,8 +342,8 @@ namespace Welvavex.Logic.UI.Frame
         private void ActPicBtnToggle(bool show)
         {
 
-            WelfAcvitityData acviyData = WelfareAwardData.Inst().dataDic[cur_tab] as WelfAcvitityData;
-            ActivityQuestData actQuest = WelfareAwardData.Inst().ActivityQuestsDic[acviyData.activityData.dones[0].id] as ActivityQuestData;
+            WelfAcvitityData acviyData = WelfareAwardData.Inst().dataDic[cur_tab];
+            ActivityQuestData actQuest = WelfareAwardData.Inst().ActivityQuestsDic[acviyData.activityData.dones[0].id];
             bool pic_show = (!String.IsNullOrEmpty(actQuest.localData.pic) && actQuest.localData.pic != "0");
             bool btn_show = (0 == actQuest.localData.des ? false : true); 
 

@@ -72,7 +72,7 @@ namespace Welvavex.Logic.UI.Frame
                         PayFrame payFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)ZensaRix.UI.GUIFrameID.ePayFrame) as PayFrame;
                         if (payFrame != null)
                         {
-                            (payFrame as PayFrame).CurrCloseFrameType = CloseFrameType.BackFrame;
+                            payFrame.CurrCloseFrameType = CloseFrameType.BackFrame;
                         }
                     });
                 }, null);

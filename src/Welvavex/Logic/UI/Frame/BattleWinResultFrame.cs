@@ -42,7 +42,7 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Handlers are added here and removed in OnDeactive; each activation must be paired
             // with one deactivation, or a click would run the handler twice.
-            GUIEventMgr.funcs[(int)((int)GUIFrameEventID.eBattleWinOk)] += this.OnBattleOk;    //点击确定
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleWinOk] += this.OnBattleOk;    //点击确定
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2SelectedMap] += this.OnToSelectMap;
 
             // InitResultUI runs before ShowResult, so the base result UI is set up before stars
@@ -57,7 +57,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            GUIEventMgr.funcs[(int)((int)GUIFrameEventID.eBattleWinOk)] -= this.OnBattleOk;    //点击确定
+            GUIEventMgr.funcs[(int)GUIFrameEventID.eBattleWinOk] -= this.OnBattleOk;    //点击确定
             GUIEventMgr.funcs[(int)GUIFrameEventID.eBattle2SelectedMap] -= this.OnToSelectMap;
             // The effect asset is released and nulled before base.OnDeactive, so a second
             // deactivation cannot release it twice.

@@ -77,7 +77,7 @@ namespace Welvavex.Logic.UI.Frame
 		private void ReFreshStrengLeft (GridContentUserData userData, UnityEngine.GameObject card)
 		{		
 			StrengthenDada strengthenData = (StrengthenDada)userData;		
-			UILabel lb = (UILabel)card.transform.FindChild ("GameObject/name").gameObject.GetComponent<UILabel> ();			
+			UILabel lb = card.transform.FindChild ("GameObject/name").gameObject.GetComponent<UILabel> ();			
 			lb.text = MLangMgr.Inst().GetText (strengthenData.tye_name);
 			card.GetComponent<BtnMonoHandler> ().EventMsg = strengthenData.streng_tye.ToString ();		
 			// Each category id must be unique and its item must be built before the Active

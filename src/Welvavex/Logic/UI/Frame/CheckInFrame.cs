@@ -143,7 +143,7 @@ namespace Welvavex.Logic.UI.Frame
             int i = 0;
             foreach (var userData in datas)
             {
-                ((DailyGift)userData).index = i;
+                userData.index = i;
                 // Reward slot i is bound to the child named Gift(i+1), so the prefab needs at
                 // least as many Gift children as the month has reward days.
                 GameObject prefabPar = GetRoot().transform.Find("Gift/Gift" + (i + 1)).gameObject;

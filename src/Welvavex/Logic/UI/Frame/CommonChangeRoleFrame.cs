@@ -409,11 +409,11 @@ namespace Welvavex.Logic.UI.Frame
                             return;
                         }
                         //显示布阵属性加成
-                        data_org.ph_atk_enhance = (int)((float)skillPassiveData.ph_atk_enhance * 0.4f);
-                        data_org.ph_def_enhance = (int)((float)skillPassiveData.ph_def_enhance * 0.4f);
-                        data_org.mg_atk_enhance = (int)((float)skillPassiveData.mg_atk_enhance * 0.4f);
-                        data_org.mg_def_enhance = (int)((float)skillPassiveData.mg_def_enhance * 0.4f);
-                        data_org.hp_enhance = (int)((float)skillPassiveData.hp_enhance * 0.4f);
+                        data_org.ph_atk_enhance = (int)(skillPassiveData.ph_atk_enhance * 0.4f);
+                        data_org.ph_def_enhance = (int)(skillPassiveData.ph_def_enhance * 0.4f);
+                        data_org.mg_atk_enhance = (int)(skillPassiveData.mg_atk_enhance * 0.4f);
+                        data_org.mg_def_enhance = (int)(skillPassiveData.mg_def_enhance * 0.4f);
+                        data_org.hp_enhance = (int)(skillPassiveData.hp_enhance * 0.4f);
                         
                         // Colour tags in NGUI label markup make each percentage blue; [-] goes
                         // back to the previous colour.
@@ -456,7 +456,7 @@ namespace Welvavex.Logic.UI.Frame
                 
 
      UtilForFrame.AddCards(rdDic);
-            EShowHand playerCards = Formula_cs.CalculateShowHand(rdDic, (List<int>)list);
+            EShowHand playerCards = Formula_cs.CalculateShowHand(rdDic, list);
 
             Logger.LogMsg("playerCards : " + playerCards);
             // Needs GetRoot to be non-null, and a passive entry for the hand, or the chained calls

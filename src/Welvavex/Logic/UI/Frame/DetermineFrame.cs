@@ -130,7 +130,7 @@ namespace Welvavex.Logic.UI.Frame
 
             if (!string.IsNullOrEmpty(cacheString))
             {
-                UILabel label_text = ((GameObject)root.transform.FindChild("Label_in").gameObject).GetComponent(typeof(UILabel)) as UILabel;
+                UILabel label_text = root.transform.FindChild("Label_in").gameObject.GetComponent(typeof(UILabel)) as UILabel;
                 if (null != label_text)
                 {
                     label_text.text = cacheString;

@@ -178,7 +178,7 @@ namespace Welvavex.Logic.UI.Frame
         public override void CloseByAndroidBackBtn()
         {
             // Back is handled by the parent activity controller frame.
-            ActitRewdConl parent = GUIFrameMgrFactory.GetInstance().GetFrame((int)((int)GUIFrameID.eActivReward)) as ActitRewdConl;
+            ActitRewdConl parent = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eActivReward) as ActitRewdConl;
             parent.CloseByAndroidBackBtn();
 
         }

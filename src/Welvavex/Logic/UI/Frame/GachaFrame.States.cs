@@ -149,7 +149,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 else
                 {
-                    EventSystem.Instance().DispatchEvent("nethint", (object)rec.code);
+                    EventSystem.Instance().DispatchEvent("nethint", rec.code);
                 }
             });
         }
@@ -402,7 +402,7 @@ namespace Welvavex.Logic.UI.Frame
                     // After a server error the back flow is run, returning to the draw-card state
                     // before the error hint is shown.
                     OnClkBack(null, null, string.Empty);
-                    EventSystem.Instance().DispatchEvent("nethint", (object)rec.code);
+                    EventSystem.Instance().DispatchEvent("nethint", rec.code);
                 }
             });
         }
@@ -522,7 +522,7 @@ namespace Welvavex.Logic.UI.Frame
                 else
                 {
                     OnClkBack(null, null, string.Empty);
-                    EventSystem.Instance().DispatchEvent("nethint", (object)rec.code);
+                    EventSystem.Instance().DispatchEvent("nethint", rec.code);
                 }
             });
         }

@@ -216,10 +216,10 @@ namespace Welvavex.Logic.UI.Frame
             if (!isUnlock)
             {
                 //解锁钻石抽卡
-                ((UISprite)GetRoot().transform.Find("SubFrame1/SelectFrame/GachaCard2/CardBack/OneBtn/lock/lock_bk").gameObject.GetComponent<UISprite>()).enabled = true;
-                ((UISprite)GetRoot().transform.Find("SubFrame1/SelectFrame/GachaCard2/CardBack/OneBtn/lock/lock").gameObject.GetComponent<UISprite>()).enabled = true;
-                ((UISprite)GetRoot().transform.Find("SubFrame1/SelectFrame/GachaCard2/CardBack/TenBtn/lock/lock_bk").gameObject.GetComponent<UISprite>()).enabled = true;
-                ((UISprite)GetRoot().transform.Find("SubFrame1/SelectFrame/GachaCard2/CardBack/TenBtn/lock/lock").gameObject.GetComponent<UISprite>()).enabled = true;
+                GetRoot().transform.Find("SubFrame1/SelectFrame/GachaCard2/CardBack/OneBtn/lock/lock_bk").gameObject.GetComponent<UISprite>().enabled = true;
+                GetRoot().transform.Find("SubFrame1/SelectFrame/GachaCard2/CardBack/OneBtn/lock/lock").gameObject.GetComponent<UISprite>().enabled = true;
+                GetRoot().transform.Find("SubFrame1/SelectFrame/GachaCard2/CardBack/TenBtn/lock/lock_bk").gameObject.GetComponent<UISprite>().enabled = true;
+                GetRoot().transform.Find("SubFrame1/SelectFrame/GachaCard2/CardBack/TenBtn/lock/lock").gameObject.GetComponent<UISprite>().enabled = true;
             }
 
             RefreshLabelByActivity();

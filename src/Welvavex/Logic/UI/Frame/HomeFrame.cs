@@ -1358,7 +1358,7 @@ namespace Welvavex.Logic.UI.Frame
             UILabel laspower = GetRoot().transform.FindChild("Anchor_LT/PlayerAInfo/vitality/Label").gameObject.GetComponent<UILabel>();
             Formula_cs.SetLabelDance(laspower, (int)curpower);
             laspower.text = curpower + "/" + maxpower;
-            UISlider slider = (UISlider)GetRoot().transform.FindChild("Anchor_LT/PlayerAInfo/vitality/Progress Bar").gameObject.GetComponent<UISlider>();
+            UISlider slider = GetRoot().transform.FindChild("Anchor_LT/PlayerAInfo/vitality/Progress Bar").gameObject.GetComponent<UISlider>();
             // Example: 30 energy of a 60 maximum gives 0.5. Energy above the maximum, such as 80
             // of 60, still reads "80/60" on the label while the bar stops at 1.0. Anything below
             // 0.01, including 0, draws as 0.01, so the bar never looks fully empty.
@@ -1397,7 +1397,7 @@ namespace Welvavex.Logic.UI.Frame
             lasgold.text = LocalUserData.GetInstance().userListData.gold.ToString();
             lasDmd.text = LocalUserData.GetInstance().userListData.diamond.ToString();
             laspower.text = curpower + "/" + maxpower;
-            UISlider slider = (UISlider)GetRoot().transform.FindChild("Anchor_LT/PlayerAInfo/vitality/Progress Bar").gameObject.GetComponent<UISlider>();
+            UISlider slider = GetRoot().transform.FindChild("Anchor_LT/PlayerAInfo/vitality/Progress Bar").gameObject.GetComponent<UISlider>();
             float progress = curpower / maxpower;
             if (progress > 1.0f)
             {
@@ -1453,7 +1453,7 @@ namespace Welvavex.Logic.UI.Frame
             lasDmd.text = LocalUserData.GetInstance().userListData.diamond.ToString();
 
             laspower.text = curpower + "/" + maxpower;
-            UISlider slider = (UISlider)go.transform.FindChild("Anchor_LT/PlayerAInfo/vitality/Progress Bar").gameObject.GetComponent<UISlider>();
+            UISlider slider = go.transform.FindChild("Anchor_LT/PlayerAInfo/vitality/Progress Bar").gameObject.GetComponent<UISlider>();
             float progress = curpower / maxpower;
             if (progress > 1.0f)
             {
@@ -1474,7 +1474,7 @@ namespace Welvavex.Logic.UI.Frame
             curexp = curexp - preexp;
             nextexp = nextexp - preexp;
             float percentygaugexp = curexp / nextexp;
-            slider = (UISlider)go.transform.FindChild("Anchor_LT/PlayerAInfo/Exp/Progress Bar").gameObject.GetComponent<UISlider>();
+            slider = go.transform.FindChild("Anchor_LT/PlayerAInfo/Exp/Progress Bar").gameObject.GetComponent<UISlider>();
             // The fill is held between 0.01 and 1.0 in the same way as the energy bar. Exp at or
             // beyond the next threshold shows a full bar.
             if (percentygaugexp > 1.0f)

@@ -71,7 +71,7 @@ namespace Welvavex.Logic.UI.Frame
 				itemNode.transform.localScale = Vector3.one;
 				itemNode.transform.localPosition = Vector3.zero;
 				
-				gridContent = itemNode.AddComponent<UIGridContent>() as UIGridContent;
+				gridContent = itemNode.AddComponent<UIGridContent>();
 				gridContent.scrollView =  scrollView;
 				gridContent.realPrefabFile = itemPrefabFile;
 				gridContent.refeshCallback = callbackfunction;

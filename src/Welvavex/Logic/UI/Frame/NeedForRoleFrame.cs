@@ -619,7 +619,7 @@ namespace Welvavex.Logic.UI.Frame
                 // same role is not placed twice.
                 if (oldDeputyRd.ContainsKey(select.roleData))
                 {
-                    Logic.UData.BattleData.GetInstance().RemoveBattleTeam(oldDeputyRd[select.roleData], (Welvavex.Logic.Stage.NeedForRole)curStage);
+                    Logic.UData.BattleData.GetInstance().RemoveBattleTeam(oldDeputyRd[select.roleData], curStage);
                 }
                 // The previous leader's data is passed along with the new one so that it can be
                 // replaced in slot 1.
@@ -642,7 +642,7 @@ namespace Welvavex.Logic.UI.Frame
         {
             foreach (var rd in oldDeputyRd)
             {//先干掉旧的联军号码
-                Logic.UData.BattleData.GetInstance().RemoveBattleTeam(rd.Value, (Welvavex.Logic.Stage.NeedForRole)curStage);
+                Logic.UData.BattleData.GetInstance().RemoveBattleTeam(rd.Value, curStage);
             }
             // Deputies are numbered from 2 upward in the order they were selected, and the leader
             // is skipped. For example, with the leader plus picks A and B, A gets 2 and B gets 3.

@@ -154,14 +154,14 @@ namespace Welvavex.Logic.UI.Frame
             //角色限制
             GetRoot().transform.FindChild("property/Left/root/Label_restriction").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(rd.roleHeroInfo.restriction);
             //技能名称
-            UILabel skillname = GetRoot().transform.FindChild("property/Right/root/skill/Label_skillname").GetComponent<UILabel>() as UILabel;
+            UILabel skillname = GetRoot().transform.FindChild("property/Right/root/skill/Label_skillname").GetComponent<UILabel>();
             skillname.text = MLangMgr.Inst().GetText(Formula_cs.GetActiveSkillByID(rd.roleHeroInfo.skill_id2).skill_name);
             //职业
-            skillname = GetRoot().transform.FindChild("property/Right/root/job/Label_Text_career").GetComponent<UILabel>() as UILabel;
+            skillname = GetRoot().transform.FindChild("property/Right/root/job/Label_Text_career").GetComponent<UILabel>();
             skillname.text = MLangMgr.Inst().GetText(Formula_cs.GetCareerName(rd.roleHeroInfo.soldiers_career));
             //技能描述
             ZensaRix.Db.skill_info.skill_info_data skillInfoData = Formula_cs.GetActiveSkillByID_WithOutNeg(rd.roleHeroInfo.skill_id2);
-            skillname = GetRoot().transform.FindChild("property/Right/root/Label_skilldescription").GetComponent<UILabel>() as UILabel;
+            skillname = GetRoot().transform.FindChild("property/Right/root/Label_skilldescription").GetComponent<UILabel>();
 
             // The extended data is built before the null check and receives skillInfoData even
             // when it is null.

@@ -309,7 +309,7 @@ namespace Welvavex.Logic.UI.Frame
 		private void OnSelectReinforceOK(UnityEngine.GameObject go, UnityEngine.Object obj, string command)
 		{
 			// command carries the player id set as EventMsg on the card button.
-			ReinforceData rdata = GetReinDateBUPlayId(command) as ReinforceData;
+			ReinforceData rdata = GetReinDateBUPlayId(command);
 			if( null == rdata )
 			{
                 ZensaRix.Util.Logger.LogWarning("Error:rein is null;command=" + command);
@@ -713,7 +713,7 @@ namespace Welvavex.Logic.UI.Frame
 			// In native login state the battle starts locally without a server request.
 			if(LocalUserData.GetInstance().CurUserLogionState == EUserLoginState.eNative)
 			{
-				ZensaRix.Event.EventSystem.Instance().DispatchEvent("battle", (object)null);
+				ZensaRix.Event.EventSystem.Instance().DispatchEvent("battle", null);
 			}
 			else
 			{
@@ -745,7 +745,7 @@ namespace Welvavex.Logic.UI.Frame
 						}
 						else
 						{
-							ZensaRix.Event.EventSystem.Instance().DispatchEvent("nethint", (object)s_c_pstart.code);
+							ZensaRix.Event.EventSystem.Instance().DispatchEvent("nethint", s_c_pstart.code);
 						}
 					}
 					);
@@ -760,7 +760,7 @@ namespace Welvavex.Logic.UI.Frame
 			// the server's formation.
 			LocalUserData.GetInstance().UpDataFormData(stc.Forms);
 
-			ZensaRix.Event.EventSystem.Instance().DispatchEvent("battle", (object)null);
+			ZensaRix.Event.EventSystem.Instance().DispatchEvent("battle", null);
             Welvavex.Logic.UData.BattleData.GetInstance().SetDropItem_BeforeBattle(stc.Items);
 			Logger.LogMsg ("goto_battle!!!!");
 		}

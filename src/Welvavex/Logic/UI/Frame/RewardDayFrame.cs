@@ -234,7 +234,7 @@ namespace Welvavex.Logic.UI.Frame
 					}
 					else
 					{
-						EventSystem.Instance().DispatchEvent("nethint", (object)sTCgetPurchaseDailyGift.code);
+						EventSystem.Instance().DispatchEvent("nethint", sTCgetPurchaseDailyGift.code);
 					}
 				});
 			}

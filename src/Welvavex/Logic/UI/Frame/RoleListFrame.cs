@@ -826,12 +826,12 @@ namespace Welvavex.Logic.UI.Frame
             index = 0;
             // State value 0 is eRoleListBase. Only the plain list shows the summonable fragments
             // before the cards and the other fragments after them.
-            if ((int)EFrameState.eRoleListBase == ((int)GetID))
+            if ((int)EFrameState.eRoleListBase == GetID)
             {
                 RefreshCardSoulCallList();
             }
             ReFreshTabContent();
-            if ((int)GetID == (int)EFrameState.eRoleListBase)
+            if (GetID == (int)EFrameState.eRoleListBase)
             {
                 RefHeroAndCard();
             }

@@ -536,7 +536,7 @@ namespace Welvavex.Logic.UI.Frame
             int lastMap = IGameMapFactory.GetInstance().GetLastMap();
             map_info.map_info_data lastMapInfo = Formula_cs.GetMapInfo(lastMap, (int)IGameMapFactory.GetInstance().GetCurMapDifficulty());
             // The cast to object makes this a plain reference check on the map info record.
-            if (Logger.Assert(null != (object)lastMapInfo, "no map_res_Id!")) {
+            if (Logger.Assert(null != lastMapInfo, "no map_res_Id!")) {
                 Transform lastRootTran = stage.GetMapRootGo().transform.FindChild("Levels_Group/map" + lastMapInfo.map_res_id);
                 if (null != lastRootTran) {
                     int lastChildCount = lastRootTran.childCount;
@@ -557,7 +557,7 @@ namespace Welvavex.Logic.UI.Frame
                 return;
             }
             map_info.map_info_data mapInfo = Formula_cs.GetMapInfo(curMap, (int)IGameMapFactory.GetInstance().GetCurMapDifficulty());
-            if (Logger.Assert(null != (object)mapInfo, "no map_res_Id!")) {
+            if (Logger.Assert(null != mapInfo, "no map_res_Id!")) {
                 Transform rootTran = stage.GetMapRootGo().transform.FindChild("Levels_Group/map"+ mapInfo.map_res_id);
                 if (rootTran) {
                     int childCount = rootTran.childCount;

@@ -93,10 +93,10 @@ namespace Welvavex.Logic.UI.Frame
             }
             //Prev Btn
             bool prev_visible = (IGameMapFactory.GetInstance().GetPreviousMap() != IGameMapFactory.GetInstance().GetCurMap());
-            (root.transform.FindChild("Anchor_L/Btn_Previous").gameObject as GameObject).SetActive(prev_visible);
+            root.transform.FindChild("Anchor_L/Btn_Previous").gameObject.SetActive(prev_visible);
 
             //Next Btn
-            (root.transform.FindChild("Anchor_R/Btn_Next").gameObject as GameObject).SetActive(CanShowNextBtn());
+            root.transform.FindChild("Anchor_R/Btn_Next").gameObject.SetActive(CanShowNextBtn());
 
             //Hard Btn 
             EStageDifficulty curDiff = IGameMapFactory.GetInstance().GetCurMapDifficulty();
@@ -108,7 +108,7 @@ namespace Welvavex.Logic.UI.Frame
             bool isHardBtnVisible = (ELogicErrorCode.eSucceed == IGameMapFactory.GetInstance().CanMapBeActived(1, (int)EStageDifficulty.eHard)) &&
                 (ELogicErrorCode.eSucceed == IGameMapFactory.GetInstance().CanPveStageBeActived(IGameMapFactory.GetInstance().GetFirstStageId())) &&
                 (Formula_cs.IsFeatureUnlock(EHomeFeature.eMapDiffHard));
-            (root.transform.FindChild(hardBtnPath).gameObject as GameObject).SetActive(isHardBtnVisible);
+            root.transform.FindChild(hardBtnPath).gameObject.SetActive(isHardBtnVisible);
 
             // Put the player's real difficulty back before anything else reads it; leaving it on
             // hard would make the banner, route line and boxes show hard mode by mistake.
@@ -337,7 +337,7 @@ namespace Welvavex.Logic.UI.Frame
                 }
                 // On any difficulty other than normal or hard, star stays 0, so the float division
                 // gives NaN or Infinity instead of throwing.
-                float t = (float)curStar / (float)star;
+                float t = curStar / (float)star;
 
                 star_slider.value = t;
             }

@@ -45,7 +45,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         protected virtual void Init()
         {
-            ((UIToggle) this.GetRoot().transform.FindChild(string.Format("Banner/BannerBtn{0}", this.tab)).gameObject.GetComponent<UIToggle>()).startsActive = true;
+            this.GetRoot().transform.FindChild(string.Format("Banner/BannerBtn{0}", this.tab)).gameObject.GetComponent<UIToggle>().startsActive = true;
             this.UpdateBaseUI(base.GetRoot());
             this.updataMeta(null);
             this.updataScroll();
@@ -121,10 +121,10 @@ namespace Welvavex.Logic.UI.Frame
         {
             // Lets a drag that starts on the cell's button scroll the list camera. A new
             // UIDragCamera is added on every refresh.
-            UIDragCamera camera = ((UnityEngine.Component) cell.transform.FindChild("Button")).gameObject.AddComponent("UIDragCamera") as UIDragCamera;
+            UIDragCamera camera = cell.transform.FindChild("Button").gameObject.AddComponent("UIDragCamera") as UIDragCamera;
             camera.draggableCamera = this.udraggablecamera;
             this.UpdateOneListItem(cell, userData);
-            ((UIGrid) ((UnityEngine.Component) cell.transform.parent.parent).GetComponent(typeof(UIGrid))).Reposition();
+            ((UIGrid) cell.transform.parent.parent.GetComponent(typeof(UIGrid))).Reposition();
         }
 
         public void buy(string msg)

@@ -37,7 +37,7 @@ namespace Welvavex.Logic.UI.Frame
             // Shown as a modal. The root collider is disabled, so it does not catch touches meant
             // for the frame underneath.
             GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo] = (GUIEventMgr.EventFunction) Delegate.Combine(GUIEventMgr.funcs[(int)GUIFrameEventID.eCloseSkillLevelupInfo], new GUIEventMgr.EventFunction(this.OnCloseSkillLevelupInfo));
-            ((Collider) this.GetRoot().gameObject.GetComponent<BoxCollider>()).enabled = false;
+            this.GetRoot().gameObject.GetComponent<BoxCollider>().enabled = false;
             this.UpdataUI();
         }
 
@@ -65,11 +65,11 @@ namespace Welvavex.Logic.UI.Frame
         {
             if (this.hs.unlock)
             {
-                ((UISprite) ((UnityEngine.Component) this.GetRoot().transform.Find("skill1/Skill/unlock/bg")).gameObject.GetComponent<UISprite>()).enabled = false;
+                this.GetRoot().transform.Find("skill1/Skill/unlock/bg").gameObject.GetComponent<UISprite>().enabled = false;
             }
             else
             {
-                ((UISprite) ((UnityEngine.Component) this.GetRoot().transform.Find("skill1/Skill/unlock/bg")).gameObject.GetComponent<UISprite>()).enabled = true;
+                this.GetRoot().transform.Find("skill1/Skill/unlock/bg").gameObject.GetComponent<UISprite>().enabled = true;
             }
             // A level of 0 is displayed and looked up as level 1. The next-level text uses n + 1.
             int n = (this.hs.skill_level == 0) ? 1 : this.hs.skill_level;
@@ -95,23 +95,23 @@ namespace Welvavex.Logic.UI.Frame
             // text.
             str = (str + text) + str2;
             UICommonUtil.SetCompValue("skill_txt", str, this.GetRoot(), "UILabel");
-            ((UITextureWrap) ((UnityEngine.Component) this.GetRoot().transform.FindChild("skill1/Skill/Skill_Icon")).GetComponent(typeof(UITextureWrap))).isAsyncLoad = false;
-            ((UITextureWrap) ((UnityEngine.Component) this.GetRoot().transform.FindChild("skill1/Skill/Skill_Icon")).GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/SkillIcon/" + skillInfoByID.skill_icon + ".png";
-            ((UILabel) ((UnityEngine.Component) this.GetRoot().transform.Find("skill1/Skill/skill_lv_num")).gameObject.GetComponent<UILabel>()).text = n.ToString();
+            ((UITextureWrap) this.GetRoot().transform.FindChild("skill1/Skill/Skill_Icon").GetComponent(typeof(UITextureWrap))).isAsyncLoad = false;
+            ((UITextureWrap) this.GetRoot().transform.FindChild("skill1/Skill/Skill_Icon").GetComponent(typeof(UITextureWrap))).textureFileName = "UI/Textures/SkillIcon/" + skillInfoByID.skill_icon + ".png";
+            this.GetRoot().transform.Find("skill1/Skill/skill_lv_num").gameObject.GetComponent<UILabel>().text = n.ToString();
             if (skillInfoByID.unlock_level <= LocalUserData.GetInstance().userListData.level)
             {
-                ((UISprite) ((UnityEngine.Component) this.GetRoot().transform.Find("skill1/Skill/unlock/lock")).gameObject.GetComponent<UISprite>()).enabled = false;
+                this.GetRoot().transform.Find("skill1/Skill/unlock/lock").gameObject.GetComponent<UISprite>().enabled = false;
             }
-            ((UILabel) ((UnityEngine.Component) this.GetRoot().transform.Find("skill1/Skill/skill_name")).gameObject.GetComponent<UILabel>()).text = MLangMgr.Inst().GetText(skillInfoByID.skill_name);
+            this.GetRoot().transform.Find("skill1/Skill/skill_name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(skillInfoByID.skill_name);
             // Only attack types 1 and 2 set the type label. Any other value leaves the label's
             // previous text.
             if (skillInfoByID.skill_atk_type == 1)
             {
-                ((UILabel) ((UnityEngine.Component) this.GetRoot().transform.Find("skill1/Skill/skill_type")).gameObject.GetComponent<UILabel>()).text = MLangMgr.Inst().GetText(0x11306);
+                this.GetRoot().transform.Find("skill1/Skill/skill_type").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(0x11306);
             }
             else if (skillInfoByID.skill_atk_type == 2)
             {
-                ((UILabel) ((UnityEngine.Component) this.GetRoot().transform.Find("skill1/Skill/skill_type")).gameObject.GetComponent<UILabel>()).text = MLangMgr.Inst().GetText(0x11307);
+                this.GetRoot().transform.Find("skill1/Skill/skill_type").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(0x11307);
             }
         }
     }

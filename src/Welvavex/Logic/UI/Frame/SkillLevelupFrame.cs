@@ -116,7 +116,7 @@ namespace Welvavex.Logic.UI.Frame
                                 }
                                 go_levelup_effect.transform.parent = root;
                                 go_levelup_effect.transform.localPosition = new Vector3(0f, 0f, 0f);
-                                go_levelup_effect.SetRedererQAndLayer(((UnityEngine.Component) root).gameObject.layer);
+                                go_levelup_effect.SetRedererQAndLayer(root.gameObject.layer);
                                 go_levelup_effect.transform.localScale = Vector3.one;
                             }
                             return;
@@ -193,7 +193,7 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnEventRefreshUICB()
         {
-            ((UILabel) ((UnityEngine.Component) this.GetRoot().transform.Find("MoneyValueNow")).gameObject.GetComponent<UILabel>()).text = LocalUserData.GetInstance().userListData.gold.ToString();
+            this.GetRoot().transform.Find("MoneyValueNow").gameObject.GetComponent<UILabel>().text = LocalUserData.GetInstance().userListData.gold.ToString();
         }
 
         public override void OnLoadAsset()
@@ -242,7 +242,7 @@ namespace Welvavex.Logic.UI.Frame
         private void AddSkillItem(heroSkill data, string root)
         {
             this.content_list.Add(data);
-            this.RefreshSkill(data, ((UnityEngine.Component) this.GetRoot().transform.Find(root)).gameObject);
+            this.RefreshSkill(data, this.GetRoot().transform.Find(root).gameObject);
         }
 
         /// <summary>

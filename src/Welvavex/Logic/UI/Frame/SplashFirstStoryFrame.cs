@@ -115,7 +115,7 @@ namespace Welvavex.Logic.UI.Frame
 					return;
 				}
 				AnimationState state = a ["splash 1"];
-				if ((state as AnimationState) == null) {
+				if (state == null) {
 					return;
 				}
 				// Speeds the animation up so the current page appears at once.
@@ -169,7 +169,7 @@ namespace Welvavex.Logic.UI.Frame
 				return;
 			}
 			AnimationState state = a ["splash 1"];
-			if ((state as AnimationState) == null) {
+			if (state == null) {
 				return;
 			}
 			state.speed = 1; 

@@ -72,7 +72,7 @@ namespace Welvavex.Logic.UI.Frame
 
             // The cast picks the EventCallback delegate type, so the same handler can be matched
             // again when it is unregistered in OnDeactive.
-            EventSystem.Instance().RegistEventListener("OnUpdataServers", (EventSystem.EventCallback)UpDataServer);
+            EventSystem.Instance().RegistEventListener("OnUpdataServers", UpDataServer);
 
             // Both refreshes return early when the root is not loaded yet, so calling them here is
             // harmless before OnLoadFinished has run.
@@ -89,7 +89,7 @@ namespace Welvavex.Logic.UI.Frame
             GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginSelectServer] -= OnSelectServer;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eEntryGame] -= OnEntryGame;
             GUIEventMgr.funcs[(int)GUIFrameEventID.eLoginUserLogout] -= OnUserLogout;
-            EventSystem.Instance().UnregistEventListener("OnUpdataServers", (EventSystem.EventCallback)UpDataServer);
+            EventSystem.Instance().UnregistEventListener("OnUpdataServers", UpDataServer);
         }
 
         public override void OnLoadAsset()

@@ -259,7 +259,7 @@ namespace Welvavex.Logic.UI.Frame
             }
             else
             {
-                roleName = MLangMgr.Inst().GetText((int)data.role_id);
+                roleName = MLangMgr.Inst().GetText(data.role_id);
             }
 
             if (side == AvatarPositionLeft)

@@ -755,7 +755,7 @@ namespace Welvavex.Logic.UI.Frame
 						Formula_cs.GetItemDataByID(evolve_info.item1, (obj) =>
 							{
 								all_cards_info_data acid = (all_cards_info_data)obj;
-								int item_type = (int)acid.card_type;
+								int item_type = acid.card_type;
 
 								// Only soul cards get an icon in this branch. Materials and
 								// equipment are drawn by their own callbacks.
@@ -805,17 +805,17 @@ namespace Welvavex.Logic.UI.Frame
 							},
 							(obj) =>	// 道具
 							{
-								GameObject item = UICommonUtil.MakeItemSquareCard(evolve_info.item1, 0, tran.gameObject,UICommonUtil.EIconSizeType.big) as GameObject;
+								GameObject item = UICommonUtil.MakeItemSquareCard(evolve_info.item1, 0, tran.gameObject,UICommonUtil.EIconSizeType.big);
 								item.transform.localPosition = new Vector3(0, 0, -60);
 							},
 							(obj) =>	// 材料
 							{
-								GameObject materialsg = UICommonUtil.MakeMaterialSquare(evolve_info.item1, 0, tran.gameObject) as GameObject;
+								GameObject materialsg = UICommonUtil.MakeMaterialSquare(evolve_info.item1, 0, tran.gameObject);
 								materialsg.transform.localPosition = new Vector3(0, 0, -60);
 							},
 							(obj) =>	// 要魂力
 							{
-								GameObject materialsg = UICommonUtil.MakeMaterialSquare(evolve_info.item1, 0, tran.gameObject) as GameObject;
+								GameObject materialsg = UICommonUtil.MakeMaterialSquare(evolve_info.item1, 0, tran.gameObject);
 								materialsg.transform.localPosition = new Vector3(0, 0, -60);
 							}
 							, null);
@@ -828,7 +828,7 @@ namespace Welvavex.Logic.UI.Frame
 				GetRoot().transform.Find("EvolveInfo/Exp/text3").gameObject.GetComponent<UILabel>().text = evolve_info.num1.ToString();
 				// Progress is owned over required. For example, 3 owned of 10 needed fills 0.3,
 				// and owning more than needed goes past 1.
-				GetRoot().transform.Find("EvolveInfo/Exp/Progress Bar").gameObject.GetComponent<UIProgressBar>().value = (float)num / (float)evolve_info.num1;
+				GetRoot().transform.Find("EvolveInfo/Exp/Progress Bar").gameObject.GetComponent<UIProgressBar>().value = num / (float)evolve_info.num1;
 				GetRoot().transform.Find("EvolveInfo/UpdateExpend/gold_num").gameObject.GetComponent<UILabel>().text = evolve_info.gold.ToString();
 
 			}

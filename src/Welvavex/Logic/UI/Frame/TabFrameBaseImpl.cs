@@ -590,7 +590,7 @@ namespace Welvavex.Logic.UI.Frame
             // The role is read from the current page when the load finishes, so the scale and
             // voice line come from whichever hero is selected by then.
             RoleData roleData = GetRoleListRoleData(page);
-            float val = (float)roleData.roleHeroInfo.scale_factor_menu;
+            float val = roleData.roleHeroInfo.scale_factor_menu;
             hero.transform.localScale = new Vector3(val, val, val);
 
             hero.SetRedererQAndLayer(GetLayerIndex());

@@ -1554,65 +1554,65 @@ namespace Welvavex.Logic.UI.Frame
             clr = new Color();
             if (e == EGUICOLOR.text_white)
             {
-                clr.r = (float)(0xe6 / 255.0f);
-                clr.g = (float)(0xe6 / 255.0f);
-                clr.b = (float)(0xe6 / 255.0f);
+                clr.r = 0xe6 / 255.0f;
+                clr.g = 0xe6 / 255.0f;
+                clr.b = 0xe6 / 255.0f;
                 clr.a = 1;
             }
             else if (e == EGUICOLOR.text_green)
             {
-                clr.r = (float)(0x10 / 255.0f);
-                clr.g = (float)(0x58 / 255.0f);
-                clr.b = (float)(0x01 / 255.0f);
+                clr.r = 0x10 / 255.0f;
+                clr.g = 0x58 / 255.0f;
+                clr.b = 0x01 / 255.0f;
                 clr.a = 0xff;
             }
             else if (e == EGUICOLOR.text_blue)
             {
-                clr.r = (float)(0x4c / 255.0f);
-                clr.g = (float)(0x98 / 255.0f);
-                clr.b = (float)(0xe1 / 255.0f);
+                clr.r = 0x4c / 255.0f;
+                clr.g = 0x98 / 255.0f;
+                clr.b = 0xe1 / 255.0f;
                 clr.a = 1;
             }
             else if (e == EGUICOLOR.text_purple)
             {
-                clr.r = (float)(0x9a / 255.0f);
-                clr.g = (float)(0x31 / 255.0f);
-                clr.b = (float)(0xe2 / 255.0f);
+                clr.r = 0x9a / 255.0f;
+                clr.g = 0x31 / 255.0f;
+                clr.b = 0xe2 / 255.0f;
                 clr.a = 1;
             }
             else if (e == EGUICOLOR.pic_white)
             {
-                clr.r = (float)(1f);
-                clr.g = (float)(1f);
-                clr.b = (float)(1f);
+                clr.r = 1f;
+                clr.g = 1f;
+                clr.b = 1f;
                 clr.a = 1;
             }
             else if (e == EGUICOLOR.pic_green)
             {
-                clr.r = (float)(0x00 / 255.0f);
-                clr.g = (float)(0xff / 255.0f);
-                clr.b = (float)(0x00 / 255.0f);
+                clr.r = 0x00 / 255.0f;
+                clr.g = 0xff / 255.0f;
+                clr.b = 0x00 / 255.0f;
                 clr.a = 1;
             }
             else if (e == EGUICOLOR.pic_blue)
             {
-                clr.r = (float)(0x00 / 255.0f);
-                clr.g = (float)(0x96 / 255.0f);
-                clr.b = (float)(0xff / 255.0f);
+                clr.r = 0x00 / 255.0f;
+                clr.g = 0x96 / 255.0f;
+                clr.b = 0xff / 255.0f;
                 clr.a = 1;
             }
             else if (e == EGUICOLOR.pic_purple)
             {
-                clr.r = (float)(0xff / 255.0f);
-                clr.g = (float)(0x32 / 255.0f);
-                clr.b = (float)(0xff / 255.0f);
+                clr.r = 0xff / 255.0f;
+                clr.g = 0x32 / 255.0f;
+                clr.b = 0xff / 255.0f;
                 clr.a = 1;
             }
             else if (e == EGUICOLOR.text_black)
             {
-                clr.r = (float)(0x00 / 255.0f);
-                clr.g = (float)(0x00 / 255.0f);
-                clr.b = (float)(0x00 / 255.0f);
+                clr.r = 0x00 / 255.0f;
+                clr.g = 0x00 / 255.0f;
+                clr.b = 0x00 / 255.0f;
                 clr.a = 1;
             }
            
@@ -1722,7 +1722,7 @@ namespace Welvavex.Logic.UI.Frame
             itemGo.transform.localPosition = Vector3.zero;
             //图标显示
             (itemGo.gameObject.GetComponent(typeof(CardAttrAttachPicMono)) as CardAttrAttachPicMono).SetInfo(formData.level, formData.star, formData.quality, 0, formData.grade);
-            (itemGo.transform.FindChild("Icon").gameObject.GetComponent("UISprite") as UISprite).spriteName = enemy? (UtilForFrame.GetEnemySoldierIconBySuit((int)formData.suits) + "_L"): (rData.icon_name);
+            (itemGo.transform.FindChild("Icon").gameObject.GetComponent("UISprite") as UISprite).spriteName = enemy? (UtilForFrame.GetEnemySoldierIconBySuit(formData.suits) + "_L"): (rData.icon_name);
             UtilForFrame.ShowCardStart(itemGo, formData.star);
             //add para for handler
             BtnPressMonoHandler btnPressHandler = root.GetComponent<BtnPressMonoHandler>();
@@ -1793,7 +1793,7 @@ namespace Welvavex.Logic.UI.Frame
             //icon
             if (null != go.transform.FindChild("Icon"))
             {
-                (go.transform.FindChild("Icon").gameObject.GetComponent("UISprite") as UISprite).spriteName = isEnemy?UtilForFrame.GetEnemySoldierIconBySuit((int)data.suits) : (Formula_cs.GetRoleInfo(data.army_id).icon_name);
+                (go.transform.FindChild("Icon").gameObject.GetComponent("UISprite") as UISprite).spriteName = isEnemy?UtilForFrame.GetEnemySoldierIconBySuit(data.suits) : (Formula_cs.GetRoleInfo(data.army_id).icon_name);
             }
             BtnPressMonoHandler btnPressHandler = root.GetComponent<BtnPressMonoHandler>();
             // The attribute component is set on the "under" child when that child exists, and on
@@ -2116,7 +2116,7 @@ namespace Welvavex.Logic.UI.Frame
             itemGo.transform.FindChild("title/army_name").gameObject.GetComponent<UILabel>().text = MLangMgr.Inst().GetText(rd.roleHeroInfo.role_name);
             //set suit，等级
             int suit = rd.cardInfoData.suits;
-            itemGo.transform.FindChild("suitnum/suit_icon_Up").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(((int)suit));
+            itemGo.transform.FindChild("suitnum/suit_icon_Up").gameObject.GetComponent<UISprite>().spriteName = CardUtils.ConvertSuits4id(suit);
             itemGo.transform.FindChild("suitnum/level_Num").gameObject.GetComponent<UILabel>().text = Formula_cs.ConvertCardNumber(rd.cardInfoData.number);
 
             itemGo.transform.FindChild("Card/Portrait").gameObject.GetComponent<UITextureWrap>().textureFileName = ("UI/Textures/Potrait/" + (rd.roleHeroInfo.icon_name + "_L"));
@@ -2140,7 +2140,7 @@ namespace Welvavex.Logic.UI.Frame
                 soulNum.text = has_num.ToString() + " / " + all_num.ToString();
                 //设置灵魂进度条
                 UISlider slider = itemGo.transform.FindChild("progress_bar").gameObject.GetComponent<UISlider>();
-                slider.value = (float)has_num / (float)all_num;
+                slider.value = has_num / (float)all_num;
                 // bl keeps the bar but shows only has_num, without the needed total.
                 if (bl)
                 {
@@ -2176,12 +2176,12 @@ namespace Welvavex.Logic.UI.Frame
 			if (data.data.need_count == 1)
 			{
 				root.transform.Find("GameObject/progress").gameObject.GetComponent<UILabel>().text = Mathf.Min(Mathf.Max(0, data.mission.done),data.data.obj_num).ToString() + "/" + data.data.obj_num.ToString();
-                root.transform.Find("GameObject/Progress Bar").gameObject.GetComponent<UISlider>().value = Mathf.Max(0.001f, (float)data.mission.done / (float)data.data.obj_num);
+                root.transform.Find("GameObject/Progress Bar").gameObject.GetComponent<UISlider>().value = Mathf.Max(0.001f, data.mission.done / (float)data.data.obj_num);
 			}
 			else
 			{
 				root.transform.Find("GameObject/progress").gameObject.GetComponent<UILabel>().text = Mathf.Min(Mathf.Max(0, data.mission.done), data.data.obj_length).ToString() + "/" + data.data.obj_length.ToString();
-                root.transform.Find("GameObject/Progress Bar").gameObject.GetComponent<UISlider>().value = Mathf.Max(0.001f, (float)data.mission.done / (float)data.data.obj_length);
+                root.transform.Find("GameObject/Progress Bar").gameObject.GetComponent<UISlider>().value = Mathf.Max(0.001f, data.mission.done / (float)data.data.obj_length);
 			}
 			// The press-scale tween follows whichever button is left visible. When GoTo is shown,
 			// the tween target is left as it was.
@@ -2755,7 +2755,7 @@ namespace Welvavex.Logic.UI.Frame
             {
                 if (i + 1 == _index)
                 {
-                    walkable = ((Component)plns[i]).gameObject;
+                    walkable = plns[i].gameObject;
                     if (null != walkable && null != walkable.GetComponent<BoxCollider>())
                     {
                         walkable.GetComponent<BoxCollider>().enabled = true;
@@ -2765,7 +2765,7 @@ namespace Welvavex.Logic.UI.Frame
                     // enabled from above.
                     if (!sRoot.Equals(string.Empty))
                     {
-                        walkable = ((Component)plns[i]).gameObject.transform.Find(sRoot).gameObject;
+                        walkable = plns[i].gameObject.transform.Find(sRoot).gameObject;
                     }
                     UICommonUtil.ShowHand(string.Empty, walkable.transform);
                     // Disabling UIDragCamera stops the target from dragging the view while the
@@ -2781,9 +2781,9 @@ namespace Welvavex.Logic.UI.Frame
                         walkable.GetComponent<BtnMonoHandler>().enabled = true;
                     }
                 }
-                else if (null != ((Component)plns[i]).gameObject.GetComponent<BoxCollider>())
+                else if (null != plns[i].gameObject.GetComponent<BoxCollider>())
                 {
-                    ((Component)plns[i]).gameObject.GetComponent<BoxCollider>().enabled = false;
+                    plns[i].gameObject.GetComponent<BoxCollider>().enabled = false;
                 }
             }
             return g;
@@ -2794,7 +2794,7 @@ namespace Welvavex.Logic.UI.Frame
             NewbiePlaceholder[] plns = GameObject.Find(name).GetComponentsInChildren<NewbiePlaceholder>();
             for (int i = 0; i < plns.Length; i++)
             {
-                ((Component)plns[i]).gameObject.GetComponent<BoxCollider>().enabled = b;
+                plns[i].gameObject.GetComponent<BoxCollider>().enabled = b;
             }
         }
         //设置：控制整体子物件 和内部子物件杂和加载顺序的处理
@@ -2804,7 +2804,7 @@ namespace Welvavex.Logic.UI.Frame
             BoxCollider[] cs = GameObject.Find(name).GetComponentsInChildren<BoxCollider>();
             for (int i = 0; i < cs.Length; i++)
             {
-                ((Component)cs[i]).GetComponent<BoxCollider>().enabled = b;
+                cs[i].GetComponent<BoxCollider>().enabled = b;
             }
         }
 
@@ -3134,7 +3134,7 @@ namespace Welvavex.Logic.UI.Frame
                 percent.text = Mathf.Min(data.data.obj_length,data.mission.done).ToString() + "/" + data.data.obj_length.ToString();
                 // The bar is kept between 0.01 and 1: 3 of 10 gives 0.3, 12 of 10 gives 1, and 0
                 // gives 0.01.
-                progress.value = Mathf.Max(Mathf.Min(1,(float)data.mission.done / (float)data.data.obj_length),0.01f);
+                progress.value = Mathf.Max(Mathf.Min(1,data.mission.done / (float)data.data.obj_length),0.01f);
                 int id = data.data.id1;
                 DrawSmallTex(id, icon, EIconSizeType.small);
                 
@@ -3177,9 +3177,9 @@ namespace Welvavex.Logic.UI.Frame
                 Logger.LogWarning("PlaySkillEffect MainCamera SkillUserCamera is null!");
                 return;
             }
-            if (!((Component)skillCameraUser).gameObject.activeSelf)
+            if (!skillCameraUser.gameObject.activeSelf)
             {
-                ((Component)skillCameraUser).gameObject.SetActive(true);
+                skillCameraUser.gameObject.SetActive(true);
             }
 
             // Each timer dequeues the oldest queued avatar. That is this call's avatar only when

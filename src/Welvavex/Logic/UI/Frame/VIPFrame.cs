@@ -78,7 +78,7 @@ namespace Welvavex.Logic.UI.Frame
 
         protected virtual void OnLoadFinished(string name, AssetRef asset)
         {
-            var instance = (GameObject)InstantiateFrame(asset.Asset);
+            var instance = InstantiateFrame(asset.Asset);
             asset.AddRef();
             assetRef = asset;
 

@@ -54,7 +54,7 @@ namespace Welvavex.Logic.UI.Frame
             // Loaded synchronously so the root exists before the first block event needs it.
             var asset = IResFact.Inst().LoadAssetImmediately("Default/WaitingFrame.prefab", true);
             asset.AddRef();
-            SetRoot((GameObject)InstantiateFrame(asset.Asset));
+            SetRoot(InstantiateFrame(asset.Asset));
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace Welvavex.Logic.UI.Frame
         /// </summary>
         private void OnLoadFinished(string name, AssetRef asset)
         {
-            GameObject go = (GameObject)InstantiateFrame(asset.Asset);
+            GameObject go = InstantiateFrame(asset.Asset);
             asset.AddRef();
             SetRoot(go);
         }

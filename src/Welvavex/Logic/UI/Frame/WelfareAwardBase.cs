@@ -176,7 +176,7 @@ namespace Welvavex.Logic.UI.Frame
         }
         protected virtual void OnLoadFinished(string name, AssetRef asset)
         {
-            GameObject go = (GameObject)InstantiateFrame(asset.Asset);
+            GameObject go = InstantiateFrame(asset.Asset);
             SetRoot(go);
         }
         /// <summary>

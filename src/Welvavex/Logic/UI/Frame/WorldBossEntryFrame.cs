@@ -218,7 +218,7 @@ namespace Welvavex.Logic.UI.Frame
                     item.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
                 {
-                    EIDType idType = (EIDType)Formula_cs.GetIdType(rewards[i].id);
+                    EIDType idType = Formula_cs.GetIdType(rewards[i].id);
                     UICommonUtil.DrawGiftByType(idType, rewards[i].id, 0, iconRootGo);
                 });
             }
@@ -533,7 +533,7 @@ namespace Welvavex.Logic.UI.Frame
                     item.transform.FindChild("Label").gameObject.SetActive(false);
                 }, (obj) =>
                 {
-                    EIDType idType = (EIDType)Formula_cs.GetIdType(infoAward[i - 1]);
+                    EIDType idType = Formula_cs.GetIdType(infoAward[i - 1]);
                     UICommonUtil.DrawGiftByType(idType, infoAward[i - 1], 0, iconRootGo);
                 });
             }

@@ -47,7 +47,7 @@ namespace Welvavex.Logic.UI.Frame
        
         GameObject hero;
         string bundleName;
-        public WorldBossFrame(int id) : base((int)id)
+        public WorldBossFrame(int id) : base(id)
         {
             prefabPath = this.WorldBossFramePrefabRoot + "WorldBossFrame.prefab";
         }
