@@ -222,7 +222,7 @@ public class AnimationWrap : MonoBehaviour, IAnimator
 	{
 		if( aAnimEventCb != null )
 		{
-			aAnimEventCb((string)eventKey);
+			aAnimEventCb(eventKey);
 		}
 	}
 	

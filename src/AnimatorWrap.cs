@@ -203,7 +203,7 @@ public class AnimatorWrap : MonoBehaviour,IAnimator
 	{
 		if( aAnimEventCb != null )
 		{
-			aAnimEventCb((string)eventKey);
+			aAnimEventCb(eventKey);
 		}
 	}
 	

@@ -413,7 +413,7 @@ public class BattleResultUILogic : MonoBehaviour
         UISprite heroIcon = ((root.transform.Find("Hero/Icon/Army")).GetComponent("UISprite") as UISprite);
         heroIcon.spriteName = data.rd.roleHeroInfo.icon_name + "_L";
 
-        float cur_perc = (float)data.exp / (float)Formula_cs.GetHeroLevelUpExp(data.level);
+        float cur_perc = data.exp / (float)Formula_cs.GetHeroLevelUpExp(data.level);
 
         UISliderMonoHandler heroSlider = root.transform.Find("Blood").gameObject.GetComponent<UISliderMonoHandler>();
         
@@ -449,7 +449,7 @@ public class BattleResultUILogic : MonoBehaviour
             }
             else
             {
-                value_list.Add((float)left_exp / (float)need_exp);
+                value_list.Add(left_exp / (float)need_exp);
                 break;
             }
             cur_level += 1;

@@ -70,7 +70,7 @@ public class ComboNum:MonoBehaviour
         numSprites = new UISprite[tempX];
         for (int i = 0; i < tempX; i++)
         {
-            numSprites[i] = ((UnityEngine.Component)numRoot.transform.FindChild("num" + (i + 1).ToString())).GetComponent(typeof(UISprite)) as UISprite;
+            numSprites[i] = numRoot.transform.FindChild("num" + (i + 1).ToString()).GetComponent(typeof(UISprite)) as UISprite;
         }
     }
 

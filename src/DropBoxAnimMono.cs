@@ -36,7 +36,7 @@ public class DropBoxAnimMono : MonoBehaviour
 
         // Opening is started by a 3000 ms timer. The timer id is kept so that BoxOpen, if called
         // earlier, can cancel the pending call.
-        ZensaRix.Time.TimerFactory.GetInstance().CreateAndStart((int)3000, new Void_Void(BoxOpen), out timerId);
+        ZensaRix.Time.TimerFactory.GetInstance().CreateAndStart(3000, new Void_Void(BoxOpen), out timerId);
 
 		if(null == dropAnim)
 		{
@@ -81,7 +81,7 @@ public class DropBoxAnimMono : MonoBehaviour
 
         // The same timerId field now holds this delay timer, so a later call to BoxOpen can remove
         // it.
-        ZensaRix.Time.TimerFactory.GetInstance().CreateAndStart((int)showIconDelay, new Void_Void(delegate()
+        ZensaRix.Time.TimerFactory.GetInstance().CreateAndStart(showIconDelay, new Void_Void(delegate()
         {
             // The box info is read when the timer fires, not when it is created, so it reflects
             // the state at that moment.

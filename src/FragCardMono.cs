@@ -150,7 +150,7 @@ public class FragCardMono : MonoBehaviour
                     UISlider slider = base.gameObject.transform.FindChild("progress_bar").gameObject.GetComponent<UISlider>();
                     // The bar is capped at 1 because num may exceed synthetic. A synthetic of 0
                     // would divide by zero; Min then returns 1 for a positive num.
-                    slider.value = Mathf.Min(1.0f, ((float)data.fragNet.num) / ((float)data.frag_Info.synthetic));
+                    slider.value = Mathf.Min(1.0f, data.fragNet.num / ((float)data.frag_Info.synthetic));
                 }
             }
 
@@ -170,7 +170,7 @@ public class FragCardMono : MonoBehaviour
                 if (null != base.gameObject.transform.FindChild("progress_bar"))
                 {
                     UISlider slider = base.gameObject.transform.FindChild("progress_bar").gameObject.GetComponent<UISlider>();
-                    slider.value = Mathf.Min(1.0f, ((float)data.fragNet.num) / ((float)data.frag_Info.synthetic));
+                    slider.value = Mathf.Min(1.0f, data.fragNet.num / ((float)data.frag_Info.synthetic));
                 }
             }
         }

@@ -177,7 +177,7 @@ using Welvavex.Logic.UI.Frame;
 
                 GameObject goMarqueeParent = goRoot.transform.FindChild("Anchor_CT/MarqueeParent").gameObject;
                 UtilForFrame.AddParent(game, goMarqueeParent.transform);
-                GameObject bgg = (GameObject)game.transform.FindChild("Background").gameObject;
+                GameObject bgg = game.transform.FindChild("Background").gameObject;
                 UIPanel panel = lb.transform.parent.GetComponent(typeof(UIPanel)) as UIPanel;
                 // Start X puts the banner's centre half its width beyond the right clip edge,
                 // fully hidden; with clip centre 0, clip width 800 and sprite width 200 this gives

@@ -29,7 +29,7 @@ public class RotCamera : OperableCamera
 		Welvavex.IA_OnePointDrag dragAction = inAct as Welvavex.IA_OnePointDrag;
 		// The pivot is the point targetPtZ units in front of the screen centre; vertical drag
 		// spins around world up, so 10 pixels at speed 0.9 turn -9 degrees.
-		Vector3 position = new Vector3((float)this.targetCamera.pixelWidth * 0.5f, (float)this.targetCamera.pixelHeight * 0.5f, this.targetPtZ);
+		Vector3 position = new Vector3(this.targetCamera.pixelWidth * 0.5f, this.targetCamera.pixelHeight * 0.5f, this.targetPtZ);
 		Vector3 point = this.targetCamera.ScreenToWorldPoint(position);
 		float angle = dragAction.deltaPos.y * -this.speed;
 		this.targetCameraRootGo.transform.RotateAround(point, Vector3.up, angle);

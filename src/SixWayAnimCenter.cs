@@ -56,7 +56,7 @@ public class SixWayAnimCenter : MonoBehaviour
     private void Awake()
     {
         // If there is no main camera yet, Update keeps retrying the lookup once per frame.
-        targetCamera = (Camera)Camera.main;
+        targetCamera = Camera.main;
     }
 
     // Use this for initialization
@@ -71,7 +71,7 @@ public class SixWayAnimCenter : MonoBehaviour
 
         if (null == targetCamera)
         {
-            targetCamera = (Camera)Camera.main;
+            targetCamera = Camera.main;
             // Direction switching starts on the frame after the camera is found.
             return;
         }
@@ -188,7 +188,7 @@ public class SixWayAnimCenter : MonoBehaviour
 
         // If no main camera existed at Awake, the lookup is retried here; without one the requested direction is kept.
         if (null == targetCamera)
-            targetCamera = (Camera)Camera.main;
+            targetCamera = Camera.main;
         E8Dir dir = null != targetCamera ? Get8DirIdx(targetCamera.transform, Root.transform) : DstDir;
 
         // 没做第一次动画加载的判断,相反,会让sixway的动画先播放一次

@@ -58,7 +58,7 @@ public class StraightLineMove : CalculateMove {
 		// cleared; OnReachedEvent must be set, as it is called without a null check.
 		if (0.99f <= progress) {
 			progress = 1.0f;
-			OnReachedEvent((Vector3)interpPos);
+			OnReachedEvent(interpPos);
 		}
 
         if (OnStepEvent != null) {

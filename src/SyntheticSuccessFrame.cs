@@ -20,7 +20,7 @@ public class SyntheticSuccessFrame : ZensaRix.UI.GUIFrameDefaultImpl
 		base.OnActive();
         // Equip reads data and the root, so the prefab must already be loaded and data assigned
         // before OnActive runs.
-        ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseSyntheticSuccess] += (ZensaRix.UI.GUIEventMgr.EventFunction)CloseSyntheticEquip;
+        ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseSyntheticSuccess] += CloseSyntheticEquip;
         Equip();
 	}
 
@@ -28,7 +28,7 @@ public class SyntheticSuccessFrame : ZensaRix.UI.GUIFrameDefaultImpl
 	{
         // Removes the same handler added in OnActive so repeated activations do not stack close
         // handlers.
-        ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseSyntheticSuccess] -= (ZensaRix.UI.GUIEventMgr.EventFunction)CloseSyntheticEquip;
+        ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eCloseSyntheticSuccess] -= CloseSyntheticEquip;
 		base.OnDeactive();
 	}
 

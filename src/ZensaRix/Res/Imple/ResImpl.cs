@@ -29,7 +29,7 @@ namespace ZensaRix.Res.Imple
             = new Dictionary<string, Void_String>();
         public ResImpl()
         {
-            resMgrImpl = ResMgr.GetInstance() as ResMgr;
+            resMgrImpl = ResMgr.GetInstance();
         }
 
         public void Start()
