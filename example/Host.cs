@@ -107,7 +107,7 @@ namespace Welvavex.Example
             scene.GetGo("Home_LD_Programing").transform.Find("CameraAnimRoot/WatchBuildingAnim/SubAnim/MainCamera").gameObject.AddComponent<RPG_Camera>();
             foreach (string[] island in islands)
             {
-                GameObject level = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("island"));
+                GameObject level = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("island"));
                 level.name = "map" + island[0] + "_island" + island[1];
                 scene.GetGo("HomeRoot").transform.Find("Levels_Group/map" + island[0] + "/guanqia" + island[1]).GetComponent<UserDataForLevel>().prefab = level;
             }
@@ -142,7 +142,7 @@ namespace Welvavex.Example
             ResInterface resInterface = new GameObject("ResInterface").AddComponent<ResInterface>();
             foreach (string name in items)
             {
-                GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name));
+                GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name));
                 go.name = name;
                 resInterface.items.Add(go);
             }
