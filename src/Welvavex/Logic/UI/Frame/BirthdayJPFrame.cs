@@ -43,14 +43,14 @@ namespace Welvavex.Logic.UI.Frame
             base.OnActive();
             // Every handler added here must be removed in OnDeactive, or repeat activations will
             // fire the handler more than once.
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFrame_Close] += OnClose;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eBirthdayJPOk] += OnBirthdayOK;//确定
+            ZensaRix.UI.GUIEventMgr.funcs[88] += OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[1316] += OnBirthdayOK;//确定
 
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickData] += OnClickData;//点击
+            ZensaRix.UI.GUIEventMgr.funcs[1329] += OnClickData;//点击
 
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickDataYearItem] += OnClickDataYearItem;//选择年
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickDataMonthItem] += OnClickDataMonthItem;//选择月
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickDataDayItem] += OnClickDataDayItem;//选择日
+            ZensaRix.UI.GUIEventMgr.funcs[1330] += OnClickDataYearItem;//选择年
+            ZensaRix.UI.GUIEventMgr.funcs[1331] += OnClickDataMonthItem;//选择月
+            ZensaRix.UI.GUIEventMgr.funcs[1332] += OnClickDataDayItem;//选择日
 
             reshandler = GetRoot().gameObject.GetComponent<BirthdayFrameResMonoHandler>();
 
@@ -60,13 +60,13 @@ namespace Welvavex.Logic.UI.Frame
 
         public override void OnDeactive()
         {
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eFrame_Close] -= OnClose;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eBirthdayJPOk] -= OnBirthdayOK;
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickData] -= OnClickData;
+            ZensaRix.UI.GUIEventMgr.funcs[88] -= OnClose;
+            ZensaRix.UI.GUIEventMgr.funcs[1316] -= OnBirthdayOK;
+            ZensaRix.UI.GUIEventMgr.funcs[1329] -= OnClickData;
 
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickDataYearItem] -= OnClickDataYearItem;//选择年
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickDataMonthItem] -= OnClickDataMonthItem;//选择月
-            ZensaRix.UI.GUIEventMgr.funcs[(int)ZensaRix.UI.GUIFrameEventID.eClickDataDayItem] -= OnClickDataDayItem;//选择日
+            ZensaRix.UI.GUIEventMgr.funcs[1330] -= OnClickDataYearItem;//选择年
+            ZensaRix.UI.GUIEventMgr.funcs[1331] -= OnClickDataMonthItem;//选择月
+            ZensaRix.UI.GUIEventMgr.funcs[1332] -= OnClickDataDayItem;//选择日
 
             base.OnDeactive();
 
@@ -182,12 +182,12 @@ namespace Welvavex.Logic.UI.Frame
 
         private int GetDays(int year,int month)
         {
-            int leapDay=0;
+            int isv=0;
             // Gregorian leap year rule: 2000 and 2012 are leap years, 1900 is not, so February has
             // 29 days in 2000 and 28 in 1900.
             if( year%4==0 && year%100!=0 || year%400==0 )
             {   
-                leapDay = 1;
+                isv = 1;
             }
 
             switch (month)
@@ -206,7 +206,7 @@ namespace Welvavex.Logic.UI.Frame
                 case 11:
                     return 30;
                 case 2:
-                    return 28+leapDay;
+                    return 28+isv;
             }
             // Any month outside 1 to 12 gets 0 days.
             return 0;
