@@ -1,7 +1,7 @@
 // Stand-in for Balance, the billing SDK's gem balance data object; declared in namespace QuaviNex,
-// where QuaviNex's MigrationVerifyResult and ZensaRix.Platform.JP's Platform_JP name it. Written from their calls:
+// where 001's MigrationVerifyResult and 002's Platform_JP name it. Written from their calls:
 // new Balance(json) on a reply object and getCharge/getFree/getTotal.
-// It reads "charge_gem", "free_gem" and "total_gem" (the key names of QuaviNex's Product) from the top
+// It reads "charge_gem", "free_gem" and "total_gem" (the key names of 001's Product) from the top
 // level of the object, as numbers or numeric strings; an absent key reads as 0.
 namespace QuaviNex
 {

@@ -1,6 +1,6 @@
 // Stand-in for the QuaviNex sign-in and billing SDK (static class QuaviNex.Payment and the data
-// objects it hands back that src/QuaviNex does not declare: ProductList, AgeVerification), written
-// from the calls of Platform_JP and the JP migration frames. It hands back src/QuaviNex's own classes
+// objects it hands back that 001_QuaviNex does not declare: ProductList, AgeVerification), written
+// from the calls of 002's Platform_JP and the JP migration frames. It hands back 001's own classes
 // (Xuid, Order, Product, TransactionHistory, MigrationCodeVerifyResult), so it is compiled into
 // Welvavex.csproj, not Stubs.csproj.
 //
