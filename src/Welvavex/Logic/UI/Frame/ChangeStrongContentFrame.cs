@@ -49,26 +49,26 @@ namespace Welvavex.Logic.UI.Frame
 			this.ClearGrid ();         
 			// list must be assigned before LoadScrollRes; a null list throws here.
 			foreach (strengthen_data data in list) {		
-				StrengthenContentData mde = new StrengthenContentData ();   		 
-				mde.function = data.function;	               
-				mde.function_explain = data.function_explain;	          
-				mde.function_icon = data.function_icon;   
-				mde.function_name = data.function_name;			
-				this.AddItem ("UI/Prefab/Layer_Background/Strengthen/Strengthen_themeright.prefab", mde, this.ReFreshStrengRight, true);          
+				StrengthenContentData contentData = new StrengthenContentData ();   		 
+				contentData.function = data.function;	               
+				contentData.function_explain = data.function_explain;	          
+				contentData.function_icon = data.function_icon;   
+				contentData.function_name = data.function_name;			
+				this.AddItem ("UI/Prefab/Layer_Background/Strengthen/Strengthen_themeright.prefab", contentData, this.ReFreshStrengRight, true);          
 			}		     
 			this.CenterListerCamera ();
 		}
 
 		private void ReFreshStrengRight (GridContentUserData userData, UnityEngine.GameObject card)
 		{
-			StrengthenContentData cfriendbb = (StrengthenContentData)userData;		
-			card.transform.FindChild ("GameObject/name").gameObject.GetComponent<UILabel> ().text = MLangMgr.Inst().GetText(cfriendbb.function_name);
-			card.transform.FindChild ("GameObject/content").gameObject.GetComponent<UILabel> ().text = MLangMgr.Inst().GetText(cfriendbb.function_explain);
-			card.transform.FindChild ("GameObject/icon").gameObject.GetComponent<UISprite> ().spriteName = cfriendbb.function_icon;
+			StrengthenContentData contentData = (StrengthenContentData)userData;		
+			card.transform.FindChild ("GameObject/name").gameObject.GetComponent<UILabel> ().text = MLangMgr.Inst().GetText(contentData.function_name);
+			card.transform.FindChild ("GameObject/content").gameObject.GetComponent<UILabel> ().text = MLangMgr.Inst().GetText(contentData.function_explain);
+			card.transform.FindChild ("GameObject/icon").gameObject.GetComponent<UISprite> ().spriteName = contentData.function_icon;
 			// Each entry is scaled to 90% on X and Y, with Z left at 1.
 			card.transform.localScale = new UnityEngine.Vector3 (0.9f, 0.9f, 1f);
 			// The function id becomes the button's command and is parsed back in OnClickGoto.
-			card.transform.FindChild ("BannerBtn1").gameObject.GetComponent<BtnMonoHandler> ().EventMsg = cfriendbb.function.ToString ();
+			card.transform.FindChild ("BannerBtn1").gameObject.GetComponent<BtnMonoHandler> ().EventMsg = contentData.function.ToString ();
 			(card.transform.parent.parent.GetComponent (typeof(UIGrid)) as UIGrid).Reposition ();
 		}
 
