@@ -83,8 +83,8 @@ public class BtnPressMonoHandler : MonoBehaviour {
                 if (eventDelegatePressUp != null)
                 {
                     eventDelegatePressUp(para);
-                    hasValid = false;
                 }
+                hasValid = false;
             }
 
         }

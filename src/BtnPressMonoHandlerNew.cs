@@ -51,8 +51,8 @@ public class BtnPressMonoHandlerNew : MonoBehaviour {
                 if (eventDelegatePressUp != null)
                 {
                     eventDelegatePressUp(para);
-                    hasValid = false;
                 }
+                hasValid = false;
             }
 
         }
