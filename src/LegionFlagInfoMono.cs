@@ -66,9 +66,8 @@ public class LegionFlagInfoMono : MonoBehaviour
     public void HiddenAll()
     {
         
-        // Destroys every recorded clone by name but leaves showingRec as it is. A clone destroyed
-        // here still counts as showing, so ShowEffect will not create it again until it has been
-        // removed.
+        // Destroys every recorded clone by name and forgets the names, so ShowEffect creates them
+        // again when the buff is shown later.
         if (null != showingRec && 0 < showingRec.Count && null != mCacheTran)
         {
             for (int i = 0, max = showingRec.Count; i < max ; ++i)
@@ -78,6 +77,7 @@ public class LegionFlagInfoMono : MonoBehaviour
                     Destroy(mCacheTran.FindChild(showingRec[i]).gameObject);
                 }
             }
+            showingRec.Clear();
         }
 
         if (null == buffSignGos || 0 >= buffSignGos.Length)
@@ -91,8 +91,7 @@ public class LegionFlagInfoMono : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the head icon is guarded against null data. A null data reaches data.soldiers_career
-    /// and throws once the EquipUnderHandler is found.
+    /// A null data leaves the head icon and the under-handler state as they are.
     /// </summary>
     public void FreshFlagInfo(role_info_data data)
     {
@@ -116,7 +115,7 @@ public class LegionFlagInfoMono : MonoBehaviour
         //设置背影班底图片
         EquipUnderHandler tmpUnderHandler = mCacheTran.GetComponent(typeof(EquipUnderHandler)) as EquipUnderHandler;
         Logger.Assert(null != tmpUnderHandler, GetType().ToString() + " underHandler is null!!!");
-        if (null != tmpUnderHandler)
+        if (null != tmpUnderHandler && null != data)
         {
             tmpUnderHandler.SetState(data.soldiers_career);
         }
