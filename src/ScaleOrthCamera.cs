@@ -55,8 +55,8 @@ public class ScaleOrthCamera : ScaleCamera
 
         //应用变化
         Vector3 srcElevPos = targetCamera.transform.localPosition;
-        srcElevPos.x += offset.x;
-        srcElevPos.y += offset.y;
+        srcElevPos.x -= offset.x;
+        srcElevPos.y -= offset.y;
         targetCamera.transform.localPosition = srcElevPos;
         targetCamera.orthographicSize += offset.z;
 
@@ -67,8 +67,8 @@ public class ScaleOrthCamera : ScaleCamera
 
         //这里必须要先恢复否则摄像机飞出去 奇怪了
         //应用变化
-        srcElevPos.x -= offset.x;
-        srcElevPos.y -= offset.y;
+        srcElevPos.x += offset.x;
+        srcElevPos.y += offset.y;
         targetCamera.transform.localPosition = srcElevPos;
         targetCamera.orthographicSize -= offset.z;
 
