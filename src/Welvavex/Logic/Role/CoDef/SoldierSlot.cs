@@ -203,12 +203,10 @@ namespace Welvavex.Logic.Role.CoDef
             None_AttackPri.Add(ESoldierCarceer.eWarrior, -1);
             None_AttackPri.Add(ESoldierCarceer.eArchor, -1);
 
-            // The outer key does not match the table name, e.g. eMaster maps to Warrior_AttackPri.
-            // Callers get the table listed here, not the one the comments suggest.
-            priority.Add(ESoldierCarceer.eMaster, Warrior_AttackPri);
-            priority.Add(ESoldierCarceer.eArchor, Master_AttackPri);
-            priority.Add(ESoldierCarceer.eShiled, Archor_AttackPri);
-            priority.Add(ESoldierCarceer.eWarrior, Shield_AttackPri);
+            priority.Add(ESoldierCarceer.eWarrior, Warrior_AttackPri);
+            priority.Add(ESoldierCarceer.eMaster, Master_AttackPri);
+            priority.Add(ESoldierCarceer.eArchor, Archor_AttackPri);
+            priority.Add(ESoldierCarceer.eShiled, Shield_AttackPri);
             priority.Add(ESoldierCarceer.eNone, None_AttackPri);
        }
     }
