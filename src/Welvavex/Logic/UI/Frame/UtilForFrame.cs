@@ -962,9 +962,7 @@ namespace Welvavex.Logic.UI.Frame
             TabSelectedMono tabScript = tabGo.GetComponent(typeof(TabSelectedMono)) as TabSelectedMono;
             if (null != tabScript)
             {
-                // The flag is inverted before it is passed, so Selected receives the opposite of
-                // isSelected.
-                tabScript.Selected(!isSelected);
+                tabScript.Selected(isSelected);
             }
         }
 
