@@ -59,8 +59,6 @@ namespace Welvavex.Logic.NewbieGuide
 
             Step_ActiveFlagUnlockFeatureFrame _step_active_left_entrance = new Step_ActiveFlagUnlockFeatureFrame();
             _step_active_left_entrance.feature = EHomeFeature.eHeroEvolve;
-            // The fly target path here and the entrance shown below are different strings.
-            // Changing either one changes what the player sees after the fly.
             _step_active_left_entrance.targetKey = "Anchor_RB/Pop/PanelH/GrpH/ArmyBtn";
             stepMgr.AppendStep(_step_active_left_entrance);
 
@@ -71,7 +69,7 @@ namespace Welvavex.Logic.NewbieGuide
             Step_ActiveGameObject _open_entrance_step = new Step_ActiveGameObject();
             _open_entrance_step.b = true;
             _open_entrance_step._frame = GUIFrameID.eStageHomeFrame;
-            _open_entrance_step.name = "Anchor_RT/QuestBtn";
+            _open_entrance_step.name = "Anchor_RB/Pop/PanelH/GrpH/ArmyBtn";
             stepMgr.AppendStep(_open_entrance_step);
             stepMgr.AppendStep(new Step_SyncGuideID(GUIDE_ID));
         }
