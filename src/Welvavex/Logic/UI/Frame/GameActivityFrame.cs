@@ -30,7 +30,7 @@ namespace Welvavex.Logic.UI.Frame
 		private CommonList commonList;
 		private CommonTab commonTab;
 
-		private List<UnityEngine.GameObject> listGameobj = new List<UnityEngine.GameObject>();
+		private Dictionary<int, UnityEngine.GameObject> listGameobj = new Dictionary<int, UnityEngine.GameObject>();
 
 		private string activityPrefabRoot;
 		private string prefabPath;
@@ -190,9 +190,8 @@ namespace Welvavex.Logic.UI.Frame
 		{
 			ActivityData activityData = userData as ActivityData;
 			FreshListItem(go, activityData.info, activityData.i);
-			// Items are appended in refresh order. FreshListItems assumes listGameobj[i] matches
-			// data index i, which only holds while no row was skipped.
-			listGameobj.Add(go);
+			// Rows are kept by data index, so skipped activities leave no row out of step.
+			listGameobj[activityData.i] = go;
 		}
 
 		private void FreshListItems() {
@@ -210,9 +209,8 @@ namespace Welvavex.Logic.UI.Frame
 					continue;
 				}
 
-				// If there are fewer items than data entries, the missing rows are only warned
-				// about and left unrefreshed.
-				if (i>=listGameobj.Count)
+				// A data entry without a row is only warned about and left unrefreshed.
+				if (!listGameobj.ContainsKey(i))
 				{
 					Logger.LogWarning("ensure listGameobj add item logic running well!");
 				}
@@ -404,12 +402,12 @@ namespace Welvavex.Logic.UI.Frame
 
 		void SetItemStage(int index)
 		{
-			for (int i = 0; i < listGameobj.Count; i++)
+			foreach (KeyValuePair<int, UnityEngine.GameObject> row in listGameobj)
 			{
-				UnityEngine.Transform check = listGameobj[i].transform.FindChild("item/bk_Check");
+				UnityEngine.Transform check = row.Value.transform.FindChild("item/bk_Check");
 				if (null != check)
 				{
-					check.gameObject.SetActive(i == index);
+					check.gameObject.SetActive(row.Key == index);
 				}
 			}
 		}
