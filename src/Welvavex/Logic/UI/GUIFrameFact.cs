@@ -386,6 +386,7 @@ namespace Welvavex.Logic.UI
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSummonAnimFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eBatchUsePropFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eGetGiftListFrame);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eSpecialRechargeRewardsFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMessageEvolve);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMessageSoldier);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eMessageStar);
@@ -462,9 +463,11 @@ namespace Welvavex.Logic.UI
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWorldBossReportFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eWorldBossEntryFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStrongFrameId);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eStrongContentFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTalkFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eTalkDetail);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eRewardDay);
+            GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eShowActPicFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eDottHelpFrame);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.ePveBattleBefore);
             GUIFrameMgrFactory.GetInstance().DestroyFrame((int)GUIFrameID.eChangePotrait);
