@@ -9,7 +9,7 @@ namespace Welvavex.Logic.NewbieGuide
         /// </summary>
         public int duration = 200;//设置循环时间
         public Bool_Void conditionCheckCB;//条件判断回掉
-        private int timeId;
+        private int timeId = -1;
         public override void Enter()
         {
             // Without a condition there is nothing to wait for, so the step finishes at once.
@@ -28,6 +28,12 @@ namespace Welvavex.Logic.NewbieGuide
                 ZensaRix.Time.TimerFactory.GetInstance().Remove(timeId);
                 Exit();
             }
+        }
+        public override void Exit()
+        {
+            // Also stops the polling when the step is left from outside, e.g. by another branch.
+            ZensaRix.Time.TimerFactory.GetInstance().Remove(timeId);
+            base.Exit();
         }
     }
 }
