@@ -662,7 +662,7 @@ namespace Welvavex.Logic.UI.Frame
                 // Recovery starts before the battle event so this screen, cached in OnActive, can
                 // be restored after the battle.
                 FrameRecover.Inst().StartRecover();
-                int per = stc.Boss_hp / mData.BossHpMax;
+                int per = 0 == mData.BossHpMax ? 0 : stc.Boss_hp / mData.BossHpMax;
                 mData.UpdateWorldBossStatus(per);
 
                 if (null != mData.NpcForms &&
