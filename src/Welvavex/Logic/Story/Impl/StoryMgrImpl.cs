@@ -702,6 +702,7 @@ namespace Welvavex.Logic.Story.Impl
                                 hasStory = true;
                                 StoryBoardFrame dlgFrame = GUIFrameMgrFactory.GetInstance().GetFrame((int)GUIFrameID.eStoryBoardFrame) as StoryBoardFrame;
                                 dlgFrame.SetSessionId(story3);
+                                dlgFrame.onFrameDeactive = OnStoryFinAftBtl;
 
                                 GUIFrameMgrFactory.GetInstance().Active((int)GUIFrameID.eStoryBoardFrame);
                                 // Added with += but cleared by assignment in BattleEndDialogueEnd,
