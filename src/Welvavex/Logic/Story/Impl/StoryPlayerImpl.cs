@@ -206,10 +206,17 @@ namespace Welvavex.Logic.Story.Impl
         private void OnPlayFin()
         {   
             // Clear destroys the sequencer object, so a finished story must be found or loaded
-            // again to replay.
+            // again to replay. The finish callback is taken before it runs, as in Stop.
             Clear();
             
             isPlaying = false;
+
+            Void_Void finCB = playFinCB;
+            playFinCB = null;
+            if ( null != finCB )
+            {
+                finCB();
+            }
         }
         
         private GameObject PrepareStoryRes( string name )
