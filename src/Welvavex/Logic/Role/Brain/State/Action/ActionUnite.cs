@@ -42,9 +42,6 @@ namespace Welvavex.Logic.Role.Brain.State.Action
         }
         public override void Update()
         {
-            // Every update passes through the stop branch below, so the nav agent is halted and
-            // completion is signalled on each call.
-            state = EActionState.eStop;
             switch (state)
             {
                 case EActionState.eReady:
