@@ -358,6 +358,8 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
                 // the battle frame, with the helper's button on its legion, and its clock counting down
                 Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStageBattleFrame, true), 10));
                 Assert.NotNull(BattleData.GetInstance().mLegionDataDic[6].BtnGO);
+                // the home's frames are gone with the home, all of them
+                Assert.Null(run.Frames.GetFrame((int)GUIFrameID.eSpecialRechargeRewardsFrame));
                 string second = run.Host.LabelText("Top/Layer1/Time/second");
                 // attacks and hits fill the hero's energy; its button then uses the skill, which spends it
                 Assert.True(run.Host.RunUntil(() => BattleData.GetInstance().EnergyDotEnough(EPlayerSide.ePlayerA, 1, 100), 20));
@@ -377,6 +379,29 @@ INSERT INTO role_info (id, base_name, role_type, brain_type, hp, ph_atk, ph_def,
                 Assert.Equal("2 / 3", run.Host.LabelText("Award/FightTimeNum"));
                 Assert.NotNull(LocalUserData.GetInstance().GetPveStageDataById(102).pveStageListData);
             }, TeamRows + BattleRows);
+        }
+
+        // Stage 101's closing dialogue (story_id3) comes with the win, and the curtain falls when it
+        // is read.
+        [Fact]
+        public void WonBattlePlaysTheClosingDialogueThenTheCurtain()
+        {
+            const string story = @"
+UPDATE stage_info SET story_id3 = 502 WHERE id = 101;
+INSERT INTO story_info (id, session_id, avatar_position, info_describe) VALUES (3, 502, 11, 9503);
+INSERT INTO lang_info (id, jp) VALUES (9503, 'Well fought.');
+";
+            Play(r => Battle(r, 103), run =>
+            {
+                Assert.True(OpenMap(run));
+                Assert.True(StartBattle(run, 1));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eStoryBoardFrame), 90));
+                Assert.True(run.Host.RunUntil(() => run.Host.LabelText("leftAnchor/common/leftLabel") == "Well fought.", 5));
+                Assert.False(run.Frames.IsActive((int)GUIFrameID.eCurtainCall));
+                run.Host.Run(1);
+                run.Host.Click("storyboard(Clone)/leftAnchor/background/blackBG", "eNextEntence");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eCurtainCall), 5));
+            }, TeamRows + BattleRows + story);
         }
 
         // The stronger enemy beats the team, with no helper (the battle frame is up);
