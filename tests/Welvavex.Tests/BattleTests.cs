@@ -87,6 +87,17 @@ namespace Welvavex.Tests
             }
         }
 
+        // The legions' target choice ranks the enemy careers by the attacker's own table (lower
+        // first): warriors take warriors, mages shields, archers mages, shields archers.
+        [Fact]
+        public void EachCareerRanksItsTargetsByItsOwnTable()
+        {
+            Assert.Equal(0, CAttackPriority.priority[ESoldierCarceer.eWarrior][ESoldierCarceer.eWarrior]);
+            Assert.Equal(0, CAttackPriority.priority[ESoldierCarceer.eMaster][ESoldierCarceer.eShiled]);
+            Assert.Equal(0, CAttackPriority.priority[ESoldierCarceer.eArchor][ESoldierCarceer.eMaster]);
+            Assert.Equal(0, CAttackPriority.priority[ESoldierCarceer.eShiled][ESoldierCarceer.eArchor]);
+        }
+
         [Fact]
         public void ALegionDiesWithItsTeamsAndALastDeathEndsTheBattle()
         {
