@@ -116,5 +116,23 @@ namespace Welvavex.Tests
                 timer.Shutdown();
             }
         }
+
+        // A guide stopped while a step waits on its condition polls no more.
+        [Fact]
+        public void StoppedGuideNoLongerPollsItsCondition()
+        {
+            ITimer timer = TimerFactory.GetInstance();
+            timer.Shutdown();
+            int checks = 0;
+            StepMgrImpl steps = new StepMgrImpl();
+            steps.AppendStep(new Step_ConditionListener { conditionCheckCB = () => { checks++; return false; } });
+            steps.Play();
+            timer.Update(200f, 200f);
+            Assert.Equal(1, checks);
+            steps.Stop();
+            timer.Update(200f, 200f);
+            Assert.Equal(1, checks);
+            timer.Shutdown();
+        }
     }
 }
