@@ -420,6 +420,30 @@ namespace Welvavex.Tests
             });
         }
 
+        // The activity list leaves out the tower defence (act_type 6); a click on the second row
+        // shown, the runes, selects that row.
+        [Fact]
+        public void ActivityListSelectsTheClickedRowPastALeftOutActivity()
+        {
+            Play(null, "INSERT INTO activity_info (id, act_type, name) VALUES (1, 6, 990301), (2, 1, 990302), (3, 2, 990303);\n"
+                + HomeRun.Lang(990301, "Towers") + HomeRun.Lang(990302, "Gold rush") + HomeRun.Lang(990303, "Runes"), run =>
+            {
+                run.Click(Home + "Anchor_RT/ActivityBtn", "eHome2Activity");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eGameActivityFrame, true), 5));
+                const string rows = "ActivityFrame(Clone)/ScrollView/Grid/ItemNode/ActivityItem(Clone)";
+                // the row's button carries eActivityListItemClick from its prefab; the code sets its data index
+                run.Click(rows + "#2", "eActivityListItemClick");
+                run.Host.Run(1);
+                Transform[] shown = UnityEngine.Object.FindObjectsOfType<Transform>()
+                    .Where(t => t.name == "ActivityItem(Clone)" && t.gameObject.activeInHierarchy).ToArray();
+                Assert.Equal(2, shown.Length);
+                Transform runes = shown.Single(t => t.Find("item/text").GetComponent<UILabel>().text == "Runes");
+                Assert.True(runes.Find("item/bk_Check").gameObject.activeSelf);
+                Assert.False(shown.Single(t => t != runes).Find("item/bk_Check").gameObject.activeSelf);
+                Assert.Equal("Runes", run.Host.LabelText("ActivityFrame(Clone)/title"));
+            });
+        }
+
         // A gift code typed on the code tab goes out with its category; a code the
         // server takes without an award says so.
         [Fact]
