@@ -18,20 +18,19 @@ namespace Welvavex.Logic.NewbieGuide
                 Exit();
                 return;
             }
-            // The repeating timer stays alive until the condition returns true.
+            // The repeating timer stays alive until the step exits.
             ZensaRix.Time.TimerFactory.GetInstance().CreateAndStart(duration, OnTimeCB, out timeId, true, true, false);
         }
         private void OnTimeCB()
         {
             if (conditionCheckCB())
             {
-                ZensaRix.Time.TimerFactory.GetInstance().Remove(timeId);
                 Exit();
             }
         }
         public override void Exit()
         {
-            // Also stops the polling when the step is left from outside, e.g. by another branch.
+            // Stops the polling, also when the step is left from outside, e.g. by another branch.
             ZensaRix.Time.TimerFactory.GetInstance().Remove(timeId);
             base.Exit();
         }
