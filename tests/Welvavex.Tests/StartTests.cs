@@ -35,6 +35,17 @@ namespace Welvavex.Tests
             }
         }
 
+        [Fact]
+        public void EntryOnADayWithoutAWorldBossStillReachesHome()
+        {
+            using (HomeRun run = new HomeRun(null,
+                "UPDATE stage_activity_info SET Monday = 0, Tuesday = 0, Wednesday = 0, Thursday = 0, Friday = 0, Saturday = 0, Sunday = 0;"))
+            {
+                Assert.True(run.GoHome());
+                Assert.Equal("Hero", run.Host.LabelText("PlayerName/PlayerAid"));
+            }
+        }
+
         [Theory]
         [InlineData("connector.loginHandler.loginAccount", 1004, "The account or password is wrong.")]
         [InlineData("connector.loginHandler.entry", 1002, "Your sign-in has expired.")]

@@ -724,6 +724,11 @@ namespace Welvavex.Logic.UData
         {
             var data = ZensaRix.Db.stage_activity_info.GetDataByQuery(
                 new string[] { "activity_id", weekDay }, new string[] { "=", "=" }, new string[] { "6", "1" });
+            // A day with no world boss row gives null, which ShowAwardItem already reports.
+            if (null == data || 0 >= data.Count)
+            {
+                return null;
+            }
             return data[0];
         }
 
