@@ -126,6 +126,33 @@ namespace Welvavex.Tests
             });
         }
 
+        [Fact]
+        public void HomeShopKeepsItsRefreshTimeAfterABuy()
+        {
+            Play(replies =>
+            {
+                replies["backend.shopHandler.getShopList"] = JsonNode.Parse(
+                    "{\"code\":200,\"nextRefreshClock\":30,\"handRefreshPrice\":20,\"list\":[{\"pos\":1,\"item_id\":3001,\"item_num\":2,\"price\":150,\"money_type\":1,\"leftBuy\":1}]}");
+                replies["backend.shopHandler.buyItem"] = JsonNode.Parse("{\"code\":200,\"item_id\":3001,\"item_num\":2,\"leftBuy\":0}");
+            }, Unlocked + CardRows + ItemRows + Lang(100035, "today #h") + Lang(100047, "tomorrow #h"), run =>
+            {
+                run.Click("StageHomeUInew(Clone)/Anchor_RT/ShopBtn", "eHome2Market");
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eArenaShop), 5));
+                run.Host.Run(0.5f);
+                Assert.Contains("backend.shopHandler.getShopList {\"type\":1,\"refresh\":0}", run.Received);
+                Assert.Equal("tomorrow 6h", run.Host.LabelText("Tittle/ArenaShopTime"));
+
+                Assert.True(run.Host.Click("ArenaShop(Clone)/ScrollView/Grid/ItemNode/ArenaShopCell(Clone)"));
+                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMessageBoxJP), 5));
+                run.Host.Run(1);
+                run.Host.Click("MessageBoxJP(Clone)/OKbtn", "eMessageBoxJP");
+                Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.shopHandler.buyItem"), 5));
+                run.Host.Run(1);
+                // the shop is drawn again after the buy and shows the same time
+                Assert.Equal("tomorrow 6h", run.Host.LabelText("Tittle/ArenaShopTime"));
+            });
+        }
+
         // The world boss (activity 8) runs all day; every weekday's boss (row 601 of the example)
         // is led by hero 1.
         private const string BossRows = CardRows +

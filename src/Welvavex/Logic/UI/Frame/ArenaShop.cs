@@ -341,21 +341,20 @@ namespace Welvavex.Logic.UI.Frame
 
         /// <summary>
         /// Refresh countdown text. For types 1 to 3, a value above 24 switches to the other text id
-        /// and subtracts 24 from the stored nextRefresh. For example, 30 is shown as 6.
+        /// and is shown less 24. For example, 30 is shown as 6.
         /// </summary>
         private void RefShopTime()
         {
             if (shopType == 1 || shopType == 2 || shopType == 3)
             {
                 int tabId = 100035;
-                if (LocalUserData.GetInstance().nextRefresh > 24)
+                int nextRefresh = LocalUserData.GetInstance().nextRefresh;
+                if (nextRefresh > 24)
                 {
                     tabId = 100047;
-                    // This changes the shared LocalUserData value, so each call with a value above
-                    // 24 lowers it again.
-                    LocalUserData.GetInstance().nextRefresh -= 24;
+                    nextRefresh -= 24;
                 }
-                string strTmp = MLangMgr.Inst().GetTextById(tabId, LocalUserData.GetInstance().nextRefresh.ToString());
+                string strTmp = MLangMgr.Inst().GetTextById(tabId, nextRefresh.ToString());
                 GetRoot().transform.FindChild("Tittle/ArenaShopTime").GetComponent<UILabel>().text = strTmp;
             }
             else
