@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Welvavex.Logic.UData;
+using Welvavex.Logic.UI.Frame;
 using Xunit;
 using ZensaRix.UI;
 
@@ -155,6 +156,23 @@ INSERT INTO bag_info (id, bag_type, pkg_limit) VALUES (8, 8, 300);
                 Assert.Equal("2", run.Host.LabelText("NewLevelUp(Clone)/Property/Description/level_Num"));
                 Assert.Equal("400", run.Host.LabelText("NewLevelUp(Clone)/PromotionInfo/ExpPool/gold_num"));
             });
+        }
+
+        // Arthur leads as many soldiers as his level allows; Merlin, the second hero, can take
+        // one more, so the home's army button shows its red point.
+        [Fact]
+        public void ArmyButtonRemindsWhenALaterHeroCanTakeSoldiers()
+        {
+            Play(r =>
+            {
+                JsonNode entry = r["connector.loginHandler.entry"];
+                entry["card"] = JsonNode.Parse("[" + Card(5001, 101, 1001, 1, 0, 1) + "," + Card(5002, 102, 1002, 1, 0, 1) + "]");
+                entry["army"] = JsonNode.Parse("[{\"id\":0,\"num\":10}]");
+                entry["meta"]["hero_exp"] = 0;
+            }, run =>
+            {
+                Assert.Equal(1, RemindJudge.GetInstance().Judge(ERemindType.eHomeArmy, null));
+            }, "UPDATE role_info SET army_limit0 = 5 WHERE id = 1002;\nINSERT INTO army_num_info (army_num, army_card_num, gold) VALUES (1, 1, 10);\n");
         }
 
         // Arthur evolves from quality 1 to 2 for 300 gold; the evolve popup compares before

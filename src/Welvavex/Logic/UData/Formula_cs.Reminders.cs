@@ -251,11 +251,10 @@ namespace Welvavex.Logic.UData
                     continue;
                 }
 
-                if (CardEnableAddSoldier(roleData) != ELogicErrorCode.eSucceed)
+                if (CardEnableAddSoldier(roleData) == ELogicErrorCode.eSucceed)
                 {
-                    return (int)ERedPointRemind.eNoRemind;
+                    return (int)ERedPointRemind.eRedPointRemind;
                 }
-                return (int)ERedPointRemind.eRedPointRemind;
             }
             return (int)ERedPointRemind.eNoRemind;
         }
@@ -771,7 +770,7 @@ namespace Welvavex.Logic.UData
             {
                 return -1;
             }
-            return infoList[0].unlock_type;
+            return infoList[0].unlock_level;
         }
 
         public static EHomeFeature GetNewFeature(int num)
