@@ -807,9 +807,14 @@ namespace Welvavex.Logic.UData
             {
                 return ELogicErrorCode.eCardLevelEqualsUserLevel;
             }
-            // Checks that the shared exp pool covers what this card still lacks for one level,
-            // e.g. 500 needed minus 120 held means 380 must be in the pool.
-            if (ud.hero_exp < levelInfo.lvup_exp - data.cardListData.hero_exp)
+            // Checks that the shared exp pool covers what this card still lacks for upLv levels
+            // (one at least), e.g. 500 needed minus 120 held means 380 must be in the pool.
+            int lackExp = levelInfo.lvup_exp - data.cardListData.hero_exp;
+            for (int i = 1; i < upLv; i++)
+            {
+                lackExp += role_level_info.GetDataById(data.cardListData.level + i).lvup_exp;
+            }
+            if (ud.hero_exp < lackExp)
             {
                 return ELogicErrorCode.eExpPoolNotEnough;
             }
@@ -849,9 +854,13 @@ namespace Welvavex.Logic.UData
                 return ec;
             }
 
-            // Only the exp missing for the current level is charged, even when upCount is above 1.
-            // A negative shortfall (the card already holds enough) costs nothing.
+            // The exp missing for every level gained is charged. A negative shortfall (the card
+            // already holds enough) costs nothing.
             int lackExp = levelInfo.lvup_exp - data.cardListData.hero_exp;
+            for (int i = 1; i < upCount; i++)
+            {
+                lackExp += role_level_info.GetDataById(data.cardListData.level + i).lvup_exp;
+            }
             ud.hero_exp -= lackExp < 0 ? 0 : lackExp;
 
 
