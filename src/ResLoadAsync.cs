@@ -65,8 +65,8 @@ public class ResLoadAsync : MonoBehaviour
 		// 此时xml已被加载，准备数据即可
 		if (loadFinCbs.ContainsKey(id))
 		{
-			AssetRef asset = new AssetRefForNoneBundle(null, name);
-			loadFinCbs[id].Invoke(name, asset);
+			AssetRef asset = new AssetRefForNoneBundle(null, aDbtName);
+			loadFinCbs[id].Invoke(aDbtName, asset);
 			loadFinCbs.Remove(id);
 		}
 
