@@ -99,12 +99,23 @@ namespace Welvavex.Tests
             };
         }
 
-        [Fact]
-        public void ResourceUpdateAsksForTheSizeDownloadsAndAppliesIt()
+        [Theory]
+        [InlineData("http")]
+        [InlineData("file")]
+        public void ResourceUpdateAsksForTheSizeDownloadsAndAppliesIt(string scheme)
         {
             int port = FreePort();
             string at = "http://127.0.0.1:" + port + "/";
-            using (GameServerHost cdn = Serve(port, UpdateFiles(at, UpdateSql, 5000)))
+            // the update's files from the version server, or from a folder named by a file url
+            string filesAt = at;
+            if (scheme == "file")
+            {
+                string dir = Directory.CreateTempSubdirectory().FullName;
+                File.WriteAllText(Path.Combine(dir, "resource_2.sql"), UpdateSql);
+                File.WriteAllText(Path.Combine(dir, "resource_2.md5"), UpdateFiles(at, UpdateSql, 0)["resource_2.md5"].ToString());
+                filesAt = "file://" + dir + "/";
+            }
+            using (GameServerHost cdn = Serve(port, UpdateFiles(filesAt, UpdateSql, 5000)))
             {
                 Play(null, null, run =>
                 {

@@ -9,7 +9,8 @@ using Logger = ZensaRix.Util.Logger;
 namespace ZensaRix.Res.Imple
 {
     /// <summary>
-    /// Starts an HttpDown from its own settings and replaces it after every timeout.
+    /// Starts an HttpDown (an http url) or a WWWDown (any other) from its own settings and replaces
+    /// it after every timeout.
     /// </summary>
     public class DownloaderImpl : IDownloader
     {
@@ -80,7 +81,7 @@ namespace ZensaRix.Res.Imple
             {
                 return new HttpDown(this);
             }
-            return null;
+            return new WWWDown(this);
         }
 
         private void OnTimeout(IDownloader loader, object userData)
