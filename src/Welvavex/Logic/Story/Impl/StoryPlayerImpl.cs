@@ -111,12 +111,7 @@ namespace Welvavex.Logic.Story.Impl
             }
             else
             {
-                Void_Void finCB = playFinCB;
-                playFinCB = null;
-                if ( null != finCB )
-                {
-                    finCB();
-                }
+                RunPlayFinCB();
             }
         }
 
@@ -140,14 +135,21 @@ namespace Welvavex.Logic.Story.Impl
                 }, out timerId, false, false, true );
             }
 
-            // The callback is cleared before it runs so a later Stop or Resume cannot fire it
-            // twice, and the state is reset first so the callback may start another story.
-            Void_Void finCB = playFinCB;
-            playFinCB = null;
+            // The state is reset first so the callback may start another story.
             curPlayStoryRes = string.Empty;
 
             isPlaying = false;
 
+            RunPlayFinCB();
+        }
+
+        /// <summary>
+        /// The callback is cleared before it runs so a later Stop or Resume cannot fire it twice.
+        /// </summary>
+        private void RunPlayFinCB()
+        {
+            Void_Void finCB = playFinCB;
+            playFinCB = null;
             if ( null != finCB )
             {
                 finCB();
@@ -206,17 +208,12 @@ namespace Welvavex.Logic.Story.Impl
         private void OnPlayFin()
         {   
             // Clear destroys the sequencer object, so a finished story must be found or loaded
-            // again to replay. The finish callback is taken before it runs, as in Stop.
+            // again to replay.
             Clear();
             
             isPlaying = false;
 
-            Void_Void finCB = playFinCB;
-            playFinCB = null;
-            if ( null != finCB )
-            {
-                finCB();
-            }
+            RunPlayFinCB();
         }
         
         private GameObject PrepareStoryRes( string name )
