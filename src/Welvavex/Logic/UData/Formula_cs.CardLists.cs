@@ -799,7 +799,6 @@ namespace Welvavex.Logic.UData
         public static ELogicErrorCode CardEnableLevelUp(RoleData data, int upLv = 0)
         {
             user_list_data ud = LocalUserData.GetInstance().userListData;
-            role_level_info_data levelInfo = role_level_info.GetDataById(data.cardListData.level);
             int heroLimit = data.cardGradeInfo.hero_level_limit;
             // The cap only applies once the player level has reached the grade's hero level limit.
             // Below that limit, a card may level past the player.
@@ -809,16 +808,25 @@ namespace Welvavex.Logic.UData
             }
             // Checks that the shared exp pool covers what this card still lacks for upLv levels
             // (one at least), e.g. 500 needed minus 120 held means 380 must be in the pool.
-            int lackExp = levelInfo.lvup_exp - data.cardListData.hero_exp;
-            for (int i = 1; i < upLv; i++)
-            {
-                lackExp += role_level_info.GetDataById(data.cardListData.level + i).lvup_exp;
-            }
-            if (ud.hero_exp < lackExp)
+            if (ud.hero_exp < GetLevelUpLackExp(data, upLv))
             {
                 return ELogicErrorCode.eExpPoolNotEnough;
             }
             return ELogicErrorCode.eSucceed;
+        }
+
+        /// <summary>
+        /// The exp the card still lacks for the given number of levels (one at least): what its
+        /// current level needs less what it holds, plus what each further level needs.
+        /// </summary>
+        private static int GetLevelUpLackExp(RoleData data, int levels)
+        {
+            int lackExp = role_level_info.GetDataById(data.cardListData.level).lvup_exp - data.cardListData.hero_exp;
+            for (int i = 1; i < levels; i++)
+            {
+                lackExp += role_level_info.GetDataById(data.cardListData.level + i).lvup_exp;
+            }
+            return lackExp;
         }
 
         public static int GetHeroLevelLimit()
@@ -845,7 +853,6 @@ namespace Welvavex.Logic.UData
             diffCardList = null;//接收角色属性增长的属性值
 
             user_list_data ud = LocalUserData.GetInstance().userListData;
-            role_level_info_data levelInfo = role_level_info.GetDataById(data.cardListData.level);
             // Validation runs before anything is changed, so a failure leaves the pool and level
             // as they were.
             ELogicErrorCode ec = CardEnableLevelUp(data, upCount);
@@ -856,11 +863,7 @@ namespace Welvavex.Logic.UData
 
             // The exp missing for every level gained is charged. A negative shortfall (the card
             // already holds enough) costs nothing.
-            int lackExp = levelInfo.lvup_exp - data.cardListData.hero_exp;
-            for (int i = 1; i < upCount; i++)
-            {
-                lackExp += role_level_info.GetDataById(data.cardListData.level + i).lvup_exp;
-            }
+            int lackExp = GetLevelUpLackExp(data, upCount);
             ud.hero_exp -= lackExp < 0 ? 0 : lackExp;
 
 
