@@ -92,6 +92,18 @@ namespace Welvavex.Tests
             "INSERT INTO item_info (id, name, quality) VALUES (3001, 900001, 1);\n" +
             "INSERT INTO lang_info (id, cn, en, jp, tn) VALUES (900001, 'Elixir', 'Elixir', 'Elixir', 'Elixir');\n";
 
+        // Buys the shop's one item. The cell carries its slot (set by the shop); the JP message
+        // box confirms.
+        private static void BuyTheListedItem(HomeRun run)
+        {
+            Assert.True(run.Host.Click("ArenaShop(Clone)/ScrollView/Grid/ItemNode/ArenaShopCell(Clone)"));
+            Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMessageBoxJP), 5));
+            run.Host.Run(1);
+            run.Host.Click("MessageBoxJP(Clone)/OKbtn", "eMessageBoxJP");
+            Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.shopHandler.buyItem"), 5));
+            run.Host.Run(1);
+        }
+
         [Fact]
         public void ArenaShopListsItemsAndBuysOne()
         {
@@ -113,13 +125,7 @@ namespace Welvavex.Tests
                 Assert.Equal("x2", run.Host.LabelText("ArenaShopCell(Clone)/num"));
                 Assert.Equal("Elixir", run.Host.LabelText("ArenaShopCell(Clone)/item_name"));
 
-                // The cell carries its slot (set by the shop); the JP message box confirms.
-                Assert.True(run.Host.Click("ArenaShop(Clone)/ScrollView/Grid/ItemNode/ArenaShopCell(Clone)"));
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMessageBoxJP), 5));
-                run.Host.Run(1);
-                run.Host.Click("MessageBoxJP(Clone)/OKbtn", "eMessageBoxJP");
-                Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.shopHandler.buyItem"), 5));
-                run.Host.Run(1);
+                BuyTheListedItem(run);
                 Assert.Contains("backend.shopHandler.buyItem {\"type\":4,\"pos\":1,\"num\":2,\"id\":3001}", run.Received);
                 // the bought item is shown as a gift
                 Assert.True(run.Frames.IsActive((int)GUIFrameID.eItemHomeHomeUIFrame));
@@ -142,12 +148,7 @@ namespace Welvavex.Tests
                 Assert.Contains("backend.shopHandler.getShopList {\"type\":1,\"refresh\":0}", run.Received);
                 Assert.Equal("tomorrow 6h", run.Host.LabelText("Tittle/ArenaShopTime"));
 
-                Assert.True(run.Host.Click("ArenaShop(Clone)/ScrollView/Grid/ItemNode/ArenaShopCell(Clone)"));
-                Assert.True(run.Host.RunUntil(() => run.Frames.IsActive((int)GUIFrameID.eMessageBoxJP), 5));
-                run.Host.Run(1);
-                run.Host.Click("MessageBoxJP(Clone)/OKbtn", "eMessageBoxJP");
-                Assert.True(run.Host.RunUntil(() => run.Received.Contains("backend.shopHandler.buyItem"), 5));
-                run.Host.Run(1);
+                BuyTheListedItem(run);
                 // the shop is drawn again after the buy and shows the same time
                 Assert.Equal("tomorrow 6h", run.Host.LabelText("Tittle/ArenaShopTime"));
             });
